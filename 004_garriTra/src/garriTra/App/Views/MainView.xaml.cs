@@ -1,0 +1,21 @@
+using garriTra.App.Properties;
+using garriTra.App.ViewModels;
+using garriTra.Helpers.Presentation;
+using garriTra.Helpers.Presentation.Shell.Arguments;
+using garriTra.Theme.Extensions.Mvx.Views;
+using Vanara.PInvoke;
+
+namespace garriTra.App.Views
+{
+    public partial class MainView : MetroMvxWindow<MainViewModel>
+    {
+        /// <summary>
+        /// Window bound to MainViewModel; its content comes from the markup loaded by
+        /// InitializeComponent.
+        /// </summary>
+        public MainView()
+        {
+            InitializeComponent();
+        }
+    }
+}

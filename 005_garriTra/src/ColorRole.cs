@@ -1,0 +1,9 @@
+/// <summary>
+/// Which theme color a control draws from.
+/// </summary>
+internal enum ColorRole
+{
+    Primary,
+
+    Secondary
+}

@@ -1,0 +1,10 @@
+namespace Controls
+{
+    /// <summary>
+    /// Only one member, with value 0.
+    /// </summary>
+    internal enum ControlKind
+    {
+        Control
+    }
+}

@@ -1,0 +1,11 @@
+namespace Geometry
+{
+    /// <summary>
+    /// X is 0 and Y is 1.
+    /// </summary>
+    internal enum Axis
+    {
+        X,
+        Y
+    }
+}

@@ -1,0 +1,37 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Serialization;
+
+namespace garriTra.Models.Helpers
+{
+    public static class JsonHelper
+    {
+        /// <summary>
+        /// Shared settings: camel-case property names on both serialize and deserialize.
+        /// </summary>
+        public static readonly JsonSerializerSettings JsonSerializerCamelCaseSettings = new JsonSerializerSettings()
+        {
+            ContractResolver = new DefaultContractResolver()
+            {
+                NamingStrategy = new CamelCaseNamingStrategy()
+            }
+        };
+
+        static JsonHelper()
+        {
+            // Enums are written as camel-case strings; the true flag still accepts integer enum
+            // values when reading.
+            JsonSerializerCamelCaseSettings.Converters.Add(new StringEnumConverter(new CamelCaseNamingStrategy(), true));
+        }
+
+        public static string Serialize(object value)
+        {
+            return JsonConvert.SerializeObject(value, JsonSerializerCamelCaseSettings);
+        }
+
+        public static T Deserialize<T>(string value)
+        {
+            return JsonConvert.DeserializeObject<T>(value, JsonSerializerCamelCaseSettings);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace garriTra.Models.Plugin
+{
+    using garriTra.Models.Client;
+
+    public interface INative
+    {
+        /// <summary>
+        /// Params and Callback travel as plain strings, so the page and native side must agree on
+        /// their encoding.
+        /// </summary>
+        record Body(string Method, string Params, string Callback);
+
+        record Message(IBrowserHost Browser, Body Body);
+    }
+}

@@ -1,0 +1,11 @@
+namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
+{
+    /// <summary>
+    /// Add is 0.
+    /// </summary>
+    public enum AddRemoveWatermarkKind
+    {
+        AddWatermark,
+        RemoveWatermark
+    }
+}

@@ -1,0 +1,28 @@
+using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Themes.Extensions.Mvx.Views;
+using MvvmCross.Presenters.Attributes;
+using MvvmCross.Presenters;
+using MvvmCross.ViewModels;
+using System.Windows;
+
+namespace garriTra.Plugins.AddRemoveWatermark.Views
+{
+    /// <summary>
+    /// RemoveWatermarkView.xaml 的交互逻辑
+    /// </summary>
+    public partial class RemoveWatermarkView : MetroMvxView, IMvxOverridePresentationAttribute
+    {
+        public RemoveWatermarkView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Presented in the document window domain, the same as the hosting dialog.
+        /// </summary>
+        public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
+        {
+            return new MetroMvxWindowPresentationAttribute { Domain = MetroMvxWindowDomain.DocumentWindow };
+        }
+    }
+}

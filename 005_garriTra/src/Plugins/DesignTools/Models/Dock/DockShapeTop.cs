@@ -1,0 +1,27 @@
+using System.Windows;
+
+namespace garriTra.Plugins.DesignTools.Models.Dock
+{
+    public class DockShapeTop : DockShapeBase
+    {
+        private readonly DockShapeOrientation _orintation;
+
+        public override DockShapeOrientation Orientation => _orintation;
+
+        public override Point GenerateNextShapePosition(DockShape lastShape, DockShape currentShape)
+        {
+            // Stacks the current shape below the previous one, using adjusted centres and shifting
+            // each height by its DockAdjustSpace.
+            double newTop = lastShape.AdjustedTop + (lastShape.Height + lastShape.DockAdjustSpace) / 2 +
+                            (currentShape.Height - currentShape.DockAdjustSpace) / 2;
+            // Only the vertical coordinate changes; the shape keeps its current adjusted left.
+            return new Point(currentShape.AdjustedLeft, newTop);
+        }
+
+        public DockShapeTop()
+        {
+            _orintation = DockShapeOrientation.Top;
+        }
+
+    }
+}

@@ -1,0 +1,59 @@
+using System.Threading.Tasks;
+using Microsoft.Office.Core;
+using MvvmCross.Navigation;
+using garriTra.Models.Plugin;
+using garriTra.Plugins.DesignTools.ViewModels;
+using garriTra.Themes.Extensions.Models.Ribbon;
+
+namespace garriTra.Plugins.DesignTools
+{
+    /// <summary>
+    /// Registers this class as a plugin; the number is passed to the Plugin attribute as is.
+    /// </summary>
+    [Plugin(230)]
+    public class Plugin : IPlugin
+    {
+        private readonly IMvxNavigationService _navigationService;
+        private readonly RibbonButtonStateWithTaskPaneManager<DesignToolsViewModel> ribbonButtonStateDesignTools;
+
+        public Plugin(IMvxNavigationService navigationService)
+        {
+            _navigationService = navigationService;
+
+            // The first argument is the name of the ribbon action handler, so renaming that method
+            // changes the name passed here. The lambda is re-evaluated each time the manager calls
+            // it, reading the current setting.
+            ribbonButtonStateDesignTools = new RibbonButtonStateWithTaskPaneManager<DesignToolsViewModel>
+                (nameof(RibbonButtonDesignTools_OnAction), () => ShapeFactory.Shape14(SettingsAccessor.Get()));
+        }
+
+        public async Task Initialize()
+        {
+            await TaskProvider.Run();
+        }
+
+        public async Task Terminate()
+        {
+            await TaskProvider.Run();
+        }
+
+        /// <summary>
+        /// Reports the pressed state from the manager, so the ribbon button mirrors whether the
+        /// pane is shown.
+        /// </summary>
+        public bool RibbonButtonDesignTools_GetPressed(IRibbonControl control)
+        {
+            return ribbonButtonStateDesignTools.State;
+        }
+        public void RibbonButtonDesignTools_OnAction(IRibbonControl control, bool pressed)
+        {
+            // Pressed shows the pane, unpressed hides it.
+            ribbonButtonStateDesignTools.Show(pressed);
+        }
+        public void RibbonButtonDesignToolsSettings_OnAction(IRibbonControl control)
+        {
+            // The navigation result is not awaited.
+            _navigationService.Navigate<DesignToolsSettingsViewModel>();
+        }
+    }
+}

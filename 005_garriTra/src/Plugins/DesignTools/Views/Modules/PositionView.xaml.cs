@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace garriTra.Plugins.DesignTools.Views.Modules
+{
+    public partial class PositionView : UserControl
+    {
+        /// <summary>
+        /// Module view of the task pane; only loads its markup.
+        /// </summary>
+        public PositionView() => InitializeComponent();
+    }
+}

@@ -1,0 +1,40 @@
+using garriTra.Plugins.Libraries.Models;
+using Microsoft.Office.Interop.PowerPoint;
+using System.Collections.Generic;
+using MsoTriState = Microsoft.Office.Core.MsoTriState;
+
+namespace garriTra.Plugins.Libraries.Models
+{
+    public class TextBinding : ShapesBinding<ValueProperty, ShapesParameters>
+    {
+        private readonly StringProperty textFormatProperty;
+
+        public TextBinding(ShapesParameters parameters, ValueProperty property, StringProperty stringProperty)
+         : base(parameters, property)
+        {
+            this.textFormatProperty = stringProperty;
+        }
+
+        public StringProperty StringProperty => this.textFormatProperty;
+
+        public override void ApplyShapes(List<Shape> shapes)
+        {
+            // A null format falls back to the default number formatting.
+            var format = this.StringProperty.Value;
+            var property = Property;
+            if (property == null) return;
+            var text = string.Empty;
+            // Integers are formatted from their raw value. Any other value is formatted from its
+            // percentage, so the format string should suit that range.
+            text = property is IntegerProperty integerProperty
+                ? integerProperty.Value.ToString(format)
+                : property.Percentage().ToString(format);
+
+            foreach (Shape shape in shapes)
+            {
+                shape.SetVisible(MsoTriState.msoFalse);
+                shape.TextFrame.TextRange.Text = text;
+            }
+        }
+    }
+}

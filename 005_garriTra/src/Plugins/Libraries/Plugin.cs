@@ -1,0 +1,94 @@
+using System;
+using System.Diagnostics.Eventing.Reader;
+using System.Threading.Tasks;
+using garriTra.Api.Resources;
+using garriTra.Models.Client.Session;
+using garriTra.Models.Plugin;
+using garriTra.Plugins.Libraries.ViewModels;
+using garriTra.Sdk.Client.Session;
+using garriTra.Themes.Extensions.Models.Ribbon;
+using Microsoft.Office.Core;
+using MvvmCross;
+using MvvmCross.IoC;
+
+namespace garriTra.Plugins.Libraries
+{
+    /// <summary>
+    /// Registers this type as a plugin; the number 300 is handed to the plugin attribute as given.
+    /// </summary>
+    [garriTra.Models.Plugin.Plugin(300)]
+    public class Plugin : IPlugin
+    {
+        private readonly IAddin      _addin;
+        private readonly RibbonButtonsOnlineManager ButtonsLibrariesVD;
+        private          SmartDiagramEditorManager  _smartDiagramEditorManager;
+
+        public Plugin(IAddin addin)
+        {
+            _addin = addin;
+
+            // One manager backs the library button; its constructor gets the user-initiated task
+            // priority, the libraries API entry and the value 15.
+            this.ButtonsLibrariesVD = new RibbonButtonsOnlineManager(
+                TaskStatics.PriorityUserInitiated,
+                Api.Plugins.Libraries,
+                15
+            );
+        }
+
+        public async Task Initialize()
+        {
+            // The smart diagram editor starts only when the host build is 14 or higher; on older
+            // hosts the manager stays null.
+            if (_addin.Version.Build >= 14)
+            {
+                // Built and registered as a singleton in the IoC container, so other parts of the
+                // add-in resolve this same instance.
+                this._smartDiagramEditorManager = Mvx.IoCProvider.ConstructAndRegisterSingleton<SmartDiagramEditorManager, SmartDiagramEditorManager>();
+                this._smartDiagramEditorManager.Init();
+            }
+
+            await Task.CompletedTask;
+        }
+
+        public async Task Terminate()
+        {
+            // Null-conditional because Initialize never creates the manager on builds below 14.
+            this._smartDiagramEditorManager?.Terminate();
+
+            await Task.CompletedTask;
+        }
+
+        public async Task ExecuteRibbonControl(string id = null)
+        {
+            await this.ButtonsLibrariesVD.OnAction(id);
+        }
+
+
+        public async Task RefreshRibbonControls()
+        {
+            await this.ButtonsLibrariesVD.Refresh();
+        }
+
+        #region RibbonButtonLibraries
+        public System.Drawing.Bitmap RibbonButtonLibraries_GetImage(IRibbonControl control) =>
+            this.ButtonsLibrariesVD.GetImage(control);
+        public string RibbonButtonLibraries_GetLabel(IRibbonControl control) =>
+            this.ButtonsLibrariesVD.GetLabel(control);
+        public string RibbonButtonLibraries_GetDescription(IRibbonControl control) =>
+            this.ButtonsLibrariesVD.GetDescription(control);
+        public string RibbonButtonLibraries_GetScreentip(IRibbonControl control) =>
+            this.ButtonsLibrariesVD.GetScreenTip(control);
+        public string RibbonButtonLibraries_GetSupertip(IRibbonControl control) => 
+            this.ButtonsLibrariesVD.GetSuperTip(control);
+        public bool RibbonButtonLibraries_GetVisible(IRibbonControl control) =>
+            this.ButtonsLibrariesVD.GetVisible(control);
+        /// <summary>
+        /// Ribbon callbacks cannot return a Task, so this handler is async void and an exception
+        /// thrown here is not observed by any caller.
+        /// </summary>
+        public async void RibbonButtonLibraries_OnAction(IRibbonControl control) =>
+            await this.ButtonsLibrariesVD.OnAction(control);
+        #endregion
+    }
+}

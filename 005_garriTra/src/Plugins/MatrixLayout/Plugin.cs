@@ -1,0 +1,33 @@
+using System.Threading.Tasks;
+using garriTra.Models.Plugin;
+using MvvmCross;
+using Microsoft.Office.Core;
+using garriTra.Plugins.MatrixLayout.ViewModels;
+using garriTra.Themes.Extensions.Mvx.Navigation;
+using MvvmCross.Navigation;
+
+namespace garriTra.Plugins.MatrixLayout
+{
+    [Models.Plugin.Plugin(PluginComponents.PID.MATRIXLAYOUT)]
+    // ReSharper disable once UnusedMember.Global
+    public class Plugin : IPlugin
+    {
+        public async Task Initialize()
+        {
+            await Task.CompletedTask;
+        }
+        public async Task Terminate()
+        {
+            // Closes every open matrix-layout window so none outlives the add-in's shutdown.
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<MatrixLayoutViewModel>();
+        }
+
+        // ReSharper disable once UnusedMember.Global
+        public void RibbonButtonMatrixLayout_OnAction(IRibbonControl control)
+        {
+            // Not awaited; each click requests a new window rather than reusing an open one.
+            Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<MatrixLayoutViewModel>();
+        }
+        
+    }
+}

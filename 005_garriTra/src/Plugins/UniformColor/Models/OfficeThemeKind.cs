@@ -1,0 +1,12 @@
+namespace garriTra.Plugins.UniformColor.Models
+{
+    /// <summary>
+    /// Which theme color slots are offered.
+    /// </summary>
+    public enum OfficeThemeKind
+    {
+        Base,
+        Accent,
+        Hyperlink
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows.Controls;
+using garriTra.Plugins.UniformGuides.ViewModels;
+using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Theme.Extensions.Mvx.Views;
+using MvvmCross.Presenters;
+using MvvmCross.Presenters.Attributes;
+using MvvmCross.ViewModels;
+
+namespace garriTra.Plugins.UniformGuides.Views
+{
+    public partial class UniformGuidesView: MetroMvxWindow<UniformGuidesViewModel>, IMvxOverridePresentationAttribute
+    {
+
+        public UniformGuidesView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Whatever the request, the view is shown as a modal window, so the user must close it
+        /// before returning to the slides.
+        /// </summary>
+        public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
+            => new MetroMvxWindowPresentationAttribute {Modal = true};
+    }
+}

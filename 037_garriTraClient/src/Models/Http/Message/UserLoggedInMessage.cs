@@ -1,0 +1,14 @@
+using garriTra.Client.Models.Http.Response.Body;
+using Newtonsoft.Json;
+
+namespace garriTra.Client.Models.Http.Message
+{
+    public class UserLoggedInMessage : Message<UserLoggedInBody>
+    {
+        [JsonConstructor]
+        public UserLoggedInMessage(MessageKind @event, UserLoggedInBody body)
+            : base(@event, body)
+        {
+        }
+    }
+}

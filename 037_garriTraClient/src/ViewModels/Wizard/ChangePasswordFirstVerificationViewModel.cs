@@ -1,0 +1,14 @@
+using garriTra.Models.Plugin;
+
+namespace garriTra.Client.ViewModels.Wizard
+{
+    public class ChangePasswordFirstVerificationViewModel : FirstVerificationViewModel
+    {
+        /// <summary>
+        /// Endpoints for verifying the account before a password change.
+        /// </summary>
+        public ChangePasswordFirstVerificationViewModel(IMetroDialogModel viewModel) : base(viewModel, "/user/password/code", "user/password")
+        {
+        }
+    }
+}

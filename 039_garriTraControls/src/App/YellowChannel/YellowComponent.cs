@@ -1,0 +1,31 @@
+using System.Windows.Media;
+using garriTra.Controls.Controls.ColorPicker;
+using garriTra.Controls.Helpers.ExtensionMethods;
+
+using garriTra.Models.ColorSpaces;
+
+namespace App.YellowChannel
+{
+    /// <summary>
+    /// Picker channel reporting the yellow ink share of a screen colour as a whole percentage,
+    /// labelled "Y".
+    /// </summary>
+    class YellowComponent : ColorComponent
+    {
+        public override int MinValue { get { return 0; } }
+
+        public override int MaxValue { get { return 100; } }
+
+        public override string Name
+        {
+            get { return "Y"; }
+        }
+
+        public override int Value(Color color)
+        {
+            // The cast selects the ColorSpace conversion path; only the Y share of the Cmyk result
+            // is reported.
+            return ((ColorSpace)new ColorSpaceColor(color)).To<Cmyk>().Y.AsPercent();
+        }
+    }
+}

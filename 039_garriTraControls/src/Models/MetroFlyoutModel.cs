@@ -1,0 +1,57 @@
+using System;
+using garriTra.Models;
+using garriTra.Models.Plugin;
+using garriTra.Models.Event;
+using Microsoft.DwayneNeed.Extensions;
+using MahApps.Metro.Controls.Dialogs;
+using EventArgs = garriTra.Models.Event.EventArgs;
+
+namespace garriTra.Controls.Models
+{
+    /// <summary>
+    /// Flyout view model whose IsOpen change raises IsOpenChanged; unlike MetroFuncFlyoutModel it
+    /// never calls InitializeViewModel or FinalizeViewModel.
+    /// </summary>
+    public class MetroFlyoutModel : MetroDialogModel, IMetroFlyoutModel
+    {
+        #region [============ Fields ============]
+        private bool isOpen;
+        #endregion
+
+        #region [======= Event Definition =======]
+        /// <summary>
+        /// Occurs when IsOpen is changed.
+        /// </summary>
+        public event EventHandler<EventArgs<bool>> IsOpenChanged;
+        #endregion
+
+        #region [========= Constructors =========]
+        public MetroFlyoutModel(IDialogCoordinator dialogCoordinator, IPluginHost host, IMetroDialogModel viewModel) 
+            : base(dialogCoordinator, host, viewModel)
+        {
+        }
+        #endregion
+
+        #region [========= Properties =========]
+        public bool IsOpen
+        {
+            get
+            {
+                return this.isOpen;
+            }
+            set
+            {
+                // Set returns false when the value is unchanged, so assigning the same value twice
+                // raises no event.
+                if (Set(() => IsOpen, ref this.isOpen, value))
+                {
+                    if (IsOpenChanged != null)
+                    {
+                        IsOpenChanged.RaiseEvent(this, new EventArgs<bool>(value));
+                    }
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Media;
+
+namespace garriTra.Models.ColorSpaces
+{
+    /// <summary>
+    /// Colour space whose value is a WPF Color struct, compared through the common IColorSpace
+    /// contract.
+    /// </summary>
+    public interface IColorSpaceColor : IColorSpace
+    {
+        Color Value { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace garriTra.Models.Proxy
+{
+    /// <summary>
+    /// Proxy choice stored in ProxySetting.
+    /// </summary>
+    public enum ProxyType
+    {
+        NoProxy,
+        AutoDetectProxy,
+        ManualProxy,
+    }
+}

@@ -1,0 +1,14 @@
+namespace garriTra.Models.Report
+{
+    /// <summary>
+    /// Category reported with TrackEvent.
+    /// </summary>
+    public enum EventCategory
+    {
+        Library,
+        Ribbon,
+        Session,
+        Engagement,
+        Ecommerce
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Media;
+
+namespace garriTra.Models.Session
+{
+    /// <summary>
+    /// A button that also carries a WPF media color for its rendering.
+    /// </summary>
+    public interface IColorButton : IButton
+    {
+        Color Color { get; }
+    }
+}

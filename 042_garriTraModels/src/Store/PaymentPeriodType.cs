@@ -1,0 +1,12 @@
+namespace garriTra.Models.Store
+{
+    /// <summary>
+    /// Unit of a subscription period.
+    /// </summary>
+    public enum PaymentPeriodType
+    {
+        Day,
+        Month,
+        Year,
+    }
+}

@@ -1,0 +1,10 @@
+namespace garriTra.Plugins.Animations.Models
+{
+    using System.Runtime.Serialization;
+    [DataContract]
+    public class ScaleTimeUserSettings
+    {
+        [DataMember]
+        public double ScaleRatio { get; set; }
+    }
+}

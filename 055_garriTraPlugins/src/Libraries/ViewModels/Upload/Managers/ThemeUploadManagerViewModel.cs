@@ -1,0 +1,14 @@
+using garriTra.Models.Session.Content;
+using garriTra.Plugins.Libraries.Models;
+
+namespace garriTra.Plugins.Libraries.ViewModels.Upload.Managers
+{
+    public class ThemeUploadManagerViewModel : UploadManagerViewModel
+    {
+        public ThemeUploadManagerViewModel() : base(ContentKind.Theme)
+        {
+            // Themes page 18 items at a time, set after base construction.
+            PageSize = 18;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+
+namespace garriTra.Plugins.Libraries.Views.Uploader
+{
+    public partial class UploadPictureView : UserControl
+    {
+        public UploadPictureView()
+        {
+            // Named elements stay null until this call loads the compiled layout.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using garriTra.Input;
+using garriTra.Interop.PowerPoint.Ribbon.Input;
+using garriTra.Models.Plugin;
+using garriTra.Resources;
+using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Plugins.PresentationRating.ViewModels;
+using Microsoft.Office.Core;
+using MvvmCross;
+
+namespace garriTra.Plugins.PresentationRating
+{
+    public class Plugin : IPlugin
+    {
+        private bool m_Visiable;
+        public string Id => PluginInfos.PluginName;
+
+        public void Initialize()
+        {
+            m_Visiable = true;
+        }
+
+        public void Terminate()
+        {
+            // Closes every open rating window on shutdown. The returned task is not awaited, so
+            // Terminate can return before the windows have closed.
+            Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().CloseAll<PresentationRatingViewModel>().ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Ribbon visibility callback. It returns false until Initialize has set m_Visiable.
+        /// </summary>
+        public bool RibbonButtonPresentationRating_GetVisible(IRibbonControl control)
+        {
+            return m_Visiable;
+        }
+
+        public void RibbonButtonPresentationRating_OnAction(IRibbonControl control)
+        {
+            // Opens a rating window on each button click.
+            Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Navigate<PresentationRatingViewModel>();
+        }
+    }
+}
