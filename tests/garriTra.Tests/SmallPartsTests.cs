@@ -1,0 +1,58 @@
+using System.IO;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using garriTra.Client.Server;
+using garriTra.Core.Product;
+using garriTra.PluginsManager.Models;
+using garriTra.Theme.Localization;
+using Xunit;
+
+namespace garriTra.Tests
+{
+    public class SmallPartsTests
+    {
+        [Fact]
+        public async Task Relay_reports_success_with_no_client_registered()
+        {
+            // Mono has no named-pipe channels, so no client can be registered here.
+            var reply = await new ServerService().SendMessage("{}");
+
+            Assert.Equal(200, reply.Code);
+        }
+
+        [Fact]
+        public void Plugin_config_keeps_only_its_data_members()
+        {
+            var config = new PluginConfig { PluginId = "p", PluginVersion = "1.2", PluginFolderPath = "dir" };
+            var serializer = new DataContractSerializer(typeof(PluginConfig));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, config);
+            stream.Position = 0;
+
+            var read = (PluginConfig)serializer.ReadObject(stream);
+
+            Assert.Equal("p", read.PluginId);
+            Assert.Equal("1.2", read.PluginVersion);
+            Assert.True(read.IsEnabled);
+            Assert.Null(read.PluginFolderPath);
+            Assert.Equal("foo", new PluginConfigModel(Path.Combine("plugins", "foo.xml")).Id);
+        }
+
+        [Fact]
+        public void Product_paths_give_each_version_its_own_data_folder()
+        {
+            ProductPaths.Instance.Initialize("9.9.9-test");
+
+            Assert.EndsWith(Path.Combine("Datas", "9.9.9-test"), ProductPaths.Instance.DatasFolder);
+            Assert.True(Directory.Exists(ProductPaths.Instance.DatasFolder));
+            Assert.True(Directory.Exists(ProductPaths.Instance.LogsFolder));
+        }
+
+        [Fact]
+        public void Theme_strings_come_from_the_embedded_table()
+        {
+            Assert.Equal("Cancel", Strings.Cancel);
+            Assert.Equal("Standard Colors", Strings.ColorSelectorStandardPaletteHeaderText);
+        }
+    }
+}
