@@ -15,12 +15,13 @@ namespace MahApps.Metro.Controls.Dialogs
         public static Task<MessageDialogResult> ShowMessageAsync(this MetroWindow window, string title, string message,
             MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
         {
-            settings ??= window?.MetroDialogOptions ?? new MetroDialogSettings();
             return GetDispatcher(window).InvokeAsync(() =>
             {
+                // The window's own settings are read on its thread.
+                settings ??= window?.MetroDialogOptions ?? new MetroDialogSettings();
                 var result = MessageDialogResult.Negative;
                 var dialog = new DialogWindow(window, title, message, settings);
-                dialog.AddButton(settings.AffirmativeButtonText, true, style == MessageDialogStyle.Affirmative, () =>
+                dialog.AddButton(settings.AffirmativeButtonText, true, false, () =>
                 {
                     result = MessageDialogResult.Affirmative;
                     dialog.Close();
@@ -34,7 +35,7 @@ namespace MahApps.Metro.Controls.Dialogs
                     });
                 }
 
-                using (settings.CancellationToken.Register(() => dialog.Dispatcher.BeginInvoke(new System.Action(dialog.Close))))
+                using (settings.CancellationToken.Register(() => dialog.Dispatcher.BeginInvoke(new System.Action(dialog.CloseIfOpen))))
                 {
                     dialog.ShowDialog();
                 }
@@ -49,9 +50,10 @@ namespace MahApps.Metro.Controls.Dialogs
         /// </summary>
         public static Task<string> ShowInputAsync(this MetroWindow window, string title, string message, MetroDialogSettings settings = null)
         {
-            settings ??= window?.MetroDialogOptions ?? new MetroDialogSettings();
             return GetDispatcher(window).InvokeAsync(() =>
             {
+                // The window's own settings are read on its thread.
+                settings ??= window?.MetroDialogOptions ?? new MetroDialogSettings();
                 string result = null;
                 var dialog = new DialogWindow(window, title, message, settings);
                 var input = new TextBox { Text = settings.DefaultText ?? "", Margin = new Thickness(0, 8, 0, 0) };
@@ -64,7 +66,7 @@ namespace MahApps.Metro.Controls.Dialogs
                 dialog.AddButton(settings.NegativeButtonText, false, true, dialog.Close);
                 dialog.Loaded += (sender, args) => input.Focus();
 
-                using (settings.CancellationToken.Register(() => dialog.Dispatcher.BeginInvoke(new System.Action(dialog.Close))))
+                using (settings.CancellationToken.Register(() => dialog.Dispatcher.BeginInvoke(new System.Action(dialog.CloseIfOpen))))
                 {
                     dialog.ShowDialog();
                 }
@@ -80,9 +82,10 @@ namespace MahApps.Metro.Controls.Dialogs
         public static Task<ProgressDialogController> ShowProgressAsync(this MetroWindow window, string title, string message,
             bool isCancelable = false, MetroDialogSettings settings = null)
         {
-            settings ??= window?.MetroDialogOptions ?? new MetroDialogSettings();
             return GetDispatcher(window).InvokeAsync(() =>
             {
+                // The window's own settings are read on its thread.
+                settings ??= window?.MetroDialogOptions ?? new MetroDialogSettings();
                 var dialog = new DialogWindow(window, title, message, settings);
                 var controller = new ProgressDialogController(dialog, settings, isCancelable);
                 dialog.Show();

@@ -1,5 +1,6 @@
 // Stand-in for MahApps.Metro: the plain WPF window that shows a dialog in place of the in-window metro dialog.
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -10,6 +11,7 @@ namespace MahApps.Metro.Controls.Dialogs
     {
         private readonly StackPanel _buttons;
         private readonly MetroDialogSettings _settings;
+        private bool _closing;
 
         internal DialogWindow(Window owner, string title, string message, MetroDialogSettings settings)
         {
@@ -61,6 +63,21 @@ namespace MahApps.Metro.Controls.Dialogs
 
         /// <summary>Between the message and the buttons: the input box or progress bar.</summary>
         internal StackPanel Body { get; }
+
+        /// <summary>Closes the window unless it is already closing or closed.</summary>
+        internal void CloseIfOpen()
+        {
+            if (!_closing)
+            {
+                Close();
+            }
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            _closing = !e.Cancel;
+        }
 
         internal Button AddButton(string text, bool isDefault, bool isCancel, Action onClick)
         {
