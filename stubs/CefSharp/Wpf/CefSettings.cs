@@ -1,0 +1,18 @@
+// Stand-in for CefSharp.Wpf: the settings CEF is initialised with.
+using System.Collections.Generic;
+
+namespace CefSharp.Wpf
+{
+    /// <summary>The settings CEF is initialised with.</summary>
+    public class CefSettings
+    {
+        public string CachePath { get; set; }
+
+        public string UserAgent { get; set; }
+
+        public bool PersistSessionCookies { get; set; }
+
+        /// <summary>Command-line switches for CEF; an empty value adds a switch with no argument.</summary>
+        public IDictionary<string, string> CefCommandLineArgs { get; } = new Dictionary<string, string>();
+    }
+}
