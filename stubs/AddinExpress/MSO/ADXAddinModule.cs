@@ -19,6 +19,8 @@ namespace AddinExpress.MSO
     /// Host entry points of this stand-in (there is no Office to load the module here, so a host
     /// program plays Office's part and calls these):
     /// <list type="bullet">
+    /// <item><see cref="CreateFromProgId"/>(progId, assemblies): creates the add-in module
+    /// registered under a ProgId, as Office does when it loads a COM add-in.</item>
     /// <item><see cref="ConnectToHost"/>(application): connects the module to an application object
     /// and starts it: AddinBeforeInitialize, AddinInitialize, OnRibbonBeforeCreate, OnRibbonLoaded,
     /// AddinStartupComplete, in that order.</item>
@@ -77,6 +79,22 @@ namespace AddinExpress.MSO
         public event EventHandler AddinFinalize;
 
         public event ADXKeyDown_EventHandler OnKeyDown;
+
+        /// <summary>
+        /// Host entry point: creates the add-in module whose class carries the ProgId
+        /// <paramref name="progId"/>, found in <paramref name="assemblies"/> or, when none are
+        /// given, in the assemblies loaded.
+        /// </summary>
+        public static ADXAddinModule CreateFromProgId(string progId, params Assembly[] assemblies)
+        {
+            if (string.IsNullOrEmpty(progId))
+            {
+                throw new ArgumentException("A ProgId is required.", nameof(progId));
+            }
+            var type = ProgIds.Find(progId, typeof(ADXAddinModule), assemblies)
+                       ?? throw new ArgumentException($"No add-in module is registered as '{progId}'.", nameof(progId));
+            return (ADXAddinModule)Activator.CreateInstance(type);
+        }
 
         /// <summary>
         /// Host entry point: connects the module to <paramref name="application"/> and raises the

@@ -1,6 +1,5 @@
 // Stand-in for AddinExpress.MSO.2005 (Add-in Express): custom task panes, their factory and dock positions.
 using System;
-using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace AddinExpress.MSO
@@ -133,44 +132,11 @@ namespace AddinExpress.MSO
             {
                 throw new ArgumentException("A ProgId is required.", nameof(CTPAxID));
             }
-            var type = FindByProgId(CTPAxID);
+            var type = ProgIds.Find(CTPAxID, typeof(object));
             var content = type == null ? null : Activator.CreateInstance(type);
             // Type.Missing stands for "the active window".
             var window = CTPParentWindow == Type.Missing ? null : CTPParentWindow;
             return new CustomTaskPane(CTPTitle, content, window);
-        }
-
-        private static Type FindByProgId(string progId)
-        {
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                if (assembly.IsDynamic)
-                {
-                    continue;
-                }
-                Type[] types;
-                try
-                {
-                    types = assembly.GetExportedTypes();
-                }
-                catch (Exception)
-                {
-                    continue;
-                }
-                foreach (var type in types)
-                {
-                    if (!type.IsClass || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
-                    {
-                        continue;
-                    }
-                    var attribute = type.GetCustomAttribute<ProgIdAttribute>(false);
-                    if (attribute != null && string.Equals(attribute.Value, progId, StringComparison.OrdinalIgnoreCase))
-                    {
-                        return type;
-                    }
-                }
-            }
-            return null;
         }
     }
 
