@@ -1,3 +1,4 @@
+// Stand-in for MvvmCross (Messenger plugin): the messenger interface as this tree calls it.
 using System;
 
 namespace MvvmCross.Plugin.Messenger
