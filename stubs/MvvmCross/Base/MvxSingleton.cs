@@ -69,7 +69,7 @@ namespace MvvmCross.Base
                 if (_instance != null)
                     return _instance;
                 var container = MvxSingleton<IMvxIoCProvider>._instance;
-                if (container != null && !ReferenceEquals(container, _instance) && container.TryResolve(out TInterface registered))
+                if (container != null && container.TryResolve(out TInterface registered))
                     return registered;
                 return null;
             }
