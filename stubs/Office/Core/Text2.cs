@@ -26,9 +26,8 @@ namespace Microsoft.Office.Core
         int Count { get; }
         Font2 Font { get; }
         ParagraphFormat2 ParagraphFormat { get; }
-        TextRange2 Paragraphs { get; }
-        TextRange2 Runs { get; }
-        TextRange2 Characters { get; }
+        // Characters is an indexed property in Office; C# callers reach it as get_Characters(start, length).
+        TextRange2 get_Characters(int Start = -1, int Length = -1);
         TextRange2 Item(object Index);
         void Select();
     }
@@ -59,6 +58,7 @@ namespace Microsoft.Office.Core
         MsoFillType Type { get; }
         MsoTriState Visible { get; set; }
         float Transparency { get; set; }
+        GradientStops GradientStops { get; }
         void Solid();
     }
 

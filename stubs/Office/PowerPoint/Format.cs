@@ -35,6 +35,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         MsoFillType Type { get; }
         MsoTriState Visible { get; set; }
         float Transparency { get; set; }
+        GradientStops GradientStops { get; }
+        float GradientAngle { get; set; }
         void Solid();
         void Background();
         void UserPicture(string PictureFile);

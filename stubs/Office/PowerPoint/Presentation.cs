@@ -31,6 +31,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         Guides Guides { get; }
         DocumentWindows Windows { get; }
         Designs Designs { get; }
+        Fonts Fonts { get; }
         MsoTriState Saved { get; set; }
         MsoTriState ReadOnly { get; }
         bool Final { get; set; }
@@ -93,7 +94,10 @@ namespace Microsoft.Office.Interop.PowerPoint
         CustomLayouts CustomLayouts { get; }
         Design Design { get; }
         Tags Tags { get; }
+        Guides Guides { get; }
+        OfficeTheme Theme { get; }
         ThemeColorScheme ThemeColorScheme { get; }
+        void Select();
         void Delete();
     }
 
@@ -112,6 +116,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface CustomLayout
     {
+        Guides Guides { get; }
         string Name { get; set; }
         Shapes Shapes { get; }
         int Index { get; }

@@ -73,6 +73,19 @@ namespace Microsoft.Office.Interop.PowerPoint
         ShapeNodes Nodes { get; }
         AnimationSettings AnimationSettings { get; }
         MsoShapeStyleIndex ShapeStyle { get; set; }
+        Adjustments Adjustments { get; }
+        ThreeDFormat ThreeD { get; }
+        GlowFormat Glow { get; }
+        SoftEdgeFormat SoftEdge { get; }
+        ReflectionFormat Reflection { get; }
+        MsoTriState Connector { get; }
+        ConnectorFormat ConnectorFormat { get; }
+        MsoTriState HasChart { get; }
+        Chart Chart { get; }
+        MsoTriState HasTable { get; }
+        Table Table { get; }
+        MsoTriState HasSmartArt { get; }
+        SmartArt SmartArt { get; }
         void PickUp();
         void Apply();
         string AlternativeText { get; set; }
@@ -133,6 +146,25 @@ namespace Microsoft.Office.Interop.PowerPoint
         GroupShapes GroupItems { get; }
         Shape ParentGroup { get; }
         MsoTriState Child { get; }
+        PictureFormat PictureFormat { get; }
+        ShadowFormat Shadow { get; }
+        TextEffectFormat TextEffect { get; }
+        ShapeNodes Nodes { get; }
+        AnimationSettings AnimationSettings { get; }
+        MsoShapeStyleIndex ShapeStyle { get; set; }
+        Adjustments Adjustments { get; }
+        ThreeDFormat ThreeD { get; }
+        GlowFormat Glow { get; }
+        SoftEdgeFormat SoftEdge { get; }
+        ReflectionFormat Reflection { get; }
+        MsoTriState Connector { get; }
+        ConnectorFormat ConnectorFormat { get; }
+        MsoTriState HasChart { get; }
+        Chart Chart { get; }
+        MsoTriState HasTable { get; }
+        Table Table { get; }
+        MsoTriState HasSmartArt { get; }
+        SmartArt SmartArt { get; }
         string AlternativeText { get; set; }
         string Title { get; set; }
         void Delete();

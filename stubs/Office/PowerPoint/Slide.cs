@@ -23,6 +23,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface _Slide
     {
+        ShapeRange Background { get; }
+        Comments Comments { get; }
+        MsoTriState DisplayMasterShapes { get; set; }
         Application Application { get; }
         object Parent { get; }
         Shapes Shapes { get; }
@@ -55,6 +58,9 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface SlideRange : IEnumerable
     {
+        ShapeRange Background { get; }
+        Comments Comments { get; }
+        MsoTriState DisplayMasterShapes { get; set; }
         int Count { get; }
         Application Application { get; }
         [IndexerName("_Default")]

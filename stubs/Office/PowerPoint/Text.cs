@@ -25,6 +25,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         int Start { get; }
         int Length { get; }
         int Count { get; }
+        int IndentLevel { get; set; }
         Font Font { get; }
         ParagraphFormat ParagraphFormat { get; }
         float BoundLeft { get; }
@@ -39,6 +40,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         TextRange InsertAfter(string NewText = "");
         TextRange InsertBefore(string NewText = "");
         TextRange Replace(string FindWhat, string ReplaceWhat, int After = 0, MsoTriState MatchCase = MsoTriState.msoFalse, MsoTriState WholeWords = MsoTriState.msoFalse);
+        TextRange Paste();
         void Select();
         void Delete();
         void Copy();

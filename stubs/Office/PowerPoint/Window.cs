@@ -92,6 +92,10 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         Application Application { get; }
         SlideShowView View { get; }
+        float Left { get; set; }
+        float Top { get; set; }
+        float Width { get; set; }
+        float Height { get; set; }
         Presentation Presentation { get; }
         int HWND { get; }
     }
@@ -113,6 +117,8 @@ namespace Microsoft.Office.Interop.PowerPoint
     public interface Sequence : IEnumerable
     {
         int Count { get; }
+        [IndexerName("_Default")]
+        Effect this[int Index] { get; }
         Effect Item(int Index);
         Effect AddEffect(Shape Shape, MsoAnimEffect effectId, MsoAnimateByLevel Level = MsoAnimateByLevel.msoAnimateLevelNone, MsoAnimTriggerType trigger = MsoAnimTriggerType.msoAnimTriggerOnPageClick, int Index = -1);
     }
@@ -130,6 +136,10 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         Shape Shape { get; set; }
         MsoAnimEffect EffectType { get; set; }
+        string DisplayName { get; }
+        MsoTriState Exit { get; set; }
+        Timing Timing { get; }
+        AnimationBehaviors Behaviors { get; }
         int Index { get; }
         void Delete();
     }
