@@ -35,6 +35,7 @@ namespace Microsoft.Office.Core
     public interface Font2
     {
         string Name { get; set; }
+        string NameAscii { get; set; }
         string NameFarEast { get; set; }
         string NameComplexScript { get; set; }
         string NameOther { get; set; }

@@ -201,7 +201,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 namespace Microsoft.Office.Interop.PowerPoint.InMemory
 {
     /// <summary>What Copy/Cut put aside for Paste: copies of shapes or of slides, or text.</summary>
-    public class Clipboard
+    internal class Clipboard
     {
         internal List<ShapeImpl> Shapes = new List<ShapeImpl>();
         internal List<SlideImpl> Slides = new List<SlideImpl>();

@@ -461,6 +461,14 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             {
                 return false;
             }
+            catch (FormatException)
+            {
+                return false;
+            }
+            catch (OverflowException)
+            {
+                return false;
+            }
         }
 
         private static XElement Load(ZipArchive zip, string part)

@@ -594,6 +594,12 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             set => _font.Name = value;
         }
 
+        public string NameAscii
+        {
+            get => _font.NameAscii;
+            set => _font.NameAscii = value;
+        }
+
         public string NameFarEast
         {
             get => _font.NameFarEast;
