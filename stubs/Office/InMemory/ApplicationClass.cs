@@ -19,6 +19,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         internal readonly List<PresentationImpl> PresentationList = new List<PresentationImpl>();
         internal readonly List<DocumentWindowImpl> WindowList = new List<DocumentWindowImpl>();
+        internal readonly List<SlideShowWindowImpl> ShowList = new List<SlideShowWindowImpl>();
         internal DocumentWindowImpl CurrentWindow;
         internal int NextUntitled = 1;
         internal readonly Clipboard Clipboard = new Clipboard();
@@ -42,7 +43,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public DocumentWindows Windows => new DocumentWindowsImpl(WindowList);
 
-        public SlideShowWindows SlideShowWindows => new SlideShowWindowsImpl();
+        public SlideShowWindows SlideShowWindows => new SlideShowWindowsImpl(ShowList);
 
         public CommandBars CommandBars => _commandBars;
 
@@ -65,6 +66,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public PpWindowState WindowState { get; set; } = PpWindowState.ppWindowNormal;
 
         public PpAlertLevel DisplayAlerts { get; set; } = PpAlertLevel.ppAlertsAll;
+
+        public MsoTriState DisplayGuides { get; set; } = MsoTriState.msoFalse;
 
         public float Left { get; set; }
 
@@ -157,6 +160,12 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal void RaiseNewSlide(SlideImpl slide) => PresentationNewSlide?.Invoke(slide);
 
         internal void RaiseShapeSize(ShapeImpl shape) => AfterShapeSizeChange?.Invoke(shape);
+
+        internal void RaiseShowBegin(SlideShowWindowImpl window) => SlideShowBegin?.Invoke(window);
+
+        internal void RaiseShowNextSlide(SlideShowWindowImpl window) => SlideShowNextSlide?.Invoke(window);
+
+        internal void RaiseShowEnd(PresentationImpl pres) => SlideShowEnd?.Invoke(pres);
 
         /// <summary>Makes a window the active one, raising WindowDeactivate for the old and WindowActivate for the new.</summary>
         internal void ActivateWindow(DocumentWindowImpl window)
@@ -717,15 +726,99 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
     public class SlideShowWindowsImpl : SlideShowWindows
     {
-        public int Count => 0;
+        private readonly List<SlideShowWindowImpl> _shows;
+
+        internal SlideShowWindowsImpl(IEnumerable<SlideShowWindowImpl> shows)
+        {
+            _shows = shows.ToList();
+        }
+
+        public int Count => _shows.Count;
 
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public SlideShowWindow this[int Index] => Item(Index);
 
-        /// <summary>The in-memory PowerPoint runs no slide shows.</summary>
-        public SlideShowWindow Item(int Index) => throw Errors.Range("SlideShowWindows.Item", Index);
+        public SlideShowWindow Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_shows, Index, w => null, "SlideShowWindows.Item");
 
-        public IEnumerator GetEnumerator() => new List<SlideShowWindow>().GetEnumerator();
+        public IEnumerator GetEnumerator() => _shows.GetEnumerator();
+    }
+
+    public class SlideShowSettingsImpl : SlideShowSettings
+    {
+        private readonly PresentationImpl _pres;
+
+        internal SlideShowSettingsImpl(PresentationImpl pres)
+        {
+            _pres = pres;
+        }
+
+        public int StartingSlide { get; set; } = 1;
+
+        public int EndingSlide { get; set; } = -1;
+
+        public MsoTriState LoopUntilStopped { get; set; } = MsoTriState.msoFalse;
+
+        /// <summary>Starts a slide show of the presentation (nothing is shown on a screen) and raises SlideShowBegin.</summary>
+        public SlideShowWindow Run()
+        {
+            if (_pres.SlideList.Count == 0)
+            {
+                throw Errors.Invalid("SlideShowSettings.Run", "The presentation has no slides.");
+            }
+            var show = new SlideShowWindowImpl(_pres, Math.Max(1, Math.Min(StartingSlide, _pres.SlideList.Count)));
+            _pres.App.ShowList.Add(show);
+            _pres.App.RaiseShowBegin(show);
+            return show;
+        }
+    }
+
+    /// <summary>A running slide show: which slide it is on, moving on, and ending it.</summary>
+    public class SlideShowWindowImpl : SlideShowWindow, SlideShowView
+    {
+        internal readonly PresentationImpl Pres;
+        private SlideImpl _slide;
+
+        internal SlideShowWindowImpl(PresentationImpl pres, int index)
+        {
+            Pres = pres;
+            _slide = pres.SlideList[index - 1];
+            Width = pres.SlideWidth;
+            Height = pres.SlideHeight;
+        }
+
+        public Application Application => Pres.App;
+
+        public SlideShowView View => this;
+
+        public Presentation Presentation => Pres;
+
+        public int HWND => 0;
+
+        public float Left { get; set; }
+
+        public float Top { get; set; }
+
+        public float Width { get; set; }
+
+        public float Height { get; set; }
+
+        public Slide Slide => _slide;
+
+        public int CurrentShowPosition => _slide.SlideIndex;
+
+        public void Exit()
+        {
+            if (Pres.App.ShowList.Remove(this))
+            {
+                Pres.App.RaiseShowEnd(Pres);
+            }
+        }
+
+        public void GotoSlide(int Index, MsoTriState ResetSlide = MsoTriState.msoTrue)
+        {
+            _slide = (SlideImpl)Pres.Slides.Item(Index);
+            Pres.App.RaiseShowNextSlide(this);
+        }
     }
 
     /// <summary>

@@ -706,6 +706,18 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public float BevelBottomDepth { get; set; }
 
+        public float RotationX { get; set; }
+
+        public float RotationY { get; set; }
+
+        public float RotationZ { get; set; }
+
+        public float FieldOfView { get; set; }
+
+        public float LightAngle { get; set; }
+
+        public float Z { get; set; }
+
         public ColorFormat ExtrusionColor { get; } = new ColorFormatImpl();
 
         public ColorFormat ContourColor { get; } = new ColorFormatImpl();

@@ -108,6 +108,10 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 default:
                     throw Errors.Invalid("Presentation.SaveAs", "The in-memory PowerPoint saves Open XML presentations (.pptx) only, not " + format + ".");
             }
+            if (!string.IsNullOrEmpty(pres.Password))
+            {
+                throw Errors.Invalid("Presentation.SaveAs", "The in-memory PowerPoint cannot write password-protected (encrypted) files.");
+            }
             var dir = Path.GetDirectoryName(path);
             if (!string.IsNullOrEmpty(dir))
             {

@@ -74,6 +74,24 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public bool Final { get; set; }
 
+        /// <summary>Kept with the presentation; saving then fails, as the in-memory PowerPoint cannot write encrypted files.</summary>
+        public string Password { get; set; } = string.Empty;
+
+        public ExtraColors ExtraColors { get; } = new ExtraColorsImpl();
+
+        public SlideShowSettings SlideShowSettings => new SlideShowSettingsImpl(this);
+
+        public SlideShowWindow SlideShowWindow =>
+            App.ShowList.FirstOrDefault(s => s.Pres == this) ?? throw Errors.Invalid("Presentation.SlideShowWindow", "The presentation is not running a slide show.");
+
+        public PpMediaTaskStatus CreateVideoStatus { get; private set; } = PpMediaTaskStatus.ppMediaTaskStatusNone;
+
+        /// <summary>Rendering video takes PowerPoint itself: the task is reported failed at once.</summary>
+        public void CreateVideo(string FileName, bool UseTimingsAndNarrations = true, int DefaultSlideDuration = 5, int VertResolution = 720, int FramesPerSecond = 30, int Quality = 85)
+        {
+            CreateVideoStatus = PpMediaTaskStatus.ppMediaTaskStatusFailed;
+        }
+
         public DocumentWindow NewWindow()
         {
             var window = new DocumentWindowImpl(App, this);
@@ -152,6 +170,31 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         internal float SlideWidth => PageSetupImpl.SlideWidth;
 
         internal float SlideHeight => PageSetupImpl.SlideHeight;
+    }
+
+    public class ExtraColorsImpl : ExtraColors
+    {
+        private readonly List<int> _colors = new List<int>();
+
+        public int Count => _colors.Count;
+
+        [System.Runtime.CompilerServices.IndexerName("_Default")]
+        public int this[int Index] => Item(Index);
+
+        public int Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_colors, Index, c => null, "ExtraColors.Item");
+
+        /// <summary>Adds a colour unless it is there already.</summary>
+        public void Add(int Type)
+        {
+            if (!_colors.Contains(Type))
+            {
+                _colors.Add(Type);
+            }
+        }
+
+        public void Clear() => _colors.Clear();
+
+        public IEnumerator GetEnumerator() => _colors.ToList().GetEnumerator();
     }
 
     public class PageSetupImpl : PageSetup

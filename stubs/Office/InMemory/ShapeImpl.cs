@@ -164,6 +164,27 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             return Add(shape);
         }
 
+        /// <summary>
+        /// Adds a sound or video file. PowerPoint sizes it from the media; the in-memory PowerPoint
+        /// cannot read media, so without a size it uses a 4:3 frame a third of the slide wide.
+        /// </summary>
+        public Shape AddMediaObject2(string FileName, MsoTriState LinkToFile = MsoTriState.msoFalse, MsoTriState SaveWithDocument = MsoTriState.msoTrue, float Left = 0, float Top = 0, float Width = -1, float Height = -1)
+        {
+            if (string.IsNullOrEmpty(FileName) || !System.IO.File.Exists(FileName))
+            {
+                throw Errors.Invalid("Shapes.AddMediaObject2", "The specified file wasn't found.");
+            }
+            var width = Width > 0 ? Width : Height > 0 ? Height * 4 / 3 : Pres.SlideWidth / 3;
+            var height = Height > 0 ? Height : width * 3 / 4;
+            var shape = New("Media", MsoShapeType.msoMedia, MsoAutoShapeType.msoShapeRectangle, Left, Top, width, height);
+            shape.PicturePath = System.IO.Path.GetFullPath(FileName);
+            shape.FillImpl.Visible = MsoTriState.msoFalse;
+            shape.LineImpl.Visible = MsoTriState.msoFalse;
+            return Add(shape);
+        }
+
+        public FreeformBuilder BuildFreeform(MsoEditingType EditingType, float X1, float Y1) => new FreeformBuilderImpl(this, EditingType, X1, Y1);
+
         internal ShapeImpl AddPlaceholder(PpPlaceholderType type, string baseName, float left, float top, float width, float height, bool hasText)
         {
             var shape = New(baseName, MsoShapeType.msoPlaceholder, MsoAutoShapeType.msoShapeRectangle, left, top, width, height);
@@ -232,6 +253,40 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public Placeholders Placeholders => new PlaceholdersImpl(List.Where(s => s.PlaceholderType != null).ToList());
 
         public IEnumerator GetEnumerator() => List.ToList().GetEnumerator();
+    }
+
+    /// <summary>Collects the nodes of a freeform; ConvertToShape adds it, sized to its points.</summary>
+    public class FreeformBuilderImpl : FreeformBuilder
+    {
+        private readonly ShapesImpl _shapes;
+        private readonly List<(MsoSegmentType Segment, MsoEditingType Editing, float[] Points)> _nodes = new List<(MsoSegmentType, MsoEditingType, float[])>();
+
+        internal FreeformBuilderImpl(ShapesImpl shapes, MsoEditingType editing, float x, float y)
+        {
+            _shapes = shapes;
+            _nodes.Add((MsoSegmentType.msoSegmentLine, editing, new[] { x, y }));
+        }
+
+        public void AddNodes(MsoSegmentType SegmentType, MsoEditingType EditingType, float X1, float Y1, float X2 = 0, float Y2 = 0, float X3 = 0, float Y3 = 0)
+        {
+            var curveWithControls = SegmentType == MsoSegmentType.msoSegmentCurve && EditingType == MsoEditingType.msoEditingCorner;
+            _nodes.Add((SegmentType, EditingType, curveWithControls ? new[] { X1, Y1, X2, Y2, X3, Y3 } : new[] { X1, Y1 }));
+        }
+
+        public Shape ConvertToShape()
+        {
+            var xs = _nodes.SelectMany(n => n.Points.Where((v, i) => i % 2 == 0)).ToList();
+            var ys = _nodes.SelectMany(n => n.Points.Where((v, i) => i % 2 == 1)).ToList();
+            var shape = _shapes.New("Freeform", MsoShapeType.msoFreeform, MsoAutoShapeType.msoShapeNotPrimitive, xs.Min(), ys.Min(), xs.Max() - xs.Min(), ys.Max() - ys.Min());
+            shape.FillImpl.SetSolid(_shapes.Pres.Theme.Colors.Slots[4].RGB);
+            shape.LineImpl.ForeColorImpl.RGB = Rgb.FromHex("2F528F");
+            foreach (var node in _nodes)
+            {
+                var p = node.Points;
+                shape.NodesImpl.Insert(shape.NodesImpl.Count, node.Segment, node.Editing, p[0], p[1], p.Length > 2 ? p[2] : 0, p.Length > 3 ? p[3] : 0, p.Length > 4 ? p[4] : 0, p.Length > 5 ? p[5] : 0);
+            }
+            return _shapes.Add(shape);
+        }
     }
 
     public class PlaceholdersImpl : Placeholders

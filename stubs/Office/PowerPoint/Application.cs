@@ -68,6 +68,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         MsoTriState Active { get; }
         PpWindowState WindowState { get; set; }
         PpAlertLevel DisplayAlerts { get; set; }
+        MsoTriState DisplayGuides { get; set; }
         float Left { get; set; }
         float Top { get; set; }
         float Width { get; set; }

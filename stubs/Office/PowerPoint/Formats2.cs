@@ -16,6 +16,12 @@ namespace Microsoft.Office.Interop.PowerPoint
         float BevelTopDepth { get; set; }
         float BevelBottomInset { get; set; }
         float BevelBottomDepth { get; set; }
+        float RotationX { get; set; }
+        float RotationY { get; set; }
+        float RotationZ { get; set; }
+        float FieldOfView { get; set; }
+        float LightAngle { get; set; }
+        float Z { get; set; }
         ColorFormat ExtrusionColor { get; }
         ColorFormat ContourColor { get; }
     }

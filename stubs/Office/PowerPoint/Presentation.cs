@@ -35,6 +35,12 @@ namespace Microsoft.Office.Interop.PowerPoint
         MsoTriState Saved { get; set; }
         MsoTriState ReadOnly { get; }
         bool Final { get; set; }
+        string Password { get; set; }
+        ExtraColors ExtraColors { get; }
+        SlideShowSettings SlideShowSettings { get; }
+        SlideShowWindow SlideShowWindow { get; }
+        PpMediaTaskStatus CreateVideoStatus { get; }
+        void CreateVideo(string FileName, bool UseTimingsAndNarrations = true, int DefaultSlideDuration = 5, int VertResolution = 720, int FramesPerSecond = 30, int Quality = 85);
         DocumentWindow NewWindow();
         void Close();
         void Save();
@@ -46,6 +52,24 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface Presentation : _Presentation
     {
+    }
+
+    public interface ExtraColors : IEnumerable
+    {
+        int Count { get; }
+        [IndexerName("_Default")]
+        int this[int Index] { get; }
+        int Item(int Index);
+        void Add(int Type);
+        void Clear();
+    }
+
+    public interface SlideShowSettings
+    {
+        int StartingSlide { get; set; }
+        int EndingSlide { get; set; }
+        MsoTriState LoopUntilStopped { get; set; }
+        SlideShowWindow Run();
     }
 
     public interface PageSetup

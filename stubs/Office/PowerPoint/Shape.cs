@@ -19,9 +19,17 @@ namespace Microsoft.Office.Interop.PowerPoint
         Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height);
         Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width = -1, float Height = -1);
         Shape AddLine(float BeginX, float BeginY, float EndX, float EndY);
+        Shape AddMediaObject2(string FileName, MsoTriState LinkToFile = MsoTriState.msoFalse, MsoTriState SaveWithDocument = MsoTriState.msoTrue, float Left = 0, float Top = 0, float Width = -1, float Height = -1);
+        FreeformBuilder BuildFreeform(MsoEditingType EditingType, float X1, float Y1);
         ShapeRange Paste();
         ShapeRange PasteSpecial(PpPasteDataType DataType = PpPasteDataType.ppPasteDefault, MsoTriState DisplayAsIcon = MsoTriState.msoFalse, string IconFileName = "", int IconIndex = 0, string IconLabel = "", MsoTriState Link = MsoTriState.msoFalse);
         Placeholders Placeholders { get; }
+    }
+
+    public interface FreeformBuilder
+    {
+        void AddNodes(MsoSegmentType SegmentType, MsoEditingType EditingType, float X1, float Y1, float X2 = 0, float Y2 = 0, float X3 = 0, float Y3 = 0);
+        Shape ConvertToShape();
     }
 
     public interface Placeholders : IEnumerable
