@@ -617,7 +617,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             var preset = (string)spPr?.Element(A + "prstGeom")?.Attribute("prst");
             var autoShape = Presets.FirstOrDefault(p => p.Value == preset).Key;
             var shape = new ShapeImpl(owner, (int?)cNvPr?.Attribute("id") ?? owner.AllocId(), (string)cNvPr?.Attribute("name") ?? string.Empty, type,
-                autoShape == 0 ? MsoAutoShapeType.msoShapeRectangle : autoShape, Pt(off?.Attribute("x")), Pt(off?.Attribute("y")), Pt(ext?.Attribute("cx")), Pt(ext?.Attribute("cy")))
+                local == "cxnSp" || local == "grpSp" ? MsoAutoShapeType.msoShapeMixed : autoShape == 0 ? MsoAutoShapeType.msoShapeRectangle : autoShape, Pt(off?.Attribute("x")), Pt(off?.Attribute("y")), Pt(ext?.Attribute("cx")), Pt(ext?.Attribute("cy")))
             {
                 AlternativeText = (string)cNvPr?.Attribute("descr") ?? string.Empty,
                 Title = (string)cNvPr?.Attribute("title") ?? string.Empty,

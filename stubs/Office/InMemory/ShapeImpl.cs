@@ -463,7 +463,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public MsoAutoShapeType AutoShapeType
         {
-            get => ShapeType == MsoShapeType.msoAutoShape || ShapeType == MsoShapeType.msoTextBox || ShapeType == MsoShapeType.msoPlaceholder ? AutoShape : MsoAutoShapeType.msoShapeNotPrimitive;
+            get => AutoShape;
             set => AutoShape = value;
         }
 
