@@ -67,7 +67,7 @@ namespace Microsoft.Office.Core
     {
         int RGB { get; set; }
         MsoColorType Type { get; }
-        int ObjectThemeColor { get; set; }
+        MsoThemeColorIndex ObjectThemeColor { get; set; }
         float TintAndShade { get; set; }
         float Brightness { get; set; }
     }

@@ -58,12 +58,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public float Brightness { get; set; }
 
-        int Microsoft.Office.Core.ColorFormat.ObjectThemeColor
-        {
-            get => (int)ObjectThemeColor;
-            set => ObjectThemeColor = (MsoThemeColorIndex)value;
-        }
-
         internal void CopyTo(ColorFormatImpl other)
         {
             other._rgb = _rgb;
