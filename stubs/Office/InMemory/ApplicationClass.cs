@@ -606,7 +606,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                         return new SlideRangeImpl(_window.Pres, Slides);
                     case PpSelectionType.ppSelectionShapes:
                     case PpSelectionType.ppSelectionText:
-                        var slide = Shapes[0].Slide ?? _window.CurrentSlide;
+                        var slide = Shapes[0].Slide ?? _window.CurrentSlide ?? throw Errors.Invalid("Selection.SlideRange", "Nothing appropriate is currently selected.");
                         return new SlideRangeImpl(_window.Pres, new[] { slide });
                     default:
                         throw Errors.Invalid("Selection.SlideRange", "Nothing appropriate is currently selected.");

@@ -130,7 +130,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             {
                 return;
             }
-            var full = System.IO.Path.GetFullPath(FileName);
+            var full = WithExtension(FileName);
             PptxFile.Write(this, full, FileFormat);
             _fullName = full;
             _name = System.IO.Path.GetFileName(full);
@@ -142,7 +142,14 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public void SaveCopyAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoTriStateMixed)
         {
-            PptxFile.Write(this, System.IO.Path.GetFullPath(FileName), FileFormat);
+            PptxFile.Write(this, WithExtension(FileName), FileFormat);
+        }
+
+        /// <summary>A file name without an extension gets ".pptx", as PowerPoint adds it.</summary>
+        private static string WithExtension(string fileName)
+        {
+            var full = System.IO.Path.GetFullPath(fileName);
+            return System.IO.Path.HasExtension(full) ? full : full + ".pptx";
         }
 
         /// <summary>Exports every slide as an image into the folder Path (Slide1.PNG, Slide2.PNG, ...).</summary>
