@@ -20,6 +20,18 @@ namespace MahApps.Metro.Controls
         public static readonly DependencyProperty MetroDialogOptionsProperty =
             DependencyProperty.Register(nameof(MetroDialogOptions), typeof(MetroDialogSettings), typeof(MetroWindow), new PropertyMetadata(null));
 
+        public static readonly DependencyProperty ShowTitleBarProperty =
+            DependencyProperty.Register(nameof(ShowTitleBar), typeof(bool), typeof(MetroWindow), new PropertyMetadata(true));
+
+        public static readonly DependencyProperty TitleBarHeightProperty =
+            DependencyProperty.Register(nameof(TitleBarHeight), typeof(int), typeof(MetroWindow), new PropertyMetadata(30));
+
+        public static readonly DependencyProperty ShowMinButtonProperty =
+            DependencyProperty.Register(nameof(ShowMinButton), typeof(bool), typeof(MetroWindow), new PropertyMetadata(true));
+
+        public static readonly DependencyProperty ShowMaxRestoreButtonProperty =
+            DependencyProperty.Register(nameof(ShowMaxRestoreButton), typeof(bool), typeof(MetroWindow), new PropertyMetadata(true));
+
         public MetroWindow()
         {
             SetCurrentValue(MetroDialogOptionsProperty, new MetroDialogSettings());
@@ -51,6 +63,34 @@ namespace MahApps.Metro.Controls
         {
             get => (MetroDialogSettings)GetValue(MetroDialogOptionsProperty);
             set => SetValue(MetroDialogOptionsProperty, value);
+        }
+
+        /// <summary>Whether the title bar is shown; the plain window keeps it only.</summary>
+        public bool ShowTitleBar
+        {
+            get => (bool)GetValue(ShowTitleBarProperty);
+            set => SetValue(ShowTitleBarProperty, value);
+        }
+
+        /// <summary>Height of the title bar; the plain window keeps it only.</summary>
+        public int TitleBarHeight
+        {
+            get => (int)GetValue(TitleBarHeightProperty);
+            set => SetValue(TitleBarHeightProperty, value);
+        }
+
+        /// <summary>Whether the minimize button is shown; the plain window keeps it only.</summary>
+        public bool ShowMinButton
+        {
+            get => (bool)GetValue(ShowMinButtonProperty);
+            set => SetValue(ShowMinButtonProperty, value);
+        }
+
+        /// <summary>Whether the maximize/restore button is shown; the plain window keeps it only.</summary>
+        public bool ShowMaxRestoreButton
+        {
+            get => (bool)GetValue(ShowMaxRestoreButtonProperty);
+            set => SetValue(ShowMaxRestoreButtonProperty, value);
         }
     }
 }
