@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
-using garriTra.Logger;
 
 namespace garriTra.Helpers.RibbonHelper
 {
