@@ -14,6 +14,17 @@ namespace ColorSpaces.Converters
         }
 
         /// <summary>
+        /// Like <see cref="ToBrush"/>, but frozen, so the brush can be shared across threads and
+        /// costs no change tracking.
+        /// </summary>
+        public static SolidColorBrush CreateFrozenBrush(this IRgb rgb)
+        {
+            var brush = rgb.ToBrush();
+            brush.Freeze();
+            return brush;
+        }
+
+        /// <summary>
         /// Reads only R, G and B, so any transparency on the brush is dropped.
         /// </summary>
         public static IRgb ToRgb(this SolidColorBrush brush)
