@@ -1,4 +1,3 @@
-using GeometryUtils;
 using System;
 using System.Windows;
 using Microsoft.Office.Interop.PowerPoint;

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Net;
 using Microsoft.Win32;
 using MvvmCross;
-using MvvmCross.Logging;
+using Microsoft.Extensions.Logging;
 
 namespace garriTra.Helpers.WebHelper
 {
@@ -44,7 +44,7 @@ namespace garriTra.Helpers.WebHelper
             catch (Exception e)
             {
                 // Other failures are logged and never rethrown.
-                Mvx.IoCProvider.Resolve<IMvxLog>().Error(e, "cannot open url");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, "cannot open url");
             }
         }
         

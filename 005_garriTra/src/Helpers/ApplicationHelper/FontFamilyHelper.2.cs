@@ -1,7 +1,7 @@
 using Microsoft.Win32;
 
 using MvvmCross;
-using MvvmCross.Logging;
+using Microsoft.Extensions.Logging;
 using garriTra.Helpers.TextHelper;
 
 using System;
@@ -109,7 +109,7 @@ namespace garriTra.Helpers.ApplicationHelper
                 }
                 catch (Exception ex)
                 {
-                    Mvx.IoCProvider.Resolve<MvvmCross.Logging.IMvxLog>().Error(ex, $"fail to get font from registry: {name}");
+                    Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"fail to get font from registry: {name}");
                 }
             }
         }
@@ -148,7 +148,7 @@ namespace garriTra.Helpers.ApplicationHelper
                         }
                         catch (Exception ex)
                         {
-                            Mvx.IoCProvider.Resolve<MvvmCross.Logging.IMvxLog>().Error(ex, $"fail to get font from file: {file}");
+                            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"fail to get font from file: {file}");
                         }
                     }
                 }
