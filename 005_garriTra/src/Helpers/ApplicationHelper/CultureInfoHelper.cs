@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Interop.PowerPoint;
 
 namespace garriTra.Helpers.ApplicationHelper
@@ -29,7 +30,7 @@ namespace garriTra.Helpers.ApplicationHelper
             }
             catch (Exception ex)
             {
-                DIHelper.ResolveService<ILogger>().LogError(ex, "CultureInfoHelper: GetCultureInfo");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "CultureInfoHelper: GetCultureInfo");
                 // Any interop failure also falls back to the current culture, so callers always
                 // get a culture and never null.
                 return CultureInfo.CurrentCulture;

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Interop.PowerPoint;
 
 namespace garriTra.Helpers.ApplicationHelper
@@ -43,7 +44,7 @@ namespace garriTra.Helpers.ApplicationHelper
             }
             catch (Exception ex)
             {
-                DIHelper.ResolveService<ILogger>().LogError(ex,"DocumentWindowHelper: TryActiveWindow");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex,"DocumentWindowHelper: TryActiveWindow");
             }
         }
     }

@@ -4,15 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using lorneRix.WPF.Models;
-using garriTra.Commands.Operations;
-using garriTra.Commands.Presentation;
-using garriTra.Commands.Workbench.ProjectManager;
-using garriTra.Models.lorneRix.Presentation;
-using garriTra.Services;
-using garriTra.Services.HelpLogger;
 using File = System.IO.File;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using PowerPointApplication = Microsoft.Office.Interop.PowerPoint.Application;
@@ -43,7 +37,7 @@ namespace garriTra.Helpers.ApplicationHelper
             }
             catch (Exception ex)
             {
-                lorneRixIoCServices.Instance.Resolve<ILogger>().Error(ex, $"TryGetActivePresentation failed.");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"TryGetActivePresentation failed.");
                 return null;
             }
         }
@@ -158,7 +152,7 @@ namespace garriTra.Helpers.ApplicationHelper
             // 创建保存对话框。Create a save file dialog.
             var sfd = new SaveFileDialog
             {
-                Filter = Configurations.DefaultOfficeFileFilter, // 设置文件筛选器。 Set file filter.
+                Filter = Properties.Resources.PresentationFileFilter, // 设置文件筛选器。 Set file filter.
                 FilterIndex = 1, // 默认选中的筛选器索引 Default filter index selected
                 InitialDirectory = folder, // 设置初始目录。 Set initial directory.
                 FileName = fileName // 设置默认文件名 Set default file name
@@ -207,7 +201,7 @@ namespace garriTra.Helpers.ApplicationHelper
                     // and later saves go there.
                     var sfd = new SaveFileDialog
                     {
-                        Filter = Configurations.DefaultOfficeFileFilter, // 设置文件筛选器
+                        Filter = Properties.Resources.PresentationFileFilter, // 设置文件筛选器
                         FilterIndex = 1, // 默认选中的筛选器索引 Default filter index selected
                         InitialDirectory = folder, // 设置初始目录
                         FileName = fileName // 设置默认文件名 Set default file name
@@ -274,7 +268,7 @@ namespace garriTra.Helpers.ApplicationHelper
         {
             // 创建临时文件路径
             var tempFile =
-                Path.Combine(Configurations.AppBaseDataCachePath, $"icodeofficeonPowerPoint{Guid.NewGuid()}.pptx");
+                Path.Combine(Core.ProductPaths.GetTempFolder(), $"icodeofficeonPowerPoint{Guid.NewGuid()}.pptx");
             // 保存副本
             presentation.SaveCopyAs(tempFile, PpSaveAsFileType.ppSaveAsOpenXMLPresentation, MsoTriState.msoFalse);
             // Each call writes a new GUID-named file in the cache folder; nothing here deletes it,
@@ -312,8 +306,8 @@ namespace garriTra.Helpers.ApplicationHelper
             {
                 // Logged only; unsaved changes are discarded on success because Saved was forced
                 // true before Close.
-                lorneRixIoCServices.Instance.Resolve<ILogger>()
-                    .Error(e, $"TryClose failed.");
+                Mvx.IoCProvider.Resolve<ILogger>()
+                    .LogError(e, $"TryClose failed.");
             }
         }
     }

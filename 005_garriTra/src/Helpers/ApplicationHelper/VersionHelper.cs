@@ -1,9 +1,8 @@
 using System.Diagnostics;
 using AddinExpress.MSO;
 using System.Linq;
-using garriTra.Services;
-using garriTra.Services.HelpLogger;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Interop.PowerPoint;
 
 namespace garriTra.Helpers.ApplicationHelper
@@ -58,7 +57,7 @@ namespace garriTra.Helpers.ApplicationHelper
             catch (System.Exception ex)
             {
                 // A failed WPS check falls through to numeric parsing rather than aborting.
-                lorneRixIoCServices.Instance.Resolve<ILogger>().Error(ex, $"Check Wps Version Failed.");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"Check Wps Version Failed.");
             }
 
             // 执行常规 Office 版本检查，最好都封装在try 语句块中。
@@ -103,7 +102,7 @@ namespace garriTra.Helpers.ApplicationHelper
             }
             catch (System.Exception ex)
             {
-                lorneRixIoCServices.Instance.Resolve<ILogger>().Error(ex, $"Get Version Failed.");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"Get Version Failed.");
             }
 
             // Parse failure, for example text that is not a decimal number, leaves the cache

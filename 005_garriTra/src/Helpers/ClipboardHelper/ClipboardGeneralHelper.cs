@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using System;
 using System.Reflection;
 using System.Windows.Forms;
@@ -118,7 +119,7 @@ namespace garriTra.Helpers.ClipboardHelper
                 }
                 catch(Exception ex)
                 {
-                    DIHelper.ResolveService<ILogger>().LogError(ex, "Clipboard: The data is not available at this time, please try again.");
+                    Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "Clipboard: The data is not available at this time, please try again.");
                 }
             }
         }

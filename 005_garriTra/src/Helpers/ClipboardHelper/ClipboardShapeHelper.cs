@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.IO;
@@ -32,7 +33,7 @@ namespace garriTra.Helpers.ClipboardHelper
             {
                 // Failures are only logged, so the clipboard may still hold old or empty data
                 // afterwards.
-                DIHelper.ResolveService<ILogger>().LogError(ex, "ClipboardShape: TryCopy");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "ClipboardShape: TryCopy");
             }
         }
 
@@ -50,7 +51,7 @@ namespace garriTra.Helpers.ClipboardHelper
             }
             catch (Exception ex)
             {
-                DIHelper.ResolveService<ILogger>().LogError(ex, "ClipboardShape: TryCopy");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "ClipboardShape: TryCopy");
             }
         }
 
@@ -142,7 +143,7 @@ namespace garriTra.Helpers.ClipboardHelper
             }
             catch (Exception ex)
             {
-                DIHelper.ResolveService<ILogger>().LogError(ex,"ClipboardShapeManage: Paste");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex,"ClipboardShapeManage: Paste");
                 // The stored data object is wrapped under the shape format and written back, then
                 // the paste is retried once. A second failure propagates to the caller.
                 ClipboardGeneralHelper.SetClipboardData(ClipboardGeneralHelper.ShapeDataFormat, _dataObject);

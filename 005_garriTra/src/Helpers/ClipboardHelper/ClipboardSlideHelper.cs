@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.IO;
@@ -29,7 +30,7 @@ namespace garriTra.Helpers.ClipboardHelper
             }
             catch(Exception ex)
             {
-                DIHelper.ResolveService<ILogger>().LogError(ex, "ClipboardSlideHelper: TryCopy");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "ClipboardSlideHelper: TryCopy");
             }
         }
 

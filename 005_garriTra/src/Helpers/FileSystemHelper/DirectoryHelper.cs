@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 
 namespace garriTra.Helpers.FileSystemHelper
 {
@@ -23,7 +24,7 @@ namespace garriTra.Helpers.FileSystemHelper
         public static string CreateTempDirectory(string directoryName = null)
         {
             var temporaryFilePath = Path.GetTempPath()
-                                    + (directoryName ?? string.Empty) + RandomHelper.GetRandomString(10);
+                                    + (directoryName ?? string.Empty) + TextHelper.StringHelper.RandomString(10);
             Directory.CreateDirectory(temporaryFilePath);
             return temporaryFilePath;
         }
@@ -49,7 +50,7 @@ namespace garriTra.Helpers.FileSystemHelper
             }
             catch (Exception ex)
             {
-                IoC.Application.Resolve<ILogger>().LogError(ex, $@"{nameof(DeleteDirectory)}", Array.Empty<object>());
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $@"{nameof(DeleteDirectory)}", Array.Empty<object>());
             }
         }
 

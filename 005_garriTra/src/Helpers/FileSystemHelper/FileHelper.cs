@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 
 namespace garriTra.Helpers.FileSystemHelper
 {
@@ -18,7 +19,7 @@ namespace garriTra.Helpers.FileSystemHelper
             }
             catch (Exception ex)
             {
-                IoC.Application.Resolve<ILogger>().LogError(ex, $"{nameof(TryDeleteFile)}: {filePath}", Array.Empty<object>());
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"{nameof(TryDeleteFile)}: {filePath}", Array.Empty<object>());
             }
         }
 
@@ -39,7 +40,7 @@ namespace garriTra.Helpers.FileSystemHelper
             }
             catch (Exception ex)
             {
-                IoC.Application.Resolve<ILogger>().LogError(ex, $"{nameof(TryMoveFile)}: {sourceFileName} to {destFileName}", Array.Empty<object>());
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"{nameof(TryMoveFile)}: {sourceFileName} to {destFileName}", Array.Empty<object>());
             }
         }
 
@@ -99,7 +100,7 @@ namespace garriTra.Helpers.FileSystemHelper
             catch (Exception)
             {
                 var directoryName = Path.GetDirectoryName(filePath);
-                var random = RandomHelper.GetRandomString(10);
+                var random = TextHelper.StringHelper.RandomString(10);
                 var fileName = Path.GetFileNameWithoutExtension(filePath);
                 var extension = Path.GetExtension(filePath);
                 var duplicatedFileName = $"{fileName}_{random}{extension}";

@@ -59,7 +59,7 @@ namespace garriTra.Helpers.ImageHelper
 
                 // The temp file gets the format's extension because CompressFile gives its output
                 // file that same extension.
-                var filePath = FileUtilitites.GetTempFilePath(ext);
+                var filePath = FileSystemHelper.FileHelper.GetRandomFilePath(ext);
 
                 oldImage.Save(filePath, formate);
                 // CompressFile deletes this file in its finally block, so the Delete below runs on
@@ -78,7 +78,7 @@ namespace garriTra.Helpers.ImageHelper
         {
             var extension = Path.GetExtension(filePath);
             var srcFile = filePath;
-            var destFile = FileUtilitites.GetTempFilePath(extension);
+            var destFile = FileSystemHelper.FileHelper.GetRandomFilePath(extension);
 
             try
             {
@@ -125,7 +125,7 @@ namespace garriTra.Helpers.ImageHelper
         /// </summary>
         public static void CompressThumbnail(string srcFile, string destFile, int width, int height, Stretch stretch, int quality = 80)
         {
-            var tempFile = FileUtilitites.GetTempFilePath(Path.GetExtension(srcFile));
+            var tempFile = FileSystemHelper.FileHelper.GetRandomFilePath(Path.GetExtension(srcFile));
 
             try
             {
@@ -191,7 +191,7 @@ namespace garriTra.Helpers.ImageHelper
             // Leftover output is removed first so a stale file cannot pass for a result.
             File.Delete(dstFilePath);
             if (withJpegOptim)
-                FileUtilitites.MakeCopy(srcFilePath, dstFilePath);
+                File.Copy(srcFilePath, dstFilePath, true);
 
             var workingDirectory = Path.GetDirectoryName(srcFilePath);
             var startInfo = new ProcessStartInfo(app, arguments)
@@ -218,7 +218,7 @@ namespace garriTra.Helpers.ImageHelper
             if (File.Exists(dstFilePath))
                 File.Delete(dstFilePath);
 
-            FileUtilitites.MakeCopy(srcFilePath, dstFilePath);
+            File.Copy(srcFilePath, dstFilePath, true);
             return false;
         }
     }

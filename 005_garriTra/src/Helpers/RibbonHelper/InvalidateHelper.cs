@@ -1,6 +1,7 @@
 using System;
 using garriTra.Helpers.ComHelper;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 
 namespace garriTra.Helpers.RibbonHelper;
 
@@ -21,7 +22,7 @@ public static class InvalidateHelper {
                 ribbon?.Invalidate();
             }
             catch (Exception ex) {
-                DependencyHelper.CurrentServiceProvider.Resolve<ILogger>().LogError(ex, "刷新Ribbon时发生错误");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "刷新Ribbon时发生错误");
             }
         }
     }
@@ -34,7 +35,7 @@ public static class InvalidateHelper {
                 ribbon?.InvalidateControl(controlId);
             }
             catch (Exception ex) {
-                DependencyHelper.CurrentServiceProvider.Resolve<ILogger>()
+                Mvx.IoCProvider.Resolve<ILogger>()
                     .LogError(ex, "刷新Ribbon控件{controlId}时发生错误", controlId);
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using garriTra.Helpers.ComHelper;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Interop.PowerPoint;
 using Vanara.Extensions.Reflection;
 
@@ -43,7 +44,7 @@ public static class SlideHelper {
             }
         }
         catch (Exception ex) {
-            DependencyHelper.CurrentServiceProvider.Resolve<ILogger>().LogError(ex, "选中幻灯片时出现错误");
+            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "选中幻灯片时出现错误");
         }
     }
 
@@ -52,7 +53,7 @@ public static class SlideHelper {
             return selection.SlideRange;
         }
         catch (Exception ex) {
-            DependencyHelper.CurrentServiceProvider.Resolve<ILogger>().LogError(ex, "获取选中幻灯片时出现错误");
+            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "获取选中幻灯片时出现错误");
             return null;
         }
     }
@@ -70,7 +71,7 @@ public static class SlideHelper {
             };
         }
         catch (Exception ex) {
-            DependencyHelper.CurrentServiceProvider.Resolve<ILogger>().LogError(ex, "获取视图幻灯片时出现错误");
+            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "获取视图幻灯片时出现错误");
             return null;
         }
     }

@@ -92,7 +92,7 @@ namespace garriTra.Helpers.ShapesHelper
       {
         if (dataObject == null)
           return;
-        using (MemoryStream clipboardStream = ClipboardXmlHelper.UngroupShape(dataObject, (Action<OpenXmlCompositeElement>) (canvas =>
+        using (MemoryStream clipboardStream = ShapeHelper.ReplaceDrawingStream(dataObject, (Action<OpenXmlCompositeElement>) (canvas =>
         {
           DocumentFormat.OpenXml.Drawing.Shape firstChild1 = canvas.GetFirstChild<DocumentFormat.OpenXml.Drawing.Shape>();
           ShapeProperties shapeProperties = firstChild1.ShapeProperties;

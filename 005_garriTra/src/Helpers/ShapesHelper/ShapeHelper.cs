@@ -43,7 +43,7 @@ namespace garriTra.Helpers.ShapesHelper
             using var stream = new MemoryStream(Properties.Resources.lorneRixShapesHelper);
             using var convertedStream = BuildShapeStream(stream, shapeXml);
             // Paste reads from the system clipboard, so the package must be put there first.
-            System.Windows.Forms.Clipboard.SetData(WindowsClipboard.PowerPointShape, convertedStream);
+            System.Windows.Forms.Clipboard.SetData(ClipboardHelper.ClipboardGeneralHelper.ShapeDataFormat, convertedStream);
             var shapes = slide.GetPropertyValue<PPT.Shapes>("Shapes");
             if (shapes == null) return null;
             var pasteShape = shapes.Paste();
@@ -79,7 +79,7 @@ namespace garriTra.Helpers.ShapesHelper
                     // A 15-character random prefix makes each name unique, so each pasted shape
                     // can be matched back to its original by name. Line 151 strips exactly 15
                     // characters, so the prefix length and the Substring argument must stay equal.
-                    var name = RandomHelper.GetRandomString(15) + shape.Name;
+                    var name = TextHelper.StringHelper.RandomString(15) + shape.Name;
                     shape.Name = name;
                     return new
                     {
@@ -109,7 +109,7 @@ namespace garriTra.Helpers.ShapesHelper
                         oldShapeIdAndTitles = selectionOldShapes
                             .Select(shape =>
                             {
-                                var title = RandomHelper.GetRandomString(15) + shape.Name;
+                                var title = TextHelper.StringHelper.RandomString(15) + shape.Name;
                                 shape.Name = title;
                                 return new { shape.Id, Title = title };
                             })
@@ -124,7 +124,7 @@ namespace garriTra.Helpers.ShapesHelper
             using (var clipboardStream = dataObject.GetShapeStream())
             using (var convertedStream = BuildShapeStream(clipboardStream, shapeXml, false, oldShapeIdAndTitles?.Keys))
             {
-                System.Windows.Forms.Clipboard.SetData(WindowsClipboard.PowerPointShape, convertedStream);
+                System.Windows.Forms.Clipboard.SetData(ClipboardHelper.ClipboardGeneralHelper.ShapeDataFormat, convertedStream);
             }
 
             // The originals are deleted before pasting. Pasted shapes carry the same prefixed

@@ -77,6 +77,11 @@ namespace garriTra.Helpers.TextHelper
 	    }
 		
 		/// <summary>
+		/// Letters and digits that random strings are drawn from.
+		/// </summary>
+		private const string RandomStringChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+
+		/// <summary>
 		/// Each character is picked independently from RandomStringChars; length 0 gives an empty
 		/// string and a negative length throws from Enumerable.Repeat.
 		/// </summary>
