@@ -352,14 +352,14 @@ namespace garriTra.Helpers.ShapesHelper
                 // Anything else is read as a graphic that holds a locked canvas.
                 if (root.Prefix == "p")
                 {
-                    var p = new P.Slide(root.InnerXml);
+                    var p = new P.Slide(root.OuterXml);
                     canvas = p.CommonSlideData.ShapeTree;
 
                     parent = p;
                 }
                 else
                 {
-                    var graphic = new D.Graphic(root.InnerXml);
+                    var graphic = new D.Graphic(root.OuterXml);
                     canvas = graphic.GraphicData.GetFirstChild<LockedCanvas>();
                     parent = graphic;
                 }
@@ -367,10 +367,12 @@ namespace garriTra.Helpers.ShapesHelper
                 handleLockedCanvas.Invoke(canvas);
                 // The edited Open XML tree is written back into the XmlDocument so the changes are
                 // saved.
-                root.InnerXml = parent.OuterXml;
+                root.InnerXml = parent.InnerXml;
                 // Nodes that point to package parts through r:embed are removed, because only the
                 // drawing entry is rewritten.
-                var elementsRelationships = root.SelectNodes("//*[@r:embed]");
+                var namespaceManager = new XmlNamespaceManager(document.NameTable);
+                namespaceManager.AddNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+                var elementsRelationships = root.SelectNodes("//*[@r:embed]", namespaceManager);
                 var relationships = elementsRelationships?.OfType<XmlNode>();
 
                 if (relationships != null)
@@ -409,7 +411,7 @@ namespace garriTra.Helpers.ShapesHelper
             
             document.Load(drawingStream); 
             
-            var canvas = new D.Graphic(document.DocumentElement.InnerXml).GraphicData.GetFirstChild<LockedCanvas>();
+            var canvas = new D.Graphic(document.DocumentElement.OuterXml).GraphicData.GetFirstChild<LockedCanvas>();
             
             // Without a locked canvas the action is never called.
             if (canvas == null)  return;
