@@ -32,6 +32,103 @@ namespace garriTra.Properties {
             }
         }
         
+        public static string AboutWindow_CheckForUpdates {
+            get {
+                return ResourceManager.GetString("AboutWindow_CheckForUpdates", resourceCulture);
+            }
+        }
+        
+        public static string AboutWindow_InstallUpdateMessage {
+            get {
+                return ResourceManager.GetString("AboutWindow_InstallUpdateMessage", resourceCulture);
+            }
+        }
+        
+        public static string AboutWindow_InstallUpdateTitle {
+            get {
+                return ResourceManager.GetString("AboutWindow_InstallUpdateTitle", resourceCulture);
+            }
+        }
+        
+        public static string AboutWindow_NewVersionFound {
+            get {
+                return ResourceManager.GetString("AboutWindow_NewVersionFound", resourceCulture);
+            }
+        }
+        
+        public static string AboutWindow_UpToDateAlready {
+            get {
+                return ResourceManager.GetString("AboutWindow_UpToDateAlready", resourceCulture);
+            }
+        }
+        
+        public static byte[] BlankPresentation {
+            get {
+                object obj = ResourceManager.GetObject("BlankPresentation", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        public static string CleanUpCache_Ask {
+            get {
+                return ResourceManager.GetString("CleanUpCache_Ask", resourceCulture);
+            }
+        }
+        
+        public static string CleanUpCache_Complete {
+            get {
+                return ResourceManager.GetString("CleanUpCache_Complete", resourceCulture);
+            }
+        }
+        
+        public static string CleanUpLoginInfo_Ask {
+            get {
+                return ResourceManager.GetString("CleanUpLoginInfo_Ask", resourceCulture);
+            }
+        }
+        
+        public static string CleanUpLoginInfo_Complete {
+            get {
+                return ResourceManager.GetString("CleanUpLoginInfo_Complete", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosisSetting_ClearCache_Ask {
+            get {
+                return ResourceManager.GetString("DiagnosisSetting_ClearCache_Ask", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosisSetting_ClearCache_Complete {
+            get {
+                return ResourceManager.GetString("DiagnosisSetting_ClearCache_Complete", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosisSetting_ClearLogin_Ask {
+            get {
+                return ResourceManager.GetString("DiagnosisSetting_ClearLogin_Ask", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosisSetting_ClearLogin_Complete {
+            get {
+                return ResourceManager.GetString("DiagnosisSetting_ClearLogin_Complete", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosisSetting_ClearLogs_Ask {
+            get {
+                return ResourceManager.GetString("DiagnosisSetting_ClearLogs_Ask", resourceCulture);
+            }
+        }
+        
+        public static string DiagnosisSetting_ClearLogs_Completed {
+            get {
+                return ResourceManager.GetString("DiagnosisSetting_ClearLogs_Completed", resourceCulture);
+            }
+        }
+        
         public static string GeneralSetting_InterfaceLanguage {
             get {
                 return ResourceManager.GetString("GeneralSetting_InterfaceLanguage", resourceCulture);
@@ -98,15 +195,66 @@ namespace garriTra.Properties {
             }
         }
         
+        public static byte[] lorneRixShapesHelper {
+            get {
+                object obj = ResourceManager.GetObject("lorneRixShapesHelper", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        public static string PresentationFileFilter {
+            get {
+                return ResourceManager.GetString("PresentationFileFilter", resourceCulture);
+            }
+        }
+        
+        public static string ProxySetting_InvalidMessage {
+            get {
+                return ResourceManager.GetString("ProxySetting_InvalidMessage", resourceCulture);
+            }
+        }
+        
+        public static System.Drawing.Bitmap RibbonButtonAbout_Image {
+            get {
+                object obj = ResourceManager.GetObject("RibbonButtonAbout_Image", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static string RibbonButtonExpiredString {
+            get {
+                return ResourceManager.GetString("RibbonButtonExpiredString", resourceCulture);
+            }
+        }
+        
+        public static string RibbonButtonRenew_Label {
+            get {
+                return ResourceManager.GetString("RibbonButtonRenew_Label", resourceCulture);
+            }
+        }
+        
         public static string RibbonButtonSettings_Label {
             get {
                 return ResourceManager.GetString("RibbonButtonSettings_Label", resourceCulture);
             }
         }
         
+        public static System.Drawing.Bitmap RibbonButtonUpgrade_Image_Crop {
+            get {
+                object obj = ResourceManager.GetObject("RibbonButtonUpgrade_Image_Crop", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         public static string RibbonButtonUpgrade_Label {
             get {
                 return ResourceManager.GetString("RibbonButtonUpgrade_Label", resourceCulture);
+            }
+        }
+        
+        public static string RibbonButtonValidString {
+            get {
+                return ResourceManager.GetString("RibbonButtonValidString", resourceCulture);
             }
         }
         
@@ -194,15 +342,57 @@ namespace garriTra.Properties {
             }
         }
         
+        public static string Settings_General {
+            get {
+                return ResourceManager.GetString("Settings_General", resourceCulture);
+            }
+        }
+        
         public static string Settings_Log {
             get {
                 return ResourceManager.GetString("Settings_Log", resourceCulture);
             }
         }
         
+        public static string Settings_Proxy {
+            get {
+                return ResourceManager.GetString("Settings_Proxy", resourceCulture);
+            }
+        }
+        
         public static string Settings_Toolkit {
             get {
                 return ResourceManager.GetString("Settings_Toolkit", resourceCulture);
+            }
+        }
+        
+        public static string ShareToMyFriends_Copied {
+            get {
+                return ResourceManager.GetString("ShareToMyFriends_Copied", resourceCulture);
+            }
+        }
+        
+        public static string ShareToMyFriends_CopyContent {
+            get {
+                return ResourceManager.GetString("ShareToMyFriends_CopyContent", resourceCulture);
+            }
+        }
+        
+        public static string ShareToMyFriends_CopyFailed {
+            get {
+                return ResourceManager.GetString("ShareToMyFriends_CopyFailed", resourceCulture);
+            }
+        }
+        
+        public static string ShareToMyFriends_Text {
+            get {
+                return ResourceManager.GetString("ShareToMyFriends_Text", resourceCulture);
+            }
+        }
+        
+        public static string ShareToMyFriends_Title {
+            get {
+                return ResourceManager.GetString("ShareToMyFriends_Title", resourceCulture);
             }
         }
         
