@@ -84,7 +84,7 @@ namespace garriTra.Helpers.SettingsHelper
         {
             var val = GetValue<string>(module, key);
             // A missing value gives default(T) rather than an exception.
-            return val == null ? default : val.Deserialize<T>();
+            return val == null ? default : JsonHelper.Deserialize<T>(val);
         }
 
         #endregion
@@ -114,7 +114,7 @@ namespace garriTra.Helpers.SettingsHelper
         /// <param name="value">设置值</param>
         public static void SetJsonValue(string module, string key, object value)
         {
-            SetValue(module, key, value.Serialize());
+            SetValue(module, key, JsonHelper.Serialize(value));
         }
 
         #endregion
@@ -178,7 +178,7 @@ namespace garriTra.Helpers.SettingsHelper
             {
                 // Reads of a value stored with isAbstract true must also pass isAbstract true to
                 // restore the concrete type.
-                settings[key] = isAbstract ? value.Serialize(TypedJsonSettings) : value.Serialize();
+                settings[key] = isAbstract ? JsonConvert.SerializeObject(value, TypedJsonSettings) : JsonHelper.Serialize(value);
                 // Saved at once, so each call persists the whole settings object.
                 settings.Save();
             }
@@ -187,6 +187,47 @@ namespace garriTra.Helpers.SettingsHelper
                 // Failures are logged and swallowed, so callers cannot tell whether the value was
                 // stored.
                 Mvx.IoCProvider.Resolve<ILogger>().LogError(e, "Failed to save json setting: " + key + ", settings: " + settings.GetType().Name);
+            }
+        }
+
+        /// <summary>
+        /// 读取应用配置项的值；读取或转换失败时返回默认值。
+        /// </summary>
+        /// <param name="settings">应用配置设置集合。</param>
+        /// <param name="key">配置项名称。</param>
+        /// <param name="defaultValue">读取失败时返回的值。</param>
+        /// <returns>应用配置项的值。</returns>
+        public static T LoadValueSetting<T>(this ApplicationSettingsBase settings, string key, T defaultValue = default)
+        {
+            try
+            {
+                // A stored type that does not match makes the cast throw, which gives
+                // defaultValue; a missing value is not cleared here.
+                return (T)settings[key];
+            }
+            catch (Exception e)
+            {
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, "Failed to read value setting: " + settings.GetType().Name + ", key: " + key);
+                return defaultValue;
+            }
+        }
+
+        /// <summary>
+        /// 设置应用配置项的值并立即保存。
+        /// </summary>
+        /// <param name="settings">应用配置设置集合。</param>
+        /// <param name="key">配置项名称。</param>
+        /// <param name="value">配置项的值。</param>
+        public static void SaveValueSetting<T>(this ApplicationSettingsBase settings, string key, T value)
+        {
+            try
+            {
+                settings[key] = value;
+                settings.Save();
+            }
+            catch (Exception e)
+            {
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, "Failed to save value setting: " + key + ", settings: " + settings.GetType().Name);
             }
         }
 
