@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using garriTra.Themes.Controls;
-using ControlzEx;
-using System.Windows;
-using MahApps.Metro;
-using System.Windows.Controls;
 
 namespace PageRanges
 {
@@ -22,7 +17,7 @@ namespace PageRanges
         {
             // Null is treated as empty.
             string value = input?.Trim() ?? string.Empty;
-            if (value.IsNullOrWhiteSpace())
+            if (string.IsNullOrWhiteSpace(value))
             {
                 // Empty or blank input counts as valid here, but ParsePageNumbers yields nothing
                 // for it.
@@ -37,7 +32,7 @@ namespace PageRanges
 
             // Input that does not fit the pattern yields no pages at all, rather than a partial
             // result.
-            if (value.IsNullOrWhiteSpace() || !Regex.IsMatch(value, PageRangePattern))
+            if (string.IsNullOrWhiteSpace(value) || !Regex.IsMatch(value, PageRangePattern))
             {
                 yield break;//提前退出
             }
@@ -45,7 +40,7 @@ namespace PageRanges
             foreach (Match match in Regex.Matches(value, "(?<=^|,|-)\\d+(?=-|,|$)"))
             {
                 short[] array2 = (from rngString in match.Value.Split('-')
-                                  select rngString.ConvertToShort()).ToArray();
+                                  select short.Parse(rngString)).ToArray();
 
                 // Min and max make a reversed range such as "5-3" yield the same pages as "3-5".
                 int num = array2.Max() - array2.Min();
@@ -56,7 +51,7 @@ namespace PageRanges
                     yield return i;
                 }
             }
-            foreach (string item in from rng in value.Split(',') where rng.IsNotNullOrEmpty() && !rng.Contains("-") select rng)
+            foreach (string item in from rng in value.Split(',') where !string.IsNullOrEmpty(rng) && !rng.Contains("-") select rng)
             {
                 yield return int.Parse(item);
             }
