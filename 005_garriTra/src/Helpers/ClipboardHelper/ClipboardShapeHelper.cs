@@ -1,5 +1,6 @@
 using Microsoft.Extensions.Logging;
 using MvvmCross;
+using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
 using System.IO;

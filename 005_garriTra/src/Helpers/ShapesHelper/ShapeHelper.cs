@@ -7,7 +7,9 @@ using System.Windows;
 using System.Xml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing.LockedCanvas;
+using garriTra.Helpers.ClipboardHelper;
 using garriTra.Helpers.ImageHelper;
+using garriTra.Helpers.SelectionHelper;
 using Microsoft.Extensions.Logging;
 using MvvmCross;
 using Vanara.Extensions.Reflection;
@@ -36,7 +38,7 @@ namespace garriTra.Helpers.ShapesHelper
         public static PPT.ShapeRange InsertIcon(object slide, string shapeXml)
         {
             //判断slide有无可替换的Shapes属性
-            if (!slide.HasShapes()) return null;
+            if (!SlideHelper.ViewSlideHelper.IsSlideOrMaster(slide)) return null;
 
             // The stored package serves as the template, and its shapes are rewritten with the
             // icon.
@@ -53,7 +55,7 @@ namespace garriTra.Helpers.ShapesHelper
             //vertical align
             pasteShape?.Align(Microsoft.Office.Core.MsoAlignCmd.msoAlignMiddles, Microsoft.Office.Core.MsoTriState.msoTrue);
             //select
-            pasteShape?.SelectShapes();
+            pasteShape?.TrySelect();
 
             return pasteShape;
 
@@ -66,7 +68,7 @@ namespace garriTra.Helpers.ShapesHelper
         /// <returns>粘贴后的形状，失败返回null</returns>
         public static PPT.ShapeRange ReplaceIcon(this PPT.Selection selection, string shapeXml)
         {
-            var shapeRange = selection.GetShapeRange(false);
+            var shapeRange = selection.GetSelectedShapeRange(false);
             if (shapeRange == null) return null;
 
             Dictionary<int, string> oldShapeIdAndTitles = null;
@@ -91,10 +93,10 @@ namespace garriTra.Helpers.ShapesHelper
                 })
                 .ToList();
 
-            if (shapeRange.GetShapeType() == Microsoft.Office.Core.MsoShapeType.msoGroup)
+            if (shapeRange.Type == Microsoft.Office.Core.MsoShapeType.msoGroup)
             {
                 //如果是分组，则从分组中获取 Id 和 Title
-                var selectionShapeRange = selection.GetShapeRange(true);
+                var selectionShapeRange = selection.GetSelectedShapeRange(true);
                 if (selectionShapeRange != null)
                 {
                     var firstChildId = selectionShapeRange.Item(1).Id;
@@ -118,10 +120,10 @@ namespace garriTra.Helpers.ShapesHelper
                 }
             }
 
-            var dataObject = shapeRange.CopyToDataObject();
+            var dataObject = shapeRange.GetClipboardDataObject();
             if (dataObject == null) return null;
 
-            using (var clipboardStream = dataObject.GetShapeStream())
+            using (var clipboardStream = dataObject.GetShapeData())
             using (var convertedStream = BuildShapeStream(clipboardStream, shapeXml, false, oldShapeIdAndTitles?.Keys))
             {
                 System.Windows.Forms.Clipboard.SetData(ClipboardHelper.ClipboardGeneralHelper.ShapeDataFormat, convertedStream);
@@ -160,7 +162,7 @@ namespace garriTra.Helpers.ShapesHelper
                     {
                         // Z-order is set before moving, so each shape returns to its original
                         // stacking slot.
-                        pasteShape.SetZOrderPosition(shape.ZOrderPosition);
+                        pasteShape.RestoreZOrderPosition(shape.ZOrderPosition);
                         // The original centre is kept, not the top-left corner, because the icon
                         // may be smaller than the old shape. For example, a centre X of 200 and a
                         // new width of 100 give Left = 150.
@@ -178,7 +180,7 @@ namespace garriTra.Helpers.ShapesHelper
                     
                     // Inside a pasted group, only children whose names match the stored random
                     // titles get their prefix removed.
-                    var pasteShapes1 = firstPasteShape?.GetShapes()
+                    var pasteShapes1 = firstPasteShape?.GroupItems
                         .OfType<PPT.Shape>().Where(s1 => oldShapeIdAndTitles.Values.Contains(s1.Name)).ToList();
                     if (pasteShapes1 != null)
                     {
@@ -195,7 +197,7 @@ namespace garriTra.Helpers.ShapesHelper
                 }
             }
 
-            selectPasteShapeRange.SelectShapes();
+            selectPasteShapeRange.TrySelect();
 
             return selectPasteShapeRange;
         }
@@ -263,7 +265,7 @@ namespace garriTra.Helpers.ShapesHelper
                         // The icon's width and height go into a Size so it is stretched uniformly
                         // into the old shape's box. This keeps the icon's proportions instead of
                         // taking the box's.
-                        var rect = size.StretchTo(new Rect(x, y, width, height), Stretch.UniformToRect);
+                        var rect = StretchHelper.GetStretchRect(size, new Rect(x, y, width, height), Stretch.UniformToRect);
 
                         // Open XML offsets and extents are integer EMUs. The cast truncates any
                         // fractional part.
