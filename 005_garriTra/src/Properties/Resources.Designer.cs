@@ -227,6 +227,13 @@ namespace garriTra.Properties {
             }
         }
         
+        public static System.Drawing.Bitmap RibbonButtonHintShadow_Image {
+            get {
+                object obj = ResourceManager.GetObject("RibbonButtonHintShadow_Image", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         public static string RibbonButtonRenew_Label {
             get {
                 return ResourceManager.GetString("RibbonButtonRenew_Label", resourceCulture);

@@ -131,7 +131,7 @@ namespace garriTra.Helpers.ImageHelper
             {
                 using (var image = ImageHelper.FromFile(srcFile))
                 {
-                    using (var thumbnail = image.ToBitmap(width, height, stretch))
+                    using (var thumbnail = image.GenerateThumbnail(width, height, stretch))
                         thumbnail.Save(tempFile, image.RawFormat);
                 }
 

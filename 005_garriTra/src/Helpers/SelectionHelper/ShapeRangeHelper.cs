@@ -98,19 +98,19 @@ namespace garriTra.Helpers.SelectionHelper
             // Parents of other types, such as a group shape, leave the view unchanged.
             if (parent is Slide slide)
             {
-                slide.Activate();
+                slide.TrySelect();
                 return;
             }
 
             if (parent is Master master)
             {
-                master.Activate();
+                master.TrySelect();
                 return;
             }
 
             if (parent is CustomLayout customLayout)
             {
-                customLayout.Activate();
+                customLayout.TrySelect();
             }
         }
     }

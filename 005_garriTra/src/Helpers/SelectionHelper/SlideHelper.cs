@@ -1,4 +1,5 @@
 using System;
+using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.ComHelper;
 using Microsoft.Extensions.Logging;
 using MvvmCross;
@@ -15,7 +16,7 @@ public static class SlideHelper {
     public static void TrySelect(this Slide slide) {
         try {
             Presentation presentation = slide.ParentOf<Presentation>();
-            DocumentWindow? window = presentation.ActiveWindow;
+            DocumentWindow? window = presentation.GetActiveWindow();
             Slide? currentSlide = window?.GetViewSlide() as Slide;
             // Already showing this slide (matched by SlideID, not reference), so leave the view
             // and selection untouched.

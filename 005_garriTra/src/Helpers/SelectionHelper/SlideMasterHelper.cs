@@ -1,4 +1,5 @@
 using System.Linq;
+using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.ComHelper;
 using Microsoft.Office.Interop.PowerPoint;
 
@@ -7,7 +8,7 @@ namespace garriTra.Helpers.SelectionHelper;
 public static class SlideMasterHelper {
     public static void TrySelect(this Master master) {
         Presentation presentation = master.ParentOf<Presentation>();
-        DocumentWindow? window = presentation.ActiveWindow;
+        DocumentWindow? window = presentation.GetActiveWindow();
         // Reference comparison against the view's slide; returns early when this master is already
         // shown.
         if (window?.GetViewSlide() == (object) master) {
@@ -22,7 +23,7 @@ public static class SlideMasterHelper {
             firstCustomLayout?.Select();
 
             // send win message manually to fix the selection issue in slide master view
-            nint hwnd = new nint(window.HWND);
+            nint hwnd = window.HWND;
             // Key down then key up with a zero key code go to the window synchronously, after the
             // layout select.
             Vanara.PInvoke.User32.SendMessage(hwnd, 0x0100 /* WM_KEYDOWN */, 0, 0);
@@ -32,7 +33,7 @@ public static class SlideMasterHelper {
 
     public static void TrySelect(this CustomLayout layout) {
         Presentation presentation = layout.ParentOf<Presentation>();
-        DocumentWindow? window = presentation.ActiveWindow;
+        DocumentWindow? window = presentation.GetActiveWindow();
         // Already showing this layout, so nothing to do.
         if (window?.GetViewSlide() == (object) layout) {
             return;

@@ -11,7 +11,7 @@ public static class ExportHelper
     public static void Export(this Microsoft.Office.Interop.PowerPoint.Shape input, string filePath, Action<Microsoft.Office.Interop.PowerPoint.Slide, Microsoft.Office.Interop.PowerPoint.Shape> handle = null)
     {
         // The owning application opens the new file, so the copy shares its clipboard.
-        var application = (Microsoft.Office.Interop.PowerPoint.Application)input.ParentOf(nameof(Microsoft.Office.Interop.PowerPoint.Application));
+        var application = (Microsoft.Office.Interop.PowerPoint.Application)input.ParentOf<Microsoft.Office.Interop.PowerPoint.Application>();
 
         Presentation tempPresentation = null;
 
@@ -49,7 +49,7 @@ public static class ExportHelper
 
     public static void Export(this Microsoft.Office.Interop.PowerPoint.ShapeRange shapeRange, string filePath)
     {
-        var application = (Microsoft.Office.Interop.PowerPoint.Application)shapeRange.ParentOf(nameof(Microsoft.Office.Interop.PowerPoint.Application));
+        var application = (Microsoft.Office.Interop.PowerPoint.Application)shapeRange.ParentOf<Microsoft.Office.Interop.PowerPoint.Application>();
 
         Microsoft.Office.Interop.PowerPoint.Presentation tempPresentation = null;
 

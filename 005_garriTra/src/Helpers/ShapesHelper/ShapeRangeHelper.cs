@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using MsoShapeType = Microsoft.Office.Core.MsoShapeType;
 using MsoZOrderCmd = Microsoft.Office.Core.MsoZOrderCmd;
+using MsoTriState = Microsoft.Office.Core.MsoTriState;
 
 namespace garriTra.Helpers.ShapesHelper {
     public static class ShapeRangeHelper {
@@ -69,7 +70,7 @@ namespace garriTra.Helpers.ShapesHelper {
             // The search runs over View.Slide.Master.Shapes, so it finds groups on the slide
             // master. LastOrDefault picks the last matching group in the collection.
             var masterPicture = shapes?.OfType<Shape>().LastOrDefault(shape => shape.Type == MsoShapeType.msoGroup && shape.GroupItems.OfType<Shape>().Any(child => child.Id == id));
-            masterPicture?.Select(true);
+            masterPicture?.Select(MsoTriState.msoTrue);
             try {
                 return activeWindow?.Selection?.ShapeRange;
             } catch {
@@ -124,7 +125,7 @@ namespace garriTra.Helpers.ShapesHelper {
             var shapes1 = activeWindow?.GetPropertyValue<Shapes>("View.Slide.Master.Shapes");
             // Select(false) adds each matching shape to the current selection instead of replacing
             // it. Groups that still contain a listed Id are selected whole.
-            shapes1?.OfType<Shape>().Where(shape => (shape.Type != MsoShapeType.msoGroup && ids.Contains(shape.Id)) || (shape.Type == MsoShapeType.msoGroup && shape.GroupItems.OfType<Shape>().Any(child => ids.Contains(child.Id)))).ToList().ForEach(shape => shape.Select(false));
+            shapes1?.OfType<Shape>().Where(shape => (shape.Type != MsoShapeType.msoGroup && ids.Contains(shape.Id)) || (shape.Type == MsoShapeType.msoGroup && shape.GroupItems.OfType<Shape>().Any(child => ids.Contains(child.Id)))).ToList().ForEach(shape => shape.Select(MsoTriState.msoFalse));
 
             return activeWindow?.Selection.ShapeRange;
         }

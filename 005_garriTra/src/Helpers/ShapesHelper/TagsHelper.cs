@@ -59,7 +59,8 @@ namespace garriTra.Helpers.ShapesHelper
 
             // The COM Tags object is released after copying, so only the returned dictionary stays
             // valid.
-            tagCol.TryRelease();
+            if (System.Runtime.InteropServices.Marshal.IsComObject(tagCol))
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(tagCol);
 
             return tags;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
 using Microsoft.Office.Core;
@@ -72,7 +73,7 @@ namespace garriTra.Helpers.SlideHelper
 
                     if (slideMasterPart != null)
                     {
-                        var slideLayoutIdList = slideMasterPart.SlideMasterDefinition.SlideLayoutIdList;
+                        var slideLayoutIdList = slideMasterPart.SlideMaster.SlideLayoutIdList;
 
                         if (slideLayoutIdList != null)
                         {
@@ -241,13 +242,13 @@ namespace garriTra.Helpers.SlideHelper
 
                             foreach (var masterPart in dp.SlideMasterParts)
                             {
-                                foreach (var sourceSlideLayoutId in masterPart.SlideMasterDefinition.SlideLayoutIdList.OfType<SlideLayoutId>())
+                                foreach (var sourceSlideLayoutId in masterPart.SlideMaster.SlideLayoutIdList.OfType<SlideLayoutId>())
                                 {
                                     ++sectionID;
                                     sourceSlideLayoutId.Id = sectionID;
                                 }
 
-                                masterPart.SlideMasterDefinition.Save();
+                                masterPart.SlideMaster.Save();
                             }
                         }
 
@@ -258,7 +259,7 @@ namespace garriTra.Helpers.SlideHelper
 
                         foreach (var sub in dp.SlideMasterParts)
                         {
-                            var layouts = sub.SlideMasterDefinition.SlideLayoutIdList.Elements<SlideLayoutId>().ToList();
+                            var layouts = sub.SlideMaster.SlideLayoutIdList.Elements<SlideLayoutId>().ToList();
 
                             foreach (var layoutPart in sub.SlideLayoutParts.ToList())
                                 if (!layoutParts.Any(usl => usl == layoutPart))

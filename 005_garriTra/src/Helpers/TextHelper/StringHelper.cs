@@ -77,6 +77,11 @@ namespace garriTra.Helpers.TextHelper
 	    }
 		
 		/// <summary>
+		/// U+FEFF, the zero width no-break space.
+		/// </summary>
+		private const string ZeroWidthSpaceNoBreakKeyWord = "\uFEFF";
+
+		/// <summary>
 		/// Letters and digits that random strings are drawn from.
 		/// </summary>
 		private const string RandomStringChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";

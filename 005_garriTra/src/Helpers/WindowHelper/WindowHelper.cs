@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Interop;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Interop.PowerPoint;
+using MvvmCross;
 using Vanara.PInvoke;
 using HWND = Vanara.PInvoke.HWND;
 
@@ -35,14 +36,14 @@ public static class WindowHelper
         {
             hWnd = IntPtr.Zero;
         }
-        else if (AppHost.Services.TryResolve(out IAddin? addin))
+        else if (Mvx.IoCProvider.TryResolve(out IAddin? addin))
         {
             // A null or zero handle falls back to the root ancestor of the host window, so dialogs
             // attach to the top-level frame.
             if (hWnd == null || hWnd == IntPtr.Zero)
             {
-                HWND ahWnd = User32.GetAncestor(addin.App.HWND, User32.GetAncestorFlag.GA_ROOT);
-                hWnd = ahWnd;
+                HWND ahWnd = User32.GetAncestor((IntPtr)addin.App.HWND, User32.GetAncestorFlag.GA_ROOT);
+                hWnd = (IntPtr)ahWnd;
             }
         }
 

@@ -1,5 +1,3 @@
-using Core.Models;
-
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -8,7 +6,7 @@ using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 
 using garriTra.Helpers;
-using garriTra.Helpers.Properties;
+using garriTra.Properties;
 
 using Brushes = System.Drawing.Brushes;
 using Graphics = System.Drawing.Graphics;
