@@ -1,4 +1,6 @@
 using System;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.ShapesHelper;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -17,7 +19,7 @@ internal static class ShapeCropper
     {
         // Versions above 14 merge the picture with a rectangle; 14 and below fall back to the
         // metafile rebuild.
-        if ((int)shape.Application.GetOfficeVersion() > 14)
+        if ((int)shape.Application.GetVersion() > 14)
         {
             CropByMerge(shape);
             return;
@@ -68,7 +70,7 @@ internal static class ShapeCropper
         targetShape.TextEffect.PresetShape = MsoPresetTextEffectShape.msoTextEffectShapePlainText;
         // The bounds are captured after the text settings above and before the copy, so the
         // rebuilt picture is placed at the source's final rect.
-        var rect = targetShape.GetNormalizedRect();
+        var rect = targetShape.GetRect();
         targetShape.Copy();
         var shapeRange = shapes?.PasteSpecial(PpPasteDataType.ppPasteEnhancedMetafile, MsoTriState.msoFalse, "", 0, "", MsoTriState.msoFalse);
         var groupItems = shapeRange?.Ungroup()?.GroupItems;
@@ -98,7 +100,7 @@ internal static class ShapeCropper
             Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, nameof(CreateCroppedRange));
         }
 
-        shape.SetNormalizedRect(rect);
+        shape.RestoreRect(rect);
         shape.Width = (float)(targetShape.Width * widthRatio);
         // The source is deleted only after its rect and width have been read.
         targetShape.Delete();
@@ -108,7 +110,7 @@ internal static class ShapeCropper
     private static ShapeRange? MergeShapes(Shape targetShape)
     {
         var shapes = ((object)targetShape.Parent).GetPropertyValue<Shapes>(nameof(Shape.Child));
-        var rect = targetShape.GetNormalizedRect();
+        var rect = targetShape.GetRect();
         // A fresh GUID name lets Range select the picture and the new rectangle together.
         var name = Guid.NewGuid().ToString();
         targetShape.Name = name;
