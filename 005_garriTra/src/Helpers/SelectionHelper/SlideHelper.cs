@@ -1,6 +1,8 @@
 using System;
+using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.ComHelper;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Microsoft.Office.Interop.PowerPoint;
 using Vanara.Extensions.Reflection;
 
@@ -14,7 +16,7 @@ public static class SlideHelper {
     public static void TrySelect(this Slide slide) {
         try {
             Presentation presentation = slide.ParentOf<Presentation>();
-            DocumentWindow? window = presentation.ActiveWindow;
+            DocumentWindow? window = presentation.GetActiveWindow();
             Slide? currentSlide = window?.GetViewSlide() as Slide;
             // Already showing this slide (matched by SlideID, not reference), so leave the view
             // and selection untouched.
@@ -43,7 +45,7 @@ public static class SlideHelper {
             }
         }
         catch (Exception ex) {
-            DependencyHelper.CurrentServiceProvider.Resolve<ILogger>().LogError(ex, "选中幻灯片时出现错误");
+            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "选中幻灯片时出现错误");
         }
     }
 
@@ -52,7 +54,7 @@ public static class SlideHelper {
             return selection.SlideRange;
         }
         catch (Exception ex) {
-            DependencyHelper.CurrentServiceProvider.Resolve<ILogger>().LogError(ex, "获取选中幻灯片时出现错误");
+            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "获取选中幻灯片时出现错误");
             return null;
         }
     }
@@ -70,7 +72,7 @@ public static class SlideHelper {
             };
         }
         catch (Exception ex) {
-            DependencyHelper.CurrentServiceProvider.Resolve<ILogger>().LogError(ex, "获取视图幻灯片时出现错误");
+            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "获取视图幻灯片时出现错误");
             return null;
         }
     }

@@ -7,7 +7,9 @@ using System.Windows;
 using System.Xml;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing.LockedCanvas;
+using garriTra.Helpers.ClipboardHelper;
 using garriTra.Helpers.ImageHelper;
+using garriTra.Helpers.SelectionHelper;
 using Microsoft.Extensions.Logging;
 using MvvmCross;
 using Vanara.Extensions.Reflection;
@@ -36,14 +38,14 @@ namespace garriTra.Helpers.ShapesHelper
         public static PPT.ShapeRange InsertIcon(object slide, string shapeXml)
         {
             //判断slide有无可替换的Shapes属性
-            if (!slide.HasShapes()) return null;
+            if (!SlideHelper.ViewSlideHelper.IsSlideOrMaster(slide)) return null;
 
             // The stored package serves as the template, and its shapes are rewritten with the
             // icon.
             using var stream = new MemoryStream(Properties.Resources.lorneRixShapesHelper);
             using var convertedStream = BuildShapeStream(stream, shapeXml);
             // Paste reads from the system clipboard, so the package must be put there first.
-            System.Windows.Forms.Clipboard.SetData(WindowsClipboard.PowerPointShape, convertedStream);
+            System.Windows.Forms.Clipboard.SetData(ClipboardHelper.ClipboardGeneralHelper.ShapeDataFormat, convertedStream);
             var shapes = slide.GetPropertyValue<PPT.Shapes>("Shapes");
             if (shapes == null) return null;
             var pasteShape = shapes.Paste();
@@ -53,7 +55,7 @@ namespace garriTra.Helpers.ShapesHelper
             //vertical align
             pasteShape?.Align(Microsoft.Office.Core.MsoAlignCmd.msoAlignMiddles, Microsoft.Office.Core.MsoTriState.msoTrue);
             //select
-            pasteShape?.SelectShapes();
+            pasteShape?.TrySelect();
 
             return pasteShape;
 
@@ -66,7 +68,7 @@ namespace garriTra.Helpers.ShapesHelper
         /// <returns>粘贴后的形状，失败返回null</returns>
         public static PPT.ShapeRange ReplaceIcon(this PPT.Selection selection, string shapeXml)
         {
-            var shapeRange = selection.GetShapeRange(false);
+            var shapeRange = selection.GetSelectedShapeRange(false);
             if (shapeRange == null) return null;
 
             Dictionary<int, string> oldShapeIdAndTitles = null;
@@ -79,7 +81,7 @@ namespace garriTra.Helpers.ShapesHelper
                     // A 15-character random prefix makes each name unique, so each pasted shape
                     // can be matched back to its original by name. Line 151 strips exactly 15
                     // characters, so the prefix length and the Substring argument must stay equal.
-                    var name = RandomHelper.GetRandomString(15) + shape.Name;
+                    var name = TextHelper.StringHelper.RandomString(15) + shape.Name;
                     shape.Name = name;
                     return new
                     {
@@ -91,10 +93,10 @@ namespace garriTra.Helpers.ShapesHelper
                 })
                 .ToList();
 
-            if (shapeRange.GetShapeType() == Microsoft.Office.Core.MsoShapeType.msoGroup)
+            if (shapeRange.Type == Microsoft.Office.Core.MsoShapeType.msoGroup)
             {
                 //如果是分组，则从分组中获取 Id 和 Title
-                var selectionShapeRange = selection.GetShapeRange(true);
+                var selectionShapeRange = selection.GetSelectedShapeRange(true);
                 if (selectionShapeRange != null)
                 {
                     var firstChildId = selectionShapeRange.Item(1).Id;
@@ -109,7 +111,7 @@ namespace garriTra.Helpers.ShapesHelper
                         oldShapeIdAndTitles = selectionOldShapes
                             .Select(shape =>
                             {
-                                var title = RandomHelper.GetRandomString(15) + shape.Name;
+                                var title = TextHelper.StringHelper.RandomString(15) + shape.Name;
                                 shape.Name = title;
                                 return new { shape.Id, Title = title };
                             })
@@ -118,13 +120,13 @@ namespace garriTra.Helpers.ShapesHelper
                 }
             }
 
-            var dataObject = shapeRange.CopyToDataObject();
+            var dataObject = shapeRange.GetClipboardDataObject();
             if (dataObject == null) return null;
 
-            using (var clipboardStream = dataObject.GetShapeStream())
+            using (var clipboardStream = dataObject.GetShapeData())
             using (var convertedStream = BuildShapeStream(clipboardStream, shapeXml, false, oldShapeIdAndTitles?.Keys))
             {
-                System.Windows.Forms.Clipboard.SetData(WindowsClipboard.PowerPointShape, convertedStream);
+                System.Windows.Forms.Clipboard.SetData(ClipboardHelper.ClipboardGeneralHelper.ShapeDataFormat, convertedStream);
             }
 
             // The originals are deleted before pasting. Pasted shapes carry the same prefixed
@@ -160,7 +162,7 @@ namespace garriTra.Helpers.ShapesHelper
                     {
                         // Z-order is set before moving, so each shape returns to its original
                         // stacking slot.
-                        pasteShape.SetZOrderPosition(shape.ZOrderPosition);
+                        pasteShape.RestoreZOrderPosition(shape.ZOrderPosition);
                         // The original centre is kept, not the top-left corner, because the icon
                         // may be smaller than the old shape. For example, a centre X of 200 and a
                         // new width of 100 give Left = 150.
@@ -178,7 +180,7 @@ namespace garriTra.Helpers.ShapesHelper
                     
                     // Inside a pasted group, only children whose names match the stored random
                     // titles get their prefix removed.
-                    var pasteShapes1 = firstPasteShape?.GetShapes()
+                    var pasteShapes1 = firstPasteShape?.GroupItems
                         .OfType<PPT.Shape>().Where(s1 => oldShapeIdAndTitles.Values.Contains(s1.Name)).ToList();
                     if (pasteShapes1 != null)
                     {
@@ -195,7 +197,7 @@ namespace garriTra.Helpers.ShapesHelper
                 }
             }
 
-            selectPasteShapeRange.SelectShapes();
+            selectPasteShapeRange.TrySelect();
 
             return selectPasteShapeRange;
         }
@@ -263,7 +265,7 @@ namespace garriTra.Helpers.ShapesHelper
                         // The icon's width and height go into a Size so it is stretched uniformly
                         // into the old shape's box. This keeps the icon's proportions instead of
                         // taking the box's.
-                        var rect = size.StretchTo(new Rect(x, y, width, height), Stretch.UniformToRect);
+                        var rect = StretchHelper.GetStretchRect(size, new Rect(x, y, width, height), Stretch.UniformToRect);
 
                         // Open XML offsets and extents are integer EMUs. The cast truncates any
                         // fractional part.
@@ -352,14 +354,14 @@ namespace garriTra.Helpers.ShapesHelper
                 // Anything else is read as a graphic that holds a locked canvas.
                 if (root.Prefix == "p")
                 {
-                    var p = new P.Slide(root.InnerXml);
+                    var p = new P.Slide(root.OuterXml);
                     canvas = p.CommonSlideData.ShapeTree;
 
                     parent = p;
                 }
                 else
                 {
-                    var graphic = new D.Graphic(root.InnerXml);
+                    var graphic = new D.Graphic(root.OuterXml);
                     canvas = graphic.GraphicData.GetFirstChild<LockedCanvas>();
                     parent = graphic;
                 }
@@ -367,10 +369,12 @@ namespace garriTra.Helpers.ShapesHelper
                 handleLockedCanvas.Invoke(canvas);
                 // The edited Open XML tree is written back into the XmlDocument so the changes are
                 // saved.
-                root.InnerXml = parent.OuterXml;
+                root.InnerXml = parent.InnerXml;
                 // Nodes that point to package parts through r:embed are removed, because only the
                 // drawing entry is rewritten.
-                var elementsRelationships = root.SelectNodes("//*[@r:embed]");
+                var namespaceManager = new XmlNamespaceManager(document.NameTable);
+                namespaceManager.AddNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+                var elementsRelationships = root.SelectNodes("//*[@r:embed]", namespaceManager);
                 var relationships = elementsRelationships?.OfType<XmlNode>();
 
                 if (relationships != null)
@@ -409,7 +413,7 @@ namespace garriTra.Helpers.ShapesHelper
             
             document.Load(drawingStream); 
             
-            var canvas = new D.Graphic(document.DocumentElement.InnerXml).GraphicData.GetFirstChild<LockedCanvas>();
+            var canvas = new D.Graphic(document.DocumentElement.OuterXml).GraphicData.GetFirstChild<LockedCanvas>();
             
             // Without a locked canvas the action is never called.
             if (canvas == null)  return;
