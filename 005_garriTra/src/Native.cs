@@ -8,6 +8,7 @@ using garriTra.Models;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using MvvmCross;
 
 namespace garriTra;
 
@@ -27,12 +28,12 @@ public class Native : INative
     )
     {
         this.addin = addin;
-        this.Presentations = Bootloader.Container.IoCConstruct<NativePresentations>();
-        this.ActiveWindow = Bootloader.Container.IoCConstruct<NativeActiveWindow>();
-        this.ActivePresentation = Bootloader.Container.IoCConstruct<NativeActivePresentation>();
-        this.CommandBars = Bootloader.Container.IoCConstruct<NativeCommandBars>();
-        this.Ribbon = Bootloader.Container.IoCConstruct<NativeRibbon>();
-        this.PInvoke = Bootloader.Container.IoCConstruct<NativePInvoke>();
+        this.Presentations = Mvx.IoCProvider.IoCConstruct<NativePresentations>();
+        this.ActiveWindow = Mvx.IoCProvider.IoCConstruct<NativeActiveWindow>();
+        this.ActivePresentation = Mvx.IoCProvider.IoCConstruct<NativeActivePresentation>();
+        this.CommandBars = Mvx.IoCProvider.IoCConstruct<NativeCommandBars>();
+        this.Ribbon = Mvx.IoCProvider.IoCConstruct<NativeRibbon>();
+        this.PInvoke = Mvx.IoCProvider.IoCConstruct<NativePInvoke>();
     }
     
     public NativePresentations Presentations { get; }

@@ -1,6 +1,6 @@
 using garriTra.Models.Plugin;
 using Microsoft.Office.Interop.PowerPoint;
-using Native;
+using garriTra.Helpers.SlideHelper;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -31,7 +31,7 @@ namespace garriTra
         {
             return NativeHelper.Try<object>(config, async () =>
             {
-                var name = this.addin.App.GetActivePresentation().Name;
+                var name = this.addin.App.ActivePresentation.Name;
 
                 // Task.FromResult only satisfies the async lambda's return type; the name is
                 // already read synchronously above.
@@ -46,7 +46,7 @@ namespace garriTra
         {
             return NativeHelper.Try<object>(config, async () =>
             {
-                var size = this.addin.App.GetActivePresentation().GetSlideSize();
+                var size = this.addin.App.ActivePresentation.GetSlideSize();
                 return await Task.FromResult(new
                 {
                     width = size.Width,

@@ -36,13 +36,13 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
     {
         return Models.Plugin.NativeHelper.Try<AddShapeConfig, dynamic>(config, async a =>
         {
-            var slide = addin.PowerPoint.ActivePresentation.Slides.WithNative(a.Slide);
+            var slide = NativeActivePresentationSlides.FindSlide(addin.PowerPoint, a.Slide);
             var shape = slide.Shapes.AddShape(a.Type, a.Left, a.Top, a.Width, a.Height);
             // The ratio is locked only after the shape is created at the requested size, so Width
             // and Height are both applied before later resizes keep the ratio.
             shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue;
 
-            return await Task.FromResult(new { shape = new Native.ShapeResult(shape) });
+            return await Task.FromResult(new { shape = Native.ToShapeResult(shape) });
         });
     }
     public object DeleteShape(Models.Plugin.INative.Message config)
@@ -67,13 +67,13 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
         {
             // LinkToFile false and SaveWithDocument true embed a copy of the image, so the file at
             // Path is not needed once this call returns.
-            var shape = addin.PowerPoint.ActivePresentation.Slides.WithNative(a.Slide)
+            var shape = NativeActivePresentationSlides.FindSlide(addin.PowerPoint, a.Slide)
                 .Shapes.AddPicture(a.Path, Microsoft.Office.Core.MsoTriState.msoFalse,
                     Microsoft.Office.Core.MsoTriState.msoCTrue, a.Left, a.Top, a.Width, a.Height);
 
             shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue;
 
-            return await Task.FromResult(new { shape = new Native.ShapeResult(shape) });
+            return await Task.FromResult(new { shape = Native.ToShapeResult(shape) });
         });
     }
     public object ReplacePicture(Models.Plugin.INative.Message config)
@@ -83,7 +83,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
             var shape = FindShapeOnSlide(addin.PowerPoint, a.Slide, a.Shape);
             shape.Fill.UserPicture(a.Path);
 
-            return await Task.FromResult(new { shape = new Native.ShapeResult(shape) });
+            return await Task.FromResult(new { shape = Native.ToShapeResult(shape) });
         });
     }
 
@@ -91,7 +91,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
     {
         return Models.Plugin.NativeHelper.Try<AddPictureConfig, dynamic>(config, async a =>
         {
-            var shape = addin.PowerPoint.ActivePresentation.Slides.WithNative(a.Slide)
+            var shape = NativeActivePresentationSlides.FindSlide(addin.PowerPoint, a.Slide)
                 .Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRoundedRectangle, a.Left, a.Top, a.Width,
                     a.Height);
             // The picture becomes the fill of a rounded rectangle rather than a picture shape,
@@ -102,7 +102,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
             shape.Adjustments[1] = 0f;
             shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue;
 
-            return await Task.FromResult(new { shape = new Native.ShapeResult(shape) });
+            return await Task.FromResult(new { shape = Native.ToShapeResult(shape) });
         });
     }
     public object ReplacePictureEx(Models.Plugin.INative.Message config)
@@ -112,7 +112,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
             var shape = FindShapeOnSlide(addin.PowerPoint, a.Slide, a.Shape);
             shape.Fill.UserPicture(a.Path);
 
-            return await Task.FromResult(new { shape = new Native.ShapeResult(shape) });
+            return await Task.FromResult(new { shape = Native.ToShapeResult(shape) });
         });
     }
 
@@ -120,7 +120,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
     {
         return Models.Plugin.NativeHelper.Try<AddTextBoxConfig, dynamic>(config, async a =>
         {
-            var slide = addin.PowerPoint.ActivePresentation.Slides.WithNative(a.Slide);
+            var slide = NativeActivePresentationSlides.FindSlide(addin.PowerPoint, a.Slide);
             // GetValueOrDefault turns a null Height into 0 for the Interop call.
             var shape = slide.Shapes.AddTextbox(a.Orientation, a.Left, a.Top, a.Width, a.Height.GetValueOrDefault());
             // A missing height creates the box with height 0, then auto-size grows the shape to
@@ -132,7 +132,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
 
             shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue;
 
-            return await Task.FromResult(new { shape = new Native.ShapeResult(shape) });
+            return await Task.FromResult(new { shape = Native.ToShapeResult(shape) });
         });
     }
     public object GetAltText(Models.Plugin.INative.Message config)
@@ -199,7 +199,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
         {
             var shape = FindShapeOnSlide(addin.PowerPoint, a.Slide, a.Shape);
             
-            return await Task.FromResult(new { text = new Native.TextResult(shape) });
+            return await Task.FromResult(new { text = Native.GetText(shape) });
         }));
     }
     public object SetText(Models.Plugin.INative.Message config)
@@ -219,7 +219,7 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
     /// order wins, with a group checked before its members.
     /// </summary>
     internal static Microsoft.Office.Interop.PowerPoint.Shape FindShapeOnSlide(Application app, Native.SlideConfig slide, Native.ShapeConfig shape) {
-        var s = app.ActivePresentation.Slides.WithNative(slide);
+        var s = NativeActivePresentationSlides.FindSlide(app, slide);
         var id = shape;
         var s1 = s.Shapes.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
             .SelectMany(s =>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using garriTra.Models.Plugin;
-using garriTra.Models.Plugin.INative;
+using static garriTra.Models.Plugin.INative;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross;
 using static garriTra.Native;
@@ -26,9 +26,8 @@ public class NativeActivePresentationSlides(IAddin addin)
         // change.
         _addin.App.StartNewUndoEntry();
         var shape = presentation.Slides.Add(a.Index, a.Layout);
-        shape.SetCode();
 
-        return await Task.FromResult(new Result<SlideResult>(shape.GetResult()));
+        return await Task.FromResult(new Result<SlideResult>(ToSlideResult(shape)));
     });
 
     public record GetSlideConfig(Native.SlideConfig Slide);

@@ -1,10 +1,13 @@
 using garriTra.Models.Plugin;
-using garriTra.Models.Plugin.INative;
+using static garriTra.Models.Plugin.INative;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using garriTra.Core;
+using garriTra.Helpers.SlideHelper;
+using MvvmCross;
 using Vanara.PInvoke;
 using static Vanara.PInvoke.Gdi32;
 using static Vanara.PInvoke.User32;
@@ -24,8 +27,8 @@ namespace garriTra
         {
             Addin = addin;
 
-            _Selection = ServiceResolver.Locator().IoCConstruct<NativeActiveWindowSelection>();
-            _View = ServiceResolver.Locator().IoCConstruct<NativeActiveWindowView>();
+            _Selection = Mvx.IoCProvider.IoCConstruct<NativeActiveWindowSelection>();
+            _View = Mvx.IoCProvider.IoCConstruct<NativeActiveWindowView>();
 
         }
 
@@ -49,8 +52,6 @@ namespace garriTra
                 Microsoft.Office.Interop.PowerPoint.DocumentWindow document = Addin.App.ActiveWindow;
 
                 Size slideSize = document.Presentation.GetSlideSize();
-
-                document.GetDpiScale();
 
                 // Screen pixel positions of the slide's top-left corner and of its bottom-right
                 // corner at the slide's full size.

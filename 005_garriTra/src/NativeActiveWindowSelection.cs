@@ -24,7 +24,7 @@ public class NativeActiveWindowSelection
     {
         // Reports the selection kind, which tells the caller whether shape or text queries will
         // return data.
-        return NativeHelper.Try<object>(config, () => Task.FromResult<object>(new ResultHolder<PpSelectionType>(_addin.Application.ActiveWindow.Selection.Type)));
+        return NativeHelper.Try<object>(config, () => Task.FromResult<object>(new Result<PpSelectionType>(_addin.Application.ActiveWindow.Selection.Type)));
     }
 
     public object GetSlides(INative.Message config)

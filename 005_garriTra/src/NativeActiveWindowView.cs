@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Interop.PowerPoint;
 using NLog;
-using Native;
+using static garriTra.Native;
 
 namespace garriTra
 {
@@ -26,7 +26,7 @@ namespace garriTra
                 // Zoom is read from the active window's view, so it reflects the window the user
                 // sees.
                 var zoom = Addin.Application!.ActiveWindow!.View.Zoom;
-                return Task.FromResult<object?>(new av<int>(zoom));
+                return Task.FromResult<object?>(new Result<int>(zoom));
             });
         }
 
@@ -59,7 +59,7 @@ namespace garriTra
                     throw new System.Exception("Cannot find active slide");
                 }
 
-                return Task.FromResult<object?>(new aw<SlideResult>(slide.ToResult()));
+                return Task.FromResult<object?>(new Result<SlideResult>(ToSlideResult(slide)));
             });
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using garriTra.Models.Plugin;
-using garriTra.Models.Plugin.INative;
+using static garriTra.Models.Plugin.INative;
 
 namespace garriTra.Models;
 

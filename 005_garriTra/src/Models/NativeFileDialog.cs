@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using garriTra.Models.Plugin;
-using garriTra.Models.Plugin.INative;
+using Message = garriTra.Models.Plugin.INative.Message;
 
 namespace garriTra.Models
 {
@@ -39,7 +39,7 @@ namespace garriTra.Models
 
             // The task is already complete, so this method finishes synchronously on the dialog's
             // thread.
-            var value = await Task.FromResult(new BaseValueType<string[]>(files));
+            var value = await Task.FromResult(new Result<string[]>(files));
             return value;
         }
 

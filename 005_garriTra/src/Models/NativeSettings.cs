@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.Models.Plugin;
-using garriTra.Models.Plugin.INative;
+using static garriTra.Models.Plugin.INative;
 
 namespace garriTra.Models
 {
@@ -32,6 +32,16 @@ namespace garriTra.Models
 
                 return Task.FromResult(reply);
             });
+        }
+
+        /// <summary>
+        /// Data is set on the reply once the stored value has been read.
+        /// </summary>
+        public record SettingConfig(string Path, string PublicKey, string Data)
+        {
+            public string Data { get; set; } = Data;
+
+            public SettingConfig Reply() => this with { };
         }
     }
 }

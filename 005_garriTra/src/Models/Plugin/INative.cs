@@ -5,10 +5,10 @@ namespace garriTra.Models.Plugin
     public interface INative
     {
         /// <summary>
-        /// Params and Callback travel as plain strings, so the page and native side must agree on
+        /// Data and Callback travel as plain strings, so the page and native side must agree on
         /// their encoding.
         /// </summary>
-        record Body(string Method, string Params, string Callback);
+        record Body(string Name, string Data, string Callback);
 
         record Message(IBrowserHost Browser, Body Body);
     }

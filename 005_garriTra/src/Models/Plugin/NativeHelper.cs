@@ -7,13 +7,12 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using Pellevio.Toolkit;
 using garriTra.Helpers.TextHelper;
 using garriTra.Models.Client;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Helpers;
-using garriTra.Service;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Vanara.Extensions.Reflection;
 
 namespace garriTra.Models.Plugin
@@ -40,12 +39,12 @@ namespace garriTra.Models.Plugin
                         // providers still load.
                         try
                         {
-                            var classInstance = (INative)App.Container.Resolve(type);
+                            var classInstance = (INative)Mvx.IoCProvider.IoCConstruct(type);
                             dict[type.GetCustomAttribute<NativeAttribute>().Name] = classInstance;
                         }
                         catch (Exception ex)
                         {
-                            App.Container.Resolve<ILogger>().LogError(ex, $"Error loading {type.Name}");
+                            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, $"Error loading {type.Name}");
                         }
 
                         return dict;
@@ -58,9 +57,10 @@ namespace garriTra.Models.Plugin
         /// </summary>
         private static object _SendMessage<P>(IBrowserHost browser, string callback, P data, int code, string message, object? traces = null)
         {
-            var json = new Response<P>(code, message, data: data).ToJson();
+            var json = JsonHelper.Serialize(new Response<P>(code, message, data: data));
 
-            browser.EvaluateJavascript(callback, json);
+            // The page's callback is called with the reply as its one argument.
+            browser.ExecuteJavaScript($"{callback}({json})");
 
             return json;
         }
@@ -83,8 +83,8 @@ namespace garriTra.Models.Plugin
         private static object _SendMessage(IBrowserHost browser, string callback)
             => _SendMessage<object?>(browser, callback, null);
 
-        public static object Try<TArgs>(INative.Message message, Func<TArgs, Task> action) where TArgs : class
-            => App.Container.Resolve<Dispatcher>().Invoke(async () =>
+        public static object Try<TArgs>(this INative.Message message, Func<TArgs, Task> action) where TArgs : class
+            => Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(async () =>
             {
                 try
                 {
@@ -104,8 +104,8 @@ namespace garriTra.Models.Plugin
                 }
             });
 
-        public static object Try<TArgs, TResult>(INative.Message message, Func<TArgs, Task<TResult>> action) where TArgs : class
-            => App.Container.Resolve<Dispatcher>().Invoke(async () =>
+        public static object Try<TArgs, TResult>(this INative.Message message, Func<TArgs, Task<TResult>> action) where TArgs : class
+            => Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(async () =>
             {
                 try
                 {
@@ -127,11 +127,29 @@ namespace garriTra.Models.Plugin
         /// Handlers without arguments still need a non-null Data payload, since EmptyConfig is
         /// deserialized and checked for null.
         /// </summary>
-        public static object Try(INative.Message message, Func<Task> action)
+        public static object Try(this INative.Message message, Func<Task> action)
             => Try<EmptyConfig>(message, async _ => await action());
 
-        public static object Try<TResult>(INative.Message message, Func<Task<TResult>> action)
+        public static object Try<TResult>(this INative.Message message, Func<Task<TResult>> action)
             => Try<EmptyConfig, TResult>(message, async _ => await action());
+
+        /// <summary>
+        /// A handler typed to return a value has that value sent back to the page.
+        /// </summary>
+        public static object Try<TArgs>(this INative.Message message, Func<TArgs, Task<object>> action) where TArgs : class
+            => Try<TArgs, object>(message, action);
+
+        public static object Run(this INative.Message message, Func<Task> action)
+            => Try(message, action);
+
+        public static object SafeExecute(this INative native, INative.Message message, Func<Task> action)
+            => Try(message, action);
+
+        /// <summary>
+        /// The message's Data as T; a string is handed over raw, other types are deserialized.
+        /// </summary>
+        public static T As<T>(this INative.Message message)
+            => message.Body.Data is T raw ? raw : JsonHelper.Deserialize<T>(message.Body.Data);
 
         public record EmptyConfig;
 

@@ -24,6 +24,14 @@ public class Response<T> : IResponse
         Time = time;
     }
 
+    /// <summary>
+    /// A reply built here: data becomes the body and the time is now, in Unix milliseconds.
+    /// </summary>
+    public Response(int code, string message, T data)
+        : this(code, message, System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), data, null, null)
+    {
+    }
+
     public T Body { get; }
     public int Code { get; }
     public string Message { get; }
