@@ -19,6 +19,11 @@ namespace garriTra.Core
         public const string ProductUrlOffline = "https://link.vendor.example/offline";
 
         /// <summary>
+        /// The presentation opened with the welcome guide after an upgrade.
+        /// </summary>
+        public static string WelcomeTemplatePath => System.IO.Path.Combine(ProductPaths.AppDomainFolder, "Resources", "Welcome.pptx");
+
+        /// <summary>
         /// Version is read once at type initialization, so VersionString always matches the loaded
         /// assembly.
         /// </summary>

@@ -37,5 +37,20 @@ namespace garriTra.Models.Client
         /// Takes the full window config rather than an id config.
         /// </summary>
         Task ClearCacheAsync(BrowserWindowConfig config, IBrowserHost browser = null);
+
+        /// <summary>
+        /// Deletes the browser profile (cache and sign-in) of the engine.
+        /// </summary>
+        Task ResetProfile();
+
+        /// <summary>
+        /// Reloads every open browser, bypassing the cache.
+        /// </summary>
+        Task ReloadIgnoringCacheAsync();
+
+        /// <summary>
+        /// Fetches the browser components again, through the proxy now set.
+        /// </summary>
+        Task DownloadCepFromManifestXml();
     }
 }

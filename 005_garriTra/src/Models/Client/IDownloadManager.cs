@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 namespace garriTra.Models.Client;
 
 public interface IDownloadManager {
-    Task<(byte[] data, string mime)> Download(string url, string? fileName = null, Action<DownloadProgress>? reportProgress = null, CancellationToken token = default);
+    Task<(byte[] file, string fullPath)> Download(string url, string? fileName = null, Action<DownloadProgress>? reportProgress = null, CancellationToken token = default);
 
     Task Delete(string url, string? fileName = null);
 

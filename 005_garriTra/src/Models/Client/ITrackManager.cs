@@ -12,5 +12,15 @@ namespace garriTra.Models.Client
         string CampaignSource { get; }
 
         string ClientId { get; }
+
+        /// <summary>
+        /// Sent with API requests as the X-LORNERIX-SHUID header.
+        /// </summary>
+        string Shuid { get; }
+
+        /// <summary>
+        /// Sent with API requests as the X-LORNERIX-ACCESS-TOKEN header.
+        /// </summary>
+        string AccessToken { get; }
     }
 }

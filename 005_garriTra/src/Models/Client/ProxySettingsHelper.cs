@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 
 namespace garriTra.Models.Client;
 
@@ -25,7 +26,7 @@ public static class ProxySettingsHelper {
     }
 
     public static void Populate(this IProxySetting proxySetting) {
-        var log = Is.Resolve<ILogger>();
+        var log = Mvx.IoCProvider.Resolve<ILogger>();
 
         try {
             var webProxy = proxySetting.DefaultWebProxy;
@@ -82,7 +83,7 @@ public static class ProxySettingsHelper {
 
     public static IWebProxy ToWebProxy(this IProxySetting proxySetting) {
         IWebProxy proxy = new System.Net.WebProxy();
-        var log = Is.Resolve<ILogger>();
+        var log = Mvx.IoCProvider.Resolve<ILogger>();
 
         switch (proxySetting.Kind) {
             case ProxyKind.SystemProxy:

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Threading.Tasks;
 using garriTra.Models.Client;
 using MvvmCross;
@@ -25,11 +26,11 @@ namespace garriTra.Models.Converters {
             // caller's context.
             var (bytes, _) = Task.Run(async () =>
             {
-                var result = await downloadManager.DownloadFileStringAsync(itemString);
+                var result = await downloadManager.Download(itemString);
                 return result;
             }).ConfigureAwait(false).GetAwaiter().GetResult();
             
-            return new Bitmap(bytes.ToMemoryStream());
+            return new Bitmap(new MemoryStream(bytes));
         }
     }
 }

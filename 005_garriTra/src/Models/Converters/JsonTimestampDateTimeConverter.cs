@@ -6,7 +6,7 @@ namespace garriTra.Models.Converters {
         public override void WriteJson(JsonWriter writer, DateTime value, JsonSerializer serializer) {
             // Written as a string of epoch milliseconds, which the reader's Int64 branch accepts
             // again.
-            var i = value.ToTimestampMilliseconds();
+            var i = new DateTimeOffset(value).ToUnixTimeMilliseconds();
             writer.WriteValue(i.ToString());
         }
 
@@ -15,17 +15,17 @@ namespace garriTra.Models.Converters {
             var itemString = reader.Value?.ToString();
 
             // Empty or null input gives default(DateTime), the same as unparsable text.
-            if (itemString.IsEmpty()) {
+            if (string.IsNullOrEmpty(itemString)) {
                 return default;
             }
 
             // Numbers are tried first as milliseconds, so a numeric string is never parsed as a
             // date.
-            if (itemString.TryToInt64(out var time)) {
-                return time.FromTimestampMilliseconds();
+            if (long.TryParse(itemString, out var time)) {
+                return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime;
             }
 
-            if (itemString.TryToDate(out var date)) {
+            if (DateTime.TryParse(itemString, out var date)) {
                 return date;
             }
 

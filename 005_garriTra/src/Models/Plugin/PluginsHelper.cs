@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using AddinExpress.MSO;
-using garriTra.ViewModels.Plugin;
 
 #nullable enable
 

@@ -47,5 +47,49 @@ namespace garriTra.Models.Client.Session
         event EventHandler<EventArgs<bool>> IsReadyChanged;
 
         event EventHandler<EventArgs<bool>> IsBusyChanged;
+
+        bool IsOnline { get; }
+
+        bool IsLoggedIn { get; }
+
+        Task Login();
+
+        Task Connect();
+
+        Task LogoutAsync();
+
+        /// <summary>
+        /// Completes once the sign-in started at start-up has finished, whatever its outcome.
+        /// </summary>
+        Task WaitLoginCompleteAsync();
+
+        Task UpdateUserInfo();
+
+        Task OpenUrl(string url);
+
+        /// <summary>
+        /// The account menu: its button and the rows under it.
+        /// </summary>
+        Task<RibbonPortalModel> GetRibbonPortal();
+
+        Task<ServiceContract.UpdateSettingsResponse> GetUpdateSettingsAsync();
+
+        /// <summary>
+        /// Runs the action's web part only.
+        /// </summary>
+        Task ExecuteActionOnlyWebAsync(Action action);
+
+        void ClearCache();
+
+        void ClearLogin();
+
+        event EventHandler<EventArgs<bool>> IsOnlineChanged;
+
+        /// <summary>
+        /// Raised after each request; the value is the request's outcome.
+        /// </summary>
+        event EventHandler<EventArgs<bool>> RequestCompleted;
+
+        event EventHandler<EventArgs<bool>> RequestFailed;
     }
 }
