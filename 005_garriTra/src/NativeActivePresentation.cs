@@ -4,7 +4,6 @@ using garriTra.Helpers.SlideHelper;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Windows;
 
 namespace garriTra
 {

@@ -1,5 +1,3 @@
-using AddinExpress.MSO;
-using AddinExpress.PP;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using garriTra.Models.Plugin;
 using MediatR;

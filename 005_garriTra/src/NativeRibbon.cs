@@ -1,3 +1,4 @@
+using garriTra.Helpers.ComHelper;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Core;
 using System;

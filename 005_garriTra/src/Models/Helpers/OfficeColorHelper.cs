@@ -38,9 +38,8 @@ namespace garriTra.Models.Helpers {
         }
 
         public static IEnumerable<OfficeColor.OfficeColor> GetThemeColors(Presentation presentation) {
-            // An unassigned scheme becomes null here and yields an empty list instead of an
-            // exception.
-            return GetThemeColors(presentation.SlideMaster.ThemeColorScheme.NullIfUnassigned());
+            // A missing scheme yields an empty list instead of an exception.
+            return GetThemeColors(presentation.SlideMaster.ThemeColorScheme);
         }
 
         public static IEnumerable<OfficeColor.OfficeColor> GetThemeColors(ThemeColorScheme themeColorScheme) {
@@ -87,8 +86,9 @@ namespace garriTra.Models.Helpers {
         }
         
         private static IEnumerable<OfficeRgbColor> ReadRecentColors(this Presentation presentation) {
-            // Entries that are not int are dropped silently.
-            var colors = presentation.Colors().OfType<int>();
+            // The presentation's extra colours, first to last; the collection is 1-based.
+            var extraColors = presentation.ExtraColors;
+            var colors = Enumerable.Range(1, extraColors.Count).Select(i => extraColors[i]);
             return colors.Select(i => new OfficeRecentColor(i));
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.Serialization;
 using System.Windows.Media;
@@ -45,6 +46,29 @@ namespace garriTra.Models.OfficeColor
         }
 
         /// <summary>
+        /// The brush, under the name the colour selector reads.
+        /// </summary>
+        public SolidColorBrush Color => Brush;
+
+        /// <summary>
+        /// The colour as Office's RGB integer: red in the low byte, blue in the high byte.
+        /// </summary>
+        public int RGB => Brush.Color.R | (Brush.Color.G << 8) | (Brush.Color.B << 16);
+
+        /// <summary>
+        /// The localized name of the colour's type, which the colour selector groups by.
+        /// </summary>
+        public string GroupName => Type switch
+        {
+            OfficeColorType.ThemeColor => Themes.Extensions.Properties.Resources.OfficeColorType_ThemeColor,
+            OfficeColorType.RecentColor => Themes.Extensions.Properties.Resources.OfficeColorType_RecentColor,
+            _ => Themes.Extensions.Properties.Resources.OfficeColorType_StandardColor
+        };
+
+        public static IEnumerable<OfficeColor> GetRecentColor(Microsoft.Office.Interop.PowerPoint.Presentation presentation)
+            => Helpers.OfficeColorHelper.GetRecentColors(presentation);
+
+        /// <summary>
         /// Shallow copy: the clone shares the same brush instance.
         /// </summary>
         public object Clone() => MemberwiseClone();
@@ -87,16 +111,12 @@ namespace garriTra.Models.OfficeColor
                 return false;
             }
 
-            // Theme colours with equal flag and standard colours compare by theme name alone,
-            // ignoring the brush.
-            if (Type == OfficeColorType.OfficeThemeColor && this is OfficeThemeColor self &&
-                other is OfficeThemeColor o &&
-                self.ThemeFlag == o.ThemeFlag && StructuralComparisons.StructuralEqualityComparer.Equals(
-                    o.StandardColors,
-                    self.StandardColors))
+            // Theme colours compare by theme slot, brightness and tint alone, ignoring the brush.
+            if (Type == OfficeColorType.ThemeColor && this is OfficeThemeColor self &&
+                other is OfficeThemeColor o)
             {
-                return StructuralComparisons.StructuralEqualityComparer.Equals(o.ThemeColorName,
-                    self.ThemeColorName);
+                return self.ObjectThemeColor == o.ObjectThemeColor && Equals(self.Brightness, o.Brightness) &&
+                       Equals(self.TintAndShade, o.TintAndShade);
             }
 
             // Otherwise equal type and brush colour decide equality.
@@ -107,9 +127,8 @@ namespace garriTra.Models.OfficeColor
 
         public int ToRgbLong()
         {
-            // Color.ToString() gives "#AARRGGBB", so the parsed value includes alpha; opaque
-            // colours overflow int and throw.
-            return int.Parse(Brush.Color.ToString().TrimStart('#'), NumberStyles.HexNumber);
+            // Color.ToString() gives "#AARRGGBB", so the value includes alpha in its high byte.
+            return unchecked((int)uint.Parse(Brush.Color.ToString().TrimStart('#'), NumberStyles.HexNumber));
         }
 
         public string ToHexString()

@@ -1,5 +1,6 @@
 using System.Runtime.Serialization;
 using System.Windows.Media;
+using ColorSpaces.Converters;
 
 namespace garriTra.Models.OfficeColor {
     /// <summary>
@@ -17,7 +18,7 @@ namespace garriTra.Models.OfficeColor {
             // The brush is always derived from the stored value, so the drawn colour and the value
             // applied to Office start out identical.
             _rgb = rgb;
-            Brush = rgb.ToRgbColor().CreateFrozenBrush();
+            Brush = rgb.ToRgb().CreateFrozenBrush();
         }
 
         /// <inheritdoc />
@@ -25,7 +26,7 @@ namespace garriTra.Models.OfficeColor {
             // The given brush is stored as is; the stored value is read back from its colour, so
             // both describe the same colour.
             Brush = brush;
-            _rgb = brush.Color.ToRgb();
+            _rgb = brush.Color.ToRgb().ToLong();
         }
 
         /// <inheritdoc />

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
+using ColorSpaces.Converters;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 
@@ -66,7 +67,7 @@ namespace garriTra.Models.OfficeColor {
             // the brush is always based on that theme slot.
             var objectThemeColor = themeColor.ThemeColorSchemeIndex;
             ObjectThemeColor = objectThemeColor;
-            var rgb = themeColor.RGB.ToRgbColor();
+            var rgb = themeColor.RGB.ToRgb();
             UpdateBrushWithBrightness(rgb, objectThemeColor, brightnessIndex);
         }
 
@@ -90,7 +91,7 @@ namespace garriTra.Models.OfficeColor {
                     colorSpace = new ColorSpaces.Hsl(hue, saturation / 100, luminance / 100);
                 }
             } else if (color.RgbColorModelHex != null) {
-                colorSpace = garriTra.Core.Extensions.StringExtensions.FromHexSchemeColor(color.RgbColorModelHex.Val.Value);
+                colorSpace = HexConverter.ToRgb(color.RgbColorModelHex.Val.Value);
             } else if (color.RgbColorModelPercentage != null) {
                 var rgbColorModelPercentage = color.RgbColorModelPercentage;
                 // Each portion is scaled to 0–255, so a value of 50 becomes 127.5.
@@ -100,7 +101,7 @@ namespace garriTra.Models.OfficeColor {
                 colorSpace = new ColorSpaces.Rgb(red, green, blue);
             } else if (color.SystemColor != null) {
                 // A system colour is shown through the last colour saved with it.
-                colorSpace = garriTra.Core.Extensions.StringExtensions.FromHexSchemeColor(color.SystemColor.LastColor.Value);
+                colorSpace = HexConverter.ToRgb(color.SystemColor.LastColor.Value);
             }
             UpdateBrushWithBrightness(colorSpace, objectThemeColor, brightnessIndex);
         }
@@ -132,6 +133,12 @@ namespace garriTra.Models.OfficeColor {
             get => _objectThemeColor;
             set => SetProperty(ref _objectThemeColor, value);
         }
+
+        public byte Red => Brush.Color.R;
+
+        public byte Green => Brush.Color.G;
+
+        public byte Blue => Brush.Color.B;
 
         /// <summary>
         /// 更新<see cref="OfficeColor.Brush"/>的颜色和亮度（获取最接近的 <see cref="ColorSpaces.IColorSpace"/> 对象）
@@ -187,15 +194,15 @@ namespace garriTra.Models.OfficeColor {
         /// <inheritdoc />
         public override void ApplyTo(Microsoft.Office.Interop.PowerPoint.ColorFormat colorFormat) {
             // The theme index, brightness and tint are written in this order; the values are
-            // narrowed to float for Office.
-            colorFormat.ObjectThemeColor = this.ToThemeColorIndex();
+            // narrowed to float for Office. Scheme and colour indexes share their numbers.
+            colorFormat.ObjectThemeColor = (MsoThemeColorIndex)ObjectThemeColor;
             colorFormat.Brightness = (float)Brightness;
             colorFormat.TintAndShade = (float)TintAndShade;
         }
 
         /// <inheritdoc />
         public override void ApplyTo(Microsoft.Office.Core.ColorFormat colorFormat) {
-            colorFormat.ObjectThemeColor = this.ToThemeColorIndex();
+            colorFormat.ObjectThemeColor = (MsoThemeColorIndex)ObjectThemeColor;
             colorFormat.Brightness = (float)Brightness;
             colorFormat.TintAndShade = (float)TintAndShade;
         }

@@ -79,10 +79,6 @@ namespace garriTra.Models.Client.Session
         /// </summary>
         Task ExecuteActionOnlyWebAsync(Action action);
 
-        void ClearCache();
-
-        void ClearLogin();
-
         event EventHandler<EventArgs<bool>> IsOnlineChanged;
 
         /// <summary>
