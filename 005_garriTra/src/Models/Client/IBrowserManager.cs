@@ -47,10 +47,5 @@ namespace garriTra.Models.Client
         /// Reloads every open browser, bypassing the cache.
         /// </summary>
         Task ReloadIgnoringCacheAsync();
-
-        /// <summary>
-        /// Fetches the browser components again, through the proxy now set.
-        /// </summary>
-        Task DownloadCepFromManifestXml();
     }
 }

@@ -14,26 +14,6 @@ namespace garriTra.Models.Client
         void SetProxySetting(IProxySetting value);
 
         event EventHandler<EventArgs<IProxySetting>> Changed;
-
-        /// <summary>
-        /// The same event as Changed.
-        /// </summary>
-        event EventHandler<EventArgs<IProxySetting>> ProxyChanged;
-
-        /// <summary>
-        /// The setting in use, as GetProxySetting returns it.
-        /// </summary>
-        IProxySetting CurrentSetting { get; }
-
-        /// <summary>
-        /// A setting of kind SystemProxy, filled from the system's proxy.
-        /// </summary>
-        IProxySetting GetSystemProxy();
-
-        /// <summary>
-        /// The setting in use as a web proxy for HTTP clients.
-        /// </summary>
-        IWebProxy GetProxy();
     }
 
     /// <summary>
@@ -64,10 +44,8 @@ namespace garriTra.Models.Client
         ProxyKind ProxyKind { get; }
 
         /// <summary>
-        /// Host, Server and Ip are the names its users give the proxy host.
+        /// The same as Host.
         /// </summary>
-        string Server { get; }
-
         string Ip { get; }
 
         /// <summary>
@@ -76,11 +54,9 @@ namespace garriTra.Models.Client
         bool Auth { get; set; }
 
         /// <summary>
-        /// Account and User are other names of UserName.
+        /// The same as UserName.
         /// </summary>
         string Account { get; set; }
-
-        string User { get; }
 
         /// <summary>
         /// Whether the setting can be used: a manual proxy needs a host, a port from 1 to 65535,
