@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using garriTra.Helpers.SlideHelper;
 using garriTra.Models.Plugin;
 using static garriTra.Models.Plugin.INative;
 using Microsoft.Office.Interop.PowerPoint;

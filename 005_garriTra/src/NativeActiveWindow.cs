@@ -40,7 +40,7 @@ namespace garriTra
                 // window, not the document pane.
                 Vanara.PInvoke.HWND activedWindowHWND = GetAncestor((IntPtr)Addin.App.ActiveWindow.HWND, GetAncestorFlag.GA_ROOT);
 
-                return await Task.FromResult(new NativePInvoke.HWndConfig(activedWindowHWND.DangerousGetHandle()));
+                return await Task.FromResult(new NativePInvoke.HWndConfig(activedWindowHWND.DangerousGetHandle().ToInt32()));
 
             });
         }

@@ -75,7 +75,7 @@ public class NativeActiveWindowSelection
             var shapeRange = selection.Type switch
             {
                 PpSelectionType.ppSelectionShapes => selection.ShapeRange.OfType<Shape>().Select(e => Native.GetText(e)).ToList(),
-                PpSelectionType.ppSelectionText => new List<Native.TextResult> { selection.TextRange.GetText() },
+                PpSelectionType.ppSelectionText => new List<Native.TextResult> { Native.GetText(selection.TextRange) },
                 _ => null
             };
             var children = shapeRange != null && selection.HasChildShapeRange ? 
@@ -100,10 +100,10 @@ public class NativeActiveWindowSelection
                 case PpSelectionType.ppSelectionShapes:
                     // Sets text through the whole range's text frame, so every selected shape
                     // receives the same text.
-                    selection.ShapeRange.TextFrame.TextRange.SetText(config.Text);
+                    selection.ShapeRange.TextFrame.TextRange.Text = config.Text;
                     break;
                 case PpSelectionType.ppSelectionText:
-                    selection.TextRange.SetText(config.Text);
+                    selection.TextRange.Text = config.Text;
                     break;
             }
 
