@@ -4,6 +4,7 @@ using System.Linq;
 using System.Management;
 using System.Net.NetworkInformation;
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 using Vanara.PInvoke;
 
 namespace garriTra.Models.Helpers
@@ -113,7 +114,7 @@ namespace garriTra.Models.Helpers
             {
                 // On any failure here OldHardwareId stays empty and HardwareId is built only from
                 // the volume serial and the first network interface.
-                DI.Resolve<ILogger>().LogError("硬件算法创建失败", e);
+                Mvx.IoCProvider.Resolve<ILogger>().LogError("硬件算法创建失败", e);
 
                 // 新算法创建失败
                 // 备用方案 1
