@@ -34,7 +34,7 @@ public interface IBrowserHost : IDisposable
     
     Task Navigate(string url);
     
-    Task Reload(bool ignoreCache = false);
+    Task Reload(bool forceReload = false);
     
     Task GoBack();
     
@@ -49,7 +49,27 @@ public interface IBrowserHost : IDisposable
 	/// Returns the script result as a string.
 	/// </summary>
 	Task<string> ExecuteJavaScript(string javascript);
+
+    /// <summary>
+    /// View, URL, Initialize, Initialized, LoadURL, SetTheme and ExecuteJavaScriptAsync are the
+    /// names other callers give BrowserView, Source, InitializeView, InitializedChanged, Navigate,
+    /// SyncColorScheme and ExecuteJavaScript.
+    /// </summary>
+    FrameworkElement View { get; }
+
+    string URL { get; }
+
+    Task Initialize();
+
+    event EventHandler<InitializedChangedEventArgs>? Initialized;
+
+    Task LoadURL(string url);
+
+    Task SetTheme(ColorVariation colorVariation);
+
+    Task<string> ExecuteJavaScriptAsync(string javascript);
+
 	record LoadingStateChangedEventArgs(bool IsLoading);
     record TitleTitleChangedEventArgs(string Title);
-    record InitializedChangedEventArgs(bool Initialized);
+    record InitializedChangedEventArgs(bool IsInitialized);
 }

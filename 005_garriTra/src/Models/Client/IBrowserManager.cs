@@ -47,5 +47,10 @@ namespace garriTra.Models.Client
         /// Reloads every open browser, bypassing the cache.
         /// </summary>
         Task ReloadIgnoringCacheAsync();
+
+        /// <summary>
+        /// Fetches the browser components again, through the proxy now set.
+        /// </summary>
+        Task DownloadCepFromManifestXml();
     }
 }

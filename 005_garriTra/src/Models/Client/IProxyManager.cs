@@ -14,6 +14,26 @@ namespace garriTra.Models.Client
         void SetProxySetting(IProxySetting value);
 
         event EventHandler<EventArgs<IProxySetting>> Changed;
+
+        /// <summary>
+        /// The same event as Changed.
+        /// </summary>
+        event EventHandler<EventArgs<IProxySetting>> ProxyChanged;
+
+        /// <summary>
+        /// The setting in use, as GetProxySetting returns it.
+        /// </summary>
+        IProxySetting CurrentSetting { get; }
+
+        /// <summary>
+        /// A setting of kind SystemProxy, filled from the system's proxy.
+        /// </summary>
+        IProxySetting GetSystemProxy();
+
+        /// <summary>
+        /// The setting in use as a web proxy for HTTP clients.
+        /// </summary>
+        IWebProxy GetProxy();
     }
 
     /// <summary>
@@ -44,8 +64,10 @@ namespace garriTra.Models.Client
         ProxyKind ProxyKind { get; }
 
         /// <summary>
-        /// The same as Host.
+        /// Host, Server and Ip are the names its users give the proxy host.
         /// </summary>
+        string Server { get; }
+
         string Ip { get; }
 
         /// <summary>
@@ -54,9 +76,11 @@ namespace garriTra.Models.Client
         bool Auth { get; set; }
 
         /// <summary>
-        /// The same as UserName.
+        /// Account and User are other names of UserName.
         /// </summary>
         string Account { get; set; }
+
+        string User { get; }
 
         /// <summary>
         /// Whether the setting can be used: a manual proxy needs a host, a port from 1 to 65535,
