@@ -9,6 +9,10 @@ namespace garriTra.Core
     {
         public const string Publisher = "lorneRix";
         public const string Name = "lorneRix Tools";
+        /// <summary>
+        /// Sent to the web service as the X-LORNERIX-PRODUCT header: the product's name.
+        /// </summary>
+        public const string Product = Name;
         public const string Description = "lorneRix, Make Presentation Design Easy!";
         public const string Website = "https://www.vendor.example";
         public const string Platform = "Windows";
