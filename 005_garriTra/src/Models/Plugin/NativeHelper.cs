@@ -145,12 +145,6 @@ namespace garriTra.Models.Plugin
         public static object SafeExecute(this INative native, INative.Message message, Func<Task> action)
             => Try(message, action);
 
-        /// <summary>
-        /// The message's Data as T; a string is handed over raw, other types are deserialized.
-        /// </summary>
-        public static T As<T>(this INative.Message message)
-            => message.Body.Data is T raw ? raw : JsonHelper.Deserialize<T>(message.Body.Data);
-
         public record EmptyConfig;
 
         public static void HandleMessage(this IBrowserHost browser, string json)
