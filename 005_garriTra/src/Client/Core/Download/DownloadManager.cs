@@ -32,15 +32,15 @@ namespace garriTra.Client.Core.Download
         {
             try
             {
-                var path = fileName.IsNullOrEmpty() ? Config.GetDownloadCachePath(url) : Path.Combine(Config.DownloadCachePath, fileName);
+                var path = string.IsNullOrEmpty(fileName) ? Config.GetDownloadCachePath(url) : Path.Combine(Config.DownloadCachePath, fileName);
                 Directory.CreateDirectory(Path.GetDirectoryName(path)!);
                 // A cached copy is returned as is, with no check that it is complete or current.
-                if (path.IsFileExist())
+                if (File.Exists(path))
                 {
                     return (File.ReadAllBytes(path!), path);
                 }
                 byte[] result;
-                IWebProxy? webProxy = _proxyManager?.GetProxy();
+                IWebProxy? webProxy = _proxyManager?.GetProxySetting().ToWebProxy();
                 HttpClientHandler handler = new HttpClientHandler { Proxy = webProxy };
                 using (handler)
                 using (var http = new HttpClient(handler))
@@ -102,9 +102,9 @@ namespace garriTra.Client.Core.Download
 
         public Task Delete(string url, string? fileName = null)
         {
-            var path = fileName.IsNullOrEmpty() ? Config.GetDownloadCachePath(url) : Path.Combine(Config.DownloadCachePath, fileName);
+            var path = string.IsNullOrEmpty(fileName) ? Config.GetDownloadCachePath(url) : Path.Combine(Config.DownloadCachePath, fileName);
             // Deleting a file that is not cached does nothing.
-            if (path.IsFileExist()) File.Delete(path);
+            if (File.Exists(path)) File.Delete(path);
             return Task.CompletedTask;
         }
     }

@@ -13,10 +13,9 @@ namespace garriTra.Client.Core.Proxy
     public class Plugin : IPlugin
     {
         /// <summary>
-        /// The manager is built only on first resolve, so ILogger and ITrackManager must be
-        /// registered by then.
+        /// The manager is built only on first resolve, so ILogger must be registered by then.
         /// </summary>
-        public Plugin() => Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IProxyManager, ProxyManager>((Func<ProxyManager>) (() => new ProxyManager(Mvx.IoCProvider.Resolve<ILogger>(), Mvx.IoCProvider.Resolve<ITrackManager>())));
+        public Plugin() => Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IProxyManager, ProxyManager>((Func<ProxyManager>) (() => new ProxyManager(Mvx.IoCProvider.Resolve<ILogger>())));
 
         public async Task Initialize()
         {

@@ -46,7 +46,7 @@ namespace garriTra.Client.Core.Proxy
             {
                 _proxySetting =
                     garriTra.Helpers.SettingsHelper.SettingsHelper.GetJsonSetting<ProxySetting>(
-                        Constants.SettingFiles.ProxySetting, default, false, default);
+                        Properties.Settings.Default, nameof(Properties.Settings.ProxySetting), false, default);
             }
             catch (Exception ex)
             {
@@ -76,7 +76,7 @@ namespace garriTra.Client.Core.Proxy
                 EnsureProxy(_proxySetting);
 
                 garriTra.Helpers.SettingsHelper.SettingsHelper.SetJsonSetting<IProxySetting>(
-                    Constants.SettingFiles.ProxySetting, default, value, false);
+                    Properties.Settings.Default, nameof(Properties.Settings.ProxySetting), value, false);
                 OnChanged(value);
             }
             catch (Exception ex)
@@ -86,6 +86,17 @@ namespace garriTra.Client.Core.Proxy
             }
         }
         
+        /// <summary>
+        /// The system proxy choice is filled with the host, port and credentials Windows uses now.
+        /// </summary>
+        private static void EnsureProxy(IProxySetting proxySetting)
+        {
+            if (proxySetting.Kind == ProxyKind.SystemProxy)
+            {
+                proxySetting.Populate();
+            }
+        }
+
         private void OnChanged(IProxySetting? proxySetting = null)
         {
             // A registry change passes no setting, so the setting is reloaded from the file before

@@ -2,10 +2,8 @@ using garriTra.Client.Core.Proxy.ViewModels;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using MvvmCross.Platforms.Wpf.Views;
-using garriTra.Themes.Extensions.Contracts;
 using garriTra.Themes.Extensions.Mvx.Views;
 using garriTra.Models.Client;
-using garriTra.UserControls.UI.Primitives.Extensions;
 
 namespace garriTra.Client.Core.Proxy.Views
 {
