@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -56,20 +57,20 @@ namespace garriTra.Client.Core.Browser
                 return;
             }
             // A page whose id is already open is reused and just navigated to the new url.
-            var model = this.browsers.FirstOrDefault(x => x.Config.Id == id);
+            var model = this.browsers.FirstOrDefault(x => x.InitialConfig.Id == id);
             // Before Initialize has chosen an engine no page is created, and an unknown id opens
             // nothing.
             if (model == null && this._engine != null)
             {
                 // 创建新的浏览器
-                model = await dispatcher.Invoke(async () => new BrowserViewModel(await this._engine.CreateBrowser(), config));
+                model = await dispatcher.Invoke(async () => new BrowserViewModel(await this._engine.CreateBrowserHost(), config));
                 this.browsers.Add(model);
             }
 
             if (model != null)
             {
                 await this.NavigationService.Navigate(model);
-                await model.LoadUrl(url);
+                await model.Navigate(url);
             }
         }
 
@@ -95,7 +96,7 @@ namespace garriTra.Client.Core.Browser
             var model = this.GetBrowserModels(config, browser).FirstOrDefault();
             if (model == null)
                 return null;
-            return await model.GetWindowConfig();
+            return await model.GetWindow();
         }
 
         public async Task SetWindowAsync(BrowserWindowConfig config, IBrowserHost? browser = null)
@@ -104,7 +105,7 @@ namespace garriTra.Client.Core.Browser
                 return;
             await this.EachAsync(config, browser, async (model) =>
             {
-                model.SetWindowConfig(config);
+                model.SetWindow(config);
                 await Task.CompletedTask;
             });
         }
@@ -113,7 +114,7 @@ namespace garriTra.Client.Core.Browser
         {
             // Unlike the other lookups, a missing page throws here instead of being ignored.
             var model = this.GetBrowserModels(config, browser).FirstOrDefault() ?? throw new InvalidOperationException("Browser window not found.");
-            return Task.FromResult((BrowserHWndConfig?)new BrowserHWndConfig(model.Handle.ToInt32()));
+            return Task.FromResult((BrowserHWndConfig?)new BrowserHWndConfig(model.GetHWnd().ToInt32()));
         }
 
         public async Task ShowDevToolsAsync(BrowserWindowConfig config, IBrowserHost? browser = null)
@@ -128,7 +129,7 @@ namespace garriTra.Client.Core.Browser
         {
             // Releasing mouse capture and posting a non-client left button down on the caption
             // area hands the drag to the system's window move loop.
-            var hWndAttach = (await this.GetHWndAsync(config, browser))!.hWnd;
+            var hWndAttach = (await this.GetHWndAsync(config, browser))!.HWnd;
             User32.ReleaseCapture();
             User32.PostMessage(
                new IntPtr(hWndAttach),                   // 目标窗口句柄
@@ -174,16 +175,16 @@ namespace garriTra.Client.Core.Browser
             var id = config.Id;
             // With no id, pages are matched by their browser host instead. With a null host and no
             // id, only pages whose Browser is null match.
-            var func = string.IsNullOrEmpty(id) ? x => x.Browser == browser : (Func<BrowserViewModel, bool>)(x => x.Config.Id == id);
+            var func = string.IsNullOrEmpty(id) ? x => x.Browser == browser : (Func<BrowserViewModel, bool>)(x => x.InitialConfig.Id == id);
             return this.browsers.Where(func);
         }
 
         public Task<EngineKind> GetEngineKindAsync()
         {
-            EngineKind kind = Enum.TryParse(Properties.Settings.Default.BrowserEngine, out EngineKind kind1) ? kind1 : this.DefaultEngineKind;
+            EngineKind kind = Enum.TryParse(Properties.Settings.Default.EngineKind, out EngineKind kind1) ? kind1 : this.DefaultEngineKind;
             // A stored engine name that parses but has no registered engine falls back to the
             // default, as does an unparseable or empty setting.
-            return Task.FromResult(this.GetEngines().FirstOrDefault(e => e.EngineKind == kind) == null ? this.DefaultEngineKind : kind);
+            return Task.FromResult(this.GetEngines().FirstOrDefault(e => e.Kind == kind) == null ? this.DefaultEngineKind : kind);
         }
 
         public async Task SetEngineKindAsync(EngineKind kind)
@@ -191,7 +192,7 @@ namespace garriTra.Client.Core.Browser
             // The choice is saved only after the engine starts, so a failing engine is never
             // remembered.
             await this.Initialize(kind, true);
-            Properties.Settings.Default.BrowserEngine = kind.ToString();
+            Properties.Settings.Default.EngineKind = kind.ToString();
             Properties.Settings.Default.Save();
         }
 
@@ -208,7 +209,7 @@ namespace garriTra.Client.Core.Browser
                 });
                 foreach (BrowserEngine child in this.GetEngines())
                 {
-                    child.BrowserCrashed += this.Child_BrowserCrashed;
+                    child.Crashed += this.Child_BrowserCrashed;
                 }
             }
 
@@ -218,7 +219,7 @@ namespace garriTra.Client.Core.Browser
             {
                 // Single throws if the kind is unregistered, and that throw goes through the same
                 // crash and rethrow path as a failed engine start.
-                choice = Enumerable.Single(this.GetEngines(), e => e.EngineKind == kind);
+                choice = Enumerable.Single(this.GetEngines(), e => e.Kind == kind);
                 await choice.Initialize();
                 // The active engine changes only after Initialize succeeds, so a failed switch
                 // leaves the previous engine in use.
@@ -228,7 +229,7 @@ namespace garriTra.Client.Core.Browser
             {
                 if (raiseCrashed)
                 {
-                    choice?.RaiseEngineCrashed(ex);
+                    choice?.RaiseCrash(ex);
                 }
                 throw;
             }
@@ -245,9 +246,46 @@ namespace garriTra.Client.Core.Browser
             this.browsers.Clear();
             foreach (var child in this.GetEngines())
             {
-                child.Close();
+                child.Dispose();
             }
             await Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Closes every page and the engines, deletes the engines' user data (cookies, cache and
+        /// sign-in), then starts the chosen engine again on an empty profile.
+        /// </summary>
+        public async Task ResetProfile()
+        {
+            await this.Finalize();
+            foreach (var child in this.GetEngines())
+            {
+                try
+                {
+                    if (Directory.Exists(child.GetUserDataPath()))
+                    {
+                        Directory.Delete(child.GetUserDataPath(), true);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    this.logger.LogError(ex, "Failed to delete browser profile " + child.GetUserDataPath());
+                }
+            }
+            this.GetEngines().Clear();
+            this._engine = null;
+            await this.Initialize();
+        }
+
+        /// <summary>
+        /// Reloads every open page, bypassing the cache.
+        /// </summary>
+        public async Task ReloadIgnoringCacheAsync()
+        {
+            await this.EachAsync<BrowserIdConfig>(null, null, async (model) =>
+            {
+                await model.Browser.Reload(true);
+            });
         }
 
         private void Child_BrowserCrashed(object? sender, Exception e)

@@ -23,27 +23,27 @@ namespace garriTra.Client.Core.Browser
 
         public object Open(INative.Message config)
         {
-            return config.Try<BrowserWindowConfig>(parsedConfig => _browserManager.AddInstance(parsedConfig));
+            return config.Try<BrowserWindowConfig>(parsedConfig => _browserManager.OpenAsync(parsedConfig));
         }
         
         public object ShowDevTools(INative.Message config)
         {
-            // Unlike the other calls, no raw message string is forwarded here; null is passed in
-            // its place.
+            // Unlike the other calls, the calling page's browser is not forwarded here; null is
+            // passed in its place.
             return config.Try<BrowserWindowConfig>(parsedConfig =>
-                _browserManager.ShowInstanceDevTools(parsedConfig, null));
+                _browserManager.ShowDevToolsAsync(parsedConfig, null));
         }
 
         public object Reload(INative.Message config)
         {
-            // The message is passed twice: parsed as an id config, and as its raw string, which
-            // the manager also receives.
-            return config.Try<BrowserIdConfig>(parsedConfig => _browserManager.ReloadInstance(parsedConfig, config.As<string>()));
+            // The message is parsed as an id config; the calling page's browser is passed too, so a
+            // config without an id acts on that page.
+            return config.Try<BrowserIdConfig>(parsedConfig => _browserManager.ReloadAsync(parsedConfig, config.Browser));
         }
 
         public object Close(INative.Message config)
         {
-            return config.Try<BrowserIdConfig>(parsedConfig => _browserManager.RemoveInstance(parsedConfig, config.As<string>()));
+            return config.Try<BrowserIdConfig>(parsedConfig => _browserManager.CloseAsync(parsedConfig, config.Browser));
         }
 
         public object GetWindow(INative.Message config)
@@ -51,23 +51,23 @@ namespace garriTra.Client.Core.Browser
             // Parses the request as an id config but returns the result shaped as a full window
             // config.
             return config.Try<BrowserIdConfig, BrowserWindowConfig>(parsedConfig =>
-                _browserManager.GetInstance(parsedConfig, config.As<string>()));
+                _browserManager.GetWindowAsync(parsedConfig, config.Browser));
         }
 
         public object SetWindow(INative.Message config)
         {
-            return config.Try<BrowserWindowConfig>(parsedConfig => _browserManager.SetInstance(parsedConfig, config.As<string>()));
+            return config.Try<BrowserWindowConfig>(parsedConfig => _browserManager.SetWindowAsync(parsedConfig, config.Browser));
         }
         
         public object GetHWnd(INative.Message config)
         {
             // Same as GetWindow, but the result is shaped as a window-handle config.
-            return config.Try<BrowserIdConfig, BrowserHWndConfig>(parsedConfig => _browserManager.GetInstanceHwnd(parsedConfig, config.As<string>()));
+            return config.Try<BrowserIdConfig, BrowserHWndConfig>(parsedConfig => _browserManager.GetHWndAsync(parsedConfig, config.Browser));
         }
 
         public object DragMoveWindow(INative.Message config)
         {
-            return config.Try<BrowserIdConfig>(parsedConfig => _browserManager.DragMoveInstance(parsedConfig, config.As<string>()));
+            return config.Try<BrowserIdConfig>(parsedConfig => _browserManager.DragMoveWindowAsync(parsedConfig, config.Browser));
         }
     }
 }

@@ -20,13 +20,13 @@ namespace garriTra.Client.Core.Browser
         public async Task Initialize()
         {
             // Starts the active engine at load so later Open calls find it ready.
-            await _browserManager.GetEngine(active: true);
+            await _browserManager.Initialize();
         }
 
         public async Task Terminate()
         {
             // Shuts the engines down when the add-in exits.
-            await _browserManager.Close();
+            await _browserManager.Finalize();
         }
     }
 }

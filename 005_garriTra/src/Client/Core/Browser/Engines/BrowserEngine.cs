@@ -5,10 +5,10 @@ using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using garriTra.Client.Core.Helpers;
-using garriTra.Client.Core.Ioc;
+using garriTra.Core;
 using garriTra.Models.Client;
 using garriTra.Models.Plugin;
+using MvvmCross;
 
 namespace garriTra.Client.Core.Browser.Engines;
 
@@ -38,10 +38,10 @@ public abstract class BrowserEngine {
         this.Kind = kind;
         this.IsBootstrapperEnabled = isBootstrapperEnabled;
 
-        var appcore = IocService.Current.TryResolve<IAddin>(out var addin) ? addin.AppCoreVersion : 0;
-        this.userDataPath = Path.Combine(PluginHost.UserDataDirectory,
+        var appcore = Mvx.IoCProvider.TryResolve<IAddin>(out var addin) ? addin.Instance.HostMajorVersion : 0;
+        this.userDataPath = Path.Combine(ProductPaths.DataFolder,
             string.Format("garriTra.{0}.{1}", this.GetType(), appcore));
-        this.cacheFolder = Path.Combine(PluginHost.CacheDirectory, this.GetType().ToString());
+        this.cacheFolder = Path.Combine(ProductPaths.GetTempFolder(), this.GetType().ToString());
         this.installDirectory = Path.Combine(this.GetAssembliesFolder(), appcore.ToString());
 
         this.packages = packages ?? Array.Empty<EnginePackage>();
@@ -57,15 +57,26 @@ public abstract class BrowserEngine {
     public EngineKind Kind { get; }
 
     internal static string ResolveEngineFile(string fileName) =>
-        PathExtensions.NormalizePath(Path.Combine(PluginHost.CurrentAssemblyDirectory, fileName)).ToShortPath();
+        Path.GetFullPath(Path.Combine(ProductPaths.AppDomainFolder, fileName));
+
+    /// <summary>
+    /// Engine packages are installed under the product's browser folder, one folder per engine.
+    /// </summary>
+    internal string GetAssembliesFolder() => Path.Combine(ProductPaths.BrowserFolder, this.Kind.ToString());
+
+    /// <summary>
+    /// The machine-wide folder, where an installer may have put the engine binaries for all users.
+    /// </summary>
+    internal static string ProgramDataFolder =>
+        Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ProductInfos.Publisher, ProductInfos.Name);
 
     #region Validation
 
     public virtual Task<bool> Validate() {
-        var requiredFolders = new[] { PluginHost.CurrentAssemblyDirectory, this.GetAssembliesFolder() };
+        var requiredFolders = new[] { ProductPaths.AppDomainFolder, this.GetAssembliesFolder() };
         this.missingPackages = this.packages.Where(package =>
             !requiredFolders.Any(assembliesFolder =>
-                package.Assemblies.SelectMany(folderName => package.Files.Select(fileName =>
+                package.TargetFolderNames.SelectMany(folderName => package.FileNames.Select(fileName =>
                     Path.Combine(assembliesFolder, folderName, fileName))).All(File.Exists))).ToList();
 
         this.IsValid = !this.missingPackages.Any();
@@ -100,8 +111,8 @@ public abstract class BrowserEngine {
         var exceptions = new Dictionary<string, Exception>();
 
         foreach (var package in missingPackages) {
-            var version = package.Hash;
-            var appEnv = package.AppEnv;
+            var version = package.PackageVersion;
+            var appEnv = package.PackageId;
             var packageName = $"{appEnv}.{version}";
             var url = packageMirrorKind switch {
                 PackageMirrorKind.NuGet =>
@@ -151,11 +162,11 @@ public abstract class BrowserEngine {
             }
 
             // Assemblies folder & files
-            foreach (var folderName in package.Assemblies) {
-                var sourceFolder = Path.Combine(extractFolder, package.ContentFolder);
+            foreach (var folderName in package.TargetFolderNames) {
+                var sourceFolder = Path.Combine(extractFolder, package.SourceFolderName);
                 var targetFolder = Path.Combine(this.GetAssembliesFolder(), folderName);
                 try {
-                    Os.CopyDirectory(sourceFolder, targetFolder, true);
+                    CopyDirectory(sourceFolder, targetFolder, true);
                 } catch (Exception e) {
                     exceptions[onlineFile] = e;
                     break;
@@ -180,9 +191,20 @@ public abstract class BrowserEngine {
         }
 
         var localFile = Path.Combine(downloadFolder, filename);
-        var (_, path) = await IocService.Current.Resolve<IDownloadManager>()
+        var (_, path) = await Mvx.IoCProvider.Resolve<IDownloadManager>()
             .Download(url, localFile, (args) => progressChanged?.Invoke(args), token);
         return path;
+    }
+
+    private static void CopyDirectory(string sourceFolder, string targetFolder, bool overwrite) {
+        Directory.CreateDirectory(targetFolder);
+        foreach (var file in Directory.GetFiles(sourceFolder)) {
+            File.Copy(file, Path.Combine(targetFolder, Path.GetFileName(file)), overwrite);
+        }
+
+        foreach (var folder in Directory.GetDirectories(sourceFolder)) {
+            CopyDirectory(folder, Path.Combine(targetFolder, Path.GetFileName(folder)), overwrite);
+        }
     }
 
     #region Crash handler

@@ -13,6 +13,10 @@ namespace garriTra.Client.Core.Browser.Engines
 
         private static readonly string __cachePath = Path.Combine(__rootPath, "CACHE_DIR");
 
+        public CefSharpBrowserEngine() : base(EngineKind.CefSharp)
+        {
+        }
+
         public override async Task Initialize()
         {
             // Repeat calls return early and leave the existing runtime untouched.
@@ -28,8 +32,7 @@ namespace garriTra.Client.Core.Browser.Engines
             if (Cef.IsInitialized != true)
             {
                 var settings = new CefSettings();
-                settings.CachePath = CachePath;
-                settings.UserAgent = UserAgent;
+                settings.CachePath = GetEngineTag();
                 settings.PersistSessionCookies = true;
                 // An empty value adds the switch with no argument, which turns GPU rendering off.
                 settings.CefCommandLineArgs["disable-gpu"] = string.Empty;

@@ -9,10 +9,14 @@ using CefSharp.JavascriptBinding;
 using CefSharp.Wpf;
 
 using garriTra.Models.Client;
+using garriTra.Models.Helpers;
 using garriTra.Models.Plugin;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Core;
 
 using JetBrains.Annotations;
+
+using MvvmCross;
 
 namespace garriTra.Client.Core.Browser.Engines;
 
@@ -27,15 +31,16 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
         // With the camel case converter, .NET members appear to page script in camelCase, so
         // PostMessage is called as postMessage. Async registration means each call returns a
         // promise in the page.
-        _browser.JavascriptObjectRepository.Register(JsBridge.JavaScriptObject.Name, new WebView(this), isAsync: true, options: null);
+        // The same window.garriTra bridge as the DotNetBrowser host.
+        _browser.JavascriptObjectRepository.Register("garriTra", new WebView(this), isAsync: true, options: null);
 
         _browser.JavascriptMessageReceived += OnJavascriptMessageReceived;
         _browser.LoadingStateChanged += OnLoadingStateChanged;
         _browser.TitleChanged += OnTitleChanged;
         _browser.LifeSpanHandler = new PopupBlockingLifeSpanHandler();
 
-        var hasResolver = IoC.TryResolve<IProxyManager>(out var proxyManager);
-        var defaultProxy = hasResolver ? proxyManager.GetSystemProxy() : null;
+        var hasResolver = Mvx.IoCProvider.TryResolve<IProxyManager>(out var proxyManager);
+        var defaultProxy = hasResolver ? proxyManager.GetProxySetting() : null;
         // This handler is installed before initialization so that proxy authentication challenges
         // on the first requests are answered. SetProxy later replaces it with one built from the
         // same setting.
@@ -136,7 +141,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
     {
         var data = await _browser.EvaluateScriptAsync(javascript);
         // The script result is returned as JSON rather than as a .NET object.
-        return data.Result.ToJson();
+        return JsonHelper.Serialize(data.Result);
     }
 
     private void SetProxy(IProxySetting proxy)
@@ -156,22 +161,21 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
             // 代理
             switch (proxy?.Kind)
             {
-                // A null setting and ProxyKind.None both give a direct connection with no proxy.
+                // A null setting and ProxyKind.NoProxy both give a direct connection with no proxy.
                 case null:
-                case ProxyKind.None:
+                case ProxyKind.NoProxy:
                     options = new Dictionary<string, object>
                     {
                         ["mode"] = "direct"
                     };
                     break;
-                case ProxyKind.Manual:
-                case ProxyKind.Script:
-                    if (!string.IsNullOrWhiteSpace(proxy.Server))
+                case ProxyKind.ManualProxy:
+                    if (!string.IsNullOrWhiteSpace(proxy.Host))
                     {
                         options = new Dictionary<string, object>
                         {
                             ["mode"] = "fixed_servers",
-                            ["server"] = $"{proxy.Server}:{proxy.Port}"
+                            ["server"] = $"{proxy.Host}:{proxy.Port}"
                         };
                     }
                     break;
@@ -184,7 +188,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
     private void OnJavascriptMessageReceived(object? sender, JavascriptMessageReceivedEventArgs e)
     {
         var body = e.ConvertMessageTo<INative.Body>();
-        PostMessageProxy(this, body);
+        this.HandleMessage(body);
     }
 
     private void OnLoadingStateChanged(object? sender, LoadingStateChangedEventArgs e)
@@ -213,7 +217,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
         /// The body is serialized to JSON before it is handed on, so any object the page sends
         /// arrives as a JSON string.
         /// </summary>
-        public void PostMessage(object? body) => ReceiveMessageProxy(browser, body.ToJson());
+        public void PostMessage(object? body) => browser.HandleMessage(JsonHelper.Serialize(body));
     }
 
     #region 弹出窗口
@@ -231,7 +235,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
 
             if (IsWebUrl(targetUrl))
             {
-                ProcessHelper.OpenUrl(targetUrl, false);
+                _ = MetroViewModelHelper.OpenUrl(targetUrl);
             }
 
             // Returning true cancels the popup in every case. Absolute http and https targets are

@@ -10,6 +10,8 @@ using DotNetBrowser.Js.Collections;
 using DotNetBrowser.Navigation.Events;
 using DotNetBrowser.Wpf;
 using garriTra.Models.Client;
+using garriTra.Models.Helpers;
+using garriTra.Models.Plugin;
 using garriTra.Themes.Core;
 
 namespace garriTra.Client.Core.Browser.Engines
@@ -166,11 +168,9 @@ namespace garriTra.Client.Core.Browser.Engines
 
             public void PostMessage(IJsObject message)
             {
-                var json = message.ToString()?.Trim();
-
-                // The message text is run as script in the host page, and the returned task is not
-                // awaited, so a failing script never reaches the page that posted it.
-                _browser.ExecuteJavaScript(json);
+                // The page's message object is read as plain values and handed to NativeHelper,
+                // which answers through the message's callback.
+                _browser.HandleMessage(JsonHelper.Serialize(ToNativeValue(message)));
             }
 
             /// <summary>

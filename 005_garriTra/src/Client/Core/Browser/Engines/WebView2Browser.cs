@@ -10,6 +10,10 @@ namespace garriTra.Client.Core.Browser.Engines
 {
     public class WebView2Browser : BrowserEngine
     {
+        public WebView2Browser() : base(EngineKind.WebView2, isBootstrapperEnabled: true)
+        {
+        }
+
         public override async Task<bool> Validate()
         {
             var views = new[] {RegistryView.Registry32, RegistryView.Registry64};
@@ -29,15 +33,15 @@ namespace garriTra.Client.Core.Browser.Engines
                 value = await base.Validate();
             }
 
-            // The result is stored on the engine before returning, so later reads of IsInstalled
-            // match this check.
-            IsInstalled = value;
+            // The result is stored on the engine before returning, so later reads of IsValid match
+            // this check.
+            IsValid = value;
             return value;
         }
 
         public override async Task DownloadBootstrapper(Action<IDownloadManager.DownloadProgress> progressChanged = null, CancellationToken token = new CancellationToken())
         {
-            var file = await Download("https://go.microsoft.com/fwlink/p/?LinkId=2124703", progressChanged: progressChanged, token: token);
+            var file = await DownloadFile("https://go.microsoft.com/fwlink/p/?LinkId=2124703", "MicrosoftEdgeWebview2Setup.exe", progressChanged, token);
             
             var p = new Process();
             p.StartInfo = new ProcessStartInfo(file);

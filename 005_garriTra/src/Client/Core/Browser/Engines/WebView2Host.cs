@@ -1,6 +1,6 @@
 using garriTra.Models.Client;
+using garriTra.Models.Plugin;
 using garriTra.Themes.Core;
-using garriTra.Utilities;
 using Microsoft.Extensions.Logging;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
@@ -27,7 +27,7 @@ namespace garriTra.Client.Core.Browser.Engines
             if (engine == null)
                 throw new ArgumentNullException(nameof(engine));
             _engine = engine;
-            _userDataFolder = Path.Combine(engine.CacheFolder, "html");
+            _userDataFolder = Path.Combine(engine.GetEngineTag(), "html");
             _browser = new WebView2();
         }
         public FrameworkElement BrowserView => _browser;
@@ -42,11 +42,10 @@ namespace garriTra.Client.Core.Browser.Engines
                 string proxySetting;
                 switch (proxyManager?.Kind)
                 {
-                    case ProxyKind.Off:
+                    case ProxyKind.NoProxy:
                         proxySetting = "PROXY_OFF_ARGUMENT ";
                         break;
-                    case ProxyKind.PAC:
-                    case ProxyKind.Manual:
+                    case ProxyKind.ManualProxy:
                         proxySetting = !string.IsNullOrEmpty(proxyManager.Host) ? string.Format("--proxy-server=\"{0}:{1}\" --proxy-bypass-list=\"<local>\" ", proxyManager.Host, proxyManager.Port) : "PROXY_NO_HOST_ARGUMENT ";
                         break;
                     default:
@@ -73,7 +72,7 @@ namespace garriTra.Client.Core.Browser.Engines
                         throw (new InvalidOperationException("Currently only supports x86 or x64 or arm64 architecture"));
                 }
 
-                var browserFolder = new[] { BrowserEngine.ProgramDataFolder, _engine.BrowserFolder }.Select(folder => Path.Combine(folder, Path.Combine("Lib", arch, "WebView2"))).Where(folder => Directory.Exists(folder)).FirstOrDefault();
+                var browserFolder = new[] { BrowserEngine.ProgramDataFolder, _engine.GetAssembliesFolder() }.Select(folder => Path.Combine(folder, Path.Combine("Lib", arch, "WebView2"))).Where(folder => Directory.Exists(folder)).FirstOrDefault();
                 var options = new CoreWebView2EnvironmentOptions(browserExecutableFolder);
                 var environment = await CoreWebView2Environment.CreateAsync(browserFolder, _userDataFolder, options);
                 await _browser.EnsureCoreWebView2Async(environment);
@@ -118,7 +117,7 @@ namespace garriTra.Client.Core.Browser.Engines
             }
             catch (Exception ex)
             {
-                _engine.Error(ex);
+                _engine.RaiseCrash(ex);
                 throw;
             }
         }
@@ -207,7 +206,7 @@ namespace garriTra.Client.Core.Browser.Engines
 
         private void OnBrowserMessageReceived(string webMessageAsJson)
         {
-            this.OnMessageReceived(webMessageAsJson);
+            this.HandleMessage(webMessageAsJson);
         }
 
         private void BrowserNavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)

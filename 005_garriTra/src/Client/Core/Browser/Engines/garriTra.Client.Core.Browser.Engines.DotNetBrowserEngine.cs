@@ -6,11 +6,11 @@ using System.IO;
 using System.Threading.Tasks;
 
 using garriTra.Client.Core.Browser;
-using garriTra.Client.Core.Tasks;
 using garriTra.Models.Client;
 using garriTra.Models.Event;
 
 using Microsoft.Extensions.Logging;
+using MvvmCross;
 
 using DotNetBrowser;
 using DotNetBrowser.Engine;
@@ -29,7 +29,7 @@ public class DotNetBrowserEngine : BrowserEngine
     /// Executable path.
     /// </summary>
     private static readonly string ExecutablePath =
-        XTaskUtilities.GetLocalPath("Microsoft.Internal.browser_subprocess.exe");
+        ResolveEngineFile("Microsoft.Internal.browser_subprocess.exe");
 
     /// <summary>
     /// Browser engine.
@@ -43,6 +43,10 @@ public class DotNetBrowserEngine : BrowserEngine
     /// <value></value>
     private IProxyManager? proxyManager;
 
+    public DotNetBrowserEngine() : base(EngineKind.DotNetBrowser)
+    {
+    }
+
     /// <summary>
     /// Initialize engine.
     /// </summary>
@@ -55,7 +59,7 @@ public class DotNetBrowserEngine : BrowserEngine
         {
             await base.Initialize();
 
-            var logger = FastServiceLocator.Locator.Resolve<ILogger>();
+            var logger = Mvx.IoCProvider.Resolve<ILogger>();
 
             // A failure to configure file logging is logged and does not stop the engine from
             // starting.
@@ -63,7 +67,7 @@ public class DotNetBrowserEngine : BrowserEngine
             {
                 LoggerProvider.Instance.Level = SourceLevels.Error;
                 LoggerProvider.Instance.FileLoggingEnabled = true;
-                LoggerProvider.Instance.OutputFile = this.LogFilePath;
+                LoggerProvider.Instance.OutputFile = Path.Combine(this.GetEngineTag(), "DotNetBrowser.log");
             }
             catch (Exception e)
             {
@@ -76,12 +80,12 @@ public class DotNetBrowserEngine : BrowserEngine
                 RenderingMode = RenderingMode.OffScreen,
                 ProprietaryFeatures = ProprietaryFeatures.H264 | ProprietaryFeatures.Aac | ProprietaryFeatures.Widevine,
                 BinariesExtractionOptions = new BinariesExtractionOptions(
-                    true, this.AppDataFolder),
-                UserDataDirectory = this.UserDataFolder,
-                ChromiumDirectory = Path.Combine(this.AppDataFolder, ExecutablePath),
+                    true, this.GetInstallDirectory()),
+                UserDataDirectory = this.GetUserDataPath(),
+                ChromiumDirectory = Path.Combine(this.GetInstallDirectory(), ExecutablePath),
             };
 
-            var environment = EnvironmentManager.AppLanguage;
+            var environment = System.Globalization.CultureInfo.CurrentUICulture.Name.Replace('-', '_');
             // Only the exact codes listed are matched. Any other value, including a
             // region-qualified form such as "de_DE", falls back to US English.
             var language = environment switch
@@ -118,14 +122,14 @@ public class DotNetBrowserEngine : BrowserEngine
 #pragma warning disable CS0612
             // The proxy manager is optional. Without it, the engine keeps its default proxy
             // behaviour and adds no credential handler.
-            FastServiceLocator.Locator.TryResolve(out this.proxyManager);
+            Mvx.IoCProvider.TryResolve(out this.proxyManager);
 #pragma warning restore CS0612
             if (this.proxyManager is not null)
             {
                 // Each later change to the proxy choice reapplies the settings and replaces the
                 // authenticate handler, so the engine follows the user's choice without a restart.
-                this.proxyManager.ProxyChanged += (_, args) => this.SetProxy(args.Value);
-                this.SetProxy(this.proxyManager.CurrentSetting);
+                this.proxyManager.Changed += (_, args) => this.SetProxy(args.Value);
+                this.SetProxy(this.proxyManager.GetProxySetting());
             }
 
             this.IsInitialized = true;
@@ -207,7 +211,7 @@ public class DotNetBrowserEngine : BrowserEngine
                     // challenge, proxy or server, is cancelled.
                     if (parameters.IsProxy && setting?.Kind == ProxyKind.ManualProxy)
                     {
-                        return AuthenticateResponse.Continue(setting.User, setting.Password);
+                        return AuthenticateResponse.Continue(setting.Account, setting.Password);
                     }
                     else
                     {

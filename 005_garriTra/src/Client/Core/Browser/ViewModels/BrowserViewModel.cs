@@ -4,12 +4,12 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using garriTra.Client.Core.Browser.Views;
-using garriTra.Common.Utils;
 using garriTra.Models.Client;
-using garriTra.Services;
 using garriTra.Themes.Core;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Mvx.Views;
 using garriTra.Themes.Extensions.Models;
+using MvvmCross;
 using MvvmCross.Commands;
 
 namespace garriTra.Client.Core.Browser.ViewModels
@@ -64,7 +64,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
         public IMvxCommand ForceReloadCommand =>
             forceReloadCommand ??
             (forceReloadCommand = new MvxAsyncCommand(
-                async () => { await Browser.Reload(forceReload: true); }));
+                async () => { await Browser.Reload(ignoreCache: true); }));
 
         public IMvxCommand ToggleTutorialCommand =>
             toggleTutorialCommand ??
@@ -72,7 +72,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
         public IMvxCommand<string> ExecuteCallbackCommand =>
             executeCallbackCommand ??
-            (executeCallbackCommand = new MvxCommand<string>(args => { Browser.ExecuteJavaScriptAsync($"{args}()"); }));
+            (executeCallbackCommand = new MvxCommand<string>(args => { Browser.ExecuteJavaScript($"{args}()"); }));
 
         public BrowserWindowConfig InitialConfig { get; }
 
@@ -87,7 +87,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // reaching an uninitialized host. If the view never loads, this call never completes.
             await tcs.Task;
 
-            await Browser.LoadURL(url);
+            await Browser.Navigate(url);
         }
 
         public async Task ClearCache()
@@ -113,7 +113,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             {
                 config = new BrowserWindowConfig(
                        InitialConfig.Id,
-                       Browser.URL,
+                       Browser.Source,
                        Window.Left,
                        Window.Top,
                        rcWorkArea.Right - Window.Left - Window.ActualWidth,
@@ -125,13 +125,13 @@ namespace garriTra.Client.Core.Browser.ViewModels
                        Window.MaxWidth,
                        Window.MaxHeight,
                        Window.ResizeMode,
-                       Window.ShowInTaskbar,
-                       Window.Opacity,
-                       Window.MaximizeBox,
-                       Window.MinimizeBox,
+                       Window.ShowTitleBar,
+                       Window.TitleBarHeight,
+                       Window.ShowMinButton,
+                       Window.ShowMaxRestoreButton,
                        Window.WindowStyle,
                        Window.WindowState,
-                       Window.ShowActivated,
+                       Window.ShowInTaskbar,
                        Window.Visibility,
                        Window.Topmost);
             });
@@ -203,19 +203,19 @@ namespace garriTra.Client.Core.Browser.ViewModels
                                                   window.WindowState = config.WindowState.Value;
                                               }
 
-                                              if (config.ShowActivated != null)
+                                              if (config.ShowTitleBar != null)
                                               {
-                                                  window.ShowActivated = config.ShowActivated.Value;
+                                                  window.ShowTitleBar = config.ShowTitleBar.Value;
                                               }
 
-                                              if (config.MaximizeBox != null)
+                                              if (config.ShowMaxRestoreButton != null)
                                               {
-                                                  window.MaximizeBox = config.MaximizeBox.Value;
+                                                  window.ShowMaxRestoreButton = config.ShowMaxRestoreButton.Value;
                                               }
 
-                                              if (config.MinimizeBox != null)
+                                              if (config.ShowMinButton != null)
                                               {
-                                                  window.MinimizeBox = config.MinimizeBox.Value;
+                                                  window.ShowMinButton = config.ShowMinButton.Value;
                                               }
 
                                               if (config.Visibility != null)
@@ -253,19 +253,19 @@ namespace garriTra.Client.Core.Browser.ViewModels
                                                   window.Top = rcWorkArea.Bottom - config.Bottom.Value - window.ActualHeight;
                                               }
 
-                                              if (config.Opacity != null)
+                                              if (config.TitleBarHeight != null)
                                               {
-                                                  window.Opacity = config.Opacity.Value;
+                                                  window.TitleBarHeight = (int) config.TitleBarHeight.Value;
                                               }
 
-                                              if (config.Focus != null)
+                                              if (config.TopMost != null)
                                               {
-                                                  // Focus both pins the window on top and, when true,
+                                                  // TopMost both pins the window on top and, when true,
                                                   // activates it; false only clears Topmost and leaves
                                                   // activation alone.
-                                                  window.Topmost = config.Focus.Value;
+                                                  window.Topmost = config.TopMost.Value;
 
-                                                  if (config.Focus.Value)
+                                                  if (config.TopMost.Value)
                                                   {
                                                       window.Activate();
                                                   }
@@ -285,7 +285,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
         private void OnBrowserInitialized(object sender, IBrowserHost.InitializedChangedEventArgs e)
         {
             // Only the transition to initialized re-applies the app theme.
-            if (!e.IsInitialized)
+            if (!e.Initialized)
             {
                 return;
             }
@@ -295,7 +295,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
         private void ChangeTheme(ColorVariation value)
         {
-            Browser.SetTheme(value);
+            Browser.SyncColorScheme(value);
         }
 
         private void OnBrowserLoadingStateChanged(object sender, IBrowserHost.LoadingStateChangedEventArgs e)
@@ -333,7 +333,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
             SetWindow(InitialConfig);
 
-            FrameworkElement browserView = Browser.View;
+            FrameworkElement browserView = Browser.BrowserView;
 
             Window.RootControl.Children.Add(browserView);
 
@@ -342,15 +342,15 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // Events are subscribed only after Initialize completes, so an Initialized event
             // raised during Initialize is not seen here; the theme is set explicitly below for
             // that case.
-            await Browser.Initialize();
+            await Browser.InitializeView();
 
-            Browser.Initialized += OnBrowserInitialized;
+            Browser.InitializedChanged += OnBrowserInitialized;
             Browser.LoadingStateChanged += OnBrowserLoadingStateChanged;
             Browser.TitleChanged += OnBrowserTitleChanged;
 
             app.OnThemeChanged += OnAppThemeChanged;
 
-            await Browser.SetTheme(app.ColorVariation);
+            await Browser.SyncColorScheme(app.ColorVariation);
 
             // Releases every pending Navigate call. SetResult throws if it runs twice, so a second
             // Loaded event on the same view model would fault here.
@@ -367,7 +367,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
                 return;
             }
 
-            Browser.Initialized -= OnBrowserInitialized;
+            Browser.InitializedChanged -= OnBrowserInitialized;
             Browser.LoadingStateChanged -= OnBrowserLoadingStateChanged;
             Browser.TitleChanged -= OnBrowserTitleChanged;
 
@@ -377,7 +377,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
             app.OnThemeChanged -= OnAppThemeChanged;
 
-            ((BrowserManager) ServiceContainer.Instance.Resolve<IBrowserManager>()).Remove(this);
+            ((BrowserManager) Mvx.IoCProvider.Resolve<IBrowserManager>()).RemovePage(this);
         }
 
         public async Task ShowDevTools()
@@ -391,7 +391,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
             try
             {
-                var result = await Browser.ExecuteJavaScriptAsync("toggleTutorial()");
+                var result = await Browser.ExecuteJavaScript("toggleTutorial()");
 
                 if (result == null)
                 {
@@ -406,9 +406,9 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // If the page has no toggleTutorial function or returns nothing, the current or last
             // requested address is opened with the external launcher instead. A relative or
             // missing address does nothing.
-            if (failed && Uri.TryCreate(Browser.URL ?? url, UriKind.Absolute, out var uri))
+            if (failed && Uri.TryCreate(Browser.Source ?? url, UriKind.Absolute, out var uri))
             {
-                await BrowserLauncher.Open(uri.ToString(), null);
+                await MetroViewModelHelper.OpenUrl(uri.ToString());
             }
         }
     }

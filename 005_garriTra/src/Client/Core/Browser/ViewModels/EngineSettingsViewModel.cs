@@ -1,7 +1,8 @@
 using ByteSizeLib;
 using garriTra.Client.Core.Browser.Engines;
-using garriTra.Client.Core.Browser.Models;
+using garriTra.Core;
 using garriTra.Models.Client;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using MvvmCross.Commands;
 using System;
@@ -29,7 +30,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             : base(hasApplyButton: true, hasDefaultButton: true)
         {
             manager = (BrowserManager)browserManager;
-            engineKinds = manager.Engines.Select(engine => engine.Kind).ToArray();
+            engineKinds = manager.GetEngines().Select(engine => engine.Kind).ToArray();
         }
 
         public EngineKind[] EngineKinds => engineKinds;
@@ -47,7 +48,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
                 }
 
                 ValidateEngineCommand.Execute();
-                IsBootstrapperEnabled = Engine.SupportsBootstrapper;
+                IsBootstrapperEnabled = Engine.IsBootstrapperEnabled;
             }
         }
 
@@ -62,7 +63,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
         /// <summary>
         /// Single throws if no engine, or more than one, has the current Kind.
         /// </summary>
-        private BrowserEngine Engine => manager.Engines.Single(e => Kind == e.Kind);
+        private BrowserEngine Engine => manager.GetEngines().Single(e => Kind == e.Kind);
 
         public bool IsEngineValid
         {
@@ -87,7 +88,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             {
                 return validateEngineCommand ?? (validateEngineCommand = new MvxAsyncCommand(async () =>
                 {
-                    IsEngineValid = await Engine.ValidateAsync();
+                    IsEngineValid = await Engine.Validate();
                 }));
             }
         }
@@ -98,7 +99,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             {
                 return downloadBootstrapperCommand ?? (downloadBootstrapperCommand = new MvxAsyncCommand(async () =>
                 {
-                    await DownloadProgressWithDialogAsync((progressChanged, cancellationToken) => Engine.DownloadBootstrapperAsync(progressChanged, cancellationToken));
+                    await DownloadProgressWithDialogAsync((progressChanged, cancellationToken) => Engine.DownloadBootstrapper(progressChanged, cancellationToken));
                 }));
             }
         }
@@ -109,7 +110,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             {
                 return downloadPackageCommand ?? (downloadPackageCommand = new MvxAsyncCommand<PackageMirrorKind>(async (packageMirrorKind) =>
                 {
-                    await DownloadProgressWithDialogAsync((progressChanged, cancellationToken) => Engine.DownloadPackageAsync(packageMirrorKind, progressChanged, cancellationToken));
+                    await DownloadProgressWithDialogAsync((progressChanged, cancellationToken) => Engine.DownloadPackage(packageMirrorKind, progressChanged, cancellationToken));
                 }));
             }
         }
@@ -120,7 +121,9 @@ namespace garriTra.Client.Core.Browser.ViewModels
             {
                 return downloadOfflineCommand ?? (downloadOfflineCommand = new MvxAsyncCommand(async () =>
                 {
-                    await BrowserManager.DownloadOfflineAsync("");
+                    // The offline package is fetched from the product's download page in the web
+                    // browser.
+                    await MetroViewModelHelper.OpenUrl(ProductInfos.ProductUrlOffline);
                 }));
             }
         }
@@ -139,7 +142,6 @@ namespace garriTra.Client.Core.Browser.ViewModels
         /// </summary>
         public override async Task FinalizeViewModel()
         {
-            await manager.SaveSettingsAsync(null, null);
             if (IsEngineValid)
             {
                 await manager.SetEngineKindAsync(Kind);
@@ -151,20 +153,20 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // The dialog model's token source is shared across downloads; once a previous download
             // was canceled it stays canceled, so a fresh source is created or the next download
             // would stop at once.
-            var model = (MetroDialogModel)DialogModel;
-            if (model.CancellationToken.IsCancellationRequested)
+            var model = this;
+            if (model.CancellationTokenSource.IsCancellationRequested)
             {
-                model.CancellationToken = new CancellationTokenSource();
+                model.CancellationTokenSource = new CancellationTokenSource();
             }
 
             // Captured locally so the cancel handler and the download both use the same source
             // even if the model's source is replaced later.
-            var cancellationTokenSource = model.CancellationToken;
+            var cancellationTokenSource = model.CancellationTokenSource;
 
-            await RunWithBusyIndicatorDialogAsync(async controller =>
+            await this.Try(async controller =>
             {
                 controller.SetTitle("");
-                controller.SetProgress(true);
+                controller.SetProgressBarVisibility(true);
                 controller.SetIndeterminate(true);
                 controller.SetProgress(0);
 
@@ -178,10 +180,10 @@ namespace garriTra.Client.Core.Browser.ViewModels
                 // thread and reaches the dialog only through the controller.
                 await Task.Run(() => download(args =>
                 {
-                    controller.SetMessage($"正在下载 {Engine.Kind} {ByteSize.FromBytes(args.Received)}/{ByteSize.FromBytes(args.Total)}");
+                    controller.SetMessage($"正在下载 {Engine.Kind} {ByteSize.FromBytes(args.BytesReceived)}/{ByteSize.FromBytes(args.TotalBytesToReceive)}");
                     // Progress is a 0–1 fraction, e.g. 512 of 2048 bytes gives 0.25; a Total of
                     // zero gives NaN or infinity here.
-                    controller.SetProgress((double)args.Received / args.Total);
+                    controller.SetProgress((double)args.BytesReceived / args.TotalBytesToReceive);
                 }, cancellationTokenSource.Token), cancellationTokenSource.Token);
 
                 // Revalidation runs even after a cancel so IsEngineValid reflects whatever files
@@ -191,7 +193,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
                 // The engine is applied only when the download was not canceled.
                 if (!cancellationTokenSource.IsCancellationRequested)
                 {
-                    await Engine.ApplyAsync();
+                    await Engine.Initialize();
                 }
             }, nameof(DownloadProgressWithDialogAsync));
         }
