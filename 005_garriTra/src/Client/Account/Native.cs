@@ -1,7 +1,8 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using garriTra.Models.Plugin;
-using garriTra.Components;
+using MvvmCross;
 
 namespace garriTra.Client.Account
 {
@@ -18,8 +19,8 @@ namespace garriTra.Client.Account
         {
             return config.Run(async () =>
             {
-                // Resolved at call time, so the token reflects whichever user is signed in now.
-                await App.Current.Resolve<Plugin>().User.ApplyTokenToBrowser();
+                // The plugin is looked up at call time among the add-in's loaded plugins.
+                await Mvx.IoCProvider.Resolve<IAddin>().Plugins.OfType<Plugin>().Single().RefreshRibbonControls();
             });
         }
     }

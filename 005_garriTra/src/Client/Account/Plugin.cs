@@ -10,7 +10,6 @@ using MvvmCross.Navigation;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 
-using garriTra.Client.Account.Helpers;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
 
@@ -44,7 +43,7 @@ public class Plugin : IPlugin
 
     public Task Initialize()
     {
-        Application.AfterPresentationOpen += LoadingButton_Refresh;
+        _addin.Application.AfterPresentationOpen += LoadingButton_Refresh;
 
         return Task.CompletedTask;
     }
@@ -53,12 +52,12 @@ public class Plugin : IPlugin
 
     public Task Terminate()
     {
-        Application.AfterPresentationOpen -= LoadingButton_Refresh;
+        _addin.Application.AfterPresentationOpen -= LoadingButton_Refresh;
 
         return Task.CompletedTask;
     }
 
-    private async void LoadingButton_Refresh(object a, EventArgs b)
+    private async void LoadingButton_Refresh(Microsoft.Office.Interop.PowerPoint.Presentation a)
     {
         await RefreshRibbonControls().ConfigureAwait(false);
     }

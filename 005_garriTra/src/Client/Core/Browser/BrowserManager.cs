@@ -278,6 +278,17 @@ namespace garriTra.Client.Core.Browser
         }
 
         /// <summary>
+        /// Fetches the active engine's missing packages again, through the proxy now set.
+        /// </summary>
+        public async Task DownloadCepFromManifestXml()
+        {
+            if (this._engine is not null && !await this._engine.Validate())
+            {
+                await this._engine.DownloadPackage(PackageMirrorKind.NuGet);
+            }
+        }
+
+        /// <summary>
         /// Reloads every open page, bypassing the cache.
         /// </summary>
         public async Task ReloadIgnoringCacheAsync()

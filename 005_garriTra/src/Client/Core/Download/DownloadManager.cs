@@ -40,7 +40,7 @@ namespace garriTra.Client.Core.Download
                     return (File.ReadAllBytes(path!), path);
                 }
                 byte[] result;
-                IWebProxy? webProxy = _proxyManager?.GetProxySetting().ToWebProxy();
+                IWebProxy? webProxy = _proxyManager?.GetProxy();
                 HttpClientHandler handler = new HttpClientHandler { Proxy = webProxy };
                 using (handler)
                 using (var http = new HttpClient(handler))

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Microsoft.Extensions.Logging;
 using garriTra.Client.Core.Proxy.Models;
 using garriTra.Models.Client;
@@ -39,6 +40,29 @@ namespace garriTra.Client.Core.Proxy
             add => _changed += value;
             remove => _changed -= value;
         }
+
+        /// <summary>
+        /// The same event as Changed.
+        /// </summary>
+        public event EventHandler<EventArgs<IProxySetting>>? ProxyChanged
+        {
+            add => _changed += value;
+            remove => _changed -= value;
+        }
+
+        public IProxySetting CurrentSetting => GetProxySetting();
+
+        /// <summary>
+        /// A system proxy setting filled with what Windows uses now, whatever the saved choice.
+        /// </summary>
+        public IProxySetting GetSystemProxy()
+        {
+            var proxySetting = new ProxySetting(ProxyKind.SystemProxy);
+            EnsureProxy(proxySetting);
+            return proxySetting;
+        }
+
+        public IWebProxy GetProxy() => GetProxySetting().ToWebProxy();
 
         public IProxySetting GetProxySetting()
         {

@@ -38,7 +38,7 @@ public abstract class BrowserEngine {
         this.Kind = kind;
         this.IsBootstrapperEnabled = isBootstrapperEnabled;
 
-        var appcore = Mvx.IoCProvider.TryResolve<IAddin>(out var addin) ? addin.Instance.HostMajorVersion : 0;
+        var appcore = Mvx.IoCProvider.TryResolve<IAddin>(out var addin) ? addin.AppCoreVersion : 0;
         this.userDataPath = Path.Combine(ProductPaths.DataFolder,
             string.Format("garriTra.{0}.{1}", this.GetType(), appcore));
         this.cacheFolder = Path.Combine(ProductPaths.GetTempFolder(), this.GetType().ToString());

@@ -40,7 +40,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
         _browser.LifeSpanHandler = new PopupBlockingLifeSpanHandler();
 
         var hasResolver = Mvx.IoCProvider.TryResolve<IProxyManager>(out var proxyManager);
-        var defaultProxy = hasResolver ? proxyManager.GetProxySetting() : null;
+        var defaultProxy = hasResolver ? proxyManager.GetSystemProxy() : null;
         // This handler is installed before initialization so that proxy authentication challenges
         // on the first requests are answered. SetProxy later replaces it with one built from the
         // same setting.
@@ -161,21 +161,22 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
             // 代理
             switch (proxy?.Kind)
             {
-                // A null setting and ProxyKind.NoProxy both give a direct connection with no proxy.
+                // A null setting and ProxyKind.None both give a direct connection with no proxy.
                 case null:
-                case ProxyKind.NoProxy:
+                case ProxyKind.None:
                     options = new Dictionary<string, object>
                     {
                         ["mode"] = "direct"
                     };
                     break;
-                case ProxyKind.ManualProxy:
-                    if (!string.IsNullOrWhiteSpace(proxy.Host))
+                case ProxyKind.Manual:
+                case ProxyKind.Script:
+                    if (!string.IsNullOrWhiteSpace(proxy.Server))
                     {
                         options = new Dictionary<string, object>
                         {
                             ["mode"] = "fixed_servers",
-                            ["server"] = $"{proxy.Host}:{proxy.Port}"
+                            ["server"] = $"{proxy.Server}:{proxy.Port}"
                         };
                     }
                     break;
@@ -201,6 +202,28 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
         // The title is turned into a string here, so listeners always receive a string.
         TitleChanged?.Invoke(sender, new IBrowserHost.TitleTitleChangedEventArgs(e.NewValue.ToString()));
     }
+
+    #region Other names of the IBrowserHost members
+
+    public FrameworkElement View => BrowserView;
+
+    public string URL => Source;
+
+    public Task Initialize() => InitializeView();
+
+    public event EventHandler<IBrowserHost.InitializedChangedEventArgs> Initialized
+    {
+        add => InitializedChanged += value;
+        remove => InitializedChanged -= value;
+    }
+
+    public Task LoadURL(string url) => Navigate(url);
+
+    public Task SetTheme(ColorVariation colorVariation) => SyncColorScheme(colorVariation);
+
+    public Task<string> ExecuteJavaScriptAsync(string javascript) => ExecuteJavaScript(javascript);
+
+    #endregion
 
     #region IDisposable
 

@@ -202,6 +202,28 @@ namespace garriTra.Client.Core.Browser.Engines
             internal static Dictionary<string, object> ConvertJsObjectToDictionary(IJsObject jsObject) =>
                 jsObject.Properties.Names.ToDictionary(s => s, s => ConvertJsValue(jsObject.Properties[s]));
         }
+
+        #region Other names of the IBrowserHost members
+
+        public FrameworkElement View => BrowserView;
+
+        public string URL => Source;
+
+        public Task Initialize() => InitializeView();
+
+        public event EventHandler<IBrowserHost.InitializedChangedEventArgs> Initialized
+        {
+            add => InitializedChanged += value;
+            remove => InitializedChanged -= value;
+        }
+
+        public Task LoadURL(string url) => Navigate(url);
+
+        public Task SetTheme(ColorVariation colorVariation) => SyncColorScheme(colorVariation);
+
+        public Task<string> ExecuteJavaScriptAsync(string javascript) => ExecuteJavaScript(javascript);
+
+        #endregion
         
         #region 方法
 

@@ -42,10 +42,11 @@ namespace garriTra.Client.Core.Browser.Engines
                 string proxySetting;
                 switch (proxyManager?.Kind)
                 {
-                    case ProxyKind.NoProxy:
+                    case ProxyKind.Off:
                         proxySetting = "PROXY_OFF_ARGUMENT ";
                         break;
-                    case ProxyKind.ManualProxy:
+                    case ProxyKind.PAC:
+                    case ProxyKind.Manual:
                         proxySetting = !string.IsNullOrEmpty(proxyManager.Host) ? string.Format("--proxy-server=\"{0}:{1}\" --proxy-bypass-list=\"<local>\" ", proxyManager.Host, proxyManager.Port) : "PROXY_NO_HOST_ARGUMENT ";
                         break;
                     default:
@@ -193,6 +194,28 @@ namespace garriTra.Client.Core.Browser.Engines
         {
             _browser.Dispose();
         }
+        #endregion
+
+        #region Other names of the IBrowserHost members
+
+        public FrameworkElement View => BrowserView;
+
+        public string URL => Source;
+
+        public Task Initialize() => InitializeView();
+
+        public event EventHandler<IBrowserHost.InitializedChangedEventArgs> Initialized
+        {
+            add => InitializedChanged += value;
+            remove => InitializedChanged -= value;
+        }
+
+        public Task LoadURL(string url) => Navigate(url);
+
+        public Task SetTheme(ColorVariation colorVariation) => SyncColorScheme(colorVariation);
+
+        public Task<string> ExecuteJavaScriptAsync(string javascript) => ExecuteJavaScript(javascript);
+
         #endregion
 
         #region Private Methods

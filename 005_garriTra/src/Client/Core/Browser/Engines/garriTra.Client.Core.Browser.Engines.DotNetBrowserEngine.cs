@@ -128,8 +128,8 @@ public class DotNetBrowserEngine : BrowserEngine
             {
                 // Each later change to the proxy choice reapplies the settings and replaces the
                 // authenticate handler, so the engine follows the user's choice without a restart.
-                this.proxyManager.Changed += (_, args) => this.SetProxy(args.Value);
-                this.SetProxy(this.proxyManager.GetProxySetting());
+                this.proxyManager.ProxyChanged += (_, args) => this.SetProxy(args.Value);
+                this.SetProxy(this.proxyManager.CurrentSetting);
             }
 
             this.IsInitialized = true;
@@ -211,7 +211,7 @@ public class DotNetBrowserEngine : BrowserEngine
                     // challenge, proxy or server, is cancelled.
                     if (parameters.IsProxy && setting?.Kind == ProxyKind.ManualProxy)
                     {
-                        return AuthenticateResponse.Continue(setting.Account, setting.Password);
+                        return AuthenticateResponse.Continue(setting.User, setting.Password);
                     }
                     else
                     {

@@ -64,7 +64,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
         public IMvxCommand ForceReloadCommand =>
             forceReloadCommand ??
             (forceReloadCommand = new MvxAsyncCommand(
-                async () => { await Browser.Reload(ignoreCache: true); }));
+                async () => { await Browser.Reload(forceReload: true); }));
 
         public IMvxCommand ToggleTutorialCommand =>
             toggleTutorialCommand ??
@@ -72,7 +72,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
         public IMvxCommand<string> ExecuteCallbackCommand =>
             executeCallbackCommand ??
-            (executeCallbackCommand = new MvxCommand<string>(args => { Browser.ExecuteJavaScript($"{args}()"); }));
+            (executeCallbackCommand = new MvxCommand<string>(args => { Browser.ExecuteJavaScriptAsync($"{args}()"); }));
 
         public BrowserWindowConfig InitialConfig { get; }
 
@@ -87,7 +87,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // reaching an uninitialized host. If the view never loads, this call never completes.
             await tcs.Task;
 
-            await Browser.Navigate(url);
+            await Browser.LoadURL(url);
         }
 
         public async Task ClearCache()
@@ -113,7 +113,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             {
                 config = new BrowserWindowConfig(
                        InitialConfig.Id,
-                       Browser.Source,
+                       Browser.URL,
                        Window.Left,
                        Window.Top,
                        rcWorkArea.Right - Window.Left - Window.ActualWidth,
@@ -285,7 +285,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
         private void OnBrowserInitialized(object sender, IBrowserHost.InitializedChangedEventArgs e)
         {
             // Only the transition to initialized re-applies the app theme.
-            if (!e.Initialized)
+            if (!e.IsInitialized)
             {
                 return;
             }
@@ -295,7 +295,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
         private void ChangeTheme(ColorVariation value)
         {
-            Browser.SyncColorScheme(value);
+            Browser.SetTheme(value);
         }
 
         private void OnBrowserLoadingStateChanged(object sender, IBrowserHost.LoadingStateChangedEventArgs e)
@@ -333,7 +333,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
             SetWindow(InitialConfig);
 
-            FrameworkElement browserView = Browser.BrowserView;
+            FrameworkElement browserView = Browser.View;
 
             Window.RootControl.Children.Add(browserView);
 
@@ -342,15 +342,15 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // Events are subscribed only after Initialize completes, so an Initialized event
             // raised during Initialize is not seen here; the theme is set explicitly below for
             // that case.
-            await Browser.InitializeView();
+            await Browser.Initialize();
 
-            Browser.InitializedChanged += OnBrowserInitialized;
+            Browser.Initialized += OnBrowserInitialized;
             Browser.LoadingStateChanged += OnBrowserLoadingStateChanged;
             Browser.TitleChanged += OnBrowserTitleChanged;
 
-            app.OnThemeChanged += OnAppThemeChanged;
+            app.ColorVariationChanged += OnAppThemeChanged;
 
-            await Browser.SyncColorScheme(app.ColorVariation);
+            await Browser.SetTheme(app.ColorVariation);
 
             // Releases every pending Navigate call. SetResult throws if it runs twice, so a second
             // Loaded event on the same view model would fault here.
@@ -367,7 +367,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
                 return;
             }
 
-            Browser.InitializedChanged -= OnBrowserInitialized;
+            Browser.Initialized -= OnBrowserInitialized;
             Browser.LoadingStateChanged -= OnBrowserLoadingStateChanged;
             Browser.TitleChanged -= OnBrowserTitleChanged;
 
@@ -375,7 +375,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // after unload.
             Browser.Dispose();
 
-            app.OnThemeChanged -= OnAppThemeChanged;
+            app.ColorVariationChanged -= OnAppThemeChanged;
 
             ((BrowserManager) Mvx.IoCProvider.Resolve<IBrowserManager>()).RemovePage(this);
         }
@@ -391,7 +391,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
             try
             {
-                var result = await Browser.ExecuteJavaScript("toggleTutorial()");
+                var result = await Browser.ExecuteJavaScriptAsync("toggleTutorial()");
 
                 if (result == null)
                 {
@@ -406,7 +406,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // If the page has no toggleTutorial function or returns nothing, the current or last
             // requested address is opened with the external launcher instead. A relative or
             // missing address does nothing.
-            if (failed && Uri.TryCreate(Browser.Source ?? url, UriKind.Absolute, out var uri))
+            if (failed && Uri.TryCreate(Browser.URL ?? url, UriKind.Absolute, out var uri))
             {
                 await MetroViewModelHelper.OpenUrl(uri.ToString());
             }

@@ -166,7 +166,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             await this.Try(async controller =>
             {
                 controller.SetTitle("");
-                controller.SetProgressBarVisibility(true);
+                controller.SetCancelable(true);
                 controller.SetIndeterminate(true);
                 controller.SetProgress(0);
 

@@ -6,9 +6,9 @@ using Newtonsoft.Json;
 namespace garriTra.Client.Core.Proxy.Models
 {
     /// <summary>
-    /// 代理设置。Saved as JSON by ProxyManager; the alias members (ProxyKind, Ip, Auth, Account)
-    /// read and write the same values as Kind, Host, IsAuthorizationRequired and UserName, so they
-    /// are not written to the file twice.
+    /// 代理设置。Saved as JSON by ProxyManager; the other names (ProxyKind, Ip, Server, Auth,
+    /// Account, User) read the same values as Kind, Host, IsAuthorizationRequired and UserName, so
+    /// they are not written to the file twice.
     /// </summary>
     public class ProxySetting : MvxNotifyPropertyChanged, IProxySetting
     {
@@ -89,6 +89,9 @@ namespace garriTra.Client.Core.Proxy.Models
         }
 
         [JsonIgnore]
+        public string Server => Host;
+
+        [JsonIgnore]
         public bool Auth
         {
             get => IsAuthorizationRequired;
@@ -101,6 +104,9 @@ namespace garriTra.Client.Core.Proxy.Models
             get => UserName;
             set => UserName = value;
         }
+
+        [JsonIgnore]
+        public string User => UserName;
 
         /// <summary>
         /// Only a manual proxy is checked: it needs a host, a port in 1..65535 and, when

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Mvx.ViewModels;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
@@ -47,21 +46,25 @@ namespace garriTra.Client.Core.Proxy.ViewModels
         }
 
         /// <summary>
-        /// Runs when the page is left: it checks the setting, then saves it.
+        /// Runs when the page is left: it checks the setting, then refreshes the browser
+        /// components, then saves.
         /// </summary>
         public override async Task FinalizeViewModel()
         {
             // check proxy
             if (_proxySetting is null || !_proxySetting.IsValid)
             {
-                await this.ShowMessageAsyncEx("检测代理是否有效", "请稍后...", MessageDialogStyle.Affirmative,
+                await this.ShowMessageAsync("检测代理是否有效", "请稍后...", MessageDialogStyle.Affirmative,
                     default);
 
                 // The throw aborts finishing the page, so an invalid setting is never saved.
                 throw new Exception();
             }
 
-            // Saving raises Changed, which the browser engines follow.
+            // The browser components are refreshed before the new setting is saved and Changed is
+            // raised.
+            await _browserManager?.DownloadCepFromManifestXml()!;
+
             _proxyManager?.SetProxySetting(_proxySetting!);
         }
     }
