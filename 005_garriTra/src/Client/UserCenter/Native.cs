@@ -1,5 +1,6 @@
-using garriTra.Core.Autofac;
 using garriTra.Models.Plugin;
+using MvvmCross;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
@@ -11,11 +12,12 @@ namespace garriTra.Client.UserCenter
     public class Native : INative
     {
         /// <summary>
-        /// Returns the Plugin requery task so SafeExecute can await the toolbar refresh.
+        /// Returns the Plugin refresh task so SafeExecute can await the toolbar refresh; the plugin
+        /// is looked up among the add-in's loaded plugins.
         /// </summary>
         private async Task RefreshRibbonControls()
         {
-            await Container.Current.Resolve<Plugin>().RequeryRibbonControls();
+            await Mvx.IoCProvider.Resolve<IAddin>().Plugins.OfType<Plugin>().Single().RefreshRibbonControls();
         }
 
         /// <summary>
