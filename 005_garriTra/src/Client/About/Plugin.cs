@@ -1,9 +1,6 @@
+using garriTra.Client.About.Helpers;
 using garriTra.Client.About.Models;
-using garriTra.Client.About.Services;
 using garriTra.Models.Client.Session;
-using garriTra.Models.Dependency;
-using garriTra.Models.Extensions.Session;
-using garriTra.Models.Messages;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Extensions.Models.Ribbon;
 using Microsoft.Extensions.Logging;
@@ -14,9 +11,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
-using garriTra.Models.Client.Info;
 using garriTra.Models.Client.Session.ServiceContract;
-using ButtonSize = garriTra.Models.Client.Session.ButtonSize;
 using IClient = garriTra.Models.Client.Session.IClient;
 
 namespace garriTra.Client.About
@@ -128,7 +123,7 @@ namespace garriTra.Client.About
 
                 // The About button's action runs before the first loaded button's action, and the
                 // two run one after the other.
-                await this.ribbonButtons.OnAction("RibbonButtonAbout").ConfigureAwait(false);
+                await this.ribbonButtons.OnAction(ControlId).ConfigureAwait(false);
 
                 // Only the first button's action is used; an empty list skips this step.
                 var action = body.FirstOrDefault()?.Action;
@@ -154,12 +149,15 @@ namespace garriTra.Client.About
             this.ribbonButtons.Refresh().ConfigureAwait(false);
         }
 
+        /// <summary>
+        /// The control id ends in the lowercased channel name, so each channel gets its own button
+        /// id.
+        /// </summary>
+        private static string ControlId => string.Concat("RibbonButtonAbout", UpdateSettingsHelper.GetUpdateChannel().ToString().ToLower());
+
         private void CreateRibbonButtons()
         {
-            var channel = Dependency.UpdateChannel;
-            // The control id ends in the lowercased channel name, so each channel gets its own
-            // button id.
-            this.ribbonButtons = new RibbonButtonsOnlineManager(string.Concat("RibbonButtonAbout", channel.ToString().ToLower()), "ltss://update.example:48888/services/channel/menu", 1, null, this.OnButtonsLoaded);
+            this.ribbonButtons = new RibbonButtonsOnlineManager("ltss://update.example:48888/services/channel/menu", ControlId, 1, null, this.OnButtonsLoaded);
         }
 
         /// <summary>
