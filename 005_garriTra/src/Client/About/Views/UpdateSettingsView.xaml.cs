@@ -1,5 +1,6 @@
 using garriTra.Client.About.ViewModels;
 using garriTra.Themes.Extensions.Mvx.Views;
+using MahApps.Metro.Controls;
 
 namespace garriTra.Client.About.Views
 {
