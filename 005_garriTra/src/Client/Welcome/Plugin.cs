@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using garriTra.Core;
 using garriTra.Models.Plugin;
-using garriTra.Services;
 using garriTra.Themes.Extensions.Mvx.Presenters;
 using garriTra.Client.Welcome.ViewModels;
 using MvvmCross;
@@ -79,12 +78,12 @@ namespace garriTra.Client.Welcome
                 {
                     // Maximize before reading coordinates so the screen origin matches the
                     // maximized document window.
-                    GlobalFunction.SetWindowState(ydw, PpWindowState.ppWindowMaximized);
+                    ydw.WindowState = PpWindowState.ppWindowMaximized;
                     pt.X = ydw.PointsToScreenPixelsX(0f);
                     pt.Y = ydw.PointsToScreenPixelsY(0f);
                 }
 
-                var win = Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().CreateView(viewModel)?.View;
+                var win = Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().GetHWndWindow(viewModel)?.View;
                 if (win != null)
                 {
                     win.Left = pt.X;
@@ -93,7 +92,7 @@ namespace garriTra.Client.Welcome
                 }
 
                 // Without a ribbon the tab switch is skipped; the welcome window still shows.
-                var ui = GlobalFunction.GetRibbon(addin);
+                var ui = addin.RibbonUI;
                 if (ui is null)
                 {
                     return;

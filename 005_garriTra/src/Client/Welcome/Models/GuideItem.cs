@@ -1,3 +1,4 @@
+using garriTra.Helpers.ImageHelper;
 using garriTra.Themes.Core;
 using MvvmCross.ViewModels;
 using System.Windows;

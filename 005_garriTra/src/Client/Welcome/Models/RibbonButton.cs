@@ -1,3 +1,4 @@
+using garriTra.Helpers.ImageHelper;
 using MvvmCross.ViewModels;
 using System.Windows;
 using System.Windows.Media.Imaging;

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using garriTra.Client.Welcome.Models;
+using garriTra.Themes.Core;
 using garriTra.Themes.Extensions.Models;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
@@ -24,29 +25,34 @@ namespace garriTra.Client.Welcome.ViewModels
         {
             GuideItems = new List<GuideItem>();
 
+            // A ribbon button of the guide: a 56 by 56 icon of the given group; the parameterless
+            // button is the separator between groups.
+            Models.RibbonButton Button(string icon, int group) =>
+                new Models.RibbonButton(LocalizationManager.GetResource<System.Drawing.Bitmap>(icon), new Thickness(0), new Size(56, 56), group);
+
             SelectRibbons = new ObservableCollection<Models.RibbonButton>(
                 new List<Models.RibbonButton>
                 {
-                    new Models.RibbonButton("menu.homeTab", 1),
-                    new Models.RibbonButton("toobar.tab.insert", 2),
-                    new Models.RibbonButton("toobar.tab.gallery", 3),
+                    Button("menu.homeTab", 1),
+                    Button("toobar.tab.insert", 2),
+                    Button("toobar.tab.gallery", 3),
                     new Models.RibbonButton(),
-                    new Models.RibbonButton("toolbar.insert.group.chart", 4),
-                    new Models.RibbonButton("toolbar.insert.group.quadrant", 4),
-                    new Models.RibbonButton("toolbar.insert.group.Organization", 4),
-                    new Models.RibbonButton("toolbar.insert.group.timeline", 4),
-                    new Models.RibbonButton("toolbar.insert.group.matrix", 4),
-                    new Models.RibbonButton("toolbar.insert.group.relationship", 4),
-                    new Models.RibbonButton("toolbar.insert.group.venn", 4),
-                    new Models.RibbonButton("toolbar.insert.group.proccess", 4),
+                    Button("toolbar.insert.group.chart", 4),
+                    Button("toolbar.insert.group.quadrant", 4),
+                    Button("toolbar.insert.group.Organization", 4),
+                    Button("toolbar.insert.group.timeline", 4),
+                    Button("toolbar.insert.group.matrix", 4),
+                    Button("toolbar.insert.group.relationship", 4),
+                    Button("toolbar.insert.group.venn", 4),
+                    Button("toolbar.insert.group.proccess", 4),
                     new Models.RibbonButton(),
-                    new Models.RibbonButton("toolbar.public", 5),
-                    new Models.RibbonButton("toolbar.download", 5),
+                    Button("toolbar.public", 5),
+                    Button("toolbar.download", 5),
                     new Models.RibbonButton(),
-                    new Models.RibbonButton("toolbar.analysis", 6),
-                    new Models.RibbonButton("toolbar.image", 7),
-                    new Models.RibbonButton("toolbar.illustration", 8),
-                    new Models.RibbonButton("toolbar.hero", 9)
+                    Button("toolbar.analysis", 6),
+                    Button("toolbar.image", 7),
+                    Button("toolbar.illustration", 8),
+                    Button("toolbar.hero", 9)
                 });
 
             for (var i = 0; i < 9; i++)
@@ -54,10 +60,10 @@ namespace garriTra.Client.Welcome.ViewModels
                 var ribbons = SelectRibbons.Where(ribbon => ribbon.Group == i + 1).ToList();
                 var findIdx = SelectRibbons.IndexOf(ribbons.First(ribbon => ribbon.Group == i + 1));
                 var widths = SelectRibbons.Take(findIdx + 1).ToList();
-                var width = widths.Sum(t => t.Size.Width + t.Padding.Left + t.Padding.Right);
-                GuideItems.Add(new GuideItem($@"welcome/Resources/images/guide-{i + 1}.png",
-                    $"welcome.guide.desc.{i + 1}",
-                    $"welcome.guide.title.{i + 1}",
+                var width = widths.Sum(t => t.Size.Width + t.Margin.Left + t.Margin.Right);
+                GuideItems.Add(new GuideItem($"Welcome_Guides_{i + 1}",
+                    $"Guides_Title{i + 1}",
+                    $"Guides_Description{i + 1}",
                     (ribbons.Count - 1) * 56 + 64,
                     width - 56d));
             }
@@ -86,8 +92,7 @@ namespace garriTra.Client.Welcome.ViewModels
                 _IsReadyToFinish = _guideIndex > GuideItems.Count - 1;
                 if (_IsReadyToFinish)
                 {
-                    ParentViewModel?.OnClose(false);
-                    ParentViewModel?.ViewModels.Remove(this);
+                    Close();
                 }
                 else
                 {
@@ -109,9 +114,12 @@ namespace garriTra.Client.Welcome.ViewModels
 
         private void Close()
         {
+            // The guides are shown inside the welcome view; closing them hides them there.
             var parent = ParentViewModel;
-            parent?.OnClose(false);
-            parent?.ViewModels.Remove(this);
+            if (parent != null)
+            {
+                parent.IsViewGuidesVisible = false;
+            }
         }
     }
 }

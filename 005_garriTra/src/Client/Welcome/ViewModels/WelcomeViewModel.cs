@@ -8,13 +8,13 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Vanara.Extensions.Reflection;
-using garriTra.Models.Client.Repositories;
+using garriTra.Helpers.ImageHelper;
 using garriTra.Models.Client.Session;
-using garriTra.Models.Client.Settings;
 using garriTra.Models.Event;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Core;
 using garriTra.Themes.Extensions.Models;
+using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using Task = System.Threading.Tasks.Task;
@@ -39,9 +39,8 @@ namespace garriTra.Client.Welcome.ViewModels
         public WelcomeViewModel(IClient client)
         {
             this.client = client;
-            base.Options = NotifyManager.MessageOptionsDefault;
-            guidesViewModel = Resolver.IoCConstruct<GuidesViewModel>();
-            guidesViewModel.Parent = this;
+            guidesViewModel = Mvx.IoCProvider.IoCConstruct<GuidesViewModel>();
+            guidesViewModel.ParentViewModel = this;
             isViewGuidesButtonVisible = true;
 
             backgrounds =
@@ -49,7 +48,7 @@ namespace garriTra.Client.Welcome.ViewModels
                     {
                         // Per-layer speed factor: 0.7, 0.8, 0.9, 1.0 for a = 0..3.
                         var duration = 1.0 / 10.0 * a + 0.7;
-                        var bitmapSource = LocalizationManager.GetResource<System.Drawing.Bitmap>($"Background{a + 1}").ToBitmapSource();
+                        var bitmapSource = LocalizationManager.GetResource<System.Drawing.Bitmap>($"Welcome_PageBackground_{a + 1}").ToBitmapSource();
                         var width = bitmapSource.PixelWidth;
                         var height = bitmapSource.PixelHeight;
                         // A new Random per layer is seeded from the clock, so layers built in
@@ -158,7 +157,7 @@ namespace garriTra.Client.Welcome.ViewModels
                 SetProperty(ref isViewGuidesButtonVisible, value);
                 // LastBackgroundImageVisible is derived from this flag, so its change must be
                 // raised here.
-                Notify("LastBackgroundImageVisible");
+                RaisePropertyChanged(nameof(LastBackgroundImageVisible));
             }
         }
 
@@ -174,7 +173,7 @@ namespace garriTra.Client.Welcome.ViewModels
             viewGuidesCommand ?? (viewGuidesCommand = new MvxCommand(() =>
                 {
                     // Guides always reopen at the first page.
-                    guidesViewModel.SetActive(0);
+                    guidesViewModel.NavigateTo(0);
                     IsViewGuidesVisible = true;
                 }));
 
@@ -182,14 +181,14 @@ namespace garriTra.Client.Welcome.ViewModels
         {
             // The panel is shown before the dialog closes, so closing waits for the plugin call.
             await LoadPluginAsync();
-            await Resolver.Resolve<IMvxNavigationService>().Close(this);
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Close(this);
         }));
 
         public IMvxCommand ShowLibraryCommand => showLibraryCommand ?? (showLibraryCommand = new MvxAsyncCommand(
             async () =>
             {
                 await LoadPluginAsync();
-                await Resolver.Resolve<IMvxNavigationService>().Close(this);
+                await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Close(this);
             }));
 
         public override async Task InitializeViewModel()
@@ -209,7 +208,7 @@ namespace garriTra.Client.Welcome.ViewModels
             if (!initialized)
                 return;
 
-            var plugin = Resolver.Resolve<IAddin>().GetPlugin("garriTra.Plugins.Libraries.Plugin");
+            var plugin = Mvx.IoCProvider.Resolve<IAddin>().Plugins.FirstOrDefault(p => p.GetType().FullName == "garriTra.Plugins.Libraries.Plugin");
             // A missing plugin or a null result completes at once instead of awaiting null.
             await (plugin?.InvokeMethod<Task>("ShowLibrariesPanel", string.Empty) ?? Task.CompletedTask);
         }
