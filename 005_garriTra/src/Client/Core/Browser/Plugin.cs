@@ -14,7 +14,7 @@ namespace garriTra.Client.Core.Browser
         {
              // Constructs the manager and registers it as the singleton IBrowserManager, so Native
              // receives this same instance.
-             _browserManager = 
+             _browserManager = (BrowserManager)
                  Mvx.IoCProvider.ConstructAndRegisterSingleton<Models.Client.IBrowserManager, BrowserManager>();
         }            
         public async Task Initialize()

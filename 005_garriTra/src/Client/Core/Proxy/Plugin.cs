@@ -15,7 +15,7 @@ namespace garriTra.Client.Core.Proxy
         /// <summary>
         /// The manager is built only on first resolve, so ILogger must be registered by then.
         /// </summary>
-        public Plugin() => Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IProxyManager, ProxyManager>((Func<ProxyManager>) (() => new ProxyManager(Mvx.IoCProvider.Resolve<ILogger>())));
+        public Plugin() => Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IProxyManager>((Func<IProxyManager>) (() => new ProxyManager(Mvx.IoCProvider.Resolve<ILogger>())));
 
         public async Task Initialize()
         {

@@ -17,6 +17,7 @@ using garriTra.Themes.Extensions.Models;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
+using Stretch = System.Windows.Media.Stretch;
 using Task = System.Threading.Tasks.Task;
 
 namespace garriTra.Client.Welcome.ViewModels

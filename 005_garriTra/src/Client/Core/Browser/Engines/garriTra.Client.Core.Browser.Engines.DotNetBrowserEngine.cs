@@ -148,7 +148,7 @@ public class DotNetBrowserEngine : BrowserEngine
             throw new NullReferenceException(nameof(DotNetBrowserEngine.engine));
         }
 
-        return await Task.FromResult(value: new DotNetBrowserHost(this.engine));
+        return await Task.FromResult(result: new DotNetBrowserHost(this.engine));
     }
 
     /// <summary>

@@ -27,7 +27,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
         private readonly EngineKind[] engineKinds;
 
         public EngineSettingsViewModel(IBrowserManager browserManager)
-            : base(hasApplyButton: true, hasDefaultButton: true)
+            : base(true, false)
         {
             manager = (BrowserManager)browserManager;
             engineKinds = manager.GetEngines().Select(engine => engine.Kind).ToArray();
