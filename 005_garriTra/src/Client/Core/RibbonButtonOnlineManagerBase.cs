@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
 using Microsoft.Extensions.Logging;
-using MvvmCross;
 using IRibbonControl = Microsoft.Office.Core.IRibbonControl;
 using IRibbonUI = AddinExpress.MSO.IRibbonUI;
 
@@ -62,13 +61,13 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             var data = default(T);
             try
             {
-                var client = Mvx.IoCProvider.Resolve<IClient>();
+                var client = MvvmCross.Mvx.IoCProvider.Resolve<IClient>();
                 var response = await client.Request<Response<T>>(HttpMethod.Get, Uri).ConfigureAwait(false);
                 data = response.Body;
             }
             catch (Exception e)
             {
-                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, $"Failed to load the ribbon buttons of {Uri}");
+                MvvmCross.Mvx.IoCProvider.Resolve<ILogger>().LogError(e, $"Failed to load the ribbon buttons of {Uri}");
             }
 
             Data = data;
@@ -76,7 +75,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
 
             // Without a ribbon yet there is nothing to redraw; the ribbon asks for the controls
             // when it is first shown.
-            if (Mvx.IoCProvider.TryResolve<IAddin>(out var addin) && addin?.RibbonUI is IRibbonUI ribbon)
+            if (MvvmCross.Mvx.IoCProvider.TryResolve<IAddin>(out var addin) && addin?.RibbonUI is IRibbonUI ribbon)
             {
                 HandleInvalidate(ribbon);
             }
@@ -89,7 +88,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
         protected async Task HandleAction(string token)
         {
             var button = (Data as IEnumerable<RibbonButton>)?.FirstOrDefault(b => b is not null && b.Token == token);
-            if (button is null || !Mvx.IoCProvider.TryResolve<IClient>(out var client))
+            if (button is null || !MvvmCross.Mvx.IoCProvider.TryResolve<IClient>(out var client))
             {
                 return;
             }
