@@ -14,19 +14,19 @@ namespace garriTra.Client.Core.Browser
         {
              // Constructs the manager and registers it as the singleton IBrowserManager, so Native
              // receives this same instance.
-             _browserManager = 
+             _browserManager = (BrowserManager)
                  Mvx.IoCProvider.ConstructAndRegisterSingleton<Models.Client.IBrowserManager, BrowserManager>();
         }            
         public async Task Initialize()
         {
             // Starts the active engine at load so later Open calls find it ready.
-            await _browserManager.GetEngine(active: true);
+            await _browserManager.Initialize();
         }
 
         public async Task Terminate()
         {
             // Shuts the engines down when the add-in exits.
-            await _browserManager.Close();
+            await _browserManager.Finalize();
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Microsoft.Extensions.Logging;
 using garriTra.Client.Core.Proxy.Models;
 using garriTra.Models.Client;
@@ -40,13 +41,36 @@ namespace garriTra.Client.Core.Proxy
             remove => _changed -= value;
         }
 
+        /// <summary>
+        /// The same event as Changed.
+        /// </summary>
+        public event EventHandler<EventArgs<IProxySetting>>? ProxyChanged
+        {
+            add => _changed += value;
+            remove => _changed -= value;
+        }
+
+        public IProxySetting CurrentSetting => GetProxySetting();
+
+        /// <summary>
+        /// A system proxy setting filled with what Windows uses now, whatever the saved choice.
+        /// </summary>
+        public IProxySetting GetSystemProxy()
+        {
+            var proxySetting = new ProxySetting(ProxyKind.SystemProxy);
+            EnsureProxy(proxySetting);
+            return proxySetting;
+        }
+
+        public IWebProxy GetProxy() => GetProxySetting().ToWebProxy();
+
         public IProxySetting GetProxySetting()
         {
             try
             {
                 _proxySetting =
                     garriTra.Helpers.SettingsHelper.SettingsHelper.GetJsonSetting<ProxySetting>(
-                        Constants.SettingFiles.ProxySetting, default, false, default);
+                        Properties.Settings.Default, nameof(Properties.Settings.ProxySetting), false, default);
             }
             catch (Exception ex)
             {
@@ -76,7 +100,7 @@ namespace garriTra.Client.Core.Proxy
                 EnsureProxy(_proxySetting);
 
                 garriTra.Helpers.SettingsHelper.SettingsHelper.SetJsonSetting<IProxySetting>(
-                    Constants.SettingFiles.ProxySetting, default, value, false);
+                    Properties.Settings.Default, nameof(Properties.Settings.ProxySetting), value, false);
                 OnChanged(value);
             }
             catch (Exception ex)
@@ -86,6 +110,17 @@ namespace garriTra.Client.Core.Proxy
             }
         }
         
+        /// <summary>
+        /// The system proxy choice is filled with the host, port and credentials Windows uses now.
+        /// </summary>
+        private static void EnsureProxy(IProxySetting proxySetting)
+        {
+            if (proxySetting.Kind == ProxyKind.SystemProxy)
+            {
+                proxySetting.Populate();
+            }
+        }
+
         private void OnChanged(IProxySetting? proxySetting = null)
         {
             // A registry change passes no setting, so the setting is reloaded from the file before

@@ -9,10 +9,14 @@ using CefSharp.JavascriptBinding;
 using CefSharp.Wpf;
 
 using garriTra.Models.Client;
+using garriTra.Models.Helpers;
 using garriTra.Models.Plugin;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Core;
 
 using JetBrains.Annotations;
+
+using MvvmCross;
 
 namespace garriTra.Client.Core.Browser.Engines;
 
@@ -27,14 +31,15 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
         // With the camel case converter, .NET members appear to page script in camelCase, so
         // PostMessage is called as postMessage. Async registration means each call returns a
         // promise in the page.
-        _browser.JavascriptObjectRepository.Register(JsBridge.JavaScriptObject.Name, new WebView(this), isAsync: true, options: null);
+        // The same window.garriTra bridge as the DotNetBrowser host.
+        _browser.JavascriptObjectRepository.Register("garriTra", new WebView(this), isAsync: true, options: null);
 
         _browser.JavascriptMessageReceived += OnJavascriptMessageReceived;
         _browser.LoadingStateChanged += OnLoadingStateChanged;
         _browser.TitleChanged += OnTitleChanged;
         _browser.LifeSpanHandler = new PopupBlockingLifeSpanHandler();
 
-        var hasResolver = IoC.TryResolve<IProxyManager>(out var proxyManager);
+        var hasResolver = Mvx.IoCProvider.TryResolve<IProxyManager>(out var proxyManager);
         var defaultProxy = hasResolver ? proxyManager.GetSystemProxy() : null;
         // This handler is installed before initialization so that proxy authentication challenges
         // on the first requests are answered. SetProxy later replaces it with one built from the
@@ -136,7 +141,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
     {
         var data = await _browser.EvaluateScriptAsync(javascript);
         // The script result is returned as JSON rather than as a .NET object.
-        return data.Result.ToJson();
+        return JsonHelper.Serialize(data.Result);
     }
 
     private void SetProxy(IProxySetting proxy)
@@ -184,7 +189,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
     private void OnJavascriptMessageReceived(object? sender, JavascriptMessageReceivedEventArgs e)
     {
         var body = e.ConvertMessageTo<INative.Body>();
-        PostMessageProxy(this, body);
+        this.HandleMessage(body);
     }
 
     private void OnLoadingStateChanged(object? sender, LoadingStateChangedEventArgs e)
@@ -197,6 +202,28 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
         // The title is turned into a string here, so listeners always receive a string.
         TitleChanged?.Invoke(sender, new IBrowserHost.TitleTitleChangedEventArgs(e.NewValue.ToString()));
     }
+
+    #region Other names of the IBrowserHost members
+
+    public FrameworkElement View => BrowserView;
+
+    public string URL => Source;
+
+    public Task Initialize() => InitializeView();
+
+    public event EventHandler<IBrowserHost.InitializedChangedEventArgs> Initialized
+    {
+        add => InitializedChanged += value;
+        remove => InitializedChanged -= value;
+    }
+
+    public Task LoadURL(string url) => Navigate(url);
+
+    public Task SetTheme(ColorVariation colorVariation) => SyncColorScheme(colorVariation);
+
+    public Task<string> ExecuteJavaScriptAsync(string javascript) => ExecuteJavaScript(javascript);
+
+    #endregion
 
     #region IDisposable
 
@@ -213,7 +240,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
         /// The body is serialized to JSON before it is handed on, so any object the page sends
         /// arrives as a JSON string.
         /// </summary>
-        public void PostMessage(object? body) => ReceiveMessageProxy(browser, body.ToJson());
+        public void PostMessage(object? body) => browser.HandleMessage(JsonHelper.Serialize(body));
     }
 
     #region 弹出窗口
@@ -231,7 +258,7 @@ public class CefSharpBrowserHost : IBrowserHost, IDisposable
 
             if (IsWebUrl(targetUrl))
             {
-                ProcessHelper.OpenUrl(targetUrl, false);
+                _ = MetroViewModelHelper.OpenUrl(targetUrl);
             }
 
             // Returning true cancels the popup in every case. Absolute http and https targets are

@@ -4,12 +4,12 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using garriTra.Client.Core.Browser.Views;
-using garriTra.Common.Utils;
 using garriTra.Models.Client;
-using garriTra.Services;
 using garriTra.Themes.Core;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Mvx.Views;
 using garriTra.Themes.Extensions.Models;
+using MvvmCross;
 using MvvmCross.Commands;
 
 namespace garriTra.Client.Core.Browser.ViewModels
@@ -125,13 +125,13 @@ namespace garriTra.Client.Core.Browser.ViewModels
                        Window.MaxWidth,
                        Window.MaxHeight,
                        Window.ResizeMode,
-                       Window.ShowInTaskbar,
-                       Window.Opacity,
-                       Window.MaximizeBox,
-                       Window.MinimizeBox,
+                       Window.ShowTitleBar,
+                       Window.TitleBarHeight,
+                       Window.ShowMinButton,
+                       Window.ShowMaxRestoreButton,
                        Window.WindowStyle,
                        Window.WindowState,
-                       Window.ShowActivated,
+                       Window.ShowInTaskbar,
                        Window.Visibility,
                        Window.Topmost);
             });
@@ -203,19 +203,19 @@ namespace garriTra.Client.Core.Browser.ViewModels
                                                   window.WindowState = config.WindowState.Value;
                                               }
 
-                                              if (config.ShowActivated != null)
+                                              if (config.ShowTitleBar != null)
                                               {
-                                                  window.ShowActivated = config.ShowActivated.Value;
+                                                  window.ShowTitleBar = config.ShowTitleBar.Value;
                                               }
 
-                                              if (config.MaximizeBox != null)
+                                              if (config.ShowMaxRestoreButton != null)
                                               {
-                                                  window.MaximizeBox = config.MaximizeBox.Value;
+                                                  window.ShowMaxRestoreButton = config.ShowMaxRestoreButton.Value;
                                               }
 
-                                              if (config.MinimizeBox != null)
+                                              if (config.ShowMinButton != null)
                                               {
-                                                  window.MinimizeBox = config.MinimizeBox.Value;
+                                                  window.ShowMinButton = config.ShowMinButton.Value;
                                               }
 
                                               if (config.Visibility != null)
@@ -253,19 +253,19 @@ namespace garriTra.Client.Core.Browser.ViewModels
                                                   window.Top = rcWorkArea.Bottom - config.Bottom.Value - window.ActualHeight;
                                               }
 
-                                              if (config.Opacity != null)
+                                              if (config.TitleBarHeight != null)
                                               {
-                                                  window.Opacity = config.Opacity.Value;
+                                                  window.TitleBarHeight = (int) config.TitleBarHeight.Value;
                                               }
 
-                                              if (config.Focus != null)
+                                              if (config.TopMost != null)
                                               {
-                                                  // Focus both pins the window on top and, when true,
+                                                  // TopMost both pins the window on top and, when true,
                                                   // activates it; false only clears Topmost and leaves
                                                   // activation alone.
-                                                  window.Topmost = config.Focus.Value;
+                                                  window.Topmost = config.TopMost.Value;
 
-                                                  if (config.Focus.Value)
+                                                  if (config.TopMost.Value)
                                                   {
                                                       window.Activate();
                                                   }
@@ -348,7 +348,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             Browser.LoadingStateChanged += OnBrowserLoadingStateChanged;
             Browser.TitleChanged += OnBrowserTitleChanged;
 
-            app.OnThemeChanged += OnAppThemeChanged;
+            app.ColorVariationChanged += OnAppThemeChanged;
 
             await Browser.SetTheme(app.ColorVariation);
 
@@ -375,9 +375,9 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // after unload.
             Browser.Dispose();
 
-            app.OnThemeChanged -= OnAppThemeChanged;
+            app.ColorVariationChanged -= OnAppThemeChanged;
 
-            ((BrowserManager) ServiceContainer.Instance.Resolve<IBrowserManager>()).Remove(this);
+            ((BrowserManager) Mvx.IoCProvider.Resolve<IBrowserManager>()).RemovePage(this);
         }
 
         public async Task ShowDevTools()
@@ -408,7 +408,7 @@ namespace garriTra.Client.Core.Browser.ViewModels
             // missing address does nothing.
             if (failed && Uri.TryCreate(Browser.URL ?? url, UriKind.Absolute, out var uri))
             {
-                await BrowserLauncher.Open(uri.ToString(), null);
+                await MetroViewModelHelper.OpenUrl(uri.ToString());
             }
         }
     }

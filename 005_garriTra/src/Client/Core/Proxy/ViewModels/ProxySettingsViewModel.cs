@@ -1,10 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using garriTra.Themes.Extensions.Contracts;
 using garriTra.Themes.Extensions.Models;
 using garriTra.Themes.Extensions.Mvx.ViewModels;
-using garriTra.Themes.Extensions.Services;
-using garriTra.UserControls.Controls.Parameter.Models;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using garriTra.Models.Client;
