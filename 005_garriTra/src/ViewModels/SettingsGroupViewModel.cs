@@ -21,13 +21,14 @@ namespace garriTra.ViewModels
         private readonly List<IMetroSettingsModel> _models;
         private readonly bool _isSaveVisible;
         private IMvxViewModel _parentViewModel;
+        private bool _isSelected;
         public SettingsGroupViewModel(List<FrameworkElement> children, List<IMetroSettingsModel> models)
         {
             _children = children;
             _models = models;
             // Computed once at construction, so a model whose IsSaveVisible changes later does not
             // show or hide the save button.
-            _isSaveVisible = models.Any(model => model.IsSaveVisible);
+            _isSaveVisible = models.Any(model => model.HasSave);
         }
 
        
@@ -36,6 +37,25 @@ namespace garriTra.ViewModels
         public bool IsSaveVisible => _isSaveVisible;
         public IMvxCommand SaveSettingsCommand => _saveSettingsCommand ??= new MvxAsyncCommand(SaveSettings);
         public IMvxViewModel ParentViewModel { get => _parentViewModel; set => _parentViewModel = value; }
+
+        public bool IsSelected
+        {
+            get => _isSelected;
+            set => SetProperty(ref _isSelected, value);
+        }
+
+        /// <summary>
+        /// The pages of a group are initialized the first time the group is selected.
+        /// </summary>
+        public async void LoadContent()
+        {
+            if (IsInitialized)
+            {
+                return;
+            }
+            IsInitialized = true;
+            await InitializeViewModel();
+        }
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
@@ -49,7 +69,7 @@ namespace garriTra.ViewModels
         private async Task SaveSettings()
         {
             await SaveModels();
-            await ShowNotificationAsync("Settings saved", 3000);
+            await ShowToastAsync("Settings saved", 3000);
         }
 
         private async Task InitializeModels()
@@ -58,7 +78,7 @@ namespace garriTra.ViewModels
             // are not initialized.
             foreach (var model in Models)
             {
-                await model.InitializeAsync();
+                await model.InitializeViewModel();
             }
         }
 
@@ -66,7 +86,7 @@ namespace garriTra.ViewModels
         {
             foreach (var model in Models)
             {
-                await model.ActionSaveAsync();
+                await model.FinalizeViewModel();
             }
             // Checked only after every model has saved, so a restart flag set during saving
             // counts.

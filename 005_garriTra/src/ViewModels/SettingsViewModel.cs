@@ -66,7 +66,7 @@ namespace garriTra.ViewModels
                             try
                             {
                                 var attribute = type.GetCustomAttribute<MetroSettingsAttribute>();
-                                list.Add((attribute.Order, attribute.GroupKey,
+                                list.Add((attribute.Index, attribute.Key,
                                     (IMetroSettingsModel)MvxIoCProvider.Instance.IoCConstruct(type)));
                             }catch(Exception){}
 

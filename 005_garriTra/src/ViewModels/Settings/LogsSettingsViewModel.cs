@@ -1,6 +1,7 @@
 namespace garriTra.ViewModels.Settings
 {
     using garriTra.Models.Telemetry;
+    using garriTra.Themes.Extensions.Helpers;
     using garriTra.Themes.Extensions.Models;
     using Microsoft.Extensions.Logging;
     using MvvmCross.Commands;
@@ -142,7 +143,7 @@ namespace garriTra.ViewModels.Settings
         /// </summary>
         private async void LoadLogs()
         {
-            await this.RunTaskAsync(GetLogs, "Loading logs");
+            await this.Try(GetLogs, "Loading logs");
         }
 
         private void ClearLogFiles()

@@ -87,7 +87,7 @@ namespace garriTra.Themes.Extensions.Helpers
         public static async Task ShowToastAsyncEx(this IMetroDialogModel viewModel, string message, int duration = 3000)
         {
             Debug.Assert(viewModel.DialogHost != null && viewModel.DialogIdentity != null);
-            await viewModel.DialogHost.ShowToast(viewModel.DialogIdentity, message, duration);
+            await viewModel.DialogHost.ShowToastAsync(viewModel.DialogIdentity, message, duration);
         }
 
         public static async Task Try(this IMetroDialogModel viewModel, Func<Task> task, string message)

@@ -13,6 +13,8 @@ namespace garriTra.Themes.Extensions.Models
 
         string HeaderKey { get; }
 
+        string Title { get; set; }
+
         bool IsInitialized { get; set; }
 
         Task InitializeViewModel();

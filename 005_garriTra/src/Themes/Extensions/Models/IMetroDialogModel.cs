@@ -19,6 +19,18 @@ namespace garriTra.Themes.Extensions.Models
 
         IDialogWindowCoordinator DialogWindowCoordinator { get; }
 
+        IDialogWindowCoordinator DialogHost { get; }
+
+        object DialogIdentity { get; }
+
+        bool IsForegroundModel { get; set; }
+
+        bool IsBusy { get; set; }
+
+        Task MainDialogHostModelCreated();
+
+        Task MainDialogHostModelClose();
+
         Task TrackViewModel();
 
         Task UntrackViewModel();
@@ -26,6 +38,8 @@ namespace garriTra.Themes.Extensions.Models
         void OnViewInitialized(object sender, System.EventArgs args);
 
         void OnViewLoaded(object sender, System.EventArgs args);
+
+        void OnViewLocationChanged(object sender, System.EventArgs args);
 
         void OnViewUnloaded(object sender, System.EventArgs args);
 

@@ -12,5 +12,7 @@ namespace garriTra.Themes.Extensions.Models
         bool HasSave { get; }
 
         bool AutoClose { get; }
+
+        bool IsRestartRequired { get; }
     }
 }

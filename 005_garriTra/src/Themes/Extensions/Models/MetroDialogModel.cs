@@ -26,6 +26,12 @@ namespace garriTra.Themes.Extensions.Models
 
         private bool isInitialized;
 
+        private string title;
+
+        private bool isBusy;
+
+        private bool isForegroundModel;
+
         private CancellationTokenSource cancellationTokenSource;
 
         private readonly IDialogCoordinator dialogCoordinator;
@@ -82,6 +88,59 @@ namespace garriTra.Themes.Extensions.Models
 
         public IDialogWindowCoordinator DialogWindowCoordinator => dialogWindowCoordinator;
 
+        public string Title 
+        {
+            get => title;
+            set => SetProperty(ref title, value);
+        }
+
+        /// <summary>
+        /// Dialogs of this model are shown through the window coordinator, with the model itself as
+        /// the context its view registers.
+        /// </summary>
+        public IDialogWindowCoordinator DialogHost => dialogWindowCoordinator;
+
+        public object DialogIdentity => this;
+
+        /// <summary>
+        /// True between MainDialogHostModelCreated and MainDialogHostModelClose, i.e. while the view
+        /// is shown.
+        /// </summary>
+        public bool IsForegroundModel 
+        {
+            get => isForegroundModel;
+            set => isForegroundModel = value;
+        }
+
+        public bool IsBusy 
+        {
+            get => isBusy;
+            set => SetProperty(ref isBusy, value);
+        }
+
+        public virtual async Task MainDialogHostModelCreated() 
+        {
+            IsForegroundModel = true;
+            await InitializeViewModel();
+            IsInitialized = true;
+        }
+
+        public virtual async Task MainDialogHostModelClose() 
+        {
+            IsForegroundModel = false;
+            await FinalizeViewModel();
+        }
+
+        public Task<MessageDialogResult?> ShowMessageAsync(string title, string message, MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null) 
+        {
+            return DialogHost.ShowMessageAsync(DialogIdentity, title, message, style, settings);
+        }
+
+        public Task ShowToastAsync(string message, int duration = 3000) 
+        {
+            return DialogHost.ShowToastAsync(DialogIdentity, message, duration);
+        }
+
         public virtual Task InitializeViewModel() 
         {
             return Task.CompletedTask;
@@ -108,6 +167,8 @@ namespace garriTra.Themes.Extensions.Models
         public virtual void OnViewInitialized(object sender, EventArgs args) { }
 
         public virtual void OnViewLoaded(object sender, EventArgs args) { }
+
+        public virtual void OnViewLocationChanged(object sender, EventArgs args) { }
 
         public virtual void OnViewUnloaded(object sender, EventArgs args) { }
 

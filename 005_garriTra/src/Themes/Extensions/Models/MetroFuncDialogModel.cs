@@ -1,3 +1,4 @@
+using garriTra.Helpers.ApplicationHelper;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Extensions.Models;
 using Microsoft.Extensions.Logging;
@@ -68,11 +69,27 @@ namespace garriTra.Themes.Extensions.Models
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel().ConfigureAwait(true);
+            // The model starts from the window and presentation that are active when it opens,
+            // and follows them until it is finalized.
+            AttachPresentationHandlers();
+            UpdateActiveWindow();
+            UpdateActivePresentation();
         }
 
         public override async Task FinalizeViewModel()
         {
+            DetachPresentationHandlers();
             await base.FinalizeViewModel().ConfigureAwait(true);
+        }
+
+        private void UpdateActiveWindow()
+        {
+            ActiveWindow = Application?.TryGetActiveWindow();
+        }
+
+        private void UpdateActivePresentation()
+        {
+            ActivePresentation = Application?.TryGetActivePresentation();
         }
 
         /// <summary>

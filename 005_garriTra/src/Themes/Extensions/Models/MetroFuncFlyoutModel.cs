@@ -1,3 +1,4 @@
+using garriTra.Themes.Extensions.Helpers;
 using MvvmCross.Commands;
 using System;
 using System.Threading.Tasks;
@@ -33,11 +34,11 @@ namespace garriTra.Themes.Extensions.Models
         {
             if (isOpened)
             {
-                await this.OnOpenedAsync().ConfigureAwait(true);
+                await MetroViewModelHelper.InitializeViewModel(this).ConfigureAwait(true);
             }
             else
             {
-                await OnClosedAsync().ConfigureAwait(true);
+                await MetroViewModelHelper.FinalizeViewModel(this).ConfigureAwait(true);
             }
         }
 

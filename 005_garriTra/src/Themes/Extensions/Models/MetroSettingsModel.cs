@@ -34,6 +34,11 @@ namespace garriTra.Themes.Extensions.Models
         public bool HasSave => this._hasSave;
 
         public bool AutoClose => this._autoClose;
+
+        /// <summary>
+        /// Set by a page whose saved settings only apply after the settings are reopened.
+        /// </summary>
+        public bool IsRestartRequired { get; protected set; }
     }
 
     /// <summary>

@@ -6,9 +6,13 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using AddinExpress.MSO;
+using garriTra.Core;
 using garriTra.Helpers;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.WindowHelper;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Extensions.Controls;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
 using garriTra.Themes.Extensions.Models;
 using Microsoft.Extensions.Logging;
@@ -54,9 +58,31 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         AttributeTypesToActionsDictionary.Register<MetroMvxWindowPresentationAttribute>(ShowWindows, CloseWindow);
         AttributeTypesToActionsDictionary.Register<MetroMvxContentPresentationAttribute>(ShowContent, CloseContent);
         AttributeTypesToActionsDictionary.Register<MetroMvxTaskPanePresentationAttribute>(ShowTaskPane, CloseTaskPane);
-        Mvx.IoCProvider.TryResolve<IAddin>(out _addin);
+        InitializeAddin();
+    }
+
+    /// <summary>
+    /// The add-in may be registered after the presenter is built, so each show tries again until
+    /// it is found.
+    /// </summary>
+    private void InitializeAddin()
+    {
+        if (_addin is not null || !Mvx.IoCProvider.TryResolve<IAddin>(out _addin))
+        {
+            return;
+        }
         InitializeTaskPaneFactory();
         AppWindowSubclass();
+    }
+
+    private T? GetHWndView<T>(Type viewModelType, IntPtr hWnd) where T : class, IHWndView
+    {
+        return _hWndViews.OfType<T>().FirstOrDefault(p => p.Request.ViewModelType == viewModelType && p.HWnd == hWnd);
+    }
+
+    private T? GetHWndView<T>(IMvxViewModel viewModel) where T : class, IHWndView
+    {
+        return _hWndViews.OfType<T>().FirstOrDefault(p => Equals(p.Request.ViewModelInstance, viewModel));
     }
 
     public override MvxBasePresentationAttribute CreatePresentationAttribute(Type? viewModelType, Type? viewType)
@@ -89,12 +115,23 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             // The task pane factory is read through reflection from the add-in module. With no
             // add-in it stays null, and LoadTaskPane then returns null.
-            _taskPaneFactory = ((object)_addin.Module).GetPropertyValue<ICTPFactory>("CTPFactory");
+            _taskPaneFactory = ((object)_addin.Instance).GetPropertyValue<ICTPFactory>("CTPFactory");
         }
     }
 
     private void AppWindowSubclass()
     {
+        // The PowerPoint window owns the shown windows; its events move the owners when documents
+        // open and close.
+        _app = _addin.Application;
+        if (_app is null)
+        {
+            return;
+        }
+        _app.WindowActivate += ShowPresentation;
+        _app.WindowDeactivate += ClosePresentation;
+        _app.PresentationBeforeClose += DeterminePresentationState;
+        _app.PresentationClose += HandlePresentationClose;
     }
 
     private async Task<bool> ShowTaskPane(Type viewType, MetroMvxTaskPanePresentationAttribute attribute,
@@ -102,6 +139,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
     {
         try
         {
+            InitializeAddin();
             // Task panes need the host application window as their parent. Without an application,
             // nothing is shown and false is returned.
             if (_app is null)
@@ -166,11 +204,10 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         var view = WpfViewLoader.CreateView(request);
         var instanceRequest = (MvxViewModelInstanceRequest)request;
         var viewModel = instanceRequest.ViewModelInstance;
-        var title = (viewModel as IMetroBasicModel)?.Title ?? string.Empty;
-        var taskPaneTitle = title.Localize() ?? string.Empty;
+        var taskPaneTitle = (viewModel as IMetroBasicModel)?.Title ?? string.Empty;
         // The pane content must implement IControlHost. If it does not, null is returned and
         // nothing is tracked.
-        var taskPane = _taskPaneFactory.CreateCTP("TaskPaneHost", taskPaneTitle, Type.Missing) as CustomTaskPane;
+        var taskPane = _taskPaneFactory.CreateCTP(ControlHostRegistry.ProgId, taskPaneTitle, Type.Missing) as CustomTaskPane;
         if (taskPane is null)
         {
             return null;
@@ -180,21 +217,21 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
             return null;
         }
         taskPane.DockPositionRestrict = attribute2.DockPositionRestrict;
-        var settings = attribute2.UiSettings;
+        var settings = attribute2.GetSetting();
         // Saved UI settings win over the attribute. Right docking is the default when none are
         // saved.
         var dockPosition = settings is not null
-            ? settings.DockPosition
+            ? settings.Position
             : ADXCTPDockPosition.ctpDockPositionRight;
         taskPane.DockPosition = dockPosition;
         // Size is not applied for the WPS version. Side docks set only the width, top and bottom
         // docks set only the height, and a floating pane sets both.
-        switch (_addin.Module.Version)
+        switch (_addin.Instance.GetVersion())
         {
             case not ApplicationHelper.Version.Wps:
                 // A saved width or height of zero or less falls back to the attribute's value.
-                var width = settings is not null && settings.Width > 0 ? settings.Width : attribute2.Width;
-                var height = settings is not null && settings.Height > 0 ? settings.Height : attribute2.Height;
+                var width = settings is not null && settings.Width > 0 ? settings.Width : attribute2.DefaultWidth;
+                var height = settings is not null && settings.Height > 0 ? settings.Height : attribute2.DefaultHeight;
                 switch (dockPosition)
                 {
                     case ADXCTPDockPosition.ctpDockPositionLeft:
@@ -215,10 +252,9 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
                 break;
         }
         var taskPaneHost = new TaskPaneHost();
-        taskPaneHost.SetView(view);
+        taskPaneHost.SetContent((UIElement)view);
         taskPaneHost.DataContext = viewModel;
-        taskPaneHost.SetViewModel(viewModel);
-        host.SetContent(taskPaneHost);
+        host.SetChild(taskPaneHost);
         var taskPanelView = new HWndTaskPane(parent, taskPane, attribute2, instanceRequest);
         _hWndViews.Add(taskPanelView);
         taskPane.VisibleStateChange += OnTaskPaneVisibleChanged;
@@ -234,26 +270,26 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
             {
                 if (instance is not null && instance.Visible)
                 {
-                    await viewModel.ViewShownAsync();
+                    await viewModel.InitializeViewModel();
                 }
                 else
                 {
-                    await viewModel.ViewHiddenAsync();
+                    await viewModel.FinalizeViewModel();
                 }
             }
-            attribute2.SaveUiSettings(taskPane);
+            attribute2.SaveSetting(taskPane);
         }
 
         void OnDockPositionChanged(CustomTaskPane instance)
         {
-            attribute2.SaveUiSettings(taskPane);
+            attribute2.SaveSetting(taskPane);
         }
 
         async void OnTaskPaneLoaded(object sender, RoutedEventArgs e)
         {
             if (viewModel is not null)
             {
-                await viewModel.ViewShownAsync();
+                await viewModel.InitializeViewModel();
             }
         }
 
@@ -265,7 +301,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
                 !args.NewSize.Width.Equals(0d) &&
                 !args.NewSize.Height.Equals(0d))
             {
-                attribute2.SaveUiSettings(taskPane);
+                attribute2.SaveSetting(taskPane);
             }
         }
 
@@ -273,7 +309,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             if (viewModel is not null)
             {
-                await viewModel.ViewHiddenAsync();
+                await viewModel.FinalizeViewModel();
             }
             // Unloading deletes the pane and drops it from tracking, so the next show builds a new
             // one.
@@ -285,11 +321,12 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
     private async Task<bool> ShowWindows(Type viewType, MetroMvxWindowPresentationAttribute attribute,
         MvxViewModelRequest request)
     {
+        InitializeAddin();
         // With no host application, an Application-domain window gets a random handle as its key.
         // Each such show then lookups miss and opens a new window, while other domains share the
         // zero key.
         var hWnd = _app is null
-            ? attribute.WindowDomain == MetroMvxWindowDomain.Application
+            ? attribute.Domain == MetroMvxWindowDomain.Application
                 ? new IntPtr(new Random().Next())
                 : IntPtr.Zero
             : new IntPtr(_app.HWND);
@@ -299,7 +336,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         // are looked up by view model type plus parent handle, so one window is reused per type
         // and parent.
         var hwndWindow =
-            viewModel is not null && attribute.WindowDomain == MetroMvxWindowDomain.Instance
+            viewModel is not null && attribute.Domain == MetroMvxWindowDomain.Instance
                 ? GetHWndView<HWndWindow>(viewModel)
                 : GetHWndView<HWndWindow>(viewModelType, hWnd);
         var window = hwndWindow?.View;
@@ -340,7 +377,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             return null;
         }
-        window.WindowStartupLocation = attribute3.Location;
+        window.WindowStartupLocation = attribute3.WindowStartupLocation;
         if (viewModel is not null)
         {
             window.DataContext = viewModel;
@@ -368,7 +405,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
 
         void OnDialogLocationChanged(object? sender, EventArgs args)
         {
-            dialog?.LocationChanged(sender, args);
+            dialog?.OnViewLocationChanged(sender, args);
         }
 
         async void OnDialogLoaded(object sender, RoutedEventArgs args)
@@ -376,26 +413,26 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
             // The Loaded handler removes itself, so the view model's shown call and the owner
             // setup run only once even if the window loads again.
             window.Loaded -= OnDialogLoaded;
-            dialog?.Loaded(sender, args);
+            dialog?.OnViewLoaded(sender, args);
             if (viewModel is not null)
             {
-                await viewModel.ViewShownAsync();
+                await viewModel.InitializeViewModel();
             }
             // 移动到PPT窗口中
-            if (attribute3.OwnerViewModelType is null)
+            if (attribute3.Owner is null)
             {
                 if (_app is not null)
                 {
-                    window.SetOwner(parentHandle);
-                    window.AttachToApplication(_app, attribute3.WindowDomain != MetroMvxWindowDomain.Application);
+                    window.SetWindowOwner(parentHandle);
+                    window.CenterWindow(_app, attribute3.Domain != MetroMvxWindowDomain.Application);
                 }
             }
             else
             {
-                var owner = GetHWndView<HWndWindow>(attribute3.OwnerViewModelType, parentHandle)?.View;
+                var owner = GetHWndView<HWndWindow>(attribute3.Owner, parentHandle)?.View;
                 if (owner is not null)
                 {
-                    window.SetOwner(new WindowInteropHelper(owner).Handle);
+                    window.SetWindowOwner(new WindowInteropHelper(owner).Handle);
                 }
             }
             completionSource.TrySetResult(null);
@@ -405,7 +442,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             if (dialog is not null)
             {
-                await dialog.Activated();
+                await dialog.TrackViewModel();
             }
         }
 
@@ -413,18 +450,18 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             if (dialog is not null)
             {
-                await dialog.Deactivated();
+                await dialog.UntrackViewModel();
             }
         }
 
         void OnDialogUnloaded(object sender, RoutedEventArgs args)
         {
-            dialog?.Unloaded(sender, args);
+            dialog?.OnViewUnloaded(sender, args);
         }
 
         void OnDialogClosing(object? sender, CancelEventArgs args)
         {
-            dialog?.Closing(sender, args);
+            dialog?.OnViewClosing(sender, args);
         }
 
         async void OnDialogClosed(object? sender, EventArgs args)
@@ -433,13 +470,13 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
             {
                 return;
             }
-            dialog?.Closed(sender, args);
+            dialog?.OnViewClosed(sender, args);
             // The handler is taken off first, then the view model is told it is hidden, and only
             // after that is the window removed from tracking.
             closedWindow.Closed -= OnDialogClosed;
             if (viewModel is not null)
             {
-                await viewModel.ViewHiddenAsync();
+                await viewModel.FinalizeViewModel();
             }
             _hWndViews.Remove(hwndWindow);
             // Focus goes back to the host's active document window once a dialog closes.
@@ -505,8 +542,8 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         // are.
         foreach (var window in _hWndViews
                      .OfType<HWndWindow>()
-                     .Where(p => p.Attribute.OwnerViewModelType is null &&
-                                 p.Attribute.WindowDomain != MetroMvxWindowDomain.Application))
+                     .Where(p => p.Attribute.Owner is null &&
+                                 p.Attribute.Domain != MetroMvxWindowDomain.Application))
         {
             try
             {
@@ -517,7 +554,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
                 {
                     continue;
                 }
-                win.SetOwner(hWnd);
+                win.SetWindowOwner(hWnd);
                 var topmost = win.Topmost;
                 // WPF窗口显示顺序问题
                 win.Topmost = true;

@@ -31,7 +31,7 @@ namespace garriTra.Themes.Extensions.Mvx.Views
             // Add resource dictionary for various custom styles
             Resources.MergedDictionaries.Add(new ResourceDictionary()
             {
-                Source = new Uri("/garriTra.Themes;component/Core/Resources/Dictionaries/garriTra.Styles.xaml", UriKind.Relative)
+                Source = new Uri("/garriTra;component/src/Themes/Core/Resources/Dictionaries/garriTra.Styles.xaml", UriKind.Relative)
             });
         }
 
@@ -86,10 +86,10 @@ namespace garriTra.Themes.Extensions.Mvx.Views
 
             // Each accent path falls back to the dictionary built into this assembly when the
             // caller passes null.
-            var lightAccent = lightAccentPath ?? "/garriTra.Themes;component/Core/Resources/Dictionaries/garriTra.LightAccent.xaml";
+            var lightAccent = lightAccentPath ?? "pack://application:,,,/garriTra;component/src/Themes/Core/Resources/Dictionaries/garriTra.LightAccent.xaml";
             var lightTheme = ThemeManager.Current.AddLibraryTheme(new LibraryTheme(new Uri(lightAccent), MahAppsLibraryThemeProvider.DefaultInstance));
 
-            var darkAccent = darkAccentPath ?? "/garriTra.Themes;component/Core/Resources/Dictionaries/garriTra.DarkAccent.xaml";
+            var darkAccent = darkAccentPath ?? "pack://application:,,,/garriTra;component/src/Themes/Core/Resources/Dictionaries/garriTra.DarkAccent.xaml";
             var darkTheme = ThemeManager.Current.AddLibraryTheme(new LibraryTheme(new Uri(darkAccent), MahAppsLibraryThemeProvider.DefaultInstance));
 
             // Only Light and Dark are mapped, so ChangeTheme ignores any other variation.
