@@ -1,22 +1,21 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
 using AddinExpress.MSO;
-using garriTra.Common;
-using garriTra.Forms;
+using garriTra.Core;
 using garriTra.Helpers;
 using garriTra.Models;
-using garriTra.Models.Message;
-using garriTra.Resources;
+using garriTra.Properties;
 using garriTra.Themes;
 using garriTra.Themes.Extensions;
 using garriTra.Themes.Extensions.Models;
-using garriTra.ViewModels.Functions;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Office.Interop.PowerPoint;
@@ -82,7 +81,7 @@ namespace garriTra.ViewModels
                                 // ParentViewModel is set just before the view loads, so the page
                                 // can reach this dialog from the start. The cast throws if a model
                                 // lacks that interface.
-                                return loader.LoadView(new MvxViewModelInstanceRequest((IMvxViewModel)model.Item3));
+                                return loader.CreateView(new MvxViewModelInstanceRequest((IMvxViewModel)model.Item3));
                             })
                             .ToList(), grouping.Select(arg => arg.Item3).ToList())
                         {
@@ -105,14 +104,14 @@ namespace garriTra.ViewModels
 
         private async Task OpenToolBoxTask()
         {
-            var toolBoxView = Ioc.Get<ToolBoxView>();
-            if (toolBoxView.IsVisible)
+            // The toolbox is the separate Toolkit program installed beside the add-in.
+            if (File.Exists(ProductPaths.ToolkitFilePath))
             {
-                toolBoxView.Activate();
+                Process.Start(ProductPaths.ToolkitFilePath);
             }
             else
             {
-                await ShowMessageAsync("", "", MessageDialogStyle.Affirmative, null);
+                await ShowMessageAsync(Resources.Settings_Toolkit, Resources.Toolbox_FileNotFound, MessageDialogStyle.Affirmative, null);
             }
         }
 

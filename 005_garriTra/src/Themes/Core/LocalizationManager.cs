@@ -138,7 +138,7 @@ namespace garriTra.Themes.Core
         /// </summary>
         private Dictionary<Type, ResourceManager> GetResourceManagers(IEnumerable<Assembly> assemblies) =>
             assemblies
-                .Where(a => a.FullName.StartsWith("ASSEMBLY_NAME_FILTER"))
+                .Where(a => a.FullName.StartsWith("garriTra"))
                 .SelectMany(a => a.GetTypes())
                 .Where(t => t != null && t.FullName?.Contains("Properties.Resources") == true)
                 .ToDictionary(

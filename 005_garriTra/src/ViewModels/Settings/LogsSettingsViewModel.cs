@@ -1,6 +1,7 @@
 namespace garriTra.ViewModels.Settings
 {
-    using garriTra.Models.Telemetry;
+    using garriTra.Helpers.ClipboardHelper;
+    using garriTra.Helpers.FileSystemHelper;
     using garriTra.Themes.Extensions.Helpers;
     using garriTra.Themes.Extensions.Models;
     using Microsoft.Extensions.Logging;
@@ -12,8 +13,9 @@ namespace garriTra.ViewModels.Settings
     using System.IO;
     using System.Linq;
     using System.Threading.Tasks;
+    using System.Windows;
     using garriTra.Models.Helpers;
-    using garriTra.Resources.Lang;
+    using garriTra.Properties;
     using MahApps.Metro.Controls.Dialogs;
 
     [MetroSettings(980, "Settings_Log")]
@@ -95,8 +97,8 @@ namespace garriTra.ViewModels.Settings
 
         private async Task ClearLogs()
         {
-            var result = await this.ShowMessageAsync(LanguageHelper.Settings.Log.Clear_Query_Title,
-                LanguageHelper.Settings.Log.Clear_Query_Message, MessageDialogStyle.Affirmative);
+            var result = await this.ShowMessageAsync(Resources.LogsSettings_ClearLogs,
+                Resources.LogsSettings_ClearLogs_Ask, MessageDialogStyle.Affirmative);
             // Files are cleared only after the user confirms. The list is then reloaded so it
             // reflects the emptied current file.
             if (result == MessageDialogResult.Affirmative)
@@ -112,11 +114,11 @@ namespace garriTra.ViewModels.Settings
             // Selects the current log file when it exists, and otherwise opens the logs folder.
             if (_logFolder != null && File.Exists(_logFolder))
             {
-                ProcessHelper.ShowFileInExplore(_logFolder);
+                WindowsExplorerHelper.OpenFilePath(_logFolder);
             }
             else
             {
-                ProcessHelper.ShowFolderInExplore(TelemetryHelper.LogsFolder);
+                WindowsExplorerHelper.OpenFolderPath(TelemetryHelper.LogsFolder);
             }
         }
 
@@ -129,12 +131,12 @@ namespace garriTra.ViewModels.Settings
 
             // Only Error and Warning entries are joined, one per line, using each entry's string
             // form.
-            ClipboardHelper.SetDataToClipboard(string.Join(Environment.NewLine, Logs.Where(detail => detail.Level == "Error" || detail.Level == "Warning")));
+            ClipboardGeneralHelper.SetClipboardData(DataFormats.UnicodeText, string.Join(Environment.NewLine, Logs.Where(detail => detail.Level == "Error" || detail.Level == "Warning")));
         }
 
         private void CopyLogDetails(LogDetail a)
         {
-            ClipboardHelper.SetDataToClipboard(a.Source);
+            ClipboardGeneralHelper.SetClipboardData(DataFormats.UnicodeText, a.ToString());
         }
 
         /// <summary>
@@ -181,7 +183,7 @@ namespace garriTra.ViewModels.Settings
                     File.Delete(file);
                 }
 
-                FileHelper.ClearDirectory(TelemetryHelper.CrashLogsFolder);
+                DirectoryHelper.DeleteAllInDirectory(TelemetryHelper.CrashLogsFolder);
             }
             catch (Exception e)
             {
@@ -227,7 +229,7 @@ namespace garriTra.ViewModels.Settings
             {
                 // A new collection is assigned in place of editing the old one, so the view gets a
                 // single property change. Entries are newest first, ordered by EventAt.
-                Logs = new ObservableCollection<LogDetail>(result.OrderByDescending(x => x.EventAt));
+                Logs = new ObservableCollection<LogDetail>(result.OrderByDescending(x => x.Time));
                 // Preselects the newest Fatal or Error entry, because the list is already sorted;
                 // this is null when there are none.
                 SelectedLog = Logs.FirstOrDefault(model => model.Level == "Fatal" || model.Level == "Error");

@@ -30,7 +30,7 @@ namespace garriTra.Themes.Extensions.Mvx.Core
         {
             var config = new LoggingConfiguration();
 
-            var basePath = System.AppDomain.CurrentDomain.BaseDirectory;
+            var basePath = garriTra.Core.ProductPaths.LogsFolder;
             // Archive name pattern; the nine-digit placeholder receives the date-and-sequence
             // number chosen at line 49.
             var logFile = System.IO.Path.Combine(basePath, "logarchive.{#########}.log");
@@ -45,6 +45,9 @@ namespace garriTra.Themes.Extensions.Mvx.Core
             jsonLayout.Attributes.Add(new JsonAttribute("logger", "${logger}"));
             jsonLayout.Attributes.Add(new JsonAttribute("level", "${level:uppercase=true}"));
             jsonLayout.Attributes.Add(new JsonAttribute("message", "${message}"));
+            // Time and exception fill the matching fields of the entries the logs page reads.
+            jsonLayout.Attributes.Add(new JsonAttribute("time", "${longdate}"));
+            jsonLayout.Attributes.Add(new JsonAttribute("exception", "${exception:format=tostring}"));
             jsonLayout.IncludeGdc = false;
             fileTarget.Layout = jsonLayout;
             fileTarget.ArchiveFileName = logFile;

@@ -25,14 +25,14 @@ namespace garriTra.Themes.Extensions.Mvx.Navigation
         {
             // The matching views are copied into a list first, because each close may change the
             // presenter's view collection during the loop.
-            var views = MvvmCross.Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().Views
-                .Where(view => view.ViewModel.GetType() == viewModelType 
-                           && (!hWnd.HasValue || hWnd.Value == (view.Handle))).ToList();
+            var views = MvvmCross.Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().HWndViews
+                .Where(view => view.Request.ViewModelInstance?.GetType() == viewModelType 
+                           && (!hWnd.HasValue || hWnd.Value == (view.HWnd))).ToList();
 
             foreach (var view in views)
             {
                 // Views with no view model are skipped.
-                if (!(view.ViewModel is { } viewModel)) continue;
+                if (!(view.Request.ViewModelInstance is { } viewModel)) continue;
                 await navigationService.Close(viewModel, cancellationToken);
             }
 

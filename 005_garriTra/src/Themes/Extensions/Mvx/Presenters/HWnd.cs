@@ -73,7 +73,7 @@ namespace garriTra.Themes.Extensions.Mvx.Presenters
         /// </summary>
         private static IEnumerable<THWndView> GetHWndViews<THWndView>(this IMetroMvxWpfViewPresenter presenter, Type viewModelType, nint? hWnd = null) where THWndView : IHWndView
         {
-            return presenter
+            return presenter.HWndViews
                     .OfType<THWndView>()
                     .Where(p => !hWnd.HasValue || p.HWnd == hWnd.Value)
                     .Where(p => p.Request.ViewModelInstance?.GetType() == viewModelType)
@@ -85,7 +85,7 @@ namespace garriTra.Themes.Extensions.Mvx.Presenters
         {
             // Compares references, so only the exact instance matches, and the first registered
             // match wins.
-            return presenter
+            return presenter.HWndViews
                     .OfType<THWndView>()
                     .FirstOrDefault(p => ((IMvxViewModel)p.Request.ViewModelInstance) == viewModel)
                     ;
@@ -104,14 +104,14 @@ namespace garriTra.Themes.Extensions.Mvx.Presenters
             // the handle.
             hWnd ??= IntPtr.Zero;
 
-            // A window with a non-zero WindowMode matches any host handle for its type, so one
+            // A window outside the document-window domain matches any host handle for its type, so one
             // instance is shared across document windows. Every other window must match both type
             // and handle.
-            return presenter
+            return presenter.HWndViews
                     .OfType<HWndWindow>()
                     .Where(
                         p => (
-                            p.Attribute.WindowMode != 0
+                            p.Attribute.Domain != MetroMvxWindowDomain.DocumentWindow
                             && p.Request.ViewModelType == viewModelType
                             )
                             || p.Request.ViewModelType == viewModelType && p.HWnd == hWnd
@@ -139,7 +139,7 @@ namespace garriTra.Themes.Extensions.Mvx.Presenters
             // always gets its own pane.
             hWnd ??= IntPtr.Zero;
 
-            return presenter
+            return presenter.HWndViews
                     .OfType<HWndTaskPane>()
                     .Where(p => p.Request.ViewModelType == viewModelType && p.HWnd == hWnd)
                     .FirstOrDefault();

@@ -41,8 +41,8 @@ namespace garriTra.Themes.Extensions.Mvx.ViewModels
                 if (_Addin != null)
                 {
                     // The host's window handle scopes the lookup, so each document window gets its
-                    // own view model unless the window is registered with a non-zero WindowMode.
-                    var val = (nint?)_Addin.ApplicationObject.HWND;
+                    // own view model unless the window is registered outside the document-window domain.
+                    var val = (nint?)_Addin.Application.HWND;
                     hWndWindow = _Presenter.GetHWndWindow(viewModelType, val);
                 }
 
@@ -89,7 +89,7 @@ namespace garriTra.Themes.Extensions.Mvx.ViewModels
 
                 if (_Addin != null)
                 {
-                    var val = (nint?)_Addin.ApplicationObject.HWND;
+                    var val = (nint?)_Addin.Application.HWND;
                     hWndWindow = _Presenter.GetHWndWindow(viewModelType, val);
                 }
 
