@@ -57,6 +57,62 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         /// </summary>
         public MetroDialogSettings DialogSettings => _dialogSettings;
 
+        /// <summary>
+        /// Whether the title bar keeps its close button; closing that way gives no button result.
+        /// </summary>
+        public bool HasCloseButton { get; set; }
+
+        /// <summary>
+        /// Whether the dialog draws its own themed background.
+        /// </summary>
+        public bool ShowBackground { get; set; }
+
+        /// <summary>
+        /// Takes the theme brushes of the owner, so the dialog looks like the window it belongs to.
+        /// </summary>
+        public void HandleThemeChange()
+        {
+            if (OwningWindow == null)
+            {
+                return;
+            }
+
+            Foreground = OwningWindow.Foreground;
+            if (ShowBackground)
+            {
+                Background = OwningWindow.Background;
+            }
+        }
+
+        /// <summary>
+        /// Applies the settings that were set after construction, before the dialog is shown.
+        /// </summary>
+        public void InitializeDialog()
+        {
+            SizeToContent = SizeToContent.WidthAndHeight;
+            if (!HasCloseButton)
+            {
+                WindowStyle = WindowStyle.None;
+            }
+        }
+
+        /// <summary>
+        /// Shows the dialog and completes once it has loaded.
+        /// </summary>
+        public Task ShowAsync()
+        {
+            var loaded = WaitForLoadAsync();
+            Show();
+            OnShown();
+            return loaded;
+        }
+
+        public Task CloseAsync()
+        {
+            Close();
+            return Task.CompletedTask;
+        }
+
         private void BaseMetroDialog_Loaded(object sender, RoutedEventArgs e)
         {
             OnLoaded();

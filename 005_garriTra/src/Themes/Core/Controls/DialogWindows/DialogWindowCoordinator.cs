@@ -20,12 +20,12 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         /// </summary>
         public Task<string> ShowInputAsync(object context, string title, string message, MetroDialogSettings settings = null)
         {
-            return GetHost(context).ShowInputAsync(title, message, settings);
+            return GetHost(context).ShowInputWindowAsync(title, message, settings);
         }
 
         public Task<MessageDialogResult?> ShowMessageAsync(object context, string title, string message, MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
         {
-            return GetHost(context).ShowMessageAsync(title, message, style, settings);
+            return GetHost(context).ShowMessageWindowAsync(title, message, style, settings);
         }
 
         public Task<BusyIndicatorDialogController> ShowBusyIndicatorAsync(object context, string title, string message, bool isCancelable = false, MetroDialogSettings settings = null)
@@ -53,7 +53,7 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
                 return null;
             // Asks the library through reflection whether the context is registered before reading
             // its association; unregistered contexts give null.
-            if (!(bool)typeof(DialogParticipation).GetMethod("UNREADABLE_METHOD_NAME", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { context }))
+            if (!(bool)typeof(DialogParticipation).GetMethod("IsRegistered", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { context }))
                 return null;
             return typeof(DialogParticipation).GetMethod("GetAssociation", BindingFlags.Static | BindingFlags.NonPublic)?.Invoke(null, new[] { context }) as DependencyObject;
         }

@@ -18,9 +18,9 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
     {
         public const string DialogContainerName = "PART_MetroActiveDialogContainer";
 
-        public static Task<string> ShowInputWindowAsync(DependencyObject window, string title, string message, MetroDialogSettings settings = null)
+        public static Task<string> ShowInputWindowAsync(this DependencyObject window, string title, string message, MetroDialogSettings settings = null)
         {
-            var dispatcher = TinyIoCService.Instance.Resolve<Dispatcher>();
+            var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
             if (settings == null)
             {
                 // Without explicit settings, the owner's MetroDialogOptions are used. A host that
@@ -54,9 +54,9 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
             }));
         }
 
-        public static Task<MessageDialogResult?> ShowMessageWindowAsync(DependencyObject window, string title, string message, MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
+        public static Task<MessageDialogResult?> ShowMessageWindowAsync(this DependencyObject window, string title, string message, MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
         {
-            var dispatcher = TinyIoCService.Instance.Resolve<Dispatcher>();
+            var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
             if (settings == null)
             {
                 settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
@@ -81,9 +81,9 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
             }));
         }
 
-        public static Task<BusyIndicatorDialogController> ShowBusyIndicatorAsync(DependencyObject window, string title, string message, bool isCancelable = false, MetroDialogSettings settings = null)
+        public static Task<BusyIndicatorDialogController> ShowBusyIndicatorAsync(this DependencyObject window, string title, string message, bool isCancelable = false, MetroDialogSettings settings = null)
         {
-            var dispatcher = TinyIoCService.Instance.Resolve<Dispatcher>();
+            var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
             if (settings == null)
             {
                 settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
@@ -116,9 +116,9 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
             }));
         }
 
-        public static async Task ShowToastAsync(DependencyObject window, object content, int duration)
+        public static async Task ShowToastAsync(this DependencyObject window, object content, int duration)
         {
-            var dispatcher = TinyIoCService.Instance.Resolve<Dispatcher>();
+            var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
             var dialogWindowContainer = TreeHelper.FindChild<Grid>(window, DialogContainerName);
 
             // The delegate returns a completed task, so awaiting it only waits for the dispatcher

@@ -51,8 +51,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
         protected void RefreshRibbonButtonPressed()
         {
             // If no add-in is registered yet, the redraw is skipped instead of failing.
-            var addin = UnityDependencyResolver.Regist().Resolve<IAddin>();
-            if (addin == null)
+            if (!MvvmCross.Mvx.IoCProvider.TryResolve<IAddin>(out var addin))
             {
                 return;
             }

@@ -43,11 +43,11 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
         {
             _paneDictionary = new Dictionary<nint, CustomTaskPane>();
 
-            _addin = UnityDependencyResolver.Regist().Resolve<IAddin>();
+            _addin = MvvmCross.Mvx.IoCProvider.Resolve<IAddin>();
 
-            _navigationalService = UnityDependencyResolver.Regist().Resolve<IMvxNavigationService>();
+            _navigationalService = MvvmCross.Mvx.IoCProvider.Resolve<IMvxNavigationService>();
 
-            _presenter = UnityDependencyResolver.Regist().Resolve<IMetroMvxWpfViewPresenter>();
+            _presenter = MvvmCross.Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>();
 
             _getIsAutoStart = getIsAutoStart;
 
@@ -106,7 +106,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             }
             catch (Exception ex)
             {
-                UnityDependencyResolver.Regist().Resolve<ILogger>()?.LogError(ex, "Sync ribbon button state failed");
+                MvvmCross.Mvx.IoCProvider.Resolve<ILogger>()?.LogError(ex, "Sync ribbon button state failed");
             }
 
             // Runs after success or failure, so the button's pressed look is re-read from the pane
@@ -148,13 +148,13 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return;
             }
 
-            var viewModel = (IMvxViewModel)UnityDependencyResolver.Regist().Resolve(typeof(TViewModel));
+            var viewModel = (IMvxViewModel)MvvmCross.Mvx.IoCProvider.Resolve(typeof(TViewModel));
 
             await _navigationalService.Navigate(viewModel);
 
             // The pane is stored only if the presenter returns a view; otherwise the next press
             // navigates again and builds a new view model.
-            var pane  = _presenter.MvxViewModelCurrentView(viewModel)?.View;
+            var pane  = _presenter.GetHWndTaskPane(viewModel)?.View;
             if (pane is not null)
             {
                 _paneDictionary[windowHandle] = pane;
