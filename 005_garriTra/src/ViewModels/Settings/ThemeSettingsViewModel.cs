@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using garriTra.Core.Helper;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Extensions.Models;
 using Microsoft.Extensions.Logging;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ControlzEx;
-using lorneRix.Configuration;
 
 namespace garriTra.Themes.Extensions.Controls
 {
@@ -21,6 +20,10 @@ namespace garriTra.Themes.Extensions.Controls
             // Makes WPF look up the default theme style keyed to PackIcon instead of inheriting
             // the base class's style.
             DefaultStyleKeyProperty.OverrideMetadata(typeof(PackIcon), new FrameworkPropertyMetadata(typeof(PackIcon)));
+        }
+
+        public PackIcon() : base(CreateData)
+        {
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Control = System.Windows.Controls.Control;
 using MvvmCross.ViewModels;
 using garriTra.Utils;
+using Vanara.Extensions.Reflection;
 
 namespace garriTra.Themes.Extensions.Controls
 {
@@ -58,7 +59,7 @@ namespace garriTra.Themes.Extensions.Controls
             // Starts hidden; Toggle makes it visible.
             Visibility = Visibility.Hidden;
             RegPath = viewModel.GetType().Namespace + "." + viewModel.GetType().Name;
-            var key = viewModel.GetPropertyValue<string>(ViewModelsPropertyNames.MediaFolder);
+            var key = viewModel.GetPropertyValue<string>(ViewModelsPropertyNames.MediaFolder, null);
             
             Key = key ?? "";
 

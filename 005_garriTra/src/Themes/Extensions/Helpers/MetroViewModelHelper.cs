@@ -24,8 +24,6 @@ using garriTra.Models.Client.Session;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Controls;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Tools.Message;
-using garriTra.Vsto.Commands;
 using static Vanara.PInvoke.User32;
 
 namespace garriTra.Themes.Extensions.Helpers
@@ -307,7 +305,7 @@ namespace garriTra.Themes.Extensions.Helpers
             }
             // The UI culture name is lowercased, so "en-US" is sent as "en-us".
             var culture = CultureInfo.CurrentUICulture.Name.ToLower();
-            var requestArgs = new Triple<string, string, string>(id, source, culture);
+            var requestArgs = new { id, source, culture };
             try
             {
                 await SendRequestAsync();

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using garriTra.Core.Helper;
-using garriTra.Utils;
+using garriTra.Helpers.TextHelper;
 
 namespace garriTra.Themes.Extensions.Selectors
 {
@@ -27,7 +26,7 @@ namespace garriTra.Themes.Extensions.Selectors
             // Resource key is Prefix plus the type name with TrimSuffix trimmed from its end, e.g.
             // prefix "Tpl" and ThemeSettingsViewModel give "TplThemeSettings".
             return item != null && (element = container as FrameworkElement) != null
-                ? element.FindResource(string.Concat(Prefix ?? string.Empty, item.GetAssignableType().Name.TrimEnd(TrimSuffix))) as DataTemplate
+                ? element.FindResource(string.Concat(Prefix ?? string.Empty, item.GetType().Name.TrimEnd(TrimSuffix))) as DataTemplate
                 : null;
         }
 

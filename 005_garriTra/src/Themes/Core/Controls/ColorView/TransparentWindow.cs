@@ -7,8 +7,6 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using lorneRix.Core.Theme.Utils;
-using lorneRix.UI.Theme.Utils;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
@@ -125,7 +123,7 @@ namespace garriTra.Themes.Core.Controls.ColorView
 
             PreviewImage.Background = new ImageBrush(image);
 
-            var color = Overlay(mousePosition.GetPixel(), TransparentColor);
+            var color = Overlay(EyedropperView.GetPixelColor(mousePosition), TransparentColor);
             PreviewColor.SetValue(Panel.BackgroundProperty, new SolidColorBrush(color));
 
             IRgb rgb = color.ToRgb();
