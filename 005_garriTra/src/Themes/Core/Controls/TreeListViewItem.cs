@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace garriTra.Controls.Controls.TreeListView {
+namespace garriTra.Themes.Core.Controls {
     public class TreeListViewItem : TreeViewItem {
         static TreeListViewItem() {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(TreeListViewItem), new FrameworkPropertyMetadata(typeof(TreeListViewItem)));
