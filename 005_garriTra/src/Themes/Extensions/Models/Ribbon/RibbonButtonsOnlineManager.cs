@@ -60,7 +60,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return default;
             }
 
-            return location?.Name.En;
+            return location?.Label;
         }
 
         public override string GetScreenTip(IRibbonControl control)
@@ -71,7 +71,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return default;
             }
 
-            return location?.Description;
+            return location?.ScreenTip;
         }
 
         public override string GetDescription(IRibbonControl control)
@@ -82,7 +82,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return default;
             }
 
-            return location?.Category;
+            return location?.Description;
         }
 
         public override string GetSuperTip(IRibbonControl control)
@@ -127,7 +127,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             var control = _controlMap.Values.FirstOrDefault(button => string.IsNullOrEmpty(id) || button?.Id?.Equals(id, StringComparison.OrdinalIgnoreCase) == true);
             if (control is not null)
             {
-                await HandleAction(control.Token);
+                await HandleAction(control.Action);
             }
         }
 
@@ -142,8 +142,24 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             // Lookup here is exact and case-sensitive; an unknown id does nothing.
             if (_controlMap.TryGetValue(controlId, out var location) && location != null)
             {
-                await HandleAction(location.Token);
+                await HandleAction(location.Action);
             }
+        }
+
+        /// <summary>
+        /// The i-th button of the data goes to the i-th control id; ids beyond the data get no
+        /// button and are hidden.
+        /// </summary>
+        protected override async Task HandleRefresh(List<RibbonButton> data)
+        {
+            var controlMap = new Dictionary<string, RibbonButton>();
+            for (var i = 0; i < _ribbonButtonsCount; i++)
+            {
+                controlMap[GetControlId(i)] = data?.ElementAtOrDefault(i);
+            }
+
+            _controlMap = controlMap;
+            await _miscRefresh(data ?? new List<RibbonButton>());
         }
 
         private string GetControlId(int i)

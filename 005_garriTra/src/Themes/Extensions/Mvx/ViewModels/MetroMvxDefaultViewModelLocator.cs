@@ -17,15 +17,30 @@ namespace garriTra.Themes.Extensions.Mvx.ViewModels
     /// </summary>
     public class MetroMvxDefaultViewModelLocator : MvxDefaultViewModelLocator, IMetroViewModelLocator
     {
-        private readonly IAddin _Addin;
-        private readonly IMetroMvxWpfViewPresenter _Presenter;
+        private IAddin _Addin;
+        private IMetroMvxWpfViewPresenter _Presenter;
 
         public MetroMvxDefaultViewModelLocator()
         {
-            _Presenter = MvvmCross.Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>();
+            ResolveServices();
+        }
+
+        /// <summary>
+        /// The locator is built during setup, before the presenter or the add-in may be registered,
+        /// so both are looked up again until found.
+        /// </summary>
+        private void ResolveServices()
+        {
+            if (_Presenter == null)
+            {
+                MvvmCross.Mvx.IoCProvider.TryResolve(out _Presenter);
+            }
             // The add-in may not be registered, in which case _Addin stays null and lookup by
             // window handle is skipped.
-            MvvmCross.Mvx.IoCProvider.TryResolve(out _Addin);
+            if (_Addin == null)
+            {
+                MvvmCross.Mvx.IoCProvider.TryResolve(out _Addin);
+            }
         }
 
         public override IMvxViewModel Load(Type viewModelType
@@ -37,8 +52,9 @@ namespace garriTra.Themes.Extensions.Mvx.ViewModels
             try
             {
                 HWndWindow hWndWindow = null;
+                ResolveServices();
 
-                if (_Addin != null)
+                if (_Addin != null && _Presenter != null)
                 {
                     // The host's window handle scopes the lookup, so each document window gets its
                     // own view model unless the window is registered outside the document-window domain.
@@ -86,8 +102,9 @@ namespace garriTra.Themes.Extensions.Mvx.ViewModels
             try
             {
                 HWndWindow hWndWindow = null;
+                ResolveServices();
 
-                if (_Addin != null)
+                if (_Addin != null && _Presenter != null)
                 {
                     var val = (nint?)_Addin.Application.HWND;
                     hWndWindow = _Presenter.GetHWndWindow(viewModelType, val);
