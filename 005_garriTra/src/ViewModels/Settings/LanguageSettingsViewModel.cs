@@ -49,7 +49,7 @@ public class LanguageSettingsViewModel : MetroSettingsModel
 
     public override async Task InitializeViewModel()
     {
-        var language = Settings.Default.Language;
+        var language = Properties.Settings.Default.Language;
         if (string.IsNullOrEmpty(language))
         {
             SelectedLanguage = LanguageKind.Auto;
@@ -77,8 +77,8 @@ public class LanguageSettingsViewModel : MetroSettingsModel
 
             // Saved before the add-in is updated, so a failure in SetCommentForceLanguageID still
             // leaves the choice stored.
-            Settings.Default.Language = cultureInfo.Name;
-            Settings.Default.Save();
+            Properties.Settings.Default.Language = cultureInfo.Name;
+            Properties.Settings.Default.Save();
 
             _thisAddin.SetCommentForceLanguageID(cultureInfo);
 

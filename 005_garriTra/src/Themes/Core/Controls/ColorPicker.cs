@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using ColorSpaces;
+using ColorSpaces.Converters;
 
 namespace garriTra.Themes.Core.Controls
 {
@@ -142,18 +143,18 @@ namespace garriTra.Themes.Core.Controls
                 return;
             }
 
-            IRgb rgb = color.Value.ToIRgb();
+            IRgb rgb = color.Value.ToRgb();
             if (spectrumSlider == null || colorShadingCanvas == null || colorShadeSelector == null)
             {
                 return;
             }
 
-            IHsv hsv = rgb.ToIHsv();
+            IHsv hsv = rgb.ToHsv();
             // Setting the slider raises ValueChanged. The flag stops that handler from building a
             // new color from the old marker position.
             isUpdating = true;
-            spectrumSlider.Value = hsv.Hue;
-            var position = new Point(hsv.Saturation, 1 - hsv.Value);
+            spectrumSlider.Value = hsv.H;
+            var position = new Point(hsv.S, 1 - hsv.V);
             relativeShadePosition = position;
             // Subtracting half the selector size centers the selector on the point rather than
             // placing its corner there.
@@ -301,7 +302,7 @@ namespace garriTra.Themes.Core.Controls
 
             double hue = spectrumSlider.Value;
             var hsv = new Hsv(hue, position.Value.X, 1 - position.Value.Y);
-            Color fromIHsv = new Hsv(hsv.Hue, hsv.Saturation, hsv.Value).ToIRgb().ToColor();
+            Color fromIHsv = new Hsv(hsv.H, hsv.S, hsv.V).ToRgb().ToColor();
             // Guards the write so that OnSelectedColorChanged does not reposition the marker from
             // the converted color.
             isUpdating = true;

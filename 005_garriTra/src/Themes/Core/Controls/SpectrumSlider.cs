@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using ColorSpaces;
+using ColorSpaces.Converters;
 
 
 namespace garriTra.Themes.Core.Controls
@@ -60,7 +61,7 @@ namespace garriTra.Themes.Core.Controls
             var hues = Enumerable.Range(0, 6).Select(i => i * 60).ToList();
             hues.Add(0);
 
-            var hsColors = hues.Select(hue => new Hsv(hue, 1, 1).ToRGB().ToColor()).ToList();
+            var hsColors = hues.Select(hue => new Hsv(hue, 1, 1).ToRgb().ToColor()).ToList();
 
             // With seven colours the stops are spaced 1/6 apart, giving offsets 0, 0.1667, ... up
             // to 1.0.
@@ -87,7 +88,7 @@ namespace garriTra.Themes.Core.Controls
             // The slider value is used directly as the hue at full saturation and brightness, so
             // the Minimum and Maximum set on the slider decide which part of the spectrum can be
             // picked.
-            var color = new Hsv(value, 1, 1).ToRGB().ToColor();
+            var color = new Hsv(value, 1, 1).ToRgb().ToColor();
             SetValue(SelectedColorProperty, color);
         }
     }

@@ -9,8 +9,19 @@ namespace garriTra.Themes.Core.Controls
     {
         private List<List<Rect>> _rowRects = new List<List<Rect>>();
 
+        /// <summary>
+        /// 最大列宽：每行放下尽可能多的这一宽度的列，再平分整行宽度
+        /// </summary>
+        public static readonly DependencyProperty MaxColumnWidthProperty = DependencyProperty.Register(nameof(MaxColumnWidth), typeof(double), typeof(UniformWrapPanel), new FrameworkPropertyMetadata(200d, FrameworkPropertyMetadataOptions.AffectsMeasure));
+
         public UniformWrapPanel()
         {
+        }
+
+        public double MaxColumnWidth
+        {
+            get => (double)GetValue(MaxColumnWidthProperty);
+            set => SetValue(MaxColumnWidthProperty, value);
         }
 
         protected override Size MeasureOverride(Size constraint)

@@ -11,6 +11,7 @@ namespace garriTra.Themes.Extensions.Controls
     using MvvmCross;
 
     using MahApps.Metro.Controls;
+    using PageRanges;
 
     [TemplatePart(Name = SlideRangeModeListBoxName, Type = typeof(SlideRangeSelector))]
     [TemplatePart(
@@ -77,7 +78,7 @@ namespace garriTra.Themes.Extensions.Controls
         public SlideRangeSelector()
         {
             this.slideRangeModeType = typeof(SlideRangeMode);
-            this.logger = Mvx.IoCProvider.Resolve<ILogger>();
+            this.logger = MvvmCross.Mvx.IoCProvider.Resolve<ILogger>();
 
             this.Loaded += (a, b) =>
             {
@@ -146,12 +147,46 @@ namespace garriTra.Themes.Extensions.Controls
             this.slideRangeArrayStringTextBox = TreeHelper.FindChild<TextBox>(this, "PART_SlideRangeArrayStringTextBox");
             if (this.slideRangeArrayStringTextBox != null)
             {
-                this.slideRangeArrayStringTextBox.SetValue(TextBoxHelper.WatermarkProperty, Properties.Resources.SlideRangeArrayStringWatermark);
+                this.slideRangeArrayStringTextBox.SetValue(TextBoxHelper.WatermarkProperty, Properties.Resources.SlideRangeSelector_SlideRangeArrayStringWatermark);
             }
 
             this.includeHiddenSlidesCheckBox = TreeHelper.FindChild<CheckBox>(this, "PART_IncludeHiddenSlidesCheckBox");
 
             this.RefreshSlideRange();
+        }
+
+        /// <summary>
+        /// The selector follows the selection of the PowerPoint application its window belongs to.
+        /// </summary>
+        static void OnDocumentWindowChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (!(d is SlideRangeSelector slideRangeSelector))
+            {
+                return;
+            }
+
+            slideRangeSelector.DetachApplication();
+            slideRangeSelector.PowerPointApplication = (e.NewValue as DocumentWindow)?.Application;
+            if (slideRangeSelector.PowerPointApplication != null)
+            {
+                slideRangeSelector.PowerPointApplication.WindowSelectionChange += slideRangeSelector.OnWindowSelectionChange;
+            }
+
+            slideRangeSelector.RefreshSlideRange();
+        }
+
+        void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            this.DetachApplication();
+        }
+
+        void DetachApplication()
+        {
+            if (this.PowerPointApplication != null)
+            {
+                this.PowerPointApplication.WindowSelectionChange -= this.OnWindowSelectionChange;
+                this.PowerPointApplication = null;
+            }
         }
 
         void OnWindowSelectionChange(Selection a)
@@ -229,7 +264,7 @@ namespace garriTra.Themes.Extensions.Controls
                         break;
                     case SlideRangeMode.SlidesArray:
                         var presentationSlidesCount = presentation.Slides.Count;
-                        var presentationSlidesRange = this.SlideRangeArrayString.ParseSlideIndexes()
+                        var presentationSlidesRange = PageRangeParser.ParsePageNumbers(this.SlideRangeArrayString)
                             .Distinct()
                             .Where(n => n <= presentationSlidesCount)
                             .ToArray();

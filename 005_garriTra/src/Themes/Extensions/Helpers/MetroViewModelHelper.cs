@@ -24,6 +24,7 @@ using garriTra.Models.Client.Session;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Controls;
 using garriTra.Themes.Extensions.Models;
+using garriTra.Themes.Extensions.Mvx.Presenters;
 using static Vanara.PInvoke.User32;
 
 namespace garriTra.Themes.Extensions.Helpers
@@ -96,7 +97,7 @@ namespace garriTra.Themes.Extensions.Helpers
             }
             catch (Exception e)
             {
-                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
+                MvvmCross.Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
             }
         }
 
@@ -120,7 +121,7 @@ namespace garriTra.Themes.Extensions.Helpers
                 }
                 catch (Exception e)
                 {
-                    Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
+                    MvvmCross.Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
                 }
             }
             finally
@@ -240,7 +241,7 @@ namespace garriTra.Themes.Extensions.Helpers
         /// </summary>
         public static async Task OpenUrl(string url)
         {
-            var logger = Mvx.IoCProvider.Resolve<ILogger>();
+            var logger = MvvmCross.Mvx.IoCProvider.Resolve<ILogger>();
             if (!Uri.TryCreate(url, UriKind.Absolute, out var uri))
             {
                 logger.LogWarning("OpenUrl: url is not valid: " + url);
@@ -284,7 +285,7 @@ namespace garriTra.Themes.Extensions.Helpers
 
             if (uri.Scheme == "ms-windows-store")
             {
-                await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate(uri);
+                await MvvmCross.Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate(uri);
                 return;
             }
             logger.LogWarning($"OpenUrl: not supported open by scheme '{uri.Scheme}', url: {url}");
@@ -317,7 +318,7 @@ namespace garriTra.Themes.Extensions.Helpers
 
             async Task SendRequestAsync()
             {
-                if (!Mvx.IoCProvider.TryResolve(out IClient client))
+                if (!MvvmCross.Mvx.IoCProvider.TryResolve(out IClient client))
                 {
                     throw new NullReferenceException("IClient is not registered.");
                 }
@@ -352,7 +353,7 @@ namespace garriTra.Themes.Extensions.Helpers
         {
             // The tutorial overlay is a WPF element, so it is toggled through the resolved
             // Dispatcher on the UI thread.
-            await Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(UpdateTutorialUiAsync);
+            await MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(UpdateTutorialUiAsync);
 
             async Task UpdateTutorialUiAsync()
             {
@@ -369,7 +370,7 @@ namespace garriTra.Themes.Extensions.Helpers
 
         static public async Task InitializeTutorial(this IMvxViewModel viewModel)
         {
-            await Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(CreateTutorialUiAsync);
+            await MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(CreateTutorialUiAsync);
 
             async Task CreateTutorialUiAsync()
             {

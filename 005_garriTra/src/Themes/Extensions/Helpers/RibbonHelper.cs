@@ -11,7 +11,7 @@ namespace garriTra.Themes.Extensions.Helpers
             // Only UI cultures whose lowercased name starts with the given prefix get wrapped;
             // every other culture gets the text back unchanged.
             if (!CultureInfo.CurrentUICulture.Name.ToLowerInvariant().StartsWith("culture-name")) return input;
-            if (input.IsNullOrEmpty() || input.ToCharArray().Length < 4) return input;
+            if (string.IsNullOrEmpty(input) || input.ToCharArray().Length < 4) return input;
             // Breaks at half the character count, so "ABCDE" becomes "AB", newline, "CDE"; strings
             // shorter than four are left alone.
             return input.Insert(input.ToCharArray().Length / 2, Environment.NewLine);

@@ -24,7 +24,7 @@ namespace garriTra.Themes.Extensions.Models
         /// </summary>
         protected MetroFuncDialogModel() : base()
         {
-            if (Mvx.IoCProvider.TryResolve(out IAddin resolvedAddin))
+            if (MvvmCross.Mvx.IoCProvider.TryResolve(out IAddin resolvedAddin))
             {
                 addin = resolvedAddin;
                 pptApplication = Addin?.Application;

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using ColorSpaces;
-using ColorSpaces.Conversions;
+using ColorSpaces.Converters;
 using MvvmCross.ViewModels;
 using MoreLinq;
 using System.Windows.Media;

@@ -110,7 +110,7 @@ namespace garriTra.Themes.Core.Controls.ColorView
         private void OnOverlayMouseButton(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
-            bool pressed = e.ButtonState == MouseButtonState.Pressed;
+            bool pressed = e.ButtonState == System.Windows.Input.MouseButtonState.Pressed;
             FinishColorScreenPicking(pressed);
         }
 

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Media;
 using ColorSpaces;
+using ColorSpaces.Converters;
 
 namespace garriTra.Themes.Core.Controls.ColorView
 {
@@ -79,7 +80,7 @@ namespace garriTra.Themes.Core.Controls.ColorView
 
         protected override void InternalUpdateValues(Color color)
         {
-            var hsl = (new Rgb((IRgb) color)).HslColor;
+            var hsl = color.ToRgb().ToHsl();
             SetValue(HueProperty, hsl.H);
             // Saturation and Lightness are exposed on a 0 to 100 scale, so the library's fractions
             // are multiplied by 100; for example, a saturation of 0.5 becomes 50. Hue is passed
@@ -96,7 +97,7 @@ namespace garriTra.Themes.Core.Controls.ColorView
             var hsl = new Hsl(Hue, Saturation / 100, Lightness / 100);
             // The result is written through SetValue on SelectedColorProperty, so it uses the same
             // dependency property path as any other change to the selected color.
-            SetValue(SelectedColorProperty, new Rgb((IRgb) hsl).RgbColor);
+            SetValue(SelectedColorProperty, hsl.ToRgb().ToColor());
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Media;
 using ColorSpaces;
+using ColorSpaces.Converters;
 
 namespace garriTra.Themes.Core.Controls.ColorView
 {
@@ -77,12 +78,12 @@ namespace garriTra.Themes.Core.Controls.ColorView
 
         protected override void InternalUpdateValues(Color color)
         {
-            IRgb rgb = color;
+            IRgb rgb = color.ToRgb();
             // The channel values are copied straight from the color with no scaling, so Red, Green
             // and Blue hold the same numbers the color's channels report.
-            SetValue(RedProperty, rgb.Red);
-            SetValue(GreenProperty, rgb.Green);
-            SetValue(BlueProperty, rgb.Blue);
+            SetValue(RedProperty, rgb.R);
+            SetValue(GreenProperty, rgb.G);
+            SetValue(BlueProperty, rgb.B);
         }
 
         protected override void InternalUpdateSelectedColor()
@@ -91,7 +92,7 @@ namespace garriTra.Themes.Core.Controls.ColorView
             // InternalUpdateValues wrote is the scale read back here, so the two methods must stay
             // consistent.
             var rgb = new Rgb(Red, Green, Blue);
-            SetValue(SelectedColorProperty, rgb.RgbColor);
+            SetValue(SelectedColorProperty, rgb.ToColor());
         }
     }
 }

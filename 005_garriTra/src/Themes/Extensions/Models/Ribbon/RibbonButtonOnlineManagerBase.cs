@@ -59,7 +59,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
         {
             try
             {
-                if (!Mvx.IoCProvider.TryResolve(out IClient client))
+                if (!MvvmCross.Mvx.IoCProvider.TryResolve(out IClient client))
                 {
                     return;
                 }
@@ -69,13 +69,13 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             }
             catch (Exception e)
             {
-                if (Mvx.IoCProvider.TryResolve(out ILogger logger))
+                if (MvvmCross.Mvx.IoCProvider.TryResolve(out ILogger logger))
                 {
                     logger.LogError(e, "Refresh online ribbon buttons failed: " + _uri);
                 }
             }
 
-            if (Mvx.IoCProvider.TryResolve(out IAddin addin) && addin.Ribbon != null)
+            if (MvvmCross.Mvx.IoCProvider.TryResolve(out IAddin addin) && addin.Ribbon != null)
             {
                 HandleInvalidate(addin.Ribbon);
             }
@@ -83,7 +83,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
 
         protected async Task HandleAction(Action action)
         {
-            if (action != null && Mvx.IoCProvider.TryResolve(out IClient client))
+            if (action != null && MvvmCross.Mvx.IoCProvider.TryResolve(out IClient client))
             {
                 await client.HandleAction(action).ConfigureAwait(true);
             }

@@ -91,6 +91,21 @@ namespace garriTra.Themes.Extensions.Mvx.Presenters
                     ;
         }
 
+        /// <summary>
+        /// The view the presenter shows for this view model: its window, or the content of its task
+        /// pane; null when it is shown by neither.
+        /// </summary>
+        public static object GetView(this IMvxViewModel viewModel)
+        {
+            if (!MvvmCross.Mvx.IoCProvider.TryResolve(out IMetroMvxWpfViewPresenter presenter))
+            {
+                return null;
+            }
+
+            return (object)presenter.GetHWndWindow(viewModel)?.View
+                   ?? (presenter.GetHWndTaskPane(viewModel)?.View?.ContentControl as garriTra.Themes.Extensions.Controls.IControlHost)?.Child;
+        }
+
         #region HWndWindow
 
         public static HWndWindow GetHWndWindow(this IMetroMvxWpfViewPresenter presenter, IMvxViewModel viewModel)

@@ -48,7 +48,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
 
     protected IMvxWpfViewLoader WpfViewLoader
     {
-        get { return _wpfViewLoader ?? (_wpfViewLoader = Mvx.IoCProvider.Resolve<IMvxWpfViewLoader>()); }
+        get { return _wpfViewLoader ?? (_wpfViewLoader = MvvmCross.Mvx.IoCProvider.Resolve<IMvxWpfViewLoader>()); }
     }
 
     public List<IHWndView> HWndViews => _hWndViews;
@@ -67,7 +67,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
     /// </summary>
     private void InitializeAddin()
     {
-        if (_addin is not null || !Mvx.IoCProvider.TryResolve<IAddin>(out _addin))
+        if (_addin is not null || !MvvmCross.Mvx.IoCProvider.TryResolve<IAddin>(out _addin))
         {
             return;
         }
@@ -90,7 +90,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         // Views that are Window types default to an Application-domain window. Any other view is
         // shown as content, which does nothing.
         return viewType == typeof(Window) || viewType?.IsSubclassOf(typeof(Window)) is true
-            ? new MetroMvxWindowPresentationAttribute { WindowDomain = MetroMvxWindowDomain.Application }
+            ? new MetroMvxWindowPresentationAttribute { Domain = MetroMvxWindowDomain.Application }
             : new MetroMvxContentPresentationAttribute();
     }
 
@@ -163,7 +163,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         }
         catch (Exception ex)
         {
-            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "Failed to show taskPane window", Array.Empty<object>());
+            MvvmCross.Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "Failed to show taskPane window", Array.Empty<object>());
             return false;
         }
         return true;
@@ -188,7 +188,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         }
         catch (Exception ex)
         {
-            Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "Failed to close taskPane window", Array.Empty<object>());
+            MvvmCross.Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "Failed to close taskPane window", Array.Empty<object>());
             return false;
         }
         return true;
@@ -228,7 +228,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         // docks set only the height, and a floating pane sets both.
         switch (_addin.Instance.GetVersion())
         {
-            case not ApplicationHelper.Version.Wps:
+            case not garriTra.Helpers.ApplicationHelper.Version.Wps:
                 // A saved width or height of zero or less falls back to the attribute's value.
                 var width = settings is not null && settings.Width > 0 ? settings.Width : attribute2.DefaultWidth;
                 var height = settings is not null && settings.Height > 0 ? settings.Height : attribute2.DefaultHeight;
