@@ -60,7 +60,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return default;
             }
 
-            return location?.Label;
+            return location?.Name.En;
         }
 
         public override string GetScreenTip(IRibbonControl control)
@@ -71,7 +71,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return default;
             }
 
-            return location?.ScreenTip;
+            return location?.Description;
         }
 
         public override string GetDescription(IRibbonControl control)
@@ -82,7 +82,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return default;
             }
 
-            return location?.Description;
+            return location?.Category;
         }
 
         public override string GetSuperTip(IRibbonControl control)
@@ -127,7 +127,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             var control = _controlMap.Values.FirstOrDefault(button => string.IsNullOrEmpty(id) || button?.Id?.Equals(id, StringComparison.OrdinalIgnoreCase) == true);
             if (control is not null)
             {
-                await HandleAction(control.Action);
+                await HandleAction(control.Token);
             }
         }
 
@@ -142,7 +142,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             // Lookup here is exact and case-sensitive; an unknown id does nothing.
             if (_controlMap.TryGetValue(controlId, out var location) && location != null)
             {
-                await HandleAction(location.Action);
+                await HandleAction(location.Token);
             }
         }
 
