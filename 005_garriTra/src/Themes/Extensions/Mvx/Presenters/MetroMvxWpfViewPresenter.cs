@@ -8,7 +8,6 @@ using System.Windows.Interop;
 using AddinExpress.MSO;
 using garriTra.Core;
 using garriTra.Helpers;
-using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.WindowHelper;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Extensions.Controls;
@@ -115,7 +114,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             // The task pane factory is read through reflection from the add-in module. With no
             // add-in it stays null, and LoadTaskPane then returns null.
-            _taskPaneFactory = ((object)_addin.Instance).GetPropertyValue<ICTPFactory>("CTPFactory");
+            _taskPaneFactory = ((object)_addin.Module).GetPropertyValue<ICTPFactory>("CTPFactory");
         }
     }
 
@@ -226,7 +225,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         taskPane.DockPosition = dockPosition;
         // Size is not applied for the WPS version. Side docks set only the width, top and bottom
         // docks set only the height, and a floating pane sets both.
-        switch (_addin.Instance.GetVersion())
+        switch (_addin.Module.Version)
         {
             case not garriTra.Helpers.ApplicationHelper.Version.Wps:
                 // A saved width or height of zero or less falls back to the attribute's value.

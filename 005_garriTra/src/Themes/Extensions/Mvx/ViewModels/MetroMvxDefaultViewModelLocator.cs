@@ -58,7 +58,7 @@ namespace garriTra.Themes.Extensions.Mvx.ViewModels
                 {
                     // The host's window handle scopes the lookup, so each document window gets its
                     // own view model unless the window is registered outside the document-window domain.
-                    var val = (nint?)_Addin.Application.HWND;
+                    var val = (nint?)_Addin.ApplicationObject.HWND;
                     hWndWindow = _Presenter.GetHWndWindow(viewModelType, val);
                 }
 
@@ -106,7 +106,7 @@ namespace garriTra.Themes.Extensions.Mvx.ViewModels
 
                 if (_Addin != null && _Presenter != null)
                 {
-                    var val = (nint?)_Addin.Application.HWND;
+                    var val = (nint?)_Addin.ApplicationObject.HWND;
                     hWndWindow = _Presenter.GetHWndWindow(viewModelType, val);
                 }
 
