@@ -24,8 +24,7 @@ using garriTra.Models.Client.Session;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Controls;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Tools.Message;
-using garriTra.Vsto.Commands;
+using garriTra.Themes.Extensions.Mvx.Presenters;
 using static Vanara.PInvoke.User32;
 
 namespace garriTra.Themes.Extensions.Helpers
@@ -87,7 +86,7 @@ namespace garriTra.Themes.Extensions.Helpers
         public static async Task ShowToastAsyncEx(this IMetroDialogModel viewModel, string message, int duration = 3000)
         {
             Debug.Assert(viewModel.DialogHost != null && viewModel.DialogIdentity != null);
-            await viewModel.DialogHost.ShowToast(viewModel.DialogIdentity, message, duration);
+            await viewModel.DialogHost.ShowToastAsync(viewModel.DialogIdentity, message, duration);
         }
 
         public static async Task Try(this IMetroDialogModel viewModel, Func<Task> task, string message)
@@ -98,7 +97,7 @@ namespace garriTra.Themes.Extensions.Helpers
             }
             catch (Exception e)
             {
-                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
+                MvvmCross.Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
             }
         }
 
@@ -122,7 +121,7 @@ namespace garriTra.Themes.Extensions.Helpers
                 }
                 catch (Exception e)
                 {
-                    Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
+                    MvvmCross.Mvx.IoCProvider.Resolve<ILogger>().LogError(e, message);
                 }
             }
             finally
@@ -242,7 +241,7 @@ namespace garriTra.Themes.Extensions.Helpers
         /// </summary>
         public static async Task OpenUrl(string url)
         {
-            var logger = Mvx.IoCProvider.Resolve<ILogger>();
+            var logger = MvvmCross.Mvx.IoCProvider.Resolve<ILogger>();
             if (!Uri.TryCreate(url, UriKind.Absolute, out var uri))
             {
                 logger.LogWarning("OpenUrl: url is not valid: " + url);
@@ -286,7 +285,7 @@ namespace garriTra.Themes.Extensions.Helpers
 
             if (uri.Scheme == "ms-windows-store")
             {
-                await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate(uri);
+                await MvvmCross.Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate(uri);
                 return;
             }
             logger.LogWarning($"OpenUrl: not supported open by scheme '{uri.Scheme}', url: {url}");
@@ -307,7 +306,7 @@ namespace garriTra.Themes.Extensions.Helpers
             }
             // The UI culture name is lowercased, so "en-US" is sent as "en-us".
             var culture = CultureInfo.CurrentUICulture.Name.ToLower();
-            var requestArgs = new Triple<string, string, string>(id, source, culture);
+            var requestArgs = new { id, source, culture };
             try
             {
                 await SendRequestAsync();
@@ -319,7 +318,7 @@ namespace garriTra.Themes.Extensions.Helpers
 
             async Task SendRequestAsync()
             {
-                if (!Mvx.IoCProvider.TryResolve(out IClient client))
+                if (!MvvmCross.Mvx.IoCProvider.TryResolve(out IClient client))
                 {
                     throw new NullReferenceException("IClient is not registered.");
                 }
@@ -354,7 +353,7 @@ namespace garriTra.Themes.Extensions.Helpers
         {
             // The tutorial overlay is a WPF element, so it is toggled through the resolved
             // Dispatcher on the UI thread.
-            await Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(UpdateTutorialUiAsync);
+            await MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(UpdateTutorialUiAsync);
 
             async Task UpdateTutorialUiAsync()
             {
@@ -371,7 +370,7 @@ namespace garriTra.Themes.Extensions.Helpers
 
         static public async Task InitializeTutorial(this IMvxViewModel viewModel)
         {
-            await Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(CreateTutorialUiAsync);
+            await MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(CreateTutorialUiAsync);
 
             async Task CreateTutorialUiAsync()
             {

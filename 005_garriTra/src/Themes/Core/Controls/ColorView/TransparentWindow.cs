@@ -7,12 +7,11 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using lorneRix.Core.Theme.Utils;
-using lorneRix.UI.Theme.Utils;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using ColorSpaces;
+using ColorSpaces.Converters;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
@@ -125,7 +124,7 @@ namespace garriTra.Themes.Core.Controls.ColorView
 
             PreviewImage.Background = new ImageBrush(image);
 
-            var color = Overlay(mousePosition.GetPixel(), TransparentColor);
+            var color = Overlay(EyedropperView.GetPixelColor(mousePosition), TransparentColor);
             PreviewColor.SetValue(Panel.BackgroundProperty, new SolidColorBrush(color));
 
             IRgb rgb = color.ToRgb();

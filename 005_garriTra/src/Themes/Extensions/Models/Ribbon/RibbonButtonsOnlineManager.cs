@@ -146,6 +146,22 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             }
         }
 
+        /// <summary>
+        /// The i-th button of the data goes to the i-th control id; ids beyond the data get no
+        /// button and are hidden.
+        /// </summary>
+        protected override async Task HandleRefresh(List<RibbonButton> data)
+        {
+            var controlMap = new Dictionary<string, RibbonButton>();
+            for (var i = 0; i < _ribbonButtonsCount; i++)
+            {
+                controlMap[GetControlId(i)] = data?.ElementAtOrDefault(i);
+            }
+
+            _controlMap = controlMap;
+            await _miscRefresh(data ?? new List<RibbonButton>());
+        }
+
         private string GetControlId(int i)
         {
             // With more than one button the suffix is one-based: prefix "btn" and i = 0 gives
