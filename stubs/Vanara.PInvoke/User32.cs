@@ -74,6 +74,9 @@ namespace Vanara.PInvoke
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool ReleaseCapture();
 
+        [DllImport(Lib)]
+        public static extern HWND GetActiveWindow();
+
         [DllImport(Lib, SetLastError = true, CharSet = CharSet.Auto)]
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool PostMessage(HWND hWnd, WindowMessage Msg, nint wParam, nint lParam);

@@ -30,6 +30,11 @@ namespace AddinExpress.MSO
                 {
                     types = assembly.GetExportedTypes();
                 }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    // Types whose base cannot be loaded here are skipped; the others still count.
+                    types = ex.Types.Where(t => t != null && t.IsPublic).ToArray();
+                }
                 catch (Exception)
                 {
                     continue;

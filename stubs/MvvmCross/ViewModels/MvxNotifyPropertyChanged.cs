@@ -15,6 +15,9 @@ namespace MvvmCross.ViewModels
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>The dispatcher of the UI thread, from the container.</summary>
+        protected IMvxMainThreadAsyncDispatcher AsyncDispatcher => Mvx.IoCProvider.Resolve<IMvxMainThreadAsyncDispatcher>();
+
         public bool ShouldAlwaysRaiseInpcOnUserInterfaceThread() => _shouldAlwaysRaiseInpcOnUserInterfaceThread;
 
         public void ShouldAlwaysRaiseInpcOnUserInterfaceThread(bool value) => _shouldAlwaysRaiseInpcOnUserInterfaceThread = value;

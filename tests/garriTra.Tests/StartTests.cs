@@ -1,0 +1,109 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using AddinExpress.MSO;
+using garriTra.Core;
+using garriTra.Models.Client.Session;
+using garriTra.Models.Plugin;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using Moq;
+using MvvmCross;
+using MvvmCross.Base;
+using MvvmCross.IoC;
+using MvvmCross.Plugin.Messenger;
+using Xunit;
+
+namespace garriTra.Tests
+{
+    /// <summary>
+    /// The add-in started the way PowerPoint starts it, by its ProgId, on the in-memory PowerPoint.
+    /// WPF does not run here, so the container is made first and the add-in keeps it.
+    /// </summary>
+    [Collection("container")]
+    public class StartTests
+    {
+        private readonly Mock<IClient> _client = new Mock<IClient>();
+        private readonly ApplicationClass _powerPoint = new ApplicationClass();
+
+        private async Task<ThisAddin> StartAsync()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            ioc.RegisterSingleton(_client.Object);
+            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
+            addin.ConnectToHost(_powerPoint);
+            await addin.Started;
+            return addin;
+        }
+
+        [Fact]
+        public async Task Start_up_registers_the_addin_and_initialises_the_plug_ins_in_index_order()
+        {
+            var addin = await StartAsync();
+
+            Assert.Same(addin, Mvx.IoCProvider.Resolve<IAddin>());
+            var indexes = addin.Plugins.Select(plugin => plugin.GetType().GetCustomAttribute<PluginAttribute>().Index).ToList();
+            Assert.Equal(indexes.OrderBy(index => index), indexes);
+            Assert.Contains(101, indexes);
+            Assert.Contains(990, indexes);
+            // The account plug-in's Initialize listens for opened presentations.
+            OpenPresentation();
+            _client.Verify(client => client.GetRibbonPortal(), Times.Once);
+        }
+
+        [Fact]
+        public async Task A_ribbon_callback_goes_to_the_plug_in_that_declares_it()
+        {
+            var addin = await StartAsync();
+            object target = null;
+            string method = null;
+
+            addin.OnCallEvent("RibbonButtonFeedback", null, null, ref target, ref method);
+
+            Assert.Equal("garriTra.Client.Feedback.Plugin", target.GetType().FullName);
+            Assert.Equal("RibbonButtonFeedback_OnAction", method);
+            // Account says the loading button is hidden; a control no plug-in serves stays visible.
+            Assert.False(addin.GetVisible(new Control("RibbonButtonLoading")));
+            Assert.True(addin.GetVisible(new Control("RibbonGroupAbout")));
+            Assert.Equal(Properties.Resources.RibbonGroupAbout_Label, addin.GetLabel(new Control("RibbonGroupAbout")));
+            method = "OnAction";
+            addin.OnCallEvent("NoSuchControl", null, null, ref target, ref method);
+            Assert.Null(target);
+        }
+
+        [Fact]
+        public async Task Shut_down_terminates_the_plug_ins()
+        {
+            var addin = await StartAsync();
+
+            addin.DisconnectFromHost();
+            OpenPresentation();
+
+            _client.Verify(client => client.GetRibbonPortal(), Times.Never);
+        }
+
+        private void OpenPresentation()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "garriTra-start-tests.pptx");
+            new ApplicationClass().Presentations.Add().SaveAs(path);
+            _powerPoint.Presentations.Open(path);
+        }
+
+        private sealed class Control : IRibbonControl
+        {
+            public Control(string id) => Id = id;
+
+            public string Id { get; }
+
+            public object Context => null;
+
+            public string Tag => null;
+        }
+    }
+}
