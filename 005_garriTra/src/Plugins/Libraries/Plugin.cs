@@ -1,11 +1,9 @@
 using System;
 using System.Diagnostics.Eventing.Reader;
 using System.Threading.Tasks;
-using garriTra.Api.Resources;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.Libraries.ViewModels;
-using garriTra.Sdk.Client.Session;
 using garriTra.Themes.Extensions.Models.Ribbon;
 using Microsoft.Office.Core;
 using MvvmCross;
@@ -27,11 +25,11 @@ namespace garriTra.Plugins.Libraries
         {
             _addin = addin;
 
-            // One manager backs the library button; its constructor gets the user-initiated task
-            // priority, the libraries API entry and the value 15.
+            // One manager backs the library buttons: the libraries entry of the web service, the
+            // control id prefix and up to 15 buttons.
             this.ButtonsLibrariesVD = new RibbonButtonsOnlineManager(
-                TaskStatics.PriorityUserInitiated,
-                Api.Plugins.Libraries,
+                "Libraries",
+                "RibbonButtonLibraries",
                 15
             );
         }
@@ -40,7 +38,7 @@ namespace garriTra.Plugins.Libraries
         {
             // The smart diagram editor starts only when the host build is 14 or higher; on older
             // hosts the manager stays null.
-            if (_addin.Version.Build >= 14)
+            if ((int)_addin.Version >= 14)
             {
                 // Built and registered as a singleton in the IoC container, so other parts of the
                 // add-in resolve this same instance.

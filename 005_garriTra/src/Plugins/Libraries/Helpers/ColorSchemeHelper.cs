@@ -22,11 +22,11 @@ public static class ColorSchemeHelper
     {
         foreach (var design in presentation.Designs.OfType<Design>())
         {
-            colorScheme.ApplyTo(design.SlideMaster.Theme.ThemeColorScheme);
+            colorScheme.Apply(design.SlideMaster.Theme.ThemeColorScheme);
         }
         foreach (var slide in presentation.Slides.OfType<Slide>())
         {
-            colorScheme.ApplyTo(slide.ThemeColorScheme);
+            colorScheme.Apply(slide.ThemeColorScheme);
         }
     }
 
@@ -38,7 +38,16 @@ public static class ColorSchemeHelper
     {
         foreach (var slide in slides)
         {
-            colorScheme.ApplyTo(slide.ThemeColorScheme);
+            colorScheme.Apply(slide.ThemeColorScheme);
         }
+    }
+
+    /// <summary>
+    /// Saves the scheme as a theme colours file at the given path, creating its folder.
+    /// </summary>
+    public static void AddThemeColorsToDefaultLocation(OfficeColorScheme colorScheme, string filePath)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(filePath)!);
+        File.WriteAllText(filePath, colorScheme.ToXml());
     }
 }

@@ -120,9 +120,9 @@ namespace garriTra.Plugins.Libraries.Models
             var height = property.Value.Equals(0d) ? 0.001 : property.Value;
             // Maps the value linearly into Minimum..Maximum. For example, Minimum 0.2, Maximum 0.8
             // and value 0.5 give 0.5.
-            var value = parameters.Minimum + (parameters.Maximum - parameters.Minimum) * height;
+            var value = parameters.StartValue + (parameters.EndValue - parameters.StartValue) * height;
 
-            var adjustmentNumber = parameters.AdjustmentIndex;
+            var adjustmentNumber = parameters.Index;
             foreach (var s in shapes)
             {
                 var avlistCount = s.Adjustments.Count;
@@ -154,29 +154,29 @@ namespace garriTra.Plugins.Libraries.Models
 
             if (color is garriTra.Models.OfficeColor.OfficeThemeColor themeColor)
             {
-                var lum = themeColor.Lum;
-                // Moves luminance toward 1 by the fraction Parameters.Value. For example, Lum 0.2
-                // with Value 0.5 gives 0.6.
-                themeColor.Lum = lum + (1f - lum) * Parameters.Value;
-                var number = (int)themeColor.Color + Parameters.ThemeOffset;
+                var lum = themeColor.Brightness;
+                // Moves brightness toward 1 by the fraction Parameters.BrightnessOffset. For
+                // example, brightness 0.2 with offset 0.5 gives 0.6.
+                themeColor.Brightness = lum + (1f - lum) * Parameters.BrightnessOffset;
+                var number = (int)themeColor.ObjectThemeColor + Parameters.AccentOffset;
                 // Shifts the theme index and wraps it at 16. For example, index 14 with offset 3
                 // becomes 1. A negative sum stays negative after the modulo.
-                themeColor.Color = (Microsoft.Office.Core.MsoThemeColorSchemeIndex)(number % 16);
+                themeColor.ObjectThemeColor = (Microsoft.Office.Core.MsoThemeColorSchemeIndex)(number % 16);
             }
         
 
             // If the format kind has no case here, action stays null and no shape is changed.
             Action<Shape> action = null;
-            switch (Parameters.ColorFormatKind)
+            switch (Parameters.Type)
             {
                 case ColorFormatKind.Fill:
-                    action = shape => color.Apply(shape.Fill.ForeColor);
+                    action = shape => color.ApplyTo(shape.Fill.ForeColor);
                     break;
                 case ColorFormatKind.Line:
-                    action = shape => color.Apply(shape.Line.ForeColor);
+                    action = shape => color.ApplyTo(shape.Line.ForeColor);
                     break;
                 case ColorFormatKind.Text:
-                    action = shape => color.Apply(shape.TextFrame2.TextRange.Font.Fill.ForeColor);
+                    action = shape => color.ApplyTo(shape.TextFrame2.TextRange.Font.Fill.ForeColor);
                     break;
             }
 
@@ -193,6 +193,16 @@ namespace garriTra.Plugins.Libraries.Models
     {
         public ColorProperty PrimaryColorProperty { get; }
         public ColorProperty SecondaryColorProperty { get; }
+
+        /// <summary>
+        /// The value property sets the split point; all three properties are listed for the editor.
+        /// </summary>
+        public GradientBinding(GradientParameters parameters, ValueProperty property, ColorProperty primaryColorProperty, ColorProperty secondaryColorProperty)
+            : base(parameters, property, primaryColorProperty, secondaryColorProperty)
+        {
+            PrimaryColorProperty = primaryColorProperty;
+            SecondaryColorProperty = secondaryColorProperty;
+        }
 
         public override void ApplyShapes(List<Shape> shapes)
         {
@@ -224,8 +234,8 @@ namespace garriTra.Plugins.Libraries.Models
                 // This is the fractional part of tern, the position of the colour edge inside the
                 // blended shape. For tern 2.4 it is 0.4.
                 double value = tern - end2;
-                primaryColor?.Apply(fill.ForeColor);
-                secondaryColor?.Apply(fill.BackColor);
+                primaryColor?.ApplyTo(fill.ForeColor);
+                secondaryColor?.ApplyTo(fill.BackColor);
                 fill.OneColorGradient(Microsoft.Office.Core.MsoGradientStyle.msoGradientVertical, 1, 1f);
                 if (angle is {} value2) fill.GradientAngle = (float)value2;
                 // The two stops inserted 0.001 apart form a hard edge at the split position. The
@@ -233,11 +243,11 @@ namespace garriTra.Plugins.Libraries.Models
                 fill.GradientStops.Insert(0, (float)value, 0f, -1);
                 fill.GradientStops.Insert(0, (float)(value + 0.001), 0f, -1);
             
-                primaryColor?.Apply(fill.GradientStops[1].Color);
-                primaryColor?.Apply(fill.GradientStops[1].Color);
-                secondaryColor?.Apply(fill.GradientStops[2].Color);
-                primaryColor?.Apply(fill.GradientStops[3].Color);
-                secondaryColor?.Apply(fill.GradientStops[4].Color);
+                primaryColor?.ApplyTo(fill.GradientStops[1].Color);
+                primaryColor?.ApplyTo(fill.GradientStops[1].Color);
+                secondaryColor?.ApplyTo(fill.GradientStops[2].Color);
+                primaryColor?.ApplyTo(fill.GradientStops[3].Color);
+                secondaryColor?.ApplyTo(fill.GradientStops[4].Color);
             }
             // The loops together cover every index from 0 to shapesCount - 1 exactly once, when
             // value is between 0 and 1.
@@ -249,7 +259,7 @@ namespace garriTra.Plugins.Libraries.Models
 
         internal static void ApplySolidFill(Shape shape, garriTra.Models.OfficeColor.OfficeColor color)
         {
-            color?.Apply(shape.Fill.ForeColor);
+            color?.ApplyTo(shape.Fill.ForeColor);
             // The colour is set before Solid, so it replaces any gradient left over from an
             // earlier blend.
             shape.Fill.Solid();

@@ -23,12 +23,12 @@ namespace garriTra.Plugins.Libraries.Models
 
             foreach (Shape shape in shapes)
             {
-                shape.SetVisible(MsoTriState.msoFalse);
+                shape.Visible = MsoTriState.msoFalse;
             }
 
             if (firstShape != null)
             {
-                firstShape.SetVisible(MsoTriState.msoTrue);
+                firstShape.Visible = MsoTriState.msoTrue;
             }
         }
     }

@@ -337,8 +337,8 @@ namespace garriTra.Plugins.Libraries.Models
                 // Resolved from the IoC container each time the command runs, not when the
                 // property is constructed.
                 var plugin = Mvx.IoCProvider.Resolve<Plugin>();
-                // The picker is invoked by passing the name of SelectIcons to Shape.
-                await plugin.Shape(nameof(plugin.SelectIcons));
+                // The picker is the library button named SelectIcons.
+                await plugin.ExecuteRibbonControl(@"SelectIcons");
             }));
     }
 

@@ -19,21 +19,21 @@ namespace garriTra.Plugins.Libraries.Models
             if (property == null) return;
 
             // The factor scales both axes unless an axis is set to Stretch.
-            var factor = property.Percentage();
-            var rw = relativeShape.Width();
-            var rh = relativeShape.Height();
+            var factor = property.PercentValue();
+            var rw = relativeShape.Width;
+            var rh = relativeShape.Height;
             // The diagonal of the relative shape is the starting size in Mirror mode. For example,
             // 300 by 400 gives 500.
             var rad = Math.Sqrt(rw * rw + rh * rh); ;
 
             // set width
-            var hAlign = parameters.Horizontal;
+            var hAlign = parameters.HorizontalAlignment;
             var hFactor = hAlign == HorizontalAlignmentKind.Stretch ? 1f : factor;
             // In Mirror mode the width runs from the diagonal at factor 0 to the full width at
             // factor 1. For example, rw 300, rad 500 and factor 0.5 give 400, where the plain mode
             // gives 150.
-            var valueWidth = parameters.Mirror ? rad + (rw - rad) * hFactor : rw * hFactor;
-            valueShape.SetWidth((float)valueWidth);
+            var valueWidth = parameters.IsMinimumSizeReserved ? rad + (rw - rad) * hFactor : rw * hFactor;
+            valueShape.Width = (float)valueWidth;
             // The offset uses the computed width, so width must be settled before X is set. For
             // example, Center with rw 300 and width 150 gives 75.
             double xOffset = 0;
@@ -44,15 +44,15 @@ namespace garriTra.Plugins.Libraries.Models
                 case HorizontalAlignmentKind.Left: xOffset = 0; break;
                 case HorizontalAlignmentKind.Stretch: xOffset = 0; break;
             }
-            valueShape.SetX((float)(relativeShape.X() + xOffset));
+            valueShape.Left = (float)(relativeShape.Left + xOffset);
 
             // set height
-            var vAlign = parameters.Vertical;
+            var vAlign = parameters.VerticalAlignment;
             var vFactor = vAlign == VerticalAlignmentKind.Stretch ? 1f : factor;
             // This is the same mapping as the width, using the height instead. With Stretch, the
             // factor is 1, so the height equals rh.
-            var valueHeight = parameters.Mirror ? rad + (rh - rad) * vFactor : rh * vFactor;
-            valueShape.SetHeight((float)valueHeight);
+            var valueHeight = parameters.IsMinimumSizeReserved ? rad + (rh - rad) * vFactor : rh * vFactor;
+            valueShape.Height = (float)valueHeight;
             double yOffset = 0;
             switch (vAlign)
             {
@@ -61,7 +61,7 @@ namespace garriTra.Plugins.Libraries.Models
                 case VerticalAlignmentKind.Top: yOffset = 0; break;
                 case VerticalAlignmentKind.Stretch: yOffset = 0; break;
             }
-            valueShape.SetY((float)(relativeShape.Y() + yOffset));
+            valueShape.Top = (float)(relativeShape.Top + yOffset);
         }
     }
 }

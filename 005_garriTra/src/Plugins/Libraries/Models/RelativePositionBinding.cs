@@ -20,10 +20,10 @@ namespace garriTra.Plugins.Libraries.Models
 
             // Padding is a fraction of the relative shape's size, and margin is a fraction of this
             // shape's own size. For example, padding 0.1 on a width of 200 adds 20.
-            valueShape.SetX(relativeShape.X() + (float)parameters.HorizontalOffset +
-                relativeShape.Width() * (float)parameters.HorizontalPadding + valueShape.Width() * (float)parameters.HorizontalMargin);
-            valueShape.SetY(relativeShape.Y() + (float)parameters.VerticalOffset +
-                relativeShape.Height() * (float)parameters.VerticalPadding + valueShape.Height() * (float)parameters.VerticalMargin);
+            valueShape.Left = (relativeShape.Left + (float)parameters.OffsetX +
+                relativeShape.Width * (float)parameters.OffsetXPercentByRelativeShape + valueShape.Width * (float)parameters.OffsetXPercentByValueShape);
+            valueShape.Top = (relativeShape.Top + (float)parameters.OffsetY +
+                relativeShape.Height * (float)parameters.OffsetYPercentByRelativeShape + valueShape.Height * (float)parameters.OffsetYPercentByValueShape);
         }
     }
 }

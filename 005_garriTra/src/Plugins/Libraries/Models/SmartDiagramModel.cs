@@ -13,6 +13,7 @@ using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
+using garriTra.Plugins.Libraries.Helpers;
 
 namespace garriTra.Plugins.Libraries.Models
 {
@@ -30,12 +31,11 @@ namespace garriTra.Plugins.Libraries.Models
             ObservableCollection<Property> properties,
             ObservableCollection<Binding> bindings )
         {
-            // Properties are copied into a new collection ordered by name, then by group
-            // descending, so the stored order never depends on the order in the config. A null
+            // Properties are copied into a new collection ordered by group descending, so the stored order never depends on the order in the config. A null
             // argument makes the query throw.
             this.properties = new ObservableCollection<Property>(
                 from x in properties
-                orderby x.Name, x.Group descending
+                orderby x.Group descending
                 select x );
 
             this.bindings = bindings;
@@ -71,7 +71,7 @@ namespace garriTra.Plugins.Libraries.Models
             // change never touches unrelated shapes.
             foreach ( var binding in this.Bindings.OfType<Binding>().Where( x => x.Properties.Contains( sender ) ) )
             {
-                binding.Bind( shapes );
+                binding.Apply( shapes );
             }
         }
 
@@ -341,7 +341,7 @@ namespace garriTra.Plugins.Libraries.Models
             }
             // Properties are sorted the same way as in the constructor, and the constructor sorts
             // again, so the order does not depend on the old entry order.
-            return new SmartDiagramModel( new ObservableCollection<Property>( from x in properties orderby x.Name, x.Group descending select x ), new ObservableCollection<Binding>( bindings ) );
+            return new SmartDiagramModel( new ObservableCollection<Property>( from x in properties orderby x.Group descending select x ), new ObservableCollection<Binding>( bindings ) );
         }
 
         /// <summary>

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using ColorSpaces;
-using garriTra.Helpers;
+using garriTra.Plugins.Libraries.Helpers;
 using garriTra.Models.OfficeColor;
 using garriTra.Plugins.Libraries.Shared;
 namespace garriTra.Plugins.Libraries.Models;
@@ -43,13 +42,13 @@ public record ColorUpload : Upload
 {
     private readonly ColorLocation _location;
 
-    public ColorUpload(ColorLocation location, OfficeColorScheme colorScheme)
+    public ColorUpload(ColorLocation location, OfficeColorScheme colorScheme) : base(null, null, null, null)
     {
         this._location = location;
 
-        BuildGallery(this, createGallery: null, 0, createThumbnail: thumbnail =>
+        HandleGalleryThumbnail(handleGallery: null, 0, handleThumbnail: thumbnail =>
         {
-            var colors = colorScheme.All.Select(color => (IRgb)color.Working.ToRgb()).ToList();
+            var colors = colorScheme.Bases.Concat(colorScheme.Accents).Concat(colorScheme.Hyperlinks).Select(color => color.Brush.Color).ToList();
 
             // Each swatch takes 24 px plus a 3 px gap, after a 3 px margin: 8 colours give 8 * 27
             // + 3 = 219 px wide.
@@ -63,20 +62,19 @@ public record ColorUpload : Upload
             int y = 3;
             foreach (var color in colors)
             {
-                using var brush = new SolidBrush(Color.FromArgb((int)color.Red, (int)color.Green, (int)color.Blue));
+                using var brush = new SolidBrush(Color.FromArgb(color.R, color.G, color.B));
 
                 g.FillRectangle(brush, x, y, 24, 24);
 
                 x += 27;
             }
 
-            bitmap.SaveJpg(thumbnail, Upload.ThumbnailConfig.JpgQuality);
-        }, createFile: file =>
+            bitmap.SaveJpg(thumbnail, 80);
+        }, handleFile: file =>
         {
-            // Path must already be set by BuildGallery before this runs, since the saved XML
-            // carries it as the scheme name.
-            colorScheme.Name = Path;
-            File.WriteAllText(file, colorScheme.Xml);
+            // The saved XML carries the upload's title as the scheme name.
+            colorScheme.Name = Title;
+            System.IO.File.WriteAllText(file, colorScheme.ToXml());
         }, "");
     }
 
@@ -91,15 +89,15 @@ public record ColorUpload : Upload
 
 public record PictureUpload : Upload
 {
-    public PictureUpload(string filePath)
+    public PictureUpload(string filePath) : base(null, null, null, null)
     {
-        BuildGallery(this, createGallery:
+        HandleGalleryThumbnail(handleGallery:
             (gallery, _) =>
             {
-                filePath.MatchWidth(gallery, Upload.GalleryConfig.Width, 0, ImageHelper.Stretch.UniformToWidth, 80);
-            }, 1, createThumbnail: null, createFile: (file) =>
+                filePath.MatchWidth(gallery, Upload.GalleryConfig.Width, 80);
+            }, 1, handleThumbnail: null, handleFile: (file) =>
             {
-                filePath.MatchWidth(file, 1920, 0, ImageHelper.Stretch.UniformToWidth, 80);
+                filePath.MatchWidth(file, 1920, 80);
             }, System.IO.Path.GetExtension(filePath));
     }
 }

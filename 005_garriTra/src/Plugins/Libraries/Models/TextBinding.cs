@@ -24,15 +24,15 @@ namespace garriTra.Plugins.Libraries.Models
             var property = Property;
             if (property == null) return;
             var text = string.Empty;
-            // Integers are formatted from their raw value. Any other value is formatted from its
+            // A plain value is formatted from its raw value. A percent value is formatted from its
             // percentage, so the format string should suit that range.
-            text = property is IntegerProperty integerProperty
-                ? integerProperty.Value.ToString(format)
-                : property.Percentage().ToString(format);
+            text = !property.IsPercentValue
+                ? property.Value.ToString(format)
+                : property.PercentValue().ToString(format);
 
             foreach (Shape shape in shapes)
             {
-                shape.SetVisible(MsoTriState.msoFalse);
+                shape.Visible = MsoTriState.msoFalse;
                 shape.TextFrame.TextRange.Text = text;
             }
         }

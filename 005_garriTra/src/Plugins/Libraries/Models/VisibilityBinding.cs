@@ -19,7 +19,7 @@ namespace garriTra.Plugins.Libraries.Models
             var visible = Property.Value ? MsoTriState.msoTrue : MsoTriState.msoFalse;
             foreach (Shape shape in shapes)
             {
-                shape.SetVisible(visible);
+                shape.Visible = visible;
             }
         }
     }

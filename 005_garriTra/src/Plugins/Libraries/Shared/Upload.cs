@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using Helpers;
 using garriTra.Helpers.FileSystemHelper;
 using garriTra.Models;
-using garriTra.Plugins.Core;
-using garriTra.Plugins.Models;
 using Microsoft.Office.Interop.PowerPoint;
 using MoreLinq;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
-using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 
 namespace garriTra.Plugins.Libraries.Shared
 {
@@ -32,7 +28,7 @@ namespace garriTra.Plugins.Libraries.Shared
         {
             // Every upload shares this one folder, which is created if absent and removed at the
             // end.
-            string EXPORT_PATH = Path.Combine(ApplicationHelper.PluginDocumentsPath, lorneRixConstants.UPLOAD_NAME);
+            string EXPORT_PATH = Path.Combine(Path.GetTempPath(), nameof(garriTra), nameof(Upload));
             Directory.CreateDirectory(EXPORT_PATH);
 
             if (handleGallery != null)

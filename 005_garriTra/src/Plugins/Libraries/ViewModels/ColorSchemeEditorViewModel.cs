@@ -1,10 +1,11 @@
 using garriTra.Models.OfficeColor;
 using garriTra.Themes.Extensions.Controls;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Utils.Helpers;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
+using MvvmCross.Plugin.Messenger;
+using garriTra.Themes.Extensions.Helpers;
 using MvvmCross.ViewModels;
 using System;
 using System.Linq;
@@ -12,6 +13,7 @@ using System.Threading.Tasks;
 using System.Windows.Media;
 using System.IO;
 using garriTra.Plugins.Libraries.Helpers;
+using garriTra.Plugins.Libraries.Models;
 
 namespace garriTra.Plugins.Libraries.ViewModels
 {
@@ -45,14 +47,14 @@ namespace garriTra.Plugins.Libraries.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            var docWindow = PowerPointHelper.App?.ActiveWindow;
+            var docWindow = Application?.ActiveWindow;
             var slideRange = docWindow?.Selection.SlideRange;
             var slide = slideRange?.OfType<Microsoft.Office.Interop.PowerPoint.Slide>().FirstOrDefault();
             var themeColorScheme = slide?.ThemeColorScheme;
             // With no active window, selection or slide, the scheme stays null and saving only
             // closes the window.
             if (themeColorScheme == null) return;
-            var note = new OfficeColorScheme(themeColorScheme);
+            var note = OfficeColorScheme.From(themeColorScheme);
             // The loaded scheme is always named "Custom", whatever the slide's theme is called.
             note.Name = "Custom";
             LoadColorScheme(note);
@@ -67,7 +69,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
 
         private async Task SaveColorScheme()
         {
-            await RunBusyTaskAsync(SaveSchemeFiles, "Saving");
+            await this.Try(_ => SaveSchemeFiles(), "Saving");
         }
 
         private void PickColor(OfficeThemeColor a)
@@ -79,7 +81,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
             var color = colorPickerDialog.SelectedColor;
             // Assigns a new brush rather than changing the existing one, so the property setter
             // runs.
-            a.Color = new SolidColorBrush(color);
+            a.Brush = new SolidColorBrush(color);
         }
 
         private void LoadColorScheme(OfficeColorScheme a)
@@ -110,8 +112,8 @@ namespace garriTra.Plugins.Libraries.ViewModels
                     pp = Path.Combine(folder, fileName + "_" + "copy" + ".thmx");
                 }
                 ColorSchemeHelper.AddThemeColorsToDefaultLocation(current, pp);
-                // Not awaited; listeners receive the saved scheme.
-                Messenger.PublishOnUIThreadAsync(current);
+                // Listeners receive the saved scheme.
+                Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(this, new ColorSchemeSavedMessage(this, current));
             }
             // The window closes even when there was no scheme to save.
             await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Close(this);

@@ -7,13 +7,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
+using garriTra.Helpers.SelectionHelper;
 using garriTra.Models.Plugin;
+using garriTra.Plugins.Libraries.Helpers;
 using garriTra.Themes.Extensions.Mvx.Presenters;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross;
 using MvvmCross.Navigation;
-using PPExtensions;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace garriTra.Plugins.Libraries.ViewModels;
@@ -62,6 +63,51 @@ public class SmartDiagramEditorManager
         _selectionChanged.Throttle(TimeSpan.FromMilliseconds(50.0)).Subscribe(OnSelectionChangedThrottled);
     }
 
+    /// <summary>
+    /// 监听选择变化, 并建立图示旁的浮动按钮窗口(先隐藏)
+    /// </summary>
+    public void Init()
+    {
+        if (_addin.Application != null)
+        {
+            _addin.Application.WindowSelectionChange += OnWindowSelectionChange;
+        }
+
+        _dispatcher.Invoke(() =>
+        {
+            _overlayViewModel = Mvx.IoCProvider.IoCConstruct<SmartDiagramOverlayViewModel>();
+            _overlayWindow = new Views.SmartDiagramOverlayWindow { DataContext = _overlayViewModel, ShowInTaskbar = false };
+            _overlayWindow.Closing += CancelWindowClose;
+            _overlayWindow.Closed += OnOverlayWindowClosed;
+            HideOverlayWindow();
+        });
+    }
+
+    public void Terminate()
+    {
+        if (_addin.Application != null)
+        {
+            _addin.Application.WindowSelectionChange -= OnWindowSelectionChange;
+        }
+
+        _dispatcher.Invoke(() =>
+        {
+            if (_overlayWindow == null)
+            {
+                return;
+            }
+
+            _overlayWindow.Closing -= CancelWindowClose;
+            _overlayWindow.Close();
+        });
+    }
+
+    private void OnWindowSelectionChange(Selection selection)
+    {
+        QueueSelectionUpdate(selection);
+        _selectionChanged.OnNext(EventArgs.Empty);
+    }
+
     private bool IsEditorWindowVisible()
     {
         var result = false;
@@ -86,7 +132,7 @@ public class SmartDiagramEditorManager
             // The first navigation runs before Show, so the presenter gets a view model that has
             // already been initialised.
             await _navigationService.Navigate(_editorViewModel);
-            _editorWindow = _presenter.Show(_editorViewModel)?.View;
+            _editorWindow = _presenter.GetHWndWindow(_editorViewModel)?.View as Window;
             if (_editorWindow != null)
             {
                 _editorWindow.Closed += OnEditorWindowClosed;
@@ -125,7 +171,7 @@ public class SmartDiagramEditorManager
             return;
         }
 
-        _selectedShapes = selection.GetShapeRange(false);
+        _selectedShapes = selection.GetSelectedShapeRange(false);
         _selectionBounds =
             ((_selectedShapes == null) ? ((Rect?)null) : new Rect?(new Rect(_selectedShapes.Left, _selectedShapes.Top,
                 _selectedShapes.Width, _selectedShapes.Height)));
@@ -168,7 +214,7 @@ public class SmartDiagramEditorManager
             }
             else
             {
-                var shapeRange = selection.GetShapeRange(false);
+                var shapeRange = selection.GetSelectedShapeRange(false);
                 rect = (shapeRange == null)
                     ? null
                     : new Rect?(new Rect(shapeRange.Left, shapeRange.Top, shapeRange.Width, shapeRange.Height));

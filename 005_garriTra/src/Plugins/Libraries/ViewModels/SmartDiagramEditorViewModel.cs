@@ -7,6 +7,8 @@ namespace garriTra.Plugins.Libraries.ViewModels
     using System.Linq;
     using System.Threading.Tasks;
     using Helpers;
+    using garriTra.Helpers.ComHelper;
+    using garriTra.Helpers.SelectionHelper;
     using garriTra.Models.Plugin;
     using garriTra.Themes.Extensions.Models;
     using Models;
@@ -100,7 +102,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
 
                 // Only properties of the current selection change; the shape itself updates when
                 // its model is applied.
-                ForEachProperty<ValueProperty>(property => property.Minimum = value);
+                ForEachProperty<ValueProperty>(property => property.MinimumValue = value);
             }
         }
 
@@ -114,7 +116,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
                     return;
                 }
 
-                ForEachProperty<ValueProperty>(property => property.Maximum = value);
+                ForEachProperty<ValueProperty>(property => property.MaximumValue = value);
             }
         }
 
@@ -180,20 +182,21 @@ namespace garriTra.Plugins.Libraries.ViewModels
 
             // The model's pending edits are written to its shape first, so the copy carries the
             // current values.
-            lastShape.Apply();
+            lastShape.Save();
 
             var shape = lastShape.Shape;
             
             // Duplicating, placing, renaming and selecting form one undo step.
             Application.StartNewUndoEntry();
             var shapes = shape.Duplicate();
-            shapes.Place(shape);
+            shapes.Left = shape.Left;
+            shapes.Top = shape.Top;
             // The copy takes the source name, which keeps the name-based single-kind check true
             // for the new selection.
             shapes.Name = shape.Name;
             // Selecting the copy raises a selection change that reloads the editor with it
             // included.
-            shapes.SelectShapes(false);
+            shapes.Select(Microsoft.Office.Core.MsoTriState.msoFalse);
         }
 
         private bool CanAddItem() => isSingleKind && SmartDiagrams?.Count >= 1;
@@ -210,7 +213,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
                 return;
             }
 
-            lastModel.SourceShape.Delete();
+            lastModel.Shape.Delete();
         }
 
         /// <summary>
@@ -224,7 +227,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
             // plugin is absent nothing opens.
             var task = Addin?.GetPlugin("garriTra.Plugins.Libraries.Plugin")?
                                     .InvokeMethod<Task>(@"ShowSmartArtLibrary",
-                                        @"SmartDiagram");
+                                        new object[] { @"SmartDiagram" }, false);
 
             if (task != null) await task;
         }
@@ -241,13 +244,13 @@ namespace garriTra.Plugins.Libraries.ViewModels
 
         private void OnSelectionChanged(PowerPoint.Selection selection)
         {
-            Slide = ui.CurrentSlide;
+            Slide = ActiveWindow?.View?.Slide;
 
             // Pending edits of the outgoing diagrams are written back before the selection is
             // replaced, so they are not lost when the models are rebuilt.
             ApplyAll();
 
-            this.selection = selection?.GetShapeRange(false);
+            this.selection = selection?.GetSelectedShapeRange(false);
 
             // Diagrams are loaded only when at least one selected shape is a smart diagram; with
             // no selection the list is cleared on the main thread.
@@ -305,7 +308,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
                 smartDiagramModels = selection.OfType<Shape>().Select(@shape =>
                                               {
                                                   var model = @shape.AsSmartDiagram();
-                                                  model.SourceShape = @shape;
+                                                  model?.Bind(@shape);
                                                   return model;
                                               })
                                               .Where(@model => @model != null).ToList();
@@ -314,14 +317,14 @@ namespace garriTra.Plugins.Libraries.ViewModels
                 // diagram exposes exactly one distinct property name; add and remove stay disabled
                 // otherwise.
                 isSingleKind = smartDiagramModels.DistinctBy(model => model.Shape.Name).Count() == 1 &&
-                               smartDiagramModels.First().AsProperties().DistinctBy(property => property.Name).Count() ==
+                               smartDiagramModels.First().Properties.DistinctBy(property => property.Group).Count() ==
                                1;
                 // Properties from all selected diagrams are pooled, so each setter below changes
                 // every selected diagram at once.
-                properties = smartDiagramModels.SelectMany(model => model.AsProperties()).ToList();
+                properties = smartDiagramModels.SelectMany(model => model.Properties).ToList();
 
-                UpdateValue<ValueProperty, double>(property => property.Minimum, nameof(MinimumValue), ref minimumValue);
-                UpdateValue<ValueProperty, double>(property => property.Maximum, nameof(MaximumValue), ref maximumValue);
+                UpdateValue<ValueProperty, double>(property => property.MinimumValue, nameof(MinimumValue), ref minimumValue);
+                UpdateValue<ValueProperty, double>(property => property.MaximumValue, nameof(MaximumValue), ref maximumValue);
                 UpdateValue<ValueProperty, int>(property => property.DecimalDigits, nameof(DecimalDigits), ref decimalDigits);
                 // Percent counts as hidden for a string property when its value is null or has no
                 // percent sign.
@@ -349,7 +352,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
         {
             foreach (var model in SmartDiagrams)
             {
-                model.Apply();
+                model.Save();
             }
         }
 
@@ -371,7 +374,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
 
         private void UpdateValueFormat(ValueProperty property)
         {
-            property.IsPercent = !isPercentHidden;
+            property.IsPercentValue = !isPercentHidden;
             property.DecimalDigits = decimalDigits;
         }
     }

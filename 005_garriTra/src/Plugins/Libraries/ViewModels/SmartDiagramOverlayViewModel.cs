@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using garriTra.Plugins.Libraries.Shared;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
@@ -28,7 +27,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
             // Resolved when the command runs rather than at construction, so the manager only
             // needs registering before first use.
             var mgr = Mvx.IoCProvider.Resolve<SmartDiagramEditorManager>();
-            await mgr.Show();
+            await mgr.ShowEditorWindow();
         }
     }
 }

@@ -2,14 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using ControlzEx.Standard;
-using garriTra.Models.Shape;
 using garriTra.Themes.Extensions.Mvx;
 using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
 using garriTra.Themes.Extensions.Mvx.Views;
-using garriTra.Themes.Extensions.Resources;
-using garriTra.Themes.Extensions.Services.Keyboard;
-using garriTra.Themes.Extensions.Services.Keyboard.Manager.Custom;
-using garriTra.Themes.Extensions.Statics;
 using MahApps.Metro.Controls;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross;
@@ -17,9 +12,7 @@ using MvvmCross.Commands;
 using MvvmCross.Presenters;
 using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
-using MvvmCross.WeakSubscription;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
-using Shapes = garriTra.Themes.Extensions.Statics.Shapes;
 
 namespace garriTra.Plugins.Libraries.Views
 {

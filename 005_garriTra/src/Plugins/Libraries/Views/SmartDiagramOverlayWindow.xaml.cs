@@ -18,7 +18,7 @@ namespace garriTra.Plugins.Libraries.Views
             return new MetroMvxWindowPresentationAttribute()
             {
                 Domain          = MetroMvxWindowDomain.Application,
-                StartupPosition = WindowStartupLocation.Manual,
+                WindowStartupLocation = WindowStartupLocation.Manual,
             };
         }
 
