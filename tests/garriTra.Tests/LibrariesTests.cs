@@ -59,6 +59,11 @@ namespace garriTra.Tests
 
             await plugin.ExecuteRibbonControl("ICONS");
             _client.Verify(client => client.OpenUrl("https://library.invalid/icons"), Times.Once);
+            plugin.RibbonButtonLibraries_OnAction(new Control("RibbonButtonLibraries1"));
+            _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Once);
+            // No id runs the first button.
+            await plugin.ExecuteRibbonControl();
+            _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Exactly(2));
         }
 
         [Fact]

@@ -57,9 +57,12 @@ namespace garriTra.Plugins.Libraries
             await Task.CompletedTask;
         }
 
+        /// <summary>
+        /// Runs the library button with this id (case ignored); no id runs the first one.
+        /// </summary>
         public async Task ExecuteRibbonControl(string id = null)
         {
-            await this.ButtonsLibrariesVD.OnAction(id);
+            await this.ButtonsLibrariesVD.ExecuteRibbonControl(id);
         }
 
 
