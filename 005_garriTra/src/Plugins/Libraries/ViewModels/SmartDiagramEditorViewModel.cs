@@ -164,10 +164,23 @@ namespace garriTra.Plugins.Libraries.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
+            // 跟随选择加载智能图示
+            smartDiagrams.CollectionChanged += OnSmartDiagramsChanged;
+            if (Application != null)
+            {
+                Application.WindowSelectionChange += OnSelectionChanged;
+            }
+            OnSelectionChanged(ActiveWindow?.Selection);
         }
 
         public override async Task FinalizeViewModel()
         {
+            if (Application != null)
+            {
+                Application.WindowSelectionChange -= OnSelectionChanged;
+            }
+            ClearSmartDiagrams();
+            smartDiagrams.CollectionChanged -= OnSmartDiagramsChanged;
             await base.FinalizeViewModel();
         }
 
