@@ -36,6 +36,11 @@ namespace garriTra.Tests
             ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
             ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
             ioc.RegisterSingleton(_client.Object);
+            // No window is open here: the plug-ins that close their windows at shut-down find none.
+            ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
+            var presenter = new Mock<garriTra.Themes.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>();
+            presenter.Setup(p => p.HWndViews).Returns(new System.Collections.Generic.List<garriTra.Themes.Extensions.Mvx.Presenters.IHWndView>());
+            ioc.RegisterSingleton(presenter.Object);
             var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
             addin.ConnectToHost(_powerPoint);
             await addin.Started;

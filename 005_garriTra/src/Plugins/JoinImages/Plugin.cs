@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using garriTra.Common.DependencyInjection;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.JoinImages.ViewModels;
 using garriTra.Themes.Extensions.Mvx.Navigation;

@@ -39,5 +39,11 @@ namespace garriTra.Plugins.Tween
         {
             Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Navigate<TweenViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonTween_GetImage(IRibbonControl control) =>
+            Properties.ResourcesEx.RibbonButtonTween_Image;
+
+        public string RibbonButtonTween_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonTween_Label;
     }
 }

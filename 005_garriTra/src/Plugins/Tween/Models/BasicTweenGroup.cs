@@ -2,11 +2,10 @@ using garriTra.Plugins.Tween.Models;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
+using garriTra.Plugins.Tween.Properties;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using garriTra.Common.Utils;
-using garriTra.Plugins.Tween.Constances;
 using static Microsoft.Office.Interop.PowerPoint.Shape;
 using MsoTriState = Microsoft.Office.Core.MsoTriState;
 
@@ -19,7 +18,7 @@ namespace garriTra.Plugins.Tween.Models
         {
             // Left and Top come before Rotation; if the items are applied in this order,
             // Rotation's flips and offsets act on the position already set for a line.
-            TweenItems = new ObservableCollection<ITweenItem>(new List<ITweenItem>
+            Children = new ObservableCollection<ITweenItem>(new List<ITweenItem>
             {
                 new Left(),
                 new Top(),

@@ -1,8 +1,8 @@
+using garriTra.Plugins.Tween.Properties;
 using garriTra.Plugins.Tween.Models;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using garriTra.Plugins.Tween.Constances;
 using static Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace garriTra.Plugins.Tween.Models
@@ -12,7 +12,7 @@ namespace garriTra.Plugins.Tween.Models
     {
         public FillTweenGroup() : base(GroupType.Fill)
         {
-            TweenItems = new ObservableCollection<ITweenItem>(new List<ITweenItem>
+            Children = new ObservableCollection<ITweenItem>(new List<ITweenItem>
             {
                 new Color(),
                 new Transparency()

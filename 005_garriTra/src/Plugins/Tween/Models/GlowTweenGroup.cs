@@ -1,4 +1,3 @@
-using garriTra.Plugins.Tween.Converters;
 
 using System;
 using System.Collections.ObjectModel;
@@ -16,7 +15,7 @@ namespace garriTra.Plugins.Tween.Models
         public GlowTweenGroup() : base(GroupType.Glow)
         {
             // Item order here is the order the items appear in the group's Items collection.
-            this.Items = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>()
+            this.Children = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>()
             {
                 new Color(),
                 new Size(),

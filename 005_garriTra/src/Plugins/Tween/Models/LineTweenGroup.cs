@@ -1,4 +1,3 @@
-using garriTra.Plugins.Tween.Converters;
 
 using System;
 using System.Collections.ObjectModel;
@@ -14,7 +13,7 @@ namespace garriTra.Plugins.Tween.Models
 
         public LineTweenGroup() : base(GroupType.Line)
         {
-            this.Items = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>()
+            this.Children = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>()
             {
                 new Weight(),
                 new Color(),

@@ -1,4 +1,3 @@
-using garriTra.Plugins.Tween.Converters;
 
 using System;
 using System.Collections.ObjectModel;
@@ -15,7 +14,7 @@ namespace garriTra.Plugins.Tween.Models
 
         public ReflectionTweenGroup() : base(GroupType.Reflection)
         {
-            this.Items = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>()
+            this.Children = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>()
             {
                 new ReflectionTransparency(),
                 new Size(),

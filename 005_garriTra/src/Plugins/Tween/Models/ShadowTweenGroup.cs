@@ -18,7 +18,7 @@ namespace garriTra.Plugins.Tween.Models
         {
             // The order of this list is the order the items appear in the group; each item reads
             // and writes one shadow property independently.
-            this.Items = new ObservableCollection<ITweenItem>(new List<ITweenItem>()
+            this.Children = new ObservableCollection<ITweenItem>(new List<ITweenItem>()
             {
                 new Color(),
                 new Transparency(),

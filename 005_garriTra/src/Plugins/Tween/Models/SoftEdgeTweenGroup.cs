@@ -17,7 +17,7 @@ namespace garriTra.Plugins.Tween.Models
         {
             // This group holds a single item, so enabling the group and tweening the radius are
             // the same choice.
-            this.Items = new ObservableCollection<ITweenItem>(new List<ITweenItem>()
+            this.Children = new ObservableCollection<ITweenItem>(new List<ITweenItem>()
             {
                 new Radius()
             });

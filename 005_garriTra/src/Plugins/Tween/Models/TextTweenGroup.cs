@@ -16,7 +16,7 @@ namespace garriTra.Plugins.Tween.Models
         public TextTweenGroup() : base(GroupType.Text)
         {
             // Size comes before Color, so font size is written first on each step.
-            this.Items = new ObservableCollection<ITweenItem>(new List<ITweenItem>()
+            this.Children = new ObservableCollection<ITweenItem>(new List<ITweenItem>()
             {
                 new Size(),
                 new Color(),

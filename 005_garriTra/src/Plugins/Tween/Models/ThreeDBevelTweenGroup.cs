@@ -14,7 +14,7 @@ namespace garriTra.Plugins.Tween.Models
         public ThreeDBevelTweenGroup() : base(GroupType.ThreeDBevel)
         {
             // Items are listed in this order: top inset, top depth, bottom inset, bottom depth.
-            TweenItems = new System.Collections.ObjectModel.ObservableCollection<ITweenItem>(
+            Children = new System.Collections.ObjectModel.ObservableCollection<ITweenItem>(
                 new List<ITweenItem>()
                 {
                     new BevelTopInset()

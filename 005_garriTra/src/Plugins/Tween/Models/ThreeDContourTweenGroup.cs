@@ -14,7 +14,7 @@ namespace garriTra.Plugins.Tween.Models
         {
             // The trailing comma after ContourWidth is legal in a collection initializer and adds
             // no extra item, so this list holds exactly two items.
-            TweenItems = new System.Collections.ObjectModel.ObservableCollection<ITweenItem>(
+            Children = new System.Collections.ObjectModel.ObservableCollection<ITweenItem>(
                 new List<ITweenItem>()
                 {
                     new ContourColor()

@@ -12,7 +12,7 @@ namespace garriTra.Plugins.Tween.Models
     {
         public ThreeDExtrusionTweenGroup() : base(GroupType.ThreeDExtrusion)
         {
-            TweenItems = new System.Collections.ObjectModel.ObservableCollection<ITweenItem>(
+            Children = new System.Collections.ObjectModel.ObservableCollection<ITweenItem>(
                 new List<ITweenItem>()
                 {
                     new ExtrusionDepth()
@@ -43,8 +43,6 @@ namespace garriTra.Plugins.Tween.Models
         {
             public ExtrusionDepth() : base(PropertyType.ThreeDExtrusionDepth)
             {
-                // Unlike the bevel and contour items, this item sets IsXml to false explicitly.
-                IsXml = false;
             }
 
             public override void SetTweenShape(Shape startShape, Shape endShape)
@@ -77,7 +75,6 @@ namespace garriTra.Plugins.Tween.Models
         {
             public ExtrusionColor() : base(PropertyType.ThreeDExtrusionColor)
             {
-                IsXml = false;
             }
 
             protected override object GetColorFormat(Shape shape)

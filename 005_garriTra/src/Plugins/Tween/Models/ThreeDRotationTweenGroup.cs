@@ -1,7 +1,3 @@
-using garriTra.Plugins.Tween.Enums;
-using garriTra.Plugins.Tween.Extensions;
-using garriTra.Plugins.Tween.Interfaces;
-using garriTra.Plugins.Tween.Models.Abstract;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
@@ -18,7 +14,7 @@ namespace garriTra.Plugins.Tween.Models
 		public ThreeDRotationTweenGroup()
 			: base(GroupType.ThreeDRotation)
 		{
-			TweenItemCollection = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>
+			Children = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>
 			{
 				new RotationX(),
 				new RotationY(),
@@ -34,8 +30,8 @@ namespace garriTra.Plugins.Tween.Models
 		{
 			try
 			{
-				return startShape.GetThreeDFormat().Visible == MsoTriState.msoTrue &&
-					   endShape.GetThreeDFormat().Visible == MsoTriState.msoTrue;
+				return startShape.ThreeD.Visible == MsoTriState.msoTrue &&
+					   endShape.ThreeD.Visible == MsoTriState.msoTrue;
 			}
 			catch (Exception)
 			{
@@ -65,8 +61,8 @@ namespace garriTra.Plugins.Tween.Models
 					throw new System.NullReferenceException(nameof(endShape));
 				}
 
-				StartValue = startShape.GetThreeDFormat().RotationX;
-				EndValue = endShape.GetThreeDFormat().RotationX;
+				StartValue = startShape.ThreeD.RotationX;
+				EndValue = endShape.ThreeD.RotationX;
 			}
 
 			/// <summary>
@@ -75,7 +71,7 @@ namespace garriTra.Plugins.Tween.Models
 			/// </summary>
 			public override void Apply(ref Shape shape, int index)
 			{
-				shape.GetThreeDFormat().RotationX = GetTweenValue(index);
+				shape.ThreeD.RotationX = GetTweenValue(index);
 			}
 		}
 
@@ -100,13 +96,13 @@ namespace garriTra.Plugins.Tween.Models
 					throw new System.NullReferenceException(nameof(endShape));
 				}
 
-				StartValue = startShape.GetThreeDFormat().RotationY;
-				EndValue = endShape.GetThreeDFormat().RotationY;
+				StartValue = startShape.ThreeD.RotationY;
+				EndValue = endShape.ThreeD.RotationY;
 			}
 
 			public override void Apply(ref Shape shape, int index)
 			{
-				shape.GetThreeDFormat().RotationY = GetTweenValue(index);
+				shape.ThreeD.RotationY = GetTweenValue(index);
 			}
 		}
 
@@ -131,8 +127,8 @@ namespace garriTra.Plugins.Tween.Models
 					throw new System.NullReferenceException(nameof(endShape));
 				}
 
-				StartValue = startShape.GetThreeDFormat().RotationZ;
-				EndValue = endShape.GetThreeDFormat().RotationZ;
+				StartValue = startShape.ThreeD.RotationZ;
+				EndValue = endShape.ThreeD.RotationZ;
 			}
 
 			/// <summary>
@@ -141,7 +137,7 @@ namespace garriTra.Plugins.Tween.Models
 			/// </summary>
 			public override void Apply(ref Shape shape, int index)
 			{
-				shape.GetThreeDFormat().RotationZ = GetTweenValue(index);
+				shape.ThreeD.RotationZ = GetTweenValue(index);
 			}
 		}
 	}

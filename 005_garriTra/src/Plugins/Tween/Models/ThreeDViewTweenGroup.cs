@@ -1,7 +1,3 @@
-using garriTra.Plugins.Tween.Enums;
-using garriTra.Plugins.Tween.Extensions;
-using garriTra.Plugins.Tween.Interfaces;
-using garriTra.Plugins.Tween.Models.Abstract;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
@@ -18,7 +14,7 @@ namespace garriTra.Plugins.Tween.Models
 		public ThreeDViewTweenGroup()
 			: base(GroupType.ThreeDView)
 		{
-			TweenItemCollection = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>
+			Children = new ObservableCollection<ITweenItem>(new System.Collections.Generic.List<ITweenItem>
 			{
 				new Z(),
 				new LightAngle(),
@@ -34,8 +30,8 @@ namespace garriTra.Plugins.Tween.Models
 		{
 			try
 			{
-				return startShape.GetThreeDFormat().Visible == MsoTriState.msoTrue &&
-					   endShape.GetThreeDFormat().Visible == MsoTriState.msoTrue;
+				return startShape.ThreeD.Visible == MsoTriState.msoTrue &&
+					   endShape.ThreeD.Visible == MsoTriState.msoTrue;
 			}
 			catch (Exception)
 			{
@@ -64,8 +60,8 @@ namespace garriTra.Plugins.Tween.Models
 					throw new System.NullReferenceException(nameof(endShape));
 				}
 
-				StartValue = startShape.GetThreeDFormat().Z;
-				EndValue = endShape.GetThreeDFormat().Z;
+				StartValue = startShape.ThreeD.Z;
+				EndValue = endShape.ThreeD.Z;
 			}
 
 			/// <summary>
@@ -74,7 +70,7 @@ namespace garriTra.Plugins.Tween.Models
 			/// </summary>
 			public override void Apply(ref Shape shape, int index)
 			{
-				shape.GetThreeDFormat().Z = GetTweenValue(index);
+				shape.ThreeD.Z = GetTweenValue(index);
 			}
 		}
 
@@ -100,13 +96,13 @@ namespace garriTra.Plugins.Tween.Models
 					throw new System.NullReferenceException(nameof(endShape));
 				}
 
-				StartValue = startShape.GetThreeDFormat().LightAngle;
-				EndValue = endShape.GetThreeDFormat().LightAngle;
+				StartValue = startShape.ThreeD.LightAngle;
+				EndValue = endShape.ThreeD.LightAngle;
 			}
 
 			public override void Apply(ref Shape shape, int index)
 			{
-				shape.GetThreeDFormat().LightAngle = GetTweenValue(index);
+				shape.ThreeD.LightAngle = GetTweenValue(index);
 			}
 		}
 
@@ -132,8 +128,8 @@ namespace garriTra.Plugins.Tween.Models
 					throw new System.NullReferenceException(nameof(endShape));
 				}
 
-				StartValue = startShape.GetThreeDFormat().FieldOfView;
-				EndValue = endShape.GetThreeDFormat().FieldOfView;
+				StartValue = startShape.ThreeD.FieldOfView;
+				EndValue = endShape.ThreeD.FieldOfView;
 			}
 
 			/// <summary>
@@ -142,7 +138,7 @@ namespace garriTra.Plugins.Tween.Models
 			/// </summary>
 			public override void Apply(ref Shape shape, int index)
 			{
-				shape.GetThreeDFormat().FieldOfView = GetTweenValue(index);
+				shape.ThreeD.FieldOfView = GetTweenValue(index);
 			}
 		}
 	}

@@ -1,7 +1,7 @@
 using System;
 using ColorSpaces;
+using ColorSpaces.Converters;
 using Microsoft.Office.Core;
-using garriTra.Plugins.Tween.Interfaces;
 using Microsoft.Office.Interop.PowerPoint;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
@@ -20,7 +20,7 @@ namespace garriTra.Plugins.Tween.Models
             // 14 becomes 2.
             if (index > 12) index -= 12;
             Index = (MsoThemeColorSchemeIndex) index;
-            IRgb color = ColorConverter.ToRgb(rgb);
+            IRgb color = LongConverter.ToRgb(rgb);
             Red = (float) color.R;
             Green = (float) color.G;
             Blue = (float) color.B;
@@ -156,7 +156,7 @@ namespace garriTra.Plugins.Tween.Models
             else
             {
                 // The byte casts drop fractions, so 12.9 becomes 12.
-                int rgb = ColorConverter.ToInt(new Rgb(
+                int rgb = LongConverter.ToLong(new Rgb(
                     (byte)result.Red,
                     (byte)result.Green,
                     (byte)result.Blue

@@ -14,7 +14,18 @@ namespace garriTra.Plugins.Tween.Models
 
             // Every non-abstract subclass in this assembly must have a public parameterless
             // constructor, or CreateInstance throws.
-            var groupTypes = assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(TweenGroup)));
+            // A type of the assembly that cannot be loaded (a window where no WPF is installed)
+            // is no group, as in the add-in's own plug-in search.
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException ex)
+            {
+                types = ex.Types.Where(t => t != null).ToArray();
+            }
+            var groupTypes = types.Where(t => t.IsSubclassOf(typeof(TweenGroup)));
             foreach (var type in groupTypes)
             {
                 var group = (TweenGroup)Activator.CreateInstance(type);

@@ -4,11 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using garriTra.Threading;
 using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
 using Vanara.Extensions.Reflection;
 using System.Windows;
+using garriTra.Helpers.ShapesHelper;
 
 namespace garriTra.Plugins.Tween.Models
 {
@@ -20,7 +20,7 @@ namespace garriTra.Plugins.Tween.Models
     {
         public VectorTweenGroup() : base(GroupType.Vector)
         {
-            Items = new ObservableCollection<ITweenItem> { new NodesTweenItem() };
+            Children = new ObservableCollection<ITweenItem> { new NodesTweenItem() };
 
         }
 
@@ -70,8 +70,8 @@ namespace garriTra.Plugins.Tween.Models
             public NodesTweenItem()
                 : base(PropertyType.VectorNodes)
             {
-                // Turns the current count off for this item.
-                SetCurrentCount(false);
+                // Node tweening starts unchecked and has to be turned on.
+                IsChecked = false;
 
             }
             /// <summary>
@@ -125,9 +125,6 @@ namespace garriTra.Plugins.Tween.Models
                 {
                     throw new NullReferenceException($"{nameof(_endShapeObj)} is null.");
                 }
-
-                Log.D(_startShapeObj);
-                Log.D(_endShapeObj);
 
                 // Shapes with 1000 or more nodes are skipped entirely. The values stay unset and
                 // Apply does nothing.
@@ -212,11 +209,11 @@ namespace garriTra.Plugins.Tween.Models
 
                 // The bounds are captured before Delete so the rebuilt freeform can be given the
                 // same bounds.
-                Rect ruler = shape.GetRuler();
+                Rect ruler = shape.GetRect();
 
                 // Gets the Shapes collection from the parent through reflection. If the value is
                 // null, no builder is made, but the original shape is still deleted.
-                var shapes = shape.Parent.GetPropertyValue<Shapes>(nameof(shape.ParentGroup));
+                var shapes = ((object)shape.Parent).GetPropertyValue<Shapes>(nameof(Slide.Shapes));
 
                 List<ShapeNodeInfo> tweenValue = GetTweenValue(index);
                 // The first node becomes the freeform's starting point. The freeform builder is
@@ -255,7 +252,7 @@ namespace garriTra.Plugins.Tween.Models
                 // is passed by ref.
                 shape = freeformBuilder.ConvertToShape();
 
-                shape.SetRuler(ruler);
+                shape.RestoreRect(ruler);
 
             }
 

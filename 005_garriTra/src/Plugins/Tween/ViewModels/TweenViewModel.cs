@@ -4,18 +4,16 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
-using garriTra.Core;
-using garriTra.Core.Attributes;
-using garriTra.Core.Models;
-using garriTra.Globalization;
-using garriTra.Helpers.OfficeHelper.PPTHelper;
-using garriTra.Helpers.OfficeHelper.PPTHelper.Models;
-using garriTra.Helpers.PowerPointHelper;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.ComHelper;
+using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Helpers.ShapesHelper;
 using garriTra.Plugins.Tween.Models;
+using garriTra.Plugins.Tween.Properties;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Themes.Extensions.Services;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -23,6 +21,7 @@ using MvvmCross.Commands;
 using NLog;
 using Vanara.Extensions;
 using Vanara.Extensions.Reflection;
+using ThemeResources = garriTra.Themes.Extensions.Properties.Resources;
 
 namespace garriTra.Plugins.Tween.ViewModels
 {
@@ -51,7 +50,7 @@ namespace garriTra.Plugins.Tween.ViewModels
             TweenTimeInterval = 0.01;
             TweenTimeStringFormat = "{0:F2}";
 
-            RegisterMessageHandler("TweenFetchSlideShape");
+            TweenGroups = new ObservableCollection<TweenGroup>(new TweenGroupFactory().GenerateTweenGroups());
         }
 
         public ShapeRange SelectedShapeRange
@@ -123,7 +122,7 @@ namespace garriTra.Plugins.Tween.ViewModels
             // The shapes are fetched again just before generating so the groups work from the
             // current selection.
             RefershSelectedShapeRange();
-            await this.ShowProgressAsync(GenerateTweens, Texts.Tween_GeneratePreview_Text);
+            await this.Try(GenerateTweens, "fail to apply tween");
         }));
 
 
@@ -132,6 +131,18 @@ namespace garriTra.Plugins.Tween.ViewModels
             await base.InitializeViewModel();
 
             LoadFromSettings();
+            // Follows the selection of PowerPoint while the window is open, starting from the
+            // current one.
+            if (Application != null)
+                Application.WindowSelectionChange += OnSelectionChanged;
+            OnSelectionChanged(ActiveWindow?.Selection);
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            if (Application != null)
+                Application.WindowSelectionChange -= OnSelectionChanged;
+            await base.FinalizeViewModel();
         }
 
         private void SetSlideChildShape(ref Shape setShape, int group)
@@ -140,17 +151,17 @@ namespace garriTra.Plugins.Tween.ViewModels
                 return;
             foreach (var item in TweenGroups.Where(x => x.IsEnabled))
             {
-                var tween = item.Tween;
-                // A group is applied only when it has tween entries and its last entry is enabled.
-                if (tween == null || !tween.Any() || !tween.Last().IsEnabled)
+                var tween = item.Children;
+                // A group is applied only when it has tween entries and its last entry is checked.
+                if (tween == null || !tween.Any() || !tween.Last().IsChecked)
                     continue;
-                item.Position(ref setShape, group);
+                item.Apply(ref setShape, group);
             }
         }
 
         private void EffectsReplace(Shape shape)
         {
-            var timeline = shape.Parent.GetPropertyValue<TimeLine>("Timeline");
+            var timeline = ((object)shape.Parent).InvokeGetProperty<TimeLine>("TimeLine", true);
             if (timeline == null) return;
             // MainSequence is walked from the last index down to 1 because deleting an effect
             // shifts the indices of later ones; a forward loop would skip the effect that moves
@@ -158,7 +169,7 @@ namespace garriTra.Plugins.Tween.ViewModels
             for (var i = timeline.MainSequence.Count; i >= 1; i--)
             {
                 var effect = timeline.MainSequence[i];
-                if (effect.Shape.ShapeId() == shape.ShapeId())
+                if (effect.Shape.Id == shape.Id)
                     effect.Delete();
             }
 
@@ -168,7 +179,7 @@ namespace garriTra.Plugins.Tween.ViewModels
             for (var j = timeline.InteractiveSequences[i].Count; j >= 1; j--)
             {
                 var effect = timeline.InteractiveSequences[i][j];
-                if (effect.Shape.ShapeId() == shape.ShapeId())
+                if (effect.Shape.Id == shape.Id)
                     effect.Delete();
             }
         }
@@ -186,7 +197,7 @@ namespace garriTra.Plugins.Tween.ViewModels
                     return;
 
                 foreach (var item in TweenGroups)
-                    item.FetchSlideShape(null, null);
+                    item.SetTweenShape(null, null);
             }
             else
             {
@@ -202,7 +213,7 @@ namespace garriTra.Plugins.Tween.ViewModels
                     return;
 
                 foreach (var item in TweenGroups)
-                    item.FetchSlideShape(firstShape, lastShape);
+                    item.SetTweenShape(firstShape, lastShape);
             }
         }
 
@@ -225,39 +236,39 @@ namespace garriTra.Plugins.Tween.ViewModels
             // cleared only at the end of GenerateTweens, so a cancelled run returns early and
             // leaves it set.
             if (_isApplyGeneratedTween) return;
-            SelectedShapeRange = selection?.GetShapeRange(true) != null ? selection.GetShapeRange(true) : null;
+            SelectedShapeRange = selection?.GetSelectedShapeRange(true);
         }
 
         private void LoadFromSettings()
         {
-            var setting = SettingsHelper.GetJsonSetting<UserSettings>(PluginConstants.PluginName, "Settings");
-            IsAddAnimations = setting.Animation;
+            var setting = Settings.Default.GetJsonSetting("TweenSettings", false, new UserSettings());
+            IsAddAnimations = setting.IsAddAnimations;
             AnimationDuration = setting.AnimationDuration;
-            IsAdvancedMode = setting.AdvancedMode;
-            TweenCount = setting.TweenCount;
+            IsAdvancedMode = setting.IsAdvancedMode;
+            TweenCount = setting.TweensCount;
         }
 
         private void SaveToSettings()
         {
-            var userSettings = new UserSettings(IsAddAnimations, TweenCount, IsAdvancedMode, AnimationDuration);
-            SettingsHelper.SetJsonSetting(PluginConstants.PluginName, "Settings", userSettings);
+            var userSettings = new UserSettings(IsAdvancedMode, TweenCount, IsAddAnimations, AnimationDuration);
+            Settings.Default.SetJsonSetting("TweenSettings", userSettings);
         }
 
         private async Task GenerateTweens(BusyIndicatorDialogController controller)
         {
-            controller.SetTitle(Texts.Tween_GeneratePreview_Text);
-            controller.SetMessage(Texts.Tween_BeingOperated);
+            controller.SetTitle(ThemeResources.PleaseBePatient);
+            controller.SetMessage(ThemeResources.Applying);
 
             // Groups are told the total step count, TweenCount + 1 intervals between the two
             // shapes, so positions at 1..TweenCount fall strictly between them.
             if (TweenGroups != null)
                 foreach (var item in TweenGroups)
-                    item.CurrentGroup = TweenCount + 1;
+                    item.GenerateTweenValue(TweenCount + 1);
 
-            ParentApp?.StartNewUndoEntry();
+            Application?.NewUndoEntry();
 
-            object view = ActiveWindow.View;
-            var timeLine = view?.GetPropertyValue<TimeLine>("Slide.Shapes.Timeline");
+            var slide = ActiveWindow?.GetViewSlide();
+            var timeLine = slide?.InvokeGetProperty<TimeLine>("TimeLine", true);
 
             var shapeRange = SelectedShapeRange?.OfType<Shape>().OrderBy(x => x.ZOrderPosition).ToList();
             // Both indexes below assume exactly two shapes. The editor, and so Apply, is only
@@ -294,7 +305,7 @@ namespace garriTra.Plugins.Tween.ViewModels
                     // Each copy goes directly above the first shape, one step higher per index, so
                     // with the first shape at position 3 the copies take 4, 5, 6 in generation
                     // order.
-                    toShape.SetZOrderPosition(firstZOrderPosition + i + 1);
+                    toShape.RestoreZOrderPosition(firstZOrderPosition + i + 1);
 
                     if (IsAddAnimations)
                         AddFlashOnce(timeLine, toShape, MsoAnimEffect.msoAnimEffectFlashOnce,
@@ -331,7 +342,7 @@ namespace garriTra.Plugins.Tween.ViewModels
 
             SaveToSettings();
 
-            ParentApp?.ScreenRefresh();
+            Application?.TryActiveWindow();
 
             _isApplyGeneratedTween = false;
         }

@@ -2,8 +2,6 @@ using MvvmCross.Presenters;
 using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
 using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
-using garriTra.Themes.Extensions.Mvx.Shortcut;
-using garriTra.Themes.Extensions.Mvx.Shortcut.Extensions;
 using garriTra.Themes.Extensions.Mvx.Views;
 
 namespace garriTra.Plugins.Tween.Views
@@ -27,7 +25,7 @@ namespace garriTra.Plugins.Tween.Views
             var attribute = new MetroMvxWindowPresentationAttribute();
             // Scopes the window to a document window, giving one transitions window per document
             // window.
-            attribute.SetDomain(MetroMvxWindowDomain.DocumentWindow, true);
+            attribute.Domain = MetroMvxWindowDomain.DocumentWindow;
 
             return attribute;
         }
