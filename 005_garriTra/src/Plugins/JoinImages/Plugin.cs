@@ -4,6 +4,7 @@ using garriTra.Models.Plugin;
 using garriTra.Plugins.JoinImages.ViewModels;
 using garriTra.Themes.Extensions.Mvx.Navigation;
 using Microsoft.Office.Core;
+using MvvmCross;
 using MvvmCross.Navigation;
 
 namespace garriTra.Plugins.JoinImages;
@@ -21,7 +22,7 @@ public class Plugin : IPlugin
 
     public async Task Terminate()
     {
-        await GContainer.Resolve<IMvxNavigationService>().CloseAll<JoinImagesViewModel>();
+        await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<JoinImagesViewModel>();
     }
 
     /// <summary>
@@ -29,6 +30,12 @@ public class Plugin : IPlugin
     /// </summary>
     public void RibbonButtonJoinImages_OnAction(IRibbonControl control)
     {
-        GContainer.Resolve<IMvxNavigationService>().Navigate<JoinImagesViewModel>();
+        Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<JoinImagesViewModel>();
     }
+
+    public System.Drawing.Bitmap RibbonButtonJoinImages_GetImage(IRibbonControl control) =>
+        Properties.ResourcesEx.RibbonButtonJoinImages_Image;
+
+    public string RibbonButtonJoinImages_GetLabel(IRibbonControl control) =>
+        Properties.Resources.RibbonButtonJoinImages_Label;
 }

@@ -12,7 +12,7 @@ public static class ColorPickerHelper
     public static SolidColorBrush ShowDialog(SolidColorBrush initializeBrush)
     {
         ColorPickerDialog dialog = new(initializeBrush.Color);
-        dialog.SetTopMost();
+        dialog.Topmost = true;
         var dialogResult = dialog.ShowDialog();
         if (dialogResult == true)
         {

@@ -11,6 +11,8 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
+using garriTra.Helpers.ImageHelper;
+using garriTra.Helpers.SlideHelper;
 using garriTra.Plugins.JoinImages.Helpers;
 using garriTra.Plugins.JoinImages.Model.WatermarkSettings;
 using garriTra.Themes.Core.Controls.DialogWindows;
@@ -88,7 +90,7 @@ namespace garriTra.Plugins.JoinImages.Model
                 }
 
                 SetProperty(ref selectedWatermarkSetting, value, nameof(SelectedWatermarkSetting));
-                UiSettings.WatermarkSettingKind = value.Kind;
+                UiSettings.SelectedWatermarkKind = value.Kind;
             }
         }
 
@@ -106,7 +108,7 @@ namespace garriTra.Plugins.JoinImages.Model
             set => SetProperty(ref targetWidth, value, nameof(TargetWidth));
         }
 
-        private bool IncludeWatermark => WatermarkSettings.Any(setting => setting.ApplyToSlide && setting.Kind != WatermarkSettingKind.None);
+        private bool IncludeWatermark => WatermarkSettings.Any(setting => setting.IsSelected && setting.Kind != WatermarkSettingKind.None);
 
         #endregion
 
@@ -114,16 +116,16 @@ namespace garriTra.Plugins.JoinImages.Model
 
         public void InitializeSetting() {
             var setting =
-                WatermarkSettings.FirstOrDefault(item => item.Kind == UiSettings.WatermarkSettingKind) ??
+                WatermarkSettings.FirstOrDefault(item => item.Kind == UiSettings.SelectedWatermarkKind) ??
                 WatermarkSettings.First();
 
-            setting.ApplyToSlide = true;
+            setting.IsSelected = true;
             SelectedWatermarkSetting = setting;
             // This second assignment overrides the one above. The first setting that applies to
             // the slide wins. Since the line above already set ApplyToSlide, there is always a
             // match unless the list changed in between.
-            SelectedWatermarkSetting = WatermarkSettings.Any(item => item.ApplyToSlide) ? WatermarkSettings.First(item => item.ApplyToSlide) : WatermarkSettings.First(item => item.Kind == WatermarkSettingKind.None);
-            selectedWatermarkSetting.ApplyToSlide = true;
+            SelectedWatermarkSetting = WatermarkSettings.Any(item => item.IsSelected) ? WatermarkSettings.First(item => item.IsSelected) : WatermarkSettings.First(item => item.Kind == WatermarkSettingKind.None);
+            selectedWatermarkSetting.IsSelected = true;
             // Every InitializeSetting call must be paired with FinalizeSetting, or the handler
             // stays attached and runs again on each later subscription.
             UiSettings.PropertyChanged += OnPropertyChanged;
@@ -137,7 +139,7 @@ namespace garriTra.Plugins.JoinImages.Model
             switch (e.PropertyName) {
                 case nameof(UiSettings.IncludeHeader):
                 case nameof(UiSettings.IncludeFooter):
-                case nameof(UiSettings.ColumnCount):
+                case nameof(UiSettings.HorizontalCount):
                     // The header, footer and column count change the grid's row count, so the
                     // items are rebuilt before the size is recalculated, which reads rowCount and
                     // columnCount.
@@ -145,14 +147,14 @@ namespace garriTra.Plugins.JoinImages.Model
                     RefreshTargetSize();
 
                     break;
-                case nameof(UiSettings.FillBlank):
+                case nameof(UiSettings.FillWithBlank):
                     RefreshItems(previewItems);
 
                     break;
-                case nameof(UiSettings.ScaleWidth):
-                case nameof(UiSettings.ItemSpacing):
-                case nameof(UiSettings.OuterSpacing):
-                case nameof(UiSettings.WatermarkSettingKind):
+                case nameof(UiSettings.ImageWidth):
+                case nameof(UiSettings.InnerMarginValue):
+                case nameof(UiSettings.OuterMarginValue):
+                case nameof(UiSettings.SelectedWatermarkKind):
                     RefreshTargetSize();
 
                     break;
@@ -160,7 +162,7 @@ namespace garriTra.Plugins.JoinImages.Model
         }
 
         public void RefreshRatio(Presentation presentation) {
-            var deviceSize  = presentation.DeviceSize();
+            var deviceSize  = presentation.GetSlideSize();
             // This is height over width, so a 16:9 slide gives a ratio of 0.5625. Every derived
             // height in this class is a width times this ratio.
             var deviRetioDd = deviceSize.Height / deviceSize.Width;
@@ -181,7 +183,7 @@ namespace garriTra.Plugins.JoinImages.Model
             // caller's list, which is kept for later refreshes.
             var otherItems = previewItems.GetRange(0, previewItems.Count);
 
-            var count = UiSettings.ColumnCount;
+            var count = UiSettings.HorizontalCount;
             if (UiSettings.IncludeHeader && otherItems.Count > 0) {
                 var headerItem = otherItems.First();
                 HeaderItem = headerItem;
@@ -207,19 +209,19 @@ namespace garriTra.Plugins.JoinImages.Model
             // This caps the columns at the item count. For example, 5 columns with 3 items becomes
             // 3 columns. When count is 0 the cap is skipped, and the zero check below keeps it at
             // least 1.
-            if (UiSettings.ColumnCount > count && count > 0) {
-                UiSettings.ColumnCount = count;
+            if (UiSettings.HorizontalCount > count && count > 0) {
+                UiSettings.HorizontalCount = count;
             }
 
-            if (UiSettings.ColumnCount == 0) {
-                UiSettings.ColumnCount = 1;
+            if (UiSettings.HorizontalCount == 0) {
+                UiSettings.HorizontalCount = 1;
             }
 
-            UiSettings.TotalCount = otherItems.Count;
+            UiSettings.HorizontalCountMaximum = otherItems.Count;
             // The result is clamped between MinColumnCount and MaxColumnCount. columnCount divides
             // the width in RefreshTargetSize, so a clamp that lets 0 through would produce an
             // infinite width.
-            UiSettings.ActualColumnCount = columnCount = Math.Max(Math.Min(UiSettings.ColumnCount, UiSettings.MaxColumnCount), UiSettings.MinColumnCount);
+            UiSettings.HorizontalCountValid = columnCount = Math.Max(Math.Min(UiSettings.HorizontalCount, UiSettings.HorizontalCountMaximum), UiSettings.HorizontalCountMinimum);
             itemCount = otherItems.Count;
             // The row count rounds up. For example, 7 items in 3 columns gives 3 rows, 9 cells and
             // 2 blank cells.
@@ -227,7 +229,7 @@ namespace garriTra.Plugins.JoinImages.Model
             totalCount = columnCount * rowCount;
 
             complementCount = totalCount - itemCount;
-            if (UiSettings.FillBlank) {
+            if (UiSettings.FillWithBlank) {
                 for (var i = 0; i < complementCount; i++) {
                     // The blank cells reuse the white placeholder built in GetScaleHeight. If that
                     // has not run yet, tempImage is still null.
@@ -239,9 +241,9 @@ namespace garriTra.Plugins.JoinImages.Model
         }
 
         public void RefreshTargetSize() {
-            var scaleWidth  = UiSettings.ScaleWidth;
-            var spacing     = UiSettings.ItemSpacing;
-            var padding     = UiSettings.OuterSpacing;
+            var scaleWidth  = UiSettings.ImageWidth;
+            var spacing     = UiSettings.InnerMarginValue;
+            var padding     = UiSettings.OuterMarginValue;
 
             scaleHeaderHeight = scaleWidth * ratio;
             // The available width plus one spacing pair on each side is split evenly across the
@@ -265,7 +267,7 @@ namespace garriTra.Plugins.JoinImages.Model
 
             // The watermark setting may enlarge or adjust the canvas. The width adds spacing and
             // padding on both sides.
-            var size = selectedWatermarkSetting.GetOptimumImageSize(new Size(scaleWidth + scaleMargin, h), uiSettings);
+            var size = selectedWatermarkSetting.RefreshTargetSize(new Size(scaleWidth + scaleMargin, h), uiSettings);
 
             TargetWidth  = size.Width;
             TargetHeight = size.Height;
@@ -293,19 +295,18 @@ namespace garriTra.Plugins.JoinImages.Model
             var images = new Dictionary<int, string>();
             var allSlides = slides.ToList();
             var count = allSlides.Count;
-            controller.SetPreparingStage(isFirst ? ErrorMessages.FirstExportingSlides : ErrorMessages.ExportingSlides);
+            controller.SetMessage(Themes.Extensions.Properties.Resources.Exporting);
             var index = 0;
             while (index < count && !controller.IsCanceled) {
                 var slide      = allSlides[index];
                 var instanceID = slide.SlideID;
-                // The file name is the slide ID, and the separator before "jpg" is a full-width
-                // character rather than an ASCII dot. JoinImages only reads the paths stored in
-                // the dictionary.
-                var filePath   = Path.Combine(folderPath, instanceID + $@"．jpg");
+                // The file name is the slide ID; JoinImages only reads the paths stored in the
+                // dictionary.
+                var filePath   = Path.Combine(folderPath, instanceID + ".jpg");
                 slide.Export(filePath, "JPG", scaleWidth, scaleHeight);
                 // Keys are SlideIDs, so passing the same slide twice makes Add throw.
                 images.Add(instanceID, filePath);
-                controller.Report((index + 1.0) / count);
+                controller.SetProgress((index + 1.0) / count);
                 // The short delay yields so the busy dialog can repaint and register a cancel.
                 await Task.Delay(1);
                 index++;
@@ -318,13 +319,13 @@ namespace garriTra.Plugins.JoinImages.Model
         #region Publish
 
         public async Task JoinImages(BusyIndicatorDialogController controller, Dictionary<int, string> images, string filePath) {
-            controller.SetCancelableStage(ErrorMessages.Compositing);
+            controller.SetMessage(Themes.Extensions.Properties.Resources.Saving);
             using var tempBitmap = new Bitmap(TargetWidth, TargetHeight);
             using var g    = Graphics.FromImage(tempBitmap);
 
-            var    scaleWidth = UiSettings.ScaleWidth;
-            double padding    = UiSettings.OuterSpacing;
-            double spacing    = UiSettings.ItemSpacing;
+            var    scaleWidth = UiSettings.ImageWidth;
+            double padding    = UiSettings.OuterMarginValue;
+            double spacing    = UiSettings.InnerMarginValue;
 
             // This is the source rectangle for every draw, including grid items. Each slide file
             // is cropped to the header size before being scaled into its target cell.
@@ -338,7 +339,7 @@ namespace garriTra.Plugins.JoinImages.Model
             var imagePath = images.Values.ToList();
             var index     = 0;
 
-            g.Clear(UiSettings.BackgroundBrush.Color.ToDrawingColor());
+            g.Clear(UiSettings.Background.Color.ToDrawingColor());
             g.SmoothingMode      = SmoothingMode.AntiAlias;
             g.CompositingQuality = CompositingQuality.HighQuality;
             g.InterpolationMode  = InterpolationMode.High;
@@ -377,7 +378,7 @@ namespace garriTra.Plugins.JoinImages.Model
                         }
                         index++;
                     }
-                    else if (UiSettings.FillBlank) {
+                    else if (UiSettings.FillWithBlank) {
                         g.FillRectangle(Brushes.White, rect);
                     }
 
@@ -385,7 +386,7 @@ namespace garriTra.Plugins.JoinImages.Model
 
                     // Progress is the current cell over all cells, so it reaches (total-1)/total
                     // at the last cell and never reports 1.
-                    controller.Report((double)currentIndex / totalCount);
+                    controller.SetProgress((double)currentIndex / totalCount);
                     await Task.Delay(1);
                 }
 
@@ -407,7 +408,7 @@ namespace garriTra.Plugins.JoinImages.Model
             if (IncludeWatermark) {
                 var setting = SelectedWatermarkSetting;
                 if (setting != null) {
-                    setting.DrawOnGolds(g, this);
+                    setting.DrawWatermark(g, this);
                 }
             }
 

@@ -25,7 +25,8 @@ namespace garriTra.Plugins.JoinImages.Model
             {
                 // A file that fails to load leaves Image null rather than failing construction, so
                 // callers must handle a null Image.
-                mImage = Helpers.GraphicsHelper.GraphicsHelper.TryLoadBitmapSource(this.mFilePath);
+                using var bitmap = garriTra.Helpers.ImageHelper.BitmapHelper.FromFile(this.mFilePath);
+                mImage = garriTra.Helpers.ImageHelper.BitmapHelper.ToBitmapSource(bitmap);
             }
             catch (Exception)
             {

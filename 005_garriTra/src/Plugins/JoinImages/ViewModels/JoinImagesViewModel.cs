@@ -8,10 +8,14 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Plugins.JoinImages.Helpers;
 using garriTra.Plugins.JoinImages.Model;
 using garriTra.Plugins.JoinImages.Model.WatermarkSettings;
+using garriTra.Plugins.JoinImages.Properties;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using MahApps.Metro;
 using MahApps.Metro.Controls.Dialogs;
@@ -38,7 +42,7 @@ namespace garriTra.Plugins.JoinImages.ViewModels
 
         public JoinImagesViewModel()
         {
-            _previewFolder = TempFileHelper.CreateTempDirectory();
+            _previewFolder = DirectoryHelper.CreateTempDirectory();
             // Every BaseWatermarkSettings subclass in this assembly becomes one block, built
             // through the IoC container so its dependencies are injected. A type the container
             // cannot construct falls out at OfType. The blocks are ordered by
@@ -47,11 +51,11 @@ namespace garriTra.Plugins.JoinImages.ViewModels
                 .Where(type => type.IsSubclassOf(typeof(BaseWatermarkSettings)))
                 .Select(type => Mvx.IoCProvider.IoCConstruct(type))
                 .OfType<BaseWatermarkSettings>()
-                .OrderBy(model => model.WatermarkSettingKind)
+                .OrderBy(model => model.Kind)
                 .ToList();
             var settings = new JoinImagesSettings
             {
-                Blocks = new ObservableCollection<BaseWatermarkSettings>(blocks)
+                WatermarkSettings = new ObservableCollection<BaseWatermarkSettings>(blocks)
             };
             _settings = settings;
             this._settingsPropertyChangingSubject = new Subject<PropertyChangedEventArgs>();
@@ -94,17 +98,16 @@ namespace garriTra.Plugins.JoinImages.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            CurrentSettings.UiSettings = SettingsHelper.GetJsonSetting<UiSettings>(SettingsHelper.PluginSettingsPath,
-                nameof(JoinImagesViewModel), true, null);
+            CurrentSettings.UiSettings = Settings.Default.GetJsonSetting("JoinImagesSetting", true, new UiSettings());
             CurrentSettings.UiSettings.PropertyChanged += Model_PropertyChanged;
-            foreach (var item in _settings.Blocks)
+            foreach (var item in _settings.WatermarkSettings)
             {
-                item.InitializeBaseSettings();
+                item.LoadSetting();
                 item.PropertyChanged += ChildModel_PropertyChanged;
             }
 
-            CurrentSettings.InitializeSettings();
-            CurrentSettings.LoadPresentation(ActivePresentation);
+            CurrentSettings.InitializeSetting();
+            CurrentSettings.RefreshRatio(ActivePresentation);
             // The handler is removed before it is added so that running initialization twice never
             // attaches it twice.
             PropertyChanged -= ViewModel_PropertyChanged;
@@ -120,26 +123,25 @@ namespace garriTra.Plugins.JoinImages.ViewModels
         {
             // The temp preview folder is deleted first. Handlers come off the blocks before they
             // are finalized, so a change made during finalization does not trigger a redraw.
-            FileHelper.DeleteDirectory(_previewFolder);
-            foreach (var item in CurrentSettings.Blocks)
+            DirectoryHelper.DeleteDirectory(_previewFolder);
+            foreach (var item in CurrentSettings.WatermarkSettings)
             {
                 item.PropertyChanged -= ChildModel_PropertyChanged;
-                item.FinalizeBaseSettings();
+                item.SaveSetting();
             }
 
             PropertyChanged -= ViewModel_PropertyChanged;
             CurrentSettings.UiSettings.PropertyChanged -= Model_PropertyChanged;
             // The UI settings are written back under the same key they were read from in
             // InitializeViewModel.
-            SettingsHelper.SetJsonSetting(SettingsHelper.PluginSettingsPath, nameof(JoinImagesViewModel),
-                CurrentSettings.UiSettings, true);
-            CurrentSettings.FinalizeSettings();
+            Settings.Default.SetJsonSetting("JoinImagesSetting", CurrentSettings.UiSettings, true);
+            CurrentSettings.FinalizeSetting();
             await base.FinalizeViewModel();
         }
 
         private async Task SaveAsCommandExecute()
         {
-            await ShowBusyIndicatorAsync(ExportJoinedImage, "Generate");
+            await this.Try(ExportJoinedImage, "fail to join images");
         }
 
         private bool CanSaveAsCommandExecute()
@@ -151,20 +153,21 @@ namespace garriTra.Plugins.JoinImages.ViewModels
 
         private void ChangeBackgroundCommandExecute()
         {
-            // Each press moves to the next background value.
-            CurrentSettings.UiSettings.Background = CurrentSettings.UiSettings.Background.Next();
+            // Each press lets the user pick the background colour.
+            CurrentSettings.UiSettings.Background = ColorPickerHelper.ShowDialog(CurrentSettings.UiSettings.Background);
         }
 
         private async Task RefreshPreviews()
         {
-            await ShowBusyIndicatorAsync(LoadPreviews, "Process");
+            await this.Try(LoadPreviews, "fail to export preview image");
         }
 
         private async Task ExportJoinedImage(BusyIndicatorDialogController controller)
         {
-            if (!CurrentSettings.CanSkipConfirmation)
+            // A picture too large for a JPEG file is not saved; the user is told so.
+            if (!CurrentSettings.ValidTargetSize())
             {
-                var dialog = await ShowMessageAsync("Save", "Panels", MessageDialogStyle.Affirmative, null);
+                var dialog = await this.ShowMessageAsyncEx(Themes.Extensions.Properties.Resources.Error, Resources.JoinImages_ErrorMessage, MessageDialogStyle.Affirmative, null);
                 if (dialog == MessageDialogResult.Affirmative) return;
             }
 
@@ -180,52 +183,52 @@ namespace garriTra.Plugins.JoinImages.ViewModels
             {
                 FileName = name,
                 InitialDirectory = folder,
-                Filter = "Picture File (*.png)|*.png"
+                Filter = Resources.JoinImages_SaveFilter
             };
             if (save.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
             controller.SetTitle("Generate");
             controller.SetMessage("Process...");
-            controller.SetProgressBarVisibility(true);
+            controller.SetCancelable(true);
             // The export renders only the selected slides, at the width the user chose, into the
             // same temp folder the previews use.
-            var result = await MetroDialog.ShowPreviewSlideProgressAsync(controller, SelectedSlides, _previewFolder,
-                CurrentSettings.UiSettings.ImageWidth, CurrentSettings.GetResetRatio(CurrentSettings.UiSettings.ImageWidth), false);
+            var result = await JoinImagesSettings.ExportImages(controller, SelectedSlides, _previewFolder,
+                CurrentSettings.UiSettings.ImageWidth, CurrentSettings.GetScaleHeight(CurrentSettings.UiSettings.ImageWidth), false);
             var fileName = save.FileName;
             // A cancel during rendering stops before the joined picture is drawn or opened.
             if (controller.IsCanceled) return;
-            await CurrentSettings.DrawPictures(controller, result, fileName);
-            FileHelper.OpenFile(fileName);
+            await CurrentSettings.JoinImages(controller, result, fileName);
+            WindowsExplorerHelper.OpenFilePath(fileName);
         }
 
         private async Task LoadPreviews(BusyIndicatorDialogController controller)
         {
             controller.SetTitle("Generate");
             controller.SetMessage("Process...");
-            controller.SetProgressBarVisibility(true);
+            controller.SetCancelable(true);
             var presentation = ActivePresentation;
             // With no active presentation the preview list stays null.
             if (presentation == null) return;
             var slides = presentation.Slides.OfType<Slide>().ToList();
             // All slides are rendered once at a width of 1024, with the ratio taken for that
             // width, so that preview filtering never has to render again.
-            var currentItems = await MetroDialog.ShowPreviewSlideProgressAsync(controller, slides,
-                this._previewFolder, 1024, CurrentSettings.GetResetRatio(1024), true);
+            var currentItems = await JoinImagesSettings.ExportImages(controller, slides,
+                this._previewFolder, 1024, CurrentSettings.GetScaleHeight(1024), true);
             _previewItems = currentItems.Select(pair => new PreviewItem(pair.Key, pair.Value)).ToList();
         }
 
         private void UpdatePreview()
         {
-            var currentSlides = SelectedSlides?.Select(item => item.SlideIndex).ToList();
-            // Keeps only previews whose Index matches the SlideIndex of a selected slide. With no
+            var currentSlides = SelectedSlides?.Select(item => item.SlideID).ToList();
+            // Keeps only previews whose SlideId matches the SlideID of a selected slide. With no
             // selection the list is empty; it is null only while previews are not loaded yet.
-            var currentItems = _previewItems?.Where(item => currentSlides != null && currentSlides.Contains(item.Index))
+            var currentItems = _previewItems?.Where(item => currentSlides != null && currentSlides.Contains(item.SlideId))
                 .ToList();
-            CurrentSettings.PreviewItems = currentItems;
+            CurrentSettings.RefreshItems(currentItems);
         }
 
         private void DrawPictures()
         {
-            CurrentSettings.Draw();
+            CurrentSettings.RefreshTargetSize();
         }
 
         private void Model_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -235,9 +238,8 @@ namespace garriTra.Plugins.JoinImages.ViewModels
 
         private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // This reacts only to a property named like BaseWatermarkSettings.FontForeground being
-            // raised on this view model.
-            if (e.PropertyName == nameof(BaseWatermarkSettings.FontForeground))
+            // A new choice of slides refilters the previews and resizes the picture.
+            if (e.PropertyName == nameof(SelectedSlides))
             {
                 UpdatePreview();
                 DrawPictures();
@@ -259,9 +261,9 @@ namespace garriTra.Plugins.JoinImages.ViewModels
         private void Model_PropertyChanged(PropertyChangedEventArgs obj)
         {
             Brush brush = null;
-            if (CurrentSettings.BlockCount > 0)
+            if (CurrentSettings.WatermarkSettings?.Count > 0)
             {
-                var settings = CurrentSettings.SelectedBlock;
+                var settings = CurrentSettings.SelectedWatermarkSetting;
                 brush = settings?.GetWatermarkBrush(CurrentSettings);
             }
 

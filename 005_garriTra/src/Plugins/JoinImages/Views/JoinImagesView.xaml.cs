@@ -22,7 +22,7 @@ public partial class JoinImagesView : MetroMvxWindow<JoinImagesViewModel>, IMvxO
     public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
     {
         var basePresentationAttribute = new MetroMvxWindowPresentationAttribute();
-        basePresentationAttribute.MetroMvxDomain(MetroMvxWindowDomain.DocumentWindow);
+        basePresentationAttribute.Domain = MetroMvxWindowDomain.DocumentWindow;
         return basePresentationAttribute;
     }
 }

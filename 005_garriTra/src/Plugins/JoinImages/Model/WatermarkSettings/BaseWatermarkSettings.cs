@@ -53,7 +53,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         public virtual void SaveSetting()
         {
-            SettingsHelper.SetJsonSetting(nameof(BaseWatermarkSettings), SettingKey, this, true);
+            Properties.Settings.Default.SetJsonSetting(SettingKey, this, true);
         }
 
         public virtual void DrawWatermark(System.Drawing.Graphics graphics, JoinImagesSettings joinImagesSettings)

@@ -10,7 +10,9 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using MvvmCross.Commands;
 using Newtonsoft.Json;
+using static garriTra.Helpers.ImageHelper.BitmapHelper;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Helpers.ShapesHelper;
 using Point = System.Drawing.Point;
 using PointF = System.Drawing.PointF;
 using Rectangle = System.Drawing.Rectangle;
@@ -81,8 +83,8 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             {
                 if (images != null)
                 {
-                    internalImages.AddRange(images.Where(imageName => imageName
-                                                                          .GetFolderOrFileName(WatermarksFolder) != null));
+                    internalImages.AddRange(images.Where(imageName => Converters.FilenameToPathConverter
+                                                                          .ToAbsolutePath(imageName, WatermarksFolder) != null));
                 }
             }
 
@@ -222,7 +224,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         private void DeleteImageAction(string imageName)
         {
             // The file is deleted before the name leaves the list.
-            File.Delete(imageName.GetFolderOrFileName(WatermarksFolder));
+            File.Delete(Converters.FilenameToPathConverter.ToAbsolutePath(imageName, WatermarksFolder));
 
             Images.Remove(imageName);
             SaveSetting();
@@ -231,7 +233,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         public override void LoadSetting()
         {
             ImageWatermarkSettings settings =
-                SettingsHelper.GetJsonSetting<ImageWatermarkSettings>(GetType().FullName, true);
+                Properties.Settings.Default.GetJsonSetting(SettingKey, true, new ImageWatermarkSettings());
             // Size is not copied back from the saved settings here, so it keeps its current value.
             Images = new ObservableCollection<string>(settings.Images);
             SelectedImage = settings.SelectedImage;
@@ -242,47 +244,47 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         public override void DrawWatermark(Graphics graphics, JoinImagesSettings joinImagesSettings)
         {
-            if (WatermarkImage == null)
+            if (CachedWatermark == null)
             {
                 return;
             }
 
             // Tile counts round up so a partial tile still covers the right and bottom edges; a
             // 1000 pixel wide image with 300 pixel tiles needs 4 columns.
-            double columns = Math.Ceiling(joinImagesSettings.ImageWidth / (double) WatermarkImage.Width);
-            double rows = Math.Ceiling(joinImagesSettings.ImageHeight / (double) WatermarkImage.Height);
+            double columns = Math.Ceiling(joinImagesSettings.TargetWidth / (double) CachedWatermark.Width);
+            double rows = Math.Ceiling(joinImagesSettings.TargetHeight / (double) CachedWatermark.Height);
 
             for (int row = 0; row < rows; row++)
             {
                 for (int column = 0; column < columns; column++)
                 {
-                    graphics.DrawImage(WatermarkImage,
-                        new PointF(WatermarkImage.Width * (float) column, WatermarkImage.Height * (float) row));
+                    graphics.DrawImage(CachedWatermark,
+                        new PointF(CachedWatermark.Width * (float) column, CachedWatermark.Height * (float) row));
                 }
             }
         }
 
         public override Brush GetWatermarkBrush(JoinImagesSettings joinImagesSettings)
         {
-            // In two-step rendering, WatermarkImage is replaced by the rotated, sized, faded
+            // When the cache key changed, CachedWatermark is replaced by the rotated, sized, faded
             // version before the brush is built.
-            if (IsNeedTwoStepsRendering(joinImagesSettings))
+            if (RefreshCachedWatermark(joinImagesSettings))
             {
-                Bitmap? secondStepRender = GetSecondStepRenderImage(joinImagesSettings);
+                Bitmap? secondStepRender = GetWatermarkBitmap(joinImagesSettings);
                 if (secondStepRender == null)
                 {
                     return null;
                 }
 
-                WatermarkImage = RenderOpacity(secondStepRender);
+                CachedWatermark = RenderOpacity(secondStepRender);
             }
 
-            Bitmap? watermarkImage = WatermarkImage;
+            Bitmap? watermarkImage = CachedWatermark;
             ImageBrush watermarkBrush = new ImageBrush(watermarkImage?.ToBitmapSource())
             {
                 TileMode = TileMode.Tile,
                 Stretch = Stretch.Uniform,
-                Viewport = new Rect(0, 0, WatermarkImage.Width, WatermarkImage.Height),
+                Viewport = new Rect(0, 0, CachedWatermark.Width, CachedWatermark.Height),
                 ViewportUnits = BrushMappingMode.Absolute
             };
             return watermarkBrush;
@@ -296,7 +298,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
                 return null;
             }
 
-            string newPath = imagePath.GetFolderOrFileName(WatermarksFolder);
+            string newPath = Converters.FilenameToPathConverter.ToAbsolutePath(imagePath, WatermarksFolder);
 
             return newPath != null ? new Bitmap(newPath) : null;
         }
@@ -318,7 +320,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
                 // canvas can hold every rotated corner; a 100x50 picture at 90 degrees gives a
                 // 50x100 box.
                 Rect rotatedRect = new Rect(new Size(otherImageCopy.Width, otherImageCopy.Height))
-                                       .SetRotation(rotation);
+                                       .GetRectWithRotation(rotation);
                 SizeF newSize = new SizeF((float) rotatedRect.Width, (float) rotatedRect.Height);
 
                 // Only the width is capped; the height follows the original aspect ratio, not the

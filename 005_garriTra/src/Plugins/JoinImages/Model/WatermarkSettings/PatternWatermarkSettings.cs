@@ -5,7 +5,9 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Linq;
 using System.Runtime.Serialization;
-using garriTra.Helpers;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.SettingsHelper;
+using garriTra.Plugins.JoinImages.Helpers;
 using MvvmCross.Commands;
 using Newtonsoft.Json;
 using SolidColorBrush = System.Windows.Media.SolidColorBrush;
@@ -37,13 +39,13 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         {
             this.fontColor = fontColor ?? System.Windows.Media.Brushes.Black;
             this.borderColor = borderColor ?? System.Windows.Media.Brushes.Black;
-            this.watermarkText = watermarkText ?? DefaultSetting.WatermarkText;
+            this.watermarkText = watermarkText ?? Properties.Resources.JoinImages_DefaultWatermark;
             this.fontSize = fontSize ?? 14;
             this.borderWidth = borderWidth ?? 1;
             // Size is assigned here even though it is also passed to the base constructor, so the
             // value 1000 is the one kept when size is null.
             Size = size ?? 1000;
-            fonts = FontHelper.InstalledFontNames.ToList();
+            fonts = FontFamilyHelper.GetFontNames().ToList();
             // A saved font that is not installed falls back to the first installed font, or null
             // when none are installed.
             this.selectFont = Fonts.Contains(selectFont) ? selectFont : Fonts.FirstOrDefault();
@@ -112,7 +114,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             get
             {
                 return changeFontColorCommand ?? (changeFontColorCommand = new MvxCommand(() =>
-                    FontColor = ColorPickerHelper.PickColor(FontColor)));
+                    FontColor = Helpers.ColorPickerHelper.ShowDialog(FontColor)));
             }
         }
 
@@ -122,7 +124,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             get
             {
                 return changeBorderColorCommand ?? (changeBorderColorCommand = new MvxCommand(() =>
-                    BorderColor = ColorPickerHelper.PickColor(BorderColor)));
+                    BorderColor = Helpers.ColorPickerHelper.ShowDialog(BorderColor)));
             }
         }
 
@@ -130,7 +132,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         {
             // The layout margin is padded onto each side of the measured text, e.g. 200x40 text
             // with margin 10 gives a 220x60 bitmap.
-            var margin = (double)joinImagesSettings.GetLayoutSettings().Margin;
+            var margin = (double)joinImagesSettings.UiSettings.InnerMarginValue;
             // The 1x1 bitmap only provides a Graphics object for measuring the text; it is never
             // drawn on.
             using (var g = Graphics.FromImage(new Bitmap(1, 1)))
@@ -187,8 +189,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         {
             // The stored settings are copied one property at a time so that each change raises its
             // own notification.
-            var setting = SettingsHelper.SettingsHelper.GetJsonSetting<PatternWatermarkSettings>(
-                PathHelper.JoinImagesSettingsPath, SettingName, true);
+            var setting = Properties.Settings.Default.GetJsonSetting(SettingKey, true, new PatternWatermarkSettings());
             FontColor = setting.FontColor;
             BorderColor = setting.BorderColor;
             WatermarkText = setting.WatermarkText;

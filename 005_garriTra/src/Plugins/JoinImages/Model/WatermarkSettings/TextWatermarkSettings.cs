@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization;
+using garriTra.Helpers.ImageHelper;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.Plugins.JoinImages.Helpers;
 using MvvmCross.Commands;
@@ -85,21 +86,21 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         public override void DrawWatermark(Graphics graphics, JoinImagesSettings joinImagesSettings)
         {
-            double widthPadding = joinImagesSettings.ImageShadowSettings.ImagePadding;
-            double heightPadding = joinImagesSettings.ImageShadowSettings.ShadowSize;
+            double widthPadding = joinImagesSettings.UiSettings.OuterMarginValue;
+            double heightPadding = joinImagesSettings.UiSettings.InnerMarginValue;
             // Combined inset from padding plus shadow size; with padding 10 and shadow 5 the strip
             // is shifted and trimmed by 15 pixels on each side.
             int horizontalMoveDistance = (int)(widthPadding + heightPadding);
 
             // 水印初始位置
             int x = 0;
-            // Places the strip just above the bottom inset; with FinalHeight 500 and inset 15 it
+            // Places the strip just above the bottom inset; with TargetHeight 500 and inset 15 it
             // is drawn at y = 500 - 30 - 15 - 1 = 454.
-            int y = joinImagesSettings.FinalHeight - DefaultWatermarkHeight - horizontalMoveDistance - 1;
+            int y = joinImagesSettings.TargetHeight - DefaultWatermarkHeight - horizontalMoveDistance - 1;
 
-            if (JoinImagesPreviewBitmap is not null)
+            if (CachedWatermark is not null)
             {
-                graphics.DrawImage(JoinImagesPreviewBitmap, x, y);
+                graphics.DrawImage(CachedWatermark, x, y);
             }
         }
 
@@ -107,13 +108,13 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         {
             // The bitmap is rebuilt only when the cache key has changed, so repeated preview
             // refreshes reuse the last rendering.
-            if (IsWatermarkCacheExpired(joinImagesSettings))
+            if (RefreshCachedWatermark(joinImagesSettings))
             {
-                double widthPadding = joinImagesSettings.ImageShadowSettings.ImagePadding;
-                double heightPadding = joinImagesSettings.ImageShadowSettings.ShadowSize;
+                double widthPadding = joinImagesSettings.UiSettings.OuterMarginValue;
+                double heightPadding = joinImagesSettings.UiSettings.InnerMarginValue;
                 int horizontalMoveDistance = (int)(widthPadding + heightPadding);
 
-                double allWidth = joinImagesSettings.FinalWidth;
+                double allWidth = joinImagesSettings.TargetWidth;
                 // The bitmap is taller than the 30-pixel text band; everything below that band is
                 // cleared to transparent further down.
                 var allHeight = DefaultWatermarkHeight + heightPadding + widthPadding;
@@ -152,7 +153,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
                     graphics.CompositingMode = CompositingMode.SourceOver;
                     // Must run before the Graphics is disposed in the finally block, while the
                     // bitmap is still being drawn into.
-                    CalculateJoinImagesPreviewBitmap(watermarkBitmap);
+                    CachedWatermark = watermarkBitmap;
                 }
                 finally
                 {
@@ -161,7 +162,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             }
 
             // If no preview bitmap exists yet, the brush is built with a null source.
-            ImageBrush brush = new ImageBrush(JoinImagesPreviewBitmap?.ToBitmapSource());
+            ImageBrush brush = new ImageBrush(CachedWatermark?.ToBitmapSource());
             // 平铺缩放调整
             brush.Stretch = System.Windows.Media.Stretch.None;
             brush.AlignmentX = System.Windows.Media.AlignmentX.Left;
@@ -171,7 +172,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         public override void LoadSetting()
         {
-            var value = SettingsHelper.GetJsonSetting<TextWatermarkSettings>(nameof(TextWatermarkSettings), SettingFilePath, true, null);
+            var value = Properties.Settings.Default.GetJsonSetting(SettingKey, true, new TextWatermarkSettings());
             // Copies values through the setters so change notifications fire for bound controls.
             FontColor = value.FontColor;
             BackgroundColor = value.BackgroundColor;
@@ -182,7 +183,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         {
             // Reserves room for the strip plus padding on both sides; with padding 10 the height
             // grows by 30 + 20 - 1 = 49.
-            constraint.Height += DefaultWatermarkHeight + uiSettings.ImagePadding * 2 - 1;
+            constraint.Height += DefaultWatermarkHeight + uiSettings.InnerMarginValue * 2 - 1;
             return constraint;
         }
 
@@ -192,9 +193,9 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             // would leave a stale preview.
             return new List<object>()
             {
-                joinImagesSettings.ImageShadowSettings.ImagePadding,
-                joinImagesSettings.ImageShadowSettings.ShadowSize,
-                joinImagesSettings.FinalWidth,
+                joinImagesSettings.UiSettings.OuterMarginValue,
+                joinImagesSettings.UiSettings.InnerMarginValue,
+                joinImagesSettings.TargetWidth,
                 FontColor,
                 BackgroundColor,
                 WatermarkText,
