@@ -144,10 +144,18 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
 
     private async void ThisAddin_AddinBeforeFinalize(object sender, EventArgs e)
     {
-        // 与启动相反的顺序结束插件
+        // 与启动相反的顺序结束插件; 某个插件结束出错时记录下来, 其余插件照常结束
+        Mvx.IoCProvider.TryResolve(out ILogger logger);
         foreach (var plugin in Enumerable.Reverse(Plugins).ToList())
         {
-            await plugin.Terminate();
+            try
+            {
+                await plugin.Terminate();
+            }
+            catch (Exception ex)
+            {
+                logger?.LogError(ex, "plug-in {0} could not be terminated", plugin.GetType().FullName);
+            }
         }
     }
 
