@@ -5,14 +5,18 @@ using System.Threading;
 using System.Threading.Tasks;
 using garriTra.Helpers.TextHelper;
 using garriTra.Models.Client.Session;
+using garriTra.Models.Plugin;
 using garriTra.Plugins.Libraries.Helpers;
 using garriTra.Plugins.Libraries.Models;
+using garriTra.Plugins.Libraries.ViewModels;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Moq;
+using MvvmCross;
 using MvvmCross.Base;
+using MvvmCross.Commands;
 using MvvmCross.IoC;
 using Xunit;
 using LibrariesPlugin = garriTra.Plugins.Libraries.Plugin;
@@ -64,6 +68,25 @@ namespace garriTra.Tests
             // No id runs the first button.
             await plugin.ExecuteRibbonControl();
             _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Exactly(2));
+        }
+
+        [Fact]
+        public async Task The_smart_diagram_editor_opens_the_smart_diagram_library_through_the_plug_in()
+        {
+            var plugin = CreatePlugin(new List<RibbonButton> { Button("pictures", "Pictures", "https://library.invalid/pictures"), Button("smartdiagram", "Smart diagrams", "https://library.invalid/smart") });
+            var addin = new Mock<IAddin>();
+            addin.Setup(a => a.Plugins).Returns(new List<IPlugin> { plugin });
+            addin.Setup(a => a.Application).Returns(new ApplicationClass());
+            Mvx.IoCProvider.RegisterSingleton(addin.Object);
+            Mvx.IoCProvider.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
+            Mvx.IoCProvider.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            await plugin.RefreshRibbonControls();
+            var editor = new SmartDiagramEditorViewModel();
+
+            await ((MvxAsyncCommand)editor.OpenSmartDiagramLibraryCommand).ExecuteAsync();
+
+            _client.Verify(client => client.OpenUrl("https://library.invalid/smart"), Times.Once);
+            _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Never);
         }
 
         [Fact]

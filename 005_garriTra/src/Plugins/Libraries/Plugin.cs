@@ -66,6 +66,15 @@ namespace garriTra.Plugins.Libraries
         }
 
 
+        /// <summary>
+        /// Opens one library (the smart diagram editor asks for "SmartDiagram"): the library button
+        /// with that id.
+        /// </summary>
+        public async Task ShowSmartArtLibrary(string id)
+        {
+            await this.ExecuteRibbonControl(id);
+        }
+
         public async Task RefreshRibbonControls()
         {
             await this.ButtonsLibrariesVD.Refresh();
