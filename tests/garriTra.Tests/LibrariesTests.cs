@@ -90,6 +90,36 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task The_open_editor_follows_the_selection_and_shows_its_help_without_a_smart_diagram()
+        {
+            var plugin = CreatePlugin(new List<RibbonButton>());
+            var app = new ApplicationClass();
+            var slide = app.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var addin = new Mock<IAddin>();
+            addin.Setup(a => a.Application).Returns(app);
+            Mvx.IoCProvider.RegisterSingleton(addin.Object);
+            Mvx.IoCProvider.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
+            Mvx.IoCProvider.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            Mvx.IoCProvider.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
+            var editor = new SmartDiagramEditorViewModel();
+            await editor.InitializeViewModel();
+
+            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Select();
+
+            Assert.True(editor.IsHelpVisible);
+            Assert.False(editor.IsEditorVisible);
+            Assert.Empty(editor.SmartDiagrams);
+            Assert.Same(slide, editor.Slide);
+            Assert.False(editor.AddItemCommand.CanExecute(null));
+
+            await editor.FinalizeViewModel();
+            editor.IsHelpVisible = false;
+            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Select();
+            // Closed, it no longer follows the selection.
+            Assert.False(editor.IsHelpVisible);
+        }
+
+        [Fact]
         public async Task A_failed_fetch_hides_every_library_button()
         {
             var plugin = CreatePlugin(null);
