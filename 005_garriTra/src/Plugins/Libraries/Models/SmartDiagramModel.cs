@@ -31,8 +31,9 @@ namespace garriTra.Plugins.Libraries.Models
             ObservableCollection<Property> properties,
             ObservableCollection<Binding> bindings )
         {
-            // Properties are copied into a new collection ordered by group descending, so the stored order never depends on the order in the config. A null
-            // argument makes the query throw.
+            // Properties are copied into a new collection ordered by group descending, so the
+            // stored order never depends on the order in the config. A null argument makes the
+            // query throw.
             this.properties = new ObservableCollection<Property>(
                 from x in properties
                 orderby x.Group descending

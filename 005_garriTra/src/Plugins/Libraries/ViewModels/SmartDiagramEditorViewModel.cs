@@ -202,8 +202,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
             // Duplicating, placing, renaming and selecting form one undo step.
             Application.StartNewUndoEntry();
             var shapes = shape.Duplicate();
-            shapes.Left = shape.Left;
-            shapes.Top = shape.Top;
+            SmartDiagramHelper.ApplyPosition(shapes, shape);
             // The copy takes the source name, which keeps the name-based single-kind check true
             // for the new selection.
             shapes.Name = shape.Name;
