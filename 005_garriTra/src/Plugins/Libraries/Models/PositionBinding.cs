@@ -22,15 +22,15 @@ namespace garriTra.Plugins.Libraries.Models
             var factor = property.PercentValue();
             var rw = relativeShape.Width;
             var rh = relativeShape.Height;
-            // The diagonal of the relative shape is the starting size when the minimum size is reserved. For example,
-            // 300 by 400 gives 500.
+            // The diagonal of the relative shape is the starting size when the minimum size is
+            // reserved. For example, 300 by 400 gives 500.
             var rad = Math.Sqrt(rw * rw + rh * rh); ;
 
             // set width
             var hAlign = parameters.HorizontalAlignment;
             var hFactor = hAlign == HorizontalAlignmentKind.Stretch ? 1f : factor;
-            // With the minimum size reserved the width runs from the diagonal at factor 0 to the full width at
-            // factor 1. For example, rw 300, rad 500 and factor 0.5 give 400, where the plain mode
+            // With the minimum size reserved the width runs from the diagonal at factor 0 to the
+            // full width at factor 1. For example, rw 300, rad 500 and factor 0.5 give 400, where the plain mode
             // gives 150.
             var valueWidth = parameters.IsMinimumSizeReserved ? rad + (rw - rad) * hFactor : rw * hFactor;
             valueShape.Width = (float)valueWidth;
