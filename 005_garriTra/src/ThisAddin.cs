@@ -217,13 +217,23 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     /// <summary>
     /// Finds the plug-in that serves the callback <paramref name="method"/> (OnAction when null) of
     /// the control <paramref name="id"/>: target becomes that plug-in and method the full name of
-    /// its "控件Id_回调名" method; target stays null when no plug-in serves it.
+    /// its "控件Id_回调名" method (a numbered id such as RibbonButtonLibraries1 also finds the method of
+    /// RibbonButtonLibraries); target stays null when no plug-in serves it.
     /// </summary>
     public void OnCallEvent(string id, object context, string tag, ref object target, ref string method)
     {
-        var name = $"{id}_{method ?? "OnAction"}";
-        target = Plugins.Cast<object>().Append(this).FirstOrDefault(handler => handler.GetType().GetMethod(name) != null);
-        method = target == null ? null : name;
+        // 在线按钮按序号命名 (RibbonButtonLibraries1...), 它们的回调由不带序号的方法提供
+        var callback = method ?? "OnAction";
+        foreach (var name in new[] { $"{id}_{callback}", $"{id?.TrimEnd("0123456789".ToCharArray())}_{callback}" })
+        {
+            target = Plugins.Cast<object>().Append(this).FirstOrDefault(handler => handler.GetType().GetMethod(name) != null);
+            if (target != null)
+            {
+                method = name;
+                return;
+            }
+        }
+        method = null;
     }
 
     private object Route(string callback, IRibbonControl control, params object[] arguments)
