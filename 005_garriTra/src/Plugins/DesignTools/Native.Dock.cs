@@ -22,7 +22,7 @@ public class NativeDock : INativeDesignTools
     /// <summary>
     /// Works on the active window's current selection; the undo message carries the chosen side.
     /// </summary>
-    public async Task DockShapeAsync(DockShapeConfig config) => await Native.HandleWithUndoAndActive(addin.Application, () => this.dock.DockSelectShape(addin.Application.ActiveWindow.Selection.ShapeRange, config.DockShapeOrientation), message: $"上排形状{config.DockShapeOrientation}");
+    public async Task DockShapeAsync(DockShapeConfig config) => await Native.HandleWithUndoAndActive(addin.Application, () => this.dock.Apply(addin.Application.ActiveWindow.Selection.ShapeRange, config.DockShapeOrientation), message: $"上排形状{config.DockShapeOrientation}");
 
     public record DockShapeConfig(DockShapeOrientation DockShapeOrientation);
 }

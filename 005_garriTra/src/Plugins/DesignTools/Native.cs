@@ -56,12 +56,10 @@ public class Native : Dictionary<string, object>, INative
             // whole operation.
             application.StartNewUndoEntry();
             handle?.Invoke();
-            application.EndUndoEntry();
         }
         catch (Exception ex)
         {
-            // When handle throws, EndUndoEntry is skipped and the caller sees message with the
-            // cause as the inner exception.
+            // When handle throws, the caller sees message with the cause as the inner exception.
             throw new Exception(message, ex);
         }
 

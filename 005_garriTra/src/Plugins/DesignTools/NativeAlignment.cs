@@ -3,7 +3,6 @@ using Microsoft.Office.Core;
 using System;
 using System.Threading.Tasks;
 
-using static garriTra.Views.Plugins.PluginHelper;
 
 namespace garriTra.Plugins.DesignTools
 {
@@ -28,9 +27,9 @@ namespace garriTra.Plugins.DesignTools
 
         public async Task AlignAsync(AlignmentConfig config)
         {
-            await addin.Document.Try(() =>
+            await addin.Application.Invoke(() =>
             {
-                var selection = addin.Selection;
+                var selection = addin.Application.ActiveWindow.Selection;
 
                 // RelativeTo maps true to msoTrue, so positions are taken against the slide rather
                 // than the selection's own bounds.
@@ -49,9 +48,9 @@ namespace garriTra.Plugins.DesignTools
 
         public async Task DistributeAsync(DistributeConfig config)
         {
-            await addin.Document.Try(() =>
+            await addin.Application.Invoke(() =>
             {
-                var selection = addin.Selection;
+                var selection = addin.Application.ActiveWindow.Selection;
 
                 // Distribute is given the same slide-relative flag as Align, so spacing follows
                 // the slide edges when it is true.

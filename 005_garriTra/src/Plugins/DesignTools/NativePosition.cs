@@ -28,7 +28,7 @@ namespace garriTra.Plugins.DesignTools
 
         public async Task PositionAsync(PositionConfig config)
         {
-            await this._addin.Application.ActivityAsync(() =>
+            await this._addin.Application.Invoke(() =>
             {
                 // Guide display is switched on for every call, even when the guides are left
                 // unchanged.
@@ -76,14 +76,14 @@ namespace garriTra.Plugins.DesignTools
 
                 var fix = new PositionShapesManager();
                 var activeWindow = this._addin.Application.ActiveWindow;
-                // Init runs only when a window is open; FixSelection is still called and reads
+                // The lines are read only when a window is open; Apply is still called and reads
                 // ActiveWindow again without a null check.
                 if (activeWindow != null)
                 {
-                    object selection = activeWindow.Selection;
-                    fix.Init(this._addin.Application.ActivePresentation, selection);
+                    object slide = activeWindow.View.Slide;
+                    fix.SetLines(this._addin.Application.ActivePresentation, slide);
                 }
-                fix.FixSelection(this._addin.Application.ActiveWindow.View.Slide, config.PositionMode);
+                fix.Apply(this._addin.Application.ActiveWindow.Selection.ShapeRange, config.PositionMode);
             }, "PositionAsync");
         }
 

@@ -1,3 +1,4 @@
+using garriTra.Helpers.ShapesHelper;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -46,7 +47,7 @@ public class NativeResize : INativeDesignTools
     {
         // Resizing works on the current selection in the active window, using the mode from the
         // config.
-        _resizeShapesManager.CreateThemeManager(_addin.PowerpointApp.ActiveWindow.Selection.ShapeRange, config.ResizeShapeMode);
+        _resizeShapesManager.Apply(_addin.PowerpointApp.ActiveWindow.Selection.ShapeRange, config.ResizeShapeMode);
 
         await Task.CompletedTask;
     }
@@ -93,8 +94,8 @@ public class NativeResize : INativeDesignTools
             ExchangeKind.ExchangePositionAndSize => static (shape1, shape2, rect1, rect2) =>
             {
                 // 交换 rect 属性
-                shape1.SetRectangle(rect2);
-                shape2.SetRectangle(rect1);
+                shape1.RestoreRect(rect2);
+                shape2.RestoreRect(rect1);
             },
             _ => throw new ArgumentOutOfRangeException()
         });
@@ -123,9 +124,9 @@ public class NativeResize : INativeDesignTools
 
         secondShape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoFalse;
 
-        var firstShapeRect = firstShape.GetRectangle();
+        var firstShapeRect = firstShape.GetRect();
 
-        var secondShapeRect = secondShape.GetRectangle();
+        var secondShapeRect = secondShape.GetRect();
 
         // Both rectangles are read before this call, so the second shape receives the first
         // shape's original values rather than the ones just written to it.

@@ -24,7 +24,7 @@ namespace garriTra.Plugins.DesignTools
         {
             // Shape calls go through the add-in's dispatcher rather than running on the caller's
             // thread.
-            await _addin.Application.RunAsync(() =>
+            await _addin.Application.Invoke(() =>
             {
                 var range = _addin.Application.ActiveWindow.Selection.ShapeRange;
                 // A selection with no shapes leaves this null, so the request ends here without
@@ -40,7 +40,7 @@ namespace garriTra.Plugins.DesignTools
 
         public async Task FlipAsync(FlipConfig config)
         {
-            await _addin.Application.RunAsync(() =>
+            await _addin.Application.Invoke(() =>
             {
                 var range = _addin.Application.ActiveWindow.Selection.ShapeRange;
                 if (range is null) return;

@@ -1,7 +1,7 @@
+using garriTra.Helpers.ShapesHelper;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using garriTra.Extensions;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -59,13 +59,9 @@ public class NativeSelection : INativeDesignTools
 
     private void UnGroupAllCore()
     {
-        // Each selected shape is passed to Freeze one by one rather than ungrouping the whole
+        // Each group of the selection is ungrouped one by one rather than ungrouping the whole
         // range at once as UnGroupCore does.
-        _addin.Application.ActiveWindow.Selection.ShapeRange.ToList().ForEach((s) =>
-        {
-            s.Freeze();
-
-        });
+        _addin.Application.ActiveWindow.Selection.ShapeRange.UnGroupAll();
     }
 
     private void UnGroupCore()
@@ -75,11 +71,10 @@ public class NativeSelection : INativeDesignTools
 
     internal static void HideShape(Shape shape)
     {
-        // A group is not hidden itself; each of its grouped shapes is passed to Freeze instead of
-        // having Visible cleared.
+        // A group is not hidden itself; each of its grouped shapes is hidden instead.
         if (shape.Type == MsoShapeType.msoGroup)
             foreach (var groupedShape in shape.GroupItems.OfType<Shape>())
-                groupedShape.Freeze();
+                HideShape(groupedShape);
         else shape.Visible = MsoTriState.msoFalse;
     }
 

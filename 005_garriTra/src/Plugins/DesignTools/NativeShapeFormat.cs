@@ -7,8 +7,6 @@ using garriTra.Helpers;
 
 using static garriTra.Models.Plugin.NativeHelper;
 
-using static garriTra.Native.PowerPointNative;
-using garriTra.DataCore;
 using garriTra.Models.Plugin;
 using System.Dynamic;
 
@@ -31,7 +29,7 @@ namespace garriTra.Plugins.DesignTools
         /// </summary>
         public object ShapeAutoSize(INative.Message config)
         {
-            return Try<ShapeAutoSizeConfig>(config, ShapeAutoSizeAsync);
+            return NativeHelper.Try<ShapeAutoSizeConfig>(config, ShapeAutoSizeAsync);
         }
 
         public async Task ShapeAutoSizeAsync(ShapeAutoSizeConfig config)
@@ -61,7 +59,7 @@ namespace garriTra.Plugins.DesignTools
 
         public object ClearText(INative.Message config)
         {
-            return Try(config, ClearTextAsync);
+            return NativeHelper.Try(config, ClearTextAsync);
         }
 
         public async Task ClearTextAsync()

@@ -1,5 +1,4 @@
 #nullable enable
-using garriTra.Core.Services.UI;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.DesignTools.Models.Split;
 using Microsoft.Office.Interop.PowerPoint;
@@ -30,9 +29,9 @@ namespace garriTra.Plugins.DesignTools
 		public async Task SplitShapesAsync(SplitShapesConfig config)
 		{
 			// PowerPoint interop objects are touched only inside this UI-thread callback.
-			await _addin.Application.UIThread(() =>
+			await _addin.Application.Invoke(() =>
 			{
-				DocumentWindow window = _addin.Application.DocumentWindow;
+				DocumentWindow window = _addin.Application.ActiveWindow;
 
 				List<Shape> selectedShapes = window.Selection.ShapeRange
 					.OfType<Shape>()
@@ -115,9 +114,9 @@ namespace garriTra.Plugins.DesignTools
 		public async Task CombineShapesAsync(SplitShapesConfig config)
 #pragma warning restore CA1822
 		{
-			await _addin.Application.UIThread(() =>
+			await _addin.Application.Invoke(() =>
 			{
-				DocumentWindow window = _addin.Application.DocumentWindow;
+				DocumentWindow window = _addin.Application.ActiveWindow;
 				List<Shape> selectedShapes = window.Selection.ShapeRange
 					.OfType<Shape>()
 					.Where(a =>

@@ -1,5 +1,8 @@
 #pragma warning disable CA1416
 
+using garriTra.Plugins.DesignTools.ProducerHelper;
+using garriTra.Helpers.SlideHelper;
+using garriTra.Helpers.ShapesHelper;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -7,7 +10,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Vanara.Extensions.Reflection;
-using static garriTra.Helpers.Vectors;
 using shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using shapeRange = Microsoft.Office.Interop.PowerPoint.ShapeRange;
 
@@ -31,7 +33,7 @@ namespace garriTra.Plugins.DesignTools
         /// Merge Shapes
         /// </summary>
         public async Task MergeShapesAsync(MergeShapesConfig config) =>
-            await addin.Context.InvokeAsync(() =>
+            await addin.Context.Invoke(() =>
             {
                 var shapes = addin.Context
                                   .ActiveWindow
@@ -39,7 +41,7 @@ namespace garriTra.Plugins.DesignTools
                                   .ShapeRange;
 
                 // When nothing is selected the range is null and the merge is skipped.
-                shapes?.MergeShapes(config.MergeCmd);
+                shapes?.TryMergesShape((Microsoft.Office.Core.MsoMergeCmd)config.MergeCmd);
 
             });
 
@@ -47,7 +49,7 @@ namespace garriTra.Plugins.DesignTools
             config.Try(ReleaseCompoundPathAsync);
 
         public async Task ReleaseCompoundPathAsync() =>
-            await addin.Context.InvokeAsync(() =>
+            await addin.Context.Invoke(() =>
             {
                 var shapes = addin.Context
                                   .ActiveWindow
@@ -56,7 +58,7 @@ namespace garriTra.Plugins.DesignTools
                 if (shapes is null)
                     return;
                 // COM collections start at 1, so only the first selected shape is ungrouped.
-                shapes[1].UnGroup();
+                shapes[1].Ungroup();
             });
 
         public object ConvertTextToVector(INative.Message config) =>
@@ -64,7 +66,7 @@ namespace garriTra.Plugins.DesignTools
 
 
         public async Task ConvertTextToVectorAsync() =>
-            await addin.Context.InvokeAsync(() =>
+            await addin.Context.Invoke(() =>
             {
                 var shapes = addin.Context
                                    .ActiveWindow
@@ -84,7 +86,7 @@ namespace garriTra.Plugins.DesignTools
 
                 foreach (var shape in shapes)
                 {
-                    shape.ConvertTextToVector();
+                    TextToShapeConverter.ConvertToShape(shape);
                 }
             });
 
@@ -93,7 +95,7 @@ namespace garriTra.Plugins.DesignTools
 
 
         public async Task ConvertToFreeFormAsync() =>
-            await addin.Context.InvokeAsync(() =>
+            await addin.Context.Invoke(() =>
             {
                 var shapes = addin.Context
                                    .ActiveWindow
@@ -115,11 +117,11 @@ namespace garriTra.Plugins.DesignTools
             config.Try(IntersectShapesToSlideAsync);  
 
         public async Task IntersectShapesToSlideAsync() =>
-            await addin.Context.InvokeAsync(() =>
+            await addin.Context.Invoke(() =>
             {
                 var currentSlide = addin.Context.ActiveWindow.View.Slide;
 
-                var viewSize = currentSlide.GetSize();
+                var viewSize = SlideSizeHelper.GetSlideSize(currentSlide);
                 var width = (float)viewSize.Width;
                 var height = (float)viewSize.Height;
 
@@ -156,7 +158,7 @@ namespace garriTra.Plugins.DesignTools
                         continue;
                     // The command acts on whatever is selected right now, which is why the
                     // selection is rebuilt on each pass.
-                    app.CommandBars.ExecuteMso("INTERSECT_COMMAND_ID");
+                    app.CommandBars.ExecuteMso("ShapesIntersect");
                 }
 
             });

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using Microsoft.Office.Core;
 using MvvmCross.Navigation;
 using garriTra.Models.Plugin;
+using garriTra.Plugins.DesignTools.Models;
 using garriTra.Plugins.DesignTools.ViewModels;
 using garriTra.Themes.Extensions.Models.Ribbon;
 
@@ -20,21 +21,20 @@ namespace garriTra.Plugins.DesignTools
         {
             _navigationService = navigationService;
 
-            // The first argument is the name of the ribbon action handler, so renaming that method
-            // changes the name passed here. The lambda is re-evaluated each time the manager calls
-            // it, reading the current setting.
+            // The first argument is the id of the ribbon toggle that the manager invalidates. The
+            // lambda is re-evaluated each time the manager calls it, reading the current setting.
             ribbonButtonStateDesignTools = new RibbonButtonStateWithTaskPaneManager<DesignToolsViewModel>
-                (nameof(RibbonButtonDesignTools_OnAction), () => ShapeFactory.Shape14(SettingsAccessor.Get()));
+                ("RibbonButtonDesignTools", () => UserSettings.Load().IsAutoStart);
         }
 
         public async Task Initialize()
         {
-            await TaskProvider.Run();
+            await Task.CompletedTask;
         }
 
         public async Task Terminate()
         {
-            await TaskProvider.Run();
+            await Task.CompletedTask;
         }
 
         /// <summary>
@@ -43,12 +43,12 @@ namespace garriTra.Plugins.DesignTools
         /// </summary>
         public bool RibbonButtonDesignTools_GetPressed(IRibbonControl control)
         {
-            return ribbonButtonStateDesignTools.State;
+            return ribbonButtonStateDesignTools.IsPressed;
         }
         public void RibbonButtonDesignTools_OnAction(IRibbonControl control, bool pressed)
         {
             // Pressed shows the pane, unpressed hides it.
-            ribbonButtonStateDesignTools.Show(pressed);
+            ribbonButtonStateDesignTools.Sync(pressed);
         }
         public void RibbonButtonDesignToolsSettings_OnAction(IRibbonControl control)
         {

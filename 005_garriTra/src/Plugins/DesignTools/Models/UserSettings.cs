@@ -39,14 +39,13 @@ namespace garriTra.Plugins.DesignTools.Models
 
         public static UserSettings Load()
         {
-            // Returns null when nothing is stored, so callers must handle a missing settings
-            // object.
-            return SettingsHelper.GetJsonSetting<UserSettings>(DesignToolsModuleMeta.Instance.UserSettingsFileName, typeof(UserSettings).Name, defaultValue: null);
+            // Returns the defaults when nothing is stored.
+            return Properties.Settings.Default.GetJsonSetting(nameof(Properties.Settings.TaskPaneUserSettings2), defaultValue: new UserSettings());
         }
 
         public void Save()
         {
-            SettingsHelper.SetJsonSetting<UserSettings>(DesignToolsModuleMeta.Instance.UserSettingsFileName, typeof(UserSettings).Name, this);
+            Properties.Settings.Default.SetJsonSetting(nameof(Properties.Settings.TaskPaneUserSettings2), this);
         }
     }
 }

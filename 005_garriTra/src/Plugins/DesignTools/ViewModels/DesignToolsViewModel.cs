@@ -8,7 +8,6 @@ using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using garriTra.Enums;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.DesignTools.Models;

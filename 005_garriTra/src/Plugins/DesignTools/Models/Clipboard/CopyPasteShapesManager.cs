@@ -1,4 +1,3 @@
-using garriTra.Utils;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Interop.PowerPoint;
 using Vanara.Extensions.Reflection;
@@ -19,7 +18,7 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
         private static readonly CopyPasteShapesManager _instance = new CopyPasteShapesManager();
         private CopyPasteShapesManager()
         {
-            _logger = TsHelper.Instance.GetLogger<CopyPasteShapesManager>();
+            _logger = MvvmCross.Mvx.IoCProvider.Resolve<Microsoft.Extensions.Logging.ILogger>();
         }
         public static CopyPasteShapesManager Instance => _instance;
         /// <summary>
@@ -67,10 +66,10 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
                 {
                     var shapeRange = origShapes?.Select((shape) =>
                     {
-                        return shape.GetShapeByKey(s.Shapes);
+                        return shape.Paste(s.Shapes);
                     })?.ToList();
-                    // The lookup runs on every selected slide, but only the slide being viewed is
-                    // pasted to.
+                    // Every selected slide gets the copies, but only those on the slide being
+                    // viewed are selected.
                     if (s.SlideID == slide.SlideID)
                     {
                         this.CopyPasteShapesToSlide(shapeRange);
@@ -85,13 +84,26 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
                 var sileShapes = viewSlide?.GetPropertyValue<Shapes>("Shapes");
                 var shapeRange = origShapes?.Select((shape) =>
                 {
-                    return shape.GetShapeByKey(sileShapes);
+                    return shape.Paste(sileShapes);
                 }).ToList();
                 this.CopyPasteShapesToSlide(shapeRange);
 
 
             }
 
+        }
+
+        private void CopyPasteShapesToSlide(IEnumerable<Shape> pastedShapes)
+        {
+            try
+            {
+                // msoFalse adds each pasted shape to the selection instead of replacing it.
+                pastedShapes?.ToList().ForEach(shape => shape.Select(Microsoft.Office.Core.MsoTriState.msoFalse));
+            }
+            catch (System.Exception e)
+            {
+                _logger.LogError(e, "fail to select pasted shapes");
+            }
         }
 
         private void AddBackgroundTransparency(IEnumerable<Shape> pastedShapes)

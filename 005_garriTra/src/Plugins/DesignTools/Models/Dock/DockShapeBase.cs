@@ -25,8 +25,8 @@ namespace garriTra.Plugins.DesignTools.Models.Dock
                 // Each position is computed from the previous shape after it has already been
                 // moved, so the chain accumulates.
                 var nextShapePosition = GenerateNextShapePosition(previousShape, currentShape);
-                currentShape.AdjustShapeHorizontal((float)nextShapePosition.X);
-                currentShape.AdjustShapeVertcity((float)nextShapePosition.Y);
+                currentShape.Shape.Left = (float)nextShapePosition.X;
+                currentShape.Shape.Top = (float)nextShapePosition.Y;
             }
         }
     }

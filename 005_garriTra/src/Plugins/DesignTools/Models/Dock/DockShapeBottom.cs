@@ -10,12 +10,11 @@ namespace garriTra.Plugins.DesignTools.Models.Dock
 
         public override Point GenerateNextShapePosition(DockShape lastShape, DockShape currentShape)
         {
-            // Stacks the current shape above the previous one, working from adjusted centre values
-            // and shifting each height by its DockAdjustSpace.
-            double newTop = lastShape.AdjustedTop - (lastShape.Height - lastShape.DockAdjustSpace) / 2 -
-                            (currentShape.Height + currentShape.DockAdjustSpace) / 2;
-            // Only the vertical coordinate changes; the shape keeps its current adjusted left.
-            return new Point(currentShape.AdjustedLeft, newTop);
+            // Stacks the current shape above the previous one on the rotated bounding boxes.
+            double newTop = lastShape.Top - (lastShape.ActualHeight - lastShape.Height) / 2 -
+                            (currentShape.ActualHeight + currentShape.Height) / 2;
+            // Only the vertical coordinate changes; the shape keeps its current left.
+            return new Point(currentShape.Left, newTop);
         }
 
         public DockShapeBottom()

@@ -10,12 +10,11 @@ namespace garriTra.Plugins.DesignTools.Models.Dock
 
         public override Point GenerateNextShapePosition(DockShape lastShape, DockShape currentShape)
         {
-            // Places the current shape to the right of the previous one, working from adjusted
-            // centres and shifting each width by its DockAdjustSpace.
-            double newLeft = lastShape.AdjustedLeft + (lastShape.Width + lastShape.DockAdjustSpace) / 2 +
-                             (currentShape.Width - currentShape.DockAdjustSpace) / 2;
-            // Only the horizontal coordinate changes; the shape keeps its current adjusted top.
-            return new Point(newLeft, currentShape.AdjustedTop);
+            // Puts the current shape's rotated bounding left at the previous shape's bounding right.
+            double newLeft = lastShape.Left + (lastShape.ActualWidth + lastShape.Width) / 2 +
+                             (currentShape.ActualWidth - currentShape.Width) / 2;
+            // Only the horizontal coordinate changes; the shape keeps its current top.
+            return new Point(newLeft, currentShape.Top);
         }
 
         public DockShapeLeft()

@@ -12,11 +12,11 @@ namespace garriTra.Plugins.DesignTools.Models.Dock
         public override Point GenerateNextShapePosition(DockShape lastShape, DockShape currentShape)
         {
             // Places the current shape to the left of the previous one, the mirror of the
-            // left-docking formula, with DockAdjustSpace signs flipped.
-            double newLeft = lastShape.AdjustedLeft - (lastShape.Width - lastShape.DockAdjustSpace) / 2 -
-                             (currentShape.Width + currentShape.DockAdjustSpace) / 2;
-            // Only the horizontal coordinate changes; the shape keeps its current adjusted top.
-            return new Point(newLeft, currentShape.AdjustedTop);
+            // left-docking formula on the rotated bounding boxes.
+            double newLeft = lastShape.Left - (lastShape.ActualWidth - lastShape.Width) / 2 -
+                             (currentShape.ActualWidth + currentShape.Width) / 2;
+            // Only the horizontal coordinate changes; the shape keeps its current top.
+            return new Point(newLeft, currentShape.Top);
         }
 
         public DockShapeRight()

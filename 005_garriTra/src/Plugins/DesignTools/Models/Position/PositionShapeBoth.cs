@@ -1,3 +1,4 @@
+using garriTra.Helpers.ShapesHelper;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Linq;
 using System.Windows;
@@ -33,7 +34,7 @@ namespace garriTra.Plugins.DesignTools.Models.Position
                 // Aspect lock is cleared first so the independent width and height factors both
                 // take effect.
                 shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoFalse;
-                shape.SetRect(rect);
+                shape.RestoreRect(rect);
             }
         }
 

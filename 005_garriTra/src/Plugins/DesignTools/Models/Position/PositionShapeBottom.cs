@@ -1,3 +1,4 @@
+using garriTra.Helpers.ShapesHelper;
 using Microsoft.Office.Interop.PowerPoint;
 using MoreLinq;
 using System.Linq;

@@ -1,3 +1,4 @@
+using garriTra.Helpers.ShapesHelper;
 using System.Linq;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Windows;
@@ -27,8 +28,8 @@ namespace garriTra.Plugins.DesignTools.Models.Position
             var top = target.Top - source.Top;
             foreach (Shape shape in shapeRange.OfType<Shape>())
             {
-                var shapeRect = shape.GetShapeRect();
-                shape.SetRectangleTop((float)(shapeRect.Top + top));
+                var shapeRect = shape.GetRect();
+                shape.Top = (float)(shapeRect.Top + top);
             }
         }
 

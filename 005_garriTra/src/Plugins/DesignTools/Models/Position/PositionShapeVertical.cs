@@ -1,3 +1,4 @@
+using garriTra.Helpers.ShapesHelper;
 using System;
 using System.Linq;
 using System.Windows;
@@ -29,7 +30,7 @@ namespace garriTra.Plugins.DesignTools.Models.Position
 
             foreach (Shape shape in shapeRange.OfType<Shape>())
             {
-                var shapeRect = shape.GetShapeRect();
+                var shapeRect = shape.GetRect();
                 // Each shape keeps its offset from the selection top, scaled. Example: source top
                 // 100, height 50, target top 0, height 200 gives scale 4, and a shape at top 110
                 // moves to 40.
@@ -37,8 +38,8 @@ namespace garriTra.Plugins.DesignTools.Models.Position
                 // Heights scale by the same factor, so the group fills the target span exactly.
                 var top = shapeRect.Height * step;
 
-                shape.SetRectangleTop((float)left);
-                shape.SetRectangleHeight((float)top);
+                shape.Top = (float)left;
+                shape.Height = (float)top;
             }
         }
 

@@ -1,3 +1,5 @@
+using garriTra.Helpers.SlideHelper;
+using garriTra.Helpers.ShapesHelper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -52,7 +54,7 @@ namespace garriTra.Plugins.DesignTools.Models.Position
             v.AddRange(guideLines.Where(guide => guide.Orientation == PpGuideOrientation.ppHorizontalGuide)
                                  .Select(guide => (double)guide.Position));
 
-            var rect = presentation.GetSlideRect();
+            var rect = new Rect(presentation.GetSlideSize());
             // The slide edges are always added, so each list holds at least two entries and the
             // index minus one lookup in GetTargetRect stays in range.
             h.AddRange(new[] { 0, rect.Width });
@@ -85,7 +87,7 @@ namespace garriTra.Plugins.DesignTools.Models.Position
                 return;
             }
 
-            var source = shapeRange.GetShapeRect();
+            var source = shapeRange.GetRect();
             var sourcePoint = manager.GetSourcePoint(source);
             // SetLines must run before Apply; otherwise the lists are empty and indexing the
             // target rect fails.

@@ -1,7 +1,7 @@
+using garriTra.Helpers.ShapesHelper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using garriTra.Helpers.Extensions;
 using Microsoft.Office.Interop.PowerPoint;
 using MsoTriState = Microsoft.Office.Core.MsoTriState;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;

@@ -1,4 +1,3 @@
-using garriTra.Helpers.Extensions;
 using Microsoft.Office.Core;
 
 namespace garriTra.Plugins.DesignTools.Models.ShapeFormat

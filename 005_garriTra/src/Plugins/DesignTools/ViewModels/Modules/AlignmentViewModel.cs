@@ -1,8 +1,6 @@
 using MvvmCross.Commands;
 
-using garriTra.Enums;
 using garriTra.Helpers;
-using garriTra.Models.Handlers;
 using garriTra.Plugins.DesignTools.Models;
 using garriTra.Plugins.DesignTools.Models.Alignment;
 using MsoTriState = Microsoft.Office.Core.MsoTriState;

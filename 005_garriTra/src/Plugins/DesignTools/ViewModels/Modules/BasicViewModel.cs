@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Reflection;
 using garriTra.Helpers;
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using garriTra.Plugins.DesignTools.Models;
 using garriTra.Themes.Extensions.Models;
 

@@ -7,7 +7,6 @@ using garriTra.Helpers;
 using garriTra.Models;
 using garriTra.Plugins.DesignTools.Models;
 using garriTra.Plugins.DesignTools.Models.Rotation;
-using garriTra.Services.Models.Logs;
 
 namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 {

@@ -6,7 +6,6 @@ using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross.Commands;
 using Vanara.Extensions.Reflection;
 using garriTra.Helpers;
-using garriTra.Helpers.Extensions;
 using garriTra.Plugins.DesignTools.Models;
 using MsoMergeCmd = garriTra.Plugins.DesignTools.Models.Vector.MsoMergeCmd;
 

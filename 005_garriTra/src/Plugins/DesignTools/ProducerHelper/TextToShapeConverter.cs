@@ -5,7 +5,7 @@ using System.Windows;
 using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.ComHelper;
 using garriTra.Helpers.ShapesHelper;
-using garriTra.IoC;
+using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using FontFamily = System.Drawing.FontFamily;
@@ -21,7 +21,7 @@ namespace garriTra.Plugins.DesignTools.ProducerHelper
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ConvertToShape(Shape o)
 		{
-			if (VersionHelper.GetVersion(o.Application) > OfficeVersion.Office2010)
+			if (VersionHelper.GetVersion(o.Application) > garriTra.Helpers.ApplicationHelper.Version.PowerPoint2010)
 			{
 				ConvertByMergeShapes(o);
 			}
@@ -84,7 +84,7 @@ namespace garriTra.Plugins.DesignTools.ProducerHelper
 				}
 				catch (Exception ex)
 				{
-					Logger.Error(ex, "fail to get shape font scale", false);
+					MvvmCross.Mvx.IoCProvider.Resolve<Microsoft.Extensions.Logging.ILogger>().LogError(ex, "fail to get shape font scale");
 				}
 				PositionHelper.RestoreRect(shape, rect);
 				shape.Height = (float)((double)o.Height * num);
