@@ -36,10 +36,10 @@ namespace garriTra.Plugins.DesignTools.ViewModels
         public DesignToolsSettingsViewModel()
         {
             //Create a list of DesignToolsKinds 
-            IEnumerable<DesignToolsKindSelector> selectors = from model in Mvx.IoCProvider.Resolve<IAddin>().ExtensionManager.DesignTools.Modules
-                                                             select new DesignToolsKindSelector(model.DesignToolsKind);
+            IEnumerable<DesignToolsKindSelector> selectors = from DesignToolsKind kind in Enum.GetValues(typeof(DesignToolsKind))
+                                                             select new DesignToolsKindSelector(kind);
 
-            // One selector per module the add-in exposes, in module order; checked states are
+            // One selector per module kind, in kind order; checked states are
             // filled in later by InitializeViewModel.
             _designToolsKinds = new ObservableCollection<DesignToolsKindSelector>(selectors);
         }
@@ -93,18 +93,18 @@ namespace garriTra.Plugins.DesignTools.ViewModels
         {
             await base.InitializeViewModel();
 
-            var settings = SettingsHelper.DesignToolsData;
+            var settings = UserSettings.Load();
 
-            IsAutoStart = settings.AutomaticStart;
-            IsHelpVisible = settings.DisplayHelp;
-            IsHeaderVisible = settings.DisplayHeader;
+            IsAutoStart = settings.IsAutoStart;
+            IsHelpVisible = settings.IsHelpVisible;
+            IsHeaderVisible = settings.IsHeaderVisible;
             Unit = settings.Unit;
 
             foreach (var selector in DesignToolsKinds)
             {
                 // A null saved kind list counts as "all enabled", so every selector starts
                 // checked; an empty list leaves every selector unchecked.
-                selector.IsChecked = settings.DesignToolsKinds == null || settings.DesignToolsKinds.Contains(selector.DesignToolsKind);
+                selector.IsSelected = settings.VisibilityKinds == null || settings.VisibilityKinds.Contains(selector.Value);
             }
         }
 
@@ -116,13 +116,13 @@ namespace garriTra.Plugins.DesignTools.ViewModels
         {
             // Only checked selectors are stored, so unchecking everything saves an empty list,
             // which later loads as all unchecked rather than all enabled.
-            var settings = new UserSettings(IsAutoStart, IsHeaderVisible, IsHelpVisible, Unit, DesignToolsKinds.Where(t => t.IsChecked).Select(t => t.DesignToolsKind).ToList());
+            var settings = new UserSettings(IsAutoStart, IsHeaderVisible, IsHelpVisible, Unit, DesignToolsKinds.Where(t => t.IsSelected).Select(t => t.Value).ToList());
 
-            SettingsHelper.DesignToolsData = settings;
+            settings.Save();
 
             // The message is published on the UI thread so subscribers can touch WPF controls; the
             // settings are already stored before any subscriber runs.
-            Dispatcher.RequestMainThreadAction(() =>
+            Mvx.IoCProvider.Resolve<MvvmCross.Base.IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(() =>
             {
                 Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(this, new DesignToolsSettingsMessage(this, settings), null);
             }, true);

@@ -8,6 +8,8 @@ using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.DesignTools.Models;
@@ -60,15 +62,14 @@ namespace garriTra.Plugins.DesignTools.ViewModels
 
             Title = "Design Tools";
 
-            var viewModels = Mvx.IoCProvider.Resolve<IAddin>()
-                                .Application
-                                .Factory()
-                                .CreateDesignToolsViewModels()
-                                .ToList();
+            var viewModels = BasicViewModel.CreateViewModels(Mvx.IoCProvider.Resolve<IAddin>()
+                                                               .Application
+                                                               .GetVersion())
+                                            .ToList();
 
             foreach (var viewModel in viewModels)
             {
-                viewModel.Parent = this;
+                viewModel.ParentViewModel = this;
             }
 
             children = new ObservableCollection<BasicViewModel>(viewModels);
@@ -258,6 +259,12 @@ namespace garriTra.Plugins.DesignTools.ViewModels
                 // Children are initialized one at a time, in collection order.
                 await viewModel.Initialize();
             }
+
+            // The stored settings are applied first; later changes come from the settings dialog
+            // through the messenger, and selection changes from PowerPoint.
+            OnSettingsChanged(new DesignToolsSettingsMessage(this, UserSettings.Load()));
+            Mvx.IoCProvider.Resolve<MvvmCross.Plugin.Messenger.IMvxMessenger>().Subscribe<DesignToolsSettingsMessage>(this, OnSettingsChanged);
+            if (Application != null) Application.WindowSelectionChange += OnSelectionChanged;
         }
 
         /// <summary>
@@ -265,10 +272,13 @@ namespace garriTra.Plugins.DesignTools.ViewModels
         /// </summary>
         public override async Task FinalizeViewModel()
         {
+            if (Application != null) Application.WindowSelectionChange -= OnSelectionChanged;
+            Mvx.IoCProvider.Resolve<MvvmCross.Plugin.Messenger.IMvxMessenger>().Unsubscribe<DesignToolsSettingsMessage>(this);
+
             foreach (var viewModel in Children)
             {
                 // Children are closed before the base class finalizes.
-                await viewModel.Close();
+                await viewModel.FinalizeViewModel();
             }
 
             await base.FinalizeViewModel();
@@ -277,15 +287,13 @@ namespace garriTra.Plugins.DesignTools.ViewModels
         /// <summary>
         /// 处理存储的操作
         /// </summary>
-        public async Task HandleWithUndoAndActive(Action handle, string message)
+        public async Task HandleWithUndoAndActive(Action handle, string message = null)
         {
             try
             {
                 // The undo entries before and after the action keep its changes apart from the
                 // surrounding edits, so the whole tool action undoes as one step.
-                await PowerPointFactory.CreateUndoEntry(this);
-
-                Application?.StartNewUndoEntry();
+                Application?.NewUndoEntry();
 
                 handle?.Invoke();
 
@@ -293,9 +301,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels
                 // panel refreshes after the action has changed the shapes.
                 selectionSource.OnNext(null);
 
-                Application?.StartNewUndoEntry();
-
-                await PowerPointFactory.CreateUndoEntry(this);
+                Application?.NewUndoEntry();
             }
             catch (Exception e)
             {
@@ -306,7 +312,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels
 
             // This is outside the try block, so PowerPoint is activated again even when the action
             // throws.
-            await PowerPointFactory.ActivateAsync();
+            Application?.TryActiveWindow();
+            await Task.CompletedTask;
         }
 
         /// <summary>
@@ -338,19 +345,19 @@ namespace garriTra.Plugins.DesignTools.ViewModels
         {
             try
             {
-                var host = presenter.GetControlHost(this);
+                var host = presenter.GetHWndTaskPane(this);
 
                 // Events are ignored while the panel has no host or its host window is not the
                 // application's current window.
                 if (host == null || host.HWnd != (IntPtr?)Application?.HWND) return;
 
-                FocusManager.SetFocusedElement(((IControlHost)host.View.Control).ElementHost.Child, null);
+                FocusManager.SetFocusedElement(((IControlHost)host.View.ContentControl).Child, null);
 
                 // A null value is how an explicit refresh is requested, and the current selection
                 // is read in its place.
-                selection = selection ?? DocumentWindow?.Selection;
+                selection = selection ?? ActiveWindow?.Selection;
 
-                ShapeRange = selection?.GetShapeRange(true);
+                ShapeRange = selection?.GetSelectedShapeRange(true);
 
                 // IsChildShapeRange is only updated for shape and text selections. For other
                 // selection types it keeps its previous value.
@@ -376,7 +383,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels
 
         private void OnSettingsChanged(DesignToolsSettingsMessage obj)
         {
-            var settings = obj?.Settings;
+            var settings = obj?.UserSettings;
 
             // A null message or null settings leaves the current state unchanged.
             if (settings == null) return;
@@ -401,11 +408,10 @@ namespace garriTra.Plugins.DesignTools.ViewModels
 
             showSizeChange = true;
 
-            var view = presenter.GetControlHost(this)?.View;
+            var view = presenter.GetHWndTaskPane(this)?.View;
 
             if (view != null && uiSettings != null)
             {
-                uiSettings.IsVisible = view.IsVisible;
                 // Only the dimension that changed is written, so the other one keeps its stored
                 // value.
                 if (e.HeightChanged)
@@ -413,10 +419,9 @@ namespace garriTra.Plugins.DesignTools.ViewModels
                 if (e.WidthChanged)
                     uiSettings.Width = view.Width;
 
-                // The settings are stored under the key nameof(DesignToolsViewModel).
-                SettingsHelper.SetJsonSetting(
-                    SettingsHelper.GetSettingObject(StateExtensionsX.TaskPaneUiSettings),
-                    nameof(DesignToolsViewModel),
+                // The settings are stored in the plug-in's TaskPaneUiSettings2 setting.
+                Properties.Settings.Default.SetJsonSetting(
+                    nameof(Properties.Settings.TaskPaneUiSettings2),
                     uiSettings,
                     false);
             }
@@ -429,7 +434,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels
         /// </summary>
         private void HandleSettings()
         {
-            var designToolsKind = userSettings?.DesignToolsKind;
+            var designToolsKind = userSettings?.VisibilityKinds;
 
             // Without a kind list, the visibility of the tools is left unchanged.
             if (designToolsKind == null) return;
@@ -437,7 +442,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels
             foreach (var viewModel in Children)
             {
                 // A tool stays visible only while its kind is in the user's list.
-                viewModel.IsVisible = designToolsKind.Contains(viewModel.DesignToolsKind);
+                viewModel.Visible = designToolsKind.Contains(viewModel.Kind);
             }
         }
     }

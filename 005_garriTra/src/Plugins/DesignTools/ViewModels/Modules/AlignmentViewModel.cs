@@ -1,3 +1,4 @@
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using MvvmCross.Commands;
 
 using garriTra.Helpers;
@@ -53,7 +54,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         /// <summary>
         /// 能否改变相对于幻灯片
         /// </summary>
-        public bool CanUserChangeRelativeToSlide => DesignToolsHandler?.ShapeRange?.Count > 1;
+        public bool CanUserChangeRelativeToSlide => ParentViewModel?.ShapeRange?.Count > 1;
         #endregion
 
         #region 对齐命令（属性和方法）
@@ -75,14 +76,14 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 return;
             }
 
-            if (DesignToolsHandler == null)
+            if (ParentViewModel == null)
             {
                 return;
             }
 
-            await DesignToolsHandler.SetShapesAsync(() =>
+            await ParentViewModel.HandleWithUndoAndActive(() =>
             {
-                var shapes = DesignToolsHandler.ShapeRange;
+                var shapes = ParentViewModel.ShapeRange;
 
                 if (shapes == null)
                 {
@@ -90,7 +91,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 }
 
                 // RelativeToSlide is read when the delegate runs, not when the command fires.
-                shapes.Align(alignCmd.Value, RelativeToSlide ? MsoTriState.msoTrue : MsoTriState.msoFalse);
+                shapes.Align((Microsoft.Office.Core.MsoAlignCmd)alignCmd.Value, RelativeToSlide ? MsoTriState.msoTrue : MsoTriState.msoFalse);
             });
         }
 
@@ -101,17 +102,17 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         /// </summary>
         private bool CanAlign(MsoAlignCmd? alignCmd)
         {
-            if (DesignToolsHandler == null)
+            if (ParentViewModel == null)
             {
                 return false;
             }
 
-            _relativeToSlide = DesignToolsHandler.ShapeRange.Count <= 1 || relativeToSlide;
+            _relativeToSlide = ParentViewModel.ShapeRange.Count <= 1 || relativeToSlide;
             RaisePropertyChanged(() => RelativeToSlide);
             RaisePropertyChanged(() => CanUserChangeRelativeToSlide);
 
             // Aligning needs at least two shapes, so 0 or 1 disables every align action.
-            return DesignToolsHandler.ShapeRange.Count > 1;
+            return ParentViewModel.ShapeRange.Count > 1;
         }
         #endregion
 
@@ -129,35 +130,35 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 return;
             }
 
-            if (DesignToolsHandler == null)
+            if (ParentViewModel == null)
             {
                 return;
             }
 
-            await DesignToolsHandler.SetShapesAsync(() =>
+            await ParentViewModel.HandleWithUndoAndActive(() =>
             {
-                var shapes = DesignToolsHandler.ShapeRange;
+                var shapes = ParentViewModel.ShapeRange;
 
                 if (shapes == null)
                 {
                     return;
                 }
 
-                shapes.Distribute(distributeCmd.Value, RelativeToSlide ? MsoTriState.msoTrue : MsoTriState.msoFalse);
+                shapes.Distribute((Microsoft.Office.Core.MsoDistributeCmd)distributeCmd.Value, RelativeToSlide ? MsoTriState.msoTrue : MsoTriState.msoFalse);
             });
         }
 
         private bool CanDistribute(MsoDistributeCmd? distributeCmd)
         {
-            if (DesignToolsHandler == null)
+            if (ParentViewModel == null)
             {
                 return false;
             }
 
             // Three or more shapes can be spread among themselves. Two shapes need the slide as
             // the outer bound. Example: 2 shapes with RelativeToSlide false is disabled.
-            return DesignToolsHandler.ShapeRange.Count >= 3
-                || (DesignToolsHandler.ShapeRange.Count == 2 && RelativeToSlide);
+            return ParentViewModel.ShapeRange.Count >= 3
+                || (ParentViewModel.ShapeRange.Count == 2 && RelativeToSlide);
         }
         #endregion
     }

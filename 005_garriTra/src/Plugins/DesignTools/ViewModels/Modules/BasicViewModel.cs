@@ -38,8 +38,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             _minVersion = minVersion;
             _kind = kind;
 
-            // Set ViewModel is loaded.
-            IsLoaded = true;
+            // A module is shown until the user's list of visible kinds says otherwise.
+            Visible = true;
 
             _buttons = new ObservableCollection<TitleCommandButton>();
             // Keeps HasButtons in step with the collection, so every add, remove or clear raises
@@ -122,11 +122,11 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         public static IEnumerable<BasicViewModel> CreateViewModels(ApplicationHelper.Version version)
         {
             var assembly = typeof(BasicViewModel).Assembly;
-            // Finds every subclass in this assembly by reflection and asks the service locator for
-            // each; a type the locator cannot give as a BasicViewModel is dropped by OfType.
+            // Finds every subclass in this assembly by reflection and has the container build
+            // each; a type that is not a BasicViewModel is dropped by OfType.
             IEnumerable<BasicViewModel> instances = assembly.GetTypes()
                 .Where(type => type.IsSubclassOf(typeof(BasicViewModel)))
-                .Select(type => ServiceLocator.Current.GetInstance(type))
+                .Select(type => MvvmCross.Mvx.IoCProvider.IoCConstruct(type))
                 .OfType<BasicViewModel>()
                 .OrderBy(model => model.Kind)
                 .Where(model => version > model.MinVersion);

@@ -28,7 +28,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             base(DesignToolsKind.Clipboard)
         {
             _logger = logger;
-            _copyPasteShapesManager = new CopyPasteShapesManager();
+            _copyPasteShapesManager = CopyPasteShapesManager.Instance;
         }
 
         #region Public Properties
@@ -57,9 +57,9 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             if (ParentViewModel == null)
                 return;
 
-            // The copy runs through the parent's InvokeAsync with a name, not directly on this
-            // thread.
-            await ParentViewModel.InvokeAsync(CopyShapes, "CopyShapes");
+            // The copy runs through the parent's HandleWithUndoAndActive with a name, not directly
+            // on this thread.
+            await ParentViewModel.HandleWithUndoAndActive(CopyShapes, "CopyShapes");
         }
 
         private bool CanCopyShapesCommandHandler()
@@ -71,7 +71,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             }
 
             // Copy is allowed only while the parent reports a selection and a parent is attached.
-            return viewModel.HasSelection;
+            return viewModel.IsShapeSelected;
         }
 
         private async Task PasteShapesCommandHandlerAsync()
@@ -79,7 +79,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             if (ParentViewModel == null)
                 return;
 
-            await ParentViewModel.InvokeAsync(PasteShapes, "PasteShapes");
+            await ParentViewModel.HandleWithUndoAndActive(PasteShapes, "PasteShapes");
         }
 
         private bool CanPasteShapesCommandHandler()
@@ -91,7 +91,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
             var activeWindow = ParentViewModel.ActiveWindow;
             // Paste needs both an active window and shapes already held by the manager.
-            return activeWindow != null && this._copyPasteShapesManager.IsCopied;
+            return activeWindow != null && this._copyPasteShapesManager.HasOriginalShapes;
         }
 
         private void CopyShapes()
@@ -110,13 +110,13 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
             // The manager gets the shape range even when it is null, and is called before the
             // parent null check below, so this method needs a parent.
-            _copyPasteShapesManager.Copy(ParentViewModel.ShapeRange);
+            _copyPasteShapesManager.CopyShapes(ParentViewModel.ShapeRange);
 
             var viewModel = ParentViewModel;
             if (viewModel == null)
                 return;
 
-            var window = viewModel.CurrentWindow;
+            var window = viewModel.ActiveWindow;
 
             if (window == null)
                 return;
@@ -132,22 +132,22 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             if (activeWindow != null)
             {
                 var window = activeWindow;
-                // Shapes go into the slides selected in the active window, with the window's
-                // parent passed alongside.
+                // Shapes go into the slides selected in the active window, with the slide the
+                // window shows passed alongside.
                 var slideRange = window.Selection.SlideRange;
-                var parent = window.Parent;
+                var parent = window.View.Slide;
 
                 try
                 {
-                    this._copyPasteShapesManager.Paste(slideRange, parent);
+                    this._copyPasteShapesManager.PasteShapesToSlideRange(slideRange, parent);
                 }
                 catch (Exception e)
                 {
                     this._logger.LogError(e, $"Failed to {nameof(this.PasteShapesCommandHandlerAsync)}.");
-                    // On a failed paste the held shapes are cleared, so IsCopied turns false and
+                    // On a failed paste the held shapes are cleared, so HasOriginalShapes turns false and
                     // paste stays disabled until the next copy.
-                    this._copyPasteShapesManager.Clear();
-                    this.GetNotification().Show();
+                    this._copyPasteShapesManager.ClearOriginalShapes();
+                    _ = this.ShowToastAsync(e.Message);
                 }
             }
         }

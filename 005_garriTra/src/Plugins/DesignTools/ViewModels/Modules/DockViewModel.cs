@@ -1,3 +1,4 @@
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using System;
 using MvvmCross.Commands;
 using garriTra.Plugins.DesignTools.Models;
@@ -26,18 +27,18 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         /// </summary>
         public IMvxCommand<DockShapeOrientation?> DockShapeCommand => (this.dockShapeCommand = this.dockShapeCommand ?? new MvvmCross.Commands.MvxCommand<DockShapeOrientation?>(async orientation =>
         {
-            // A null orientation or a missing P makes the command do nothing, so a bound control
+            // A null orientation or a missing parent makes the command do nothing, so a bound control
             // that passes no parameter cannot reach Dock.
-            if (orientation == null || this.P == null)
+            if (orientation == null || this.ParentViewModel == null)
                 return;
             // Run wraps the docking, and the formatted name such as "Dock Left" labels it as one
             // step.
-            await this.P.Run(() =>
+            await this.ParentViewModel.HandleWithUndoAndActive(() =>
             {
-                this.dockShapesManager.Dock(this.P.Slide, orientation.Value);
+                this.dockShapesManager.Apply(this.ParentViewModel.ShapeRange, orientation.Value);
             }, string.Format("Dock {0}", (object)orientation));
 
-        }, orientation => this.P != null && this.P.HasSelection));
+        }, orientation => this.ParentViewModel != null && this.ParentViewModel.IsShapeSelected));
 
     }
 }

@@ -1,3 +1,4 @@
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers;
 using garriTra.Helpers.ShapesHelper;
 using garriTra.Plugins.DesignTools.Models;
@@ -179,9 +180,9 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         {
             // The default values depend on the presentation's unit, so nothing is done without a
             // selection.
-            if (this.selectedShape is null) return;
+            if (this.ParentViewModel is null) return;
 
-            Func<double, double> converfuncn = this.selectedShape.PresentationUnit() != Unit.Inch ?
+            Func<double, double> converfuncn = this.ParentViewModel.Unit != Unit.Inch ?
                 UnitConverter.PointToCentimeter :
                 (Func<double, double>)UnitConverter.PointToInch
             ;
@@ -211,19 +212,19 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         {
             await base.InitializeViewModel();
 
-            if (this.selectedShape != null)
+            if (this.ParentViewModel != null)
             {
                 // Removing before adding keeps the handler attached only once if initialization
                 // runs more than once.
-                this.selectedShape.PropertyChanged -= this.OnSelectedShapePropertyChanged;
-                this.selectedShape.PropertyChanged += this.OnSelectedShapePropertyChanged;
+                this.ParentViewModel.PropertyChanged -= this.OnSelectedShapePropertyChanged;
+                this.ParentViewModel.PropertyChanged += this.OnSelectedShapePropertyChanged;
             }
         }
         public override Task FinalizeViewModel()
         {
-            if (this.selectedShape != null)
+            if (this.ParentViewModel != null)
             {
-                this.selectedShape.PropertyChanged -= this.OnSelectedShapePropertyChanged;
+                this.ParentViewModel.PropertyChanged -= this.OnSelectedShapePropertyChanged;
             }
 
             return base.FinalizeViewModel();
@@ -233,8 +234,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         {
             string name = e.PropertyName;
             // Only these property names trigger a reload from the selection.
-            if (name == nameof(DesignToolsViewModel.Left) ||
-                name == nameof(DesignToolsViewModel.Top))
+            if (name == nameof(DesignToolsViewModel.ShapeRange) ||
+                name == nameof(DesignToolsViewModel.Unit))
             {
                 this.OnSelectedShapeChangedInvoke();
             }
@@ -243,7 +244,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private void OnSelectedShapeChangedInvoke()
         {
-            if (this.selectedShape is null) return;
+            if (this.ParentViewModel is null) return;
             // Skips the reload while this view model is itself writing margins, so the values
             // being applied are not overwritten.
             if (this.isResetMargins) return;
@@ -252,7 +253,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
             try
             {
-                ShapeRange selectedShapes = this.selectedShape.Selection();
+                ShapeRange selectedShapes = this.ParentViewModel.ShapeRange;
 
                 // The last shape in the selection supplies the displayed values. Edits are still
                 // applied to every selected shape.
@@ -265,7 +266,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 if (this.IsEnabled)
                 {
                     Func<double, double> furConverer;
-                    if (this.selectedShape.PresentationUnit() != Unit.Inch)
+                    if (this.ParentViewModel.Unit != Unit.Inch)
                     {
                         furConverer = UnitConverter.PointToCentimeter;
                     }
@@ -302,14 +303,14 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private async void SetPropertyOfSelectedShapes()
         {
-            if (this.selectedShape is null) return;
+            if (this.ParentViewModel is null) return;
             if (this.isResetMargins) return;
 
             // Set before the awaited write so that change notifications raised during it are
             // ignored.
             this.isResetMargins = true;
 
-            await this.selectedShape.ExecuteAsync(this.SetMargins, "SetMargins");
+            await this.ParentViewModel.HandleWithUndoAndActive(this.SetMargins, "SetMargins");
 
             this.isResetMargins = false;
         }
@@ -317,12 +318,12 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         private void SetMargins()
         {
             // Display values are converted back to points, which is the unit the text frame uses.
-            Func<double, double> unitConverter = this.selectedShape.PresentationUnit() != Unit.Inch ?
+            Func<double, double> unitConverter = this.ParentViewModel.Unit != Unit.Inch ?
                 UnitConverter.CentimeterToPoint :
                 (Func<double, double>)UnitConverter.InchToPoint
             ;
 
-            foreach (Shape item in this.selectedShape.Selection().OfType<Shape>())
+            foreach (Shape item in this.ParentViewModel.ShapeRange.OfType<Shape>())
             {
                 // The same four values go to every shape. Shapes that have no text frame are
                 // skipped inside.

@@ -1,3 +1,4 @@
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,10 +30,10 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         private IMvxCommand<PositionMode?> _dockCommand;
         public IMvxCommand<PositionMode?> DockCommand => _dockCommand ?? (_dockCommand = new MvxCommand<PositionMode?>(async positionMode =>
         {
-            // A null mode or a missing DesignTools ends the command before any COM task is queued.
-            if (!positionMode.HasValue || DesignTools == null) return;
+            // A null mode or a missing parent ends the command before any COM task is queued.
+            if (!positionMode.HasValue || ParentViewModel == null) return;
 
-            await DesignTools?.DoCOMTask(() =>
+            await ParentViewModel?.HandleWithUndoAndActive(() =>
             {
                 var ap = Application;
                 if (ap != null)
@@ -42,7 +43,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     ap.Visible = MsoTriState.msoTrue;
                 }
 
-                var pre = DesignTools.ActivePresentation;
+                var pre = ParentViewModel.ActivePresentation;
                 if (pre == null) return;
 
                 // 添加版心参考线
@@ -74,33 +75,33 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
                     // The existing guides are cleared first so that the old pair does not remain
                     // next to the new content-area guides.
-                    guides.ClearAll();
-                    guides.AddGuides(l2D);
+                    guides.Clear();
+                    guides.Init(l2D);
 
                     // The same guides go on every design's slide master, while each custom layout
                     // only has its guides cleared, so that layouts show the master's guides and
                     // not their own.
                     foreach (var design in pre.Designs.OfType<Design>())
                     {
-                        design.SlideMaster.Guides.ClearAll();
-                        design.SlideMaster.Guides.AddGuides(l2D);
+                        design.SlideMaster.Guides.Clear();
+                        design.SlideMaster.Guides.Init(l2D);
                         foreach (var layout in design.SlideMaster.CustomLayouts.OfType<CustomLayout>())
                         {
-                            layout.Guides.ClearAll();
+                            layout.Guides.Clear();
                         }
                     }
                 }
 
-                var window = DesignTools.ActiveWindow;
+                var window = ParentViewModel.ActiveWindow;
                 if (window != null)
                 {
                     object slide = window.View.Slide;
                     // The current slide's markers are refreshed only when a window is active, but
                     // the selection update below always runs.
-                    _positionManager.UpdateShape(DesignTools.ActivePresentation, slide);
+                    _positionManager.SetLines(ParentViewModel.ActivePresentation, slide);
                 }
 
-                _positionManager.UpdateShape(DesignTools.Selection, positionMode.Value);
+                _positionManager.Apply(ParentViewModel.ActiveWindow.Selection.ShapeRange, positionMode.Value);
             }, nameof(DockCommand));
         }));
 

@@ -1,3 +1,4 @@
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
@@ -24,18 +25,16 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             {
                 // A null command argument does nothing.
                 if (!flipCmd.HasValue) return;
-                // CurrentSlide is checked again inside Task.Run because it may change while the
+                // The selection is read again inside Task.Run because it may change while the
                 // background work waits.
-                if (CurrentSlide == null) return;
+                if (ParentViewModel?.ShapeRange == null) return;
                 await Task.Run(() =>
                 {
-                    // Range() with no argument takes every shape on the slide, not only the
-                    // selected ones.
-                    var shapes = CurrentSlide.Shapes.Range();
+                    var shapes = ParentViewModel?.ShapeRange;
                     if (shapes == null) return;
-                    shapes.Flip(flipCmd.Value);
+                    shapes.Flip((Microsoft.Office.Core.MsoFlipCmd)flipCmd.Value);
                 });
-            }, flipCmd => CurrentSlide != null));
+            }, flipCmd => ParentViewModel?.ShapeRange != null));
 
 
         private IMvxCommand<double?> _rotateCommand;
@@ -44,16 +43,15 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             _rotateCommand ?? (_rotateCommand = new MvxCommand<double?>(async rotation =>
             {
                 if (!rotation.HasValue) return;
-                if (CurrentSlide == null) return;
+                if (ParentViewModel?.ShapeRange == null) return;
                 await Task.Run(() =>
                 {
-                    var shapes = CurrentSlide.Shapes.Range();
+                    var shapes = ParentViewModel?.ShapeRange;
                     if (shapes == null) return;
-                    // Assigning Rotation sets every shape in the range to the same absolute angle
-                    // rather than adding to each one's current angle; the double is narrowed to
-                    // float.
-                    shapes.Rotation = ((float)rotation.Value);
+                    // The angle is added to each selected shape's current one, so 30 turns a shape at 10
+                    // degrees to 40.
+                    shapes.IncrementRotation((float)rotation.Value);
                 });
-            }, rotation => CurrentSlide != null));
+            }, rotation => ParentViewModel?.ShapeRange != null));
     }
 }

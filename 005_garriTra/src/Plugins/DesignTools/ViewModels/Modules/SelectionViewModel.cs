@@ -1,3 +1,4 @@
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using garriTra.Models;
 using garriTra.Plugins.DesignTools.Models;
 using MvvmCross.Commands;
@@ -35,7 +36,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private async Task RunShowOrHideShapesCommand()
         {
-            if (DesignTools == null) return;
+            if (ParentViewModel == null) return;
             // Runs the Office calls off the UI thread so the panel stays responsive.
             await Task.Run(() =>
             {
@@ -52,10 +53,10 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         {
             // A null command parameter means no z-order direction was bound, so nothing is done.
             if (!zOrderCmd.HasValue) return;
-            if (DesignTools == null) return;
+            if (ParentViewModel == null) return;
             await Task.Run(() =>
             {
-                DesignTools.Shapes.ZOrder(zOrderCmd.Value);
+                ParentViewModel.ShapeRange.ZOrder((Microsoft.Office.Core.MsoZOrderCmd)zOrderCmd.Value);
             });
         }
 
@@ -65,8 +66,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         /// </summary>
         private bool ZOrderCommandCanExecute(MsoZOrderCmd? zOrderCmd)
         {
-            if (DesignTools == null) return false;
-            return DesignTools.Shapes != null;
+            if (ParentViewModel == null) return false;
+            return ParentViewModel.ShapeRange != null;
         }
 
         public IMvxCommand GroupCommand
@@ -76,19 +77,19 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private async void Group()
         {
-            if (DesignTools == null) return;
+            if (ParentViewModel == null) return;
             await Task.Run(() =>
             {
-                DesignTools?.Shapes.Group();
+                ParentViewModel?.ShapeRange.Group();
             });
         }
 
         private bool GroupCommandCanExecute()
         {
-            if (DesignTools == null) return false;
+            if (ParentViewModel == null) return false;
             // Grouping needs a shape range whose count is not exactly one, since a single shape
             // cannot be grouped with itself.
-            return DesignTools.Shapes != null && DesignTools.Shapes.Count != 1;
+            return ParentViewModel.ShapeRange != null && ParentViewModel.ShapeRange.Count != 1;
         }
 
         public IMvxCommand UnGroupCommand
@@ -98,10 +99,10 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private async void UnGroup()
         {
-            if (DesignTools == null) return;
+            if (ParentViewModel == null) return;
             await Task.Run(() =>
             {
-                DesignTools?.Shapes.Ungroup();
+                ParentViewModel?.ShapeRange.Ungroup();
             });
         }
 
@@ -111,12 +112,12 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         /// </summary>
         private bool UnGroupCommandCanExecute()
         {
-            if (DesignTools == null) return false;
-            if (DesignTools.Shapes != null)
+            if (ParentViewModel == null) return false;
+            if (ParentViewModel.ShapeRange != null)
             {
-                if (DesignTools.Shapes.Count != 1)
+                if (ParentViewModel.ShapeRange.Count != 1)
                 {
-                    var shapeRange = DesignTools.Shapes;
+                    var shapeRange = ParentViewModel.ShapeRange;
                     if (shapeRange == null) return false;
                     return shapeRange.OfType<Shape>().Any(shape => shape.Type == MsoShapeType.msoGroup);
                 }
@@ -132,12 +133,12 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private async void UnGroupAll()
         {
-            if (DesignTools == null) return;
+            if (ParentViewModel == null) return;
             await Task.Run(() =>
             {
                 // Takes a snapshot with ToList so the loop does not walk the live range while its
                 // groups are being broken up.
-                foreach (var shape in DesignTools.Shapes.OfType<Shape>().ToList())
+                foreach (var shape in ParentViewModel.ShapeRange.OfType<Shape>().ToList())
                 {
                     shape.Ungroup();
                 }
@@ -150,12 +151,12 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         /// </summary>
         private bool UnGroupAllCommandCanExecute()
         {
-            if (DesignTools == null) return false;
-            if (DesignTools.Shapes != null)
+            if (ParentViewModel == null) return false;
+            if (ParentViewModel.ShapeRange != null)
             {
-                if (DesignTools.Shapes.Count != 1)
+                if (ParentViewModel.ShapeRange.Count != 1)
                 {
-                    var shapeRange = DesignTools.Shapes;
+                    var shapeRange = ParentViewModel.ShapeRange;
                     if (shapeRange == null) return false;
                     return shapeRange.OfType<Shape>().Any(shape => shape.Type == MsoShapeType.msoGroup);
                 }
@@ -171,15 +172,15 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private async void ShowSelectionPane()
         {
-            if (DesignTools == null) return;
+            if (ParentViewModel == null) return;
             await Task.Run(() =>
             {
-                DesignTools?.Shapes.ShowSelectionPane();
+                Application?.CommandBars.ExecuteMso("SelectionPane");
             });
         }
 
         /// <summary>
-        /// Always enabled, even without DesignTools. In that case ShowSelectionPane returns without
+        /// Always enabled, even without the parent. In that case ShowSelectionPane returns without
         /// doing anything.
         /// </summary>
         private bool ShowSelectionPaneCanExecute()
@@ -190,23 +191,23 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         public IMvxCommand ShowSmartSelectCommand
         {
             // No CanExecute is given, so this command is always enabled. ShowSmartSelect returns
-            // early when DesignTools, the add-in or the plugin is missing.
+            // early when the parent, the add-in or the plugin is missing.
             get { return _showSmartSelectCommand ?? (_showSmartSelectCommand = new MvxCommand(ShowSmartSelect)); }
         }
 
         private async void ShowSmartSelect()
         {
-            if (DesignTools == null) return;
+            if (ParentViewModel == null) return;
             await Task.Run(() =>
             {
                 var addin = Addin;
                 if (addin == null) return;
-                var plugin = addin.GetPlugin("garriTra.Plugins.SmartSelect.Plugin");
+                var plugin = addin.Plugins?.FirstOrDefault(item => item.GetType().FullName == "garriTra.Plugins.SmartSelect.Plugin");
                 if (plugin == null) return;
                 // The plugin is looked up by its type name string and its method by name and
                 // parameter types. The Type array selects the overload taking one IRibbonControl,
                 // and null is passed for that control.
-                plugin.ExecuteMethod("ExecuteCommand", new Type[] {typeof(IRibbonControl)}, new object[] {null});
+                plugin.GetType().GetMethod("ExecuteCommand", new Type[] {typeof(IRibbonControl)})?.Invoke(plugin, new object[] {null});
             });
         }
 
@@ -217,9 +218,9 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         /// </summary>
         private void HideOrUnHideShapes()
         {
-            if (DesignTools?.Shapes != null)
+            if (ParentViewModel?.ShapeRange != null)
             {
-                var shapeRange = DesignTools?.Shapes;
+                var shapeRange = ParentViewModel?.ShapeRange;
                 if (shapeRange == null) return;
                 foreach (Shape shape in shapeRange)
                 {
@@ -228,7 +229,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             }
             else
             {
-                var selection = DesignTools?.Window?.Selection;
+                var selection = ParentViewModel?.ActiveWindow?.Selection;
                 if (selection == null) return;
                 foreach (var shape in selection.SlideRange.Shapes.OfType<Shape>())
                 {

@@ -1,3 +1,5 @@
+using garriTra.Helpers.ApplicationHelper;
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -103,39 +105,39 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         public ShapeFormatViewModel() : base(DesignToolsKind.ShapeFormat, ApplicationHelper.Version.PowerPoint2003, 2)
         {
-            _isWps = Application?.ApplicationVersion() == ApplicationHelper.Version.Wps;
-            _autoSizes = typeof(MsoAutoSize).TypeArray().OfType<MsoAutoSize>().Select(type => new AutoSize(type)).ToList();
+            _isWps = Application?.GetVersion() == ApplicationHelper.Version.Wps;
+            _autoSizes = Enum.GetValues(typeof(MsoAutoSize)).OfType<MsoAutoSize>().Select(type => new AutoSize(type)).ToList();
             _autoSizeType = typeof(MsoAutoSize);
-            IconLineTitleCollection.Add(new TitleCommandButton(PackIconKind.Eraser, null, ClearTextCommand));
+            Buttons.Add(new TitleCommandButton(PackIconKind.Eraser, null, ClearTextCommand));
         }
 
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
 
-            if (ViewModel == null)
+            if (ParentViewModel == null)
                 return;
 
             // Detaching first keeps repeated initialization from subscribing the handler twice.
-            ViewModel.PropertyChanged -= this.OnViewModelPropertyChanged;
-            ViewModel.PropertyChanged += this.OnViewModelPropertyChanged;
+            ParentViewModel.PropertyChanged -= this.OnViewModelPropertyChanged;
+            ParentViewModel.PropertyChanged += this.OnViewModelPropertyChanged;
         }
 
         public override Task FinalizeViewModel()
         {
-            if (ViewModel == null)
+            if (ParentViewModel == null)
                 return Task.CompletedTask;
-            ViewModel.PropertyChanged -= this.OnViewModelPropertyChanged;
+            ParentViewModel.PropertyChanged -= this.OnViewModelPropertyChanged;
             return base.FinalizeViewModel();
         }
 
         private void ClearText()
         {
-            // Only a null Selection is checked; ShapeRange is then assumed to be available.
-            if (ViewModel?.Selection == null)
+            // Only a null parent or shape range is checked.
+            if (ParentViewModel?.ShapeRange == null)
                 return;
 
-            var shapeRange = ViewModel.ShapeRange.OfType<Shape>();
+            var shapeRange = ParentViewModel.ShapeRange.OfType<Shape>();
             foreach (var shape in shapeRange)
             {
                 if (shape.HasTextFrame != MsoTriState.msoTrue)
@@ -154,7 +156,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
         private void OnViewModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
         {
-            if (args.PropertyName != nameof(ViewModel.Selection))
+            if (args.PropertyName != nameof(ParentViewModel.ShapeRange))
                 return;
             ResetHandle();
         }
@@ -166,14 +168,14 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             if (_isFormatting)
                 return;
 
-            if (ViewModel == null)
+            if (ParentViewModel == null)
                 return;
 
             _isFormatting = true;
 
             try
             {
-                var shapeRange = ViewModel.ShapeRange;
+                var shapeRange = ParentViewModel.ShapeRange;
                 // The last shape in the selection sets the panel state; changes are still applied
                 // to every selected shape.
                 var shape = shapeRange?.OfType<Shape>().LastOrDefault();
@@ -204,16 +206,16 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             if (_isFormatting)
                 return;
 
-            if (ViewModel == null)
+            if (ParentViewModel == null)
                 return;
 
             // The flag stays set until the UI-thread work finishes, so a second change made
             // meanwhile is ignored rather than interleaved.
             _isFormatting = true;
 
-            await OfficeMainThread.RunOnUIThread(() =>
+            await ParentViewModel.HandleWithUndoAndActive(() =>
             {
-                var shapeRange = ViewModel.ShapeRange.OfType<Shape>();
+                var shapeRange = ParentViewModel.ShapeRange.OfType<Shape>();
                 foreach (var shape in shapeRange)
                 {
                     handle?.Invoke(shape);

@@ -1,3 +1,5 @@
+using garriTra.Helpers.ShapesHelper;
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers;
 using garriTra.Plugins.DesignTools.Models;
 using garriTra.Plugins.DesignTools.Models.Resize;
@@ -28,24 +30,24 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 return resizeShapesForceCommand ?? (resizeShapesForceCommand = new MvxCommand<ResizeShapeMode?>(async a =>
                 {
                     // A null mode or no active view does nothing.
-                    if (!a.HasValue || this.ActiveView == null)
+                    if (!a.HasValue || this.ParentViewModel.ActiveWindow == null)
                     {
                         return;
                     }
 
-                    await TaskExtension.Run(() =>
+                    await this.ParentViewModel.HandleWithUndoAndActive(() =>
                     {
                         // The whole current selection is resized with the chosen mode.
-                        this.resizeManager.Resize(this.ActiveView.Selection.ShapeRange, a.Value);
+                        this.resizeManager.Apply(this.ParentViewModel.ActiveWindow.Selection.ShapeRange, a.Value);
                     });
                 }, a =>
                 {
-                    if (this.ActiveView == null)
+                    if (this.ParentViewModel.ActiveWindow == null)
                     {
                         return false;
                     }
                     // Resizing and exchanging need at least two selected shapes.
-                    return this.ActiveView.Selection.ShapeRange.Count > 1;
+                    return this.ParentViewModel.ActiveWindow.Selection.ShapeRange.Count > 1;
                 }));
             }
         }
@@ -56,26 +58,26 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             {
                 return exchangePositionForceCommand ?? (exchangePositionForceCommand = new MvxCommand(async () =>
                 {
-                    if (this.ActiveView == null)
+                    if (this.ParentViewModel.ActiveWindow == null)
                     {
                         return;
                     }
 
-                    await TaskExtension.Run(() =>
+                    await this.ParentViewModel.HandleWithUndoAndActive(() =>
                     {
                         this.ExchangePositionShapes((shape1, shape2, rect1, rect2) =>
                         {
-                            PositionAlignExtension.SetRectangle(shape1, rect2);
-                            PositionAlignExtension.SetRectangle(shape2, rect1);
+                            shape1.RestoreRect(rect2);
+                            shape2.RestoreRect(rect1);
                         });
                     });
                 }, () =>
                 {
-                    if (this.ActiveView == null)
+                    if (this.ParentViewModel.ActiveWindow == null)
                     {
                         return false;
                     }
-                    return this.ActiveView.Selection.ShapeRange.Count > 1;
+                    return this.ParentViewModel.ActiveWindow.Selection.ShapeRange.Count > 1;
                 }));
             }
         }
@@ -86,12 +88,12 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             {
                 return exchangePositionCommand ?? (exchangePositionCommand = new MvxCommand(async () =>
                 {
-                    if (this.ActiveView == null)
+                    if (this.ParentViewModel.ActiveWindow == null)
                     {
                         return;
                     }
 
-                    await TaskExtension.Run(() =>
+                    await this.ParentViewModel.HandleWithUndoAndActive(() =>
                     {
                         this.ExchangePositionShapes((shape1, shape2, rect1, rect2) =>
                         {
@@ -110,23 +112,23 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     });
                 }, () =>
                 {
-                    if (this.ActiveView == null)
+                    if (this.ParentViewModel.ActiveWindow == null)
                     {
                         return false;
                     }
-                    return this.ActiveView.Selection.ShapeRange.Count > 1;
+                    return this.ParentViewModel.ActiveWindow.Selection.ShapeRange.Count > 1;
                 }));
             }
         }
 
         private void ExchangePositionShapes(Action<Microsoft.Office.Interop.PowerPoint.Shape, Microsoft.Office.Interop.PowerPoint.Shape, Rect, Rect> action)
         {
-            if (this.ActiveView == null)
+            if (this.ParentViewModel.ActiveWindow == null)
             {
                 return;
             }
 
-            var shapes = this.ActiveView.Selection.ShapeRange.OfType<Microsoft.Office.Interop.PowerPoint.Shape>().ToList();
+            var shapes = this.ParentViewModel.ActiveWindow.Selection.ShapeRange.OfType<Microsoft.Office.Interop.PowerPoint.Shape>().ToList();
             // Only the first two selected shapes are used. CanExecute requires more than one
             // selected shape, so both indices exist.
             var shape1 = shapes[0];
@@ -138,8 +140,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
             // Both bounds are captured before either shape moves, so each shape receives the
             // other's original rectangle.
-            var rect1 = shape1.GetRectangle();
-            var rect2 = shape2.GetRectangle();
+            var rect1 = shape1.GetRect();
+            var rect2 = shape2.GetRect();
 
             action(shape1, shape2, rect1, rect2);
 
@@ -158,7 +160,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 return;
             }
 
-            object parent = this.ActiveView.Selection.ShapeRange?.Parent as object;
+            object parent = this.ParentViewModel.ActiveWindow.Selection.ShapeRange?.Parent as object;
             var slideShapes = parent == null ? null : ReflectionExtensions.GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>(parent, "Shapes");
             var shapes = slideShapes?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>().ToList();
             // The index in the slide's Shapes collection is the stacking position, and a lower

@@ -1,3 +1,4 @@
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using System;
 using System.Linq;
 using MvvmCross.Commands;
@@ -23,7 +24,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             {
                 #region Code
                 if (ParentViewModel == null) return;
-                await ParentViewModel.HandleAsync(() =>
+                await ParentViewModel.HandleWithUndoAndActive(() =>
                 {
                     bool HasSplittableText(PPT.Shape shape)
                     {
@@ -116,7 +117,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     }
                 }, nameof(SplitShapesCommand));
                 #endregion
-            }, a => ParentViewModel?.IsActived == true));
+            }, a => ParentViewModel?.IsShapeSelected == true));
 
 
         private IMvxCommand<SplitKind> _combineShapesCommand;
@@ -126,7 +127,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             {
                 #region Code
                 if (ParentViewModel == null) return;
-                await ParentViewModel.HandleAsync(() =>
+                await ParentViewModel.HandleWithUndoAndActive(() =>
                 {
                     var shapes = ParentViewModel.ShapeRange.OfType<PPT.Shape>().Where(shape =>
                         shape.HasTextFrame == MsoTriState.msoTrue &&
@@ -154,7 +155,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     // The merged box is placed at the first selected shape's position, in
                     // selection order.
                     var startShape = spList.First();
-                    var newShape = ParentViewModel.ActiveView.Slide.GetPropertyValue<PPT.Shapes>("Shapes").AddTextbox(
+                    var newShape = ParentViewModel.ActiveWindow.View.Slide.GetPropertyValue<PPT.Shapes>("Shapes").AddTextbox(
                         MsoTextOrientation.msoTextOrientationHorizontal, startShape.Left, startShape.Top, ttlWidth, maxHeight);
                     newShape.TextFrame.AutoSize = PPT.PpAutoSize.ppAutoSizeShapeToFitText;
                     if (a == SplitKind.Character)
@@ -170,7 +171,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     newShape.Select(MsoTriState.msoTrue);
                 }, nameof(CombineShapesCommand));
                 #endregion
-            }, a =>ParentViewModel?.IsActived == true));
+            }, a =>ParentViewModel?.IsShapeSelected == true));
 
 
         /// <summary>

@@ -1,3 +1,7 @@
+using garriTra.Plugins.DesignTools.ProducerHelper;
+using garriTra.Helpers.SlideHelper;
+using garriTra.Helpers.ShapesHelper;
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,13 +29,13 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             async (a) =>
             {
                 // A null argument means no merge kind was chosen, so nothing runs.
-                if (!a.HasValue || PathParent == null)
+                if (!a.HasValue || ParentViewModel == null)
                 {
                     return;
                 }
-                await PathParent.RunAsync(() =>
+                await ParentViewModel.HandleWithUndoAndActive(() =>
                 {
-                    var shapeRange = PathParent.ShapeRange;
+                    var shapeRange = ParentViewModel.ShapeRange;
                     if (shapeRange == null)
                     {
                         return;
@@ -44,42 +48,42 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             a =>
             {
                 // Merging needs at least two shapes and accepts no groups.
-                return PathParent?.HasMultipleSelectedShapes == true
-                  && PathParent.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
+                return ParentViewModel?.IsTwoOrMoreShapesSelected == true
+                  && ParentViewModel.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
                       .All(shape => shape.Type != MsoShapeType.msoGroup) is true;
             }));
 
         public IMvxCommand ReleaseCompoundPathCommand => _releaseCompoundPathCommand ?? (_releaseCompoundPathCommand = new MvxCommand(
             async () =>
             {
-                if (PathParent == null)
+                if (ParentViewModel == null)
                 {
                     return;
                 }
-                await PathParent.RunAsync(releaseCompoundPath, nameof(ReleaseCompoundPathCommand));
+                await ParentViewModel.HandleWithUndoAndActive(releaseCompoundPath, nameof(ReleaseCompoundPathCommand));
             },
             () =>
             {
                 // Enabled only for one auto shape or freeform, because releaseCompoundPath
                 // ungroups just the first item.
-                return PathParent?.ShapeRange?.Count == 1
-                 && PathParent.ShapeRange.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
+                return ParentViewModel?.ShapeRange?.Count == 1
+                 && ParentViewModel.ShapeRange.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
                      .All(shape => shape.Type == MsoShapeType.msoAutoShape || shape.Type == MsoShapeType.msoFreeform);
             }));
 
         public IMvxCommand ConvertTextToVectorCommand => _convertTextToVectorCommand ?? (_convertTextToVectorCommand = new MvxCommand(
             async () =>
             {
-                if (PathParent == null)
+                if (ParentViewModel == null)
                 {
                     return;
                 }
-                await PathParent.RunAsync(convertTextToVector, nameof(ConvertTextToVectorCommand));
+                await ParentViewModel.HandleWithUndoAndActive(convertTextToVector, nameof(ConvertTextToVectorCommand));
             },
             () =>
             {
                 // Disabled under WPS and unless exactly one shape is selected.
-                if (PathParent?.ShapeRange?.Count != 1 || PathParent.IsWps)
+                if (ParentViewModel?.ShapeRange?.Count != 1 || ApplicationHelper.VersionHelper.GetVersion(Application) == ApplicationHelper.Version.Wps)
                 {
                     return false;
                 }
@@ -87,7 +91,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 // the command disabled.
                 try
                 {
-                    var shape = PathParent.ShapeRange[1];
+                    var shape = ParentViewModel.ShapeRange[1];
                     // Groups and placeholders are excluded, and the shape must contain non-empty
                     // text.
                     return shape.Type != MsoShapeType.msoGroup
@@ -105,87 +109,87 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         public IMvxCommand ConvertToFreeFormCommand => _convertToFreeFormCommand ?? (_convertToFreeFormCommand = new MvxCommand(
             async () =>
             {
-                if (PathParent == null)
+                if (ParentViewModel == null)
                 {
                     return;
                 }
-                await PathParent.RunAsync(convertToFreeForm, nameof(ConvertToFreeFormCommand));
+                await ParentViewModel.HandleWithUndoAndActive(convertToFreeForm, nameof(ConvertToFreeFormCommand));
             },
             () =>
             {
                 // Every selected shape must be an auto shape; any other type disables the whole
                 // command.
-                return PathParent?.HasSelectedShapes == true
-                  && PathParent.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
+                return ParentViewModel?.IsShapeSelected == true
+                  && ParentViewModel.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
                       .All(shape => shape.Type == MsoShapeType.msoAutoShape) is true;
             }));
 
         public IMvxCommand IntersectShapesToSlideCommand => _intersectShapesToSlideCommand ?? (_intersectShapesToSlideCommand = new MvxAsyncCommand(
             async () =>
             {
-                if (PathParent == null)
+                if (ParentViewModel == null)
                 {
                     return;
                 }
-                await PathParent.RunAsync(intersectShapesToSlide, nameof(IntersectShapesToSlideCommand));
+                await ParentViewModel.HandleWithUndoAndActive(intersectShapesToSlide, nameof(IntersectShapesToSlideCommand));
             },
             () =>
             {
-                var shapes = PathParent?.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>();
+                var shapes = ParentViewModel?.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>();
                 // Placeholders and groups anywhere in the selection disable clipping, and it is
                 // unavailable under WPS.
-                return PathParent?.HasSelectedShapes == true
-                  && !PathParent.IsWps
+                return ParentViewModel?.IsShapeSelected == true
+                  && ApplicationHelper.VersionHelper.GetVersion(Application) != ApplicationHelper.Version.Wps
                   && shapes?.All(x => x.Type != MsoShapeType.msoPlaceholder && x.Type != MsoShapeType.msoGroup) is true;
             }));
 
         #endregion
-        public VectorViewModel() : base(DesignToolsKind.Vector, version: (ApplicationHelper.Version.Wps))
+        public VectorViewModel() : base(DesignToolsKind.Vector, minVersion: (ApplicationHelper.Version.Wps))
         {
         }
 
         private void releaseCompoundPath()
         {
-            var shapeRange = (PathParent?.ShapeRange);
+            var shapeRange = (ParentViewModel?.ShapeRange);
             if (shapeRange != null)
                 shapeRange[1].Ungroup();
         }
 
         private void convertTextToVector()
         {
-            foreach (var shape in PathParent?.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()!)
+            foreach (var shape in ParentViewModel?.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()!)
             {
-                shape.ConvertToShape();
+                TextToShapeConverter.ConvertToShape(shape);
             }
         }
 
         private void convertToFreeForm()
         {
-            foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in PathParent?.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()!)
+            foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in ParentViewModel?.ShapeRange?.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()!)
             {
-                shape.ConvertToFreeFormSafty();
+                shape.ConvertToFreeform();
             }
         }
 
         private void intersectShapesToSlide()
         {
             // ShapeRange.Parent is used as the slide that holds the selection.
-            object slide = PathParent!.ShapeRange!.Parent;
-            var size = slide.GetSlideSize();
+            object slide = ParentViewModel!.ShapeRange!.Parent;
+            var size = SlideSizeHelper.GetSlideSize(slide);
             var width = (float)size.Width;
             var height = (float)size.Height;
             // The list is built before the loop because every pass changes the selection and adds
             // shapes, which would otherwise alter what ShapeRange returns. Selected shapes of
             // other types are skipped without notice.
-            List<Microsoft.Office.Interop.PowerPoint.Shape> shapeItems = PathParent!.ShapeRange!.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
+            List<Microsoft.Office.Interop.PowerPoint.Shape> shapeItems = ParentViewModel!.ShapeRange!.OfType<Microsoft.Office.Interop.PowerPoint.Shape>()
                 .Where(x =>
                     x != null &&
                     (x.Type == MsoShapeType.msoAutoShape || x.Type == MsoShapeType.msoFreeform ||
                      x.Type == MsoShapeType.msoPicture || x.Type == MsoShapeType.msoTextBox))
                 .ToList();
-            // The slide is typed as object, so its Parent is read through reflection rather than a
+            // The slide is typed as object, so its Shapes are read through reflection rather than a
             // typed property.
-            var shapes = slide.GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>("Parent");
+            var shapes = slide.GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>("Shapes");
 
             foreach (var item in shapeItems)
             {
@@ -197,10 +201,10 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 // steps work on this item alone.
                 item.Select(MsoTriState.msoTrue);
                 // msoFalse adds the rectangle to the selection instead of replacing it.
-                // IntersectCommand then acts on exactly these two shapes, and the loop repeats
+                // The intersect command then acts on exactly these two shapes, and the loop repeats
                 // once per item.
                 s.Select(MsoTriState.msoFalse);
-                App?.CommandBars.ExecuteMso("IntersectCommand");
+                Application?.CommandBars.ExecuteMso("ShapesIntersect");
             }
         }
     }
