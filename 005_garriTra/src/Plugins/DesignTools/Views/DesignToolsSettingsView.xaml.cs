@@ -15,6 +15,6 @@ namespace garriTra.Plugins.DesignTools.Views
         /// Overrides the default presentation so this settings view opens as a document window.
         /// </summary>
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request) => 
-            new MetroMvxWindowPresentationAttribute(MetroMvxWindowDomain.DocumentWindow);
+            new MetroMvxWindowPresentationAttribute { Domain = MetroMvxWindowDomain.DocumentWindow };
     }
 }

@@ -12,16 +12,16 @@ namespace garriTra.Plugins.DesignTools.Views
         public DesignToolsView() => InitializeComponent();
 
         /// <summary>
-        /// Presents the view as a task pane; the name identifies the pane.
+        /// Presents the view as a task pane; its size is kept in the plug-in's settings.
         /// </summary>
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request) => new MetroMvxTaskPanePresentationAttribute
         {
-            MinWidth = 260,
-            Width = 180,
-            MinHeight = 130,
-            Height = 160,
-            Title = Properties.Resources.RibbonTaskPanelTitle,
-            Name = nameof(DesignToolsView)
+            MinimumWidth = 260,
+            DefaultWidth = 180,
+            MinimumHeight = 130,
+            DefaultHeight = 160,
+            SettingsBase = Properties.Settings.Default,
+            SettingKey = nameof(Properties.Settings.TaskPaneUiSettings2)
         };
     }
 }
