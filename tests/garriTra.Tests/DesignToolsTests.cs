@@ -1,0 +1,138 @@
+using System.Linq;
+using System.Threading.Tasks;
+using garriTra.Models.Plugin;
+using garriTra.Plugins.DesignTools;
+using garriTra.Plugins.DesignTools.Models.Dock;
+using garriTra.Plugins.DesignTools.Models.Position;
+using garriTra.Plugins.DesignTools.Models.Resize;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using Moq;
+using Xunit;
+
+namespace garriTra.Tests
+{
+    /// <summary>
+    /// The design tools as the web bridge calls them, on the in-memory PowerPoint. The task pane
+    /// runs the same models through WPF view models, which do not load here.
+    /// </summary>
+    public class DesignToolsTests
+    {
+        private readonly ApplicationClass _powerPoint = new ApplicationClass();
+        private readonly Slide _slide;
+        private readonly IAddin _addin;
+
+        public DesignToolsTests()
+        {
+            var presentation = _powerPoint.Presentations.Add();
+            _slide = presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var addin = new Mock<IAddin>();
+            addin.Setup(a => a.Application).Returns(_powerPoint);
+            addin.Setup(a => a.PowerpointApp).Returns(_powerPoint);
+            _addin = addin.Object;
+        }
+
+        private Shape AddSelected(float left, float top, float width, float height, bool replace = false)
+        {
+            var shape = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, left, top, width, height);
+            shape.Select(replace ? MsoTriState.msoTrue : MsoTriState.msoFalse);
+            return shape;
+        }
+
+        [Fact]
+        public async Task Dock_left_chains_the_selected_shapes_edge_to_edge()
+        {
+            var first = AddSelected(10, 10, 100, 50, replace: true);
+            var second = AddSelected(300, 200, 40, 40);
+            var third = AddSelected(500, 20, 60, 30);
+
+            await new NativeDock(_addin).DockShapeAsync(new NativeDock.DockShapeConfig(DockShapeOrientation.Left));
+
+            Assert.Equal(10, first.Left);
+            Assert.Equal(110, second.Left);
+            Assert.Equal(200, second.Top);
+            Assert.Equal(150, third.Left);
+        }
+
+        [Fact]
+        public async Task Dock_works_on_the_rotated_bounding_boxes()
+        {
+            AddSelected(0, 0, 100, 40, replace: true);
+            var turned = AddSelected(300, 0, 100, 40);
+            turned.Rotation = 90;
+
+            await new NativeDock(_addin).DockShapeAsync(new NativeDock.DockShapeConfig(DockShapeOrientation.Left));
+
+            // Turned a quarter, the 100x40 box covers 40x100; its covered left edge (Left + 30)
+            // meets the first shape's right edge at 100.
+            Assert.Equal(70, turned.Left, 3);
+        }
+
+        [Fact]
+        public async Task Dock_top_stacks_each_shape_under_the_previous_one()
+        {
+            AddSelected(10, 10, 100, 50, replace: true);
+            var second = AddSelected(40, 300, 40, 40);
+
+            await new NativeDock(_addin).DockShapeAsync(new NativeDock.DockShapeConfig(DockShapeOrientation.Top));
+
+            Assert.Equal(60, second.Top);
+            Assert.Equal(40, second.Left);
+        }
+
+        [Fact]
+        public async Task Position_installs_the_fixed_guides_and_moves_the_selection_to_the_line_before_it()
+        {
+            var presentation = _powerPoint.ActivePresentation;
+            presentation.Guides.Add(PpGuideOrientation.ppHorizontalGuide, 270);
+            presentation.Guides.Add(PpGuideOrientation.ppVerticalGuide, 480);
+            var shape = AddSelected(100, 100, 50, 50, replace: true);
+
+            await new NativePosition(_addin).PositionAsync(new NativePosition.PositionConfig(PositionMode.Left));
+
+            Assert.Equal(12, presentation.Guides.Count);
+            Assert.Equal(52.8f, shape.Left, 3);
+            Assert.Equal(100, shape.Top);
+        }
+
+        [Fact]
+        public async Task Position_leaves_guides_the_user_arranged()
+        {
+            var presentation = _powerPoint.ActivePresentation;
+            presentation.Guides.Add(PpGuideOrientation.ppVerticalGuide, 200);
+            var shape = AddSelected(300, 100, 50, 50, replace: true);
+
+            await new NativePosition(_addin).PositionAsync(new NativePosition.PositionConfig(PositionMode.Left));
+
+            Assert.Equal(1, presentation.Guides.Count);
+            Assert.Equal(200, shape.Left);
+        }
+
+        [Fact]
+        public async Task Resize_gives_every_shape_the_width_of_the_last_selected()
+        {
+            var first = AddSelected(0, 0, 100, 50, replace: true);
+            var last = AddSelected(200, 0, 30, 60);
+
+            await new NativeResize(_addin).ResizeAsync(new NativeResize.ResizeConfig(ResizeShapeMode.Width));
+
+            Assert.Equal(30, first.Width);
+            Assert.Equal(50, first.Height);
+            Assert.Equal(30, last.Width);
+        }
+
+        [Fact]
+        public async Task Resize_left_stretches_every_shape_to_the_selection_left_edge()
+        {
+            var first = AddSelected(20, 0, 100, 50, replace: true);
+            var second = AddSelected(200, 0, 30, 60);
+
+            await new NativeResize(_addin).ResizeAsync(new NativeResize.ResizeConfig(ResizeShapeMode.Left));
+
+            Assert.Equal(20, second.Left);
+            Assert.Equal(210, second.Width);
+            Assert.Equal(20, first.Left);
+            Assert.Equal(100, first.Width);
+        }
+    }
+}
