@@ -29,6 +29,8 @@ namespace garriTra.Tests
             var addin = new Mock<IAddin>();
             addin.Setup(a => a.Application).Returns(_powerPoint);
             addin.Setup(a => a.PowerpointApp).Returns(_powerPoint);
+            addin.Setup(a => a.PpApp).Returns(_powerPoint);
+            addin.Setup(a => a.Context).Returns(_powerPoint);
             _addin = addin.Object;
         }
 
@@ -133,6 +135,86 @@ namespace garriTra.Tests
             Assert.Equal(210, second.Width);
             Assert.Equal(20, first.Left);
             Assert.Equal(100, first.Width);
+        }
+
+        [Fact]
+        public async Task Align_lefts_lines_the_selection_up_on_its_leftmost_edge()
+        {
+            var first = AddSelected(40, 0, 100, 50, replace: true);
+            var second = AddSelected(200, 100, 30, 60);
+
+            await new NativeAlignment(_addin).AlignAsync(new NativeAlignment.AlignmentConfig(MsoAlignCmd.msoAlignLefts, false));
+
+            Assert.Equal(40, first.Left);
+            Assert.Equal(40, second.Left);
+            Assert.Equal(100, second.Top);
+        }
+
+        [Fact]
+        public async Task Rotate_adds_the_angle_to_each_selected_shape()
+        {
+            var first = AddSelected(0, 0, 100, 50, replace: true);
+            first.Rotation = 10;
+            var second = AddSelected(200, 0, 30, 60);
+
+            await new NativeRotation(_addin).RotateAsync(new NativeRotation.RotateConfig(30));
+
+            Assert.Equal(40, first.Rotation);
+            Assert.Equal(30, second.Rotation);
+        }
+
+        [Fact]
+        public async Task Group_joins_the_selected_shapes_into_one()
+        {
+            AddSelected(0, 0, 100, 50, replace: true);
+            AddSelected(200, 0, 30, 60);
+
+            await new NativeSelection(_addin).GroupAsync();
+
+            Assert.Equal(1, _slide.Shapes.Count);
+            Assert.Equal(MsoShapeType.msoGroup, _slide.Shapes[1].Type);
+        }
+
+        [Fact]
+        public async Task Margins_are_written_to_every_selected_text_shape()
+        {
+            var first = AddSelected(0, 0, 100, 50, replace: true);
+            var second = AddSelected(200, 0, 30, 60);
+
+            await new NativeMargin(_addin).SetMarginsAsync(new NativeMargin.ShapeMarginsConfig(1, 2, 3, 4));
+
+            foreach (var shape in new[] { first, second })
+            {
+                Assert.Equal(1, shape.TextFrame2.MarginLeft);
+                Assert.Equal(2, shape.TextFrame2.MarginTop);
+                Assert.Equal(3, shape.TextFrame2.MarginRight);
+                Assert.Equal(4, shape.TextFrame2.MarginBottom);
+            }
+        }
+
+        [Fact]
+        public async Task Clear_text_keeps_the_shapes_and_empties_them()
+        {
+            var shape = AddSelected(0, 0, 100, 50, replace: true);
+            shape.TextFrame.TextRange.Text = "Hello";
+
+            await new NativeShapeFormat(_addin).ClearTextAsync();
+
+            Assert.Equal(1, _slide.Shapes.Count);
+            Assert.Equal("", shape.TextFrame.TextRange.Text);
+        }
+
+        [Fact]
+        public async Task Split_by_paragraph_gives_one_box_per_paragraph_in_place_of_the_source()
+        {
+            var shape = AddSelected(10, 20, 200, 80, replace: true);
+            shape.TextFrame.TextRange.Text = "One\rTwo\rThree";
+
+            await new NativeSplit(_addin).SplitShapesAsync(new NativeSplit.SplitShapesConfig(garriTra.Plugins.DesignTools.Models.Split.SplitKind.Paragraph));
+
+            var texts = _slide.Shapes.OfType<Shape>().Select(s => s.TextFrame.TextRange.Text.TrimEnd('\r')).ToList();
+            Assert.Equal(new[] { "One", "Two", "Three" }, texts);
+            Assert.Equal(10, _slide.Shapes[1].Left);
         }
     }
 }
