@@ -216,5 +216,26 @@ namespace garriTra.Tests
             Assert.Equal(new[] { "One", "Two", "Three" }, texts);
             Assert.Equal(10, _slide.Shapes[1].Left);
         }
+
+        [Fact]
+        public async Task Clip_to_slide_pairs_each_selected_shape_with_a_slide_sized_rectangle()
+        {
+            AddSelected(900, 10, 100, 50, replace: true);
+            AddSelected(-20, 100, 60, 60);
+            var size = _powerPoint.ActivePresentation.PageSetup;
+
+            await new NativeVector(_addin).IntersectShapesToSlideAsync();
+
+            // PowerPoint's intersect command then cuts each pair; the stand-in runs no built-in
+            // commands, so the pairs stay.
+            var added = _slide.Shapes.OfType<Shape>().Skip(2).ToList();
+            Assert.Equal(2, added.Count);
+            Assert.All(added, rectangle =>
+            {
+                Assert.Equal(0, rectangle.Left);
+                Assert.Equal(size.SlideWidth, rectangle.Width);
+                Assert.Equal(size.SlideHeight, rectangle.Height);
+            });
+        }
     }
 }
