@@ -257,7 +257,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels
             foreach (var viewModel in Children)
             {
                 // Children are initialized one at a time, in collection order.
-                await viewModel.Initialize();
+                await viewModel.InitializeViewModel();
             }
 
             // The stored settings are applied first; later changes come from the settings dialog
