@@ -50,6 +50,18 @@ namespace garriTra.Plugins.DesignTools
             // Pressed shows the pane, unpressed hides it.
             ribbonButtonStateDesignTools.Sync(pressed);
         }
+        public System.Drawing.Bitmap RibbonButtonDesignTools_GetImage(IRibbonControl control) =>
+            Properties.ResourcesEx.RibbonButtonDesignTools_Image;
+
+        public string RibbonButtonDesignTools_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonDesignTools_Label;
+
+        public System.Drawing.Bitmap RibbonButtonDesignToolsSettings_GetImage(IRibbonControl control) =>
+            Properties.ResourcesEx.RibbonButtonDesignToolsSettings_Image;
+
+        public string RibbonButtonDesignToolsSettings_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonDesignToolsSettings_Label;
+
         public void RibbonButtonDesignToolsSettings_OnAction(IRibbonControl control)
         {
             // The navigation result is not awaited.
