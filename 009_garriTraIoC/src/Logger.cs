@@ -20,6 +20,11 @@ namespace garriTra.IoC
 
         private static IErrorDisplay errorDisplay;
 
+        /// <summary>
+        /// A configuration of its own, so that the add-in's other NLog set-ups keep theirs.
+        /// </summary>
+        private static readonly LogFactory logFactory = new LogFactory();
+
         static Logger()
         {
             var config = new LoggingConfiguration();
@@ -52,7 +57,7 @@ namespace garriTra.IoC
             config.AddTarget(fileTarget);
             // Trace sits below Debug, so Trace calls write nothing under this rule.
             config.AddRule(LogLevel.Debug, LogLevel.Error, fileTarget);
-            LogManager.Configuration = config;
+            logFactory.Configuration = config;
         }
 
         /// <summary>
@@ -69,7 +74,7 @@ namespace garriTra.IoC
             Logger.errorDisplay = errorDisplay;
             try
             {
-                NLogger = LogManager.GetCurrentClassLogger();
+                NLogger = logFactory.GetCurrentClassLogger();
             }
             catch (Exception ex)
             {

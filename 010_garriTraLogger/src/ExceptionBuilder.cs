@@ -20,5 +20,10 @@ namespace garriTra.Logger
 
             return string.Format("{0}" + Environment.NewLine + "{1}", message, inner);
         }
+
+        /// <summary>
+        /// Logs e with the message through Log.Error.
+        /// </summary>
+        public static void Error(this Exception e, string message, bool show = false) => Log.Error(e, message, show);
     }
 }

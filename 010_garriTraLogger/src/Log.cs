@@ -19,6 +19,11 @@ namespace garriTra.Logger
 
         private static IErrorDisplay display;
 
+        /// <summary>
+        /// A configuration of its own, so that the add-in's other NLog set-ups keep theirs.
+        /// </summary>
+        private static readonly LogFactory logFactory = new LogFactory();
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Initialize(IErrorDisplay display)
         {
@@ -61,9 +66,9 @@ namespace garriTra.Logger
 
                 configuration.Variables["logArchiveFolder"] = ProductPaths.LogArchivesFolder;
 
-                LogManager.Configuration = configuration;
+                logFactory.Configuration = configuration;
 
-                logger = LogManager.GetCurrentClassLogger();
+                logger = logFactory.GetCurrentClassLogger();
             }
             catch (Exception e)
             {
@@ -78,11 +83,16 @@ namespace garriTra.Logger
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void Error(Exception e, string message)
+        public static void Error(Exception e, string message, bool show = false)
         {
             // The exception is folded into the message text, so the layout's ${exception} part
             // stays empty for these entries.
             Invoke(() => Log.logger.Error(e.BuildExceptionInfo(message)));
+            // As with garriTra.IoC.Logger, a shown error opens the error window; cancellations are not shown.
+            if (show && !(e is OperationCanceledException))
+            {
+                Invoke(() => display.ShowErrorWindow(e));
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
