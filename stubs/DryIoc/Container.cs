@@ -9,15 +9,13 @@ using System.Reflection;
 
 namespace DryIoc
 {
-    public interface IContainer : IDisposable
+    public interface IContainer
     {
         Rules Rules { get; }
 
         void Register(Type serviceType, Type implementationType, IfAlreadyRegistered? ifAlreadyRegistered = null);
 
         void RegisterInstance(Type serviceType, object instance, IfAlreadyRegistered? ifAlreadyRegistered = null);
-
-        bool IsRegistered(Type serviceType);
 
         object Resolve(Type serviceType);
 
@@ -66,8 +64,6 @@ namespace DryIoc
             Add(serviceType, container => instance, ifAlreadyRegistered);
         }
 
-        public bool IsRegistered(Type serviceType) => registrations.ContainsKey(serviceType);
-
         public object Resolve(Type serviceType)
         {
             if (registrations.TryGetValue(serviceType, out var factories))
@@ -86,11 +82,6 @@ namespace DryIoc
         }
 
         public object New(Type implementationType, Made made) => Construct(implementationType, made?.Parameters);
-
-        public void Dispose()
-        {
-            registrations.Clear();
-        }
 
         private void Add(Type serviceType, Func<Container, object> factory, IfAlreadyRegistered? ifAlreadyRegistered)
         {
@@ -161,7 +152,7 @@ namespace DryIoc
             resolving.Add(type);
             try
             {
-                var request = new Request(this, type, type);
+                var request = new Request(this, type);
                 var arguments = constructor.GetParameters()
                     .Select(p => selector?.Invoke(p) is Func<Request, object> value ? value(request)
                         : !CanResolve(p.ParameterType) && p.HasDefaultValue ? p.DefaultValue
@@ -192,9 +183,6 @@ namespace DryIoc
         public static void Register<TService, TImplementation>(this IContainer container, IfAlreadyRegistered? ifAlreadyRegistered = null)
             where TImplementation : TService =>
             container.Register(typeof(TService), typeof(TImplementation), ifAlreadyRegistered);
-
-        public static void Register<TService>(this IContainer container, IfAlreadyRegistered? ifAlreadyRegistered = null) =>
-            container.Register(typeof(TService), typeof(TService), ifAlreadyRegistered);
 
         public static void RegisterInstance<TService>(this IContainer container, TService instance, IfAlreadyRegistered? ifAlreadyRegistered = null) =>
             container.RegisterInstance(typeof(TService), instance, ifAlreadyRegistered);

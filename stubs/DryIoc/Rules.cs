@@ -1,7 +1,6 @@
 // Stand-in for DryIoc: the container rules, the constructor choice (Made, FactoryMethod) and the
 // parameter selection (Parameters, Request) that garriTra.IoC sets.
 using System;
-using System.Collections.Generic;
 
 namespace DryIoc
 {
@@ -86,18 +85,15 @@ namespace DryIoc
     /// </summary>
     public sealed class Request
     {
-        internal Request(IContainer container, Type serviceType, Type implementationType)
+        internal Request(IContainer container, Type serviceType)
         {
             Container = container;
             ServiceType = serviceType;
-            ImplementationType = implementationType;
         }
 
         public IContainer Container { get; }
 
         public Type ServiceType { get; }
-
-        public Type ImplementationType { get; }
     }
 
     /// <summary>
