@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace DryIoc
 {
@@ -37,7 +38,10 @@ namespace DryIoc
     {
         private readonly Dictionary<Type, List<Func<Container, object>>> registrations = new Dictionary<Type, List<Func<Container, object>>>();
 
-        private readonly HashSet<Type> resolving = new HashSet<Type>();
+        // The types being built on this thread, to stop a type that depends on itself.
+        private readonly ThreadLocal<HashSet<Type>> resolvingOnThread = new ThreadLocal<HashSet<Type>>(() => new HashSet<Type>());
+
+        private HashSet<Type> resolving => resolvingOnThread.Value;
 
         public Container() : this(Rules.Default)
         {
@@ -66,13 +70,21 @@ namespace DryIoc
 
         public object Resolve(Type serviceType)
         {
-            if (registrations.TryGetValue(serviceType, out var factories))
+            Func<Container, object> factory = null;
+            lock (registrations)
             {
-                if (factories.Count > 1)
+                if (registrations.TryGetValue(serviceType, out var factories))
                 {
-                    throw new ContainerException($"{serviceType} has {factories.Count} registrations.");
+                    if (factories.Count > 1)
+                    {
+                        throw new ContainerException($"{serviceType} has {factories.Count} registrations.");
+                    }
+                    factory = factories[0];
                 }
-                return factories[0](this);
+            }
+            if (factory != null)
+            {
+                return factory(this);
             }
             if (Rules.AutoConcreteTypeResolution && IsConcrete(serviceType))
             {
@@ -84,6 +96,14 @@ namespace DryIoc
         public object New(Type implementationType, Made made) => Construct(implementationType, made?.Parameters);
 
         private void Add(Type serviceType, Func<Container, object> factory, IfAlreadyRegistered? ifAlreadyRegistered)
+        {
+            lock (registrations)
+            {
+                AddLocked(serviceType, factory, ifAlreadyRegistered);
+            }
+        }
+
+        private void AddLocked(Type serviceType, Func<Container, object> factory, IfAlreadyRegistered? ifAlreadyRegistered)
         {
             if (!registrations.TryGetValue(serviceType, out var factories))
             {
@@ -106,11 +126,19 @@ namespace DryIoc
             }
         }
 
+        private bool IsRegistered(Type type)
+        {
+            lock (registrations)
+            {
+                return registrations.ContainsKey(type);
+            }
+        }
+
         private static bool IsConcrete(Type type) =>
             type.IsClass && !type.IsAbstract && !type.ContainsGenericParameters && type != typeof(string);
 
         private bool CanResolve(Type type) =>
-            registrations.ContainsKey(type)
+            IsRegistered(type)
             || (Rules.AutoConcreteTypeResolution && IsConcrete(type) && !resolving.Contains(type) && SelectConstructor(type, null) != null);
 
         private ConstructorInfo SelectConstructor(Type type, ParameterSelector selector)
