@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using garriTra.Models.Client;
@@ -23,7 +24,7 @@ public class Native : INative {
     /// </summary>
     public object RefreshRibbonControls(INative.Message config) {
         return Task.Run(async () => {
-            await AddinContext.ServiceProvider.Resolve<Plugin>().RefreshRibbonRelyOnDownloadUrl();
+            await MvvmCross.Mvx.IoCProvider.Resolve<IAddin>().Plugins.OfType<Plugin>().Single().RefreshRibbonControls();
         });
     }
 }

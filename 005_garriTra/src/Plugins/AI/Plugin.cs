@@ -1,6 +1,5 @@
 using AddinExpress.MSO;
 using garriTra.Models.Client.Session;
-using garriTra.Models.Graphics.Grid;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Extensions.Models.Ribbon;
 using MvvmCross;
@@ -24,13 +23,14 @@ namespace garriTra.Plugins.AI {
 
             // The 4 is the number of ribbon buttons this manager handles, matching the Alt+1 to
             // Alt+4 shortcuts below.
-            ribbonButtonsOnlineManager = new RibbonButtonsOnlineManager("Ribbon.Plugins.AI.tab", "Ribbon.Plugins.AI.Group",
+            ribbonButtonsOnlineManager = new RibbonButtonsOnlineManager("Ribbon.Plugins.AI.tab", "RibbonButtonAI",
                 4,
                 null,
                 null);
         }
 
         public async Task Initialize() {
+            _ = RefreshRibbonControls();
             if (addin != null) {
                 // Subscribing here rather than in the constructor ties the key hook to the
                 // plugin's Initialize/Terminate lifetime.
@@ -52,7 +52,7 @@ namespace garriTra.Plugins.AI {
                         e.Handled = true;
                         // The returned task is discarded so the key handler does not wait for the
                         // online action to finish.
-                        _ = ribbonButtonsOnlineManager.OnAction(string.Format("RibbonButtonAI", "", e.KeyCode - 48));
+                        _ = ribbonButtonsOnlineManager.OnAction(string.Format("RibbonButtonAI{0}{1}", "", e.KeyCode - 48));
                         break;
                 }
             }

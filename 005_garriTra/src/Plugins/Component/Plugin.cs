@@ -27,15 +27,16 @@ namespace garriTra.Plugins.Component
         /// </summary>
         public Plugin()
         {
-            this.ribbonButtonsManager = new RibbonButtonsOnlineManager("garriTra.Plugins.Component.RibbonButton", "RibbonButtonComponentLibrary", GroupId: 1);
+            this.ribbonButtonsManager = new RibbonButtonsOnlineManager("garriTra.Plugins.Component.RibbonButton", "RibbonButtonComponentLibrary", 1);
             this.contextMenusManager = new ContextMenusOnlineManager("garriTra.Plugins.Component.ContextMenu", "ContextMenuComponentLibrary", Type: Microsoft.Office.Core.MsoControlType.msoControlButton, Zindex: 8);
         }
 
         /// <summary>
-        /// Nothing to set up or release; both managers are created in the constructor.
+        /// Loads the buttons and menu entries; both managers are created in the constructor.
         /// </summary>
         public async Task Initialize()
         {
+            _ = RefreshRibbonControls();
             await Task.CompletedTask;
         }
 

@@ -21,7 +21,7 @@ public class Native : INative
 
   private async Task<object> AsyncGetSlides()
   {            
-    Microsoft.Office.Interop.PowerPoint.Presentation presentation = m_Addin.Instance.ActivePresentation;
+    Microsoft.Office.Interop.PowerPoint.Presentation presentation = m_Addin.Application.ActivePresentation;
 
     OutlineConfig config = new(Slides: new());
     int index = 0;
@@ -50,7 +50,7 @@ public class Native : INative
   {
     List<int?> SlideIdsToKeep = config.Slides?.Where(slide => slide.Id + 1 is object).Select(slide => slide.Id).ToList() ?? [];
 
-    Microsoft.Office.Interop.PowerPoint.Application application = m_Addin.Instance;
+    Microsoft.Office.Interop.PowerPoint.Application application = m_Addin.Application;
     Microsoft.Office.Interop.PowerPoint.Presentation presentation = application.ActivePresentation;
     
     // Slides whose SlideID is not among the kept ids are collected before deleting, so the

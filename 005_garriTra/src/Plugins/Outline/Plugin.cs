@@ -17,24 +17,27 @@ namespace garriTra.Plugins.Outline
 
         public Plugin()
         {
-            // The bundled label and image resources are handed to the online manager here; the
-            // meaning of the trailing 1 is set by RibbonButtonsOnlineManager.
+            // Label and image of the one button come from the web service.
             _ribbonButtonsOnlineManager = new
-                RibbonButtonsOnlineManager(Properties.Resources.Ribbon_Button_Outline_Label,
-                    Properties.Resources.Ribbon_Button_Outline_Image, 1);
+                RibbonButtonsOnlineManager("Ribbon.Plugins.Outline",
+                    "RibbonButtonOutline", 1);
         }
 
         /// <summary>
-        /// Nothing to set up or tear down; both methods exist only to satisfy IPlugin.
+        /// Initialize loads the button from the web service; nothing to tear down.
         /// </summary>
         public async Task Initialize()
         {
+            _ = RefreshRibbonControls();
             await Task.CompletedTask;
         }
         public async Task Terminate()
         {
             await Task.CompletedTask;
         }
+
+        public async Task RefreshRibbonControls() =>
+            await _ribbonButtonsOnlineManager.Refresh();
 
         public Bitmap RibbonButtonOutline_GetImage(IRibbonControl control) =>
             _ribbonButtonsOnlineManager.GetImage(control);
