@@ -31,7 +31,7 @@ namespace garriTra.Plugins.UniformColor
 
         public async Task Initialize()
         {
-            _application = App.Current.Resolve<IApplication>().Application as Application;
+            _application = Mvx.IoCProvider.Resolve<IApplication>().Application;
             await Task.CompletedTask;
         }
 
@@ -39,7 +39,7 @@ namespace garriTra.Plugins.UniformColor
         {
             // Closes every open UniformColorViewModel window, so no tool window outlives the
             // add-in.
-            await garriTra.Themes.Extensions.Mvx.Navigation.MetroMvxNavigationExtensions.CloseAll<UniformColorViewModel>(App.Current.Resolve<IMvxNavigationService>());
+            await garriTra.Themes.Extensions.Mvx.Navigation.MetroMvxNavigationExtensions.CloseAll<UniformColorViewModel>(Mvx.IoCProvider.Resolve<IMvxNavigationService>());
         }
 
         public async void RibbonButtonUniformColor_OnAction(IRibbonControl control)
@@ -54,12 +54,12 @@ namespace garriTra.Plugins.UniformColor
                 // presses navigate to the same instance.
                 if (!exists)
                 {
-                    _viewModels[id] = App.Current.IoCConstruct<UniformColorViewModel>();
+                    _viewModels[id] = Mvx.IoCProvider.IoCConstruct<UniformColorViewModel>();
                     var viewModel = _viewModels[id];
-                    viewModel.SetWindow(active);
+                    viewModel.CurrentWindow = active;
                 }
 
-                await App.Current.Resolve<IMvxNavigationService>().Navigate(_viewModels[id]);
+                await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate(_viewModels[id]);
             }
         }
     }

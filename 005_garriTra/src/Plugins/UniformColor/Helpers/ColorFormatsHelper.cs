@@ -14,7 +14,7 @@ namespace garriTra.Plugins.UniformColor.Helpers
 	public class ColorFormatsHelper
 	{
 
-		internal static IEnumerable<ColorFormatModel> GetColorFormatsFromFillFormat(FillFormat fillFormat, ShapeModel shape)
+		internal static IEnumerable<ColorFormatModel> GetColorFormatsFromFillFormat(Microsoft.Office.Interop.PowerPoint.FillFormat fillFormat, ShapeModel shape)
 		{
 			// Hidden or mixed-visibility fills yield nothing; only msoTrue counts as visible.
 			if (fillFormat.Visible != Microsoft.Office.Core.MsoTriState.msoTrue)
@@ -69,7 +69,7 @@ namespace garriTra.Plugins.UniformColor.Helpers
 			}
 		}
 
-		internal static IEnumerable<ColorFormatModel> GetColorFormatsFromLineFormat(LineFormat line, ShapeModel shape)
+		internal static IEnumerable<ColorFormatModel> GetColorFormatsFromLineFormat(Microsoft.Office.Interop.PowerPoint.LineFormat line, ShapeModel shape)
 		{
 			if (line.Visible != Microsoft.Office.Core.MsoTriState.msoTrue)
 			{
@@ -119,32 +119,6 @@ namespace garriTra.Plugins.UniformColor.Helpers
 			yield return new ColorFormatModel(textRange.Font.Color, ColorKind.Text, shape);
 		}
 
-		public static IEnumerable<ColorFormatModel> GetColorFormatsFromTextFrame(TextFrame2 textFrame, ShapeModel shape)
-		{
-			if (textFrame.HasText != Microsoft.Office.Core.MsoTriState.msoTrue)
-			{
-				yield break;
-			}
-			Microsoft.Office.Core.TextRange2 textRange = textFrame.TextRange;
-			Microsoft.Office.Core.FillFormat fill = textRange.Font.Fill;
-			// Same rule as the TextRange overload, but text colour comes from the font's fill, so
-			// each character reports both fore and back colour.
-			if (fill.Type == Microsoft.Office.Core.MsoFillType.msoFillMixed)
-			{
-				foreach (Microsoft.Office.Core.TextRange2 character in ((System.Collections.IEnumerable)textRange.get_Characters(-1, -1)).OfType<Microsoft.Office.Core.TextRange2>())
-				{
-					Microsoft.Office.Core.FillFormat characterFill = character.Font.Fill;
-					yield return new ColorFormatModel(characterFill.ForeColor, ColorKind.Text, shape);
-					// BackColor is reported even for solid text fills, so every character
-					// contributes two entries.
-					yield return new ColorFormatModel(characterFill.BackColor, ColorKind.Text, shape);
-				}
-				yield break;
-			}
-			yield return new ColorFormatModel(fill.ForeColor, ColorKind.Text, shape);
-			yield return new ColorFormatModel(fill.BackColor, ColorKind.Text, shape);
-		}
-
 		public static IEnumerable<ColorFormatModel> GetColorFormatsFromTextFrame(Microsoft.Office.Core.TextFrame2 textFrame, ShapeModel shape)
 		{
 			if (textFrame.HasText != Microsoft.Office.Core.MsoTriState.msoTrue)
@@ -174,22 +148,6 @@ namespace garriTra.Plugins.UniformColor.Helpers
 			{
 				// AddRange enumerates the lazy iterator here, so any interop exception surfaces
 				// inside this try rather than later in the caller.
-				colorFormats.AddRange(GetColorFormatsFromFillFormat(instance.Fill, shape));
-			}
-			catch (System.Exception) { }
-			try
-			{
-				colorFormats.AddRange(GetColorFormatsFromLineFormat(instance.Line, shape));
-			}
-			catch (System.Exception) { }
-			return colorFormats;
-		}
-
-		public static IEnumerable<ColorFormatModel> GetColorFormatsFromShape(Microsoft.Office.Core.Shape instance, ShapeModel shape)
-		{
-			List<ColorFormatModel> colorFormats = new List<ColorFormatModel>();
-			try
-			{
 				colorFormats.AddRange(GetColorFormatsFromFillFormat(instance.Fill, shape));
 			}
 			catch (System.Exception) { }

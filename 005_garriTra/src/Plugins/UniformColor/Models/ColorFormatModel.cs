@@ -21,6 +21,10 @@ namespace garriTra.Plugins.UniformColor.Models
             _shape = shape;
         }
 
+        public ColorFormatModel(Microsoft.Office.Interop.PowerPoint.ColorFormat value, ColorKind kind, ShapeModel shape) : this(new ColorFormat(value), kind, shape) { }
+
+        public ColorFormatModel(Microsoft.Office.Core.ColorFormat value, ColorKind kind, ShapeModel shape) : this(new ColorFormat(value), kind, shape) { }
+
         public ColorFormat Value => _value;
         public ColorKind Kind => _kind;
         public ShapeModel Shape => _shape;

@@ -32,7 +32,7 @@ namespace garriTra.Plugins.UniformColor.Models
                     model.Kind,
                     Color = model.Value.Type == MsoColorType.msoColorTypeScheme
                         ? $"{MsoColorType.msoColorTypeScheme}:{model.Value.ObjectThemeColor}"
-                        : $"{MsoColorType.msoColorTypeRGB}:{model.Value.RGB}"
+                        : $"{MsoColorType.msoColorTypeRGB}:{model.Value.Rgb}"
                 }));
             // An empty input gives a null CurrentColor and IsThemeColor false.
             _currentColor = DisplayColorFormats.FirstOrDefault();

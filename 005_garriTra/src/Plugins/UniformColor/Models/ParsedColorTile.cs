@@ -37,7 +37,7 @@ namespace garriTra.Plugins.UniformColor.Models
             ColorFormat original = Value;
             instance.SetPropertyValue<MsoThemeColorSchemeIndex>(
                 nameof(Microsoft.Office.Core.ColorFormat.ObjectThemeColor),
-                targetColorTile.Value.ObjectThemeColor);
+                targetColorTile.OfficeThemeColor.ObjectThemeColor);
 
             // 主题色需保留原有的亮度和色调
             if (original.Type == MsoColorType.msoColorTypeScheme)
@@ -55,7 +55,7 @@ namespace garriTra.Plugins.UniformColor.Models
             // an RGB color.
             if (Value.Type == MsoColorType.msoColorTypeRGB)
             {
-                instance.SetPropertyValue<int>(nameof(Microsoft.Office.Core.ColorFormat.RGB), Value.RGB);
+                instance.SetPropertyValue<int>(nameof(Microsoft.Office.Core.ColorFormat.RGB), Value.Rgb);
                 return;
             }
 

@@ -19,8 +19,8 @@ namespace garriTra.Plugins.UniformColor.Models
             _officeThemeColor = officeThemeColor;
             // Slots are grouped by their numeric enum value: below 5 is Base, 5 to 10 is Accent,
             // and 11 or above is Hyperlink.
-            if ((int)officeThemeColor < 5) Kind = OfficeThemeKind.Base;
-            else if ((int)officeThemeColor < 11) Kind = OfficeThemeKind.Accent;
+            if ((int)officeThemeColor.ObjectThemeColor < 5) Kind = OfficeThemeKind.Base;
+            else if ((int)officeThemeColor.ObjectThemeColor < 11) Kind = OfficeThemeKind.Accent;
             else Kind = OfficeThemeKind.Hyperlink;
             _existColorTiles = new List<ExistColorTile>();
         }

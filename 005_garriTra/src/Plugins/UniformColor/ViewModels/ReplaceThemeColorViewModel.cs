@@ -1,15 +1,9 @@
-using garriTra.Attributes;
-using garriTra.Commands;
-using garriTra.Messages;
 using garriTra.Models;
 using garriTra.Plugins.UniformColor.Models;
 using garriTra.Plugins.UniformColor.Views;
-using garriTra.Services;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Utilities;
-using garriTra.Utilities.Yuque;
-using garriTra.Windows;
+using garriTra.Themes.Extensions.Helpers;
 using MahApps.Metro.Controls.Dialogs;
 using MvvmCross;
 using MvvmCross.Commands;
@@ -76,8 +70,8 @@ namespace garriTra.Plugins.UniformColor.ViewModels
         public IMvxCommand<MouseButtonEventArgs> SelectShapeCommand => selectShapeCommand ?? (selectShapeCommand = new MvxCommand<MouseButtonEventArgs>(SelectShapeMethod));
         public override void Prepare(UniformColorParameter parameter)
         {
-            mvxMsgToken = parameter.MvxMsgToken;
-            Title = parameter.Title;
+            mvxMsgToken = parameter.MessageTag;
+            ThemeColorTiles = parameter.ThemeColorTiles;
         }
         public override async Task InitializeViewModel()
         {
@@ -96,18 +90,18 @@ namespace garriTra.Plugins.UniformColor.ViewModels
         }
         private async Task ConfirmApplyCommand()
         {
-            await this.ShowBusyIndicatorAsync(ApplyAsync, "");
+            await this.Try(ApplyAsync, "");
         }
         private async Task ApplyAsync(BusyIndicatorDialogController controller)
         {
             controller.SetMessage("");
             // The exist tiles are populated before the parsed tiles are refreshed from the same
             // selected theme color.
-            _existColorTiles.ForEach(t => t.Populate(_selectThemeColorTile));
+            _existColorTiles.ForEach(t => t.TargetColor = _selectThemeColorTile);
             //刷新
             foreach (var colorFormat in ParsedColorTiles)
             {
-                colorFormat.Populate(_selectThemeColorTile);
+                colorFormat.Apply(_selectThemeColorTile);
             }
             await this.ShowToastAsync("", 3000);
         }
@@ -125,7 +119,7 @@ namespace garriTra.Plugins.UniformColor.ViewModels
             // view built in the constructor stays bound.
             _existColorTiles = a.ExistColorTiles;
             //预处理重新计算的色板
-            var colorFormats = _existColorTiles.SelectMany(colorTile => colorTile.ColorFormats.Select(colorFormat => new ParsedColorTile(colorFormat, colorTile.Color)));
+            var colorFormats = _existColorTiles.SelectMany(colorTile => colorTile.ColorFormats.Select(colorFormat => new ParsedColorTile(colorFormat.Value, colorFormat.Kind, colorFormat.Shape)));
             _parsedColorTiles.Clear();
             foreach (var colorTile in colorFormats) _parsedColorTiles.Add(colorTile);
             // The new list can enable or disable Apply, which also needs a selected theme color.
@@ -133,17 +127,17 @@ namespace garriTra.Plugins.UniformColor.ViewModels
         }
         private async Task CancelUndoColorsCommand()
         {
-            await this.ShowBusyIndicatorAsync(ResetTilesAsync, "");
+            await this.Try(ResetTilesAsync, "");
         }
         private async Task ResetTilesAsync()
         {
             foreach (var colorFormat in ParsedColorTiles)
             {
-                colorFormat.UndoColor();
+                colorFormat.Undo();
             }
             // Populating with null clears the chosen theme color; the null check covers an undo
             // before any message has arrived.
-            _existColorTiles?.ForEach(t => t.Populate(null));
+            _existColorTiles?.ForEach(t => t.TargetColor = null);
             await this.ShowToastAsync("", 3000);
         }
         private void SelectShapeMethod(MouseButtonEventArgs a)
@@ -155,7 +149,7 @@ namespace garriTra.Plugins.UniformColor.ViewModels
 
             // Selecting the shape behind the clicked color with true replaces the current
             // selection.
-            colorFormat.Shape.Select(true);
+            colorFormat.Shape.Instance.Select(Microsoft.Office.Core.MsoTriState.msoTrue);
         }
     }
 }

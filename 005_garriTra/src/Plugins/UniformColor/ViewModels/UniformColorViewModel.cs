@@ -5,14 +5,16 @@ namespace garriTra.Plugins.UniformColor.ViewModels
     using MvvmCross.Commands;
     using MvvmCross.Navigation;
     using MvvmCross.Plugin.Messenger;
-    using garriTra.Plugins.UniformColor.Extensions;
+    using garriTra.Plugins.UniformColor.Helpers;
     using garriTra.Plugins.UniformColor.Models;
     using garriTra.Plugins.UniformColor.Views;
     using garriTra.Themes.Core.Controls.DialogWindows;
     using garriTra.Themes.Extensions.Controls;
     using garriTra.Themes.Extensions.Models;
+    using garriTra.Themes.Extensions.Helpers;
+    using garriTra.Helpers.ApplicationHelper;
     using garriTra.Models.OfficeColor;
-    using garriTra.Utility;
+    using garriTra.Models.Helpers;
     using MahApps.Metro.Controls.Dialogs;
     using Microsoft.Office.Core;
     using Microsoft.Office.Interop.PowerPoint;
@@ -157,14 +159,14 @@ namespace garriTra.Plugins.UniformColor.ViewModels
 
         private async Task ShowLoadingColorsAsync()
         {
-            await this.ShowBusyIndicatorDialogAsync(InitializeModel, "Loading colors...");
+            await this.Try(InitializeModel, "Loading colors...");
         }
 
         private void OnColorKindPropertyChanged(object o, PropertyChangedEventArgs e)
         {
             // Only a change to IsChecked affects filtering; other property changes on a selector
             // are ignored.
-            if (e.PropertyName != nameof(ColorKindSelector.IsChecked)) return;
+            if (e.PropertyName != nameof(ColorKindSelector.IsSelected)) return;
             RefreshExistColorTiles();
         }
 
@@ -183,17 +185,17 @@ namespace garriTra.Plugins.UniformColor.ViewModels
                 select new ExistColorTile(grouping.ToList());
 
             // Tiles are swapped on the UI thread because the collection is bound to the view.
-            InvokeOnMainThread(() => ReplaceExistColorTiles(existColorTiles), true);
+            AsyncDispatcher.ExecuteOnMainThreadAsync(() => ReplaceExistColorTiles(existColorTiles), true);
         }
 
         private bool IsMatchingColorFormat(ColorFormatModel model, List<ColorKind> colorKinds)
         {
             if (!colorKinds.Contains(model.Kind)) return false;
 
-            var target = model.ShapeModel.LocationTarget;
+            var target = model.Shape.Parent;
             // Layout and master colours are included only in AllSlide mode; any other mode keeps
             // slide colours alone.
-            if ((target is CustomLayout || target is Master) && SlideRangeMode == SlideRangeMode.AllSlide) return true;
+            if ((target is CustomLayout || target is Master) && SlideRangeMode == SlideRangeMode.AllSlides) return true;
 
             if (target is Slide slide)
             {
@@ -216,7 +218,7 @@ namespace garriTra.Plugins.UniformColor.ViewModels
             {
                 // A new tile is selected again if its first colour has the same ColorFormat parent
                 // object as a previously selected tile.
-                tiles.Where(t => ReferenceEquals(t.CurrentColor.ColorFormat.Parent, selectedTile.CurrentColor.ColorFormat.Parent))
+                tiles.Where(t => ReferenceEquals(t.CurrentColor.Value.Instance, selectedTile.CurrentColor.Value.Instance))
                     .ToList()
                     .ForEach(t => t.IsSelected = true);
             }
@@ -228,17 +230,17 @@ namespace garriTra.Plugins.UniformColor.ViewModels
         {
             // Every non-scheme colour is keyed by its RGB value, so any two such colours with the
             // same RGB fall into one tile; scheme colours are keyed by their theme slot.
-            if (model.ColorFormat.Type != MsoColorType.msoColorTypeScheme)
+            if (model.Value.Type != MsoColorType.msoColorTypeScheme)
             {
-                return string.Format("{0}:{1}", MsoColorType.msoColorTypeRGB, model.ColorFormat.RGB);
+                return string.Format("{0}:{1}", MsoColorType.msoColorTypeRGB, model.Value.Rgb);
             }
 
-            return string.Format("{0}:{1}", MsoColorType.msoColorTypeScheme, model.ColorFormat.ObjectThemeColor);
+            return string.Format("{0}:{1}", MsoColorType.msoColorTypeScheme, model.Value.ObjectThemeColor);
         }
 
         private List<ColorKind> GetSelectedColorKinds()
         {
-            return ColorKinds.Where(selector => selector.IsChecked).Select(selector => selector.Kind).ToList();
+            return ColorKinds.Where(selector => selector.IsSelected).Select(selector => selector.Value).ToList();
         }
 
         private List<ColorFormatModel> GetAllShapeColorModels(ShapeModel model)
@@ -246,11 +248,11 @@ namespace garriTra.Plugins.UniformColor.ViewModels
             List<ColorFormatModel> allColorFormatModels = new List<ColorFormatModel>();
             // A group yields colours from its children, never from the group shape itself, and
             // each child keeps the group's location.
-            if (model.Shape.Type == MsoShapeType.msoGroup)
+            if (model.Instance.Type == MsoShapeType.msoGroup)
             {
-                foreach (var subShape in model.Shape.GroupItems.OfType<Shape>())
+                foreach (var subShape in model.Instance.GroupItems.OfType<Shape>())
                 {
-                    var currentModel = new ShapeModel(subShape, model.LocationTarget, model.LocationKind, model.LocationName);
+                    var currentModel = new ShapeModel(subShape, model.Parent, model.ParentKey, model.ParentName);
                     allColorFormatModels.AddRange(GetShapeColorModels(currentModel));
                 }
             }
@@ -265,7 +267,7 @@ namespace garriTra.Plugins.UniformColor.ViewModels
 
         private List<ColorFormatModel> GetShapeColorModels(ShapeModel model)
         {
-            var shape = model.Shape;
+            var shape = model.Instance;
             var shapeType = shape.Type;
             var uniformColorModels = new List<ColorFormatModel>();
 
@@ -282,30 +284,29 @@ namespace garriTra.Plugins.UniformColor.ViewModels
                 case MsoShapeType.msoLinkedPicture:
                 case MsoShapeType.msoPlaceholder:
                 case MsoShapeType.msoTextBox:
-                    uniformColorModels.AddRange(shape.GetColorTargets(model));
+                    uniformColorModels.AddRange(ColorFormatsHelper.GetColorFormatsFromShape(shape, model));
+                    if (shape.HasTextFrame == MsoTriState.msoTrue)
+                        uniformColorModels.AddRange(ColorFormatsHelper.GetColorFormatsFromTextFrame(shape.TextFrame, model));
                     break;
             }
 
             // Line colours are collected only when both the shape and its line are visible.
             if (shape.Visible == MsoTriState.msoTrue && shape.Line.Visible == MsoTriState.msoTrue)
             {
-                uniformColorModels.AddRange(shape.Line.GetColorTargets(model));
+                uniformColorModels.AddRange(ColorFormatsHelper.GetColorFormatsFromLineFormat(shape.Line, model));
             }
 
-            var application = CurrentApplication;
+            var application = Application;
             // SmartArt is checked only when the host version number is above 12. A shape whose
             // type is msoSmartArt is processed whatever that version is.
-            var isSmartArtSupported = application != null && (int)application.GetVersionNumber() > 12;
+            var isSmartArtSupported = application != null && (int)application.GetVersion() > 12;
             if (isSmartArtSupported && shape.HasSmartArt == MsoTriState.msoTrue || shapeType == MsoShapeType.msoSmartArt)
             {
                 var nodes = shape.SmartArt.AllNodes.OfType<SmartArtNode>();
                 foreach (var node in nodes)
                 {
-                    uniformColorModels.AddRange(node.Shapes.GetColorTargets(model));
-                    // Node colours are read both from the node's shape range and from each shape
-                    // in it.
-                    uniformColorModels.AddRange(node.Shapes.OfType<Microsoft.Office.Core.Shape>()
-                        .SelectMany(nodeShape => nodeShape.GetColorTargets(model)));
+                    uniformColorModels.AddRange(node.Shapes.OfType<Shape>()
+                        .SelectMany(nodeShape => ColorFormatsHelper.GetColorFormatsFromShape(nodeShape, model)));
                 }
             }
 
@@ -319,10 +320,10 @@ namespace garriTra.Plugins.UniformColor.ViewModels
                     foreach (var shapeTableCell in cells)
                     {
                         var shapeTableCellShape = shapeTableCell.Shape;
-                        uniformColorModels.AddRange(shapeTableCellShape.Fill.GetColorTargets(model));
+                        uniformColorModels.AddRange(ColorFormatsHelper.GetColorFormatsFromFillFormat(shapeTableCellShape.Fill, model));
                         // Every cell border type is tried, so each cell gives its fill plus one
                         // entry set per border type.
-                        uniformColorModels.AddRange(Enum.GetValues(typeof(PpBorderType)).OfType<PpBorderType>().SelectMany(type => shapeTableCell.Borders[type].GetBorderColorTargets(model)));
+                        uniformColorModels.AddRange(Enum.GetValues(typeof(PpBorderType)).OfType<PpBorderType>().SelectMany(type => ColorFormatsHelper.GetColorFormatsFromLineFormat(shapeTableCell.Borders[type], model)));
                     }
                 }
 
@@ -348,14 +349,14 @@ namespace garriTra.Plugins.UniformColor.ViewModels
         {
             var kind = new ColorKindSelector(t);
             // Every colour kind starts checked, so all colours show at first.
-            kind.IsChecked = true;
+            kind.IsSelected = true;
             kind.PropertyChanged += OnColorKindPropertyChanged;
             return kind;
         }
 
         private void PublishSelectedColors()
         {
-            Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(this, new UniformColorMessage(this, ExistColorTiles.Where(e => e.IsSelected).ToList(), _messageToken));
+            Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(this, new UniformColorMessage(this, ExistColorTiles.Where(e => e.IsSelected).ToList()), _messageToken);
         }
 
         private async Task InitializeModel(BusyIndicatorDialogController controller)
@@ -364,9 +365,9 @@ namespace garriTra.Plugins.UniformColor.ViewModels
             controller.SetMessage("Loading colors...");
             // Theme tiles are reset before loading so the dialog shows the current theme even if
             // loading is canceled.
-            await InvokeOnMainThreadAsync(ResetThemeColorTiles, true);
+            await AsyncDispatcher.ExecuteOnMainThreadAsync(ResetThemeColorTiles, true);
 
-            var presentation = CurrentPresentation;
+            var presentation = ActivePresentation;
             if (presentation != null)
             {
                 List<ShapeModel> shapeModels;
@@ -408,7 +409,7 @@ namespace garriTra.Plugins.UniformColor.ViewModels
         {
             ThemeColorTiles.Clear();
             // Only the first ten Office colours become theme tiles.
-            var themeTiles = CurrentPresentation.GetOfficeColors().ToList().Take(10).Select(color => new ThemeColorTile((OfficeThemeColor)color));
+            var themeTiles = OfficeColorHelper.GetThemeColors(ActivePresentation).ToList().Take(10).Select(color => new ThemeColorTile((OfficeThemeColor)color));
             foreach (var tile in themeTiles)
             {
                 ThemeColorTiles.Add(tile);

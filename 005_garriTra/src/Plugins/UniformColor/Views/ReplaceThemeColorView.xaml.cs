@@ -22,7 +22,7 @@ namespace garriTra.Plugins.UniformColor.Views
         {
             var window = new MetroMvxWindowPresentationAttribute();
             window.Domain = MetroMvxWindowDomain.DocumentWindow;
-            window.CacheKeys.Add(typeof(UniformColorViewModel).FullName);
+            window.Owner = typeof(UniformColorViewModel);
             return window;
         }
     }
