@@ -44,7 +44,7 @@ public class ColorRatingItem : RatingItem
 
     protected override async Task Solve()
     {
-        var plugin = Mvx.IoCProvider.Resolve<IAddin>().Resolve<IPlugin>("garriTra.Plugins.Libraries.Plugin");
+        var plugin = Mvx.IoCProvider.Resolve<IAddin>().GetPlugin("garriTra.Plugins.Libraries.Plugin");
 
         // With no plugin resolved, nothing is shown and the task completes at once.
         Task? task = plugin == null ? null : plugin.InvokeMethod<Task>("ShowColorSchemeAsync", new object[] { "" });

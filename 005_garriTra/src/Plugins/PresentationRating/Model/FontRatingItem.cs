@@ -1,4 +1,5 @@
-using garriTra.Plugins.PresentationRating.ViewModel;
+using garriTra.Plugins.PresentationRating.ViewModels;
+using MvvmCross;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -27,7 +28,7 @@ namespace garriTra.Plugins.PresentationRating.Model
         /// <summary>
         /// 整体检查幻灯片中包含的字体
         /// </summary>
-        protected override bool Validate(Presentation presentation, PresentationDocument document)
+        protected override bool Validate(Microsoft.Office.Interop.PowerPoint.Presentation presentation, PresentationDocument document)
         {
             var presentationPart = document.PresentationPart;
             var shapeTree = presentationPart?.SlideParts.Select(GetSlideShapeTree)
@@ -40,14 +41,13 @@ namespace garriTra.Plugins.PresentationRating.Model
             // instance, starting at zero.
             if (fonts != null)
                 dirtyFonts = fonts.Except(allowFontNames).Count();
-            ViewModel.Diagnostics = dirtyFonts;
 
             return dirtyFonts <= 2;
         }
 
         protected override async Task Solve()
         {
-            await Ioc.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Navigate<FontSolvingViewModel>();
+            await Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Navigate<FontSolvingViewModel>();
         }
 
         /// <summary>

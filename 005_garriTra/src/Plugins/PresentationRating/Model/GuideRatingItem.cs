@@ -9,6 +9,8 @@ using OxPrecal = DocumentFormat.OpenXml.Office2013.PowerPoint;
 using Presentation = Microsoft.Office.Interop.PowerPoint.Presentation;
 using PresentationPart = DocumentFormat.OpenXml.Packaging.PresentationPart;
 
+using garriTra.Plugins.PresentationRating.ViewModels;
+
 namespace garriTra.Plugins.PresentationRating.Model
 {
     public class GuideRatingItem : RatingItem
@@ -37,7 +39,7 @@ namespace garriTra.Plugins.PresentationRating.Model
                 ?.GetFirstChild<CommonSlideViewProperties>()
                 ?.GetFirstChild<GuideList>()
                 ?.OfType<DocumentFormat.OpenXml.Presentation.Guide>()
-                .Select(f => new GuideModel(f));
+                .Select(f => new GuideModel(f.Orientation, f.Position));
             // This sequence may be null when any part of the view-settings chain is missing;
             // HasValidGuides treats null as failing.
             yield return c;
@@ -73,7 +75,7 @@ namespace garriTra.Plugins.PresentationRating.Model
                         }
 
                         return listGuide
-                            .Select(guide => new GuideModel(guide));
+                            .Select(guide => new GuideModel(guide.Orientation, guide.Position));
                     });
                 });
             yield return guiList;
@@ -99,7 +101,7 @@ namespace garriTra.Plugins.PresentationRating.Model
                 // Exactly two guides, the first horizontal and the second vertical, count as
                 // unusable; any other non-empty set passes. A pair in the other order, or three
                 // guides, passes.
-                if (list.Count == 2 && list[0].Direction == DocumentFormat.OpenXml.Presentation.DirectionValues.Horizontal && list[1].Direction == DocumentFormat.OpenXml.Presentation.DirectionValues.Vertical)
+                if (list.Count == 2 && list[0].Orientation == DocumentFormat.OpenXml.Presentation.DirectionValues.Horizontal && list[1].Orientation == DocumentFormat.OpenXml.Presentation.DirectionValues.Vertical)
                 {
                     return false;
                 }

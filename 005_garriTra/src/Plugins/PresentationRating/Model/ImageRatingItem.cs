@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ByteSizeLib;
 using DocumentFormat.OpenXml.Packaging;
-using garriTra.Common;
+using garriTra.Plugins.PresentationRating.ViewModels;
 using MvvmCross;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
@@ -17,7 +17,7 @@ namespace garriTra.Plugins.PresentationRating.Model
         /// One megabyte in bytes as ByteSize counts it; a picture passes only when its stream
         /// length is at most this value.
         /// </summary>
-        private readonly double _maxActualSize = 1.MB().Bytes;
+        private readonly double _maxActualSize = ByteSize.FromMegaBytes(1).Bytes;
 
         public ImageRatingItem() : base(RatingKind.Image)
         {
@@ -36,7 +36,7 @@ namespace garriTra.Plugins.PresentationRating.Model
                 .Concat(part.SlideMasterParts.SelectMany(GetMasterImages));
             return items != null && !items.Any(a =>
             {
-                var length = a.GetStream().GetLength();
+                var length = a.GetStream().Length;
                 return length > _maxActualSize;
             });
         }

@@ -4,6 +4,8 @@ using MvvmCross;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 
+using garriTra.Plugins.PresentationRating.ViewModels;
+
 namespace garriTra.Plugins.PresentationRating.Model
 {
     public class LayoutRatingItem : RatingItem

@@ -27,10 +27,13 @@ namespace garriTra.Plugins.PresentationRating.Model
         /// </summary>
         protected RatingItem(RatingKind kind)
         {
+            Name = kind;
             _iconKey = $"PresentationRating_{kind}_Icon";
             _titleKey = $"PresentationRating_{kind}_Title";
             _invalidResultKey = $"PresentationRating_{kind}_InvalidResult";
         }
+
+        public RatingKind Name { get; }
 
         public string IconKey => _iconKey;
 

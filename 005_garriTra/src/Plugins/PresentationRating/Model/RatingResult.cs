@@ -19,14 +19,14 @@ namespace garriTra.Plugins.PresentationRating.Model
         public string Description => _description;
 
         /// <summary>
-        /// Keys run from 0 to count - 1, one entry per problem count; for count 3 the descriptions
-        /// end in "0", "1" and "2".
+        /// Keys run from 0 to count - 1, one entry per problem count; each description is the key
+        /// of its count, PresentationRating_0_Description, PresentationRating_1_Description and so on.
         /// </summary>
         public static Dictionary<int, RatingResult> CreateRatingResults(int count)
         {
             // ToDictionary throws on duplicate keys, but Range never yields duplicates; a count
             // below zero makes Range throw.
-            return Enumerable.Range(0, count).Select(index => new RatingResult(index, string.Concat(Consts.PresentationRating_Result_Description, $"{index}"))).ToDictionary(result => result.ProblemCount);
+            return Enumerable.Range(0, count).Select(index => new RatingResult(index, $"PresentationRating_{index}_Description")).ToDictionary(result => result.ProblemCount);
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using DocumentFormat.OpenXml.Packaging;
-using garriTra.Platforms.VSTO;
 using garriTra.Models;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Interop.PowerPoint;

@@ -5,9 +5,11 @@ using garriTra.Plugins.PresentationRating.Model;
 using System.Collections.ObjectModel;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
-using garriTra.Entrances.Services;
-using garriTra.Plugins.PresentationRating.Infrastructures.Helpers;
+using garriTra.Models.Client.Session;
+using garriTra.Plugins.PresentationRating.Helpers;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
+using MvvmCross;
 
 
 namespace garriTra.Plugins.PresentationRating.ViewModels
@@ -31,7 +33,7 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
             _title = "长官，我来帮你看看这页PPT的真实水平是什么样的吧！ ";
             _selectScannedKind = ScannedKind.Default;
             _showValue = 7;
-            FuncName = "PresentationRating";
+            HeaderKey = "PresentationRating";
             _ratingItems = new ObservableCollection<RatingItem>
                 { new FontRatingItem(), new ThemeRatingItem(),new GuideRatingItem(),new ImageRatingItem(),new ColorRatingItem(),new LayoutRatingItem()};
             _ratingButtonContent = "开始评分";
@@ -111,9 +113,9 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            var defaultModel = ObjectContainer.Container.IoCConstruct<PresentationRatingDefaultViewModel>();
-            var scannedModel = ObjectContainer.Container.IoCConstruct<PresentationRatingScannedViewModel>();
-            var resultsModel = ObjectContainer.Container.IoCConstruct<PresentationRatingResultsViewModel>();
+            var defaultModel = Mvx.IoCProvider.IoCConstruct<PresentationRatingDefaultViewModel>();
+            var scannedModel = Mvx.IoCProvider.IoCConstruct<PresentationRatingScannedViewModel>();
+            var resultsModel = Mvx.IoCProvider.IoCConstruct<PresentationRatingResultsViewModel>();
             PresentationRatingModels = new ObservableCollection<BasicPresentationRatingViewModel>
                 { defaultModel, scannedModel, resultsModel };
             
@@ -121,7 +123,7 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
             // chosen.
             foreach (var model in PresentationRatingModels)
             {
-                model.Parent = this;
+                model.ParentViewModel = this;
             }
             SetViewState(SelectScannedKind);
         }
@@ -133,20 +135,20 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
             SelectScannedKind = kind;
             // FirstOrDefault may return null when no model has this kind; the property getter then
             // returns a new default view model.
-            SelectedPresentationRatingModel = PresentationRatingModels.FirstOrDefault(model => model.SelectedScannedKind == kind);
+            SelectedPresentationRatingModel = PresentationRatingModels.FirstOrDefault(model => model.ScannedKind == kind);
         }
 
         private async Task CreateRatingCommand()
         {
             var token = CancellationTokenSource.Token;
-            await RunTaskAsync(async () =>
+            await this.Try(async () =>
             {
                 // The scanned view is selected before any checks, so it is what the user sees
                 // while the criteria run.
                 SetViewState(ScannedKind.Scanned);
                 Progress = 0;
                 var itemCount = RatingItems.Count;
-                var presentation = InputPresentation;
+                var presentation = ActivePresentation;
                 // Returning here leaves the scanned view showing, because the switch to Results
                 // happens only on the full path.
                 if (presentation == null)
@@ -173,7 +175,7 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
                     {
                         var item = RatingItems[i];
                         CurrentRatingItem = item;
-                        item.Rating(presentation, document);
+                        item.Process(presentation, document);
                         // Progress is a fraction from 0 to 1, not a percentage; with 6 items it
                         // goes 0.167, 0.333 and so on up to 1.0.
                         Progress = (i + 1d) / itemCount;
@@ -186,16 +188,33 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
                     // Puts the display at exactly 100, which the summed integer steps fall short
                     // of whenever 100 is not divisible by the item count.
                     ShowValue = 100;
+
+                    // 评分结果上报; a failed report does not stop the rating.
+                    _ = TrackRatingAsync(presentation, document, token);
                 }
 
                 RatingButtonContent = "重新评分";
 
-                // Activation is started on the UI thread without being awaited, so the results
-                // view is selected without waiting for it.
-                await this.ScheduleActionOnUiThread(() => { ActivateAsync(token).ConfigureAwait(false); }, true);
-
                 SetViewState(ScannedKind.Results);
             }, "Rating");
+        }
+
+        /// <summary>
+        /// Sends the file's dates, revision, editing time, statistics and each item's result.
+        /// </summary>
+        private Task TrackRatingAsync(Microsoft.Office.Interop.PowerPoint.Presentation presentation, PresentationDocument document, CancellationToken token)
+        {
+            var properties = document.ExtendedFilePropertiesPart?.Properties;
+            var package = document.PackageProperties;
+            var information = new PresentationInformation(presentation.Slides.Count,
+                int.TryParse(properties?.Paragraphs?.Text, out var paragraphs) ? paragraphs : 0,
+                int.TryParse(properties?.Words?.Text, out var words) ? words : 0,
+                properties?.PresentationFormat?.Text,
+                document.PresentationPart?.ThemePart?.Theme?.ThemeElements?.FontScheme?.MajorFont?.LatinFont?.Typeface?.Value,
+                package.Creator);
+            var ratingDetail = RatingItems.ToDictionary(item => item.Name.ToString(), item => item.IsValid == true);
+            return Mvx.IoCProvider.Resolve<IClient>().TrackRatingData(package.Created ?? default, package.Modified ?? default, package.Revision,
+                int.TryParse(properties?.TotalTime?.Text, out var totalTime) ? totalTime : 0, information, ratingDetail, token);
         }
 
         #endregion
@@ -205,8 +224,8 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
         {
             // The help page path is built from the item's Name plus ".md" under the rating help
             // folder.
-            var url = HelpUrlPath + "html/ppt-rating/" + item.Name.ToString() + ".md";
-            await HelpViewHelper.ShowAsync(url, "Help");
+            var url = "html/ppt-rating/" + item.Name.ToString() + ".md";
+            await MetroViewModelHelper.GetHelp(url, "Help");
         }
     }
 }

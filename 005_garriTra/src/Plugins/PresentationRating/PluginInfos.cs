@@ -1,5 +1,3 @@
-using garriTra.Resources;
-
 namespace garriTra.Plugins.PresentationRating
 {
     /// <summary>

@@ -1,7 +1,6 @@
-using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
-using garriTra.Theme.Extensions.Mvx.Views;
+using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Themes.Extensions.Mvx.Views;
 using garriTra.Plugins.PresentationRating.ViewModels;
-using MvvmCross.Platforms.Wpf.Presenters.Attributes;
 using MvvmCross.ViewModels;
 
 namespace garriTra.Plugins.PresentationRating.Views
@@ -14,14 +13,14 @@ namespace garriTra.Plugins.PresentationRating.Views
         }
 
         /// <summary>
-        /// The presenter asks for this in place of any declared attribute. It always opens the
-        /// window modally, which blocks the rest of PowerPoint until the window closes.
+        /// The presenter asks for this in place of any declared attribute. The window belongs to the
+        /// document window it was opened from.
         /// </summary>
         public MvvmCross.Presenters.Attributes.MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
         {
             return new MetroMvxWindowPresentationAttribute()
             {
-                Modal = true
+                Domain = MetroMvxWindowDomain.DocumentWindow
             };
         }
     }

@@ -1,8 +1,6 @@
-using garriTra.Input;
-using garriTra.Interop.PowerPoint.Ribbon.Input;
+using System.Threading.Tasks;
 using garriTra.Models.Plugin;
-using garriTra.Resources;
-using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Themes.Extensions.Mvx.Navigation;
 using garriTra.Plugins.PresentationRating.ViewModels;
 using Microsoft.Office.Core;
 using MvvmCross;
@@ -14,16 +12,18 @@ namespace garriTra.Plugins.PresentationRating
         private bool m_Visiable;
         public string Id => PluginInfos.PluginName;
 
-        public void Initialize()
+        public async Task Initialize()
         {
             m_Visiable = true;
+            await Task.CompletedTask;
         }
 
-        public void Terminate()
+        public async Task Terminate()
         {
             // Closes every open rating window on shutdown. The returned task is not awaited, so
             // Terminate can return before the windows have closed.
-            Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().CloseAll<PresentationRatingViewModel>().ConfigureAwait(false);
+            _ = Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().CloseAll<PresentationRatingViewModel>().ConfigureAwait(false);
+            await Task.CompletedTask;
         }
 
         /// <summary>
