@@ -21,16 +21,21 @@ namespace garriTra.Plugins.AnimationSequence
             await Task.CompletedTask;
         }
 
+        private bool _isOpened;
+
         /// <summary>
-        /// Closes every open animation-sequence window so none outlives the add-in.
+        /// Closes every open animation-sequence window so none outlives the add-in; with none ever
+        /// opened there is nothing to close.
         /// </summary>
         public async Task Terminate()
         {
-            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<AnimationSequenceViewModel>();
+            if (_isOpened)
+                await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<AnimationSequenceViewModel>();
         }
 
         public void RibbonButtonAnimationSequence_OnAction(IRibbonControl ribbonControl)
         {
+            _isOpened = true;
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<AnimationSequenceViewModel>();
         }
     }

@@ -3,7 +3,6 @@ using AddinExpress.MSO;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.CountDown.Models;
 using garriTra.Plugins.CountDown.ViewModels;
-using garriTra.Resources.Extension;
 using garriTra.Themes.Extensions.Mvx.Navigation;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;

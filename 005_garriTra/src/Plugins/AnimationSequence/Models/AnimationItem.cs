@@ -22,7 +22,7 @@ public class AnimationItem : MvxNotifyPropertyChanged {
             // If reading the effect throws, the name falls back to "Unknown" and the effect type
             // keeps its default.
             _shapeName = effect.DisplayName ?? effect.Index.ToString();
-            _effectType = effect.EffectType;
+            _effectType = (MsoAnimEffect)effect.EffectType;
         } catch (Exception) {
             _shapeName = "Unknown";
         }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using garriTra.Plugins.AnimationSequence.Models;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using MvvmCross;
 using MvvmCross.Base;
@@ -144,21 +145,33 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
             await base.InitializeViewModel();
 
             LoadSettings();
+
+            // 跟随选择: the list follows the slide of the window's selection, the preview follows
+            // the selected animations.
+            SelectedAnimations.CollectionChanged += Notifier;
+            if (Application != null) Application.WindowSelectionChange += OnWindowSelectionChange;
+            OnWindowSelectionChange(null);
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            SelectedAnimations.CollectionChanged -= Notifier;
+            if (Application != null) Application.WindowSelectionChange -= OnWindowSelectionChange;
+            await base.FinalizeViewModel();
         }
 
         private void LoadSettings()
         {
-            var userSettings = SettingsHelper.GetJsonSetting<UserSettings>(
-                UserSettings.GetUserSettingsDefaultFilePath(), nameof(UserSettings));
+            var userSettings = Properties.Settings.Default.GetJsonSetting(nameof(UserSettings), true, new UserSettings());
 
             // Each of these assignments can trigger a preview. The setting is chosen last, from
             // the loaded list, so it refers to an instance inside ValueSettings. If no saved kind
             // matches, it stays null.
-            SelectedValueKind = userSettings.ValueKindTag;
+            SelectedValueKind = userSettings.ValueKind;
 
-            ValueSettings = new ObservableCollection<ValueSetting>(userSettings.ValueSettingTags);
+            ValueSettings = new ObservableCollection<ValueSetting>(userSettings.ValueSettings);
 
-            SelectedValueSetting = ValueSettings.FirstOrDefault(setting => setting.SettingKind == userSettings.SettingKindTag);
+            SelectedValueSetting = ValueSettings.FirstOrDefault(setting => setting.Kind == userSettings.ValueSettingKind);
         }
 
         private void SaveSettings()
@@ -167,9 +180,8 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
             // written.
             if (SelectedValueSetting == null) return;
 
-            SettingsHelper.SetJsonSetting<UserSettings>(
-                UserSettings.GetUserSettingsDefaultFilePath(), nameof(UserSettings),
-                new UserSettings(SelectedValueKind, SelectedValueSetting.SettingKind, ValueSettings), true);
+            Properties.Settings.Default.SetJsonSetting(nameof(UserSettings),
+                new UserSettings(SelectedValueKind, SelectedValueSetting.Kind, ValueSettings), true);
         }
 
         /// <summary>
@@ -184,18 +196,18 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
 
         private void OnWindowSelectionChange(Selection selection)
         {
-            Slide = ActiveDocument.CurrentSlide;
+            Slide = ActiveWindow?.View.Slide;
         }
 
         #region Iterator Pattern
 
         /// <summary>
         /// This is async void, so the caller cannot await it or observe its exceptions. Errors are
-        /// left to InvokeAsync.
+        /// left to Try, which logs them.
         /// </summary>
         async void Refresh(object slideObj)
         {
-            await InvokeAsync(async () =>
+            await this.Try(async () =>
             {
                 await Mvx.IoCProvider.Resolve<IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(() =>
                 {
@@ -203,7 +215,7 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
                     // Grouping is added to the default view of the freshly created collection.
                     // Because Refresh always replaces Animations, each view gets the group
                     // description once.
-                    CollectionViewSource.GetDefaultView(Animations).GroupDescriptions.Add(new PropertyGroupDescription(nameof(AnimationItem.AnimationGroup)));
+                    CollectionViewSource.GetDefaultView(Animations).GroupDescriptions.Add(new PropertyGroupDescription(nameof(AnimationItem.Group)));
                 }, true);
             }, "加载动画");
         }
@@ -215,7 +227,7 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
             var pptTimeLine = slideObj.GetPropertyValue<TimeLine>(nameof(Microsoft.Office.Interop.PowerPoint.Slide.TimeLine));
             foreach (var effect in pptTimeLine.MainSequence.OfType<Effect>())
             {
-                var animationGroup = new AnimationGroup(AnimationGroupKind.MainSequence);
+                var animationGroup = new AnimationGroup(AnimationGroupKind.MainSequence, 0, null);
                 yield return new AnimationItem(animationGroup, effect);
             }
             // Interactive sequences are numbered from 1 in their group label. The sequence list is
@@ -252,14 +264,14 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
                 return _applyCommand ??
                        (_applyCommand = new MvxAsyncCommand(async () =>
                        {
-                           await ShowBusyIndicatorAsync(async dialog =>
+                           await this.Try(async dialog =>
                            {
                                // ApplyValue runs for every listed animation, not only the selected
                                // ones. The command can only execute while at least one animation
                                // is selected.
                                foreach (var animation in Animations)
                                {
-                                   animation.ApplyValue(SelectedValueKind);
+                                   animation.Apply(SelectedValueKind);
                                    await Task.FromResult(true);
                                }
 
@@ -287,7 +299,7 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
         /// </summary>
         async void Preview(NotifyCollectionChangedEventArgs args = null)
         {
-            await InvokeAsync(ApplyAnimationsAsync, "预览动画");
+            await this.Try(ApplyAnimationsAsync, "预览动画");
         }
 
         private async Task ApplyAnimationsAsync()
@@ -320,7 +332,7 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
                     // across gaps. With the 1st and 3rd items selected, they get index 0 and 1,
                     // and the unselected 2nd item is passed index 1 without advancing it.
                     var isSelected = SelectedAnimations.Contains(animation);
-                    animation.PreviewValue(valueSetting, isSelected, dealValue, index);
+                    animation.Refresh(valueSetting, isSelected, dealValue, index);
                     if (isSelected)
                         index++;
                 }

@@ -17,6 +17,16 @@ namespace garriTra.Plugins.AnimationSequence.Views
         }
 
         /// <summary>
+        /// 选中的动画: the list's selection is copied into the view model's SelectedAnimations.
+        /// </summary>
+        private void Animations_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (DataContext is not ViewModels.AnimationSequenceViewModel viewModel) return;
+            foreach (Models.AnimationItem item in e.RemovedItems) viewModel.SelectedAnimations.Remove(item);
+            foreach (Models.AnimationItem item in e.AddedItems) viewModel.SelectedAnimations.Add(item);
+        }
+
+        /// <summary>
         /// Overrides the default presentation so this window is bound to the current document
         /// window rather than shared across documents.
         /// </summary>
@@ -26,7 +36,7 @@ namespace garriTra.Plugins.AnimationSequence.Views
             // document-scoped window.
             return new MetroMvxWindowPresentationAttribute()
             {
-                WindowDomain = MetroMvxWindowDomain.DocumentWindow
+                Domain = MetroMvxWindowDomain.DocumentWindow
             };
         }
     }

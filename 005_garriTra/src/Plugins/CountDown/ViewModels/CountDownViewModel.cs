@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using garriTra.Extensions;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.CountDown.Models;
 using garriTra.Themes.Extensions.Models;
