@@ -21,21 +21,16 @@ namespace garriTra.Plugins.AnimationSequence
             await Task.CompletedTask;
         }
 
-        private bool _isOpened;
-
         /// <summary>
-        /// Closes every open animation-sequence window so none outlives the add-in; with none ever
-        /// opened there is nothing to close.
+        /// Closes every open animation-sequence window so none outlives the add-in.
         /// </summary>
         public async Task Terminate()
         {
-            if (_isOpened)
-                await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<AnimationSequenceViewModel>();
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<AnimationSequenceViewModel>();
         }
 
         public void RibbonButtonAnimationSequence_OnAction(IRibbonControl ribbonControl)
         {
-            _isOpened = true;
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<AnimationSequenceViewModel>();
         }
     }

@@ -38,9 +38,8 @@ namespace garriTra.Plugins.UniformColor
         public async Task Terminate()
         {
             // Closes every open UniformColorViewModel window, so no tool window outlives the
-            // add-in; with none ever opened there is nothing to close.
-            if (_viewModels.Count > 0)
-                await garriTra.Themes.Extensions.Mvx.Navigation.MetroMvxNavigationExtensions.CloseAll<UniformColorViewModel>(Mvx.IoCProvider.Resolve<IMvxNavigationService>());
+            // add-in.
+            await garriTra.Themes.Extensions.Mvx.Navigation.MetroMvxNavigationExtensions.CloseAll<UniformColorViewModel>(Mvx.IoCProvider.Resolve<IMvxNavigationService>());
         }
 
         public async void RibbonButtonUniformColor_OnAction(IRibbonControl control)
