@@ -37,7 +37,7 @@ public class Plugin : IPlugin
     {
         // Reopens the timer when the active window changes during a slide show, so it follows the
         // show window.
-        _addin.Host.OnActiveWindowChanged += Host_OnActiveWindowChanged;
+        _addin.Application.WindowActivate += Host_OnActiveWindowChanged;
 
         // Registered lazily so the sound manager is built only when first resolved, then shared.
         Mvx.IoCProvider.LazyConstructAndRegisterSingleton(() => new SoundManager());
@@ -52,16 +52,16 @@ public class Plugin : IPlugin
     public async Task Terminate()
     {
         // Unhooked first so no window change during shutdown reopens a timer being closed.
-        _addin.Host.OnActiveWindowChanged -= Host_OnActiveWindowChanged;
+        _addin.Application.WindowActivate -= Host_OnActiveWindowChanged;
 
         // 对倒计时窗口进行销毁
         await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<CountDownSettingsViewModel>();
         await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<CountDownViewModel>();
     }
 
-    private void Host_OnActiveWindowChanged(object a, object b)
+    private void Host_OnActiveWindowChanged(Presentation a, DocumentWindow b)
     {
-        if (!Globals.lorneRixPowerPoint.IsSlideShowRunning)
+        if (_addin.Application.SlideShowWindows.Count == 0)
         {
             return;
         }

@@ -21,7 +21,7 @@ namespace garriTra.Plugins.CountDown.Models
 
         public void Play<T>(T sound)
         {
-            var userSettings = Container.Resolve<UserSettings>();
+            var userSettings = UserSettings.Get();
             var soundName = typeof(T).Name;
             // A null sound means "use the user's saved choice"; only then is the enabled flag
             // checked, so an explicit preview always plays.

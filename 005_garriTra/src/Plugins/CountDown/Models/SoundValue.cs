@@ -1,3 +1,4 @@
+using MvvmCross;
 using System;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
@@ -19,7 +20,7 @@ namespace garriTra.Plugins.CountDown.Models
 
         public SoundValue()
         {
-            _soundManager = Container.Resolve<SoundManager>();
+            _soundManager = Mvx.IoCProvider.Resolve<SoundManager>();
         }
 
         public T SelectedSound

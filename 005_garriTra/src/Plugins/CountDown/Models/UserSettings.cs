@@ -71,9 +71,9 @@ namespace garriTra.Plugins.CountDown.Models
 
         public static UserSettings Get()
         {
-            // The object comes back exactly as SettingsHelper returns it, with no defaulting
-            // applied here.
-            var settings = SettingsHelper.GetJsonSetting<UserSettings>(Constants.CountDown.CountDownSettingsFileName);
+            // The object comes back exactly as SettingsHelper returns it; with nothing saved yet it
+            // is the default settings.
+            var settings = Properties.Settings.Default.GetJsonSetting(nameof(Properties.Settings.CountDownSettings), false, new UserSettings());
 
             return settings;
         }

@@ -121,31 +121,29 @@ public class CountDownSettingsViewModel : MetroDialogModel
     #region Private Methods
     private void PopulateField()
     {
-        var setting = SettingsHelper.GetJsonSetting<UserSettings>(UndoSetting.LocalSetting, $"{UndoSetting.SETTING_CATEGORY}.json", false)!;
+        var setting = UserSettings.Get();
         // Auto-start comes from the local setting object rather than the JSON file, and is saved
         // back to it separately.
-        IsAutoStart = UndoSetting.LocalSetting.IsCountDownAutoStart;
-        // The settings file is expected to hold every value; a missing one throws
-        // InvalidOperationException from Value.
-        TotalTimeValue = new TimeValue(setting.TotalTime!.Value);
-        WarningTimeValue = new TimeValue(setting.WarningTime!.Value);
-        IsCountDown = setting.IsCountDown!.Value;
-        IsSummaryPopup = setting.IsSummaryPopup!.Value;
-        IsAlwaysShowWindow = setting.IsAlwaysShowWindow!.Value;
+        IsAutoStart = Properties.Settings.Default.IsAutoStart;
+        TotalTimeValue = new TimeValue(setting.TotalTime);
+        WarningTimeValue = new TimeValue(setting.WarningTime);
+        IsCountDown = setting.IsCountDown;
+        IsSummaryPopup = setting.IsSummaryPopup;
+        IsAlwaysShowWindow = setting.IsAlwaysShowWindow;
         // Removing before adding keeps exactly one subscription even if the view model is
         // initialized more than once.
         PropertyChanged -= CountDownSettingsViewModel_PropertyChanged;
         PropertyChanged += CountDownSettingsViewModel_PropertyChanged;
         // Sound fields are set through the existing SoundValue objects, so no property change is
         // raised for TotalSound, WarningSound or OvertimeSound here.
-        TotalSound.IsSoundEnabled = setting.IsTotalSoundEnabled!.Value;
-        TotalSound.SelectedSound = setting.TotalSound!.Value;
-        WarningSound.IsSoundEnabled = setting.IsWarningSoundEnabled!.Value;
-        WarningSound.SelectedSound = setting.WarningSound!.Value;
-        SelectedOvertimeMode = setting.OvertimeMode!.Value;
-        OvertimeSound.IsSoundEnabled = setting.IsOvertimeSoundEnabled!.Value;
-        OvertimeSound.SelectedSound = setting.OvertimeSound!.Value;
-        OvertimeRemindInterval = setting.OvertimeRemindInterval!.Value;
+        TotalSound.IsSoundEnabled = setting.IsTotalSoundEnabled;
+        TotalSound.SelectedSound = setting.TotalSound;
+        WarningSound.IsSoundEnabled = setting.IsWarningSoundEnabled;
+        WarningSound.SelectedSound = setting.WarningSound;
+        SelectedOvertimeMode = setting.OvertimeMode;
+        OvertimeSound.IsSoundEnabled = setting.IsOvertimeSoundEnabled;
+        OvertimeSound.SelectedSound = setting.OvertimeSound;
+        OvertimeRemindInterval = setting.OvertimeRemindInterval;
     }
 
     /// <summary>
@@ -156,7 +154,7 @@ public class CountDownSettingsViewModel : MetroDialogModel
     {
         if (e.PropertyName == nameof(IsCountDown))
         {
-            _WarningTimeValue.Ticks = _TotalTimeValue.Ticks;
+            _WarningTimeValue.Value = _TotalTimeValue.Value;
         }
     }
 
@@ -166,10 +164,10 @@ public class CountDownSettingsViewModel : MetroDialogModel
             IsCountDown,
             IsSummaryPopup,
             IsAlwaysShowWindow,
-            TotalTimeValue.Ticks,
+            TotalTimeValue.Value,
             TotalSound.IsSoundEnabled,
             TotalSound.SelectedSound,
-            WarningTimeValue.Ticks,
+            WarningTimeValue.Value,
             WarningSound.IsSoundEnabled,
             WarningSound.SelectedSound,
             SelectedOvertimeMode,
@@ -177,11 +175,10 @@ public class CountDownSettingsViewModel : MetroDialogModel
             OvertimeSound.SelectedSound,
             OvertimeRemindInterval
         );
-        // The JSON file holds the timer values while auto-start lives on LocalSetting, which is
-        // then saved on its own.
-        SettingsHelper.SetJsonSetting(UndoSetting.LocalSetting, $"{UndoSetting.SETTING_CATEGORY}.json", settings, false);
-        UndoSetting.LocalSetting.IsCountDownAutoStart = IsAutoStart;
-        UndoSetting.LocalSetting.Save();
+        // The JSON setting holds the timer values while auto-start is a setting of its own.
+        Properties.Settings.Default.SetJsonSetting(nameof(Properties.Settings.CountDownSettings), settings, false);
+        Properties.Settings.Default.IsAutoStart = IsAutoStart;
+        Properties.Settings.Default.Save();
     }
     #endregion
 

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
+using garriTra.Helpers.WindowHelper;
 using garriTra.Themes.Extensions.Helpers;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.CountDown.Models;
@@ -137,12 +138,12 @@ namespace garriTra.Plugins.CountDown.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            _view = Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().GetPresentation(this)?.View as MetroMvxWindow;
+            _view = Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().GetHWndWindow(this)?.View as MetroMvxWindow;
             if (_view is null) return;
             // The view stays hidden until the show is running and the view has been positioned.
             _view.Hide();
 
-            var presentation = this.GetActivePresentation();
+            var presentation = ActivePresentation;
             if (presentation is null) return;
             try
             {
@@ -159,7 +160,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
             _slideShowWindow = presentation.SlideShowWindow;
             if (_slideShowWindow is null) return;
 
-            var documentWindow = presentation.GetDocumentWindow();
+            var documentWindow = ActiveWindow;
             var slide = documentWindow?.View.Slide as Slide;
             if (slide is not null)
             {
@@ -174,8 +175,8 @@ namespace garriTra.Plugins.CountDown.ViewModels
 
             // Removing the handler before adding it keeps a repeated initialization from closing
             // the view twice.
-            _context.PowerPointEvents.SlideShowEnd -= ActiveObjectOnActiveSlideshowChanged;
-            _context.PowerPointEvents.SlideShowEnd += ActiveObjectOnActiveSlideshowChanged;
+            _context.Application.SlideShowEnd -= ActiveObjectOnActiveSlideshowChanged;
+            _context.Application.SlideShowEnd += ActiveObjectOnActiveSlideshowChanged;
 
             #endregion
 
@@ -202,7 +203,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
 
             if (User32.GetWindowRect(new IntPtr(_slideShowWindow.HWND), out _ssWinPos))
             {
-                WindowHelper.SetWindowPos(new WindowInteropHelper(_view).Handle,
+                Helpers.WindowHelper.SetWindowPos(new WindowInteropHelper(_view).Handle,
                     _ssWinPos.Y + 30,
                     _ssWinPos.X - TitleBarHeight,
                     _radio,
@@ -229,7 +230,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
 
             _timer?.Stop();
             _soundManager.Stop();
-            _context.PowerPointEvents.SlideShowEnd -= ActiveObjectOnActiveSlideshowChanged;
+            _context.Application.SlideShowEnd -= ActiveObjectOnActiveSlideshowChanged;
             _view.MouseLeftButtonDown -= ViewOnMouseButtonDown;
             _view.MouseLeave -= OnMouseLeave;
             try
@@ -269,7 +270,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
 
                 if (_showSummary)
                 {
-                    await DialogService.ShowMessageAsync(null, "报时", message.ToString(),
+                    await this.ShowMessageAsyncEx("报时", message.ToString(),
                         MessageDialogStyle.Affirmative, null);
                 }
             }
@@ -285,10 +286,10 @@ namespace garriTra.Plugins.CountDown.ViewModels
 
         #region Events
 
-        private void ActiveObjectOnActiveSlideshowChanged(object sender, object e)
+        private void ActiveObjectOnActiveSlideshowChanged(Presentation pres)
         {
             // SlideShowEnd comes from PowerPoint, so the close is dispatched to the view's thread.
-            this.GetView().Dispatch(() => { _view?.Close(); }, true);
+            _view?.Dispatcher.Invoke(() => { _view?.Close(); });
         }
 
         #endregion
@@ -379,7 +380,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
 
         private void ResetWindowPosition(WindowPosition windowPosition)
         {
-            this.Dispatch(() =>
+            _view?.Dispatcher.Invoke(() =>
             {
                 if (_view is null) return;
                 // Positions are computed from the slide show rectangle. Until that rectangle has
@@ -393,7 +394,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
                 {
                     // The view is shifted left by its measured width minus 16, so a 16-pixel strip
                     // stays on screen for the mouse to hover over and bring it back.
-                    WindowHelper.SetWindowPos(new WindowInteropHelper(_view).Handle,
+                    Helpers.WindowHelper.SetWindowPos(new WindowInteropHelper(_view).Handle,
                         _ssWinPos.Y + 30,
                         (int) (_ssWinPos.X - _margin + 16d),
                         _radio,
@@ -405,7 +406,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
                 {
                     // This docks the view flush at the slide show's left edge, offset by the title
                     // bar height.
-                    WindowHelper.SetWindowPos(new WindowInteropHelper(_view).Handle,
+                    Helpers.WindowHelper.SetWindowPos(new WindowInteropHelper(_view).Handle,
                         _ssWinPos.Y + 30,
                         _ssWinPos.X - TitleBarHeight,
                         _radio,
@@ -447,20 +448,20 @@ namespace garriTra.Plugins.CountDown.ViewModels
 
         private void LoadCounter()
         {
-            var userSettings = UserSettings.Load();
-            _settingTotalSeconds = userSettings.TotalSeconds;
+            var userSettings = UserSettings.Get();
+            _settingTotalSeconds = userSettings.TotalTime;
             // The warning is clamped to one second below the total so it can still fire. A total
             // of 60 with a warning of 120 gives 59.
-            _warningRemainingSeconds = Math.Min(userSettings.WarningSeconds, userSettings.TotalSeconds - 1L);
+            _warningRemainingSeconds = Math.Min(userSettings.WarningTime, userSettings.TotalTime - 1L);
             _remindOnOvertime = userSettings.OvertimeMode == OvertimeMode.Remind;
-            _autoCounting = userSettings.AutoStart;
-            _showSummary = userSettings.ShowSummary;
+            _autoCounting = userSettings.IsCountDown;
+            _showSummary = userSettings.IsSummaryPopup;
             _exitOnOvertime = userSettings.OvertimeMode == OvertimeMode.Exit;
-            _hideInEditMode = userSettings.HideInEditMode;
-            _overtimeReminderInterval = userSettings.TimeReminderInterval;
+            _hideInEditMode = !userSettings.IsAlwaysShowWindow;
+            _overtimeReminderInterval = userSettings.OvertimeRemindInterval;
             // A countdown starts from the total, and a count-up starts from zero.
             _currentTimeSeconds = _autoCounting ? _settingTotalSeconds : 0;
-            CurrentTime.TotalSeconds = _currentTimeSeconds;
+            CurrentTime.Value = _currentTimeSeconds;
         }
 
         private void MainTimerTick(object sender, EventArgs e)
@@ -485,7 +486,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
                 current = _settingTotalSeconds - _currentTimeSeconds;
             }
 
-            CurrentTime.TotalSeconds = _currentTimeSeconds;
+            CurrentTime.Value = _currentTimeSeconds;
             if (_isOvertime)
             {
                 // Overtime seconds are taken modulo the reminder interval, so the sound repeats

@@ -23,7 +23,7 @@ public partial class CountDownSettingsView : MetroMvxWindow<CountDownSettingsVie
     {
         var attribute = new MetroMvxWindowPresentationAttribute();
         // The settings window is placed in the document window domain instead of the default one.
-        attribute.Set(MetroMvxWindowDomain.DocumentWindow);
+        attribute.Domain = MetroMvxWindowDomain.DocumentWindow;
         return attribute;
     }
 }
