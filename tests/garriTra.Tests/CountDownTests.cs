@@ -1,0 +1,44 @@
+using garriTra.Plugins.CountDown.Models;
+using Xunit;
+
+namespace garriTra.Tests
+{
+    /// <summary>
+    /// CountDown: the timer window, its Win32 placement and its sounds run only with WPF and a
+    /// slide show window; the time values it counts with and edits in its settings are tested here.
+    /// </summary>
+    public class CountDownTests
+    {
+        [Fact]
+        public void A_time_value_splits_seconds_into_hours_minutes_and_seconds()
+        {
+            var time = new TimeValue(3723);
+
+            Assert.Equal(1, time.Hours);
+            Assert.Equal(2, time.Minutes);
+            Assert.Equal(3, time.Seconds);
+        }
+
+        [Fact]
+        public void Editing_a_part_recomputes_the_total()
+        {
+            var time = new TimeValue(600);
+
+            time.Minutes = 5;
+            time.Seconds = 30;
+
+            Assert.Equal(330, time.Value);
+        }
+
+        [Fact]
+        public void Settings_default_to_ten_minutes_with_a_one_minute_warning()
+        {
+            var settings = new UserSettings();
+
+            Assert.Equal(600, settings.TotalTime);
+            Assert.Equal(60, settings.WarningTime);
+            Assert.Equal(5, settings.OvertimeRemindInterval);
+            Assert.False(settings.IsCountDown);
+        }
+    }
+}
