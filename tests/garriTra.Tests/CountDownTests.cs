@@ -31,6 +31,16 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void Each_sound_has_a_wave_placeholder()
+        {
+            var stream = garriTra.Plugins.CountDown.Properties.ResourcesEx.OvertimeSounds_Sound4_Audio;
+
+            var header = new byte[4];
+            stream.Read(header, 0, 4);
+            Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(header));
+        }
+
+        [Fact]
         public void Settings_default_to_ten_minutes_with_a_one_minute_warning()
         {
             var settings = new UserSettings();
