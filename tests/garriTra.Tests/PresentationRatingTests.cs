@@ -3,7 +3,20 @@ using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using garriTra.Models.Client.Session;
+using garriTra.Models.Plugin;
+using garriTra.Plugins.PresentationRating.Helpers;
 using garriTra.Plugins.PresentationRating.Model;
+using garriTra.Plugins.PresentationRating.ViewModels;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Moq;
+using MvvmCross.Base;
+using MvvmCross.IoC;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Xunit;
@@ -16,6 +29,7 @@ namespace garriTra.Tests
     /// PresentationRating: each check reads the saved file of the presentation (and the live
     /// presentation) the way the rating command runs them. The window itself needs WPF.
     /// </summary>
+    [Collection("container")]
     public class PresentationRatingTests : IDisposable
     {
         private readonly string _path = Path.Combine(Path.GetTempPath(), $"garriTra-rating-{Guid.NewGuid():N}.pptx");
@@ -55,6 +69,33 @@ namespace garriTra.Tests
                     new P.ShapeProperties(),
                     new P.TextBody(new A.BodyProperties(), new A.Paragraph(new A.Run(new A.RunProperties(new A.LatinFont { Typeface = typeface }), new A.Text(typeface))))));
             }
+        }
+
+        [Fact]
+        public async Task The_rating_command_rates_the_active_presentation_and_reports_the_result()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
+            var addin = new Mock<IAddin>();
+            addin.Setup(a => a.Application).Returns(_presentation.Application);
+            ioc.RegisterSingleton(addin.Object);
+            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
+            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            var client = new Mock<IClient>();
+            ioc.RegisterSingleton(client.Object);
+            var viewModel = new PresentationRatingViewModel();
+            await viewModel.InitializeViewModel();
+
+            await ((MvvmCross.Commands.MvxAsyncCommand)viewModel.RatingCommand).ExecuteAsync();
+
+            Assert.Equal(ScannedKind.Results, viewModel.SelectScannedKind);
+            Assert.Equal(100, viewModel.ShowValue);
+            Assert.True(viewModel.RatingItems.Single(item => item.Name == RatingKind.Font).IsValid);
+            client.Verify(c => c.Request<Response<object>>(HttpMethod.Post, "api/Profile/AddPresentationRatingData",
+                It.Is<RatingDataTrackModel>(m => m.RatingDetail["Font"] && !m.RatingDetail["Guide"] && m.PresentationInformation.Slides == 1),
+                It.IsAny<CancellationToken>()));
         }
 
         [Fact]

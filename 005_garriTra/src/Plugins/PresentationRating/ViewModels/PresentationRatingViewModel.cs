@@ -202,7 +202,7 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
         /// <summary>
         /// Sends the file's dates, revision, editing time, statistics and each item's result.
         /// </summary>
-        private Task TrackRatingAsync(Microsoft.Office.Interop.PowerPoint.Presentation presentation, PresentationDocument document, CancellationToken token)
+        private async Task TrackRatingAsync(Microsoft.Office.Interop.PowerPoint.Presentation presentation, PresentationDocument document, CancellationToken token)
         {
             var properties = document.ExtendedFilePropertiesPart?.Properties;
             var package = document.PackageProperties;
@@ -213,7 +213,7 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
                 document.PresentationPart?.ThemePart?.Theme?.ThemeElements?.FontScheme?.MajorFont?.LatinFont?.Typeface?.Value,
                 package.Creator);
             var ratingDetail = RatingItems.ToDictionary(item => item.Name.ToString(), item => item.IsValid == true);
-            return Mvx.IoCProvider.Resolve<IClient>().TrackRatingData(package.Created ?? default, package.Modified ?? default, package.Revision,
+            await Mvx.IoCProvider.Resolve<IClient>().TrackRatingData(package.Created ?? default, package.Modified ?? default, package.Revision,
                 int.TryParse(properties?.TotalTime?.Text, out var totalTime) ? totalTime : 0, information, ratingDetail, token);
         }
 
