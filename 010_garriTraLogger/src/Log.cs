@@ -88,8 +88,8 @@ namespace garriTra.Logger
             // The exception is folded into the message text, so the layout's ${exception} part
             // stays empty for these entries.
             Invoke(() => Log.logger.Error(e.BuildExceptionInfo(message)));
-            // As with garriTra.IoC.Logger, a shown error opens the error window; cancellations are not shown.
-            if (show && !(e is OperationCanceledException))
+            // A shown error also opens the error window.
+            if (show)
             {
                 Invoke(() => display.ShowErrorWindow(e));
             }
