@@ -7,6 +7,7 @@ using MvvmCross;
 
 namespace garriTra.Plugins.PresentationRating
 {
+    [Plugin(570)]
     public class Plugin : IPlugin
     {
         private bool m_Visiable;
