@@ -32,7 +32,7 @@ public static class ProxySettingsHelper {
             var webProxy = proxySetting.DefaultWebProxy;
             // Only used as a probe address; the system proxy returns it unchanged when the address
             // would bypass the proxy.
-            var testUri = new Uri("https:/www.google.com");
+            var testUri = new Uri("https://www.google.com");
             var uri = webProxy.GetProxy(testUri);
             var uriString = uri?.ToString();
 
