@@ -110,6 +110,36 @@ namespace garriTra.Tests
             }
         }
 
+        [Fact]
+        public void The_system_choice_takes_host_port_and_credentials_from_the_process_proxy()
+        {
+            Setup();
+            var old = WebRequest.DefaultWebProxy;
+            try
+            {
+                using var manager = new ProxyManager(NullLogger.Instance);
+                WebRequest.DefaultWebProxy = new WebProxy("http://proxy.invalid:8080") { Credentials = new NetworkCredential("user", "secret", "corp") };
+                var system = manager.GetSystemProxy();
+                Assert.Equal(ProxyKind.SystemProxy, system.Kind);
+                Assert.Equal(("proxy.invalid", 8080), (system.Host, system.Port));
+                Assert.Equal((true, "user", "secret", "corp"), (system.Auth, system.Account, system.Password, system.Domain));
+
+                // A credential without a password is dropped.
+                WebRequest.DefaultWebProxy = new WebProxy("http://proxy.invalid:8080") { Credentials = new NetworkCredential("user", "") };
+                system = manager.GetSystemProxy();
+                Assert.Equal((false, null, null), (system.Auth, system.Account, system.Password));
+
+                // An address the proxy bypasses means no proxy.
+                WebRequest.DefaultWebProxy = new WebProxy();
+                system = manager.GetSystemProxy();
+                Assert.Equal((null, 0), (system.Host, system.Port));
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = old;
+            }
+        }
+
         private static void Restore(RegistryKey key, string name, object value)
         {
             if (value is null)
