@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using garriTra.Core;
+using garriTra.RegAsm.Shared;
 using Microsoft.Win32;
 namespace garriTra.RegAsm;
 

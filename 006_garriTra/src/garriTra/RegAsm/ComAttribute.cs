@@ -23,6 +23,15 @@ public class ComAttribute {
         }
     }
 
+    /// <summary>
+    /// ProgId of the com class; the add-in id is the ProgId
+    /// </summary>
+    public string ProgId {
+        get {
+            return this.addinId;
+        }
+    }
+
     public string Name {
         get {
             return this.name;

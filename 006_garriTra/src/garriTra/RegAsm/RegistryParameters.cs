@@ -105,7 +105,7 @@ public class RegistryParameters {
     /// <summary>
     /// detail description of com add-in.
     /// </summary>
-    static List<ComDetail> BuidDetails() {
+    internal static List<ComDetail> BuidDetails() {
         // Only the entry class is flagged true; the control host is registered as a secondary
         // class. Both use the same version, assembly name and CLR runtime v4.0.30319.
         ComDetail entry = new ComDetail(true, "garriTra.Public", "2B92539D-351A-44C2-858A-BF50963536A8", "garriTra.ThisAddin",
@@ -118,7 +118,7 @@ public class RegistryParameters {
     /// <summary>
     /// com add-in description
     /// </summary>
-    static ComAttribute BuildAttribute() {
+    internal static ComAttribute BuildAttribute() {
         // The id "garriTra.Public" is the same as the entry class ProdId, so the add-in registry
         // entry points at that class.
         return new ComAttribute("garriTra.Public", "lorneRix Tools", "lorneRix, Make PowerPoint Design Easy!");

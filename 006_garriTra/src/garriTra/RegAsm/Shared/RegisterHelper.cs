@@ -89,17 +89,43 @@ namespace garriTra.RegAsm.Shared
         /// Only public types whose own ComVisible attribute is true qualify; an inherited or
         /// assembly-level ComVisible is not considered.
         /// </summary>
-        private static IEnumerable<Type> GetComVisibleTypes(string assemblyFilePath) => Assembly.LoadFrom(assemblyFilePath)
-                                                                                                .GetExportedTypes()
+        private static IEnumerable<Type> GetComVisibleTypes(string assemblyFilePath) => GetExportedTypes(Assembly.LoadFrom(assemblyFilePath))
                                                                                                 .Where(item =>
                                                                                                 {
                                                                                                     var attributes = item.GetCustomAttributes(typeof(ComVisibleAttribute), false) as ComVisibleAttribute[];
                                                                                                     return attributes != null && attributes.Length > 0 && attributes[0].Value;
                                                                                                 });
 
+        /// <summary>
+        /// Types whose base types or attributes come from an assembly that cannot load here (WPF
+        /// under Mono) are skipped; the others are returned.
+        /// </summary>
+        private static Type[] GetExportedTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetExportedTypes();
+            }
+            catch (ReflectionTypeLoadException exception)
+            {
+                return exception.Types.Where(type =>
+                {
+                    try
+                    {
+                        return type != null && type.IsVisible && type.GetCustomAttributes(false) != null;
+                    }
+                    catch (System.IO.FileNotFoundException)
+                    {
+                        return false;
+                    }
+                }).ToArray();
+            }
+        }
+
         private static ComAttribute GetComAttributes(Type type)
         {
-            var prodId = type.GetCustomAttribute<ProgIdAttribute>()?.Value;
+            // Without a ProgId attribute, the ProgId is the one regasm gives: the full type name.
+            var prodId = type.GetCustomAttribute<ProgIdAttribute>()?.Value ?? Marshal.GenerateProgIdForType(type);
             var displayName = type.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName;
             var description = type.GetCustomAttribute<DescriptionAttribute>()?.Description;
             return new ComAttribute(prodId, displayName, description);
@@ -135,12 +161,41 @@ namespace garriTra.RegAsm.Shared
             return views.Select(view => RegistryKey.OpenBaseKey(root, view).OpenOrCreateSubKey(ClassesPath));
         }
 
+        /// <summary>
+        /// Opens subKey for writing, creating it when missing, in the same views as the Classes
+        /// keys; a view whose key cannot be opened or created (no right to the hive) gives a null
+        /// entry. The caller closes each key.
+        /// </summary>
+        public static List<RegistryKey> GetPowerpointKeys(RegistryHive root, string subKey)
+        {
+            var views = new List<RegistryView>
+            {
+                RegistryView.Registry32
+            };
+            // A registry without views (Mono's file store, whose keys report the view Default) has
+            // one tree, which is opened once.
+            if (Environment.Is64BitOperatingSystem && RegistryKey.OpenBaseKey(root, RegistryView.Registry32).View == RegistryView.Registry32)
+                views.Add(RegistryView.Registry64);
+
+            return views.Select(view =>
+            {
+                try
+                {
+                    return RegistryKey.OpenBaseKey(root, view).OpenOrCreateSubKey(subKey);
+                }
+                catch (Exception exception) when (exception is UnauthorizedAccessException || exception is System.Security.SecurityException)
+                {
+                    return null;
+                }
+            }).ToList();
+        }
+
         private static void Register(RegistryKey registryKey, ComDetail detail, RegisterInfo info, Action<object> handleLog)
         {
             if (registryKey == null)
                 throw new NullReferenceException("registry key is null");
 
-            // The ProgId key maps the name back to the CLSID; a null ProgId makes this call fail.
+            // The ProgId key maps the name back to the CLSID.
             using (var subKey = registryKey.OpenOrCreateSubKey(detail.ProdId))
             {
                 subKey.SetValue(null, detail.Name);
