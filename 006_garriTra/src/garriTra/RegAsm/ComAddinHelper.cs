@@ -14,7 +14,7 @@ public static class ComAddinHelper {
     /// 在注册表中，将该Com add in写入pp的addins
     /// </summary>
     /// <param name="attribute">com add-in attribute</param>
-    internal static void RegisterAddin(ComAttribute attribute, RegistryHive hive, Action<object> logger) {
+    public static void RegisterAddin(ComAttribute attribute, RegistryHive hive, Action<object> logger) {
         if (logger != null) {
             logger.Invoke($"register com add-in {attribute.Name} to {hive}...");
         }
@@ -64,7 +64,7 @@ public static class ComAddinHelper {
     /// <summary>
     /// 在注册表中，删除com add in.
     /// </summary>
-    internal static void UnregisterAddin(ComAttribute attribute, RegistryHive hive, Action<object> logger) {
+    public static void UnregisterAddin(ComAttribute attribute, RegistryHive hive, Action<object> logger) {
         if (logger != null)
             logger($"un-register com-addin {attribute.Name} from {hive}...");
         List<RegistryKey> keys = RegisterHelper.GetPowerpointKeys(hive, "Software\\Microsoft\\Office\\PowerPoint\\Addins");
