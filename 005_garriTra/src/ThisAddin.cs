@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -30,6 +31,8 @@ namespace garriTra;
 [ComVisible(true)]
 [Guid(ThisAddinRegistry.Guid)]
 [ProgId(ThisAddinRegistry.ProgId)]
+[DisplayName(ProductInfos.Name)]
+[Description(ProductInfos.Description)]
 public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibility
 {
     private const string RibbonResourceName = "garriTra.Ribbon.Ribbon.xml";
@@ -201,10 +204,12 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     /// The WPF application of the add-in; its setup creates the MvvmCross container.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static void CreateApplication()
+    private void CreateApplication()
     {
-        var application = new Themes.Extensions.Mvx.Views.MetroMvxApplication();
+        // 加载项中没有主窗口, 关闭最后一个窗口时应用不退出
+        var application = new Themes.Extensions.Mvx.Views.MetroMvxApplication { ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown };
         application.InitializeTheme();
+        application.ChangeTheme(GetThemeKind() == ThemeKind.Dark ? Themes.Core.ColorVariation.Dark : Themes.Core.ColorVariation.Light);
     }
 
     public string GetCustomUI(string RibbonID)

@@ -30,7 +30,7 @@ namespace AddinExpress.MSO
     /// whether a handler took it.</item>
     /// </list>
     /// </summary>
-    public class ADXAddinModule : Component
+    public class ADXAddinModule : Component, Extensibility.IDTExtensibility2
     {
         private readonly CTPFactory _ctpFactory = new CTPFactory();
 
@@ -194,6 +194,22 @@ namespace AddinExpress.MSO
                 }
             }
             return property?.CanRead == true ? property.GetValue(target, null) : null;
+        }
+
+        void Extensibility.IDTExtensibility2.OnConnection(object Application, Extensibility.ext_ConnectMode ConnectMode, object AddInInst, ref Array custom) => ConnectToHost(Application);
+
+        void Extensibility.IDTExtensibility2.OnDisconnection(Extensibility.ext_DisconnectMode RemoveMode, ref Array custom) => DisconnectFromHost();
+
+        void Extensibility.IDTExtensibility2.OnAddInsUpdate(ref Array custom)
+        {
+        }
+
+        void Extensibility.IDTExtensibility2.OnStartupComplete(ref Array custom)
+        {
+        }
+
+        void Extensibility.IDTExtensibility2.OnBeginShutdown(ref Array custom)
+        {
         }
     }
 }
