@@ -27,4 +27,10 @@ public class Plugin : IPlugin
     {
         Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<CropPicturesViewModel>();
     }
+
+    public System.Drawing.Bitmap RibbonButtonCropPictures_GetImage(IRibbonControl control) =>
+        Properties.ResourcesEx.RibbonButtonCropPictures_Image;
+
+    public string RibbonButtonCropPictures_GetLabel(IRibbonControl control) =>
+        Properties.Resources.RibbonButtonCropPictures_Label;
 }

@@ -10,6 +10,10 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using garriTra.Helpers;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Helpers.SelectionHelper;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Helpers.SlideHelper;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Plugins.CropPictures.Models;
 using garriTra.Plugins.CropPictures.Models.Presets;
 using garriTra.Themes.Core.Controls.DialogWindows;
@@ -85,7 +89,7 @@ namespace garriTra.Plugins.CropPictures.ViewModels
                     // Suppresses PropertyChangedEvent while EndEdit writes preset values into
                     // CurrentSetting, so those writes do not re-enter EndEdit.
                     _isPropertyChangedDisabled = true;
-                    PresetHelper.EndEdit(value, SelectedShapeRange, CurrentSetting, _isLocked);
+                    value.RefreshSettings(SelectedShapeRange, CurrentSetting, _isLocked);
                 }
 
                 // Reset outside the null check so a null preset never leaves change handling
@@ -114,7 +118,7 @@ namespace garriTra.Plugins.CropPictures.ViewModels
                         // Guards the EndEdit writes, as in the SelectedPreset setter, so the
                         // settings changes it makes are not handled a second time.
                         _isPropertyChangedDisabled = true;
-                        PresetHelper.EndEdit(_selectedPreset, SelectedShapeRange, CurrentSetting, true);
+                        _selectedPreset.RefreshSettings(SelectedShapeRange, CurrentSetting, true);
                         _isPropertyChangedDisabled = false;
                     }
                 }
@@ -137,20 +141,30 @@ namespace garriTra.Plugins.CropPictures.ViewModels
         {
             await base.InitializeViewModel();
             LoadSettings();
+            if (Application != null)
+                Application.WindowSelectionChange += GetShapes;
+            GetShapes(ActiveWindow?.Selection);
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            if (Application != null)
+                Application.WindowSelectionChange -= GetShapes;
+            await base.FinalizeViewModel();
         }
 
         private void LoadSettings()
         {
             // Settings
-            _userSettings = SettingsHelper.GetJsonSetting<UserSettings>(nameof(garriTra),
-                $"{nameof(CropPictures)}.json");
+            CurrentSetting = Properties.Settings.Default.GetJsonSetting(
+                nameof(Properties.Settings.CropPicturesSettings), defaultValue: new UserSettings(null));
             
             // Runs the SelectedPreset setter, which applies the saved preset before the Crop
             // change handler is attached below. First throws when no preset matches the saved
             // kind.
             SelectedPreset = _presets?.First(PresetKindEqualsCurrentKind);
             // Subscribed after the initial preset is applied, so only later edits trigger EndEdit.
-            _userSettings.Crop.PropertyChanged += PropertyChangedEvent;
+            _userSettings.CropSettings.PropertyChanged += PropertyChangedEvent;
             RaisePropertyChanged(nameof(IsEditorVisible));
         }
 
@@ -165,11 +179,11 @@ namespace garriTra.Plugins.CropPictures.ViewModels
             {
                 if (SelectedPreset is { } preset)
                 {
-                    userSettings.PresetKind = preset.Kind;
+                    userSettings.Kind = preset.Kind;
                 }
 
-                SettingsHelper.SetJsonSetting($"{nameof(garriTra)}",
-                    $"{nameof(CropPictures)}.json", userSettings);
+                Properties.Settings.Default.SetJsonSetting(
+                    nameof(Properties.Settings.CropPicturesSettings), userSettings);
             }
         }
 
@@ -180,28 +194,28 @@ namespace garriTra.Plugins.CropPictures.ViewModels
 
             if (CurrentSetting is not null)
             {
-                switch (CurrentSetting.Crop.Unit)
+                switch (CurrentSetting.CropSettings.Unit)
                 {
                     case Unit.Millimeter:
                         // Crop sizes are passed to CropPicture in points, so millimetre values are
                         // converted first.
-                        valueHeightToCropTo = (float)CurrentSetting.Crop.Height.ConvertMillimeterToPoints();
-                        valueWidthToCropTo = (float)CurrentSetting.Crop.Width.ConvertMillimeterToPoints();
+                        valueHeightToCropTo = (float)UnitConverter.MillimeterToPoint(CurrentSetting.CropSettings.CropHeight);
+                        valueWidthToCropTo = (float)UnitConverter.MillimeterToPoint(CurrentSetting.CropSettings.CropWidth);
                         break;
                     case Unit.Point:
-                        valueHeightToCropTo = CurrentSetting.Crop.Height;
-                        valueWidthToCropTo = CurrentSetting.Crop.Width;
+                        valueHeightToCropTo = CurrentSetting.CropSettings.CropHeight;
+                        valueWidthToCropTo = CurrentSetting.CropSettings.CropWidth;
                         break;
                     case Unit.SlidePercent:
                     {
                         var currentShape = SelectedShapeRange?.Item(SelectedShapeRange.Count);
                         if (currentShape is not null)
                         {
-                            var currentRange = SelectedShapeRange.GetSlideSize();
+                            var currentRange = SlideSizeHelper.GetSlideSize(SelectedShapeRange);
                             // Percent of the slide size, e.g. 50 % of a 540 pt high slide gives
                             // 270 pt.
-                            valueHeightToCropTo = CurrentSetting.Crop.Height / 100d * currentRange.Height;
-                            valueWidthToCropTo = CurrentSetting.Crop.Width / 100d * currentRange.Width;
+                            valueHeightToCropTo = CurrentSetting.CropSettings.CropHeight / 100d * currentRange.Height;
+                            valueWidthToCropTo = CurrentSetting.CropSettings.CropWidth / 100d * currentRange.Width;
                         }
 
                         break;
@@ -217,14 +231,14 @@ namespace garriTra.Plugins.CropPictures.ViewModels
                 return;
             }
 
-            await ShowBusyIndicatorAsync(controller =>
+            await this.Try(controller =>
             {
-                controller.Title = "Please wait...";
-                controller.Message = "Data loading...";
+                controller.SetTitle("Please wait...");
+                controller.SetMessage("Data loading...");
                 // Opens a new undo entry before the crop loop starts, so its changes are not mixed
                 // into an earlier undo step.
-                PowerPointApplication?.StartNewUndoEntry();
-                controller.IsCancelable = true;
+                Application?.StartNewUndoEntry();
+                controller.SetCancelable(true);
                 // The shapes are copied to a list before the loop, so the count used for progress
                 // stays fixed while cropping.
                 var shapes = SelectedShapeRange?.OfType<Shape>().ToList();
@@ -237,7 +251,7 @@ namespace garriTra.Plugins.CropPictures.ViewModels
                         if (controller.IsCanceled)
                             break;
 
-                        shapes?[i]?.CropPicture((float)valueWidthToCropTo, (float)valueHeightToCropTo);
+                        SetPictureWidthHeight(shapes[i], (float)valueWidthToCropTo, (float)valueHeightToCropTo);
                         // Progress runs from 1/count up to 1 after the last shape, e.g. 2 of 4
                         // reports 0.5.
                         controller.SetProgress(((double)i + 1)/count);
@@ -259,34 +273,34 @@ namespace garriTra.Plugins.CropPictures.ViewModels
 
             var pName = e.PropertyName;
 
-            // Only Height, Left and Top edits reapply the preset; other Crop properties are
+            // Only width, height and unit edits reapply the preset; other Crop properties are
             // ignored here.
-            if (pName == nameof(CurrentSetting.Crop.Height) || pName == nameof(CurrentSetting.Crop.Left) 
-                                                            || pName == nameof(CurrentSetting.Crop.Top))
+            if (pName == nameof(CurrentSetting.CropSettings.CropWidth) || pName == nameof(CurrentSetting.CropSettings.CropHeight)
+                                                            || pName == nameof(CurrentSetting.CropSettings.Unit))
             {
                 _isPropertyChangedDisabled = true;
 
                 if (SelectedPreset is not null)
-                    PresetHelper.EndEdit(SelectedPreset, SelectedShapeRange, CurrentSetting, IsLocked);
+                    SelectedPreset.RefreshSettings(SelectedShapeRange, CurrentSetting, IsLocked);
                 _isPropertyChangedDisabled = false;
             }
         }
 
         private void GetShapes(Selection selection)
         {
-            if (selection?.ShapeRange(true) is null)
+            if (selection?.GetSelectedShapeRange(true) is null)
             {
                 IsEditorVisible = false;
                 return;
             }
 
-            SelectedShapeRange = selection.ShapeRange(true);
+            SelectedShapeRange = selection.GetSelectedShapeRange(true);
             
             // The Last preset is reapplied whenever the selection changes, with locking turned
             // off.
             if (_selectedPreset?.Kind == PresetKind.Last)
             {
-                PresetHelper.EndEdit(_selectedPreset, SelectedShapeRange, CurrentSetting, false);
+                _selectedPreset.RefreshSettings(SelectedShapeRange, CurrentSetting, false);
             }
             
             // The editor is shown only when the selection has at least one picture.
@@ -299,7 +313,7 @@ namespace garriTra.Plugins.CropPictures.ViewModels
             if (currentShape.Type != MsoShapeType.msoPicture)
                 return;
 
-            PictureHelper.SetPictureWidthHeightPercent(currentShape, valueHeightToCropTo, valueWidthToCropTo);
+            CropPictureHelper.CropShapePictureToSize(currentShape, valueWidthToCropTo, valueHeightToCropTo);
         }
 
         /// <summary>
@@ -307,6 +321,6 @@ namespace garriTra.Plugins.CropPictures.ViewModels
         /// settings are read.
         /// </summary>
         private bool PresetKindEqualsCurrentKind(Preset preset) =>
-            preset.Kind == CurrentSetting.PresetKind;
+            preset.Kind == CurrentSetting.Kind;
     }
 }

@@ -2,6 +2,8 @@
 using System.Linq;
 using System.Windows;
 using Microsoft.Office.Interop.PowerPoint;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Helpers.SlideHelper;
 
 namespace garriTra.Plugins.CropPictures.Models.Presets;
 
@@ -89,7 +91,7 @@ public class PresetCustom : PresetRatio
             _isFirstCalled = true;
             if (setting != null)
             {
-                ratio = setting.SettingsLast.Width / setting.SettingsLast.Height;
+                ratio = setting.CropSettings.CropWidth / setting.CropSettings.CropHeight;
             }
         }
 
@@ -131,12 +133,12 @@ public class PresetLast : Preset
 
         // With no settings or an unmatched unit, the raw point sizes are kept, but nothing is
         // saved since setting is null.
-        switch (setting?.SettingsCustom.Units)
+        switch (setting?.CropSettings.Unit)
         {
             case Unit.Millimeter:
             {
-                height = (float)shape.Height.Point2Millimeter();
-                width = (float)shape.Width.Point2Millimeter();
+                height = (float)UnitConverter.PointToMillimeter(shape.Height);
+                width = (float)UnitConverter.PointToMillimeter(shape.Width);
                 break;
             }
             case Unit.Point:
@@ -145,7 +147,7 @@ public class PresetLast : Preset
                 break;
             case Unit.SlidePercent:
             {
-                Size size = shape.GetPresentationSize();
+                Size size = SlideSizeHelper.GetSlideSize(shape);
                 // Percent is taken per axis against the slide, so a 480 by 270 pt shape on a 960
                 // by 540 pt slide gives 50 by 50.
                 height = shape.Height / size.Height * 100.0;
@@ -154,7 +156,7 @@ public class PresetLast : Preset
             }
         }
 
-        setting?.SettingsCustom.Set(width, height);
+        setting?.CropSettings.SetPrivateProperty(width, height);
     }
 }
 
@@ -180,7 +182,7 @@ public abstract class PresetRatio : Preset
         double usb = 1;
         // In percent units, width and height are fractions of different slide axes, so the ratio
         // must be scaled by the slide aspect.
-        if (setting?.SettingsCustom.Units == Unit.SlidePercent)
+        if (setting?.CropSettings.Unit == Unit.SlidePercent)
         {
             // Without a selected shape the slide size is unknown, so nothing is updated.
             Shape? shape = shapeRange?.OfType<Shape>().LastOrDefault();
@@ -189,16 +191,16 @@ public abstract class PresetRatio : Preset
                 return;
             }
 
-            Size slideSize = shape.GetPresentationSize();
+            Size slideSize = SlideSizeHelper.GetSlideSize(shape);
             usb = slideSize.Width / slideSize.Height;
         }
 
         /* 计算相应的宽高 */
         double uH = ratio / usb;
 
-        double? usw = setting?.SettingsCustom.Width / uH;
+        double? usw = setting?.CropSettings.CropWidth / uH;
         // Only the height is written; the width the user entered stays as given. A null setting
         // leaves usw null and skips the call.
-        setting?.SettingsCustom.Set(null, usw);
+        setting?.CropSettings.SetPrivateProperty(null, usw);
     }
 }
