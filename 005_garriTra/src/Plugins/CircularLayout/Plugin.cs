@@ -29,4 +29,10 @@ public class Plugin : IPlugin
 		// open.
 		Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Navigate<CircularLayoutViewModel>();
 	}
+
+	public System.Drawing.Bitmap RibbonButtonCircularLayout_GetImage(IRibbonControl control) =>
+		Properties.ResourcesEx.RibbonButtonCircularLayout_Image;
+
+	public string RibbonButtonCircularLayout_GetLabel(IRibbonControl control) =>
+		Properties.Resources.RibbonButtonCircularLayout_Label;
 }

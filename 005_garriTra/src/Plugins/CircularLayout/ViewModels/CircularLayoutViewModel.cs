@@ -7,7 +7,12 @@ using System.Reactive.Subjects;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
-using garriTra.Common.Extensions;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.ClipboardHelper;
+using garriTra.Helpers.SelectionHelper;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Helpers.SlideHelper;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Plugins.CircularLayout.Models;
 using garriTra.Themes.Extensions.Models;
 using garriTra.Themes.Extensions.Mvx.Presenters;
@@ -251,7 +256,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
         public override void ViewAppeared()
         {
             base.ViewAppeared();
-            _window = _presenter.View(this)?.View;
+            _window = _presenter.GetHWndWindow(this)?.View;
         }
 
         public override async Task InitializeViewModel()
@@ -265,23 +270,33 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
 
             #region SelectionEvent
 
-            Events.Selection.SelectionChange -= OnPowerPointSelectionChangeInTask;
-            Events.Selection.SelectionChange += OnPowerPointSelectionChangeInTask;
+            if (Application != null)
+            {
+                Application.WindowSelectionChange -= OnPowerPointSelectionChangeInTask;
+                Application.WindowSelectionChange += OnPowerPointSelectionChangeInTask;
+            }
 
             #endregion
             
-            OnPowerPointSelectionChanged(Events.Selection.Selection);
+            OnPowerPointSelectionChanged(null);
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            if (Application != null)
+                Application.WindowSelectionChange -= OnPowerPointSelectionChangeInTask;
+            await base.FinalizeViewModel();
         }
 
         private async void Apply(Window a)
         {
-            await ExecuteAsync(ReloadAsync, "Apply");
+            await this.Try(ReloadAsync, "Apply");
         }
 
         private async Task ReloadAsync()
         {
             IsBusy = true;
-            PowerPointApplication?.EnableEvents();
+            Application?.NewUndoEntry();
             UpdateSelectedShapePosition();
             MoveAndRotateShape();
             ResetPositionAndRotation();
@@ -298,7 +313,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
         {
             try
             {
-                PowerPointApplication?.EnableEvents();
+                Application?.NewUndoEntry();
                 IsBusy = true;
                 UpdateSelectedShapePosition();
 
@@ -358,7 +373,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                 selection = ActiveWindow?.Selection;
             }
 
-            var range = selection.GetShapeRange(false);
+            var range = selection?.GetSelectedShapeRange(false);
             if (range == null || range.Count == 0)
             {
                 IsEditorVisible = false;
@@ -438,7 +453,8 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
 
             try
             {
-                _copiedShapeObject = SelectedShape?.CopyToDataObject();
+                SelectedShape?.TryCopy();
+                _copiedShapeObject = ClipboardGeneralHelper.GetClipboardDataObject();
             }
             catch (Exception)
             {
@@ -451,7 +467,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
             }
 
             // Shapes the user deleted on the slide are dropped from the list before it is counted.
-            _sourceShapes = _sourceShapes.RemoveInvalidShapes();
+            _sourceShapes = _sourceShapes.GetExistsShapes();
 
             var number = _sourceShapes.Count;
             if (Count > number)
@@ -487,7 +503,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
 
             // The anchor is selected again after pasting, so later selection events still see it
             // as the first shape.
-            shape1.Select(true);
+            shape1.TrySelect(true);
         }
 
         private void ResetPositionAndRotation()
@@ -612,7 +628,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
             switch (b)
             {
                 case Unit.Millimeter:
-                    value = UnitConverter.MillimetersToPoints(c);
+                    value = UnitConverter.MillimeterToPoint(c);
                     break;
                 case Unit.Point:
                     value = c;
@@ -623,7 +639,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                     value = c * a.Width / 100D;
                     break;
                 case Unit.SlidePercent:
-                    var size = _selectedShapeObject.Size();
+                    var size = SlideSizeHelper.GetSlideSize(_selectedShapeObject);
                     // SlidePercent uses only the width of the object returned by Size(), not its
                     // height.
                     value = c * size.Width / 100D;
