@@ -8,7 +8,7 @@ using MvvmCross.Navigation;
 
 namespace garriTra.Plugins.MatrixLayout
 {
-    [Models.Plugin.Plugin(PluginComponents.PID.MATRIXLAYOUT)]
+    [garriTra.Models.Plugin.Plugin(221)]
     // ReSharper disable once UnusedMember.Global
     public class Plugin : IPlugin
     {
@@ -28,6 +28,12 @@ namespace garriTra.Plugins.MatrixLayout
             // Not awaited; each click requests a new window rather than reusing an open one.
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<MatrixLayoutViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonMatrixLayout_GetImage(IRibbonControl control) =>
+            Properties.ResourcesEx.RibbonButtonMatrixLayout_Image;
+
+        public string RibbonButtonMatrixLayout_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonMatrixLayout_Label;
         
     }
 }

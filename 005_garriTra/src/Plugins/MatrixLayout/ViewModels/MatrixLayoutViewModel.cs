@@ -1,5 +1,11 @@
 using garriTra.Plugins.MatrixLayout.Models;
-using garriTra.Properties;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.ClipboardHelper;
+using garriTra.Helpers.SelectionHelper;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Helpers.SlideHelper;
+using garriTra.Plugins.MatrixLayout.Properties;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Models;
 using garriTra.Themes.Extensions.Mvx.Presenters;
@@ -87,9 +93,9 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
                 // SetProperty's equality check. With shape size included, spacing is measured
                 // origin to origin, so a negative value down to -100 is allowed for overlap.
                 _mSpaceMinimum = value ? -100 : 0;
-                OnPropertyChanged(nameof(SpaceMinimum));
+                RaisePropertyChanged(nameof(SpaceMinimum));
                 _mIncludeShapeSizeInSpace = value;
-                OnPropertyChanged(nameof(IncludeShapeSizeInSpace));
+                RaisePropertyChanged(nameof(IncludeShapeSizeInSpace));
             }
         }
         private bool _mIncludeShapeSizeInSpace;
@@ -151,6 +157,16 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
+            if (Application != null)
+                Application.WindowSelectionChange += ActivationContext_SelectionChanged;
+            BindSelection(null);
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            if (Application != null)
+                Application.WindowSelectionChange -= ActivationContext_SelectionChanged;
+            await base.FinalizeViewModel();
         }
 
         
@@ -158,13 +174,13 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
         {
             Reset();
 
-            _mWindow = _mPresenter.GetViewForViewModel(this)?.View;
+            _mWindow = _mPresenter.GetHWndWindow(this)?.View;
         }
 
 
         private async Task OnApply()
         {
-            await PerformInitialization(Apply);
+            await this.Try(Apply, "Matrix Layout");
         }
         
         /// <summary>
@@ -186,9 +202,9 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
 
         private async void OnPropertyChangedInternalAsync(PropertyChangedEventArgs args)
         {
-            await PerformInitialization(() =>
+            await this.Try(() =>
             {
-                var app = ActivationContext;
+                var app = Application;
 
                 // The application is activated before shapes are pasted or moved.
                 if (app != null)
@@ -225,7 +241,7 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
 
                 IsBusy = false;
                 return Task.CompletedTask;
-            });
+            }, "Matrix Layout");
         }
 
         /// <summary>
@@ -237,8 +253,8 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
         {
             IsBusy = true;
 
-            if (selection == null) selection = ActiveDocumentWindow?.Selection;
-            var sRange = selection.GetShapeRange(false);
+            if (selection == null) selection = ActiveWindow?.Selection;
+            var sRange = selection?.GetSelectedShapeRange(false);
 
             if (sRange == null || sRange.Count == 0)
             {
@@ -324,11 +340,12 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
                 return;
             }
 
-            var parentShapes = _mParent?.GetPropertyValue<Shapes>("ParentGroup");
+            var parentShapes = _mParent?.GetPropertyValue<Shapes>("Shapes");
 
             try
             {
-                _mPastedData = _mSelectedShape.CopyToClipboard();
+                _mSelectedShape.TryCopy();
+                _mPastedData = ClipboardGeneralHelper.GetClipboardDataObject();
             }
             catch (Exception)
             {
@@ -349,7 +366,7 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
             var newTotalShapesCount = Convert.ToInt32(HorizontalCount * VerticalCount - 1);
             // Entries that are null are dropped before counting, so the count reflects only shapes
             // that exist.
-            _mAdditionalShapes = _mAdditionalShapes.NotNull().ToList();
+            _mAdditionalShapes = _mAdditionalShapes.Where(shape => shape != null).ToList();
             var currentTotalShapesCount = _mAdditionalShapes.Count;
             if (newTotalShapesCount > currentTotalShapesCount)
             {
@@ -376,7 +393,7 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
 
             var currentShape = _mSelectedShape;
             if (currentShape == null) return;
-            currentShape.XSetInternalId(true);
+            currentShape.TrySelect(true);
         }
 
         /// <summary>
@@ -483,7 +500,7 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
             switch (Unit)
             {
                 case Unit.Millimeter:
-                    properValue = Converters.MillimeterToPoint(value);
+                    properValue = UnitConverter.MillimeterToPoint(value);
                     break;
                 case Unit.Point:
                     properValue = value;
@@ -492,7 +509,7 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
                     properValue = isHorizontal ? value * _mShapeWidth / 100 : value * _mShapeHeight / 100;
                     break;
                 case Unit.SlidePercent:
-                    var size = _mParent.GetSize();
+                    var size = SlideSizeHelper.GetSlideSize(_mParent);
                     properValue = isHorizontal ? value * size.Width / 100 : value * size.Height / 100;
                     break;
             }
@@ -516,12 +533,12 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
         /// </summary>
         private Task Apply(BusyIndicatorDialogController controller)
         {
-            controller.Title = "Matrix Layout";
-            controller.Message = Strings.MatrixLayoutGalleryBusyApplying;
+            controller.SetTitle("Matrix Layout");
+            controller.SetMessage(Strings.MatrixLayoutGalleryBusyApplying);
 
             IsBusy = true;
 
-            var app = ActivationContext;
+            var app = Application;
 
             if (app != null)
                 app.Activate();
