@@ -30,6 +30,12 @@ namespace garriTra.Plugins.SmartSelect
             // Each click navigates again, so repeated clicks may open further windows.
             Mvx.IoCProvider!.Resolve<IMvxNavigationService>().Navigate<SmartSelectViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonSmartSelect_GetImage(IRibbonControl control) =>
+            Properties.ResourcesEx.RibbonButtonSmartSelect_Image;
+
+        public string RibbonButtonSmartSelect_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonSmartSelect_Label;
         #endregion
     }
 }

@@ -9,6 +9,7 @@ using Microsoft.Office.Interop.PowerPoint;
 using Vanara.Extensions.Reflection;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.Themes.Extensions.Models;
+using garriTra.Themes.Extensions.Helpers;
 
 namespace garriTra.Plugins.SmartSelect.ViewModels
 {
@@ -26,7 +27,7 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
 
         public SmartSelectViewModel()
         {
-            Title = Properties.Resources.Plugin_Title;
+            Title = Properties.Resources.RibbonButtonSmartSelect_Label;
 
             SmartShapes = new ObservableCollection<ISmartShape>
             {
@@ -59,11 +60,22 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
         {
             await base.InitializeViewModel();
             UserSettings();
+            if (Application != null)
+                Application.WindowSelectionChange += CheckForLastShape;
+            CheckForLastShape(null);
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            if (Application != null)
+                Application.WindowSelectionChange -= CheckForLastShape;
+            UpdateSmartShapesSetting();
+            await base.FinalizeViewModel();
         }
 
         private async void OnSelectClicked()
         {
-            await ExecutePluginContextBusyWorkAsync(Execute, Properties.Resources.Progress_UpdatingSelection);
+            await this.Try(Execute, Properties.PluginResources.Progress_UpdatingSelection);
         }
 
         public IMvxCommand DeselectCommand
@@ -80,7 +92,7 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
         private async Task ShowInverse()
         {
             _isInternalChange = true;
-            await ExecutePluginContextBusyWorkAsync(NavigateInverse, Properties.Resources.Progress_UpdatingSelection);
+            await this.Try(NavigateInverse, Properties.PluginResources.Progress_UpdatingSelection);
             _isInternalChange = false;
 
             // An empty property name tells bindings that every property may have changed.
@@ -96,7 +108,7 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
             }
             // A null argument falls back to the active window's selection; with no window the
             // selection stays null and the default branch clears all state.
-            _selection = selection ?? (ThisAddIn.ApplicationInstance.ActiveWindow?.Selection);
+            _selection = selection ?? (ActiveWindow?.Selection);
 
             switch (_selection?.Type) {
                 case PpSelectionType.ppSelectionShapes:
@@ -111,10 +123,10 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
                             _selectedShapes = _selection.ShapeRange.OfType<Shape>();
                             _lastShape = _selectedShapes.LastOrDefault();
                             var parentShape = _lastShape?.Parent;
-                            // The parent's "Child" property is read by reflection; if it is
-                            // missing or the shape has no parent, the group stays null and Select
-                            // or Inverse selects nothing.
-                            _shapesInLastGroup = parentShape?.GetPropertyValue<Shapes>("Child")?.OfType<Shape>();
+                            // The parent (slide, master or layout) is late-bound, so its "Shapes"
+                            // property is read by reflection; with no parent the group stays null
+                            // and Select or Inverse selects nothing.
+                            _shapesInLastGroup = parentShape?.GetPropertyValue<Shapes>("Shapes")?.OfType<Shape>();
                         }
 
                         break;
@@ -135,13 +147,13 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
 
         private void UserSettings ()
         {
-            // Saved trait settings replace defaults only where the Title matches; unknown saved
+            // Saved trait settings replace defaults only where the trait matches; unknown saved
             // entries are ignored and unsaved defaults stay.
-            var settingsShapes = SettingsHelper.GetJsonSetting<UserSettings>("garriTraPro","SmartSelectShapes", true).Shapes;
+            var settingsShapes = Properties.Settings.Default.GetJsonSetting<UserSettings>(nameof(Properties.Settings.SmartShapeSettings), true).SmartShapes;
 
             foreach (var shape in settingsShapes)
             {
-                var userSetting = SmartShapes.FirstOrDefault(sh => sh.Title == shape.Title);
+                var userSetting = SmartShapes.FirstOrDefault(sh => sh.SmartShapeStyle == shape.SmartShapeStyle);
                 if (userSetting != null)
                 {
                     int index = SmartShapes.IndexOf(userSetting);
@@ -154,7 +166,7 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
         {
             var filesSourceSettings = new UserSettings(SmartShapes);
 
-            SettingsHelper.SetJsonSetting("garriTraPro", "SmartSelectShapes", filesSourceSettings, true);
+            Properties.Settings.Default.SetJsonSetting(nameof(Properties.Settings.SmartShapeSettings), filesSourceSettings, true);
         }
 
         private Task Execute()
@@ -167,7 +179,7 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
             foreach (var setting in SmartShapes) {
                 // Each filter captures its reference value from the last shape before any group
                 // member is compared.
-                setting.CopyStyle(_lastShape);
+                setting.InitializeShape(_lastShape);
             }
 
             if (_shapesInLastGroup != null) {
@@ -175,7 +187,7 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
                     // A shape is selected only when every trait filter matches; Aggregate starts
                     // at true, so an empty filter list would select the whole group.
                     if (SmartShapes.Aggregate(true,
-                        (current, smartShape) => current && smartShape.Match(shape))) {
+                        (current, smartShape) => current && smartShape.IsNeedToSelect(shape))) {
                         // msoFalse adds to the current selection instead of replacing it, so
                         // matches accumulate after the earlier Unselect.
                         shape.Select(MsoTriState.msoFalse);
