@@ -21,7 +21,7 @@ using Microsoft.Office.Interop.PowerPoint;
                 foreach (var guide in guides) {
                     // Each collection is cleared before it is rebuilt, so running Refresh again
                     // replaces the guides rather than stacking a second set.
-                    guide.Delete();
+                    guide.ClearGuides();
                     if (isCenterGuidesVisible) {
                         CreateCenterGuides(guide, guidesSetting, slideSize);
                     }

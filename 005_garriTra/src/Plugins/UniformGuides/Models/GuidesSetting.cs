@@ -58,7 +58,7 @@ using System.Runtime.Serialization.Json;
 
             // Builds a percent format such as "#0.0%" that uses the decimal separator of the
             // configured culture.
-            valueStringFormat = $"#0{(Configs.ConfigsFactory.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%";
+            valueStringFormat = $"#0{(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%";
 
             // None of the minimum fields is assigned, so every minimum stays at 0.
             headerHeightMaximum = 15;
@@ -95,10 +95,7 @@ using System.Runtime.Serialization.Json;
         [DataMember]
         public double HeaderHeight {
             get => headerHeight;
-            // The third argument to SetProperty is the format string, which the base class takes
-            // as the property name to raise change notification for.
-            set => SetProperty(ref headerHeight, value,
-                               $"#0{(Configs.ConfigsFactory.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%");
+            set => SetProperty(ref headerHeight, value);
         }
 
         public double HeaderHeightMaximum {
@@ -112,8 +109,7 @@ using System.Runtime.Serialization.Json;
         [DataMember]
         public double FooterHeight {
             get => footerHeight;
-            set => SetProperty(ref footerHeight, value,
-                               $"#0{(Configs.ConfigsFactory.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%");
+            set => SetProperty(ref footerHeight, value);
         }
 
         public double FooterHeightMaximum {
@@ -127,8 +123,7 @@ using System.Runtime.Serialization.Json;
         [DataMember]
         public double SideMargin {
             get => sideMargin;
-            set => SetProperty(ref sideMargin, value,
-                               $"#0{(Configs.ConfigsFactory.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%");
+            set => SetProperty(ref sideMargin, value);
         }
 
         public double SideMarginMaximum {
@@ -142,8 +137,7 @@ using System.Runtime.Serialization.Json;
         [DataMember]
         public double TopMargin {
             get => topMargin;
-            set => SetProperty(ref topMargin, value,
-                               $"#0{(Configs.ConfigsFactory.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%");
+            set => SetProperty(ref topMargin, value);
         }
 
         public double TopMarginMaximum {
@@ -157,8 +151,7 @@ using System.Runtime.Serialization.Json;
         [DataMember]
         public double BottomMargin {
             get => bottomMargin;
-            set => SetProperty(ref bottomMargin, value,
-                               $"#0{(Configs.ConfigsFactory.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%");
+            set => SetProperty(ref bottomMargin, value);
         }
 
         public double BottomMarginMaximum {
@@ -172,8 +165,7 @@ using System.Runtime.Serialization.Json;
         [DataMember]
         public double IntervalMargin {
             get => intervalMargin;
-            set => SetProperty(ref intervalMargin, value,
-                               $"#0{(Configs.ConfigsFactory.CurrentCulture.NumberFormat.NumberDecimalSeparator == "." ? "." : ",")}0%");
+            set => SetProperty(ref intervalMargin, value);
         }
 
         public double IntervalMarginMaximum {

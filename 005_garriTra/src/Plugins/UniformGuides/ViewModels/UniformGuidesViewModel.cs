@@ -1,4 +1,8 @@
+using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Helpers.SlideHelper;
+using garriTra.Themes.Extensions.Helpers;
+using MvvmCross.Base;
 using garriTra.Plugins.UniformGuides.Models;
 using garriTra.Themes.Extensions.Models;
 using MahApps.Metro.Controls.Dialogs;
@@ -44,7 +48,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
             _isMasterGuides = true;
             _isNormalGuides = true;
             _isSupport = true;
-            Title = Resource.uniformGuides;
+            Title = Resource.RibbonButtonUniformGuides_Label;
             _guidesFactory = new GuidesFactory();
             _currentGuidesSetting = new GuidesSetting();
         }
@@ -83,7 +87,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
                 // values as a user edit. Without it, picking a layout would mark it unsaved, or
                 // would switch a built-in selection to the scratch entry.
                 _setting = true;
-                _currentGuidesSetting.SetValue(value.GuidesSetting);
+                _currentGuidesSetting.CopyFrom(value.GuidesSetting);
                 _setting = false;
                 _RefreshCommands();
                 _RefreshGuides();
@@ -173,7 +177,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
              {
                  // Edits are discarded by copying the selected entry's stored values back into the
                  // working settings.
-                 CurrentGuidesSetting.SetValue(_selectedGuidesSetting.GuidesSetting);
+                 CurrentGuidesSetting.CopyFrom(_selectedGuidesSetting.GuidesSetting);
              }));
 
         /// <summary>
@@ -192,7 +196,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
                 {
                     a.Cancel = true;
                     _changing = true;
-                    AsyncDispatcher.ExecuteOnMainThreadAsync(_ConfirmClose, true);
+                    Mvx.IoCProvider.Resolve<IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(_ConfirmClose, true);
                 }
                 else
                     _changing = false;
@@ -203,17 +207,17 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         {
             await base.InitializeViewModel();
 
-            var application = this.Application();
+            var application = this.Application;
             // Guide layouts are only offered when the Office version number is 15 or higher. When
             // no application is available, they are not offered either.
-            IsSupport = application != null && (int)application.GetOfficeVersion() >= 15;
+            IsSupport = application != null && (int)application.GetVersion() >= 15;
 
             if (_isSupport) LoadSettings();
         }
 
         public override Task FinalizeViewModel()
         {
-            var presentation = this.ActivePresentation();
+            var presentation = this.ActivePresentation;
             if (presentation != null)
                 presentation.Tags.Add(XmlTag, JsonConvert.SerializeObject(_selectedGuidesSetting));
 
@@ -225,11 +229,10 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         /// </summary>
         private async Task _AddGuidesSetting()
         {
-            var r = (await this.InputAsync("保存此参数为", "请输入此参数的保存名称",
+            var r = (await this.ShowInputAsyncEx("保存此参数为", "请输入此参数的保存名称",
                                            new MetroDialogSettings
                                            {
-                                               ColorScheme = MetroDialogOptions.ColorScheme,
-                                               DefaultText = Resource.unnamed
+                                               DefaultText = Resource.UniformGuides_Custom
                                            }))?.Trim();
 
             if (string.IsNullOrEmpty(r)) return;
@@ -243,10 +246,9 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         /// </summary>
         private async Task _EditGuidesSetting()
         {
-            var r = (await this.InputAsync("编辑设置", "请输入新名称",
+            var r = (await this.ShowInputAsyncEx("编辑设置", "请输入新名称",
                                            new MetroDialogSettings
                                            {
-                                               ColorScheme = MetroDialogOptions.ColorScheme,
                                                DefaultText = _selectedGuidesSetting.Name
                                            }))?.Trim();
 
@@ -291,7 +293,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         private async Task _SaveGuidesSetting()
         {
             if (_guidesSettings == null) return;
-            if (!_guidesSettings.Any(x => x.IsChanged)) return;
+            if (!_guidesSettings.Any(x => x.IsSettingChanged)) return;
 
             if (_changing)
             {
@@ -315,24 +317,23 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
                 var unnamed = _guidesSettings.FirstOrDefault(x => string.IsNullOrEmpty(x.Name));
                 if (unnamed is not null && unnamed.Name == null)
                 {
-                    var v = await this.InputAsync("请输入参考线名称", "参考线名称",
+                    var v = await this.ShowInputAsyncEx("请输入参考线名称", "参考线名称",
                                                   new MetroDialogSettings
                                                   {
-                                                      ColorScheme = MetroDialogOptions.ColorScheme,
-                                                      DefaultText = Resource.unnamed
+                                                      DefaultText = Resource.UniformGuides_Custom
                                                   });
 
                     if (string.IsNullOrEmpty(v?.Trim())) return;
 
                     _isNotSaved = true;
                     unnamed.Name = v;
-                    unnamed.AcceptChanges();
+                    unnamed.Save();
                 }
 
                 // Named entries that were changed are accepted as they are. Entries without a
                 // usable name are left modified.
-                foreach (var i in _guidesSettings.Where(x => x.IsModified && !string.IsNullOrWhiteSpace(x.Name)))
-                    i.AcceptChanges();
+                foreach (var i in _guidesSettings.Where(x => x.IsNotSaved && !string.IsNullOrWhiteSpace(x.Name)))
+                    i.Save();
             }
             else
             {
@@ -340,11 +341,10 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
                 // be called on it.
                 if (_selectedGuidesSetting?.Name == null)
                 {
-                    var v = (await this.InputAsync("请输入参考线名称", "参考线名称",
+                    var v = (await this.ShowInputAsyncEx("请输入参考线名称", "参考线名称",
                                                    new MetroDialogSettings
                                                    {
-                                                       ColorScheme = MetroDialogOptions.ColorScheme,
-                                                       DefaultText = Resource.unnamed
+                                                       DefaultText = Resource.UniformGuides_Custom
                                                    }))?.Trim();
 
                     if (string.IsNullOrEmpty(v)) return;
@@ -384,9 +384,9 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
 
             // Built-in layouts can only be saved through IsModified. Any other changed entry can
             // be saved.
-            if (_selectedGuidesSetting.IsChanged && _selectedGuidesSetting.Kind != Kind.System) return true;
+            if (_selectedGuidesSetting.IsSettingChanged && _selectedGuidesSetting.Kind != Kind.System) return true;
 
-            return _selectedGuidesSetting.IsModified;
+            return _selectedGuidesSetting.IsNotSaved;
         }
 
         private async Task _ConfirmClose()
@@ -463,7 +463,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         private async void _RefreshGuides()
         {
             // This method is async void, so callers do not wait for the guides to be redrawn.
-            await this.InvokeAsync(_MakeGuides, "");
+            await this.Try(_MakeGuides, "");
         }
 
         private IEnumerable<IEnumerable<Guides>> _AllGuides()
@@ -478,13 +478,13 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         private IEnumerable<Guides> _DesignGuides()
         {
             // Each design has its own slide master, so every master receives the layout.
-            foreach (var design in this.ActivePresentation().Designs.OfType<Design>())
+            foreach (var design in this.ActivePresentation.Designs.OfType<Design>())
                 yield return design.SlideMaster.Guides;
         }
 
         private IEnumerable<Guides> _SlideGuides()
         {
-            yield return this.ActivePresentation().Guides;
+            yield return this.ActivePresentation.Guides;
         }
 
         /// <summary>
@@ -492,15 +492,15 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         /// </summary>
         private Task _MakeGuides()
         {
-            var application = this.Application();
+            var application = this.Application;
             // Guide display is switched on, so the newly drawn guides can be seen.
             if (application != null) application.DisplayGuides = MsoTriState.msoTrue;
 
             var guides = _AllGuides();
-            var size = this.ActivePresentation().GetSlideSize();
+            var size = this.ActivePresentation.GetSlideSize();
 
             // 生成参考线布局
-            _guidesFactory.MakeGuides(guides, _currentGuidesSetting, IsCenterGuidesVisible, size);
+            _guidesFactory.Refresh(guides, _currentGuidesSetting, IsCenterGuidesVisible, size);
 
             return Task.CompletedTask;
         }
@@ -511,20 +511,19 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         public void LoadSettings()
         {
             // 公共设置
-            var systemGuidesData = GuidesSettingsWithName.Defaults;
+            var systemGuidesData = DefaultGuidesSetting.Value();
 
-            var customGuidesData = SettingsHelper.GetJsonSetting<List<GuidesSettingsWithName>>
-                                                (SettingsHelper.Plugin_UI_GUIDS,
-                                                 SettingsHelper.CUSTOM_GUIDES_SETTING, false, null);
+            var customGuidesData = Properties.Settings.Default.GetJsonSetting<List<GuidesSettingsWithName>>
+                                                (nameof(Properties.Settings.UniformGuidesSetting), false, null);
 
             GuidesSettings = new ObservableCollection<GuidesSettingsWithName>(
                              systemGuidesData.Concat(customGuidesData
                                                     .Where(x => x.Kind == Kind.Custom)));
 
-            var data = this.ActivePresentation()?.Tags[XmlTag];
+            var data = this.ActivePresentation?.Tags[XmlTag];
 
             GuidesSettingsWithName s = null;
-            if (data?.IsNotNullOrEmpty() == true)
+            if (!string.IsNullOrEmpty(data))
                 try { s = JsonConvert.DeserializeObject<GuidesSettingsWithName>(data); } catch { }
 
             // The layout remembered in the presentation is matched by Id or by equal settings.
@@ -573,14 +572,13 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
 
             // Only custom layouts that have a non-empty name are persisted. Built-ins and the
             // unnamed scratch entry are never stored.
-            SettingsHelper.SetJsonSetting<IEnumerable<GuidesSettingsWithName>>(SettingsHelper.Plugin_UI_GUIDS,
-                                          SettingsHelper.CUSTOM_GUIDES_SETTING,
+            Properties.Settings.Default.SetJsonSetting<IEnumerable<GuidesSettingsWithName>>(nameof(Properties.Settings.UniformGuidesSetting),
                                           guidesSettings.Where(x => x.Kind == Kind.Custom && !string.IsNullOrEmpty(x.Name)),
                                           false);
 
             // IsNotSaved is recomputed from the entries instead of being cleared, so modified
             // entries that were not persisted keep it set.
-            IsNotSaved = guidesSettings.Any(x => x.IsModified);
+            IsNotSaved = guidesSettings.Any(x => x.IsNotSaved);
         }
     }
 }

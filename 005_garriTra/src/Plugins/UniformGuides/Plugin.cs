@@ -1,12 +1,14 @@
+using System.Threading.Tasks;
 using MvvmCross;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.UniformGuides.ViewModels;
-using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Themes.Extensions.Mvx.Navigation;
 using MvvmCross.Navigation;
 using Office = Microsoft.Office.Core;
 
 namespace garriTra.Plugins.UniformGuides
 {
+    [garriTra.Models.Plugin.Plugin(214)]
     public class Plugin : IPlugin
     {
         /// <summary>
@@ -16,15 +18,16 @@ namespace garriTra.Plugins.UniformGuides
 
         public string Id => "garriTra.Plugins.UniformGuides";
 
-        public void Initialize()
+        public async Task Initialize()
         {
             _canUse = true;
+            await Task.CompletedTask;
         }
 
-        public void Terminate()
+        public async Task Terminate()
         {
             // Closes any open guides window on unload so none outlives the add-in.
-            Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<UniformGuidesViewModel>();
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<UniformGuidesViewModel>();
         }
 
         public bool RibbonButtonUniformGuides_GetVisible(Office.IRibbonControl control) => _canUse;
@@ -34,5 +37,11 @@ namespace garriTra.Plugins.UniformGuides
         /// </summary>
         public void RibbonButtonUniformGuides_OnAction(Office.IRibbonControl control) =>
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<UniformGuidesViewModel>();
+
+        public System.Drawing.Bitmap RibbonButtonUniformGuides_GetImage(Office.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonUniformGuides_Image;
+
+        public string RibbonButtonUniformGuides_GetLabel(Office.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonUniformGuides_Label;
     }
 }

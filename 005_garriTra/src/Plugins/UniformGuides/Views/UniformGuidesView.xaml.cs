@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using garriTra.Plugins.UniformGuides.ViewModels;
-using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
-using garriTra.Theme.Extensions.Mvx.Views;
+using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Themes.Extensions.Mvx.Views;
 using MvvmCross.Presenters;
 using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
@@ -21,6 +21,6 @@ namespace garriTra.Plugins.UniformGuides.Views
         /// before returning to the slides.
         /// </summary>
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
-            => new MetroMvxWindowPresentationAttribute {Modal = true};
+            => new MetroMvxWindowPresentationAttribute {Domain = MetroMvxWindowDomain.Application};
     }
 }
