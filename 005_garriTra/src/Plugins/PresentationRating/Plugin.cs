@@ -1,29 +1,30 @@
-using garriTra.Input;
-using garriTra.Interop.PowerPoint.Ribbon.Input;
+using System.Threading.Tasks;
 using garriTra.Models.Plugin;
-using garriTra.Resources;
-using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Themes.Extensions.Mvx.Navigation;
 using garriTra.Plugins.PresentationRating.ViewModels;
 using Microsoft.Office.Core;
 using MvvmCross;
 
 namespace garriTra.Plugins.PresentationRating
 {
+    [Plugin(570)]
     public class Plugin : IPlugin
     {
         private bool m_Visiable;
         public string Id => PluginInfos.PluginName;
 
-        public void Initialize()
+        public async Task Initialize()
         {
             m_Visiable = true;
+            await Task.CompletedTask;
         }
 
-        public void Terminate()
+        public async Task Terminate()
         {
             // Closes every open rating window on shutdown. The returned task is not awaited, so
             // Terminate can return before the windows have closed.
-            Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().CloseAll<PresentationRatingViewModel>().ConfigureAwait(false);
+            _ = Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().CloseAll<PresentationRatingViewModel>().ConfigureAwait(false);
+            await Task.CompletedTask;
         }
 
         /// <summary>
