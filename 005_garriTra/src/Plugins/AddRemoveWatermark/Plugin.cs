@@ -29,5 +29,11 @@ namespace garriTra.Plugins.AddRemoveWatermark
             // Each press navigates again, so repeated presses may open more than one dialog.
             Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Navigate<AddRemoveWatermarkViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonAddRemoveWatermark_GetImage(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.ResourcesEx.RibbonButtonAddRemoveWatermark_Image;
+
+        public string RibbonButtonAddRemoveWatermark_GetLabel(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonAddRemoveWatermark_Label;
     }
 }

@@ -16,7 +16,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
         /// </summary>
         public AddRemoveWatermarkViewModel()
         {
-            SetTitle("garriTra.RemoveWatermark.Title");
+            Title = Properties.Resources.RibbonButtonAddRemoveWatermark_Label;
             AddWatermarkViewModel addWatermarkViewModel = Mvx.IoCProvider.IoCConstruct<AddWatermarkViewModel>();
             RemoveWatermarkViewModel removeWatermarkViewModel = Mvx.IoCProvider.IoCConstruct<RemoveWatermarkViewModel>();
             // Order sets the page order: add first, remove second.

@@ -8,6 +8,8 @@ using System.Windows.Threading;
 using garriTra.Plugin.AddRemoveWatermark;
 using garriTra.Plugins.AddRemoveWatermark.Translations;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Plugins.AddRemoveWatermark.Helpers;
+using garriTra.Themes.Extensions.Helpers;
 using Microsoft.Office.Interop.PowerPoint;
 
 using MvvmCross;
@@ -33,8 +35,9 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
         private List<Slide> _selectedSlides;
         private garriTra.Themes.Extensions.Controls.SlideRangeMode _slideRangeMode = garriTra.Themes.Extensions.Controls.SlideRangeMode.AllSlides;
         private IMvxCommand _useSelectionCommand;
-        public AddWatermarkViewModel() : base(AddRemoveWatermarkKind.AddWatermark)
+        public AddWatermarkViewModel()
         {
+            Kind = AddRemoveWatermarkKind.AddWatermark;
         }
 
         public bool IsEditorVisible => _sampleShapeRange != null;
@@ -64,7 +67,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
         }
         public IMvxCommand AddWatermarkCommand => _addWatermarkCommand ?? (_addWatermarkCommand = new MvxAsyncCommand(async () =>
         {
-            await ShowBusyIndicatorAsync(AddWatermarks, Resources.AddingWatermarks);
+            await this.Try(AddWatermarks, Resources.AddingWatermarks);
         }));
 
         public IMvxCommand UseSelectionCommand => _useSelectionCommand ?? (_useSelectionCommand = new MvxAsyncCommand(async () =>
@@ -88,7 +91,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
 
                 var ids = SelectedSlides?.ToList();
 
-                controller.SetBusy(true);
+                controller.SetIndeterminate(true);
 
                 _tags.Clear();
                 if (_sampleShapeRange != null)
@@ -107,7 +110,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
                     
                     for (int i = 0, n = ids.Count; i < n; i++)
                     {
-                        if (controller.IsCancelled())
+                        if (controller.IsCanceled)
                         {
                             return;
                         }
@@ -223,7 +226,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
 
                 // The thumbnail is created through the dispatcher because the image is bound to
                 // the view.
-                Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(() => SelectedShapeThumbnail = _sampleShapeRange.ToThumbnail());
+                Mvx.IoCProvider.Resolve<Dispatcher>().Invoke(() => SelectedShapeThumbnail = _sampleShapeRange.GetShapeThumbnail());
 
                 await RaisePropertyChanged(nameof(IsEditorVisible));
             }

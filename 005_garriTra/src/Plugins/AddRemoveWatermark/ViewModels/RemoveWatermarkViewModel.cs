@@ -1,4 +1,7 @@
-using garriTra.Core;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Plugins.AddRemoveWatermark.Helpers;
+using garriTra.Plugins.AddRemoveWatermark.Translations;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Plugins.AddRemoveWatermark.Models;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using MahApps.Metro.Controls.Dialogs;
@@ -24,8 +27,8 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
 
         public RemoveWatermarkViewModel()
         {
-            // Shapes are recognised by a tag whose name is this key.
-            watermarkFlag = LicenseLoader.FeatureKey;
+            // Shapes are recognised by the tag the add page gives them.
+            watermarkFlag = nameof(AddWatermarkViewModel);
 
             Kind = AddRemoveWatermarkKind.RemoveWatermark;
             tagGroups = new ObservableCollection<TagGroup>();
@@ -57,12 +60,12 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
 
         private async Task DetectWatermarkAsync()
         {
-            await RunBusyAsync(ScanSlidesAsync, T(LocalizeKey.Common_Unknown_Title));
+            await this.Try(ScanSlidesAsync, Properties.Resources.RibbonButtonAddRemoveWatermark_Label);
         }
 
         private async Task DeleteWatermarkAsync()
         {
-            await RunBusyAsync(RemoveTagsAsync, T(LocalizeKey.Common_Unknown_Title));
+            await this.Try(RemoveTagsAsync, Properties.Resources.RibbonButtonAddRemoveWatermark_Label);
         }
 
         private async Task ScanSlidesAsync(BusyIndicatorDialogController controller)
@@ -75,7 +78,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
 
             tagShapes.Clear();
 
-            var selectedSlides = Document.Application.ActiveWindow.Selection.SlideRange
+            var selectedSlides = ActiveWindow.Selection.SlideRange
                                          .OfType<Slide>().ToList();
 
             for (var index = 0; index < selectedSlides.Count; index++)
@@ -110,7 +113,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
             // One group per distinct tag, previewed by the thumbnail of the first shape found with
             // that tag; every group starts unselected.
             TagGroups = new ObservableCollection<TagGroup>(tagShapes.GroupBy(t => t.Tag)
-                                                                    .Select(t => new TagGroup(t.Key, t.First().Shape.GetThumbnailUrl(), false)));
+                                                                    .Select(t => new TagGroup(t.Key, t.First().Shape.GetShapeThumbnail(), false)));
 
             await RaisePropertyChanged(nameof(IsEditorVisible));
             await RaisePropertyChanged(nameof(IsEmptyDescriptionVisible));
@@ -125,22 +128,22 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
             {
                 // Opens a new undo entry first, so the deletions that follow are undone together
                 // apart from earlier edits.
-                Document.Application?.StartNewUndoEntry();
+                Application?.StartNewUndoEntry();
 
                 // Deletion is limited to shapes on slides listed in SelectedSlides, matched by
                 // slide index, even when the scan covered other slides.
                 var idxs = SelectedSlides.Select(t => t.SlideIndex).ToList();
 
-                controller.SetIsIndeterminate(true);
+                controller.SetIndeterminate(true);
 
-                var tags = TagGroups.Where(t => t.IsSelected).Select(t => t.Tag).ToList();
+                var tags = TagGroups.Where(t => t.IsChecked).Select(t => t.Tag).ToList();
 
                 var shapes = tagShapes.Where(tagShape => tags.Contains(tagShape.Tag))
                                       .Where(tagShape => idxs.Contains(tagShape.Slide.SlideIndex))
                                       .ToList();
 
                 var result = await ShowMessageAsync(TextHelper.WatermarkDeleteTitle,
-                                                    string.Format(T(LocalizeKey.Plugins_WatermarkDelete_DeleteMessage__0_Shape_), shapes.Count),
+                                                    string.Format(Properties.Resources.AddRemoveWatermark_WatermarkDeleteInfo, shapes.Count),
                                                     MessageDialogStyle.Affirmative, null);
 
                 if (result == MessageDialogResult.Affirmative && shapes.Count != 0)
@@ -165,7 +168,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
                     // 移除水印
                     TagGroups = new ObservableCollection<TagGroup>(
                        tagShapes.GroupBy(t => t.Tag)
-                                .Select(t => new TagGroup(t.Key, t.First().Shape.GetThumbnailUrl(), tags.Contains(t.Key))));
+                                .Select(t => new TagGroup(t.Key, t.First().Shape.GetShapeThumbnail(), tags.Contains(t.Key))));
                 }
             }
         }
