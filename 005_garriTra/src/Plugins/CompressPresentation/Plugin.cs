@@ -11,7 +11,7 @@ namespace garriTra.Plugins.CompressPresentation
     /// <summary>
     /// Plugin can compress ppt file storage size
     /// </summary>
-    [Plugin(pluginIndex: 530)]
+    [Plugin(index: 530)]
     public class Plugin : IPlugin
     {
         /// <summary>
@@ -33,6 +33,12 @@ namespace garriTra.Plugins.CompressPresentation
             // has opened.
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<CompressPresentationViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonCompressPresentation_GetImage(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonCompressPresentation_Image;
+
+        public string RibbonButtonCompressPresentation_GetLabel(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonCompressPresentation_Label;
 
         /// <summary>
         /// 終止化

@@ -10,6 +10,8 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows;
 using garriTra.Helpers;
+using garriTra.Helpers.SlideHelper;
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using garriTra.Models.Plugin;
 using Newtonsoft.Json;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
@@ -222,14 +224,14 @@ namespace garriTra.Plugins.CompressPresentation.Models {
 
         protected override void Clean<T>(T element) {
             if (!IsMatch(element)) return;
-            PlaceHoldersHelper.ClearPlaceHolder((Slide) (object) element, string.Empty);
+            ((Slide) (object) element).SetNotes(string.Empty);
         }
 
         protected override bool IsMatch<T>(T element) {
             var slide = element as Slide;
             // Slides with missing or empty notes text do not match, so they are neither counted
             // nor cleared.
-            var notes = slide?.GetNotesText();
+            var notes = slide?.GetNotes();
             return !string.IsNullOrEmpty(notes);
         }
 

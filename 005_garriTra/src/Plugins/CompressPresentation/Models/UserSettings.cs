@@ -20,7 +20,8 @@ namespace garriTra.Plugins.CompressPresentation.Models
         {
             // Fixed at construction and not a data member, so it reflects the running host rather
             // than saved data.
-            this.isSupport = AddinContext.IsOlderThanOffice2010;
+            this.isSupport = MvvmCross.Mvx.IoCProvider.TryResolve(out garriTra.Models.Plugin.IAddin addin) && addin.Application != null
+                && (int)garriTra.Helpers.ApplicationHelper.VersionHelper.GetVersion(addin.Application) < (int)garriTra.Helpers.ApplicationHelper.Version.PowerPoint2010;
             this.isCompressImage = isCompressImage ?? false;
             this.imageQuality = imageQuality ?? 80;
         }

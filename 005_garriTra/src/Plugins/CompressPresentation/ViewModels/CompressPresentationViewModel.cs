@@ -17,7 +17,8 @@ using garriTra.Helpers.ImageHelper;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.Plugins.CompressPresentation.Models;
 using garriTra.Plugins.CompressPresentation.Properties;
-using garriTra.Settings;
+using garriTra.Themes.Extensions.Helpers;
+using garriTra.Plugins.CompressPresentation.Helpers;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Models;
 using garriTra.Themes.Extensions.Mvx.Presenters;
@@ -56,7 +57,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
         public CompressPresentationViewModel() {
 			Title = "CompressPresentation";
 
-            var application = PowerPointApplication;
+            var application = Application;
             // Without a running PowerPoint, version 12 is assumed. Only option types whose
             // AvailableVersion is strictly below the running version are offered.
             var version = (OfficeVersion)(application == null ? 12 : (int)application.GetVersion());
@@ -68,7 +69,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
                 .Where(u => u.IsSubclassOf(typeof(CompressPresentationBase)))
                 .Select(t => Mvx.IoCProvider.IoCConstruct(t))
                 .OfType<CompressPresentationBase>()
-                .Where(instance => (int)version > (int)instance.AvailableVersion).ToList();
+                .Where(instance => (int)version > (int)instance.Version).ToList();
 
             _compressPresentationWays = new ObservableCollection<CompressPresentationBase>(objs);
 
@@ -155,7 +156,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 				return;
 			}
 
-			_window = Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().FindHost(this)?.View;
+			_window = Mvx.IoCProvider.Resolve<IMetroMvxWpfViewPresenter>().GetHWndWindow(this)?.View;
 
 			if (_window != null)
 			{
@@ -164,7 +165,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 				_window.Deactivated += OnWindowDeactivate;
 			}
 
-			await RunWithBusyIndicatorAsync(OnInitializeBusyIndicator, "Initialize");
+			await this.Try(OnInitializeBusyIndicator, "Initialize");
 		}
 
 		public override async Task FinalizeViewModel()
@@ -209,7 +210,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 		#region Private Methods
 		private void CompressPresentationWays_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == "IsChecked")
+			if (e.PropertyName == "IsSelected")
 			{
 				ApplyCommand.RaiseCanExecuteChanged();
 				SaveAsCommand.RaiseCanExecuteChanged();
@@ -219,7 +220,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 
 		private void UserSettings_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == "UseDefaultSettings")
+			if (e.PropertyName == "IsCompressImage")
 			{
 				SaveAsCommand.RaiseCanExecuteChanged();
 				ApplyCommand.RaiseCanExecuteChanged();
@@ -232,7 +233,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 
         private async void OnWindowDeactivate(object sender, EventArgs e)
         {
-	        await RunWithBusyIndicatorAsync(OnWindowDeactivateBusyIndicator, "WindowDeactivate");
+	        await this.Try(OnWindowDeactivateBusyIndicator, "WindowDeactivate");
         }
 
 		private void UpdateEditorVisibility()
@@ -251,7 +252,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 				// The file is reopened as a separate window-less presentation so counting never
 				// touches the document the user is editing; any failure is swallowed and leaves
 				// counts at whatever was reached.
-				p = this.PowerPointApplication?.Presentations.Open(file, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse);
+				p = this.Application?.Presentations.Open(file, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse);
 
                 if (p == null)
 					return;
@@ -259,8 +260,8 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 				foreach (var w in _compressPresentationWays)
 				{
 					// Every count is reset before recounting, because the loops below only add to
-					// UsedCount.
-					w.UsedCount = 0;
+					// TotalCount.
+					w.TotalCount = 0;
 
 					if (w is CompressPresentationLayout)
 					{
@@ -274,7 +275,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 						// The count for the layout option is the number of layouts on any master
 						// that no slide uses, e.g. 12 layouts with 3 in use gives 9. Distinct and
 						// Except rely on the COM wrappers comparing equal for the same layout.
-						w.UsedCount = usedLayout.Except(containsLayouts).Count();
+						w.TotalCount = usedLayout.Except(containsLayouts).Count();
                     }
 				}
 
@@ -286,7 +287,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 					{
 						if (!(w is CompressPresentationLayout))
 						{
-							w.UsedCount = w.UsedCount + w.Count(design);
+							w.TotalCount = w.TotalCount + w.Count(design);
 						}
 					}
 				}
@@ -297,7 +298,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 					{
 						if (!(w is CompressPresentationLayout))
 						{
-							w.UsedCount = w.UsedCount + w.Count(slide);
+							w.TotalCount = w.TotalCount + w.Count(slide);
 						}
 					}
 
@@ -307,7 +308,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 						{
 							if (!(w is CompressPresentationLayout))
 							{
-								w.UsedCount = w.UsedCount + w.Count(shape);
+								w.TotalCount = w.TotalCount + w.Count(shape);
 							}
 						}
 					}
@@ -326,7 +327,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 
         private async Task ApplyCommandExecute()
         {
-            await RunAsync(ApplyAsync, "Apply");
+            await this.Try(ApplyAsync, "Apply");
         }
 
         private async Task ApplyAsync()
@@ -348,9 +349,9 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 		/// </summary>
 		private bool ApplyCommandCanExecute()
 		{
-            if (_compressPresentationWays.Any(t => t.IsChecked))
+            if (_compressPresentationWays.Any(t => t.IsSelected))
 			{
-				return UserSettings?.UseDefaultSettings == false;
+				return UserSettings?.IsCompressImage == false;
 			}
 
 			return false;
@@ -358,7 +359,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 
 		private async void SaveAsCommandExecute()
 		{
-			await RunAsync(SaveAsAsync, "SaveAs");
+			await this.Try(SaveAsAsync, "SaveAs");
 		}
 
 		private async Task SaveAsAsync()
@@ -402,7 +403,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 
 			// The cleaning pass reopened and saved this file through PowerPoint; waiting for the
 			// handle to be released keeps FileInfo from reading a stale or locked file.
-			FileHelper.WaitForFileRelease(compressFile);
+			FileReleaseHelper.WaitForFileRelease(compressFile);
 
 			var sizeNew = new FileInfo(compressFile).Length;
 
@@ -424,9 +425,9 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 		/// </summary>
 		private bool SaveAsCommandCanExecute()
 		{
-			if (!_compressPresentationWays.Any(t => t.IsChecked))
+			if (!_compressPresentationWays.Any(t => t.IsSelected))
 			{
-				return UserSettings?.UseDefaultSettings == true;
+				return UserSettings?.IsCompressImage == true;
 			}
 
 			return true;
@@ -441,16 +442,16 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 		#region 私有方法
         private void LoadCompressWays()
         {
-            var uiSettings = SettingsHelper.GetJsonSetting<UiSettings>(InternalNames.UiSettingsFilename, "CompressPresentation", false, null);
+            var uiSettings = Properties.Settings.Default.GetJsonSetting<UiSettings>(nameof(Properties.Settings.CompressPresentation), false, null);
             UserSettings = uiSettings.UserSettings;
 
-            var checkables = uiSettings.CompressPresentation.Kinds;
+            var checkables = uiSettings.CompressPresentationSettings.Kinds;
 
             foreach (var way in _compressPresentationWays)
             {
 	            // Options come back checked only if their Kind was stored in the saved UI
 	            // settings.
-	            way.IsChecked = checkables.Contains(way.Kind);
+	            way.IsSelected = checkables.Contains(way.Kind);
             }
         }
 
@@ -460,13 +461,13 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 		private void SaveCompressWays()
 		{
 
-			var kinds = _compressPresentationWays.Where(t => t.IsChecked).Select(t => t.Kind).ToList();
+			var kinds = _compressPresentationWays.Where(t => t.IsSelected).Select(t => t.Kind).ToList();
 
 			// Only the checked kinds and the current user settings are stored; they restore the
 			// dialog next time it opens.
 			var uiSettings = new UiSettings(UserSettings, new CompressPresentationSettings(kinds));
 
-			SettingsHelper.SetJsonSetting(InternalNames.UiSettingsFilename, "CompressPresentation", uiSettings, false);
+			Properties.Settings.Default.SetJsonSetting(nameof(Properties.Settings.CompressPresentation), uiSettings, false);
 		}
 
         private async Task CleanFileAsync(string filePath)
@@ -474,7 +475,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 	        Presentation presentation = null;
 	        try
 	        {
-		        presentation = PowerPointApplication?.Presentations.Open(filePath, MsoTriState.msoFalse,
+		        presentation = Application?.Presentations.Open(filePath, MsoTriState.msoFalse,
 			        MsoTriState.msoFalse, MsoTriState.msoFalse);
 
 		        if (presentation == null)
@@ -505,9 +506,9 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 	        if (_userSettings == null)
 		        return;
 
-	        var quality = _userSettings.Quality;
+	        var quality = _userSettings.ImageQuality;
 
-	        if (!_userSettings.CompressImages)
+	        if (!_userSettings.IsCompressImage)
 		        return;
 
 	        await CompressImage(fileName, quality, GifOptimizationLevel.O1, toleranceSize);
@@ -517,10 +518,9 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
         {
 	        var dialogSettings = new MetroDialogSettings
 	        {
-		        ColorScheme = MetroDialogOptions.ColorScheme
 	        };
 
-	        var controller = await ShowBusyIndicatorAsync("", "", false, dialogSettings);
+	        var controller = await this.ShowBusyIndicatorAsyncEx("", "", false, dialogSettings);
 
             try
             {
@@ -530,7 +530,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 
                 var designs = presentation.Designs.OfType<Design>().ToList();
                 var slideComponents = _compressPresentationWays
-	                .Where(t => t.IsChecked)
+	                .Where(t => t.IsSelected)
 	                .ToList();
 
                 // With no designs or no checked options nothing is cleaned; the return still runs
@@ -607,7 +607,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
                     await Task.Delay(1);
                 }
 
-                controller.SetCanCancel(true);
+                controller.SetCancelable(true);
             }
             finally
             {
@@ -644,10 +644,9 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
         {
             var dialogSettings = new MetroDialogSettings
             {
-	            ColorScheme = MetroDialogOptions.ColorScheme
             };
 
-            var controller = await ShowBusyIndicatorAsync("", "", false, dialogSettings);
+            var controller = await this.ShowBusyIndicatorAsyncEx("", "", false, dialogSettings);
 
             try
             {
@@ -749,7 +748,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 				            {
 					            await stream.CopyToAsync(outStream);
 
-					            var thisStream = ImageHelper.CompressImage(outStream.ToArray(), quality, gifOptimizationLevel, gifColorsValue);
+					            var thisStream = ImageCompressorHelper.CompressImage(outStream.ToArray(), quality, gifOptimizationLevel, gifColorsValue);
 
 					            if (thisStream != null)
 					            {
@@ -767,7 +766,7 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 			            }
 		            }
 
-		            controller.SetCanCancel(true);
+		            controller.SetCancelable(true);
 		            controller.SetMessage("Saving...");
 		            presentation.Save();
 	            }
