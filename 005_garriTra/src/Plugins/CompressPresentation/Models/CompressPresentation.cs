@@ -18,7 +18,7 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace garriTra.Plugins.CompressPresentation.Models {
     public class CompressPresentationAnimation : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 动画";
         public override CompressPresentationKind Kind => CompressPresentationKind.Animation;
         protected override string CountStringFormat => countStringFormat;
 
@@ -51,7 +51,6 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         public CompressPresentationAnimation() : base() {
-            countStringFormat = "{0} 动画";
         }
     }
 
@@ -67,8 +66,8 @@ namespace garriTra.Plugins.CompressPresentation.Models {
             isSelected = true;
             _version = version;
             _logger = Mvx.IoCProvider.Resolve<ILogger>();
-            // The label is built here, before a derived constructor has set its format field, so
-            // CountStringFormat may still be null at this point.
+            // The label is built here; the derived format fields are set by their initializers,
+            // which run before this constructor.
             OnCountPropertyChanged();
         }
 
@@ -142,7 +141,7 @@ namespace garriTra.Plugins.CompressPresentation.Models {
     }
 
     public class CompressPresentationComment : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 批注";
         public override CompressPresentationKind Kind => CompressPresentationKind.Comment;
         protected override string CountStringFormat => countStringFormat;
 
@@ -164,15 +163,13 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         public CompressPresentationComment() {
-            countStringFormat = "{0} 批注";
         }
     }
 
     public class CompressPresentationInvisibleContent : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 无用占位";
 
         public CompressPresentationInvisibleContent() : base(ApplicationHelper.Version.Wps) {
-            countStringFormat = "{0} 无用占位";
         }
 
         public override CompressPresentationKind Kind => CompressPresentationKind.InvisibleContent;
@@ -192,7 +189,7 @@ namespace garriTra.Plugins.CompressPresentation.Models {
     }
 
     public class CompressPresentationLayout : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 版式";
         public override CompressPresentationKind Kind => CompressPresentationKind.Layout;
         protected override string CountStringFormat => countStringFormat;
 
@@ -213,12 +210,11 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         public CompressPresentationLayout() : base() {
-            countStringFormat = "{0} 版式";
         }
     }
 
     public class CompressPresentationNote : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 备注";
         public override CompressPresentationKind Kind => CompressPresentationKind.Note;
         protected override string CountStringFormat => countStringFormat;
 
@@ -236,17 +232,15 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         public CompressPresentationNote() : base() {
-            countStringFormat = "{0} 备注";
         }
     }
 
     public class CompressPresentationOffSlideContent : CompressPresentationBase {
         private readonly IAddin _addin;
         private Rect _slideRect;
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 幻灯片外";
 
         public CompressPresentationOffSlideContent(IAddin addin) : base(ApplicationHelper.Version.Wps) {
-            countStringFormat = "{0} 幻灯片外";
             _addin = addin;
             _slideRect = Rect.Empty;
         }

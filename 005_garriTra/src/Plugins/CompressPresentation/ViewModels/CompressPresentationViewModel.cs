@@ -210,7 +210,8 @@ namespace garriTra.Plugins.CompressPresentation.ViewModels
 		#region Private Methods
 		private void CompressPresentationWays_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == "IsSelected")
+			// A kind reports a change of its selection as a change of CountString.
+			if (e.PropertyName == "CountString")
 			{
 				ApplyCommand.RaiseCanExecuteChanged();
 				SaveAsCommand.RaiseCanExecuteChanged();

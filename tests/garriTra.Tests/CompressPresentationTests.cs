@@ -1,0 +1,120 @@
+using System.Linq;
+using garriTra.Models.Plugin;
+using garriTra.Plugins.CompressPresentation.Models;
+using garriTra.Helpers.SlideHelper;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using Moq;
+using MvvmCross.Base;
+using MvvmCross.IoC;
+using Xunit;
+
+namespace garriTra.Tests
+{
+    /// <summary>
+    /// CompressPresentation: each kind counts what it would clean on a slide or shape and cleans
+    /// it. The window itself (progress dialogs, save dialog, image walk) rests on WPF and a
+    /// window field, which do not load here.
+    /// </summary>
+    [Collection("container")]
+    public class CompressPresentationTests
+    {
+        private readonly ApplicationClass _powerPoint = new ApplicationClass();
+        private readonly Presentation _presentation;
+        private readonly Slide _slide;
+
+        public CompressPresentationTests()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            var addin = new Mock<IAddin>();
+            addin.Setup(a => a.Application).Returns(_powerPoint);
+            ioc.RegisterSingleton(addin.Object);
+            _presentation = _powerPoint.Presentations.Add();
+            _slide = _presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+        }
+
+        private Shape Add(float left, float top) => _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, left, top, 100, 100);
+
+        [Fact]
+        public void Shapes_reaching_off_the_slide_are_counted_and_deleted()
+        {
+            var inside = Add(10, 10);
+            var partly = Add(-50, 10);
+            var beyond = Add(_presentation.PageSetup.SlideWidth + 10, 10);
+            var kind = new CompressPresentationOffSlideContent(MvvmCross.Mvx.IoCProvider.Resolve<IAddin>());
+
+            Assert.Equal(0, kind.Count(inside));
+            Assert.Equal(1, kind.Count(partly));
+            Assert.Equal(1, kind.Count(beyond));
+            // A hidden shape is measured as it stands and stays hidden.
+            beyond.Visible = MsoTriState.msoFalse;
+            Assert.Equal(1, kind.Count(beyond));
+            Assert.Equal(MsoTriState.msoFalse, beyond.Visible);
+            // Slides are not shapes.
+            Assert.Equal(0, kind.Count(_slide));
+
+            kind.TryClean(partly);
+            kind.TryClean(inside);
+
+            Assert.Equal(new[] { inside.Name, beyond.Name }, _slide.Shapes.Cast<Shape>().Select(s => s.Name));
+        }
+
+        [Fact]
+        public void Hidden_shapes_are_counted_and_deleted()
+        {
+            var shown = Add(10, 10);
+            var hidden = Add(10, 10);
+            hidden.Visible = MsoTriState.msoFalse;
+            var kind = new CompressPresentationInvisibleContent();
+
+            Assert.Equal(0, kind.Count(shown));
+            Assert.Equal(1, kind.Count(hidden));
+            kind.TryClean(hidden);
+            kind.TryClean(shown);
+
+            Assert.Equal(new[] { shown.Name }, _slide.Shapes.Cast<Shape>().Select(s => s.Name));
+        }
+
+        [Fact]
+        public void Slide_notes_are_counted_and_emptied()
+        {
+            var kind = new CompressPresentationNote();
+            Assert.Equal(0, kind.Count(_slide));
+
+            _slide.SetNotes("speaker notes");
+            Assert.Equal(1, kind.Count(_slide));
+            kind.TryClean(_slide);
+
+            Assert.Equal(string.Empty, _slide.GetNotes());
+            Assert.Equal(0, kind.Count(_slide));
+        }
+
+        [Fact]
+        public void Slide_animations_are_counted_and_removed()
+        {
+            var shape = Add(10, 10);
+            _slide.TimeLine.MainSequence.AddEffect(shape, MsoAnimEffect.msoAnimEffectFade);
+            _slide.TimeLine.MainSequence.AddEffect(shape, MsoAnimEffect.msoAnimEffectFly);
+            var kind = new CompressPresentationAnimation();
+
+            Assert.Equal(2, kind.Count(_slide));
+            Assert.Equal(0, kind.Count(shape));
+            kind.TryClean(_slide);
+
+            Assert.Equal(0, _slide.TimeLine.MainSequence.Count);
+        }
+
+        [Fact]
+        public void A_selected_kind_labels_its_count()
+        {
+            var kind = new CompressPresentationInvisibleContent { TotalCount = 3 };
+
+            Assert.Equal("3 无用占位", kind.CountString);
+            Assert.True(kind.IsSelected);
+        }
+    }
+}
