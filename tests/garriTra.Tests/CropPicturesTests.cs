@@ -1,6 +1,12 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
+using AddinExpress.MSO;
+using garriTra.Core;
+using garriTra.Models.Client.Session;
+using MvvmCross.Plugin.Messenger;
 using System.Threading.Tasks;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.CropPictures.Models;
@@ -116,6 +122,57 @@ namespace garriTra.Tests
             Assert.Equal(picture.Height / 72.0 * 25.4, settings.CropSettings.CropHeight, 2);
             new PresetLast().RefreshSettings(null, settings);
             Assert.Equal(picture.Width / 72.0 * 25.4, settings.CropSettings.CropWidth, 2);
+        }
+        [Fact]
+        public async Task The_ribbon_buttons_of_the_tools_layout_and_standards_go_to_their_plug_ins()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            ioc.RegisterSingleton(new Mock<IClient>().Object);
+            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
+            addin.ConnectToHost(new ApplicationClass());
+            await addin.Started;
+
+            var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
+            var parents = new Dictionary<string, string>();
+            foreach (var element in ribbon.Descendants())
+                if ((string)element.Attribute("id") is { } id && id.StartsWith("RibbonButton"))
+                    parents[id] = (string)element.Parent.Attribute("id");
+            var expected = new (string Id, string Parent, System.Type Plugin, string Label)[]
+            {
+                ("RibbonButtonCropPictures", "RibbonGroupTools", typeof(Plugins.CropPictures.Plugin), "Crop pictures"),
+                ("RibbonButtonSmartSelect", "RibbonGroupTools", typeof(Plugins.SmartSelect.Plugin), "Smart select"),
+                ("RibbonButtonCompressPresentation", "RibbonGroupTools", typeof(Plugins.CompressPresentation.Plugin), "Compress presentation"),
+                ("RibbonButtonAddRemoveWatermark", "RibbonMenuSecurity", typeof(Plugins.AddRemoveWatermark.Plugin), "Add remove watermark"),
+                ("RibbonButtonCircularLayout", "RibbonMenuDesignLayout", typeof(Plugins.CircularLayout.Plugin), "Circular layout"),
+                ("RibbonButtonMatrixLayout", "RibbonMenuDesignLayout", typeof(Plugins.MatrixLayout.Plugin), "Matrix layout"),
+                ("RibbonButtonUniformGuides", "RibbonMenuStandardSpecification", typeof(Plugins.UniformGuides.Plugin), "Uniform guides"),
+            };
+            foreach (var (id, parent, plugin, label) in expected)
+            {
+                Assert.Equal(parent, parents[id]);
+                object target = null;
+                var method = "OnAction";
+                addin.OnCallEvent(id, null, null, ref target, ref method);
+                Assert.IsType(plugin, target);
+                Assert.Equal(id + "_OnAction", method);
+                Assert.Equal(label, addin.GetLabel(new Control(id)));
+            }
+            // The guides button shows once its plug-in has started.
+            Assert.True(addin.GetVisible(new Control("RibbonButtonUniformGuides")));
+        }
+
+        private sealed class Control : Microsoft.Office.Core.IRibbonControl
+        {
+            public Control(string id) => Id = id;
+
+            public string Id { get; }
+
+            public object Context => null;
+
+            public string Tag => null;
         }
     }
 }
