@@ -93,6 +93,24 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task Closing_with_unsaved_guides_is_held_for_confirmation()
+        {
+            MvvmCross.Mvx.IoCProvider.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
+            var viewModel = await OpenAsync();
+            var closing = new System.ComponentModel.CancelEventArgs();
+            viewModel.OnViewClosing(null, closing);
+            Assert.False(closing.Cancel);
+
+            // An edit of the margins leaves the choice unsaved.
+            viewModel.SelectedGuidesSetting = viewModel.GuidesSettings.Single(s => s.Id == "GuidesStyle_Normal");
+            viewModel.CurrentGuidesSetting.SideMargin = 3;
+            Assert.True(viewModel.IsNotSaved);
+            viewModel.OnViewClosing(null, closing);
+
+            Assert.True(closing.Cancel);
+        }
+
+        [Fact]
         public void Margins_at_the_slide_edge_add_no_guide()
         {
             var guides = _presentation.Guides;

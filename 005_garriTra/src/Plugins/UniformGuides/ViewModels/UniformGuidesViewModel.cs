@@ -225,6 +225,15 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         }
 
         /// <summary>
+        /// The window's closing goes through WindowClosingCommand, which holds it while unsaved
+        /// guides are confirmed.
+        /// </summary>
+        public override void OnViewClosing(object sender, System.ComponentModel.CancelEventArgs args)
+        {
+            WindowClosingCommand.Execute(args);
+        }
+
+        /// <summary>
         /// 添加
         /// </summary>
         private async Task _AddGuidesSetting()
