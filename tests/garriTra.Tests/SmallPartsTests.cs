@@ -1,6 +1,10 @@
 using System.IO;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
+using System;
+using System.Text;
+using ExternalSdk._360;
+using ExternalSdk.Lenovo;
 using garriTra.Client.Server;
 using garriTra.Core.Product;
 using garriTra.PluginsManager.Models;
@@ -53,6 +57,35 @@ namespace garriTra.Tests
         {
             Assert.Equal("Cancel", Strings.Cancel);
             Assert.Equal("Standard Colors", Strings.ColorSelectorStandardPaletteHeaderText);
+        }
+
+        [Fact]
+        public void A_store_payment_through_the_360_wrapper_answers_unpaid()
+        {
+            // The stand-in accepts the structs only when their marshaled sizes match its layout.
+            var env = new _360Sdk.EnvInfo("app", 1);
+            Assert.Equal(0, _360Sdk.SDK360_Init(ref env));
+            var request = new _360Sdk.OrderRequest("order-1", 100, 0, "user", "product", "description", "", 0, 0, 0, 0, "");
+
+            var status = _360Sdk.SDK360_Pay(ref request, out var response, null);
+
+            Assert.NotEqual(0u, status);
+            Assert.Equal(status, response.nErrno);
+            Assert.Equal("unpaid", response.wszMsg);
+            Assert.Equal(100u, response.dwAmount);
+            Assert.Equal(0, _360Sdk.SDK360_UnInit());
+        }
+
+        [Fact]
+        public void Lenovo_sign_in_and_payment_are_refused()
+        {
+            Assert.Equal(0, LenovoSdk.LYSDK_LidInit("app", null, null));
+            var buffer = new StringBuilder(256);
+
+            Assert.NotEqual(0, LenovoSdk.LYSDK_LidLogin(IntPtr.Zero));
+            Assert.NotEqual(0, LenovoSdk.LYSDK_LidGetLoginStatus(buffer, buffer.Capacity));
+            Assert.NotEqual(0, LenovoSdk.LYSDK_PayByDeviceID(IntPtr.Zero, "key", new byte[1], buffer, buffer.Capacity, null));
+            Assert.Equal(0, LenovoSdk.LYSDK_LidClose());
         }
     }
 }
