@@ -10,13 +10,15 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows;
 using garriTra.Helpers;
+using garriTra.Helpers.SlideHelper;
+using ApplicationHelper = garriTra.Helpers.ApplicationHelper;
 using garriTra.Models.Plugin;
 using Newtonsoft.Json;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace garriTra.Plugins.CompressPresentation.Models {
     public class CompressPresentationAnimation : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 动画";
         public override CompressPresentationKind Kind => CompressPresentationKind.Animation;
         protected override string CountStringFormat => countStringFormat;
 
@@ -49,7 +51,6 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         public CompressPresentationAnimation() : base() {
-            countStringFormat = "{0} 动画";
         }
     }
 
@@ -65,8 +66,8 @@ namespace garriTra.Plugins.CompressPresentation.Models {
             isSelected = true;
             _version = version;
             _logger = Mvx.IoCProvider.Resolve<ILogger>();
-            // The label is built here, before a derived constructor has set its format field, so
-            // CountStringFormat may still be null at this point.
+            // The label is built here; the derived format fields are set by their initializers,
+            // which run before this constructor.
             OnCountPropertyChanged();
         }
 
@@ -140,7 +141,7 @@ namespace garriTra.Plugins.CompressPresentation.Models {
     }
 
     public class CompressPresentationComment : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 批注";
         public override CompressPresentationKind Kind => CompressPresentationKind.Comment;
         protected override string CountStringFormat => countStringFormat;
 
@@ -162,15 +163,13 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         public CompressPresentationComment() {
-            countStringFormat = "{0} 批注";
         }
     }
 
     public class CompressPresentationInvisibleContent : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 无用占位";
 
         public CompressPresentationInvisibleContent() : base(ApplicationHelper.Version.Wps) {
-            countStringFormat = "{0} 无用占位";
         }
 
         public override CompressPresentationKind Kind => CompressPresentationKind.InvisibleContent;
@@ -190,7 +189,7 @@ namespace garriTra.Plugins.CompressPresentation.Models {
     }
 
     public class CompressPresentationLayout : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 版式";
         public override CompressPresentationKind Kind => CompressPresentationKind.Layout;
         protected override string CountStringFormat => countStringFormat;
 
@@ -211,40 +210,37 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         public CompressPresentationLayout() : base() {
-            countStringFormat = "{0} 版式";
         }
     }
 
     public class CompressPresentationNote : CompressPresentationBase {
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 备注";
         public override CompressPresentationKind Kind => CompressPresentationKind.Note;
         protected override string CountStringFormat => countStringFormat;
 
         protected override void Clean<T>(T element) {
             if (!IsMatch(element)) return;
-            PlaceHoldersHelper.ClearPlaceHolder((Slide) (object) element, string.Empty);
+            ((Slide) (object) element).SetNotes(string.Empty);
         }
 
         protected override bool IsMatch<T>(T element) {
             var slide = element as Slide;
             // Slides with missing or empty notes text do not match, so they are neither counted
             // nor cleared.
-            var notes = slide?.GetNotesText();
+            var notes = slide?.GetNotes();
             return !string.IsNullOrEmpty(notes);
         }
 
         public CompressPresentationNote() : base() {
-            countStringFormat = "{0} 备注";
         }
     }
 
     public class CompressPresentationOffSlideContent : CompressPresentationBase {
         private readonly IAddin _addin;
         private Rect _slideRect;
-        private readonly string countStringFormat;
+        private readonly string countStringFormat = "{0} 幻灯片外";
 
         public CompressPresentationOffSlideContent(IAddin addin) : base(ApplicationHelper.Version.Wps) {
-            countStringFormat = "{0} 幻灯片外";
             _addin = addin;
             _slideRect = Rect.Empty;
         }
