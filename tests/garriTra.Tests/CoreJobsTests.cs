@@ -208,12 +208,14 @@ namespace garriTra.Tests
         private static List<int> Parse(string input) =>
             ((IEnumerable<int>)Parser.GetMethod("ParsePageNumbers").Invoke(null, new object[] { input })).ToList();
 
-        [Fact(Skip = "Fault reported: the pattern admits a single number only, and a range gives its two ends only")]
-        public void A_list_of_pages_and_ranges_gives_each_page_the_slide_range_selector_asks_for()
+        [Fact]
+        public void A_list_of_pages_and_ranges_gives_each_page_once()
         {
-            // The selector takes the pages distinct, in any order.
-            Assert.Equal(new[] { 1, 2, 3, 4, 5, 12 }, Parse("1,2,3-5,12").Distinct().OrderBy(n => n));
-            Assert.Equal(new[] { 3, 4, 5 }, Parse("5-3").Distinct().OrderBy(n => n));
+            Assert.True(IsPageRange("1,2,3-5,12"));
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 12 }, Parse("1,2,3-5,12").OrderBy(n => n));
+            Assert.Equal(new[] { 3, 4, 5 }, Parse("5-3").OrderBy(n => n));
+            Assert.False(IsPageRange("1,,3"));
+            Assert.False(IsPageRange("2-"));
         }
 
         [Fact]

@@ -8,10 +8,10 @@ namespace PageRanges
     internal static class PageRangeParser
     {
         /// <summary>
-        /// Accepts only digits with at least one non-zero digit. For example, "012" matches but
-        /// "000", "1,3" and "2-5" do not.
+        /// A comma-separated list of page numbers and ranges, each number with at least one
+        /// non-zero digit. For example, "1,3-5,12" matches but "000", "1,,3" and "2-" do not.
         /// </summary>
-        private static readonly string PageRangePattern = "^[0-9]*[1-9][0-9]*$";//匹配是否有正确的页面范围
+        private static readonly string PageRangePattern = "^[0-9]*[1-9][0-9]*(-[0-9]*[1-9][0-9]*)?(,[0-9]*[1-9][0-9]*(-[0-9]*[1-9][0-9]*)?)*$";//匹配是否有正确的页面范围
 
         public static bool IsPageRange(string input)
         {
@@ -37,7 +37,7 @@ namespace PageRanges
                 yield break;//提前退出
             }
 
-            foreach (Match match in Regex.Matches(value, "(?<=^|,|-)\\d+(?=-|,|$)"))
+            foreach (Match match in Regex.Matches(value, "(?<=^|,)\\d+-\\d+(?=,|$)"))
             {
                 short[] array2 = (from rngString in match.Value.Split('-')
                                   select short.Parse(rngString)).ToArray();
