@@ -6,7 +6,6 @@ using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Windows;
 using Image = System.Windows.Controls.Image;
-using Point = Microsoft.Office.Interop.PowerPoint.Point;
 
 
 namespace garriTra.Helpers.ClipboardHelper

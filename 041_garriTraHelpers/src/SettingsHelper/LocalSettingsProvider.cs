@@ -149,7 +149,7 @@ namespace garriTra.Helpers.SettingsHelper
         [NotNull]
         private RegistryKey CreateSubKey(string section)
         {
-            return ProductPaths.SettingRegistry.CreateSubKey(section);
+            return Registry.CurrentUser.CreateSubKey(ProductPaths.SettingsRegistryPath + @"\" + section);
         }
     }
 }

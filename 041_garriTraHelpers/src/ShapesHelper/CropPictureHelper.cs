@@ -16,7 +16,7 @@ namespace garriTra.Helpers.ShapesHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CropShapePictureToSize(Shape picture, float destWidth, float destHeight)
         {
-            var rect = PositionHelper.GetPosition(picture);
+            var rect = PositionHelper.GetRect(picture);
 
             picture.LockAspectRatio = MsoTriState.msoFalse;
             rect.Width = destWidth;
@@ -26,7 +26,7 @@ namespace garriTra.Helpers.ShapesHelper
             // afterwards to restore position and target size.
             CropShapePictureToFilledSize(picture, destWidth, destHeight);
 
-            PositionHelper.RestorePostion(picture, rect);
+            PositionHelper.RestoreRect(picture, rect);
             picture.LockAspectRatio = MsoTriState.msoTrue;
 
         }
@@ -64,7 +64,7 @@ namespace garriTra.Helpers.ShapesHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static System.Windows.Size CropPictureToNewSizeNonUniform(Shape picture)
         {
-            var originalPos = PositionHelper.GetPosition(picture);
+            var originalPos = PositionHelper.GetRect(picture);
             var originalAspectRatio = picture.LockAspectRatio;
 
             picture.LockAspectRatio = MsoTriState.msoFalse;
@@ -88,7 +88,7 @@ namespace garriTra.Helpers.ShapesHelper
 
             Marshal.ReleaseComObject(picFormat);
 
-            PositionHelper.RestorePostion(picture, originalPos);
+            PositionHelper.RestoreRect(picture, originalPos);
             picture.LockAspectRatio = originalAspectRatio;
 
             return new System.Windows.Size(originalWidth, originalHeight);
