@@ -8,6 +8,6 @@ namespace garriTra.Models.ColorSpaces
     /// </summary>
     public interface IColorSpaceColor : IColorSpace
     {
-        Color Value { get; set; }
+        System.Windows.Media.Color Value { get; set; }
     }
 }

@@ -6,12 +6,12 @@ namespace garriTra.Models.Converters
     /// <summary>
     /// 矢量图像转换（将字符Path转换为Geometry）
     /// </summary>
-    public class StringGeometryConverter : JsonConverter<Geometry>
+    public class StringGeometryConverter : JsonConverter<System.Windows.Media.Geometry>
     {
         /// <summary>
         /// Writes the geometry's flattened path text as a JSON string.
         /// </summary>
-        public override void WriteJson(JsonWriter writer, Geometry value, JsonSerializer serializer)
+        public override void WriteJson(JsonWriter writer, System.Windows.Media.Geometry value, JsonSerializer serializer)
         {
             var geometry = value.GetFlattenedPathGeometry();
             // The path text is changed from a comma and semicolon form to a dot and comma form, so
@@ -20,13 +20,13 @@ namespace garriTra.Models.Converters
             writer.WriteValue(body);
          }
 
-        public override Geometry ReadJson(JsonReader reader, System.Type objectType, Geometry existingValue, bool hasExistingValue,
+        public override System.Windows.Media.Geometry ReadJson(JsonReader reader, System.Type objectType, System.Windows.Media.Geometry existingValue, bool hasExistingValue,
             JsonSerializer serializer)
         {
             // A non-string token, JSON null included, gives a null geometry.
             if (reader.Value is string body)
             {
-                return Geometry.Parse(body);
+                return System.Windows.Media.Geometry.Parse(body);
             }
 
             return null;

@@ -344,7 +344,7 @@ namespace garriTra.Models.Helpers
             var tempFile = destFile + ".isl-compress." + extension;
             using (var sourceImage = Image.FromFile(srcFile))
             {
-                using (var thumbnail = BitmapImageHelper.GenerateThumbnail(sourceImage, width, height, stretch))
+                using (var thumbnail = BitmapHelper.GenerateThumbnail(sourceImage, width, height, stretch))
                 {
                     // Extensions other than jpg, jpeg, png or gif match no case, so nothing is
                     // saved and destFile is not created.

@@ -75,11 +75,11 @@ namespace garriTra.Models.Session
         Task<bool> UpdateBulletinReadState(int id, bool read, CancellationToken token = default(CancellationToken));
 
         Task<UploadLimitResponseModel> UploadLimit(ContentType contentType, CancellationToken token = default(CancellationToken));
-        Task<ContentIdModel> UploadContent(Content.ConfigModel configModel, string todoFolderPath, CancellationToken token = default(CancellationToken));
+        Task<ContentIdModel> UploadContent(global::garriTra.Models.Content.ConfigModel configModel, string todoFolderPath, CancellationToken token = default(CancellationToken));
         /// <summary>
         /// UploadTag and DeleteContent take a required token, unlike most calls here.
         /// </summary>
-        Task UploadTag(Content.TagModel model, CancellationToken token);
+        Task UploadTag(global::garriTra.Models.Content.TagModel model, CancellationToken token);
 
         Task<bool> DeleteContent(ContentType contentType, int contentId, CancellationToken token);
 

@@ -7,6 +7,6 @@ namespace garriTra.Models.Session
     /// </summary>
     public interface IColorButton : IButton
     {
-        Color Color { get; }
+        System.Windows.Media.Color Color { get; }
     }
 }

@@ -7,7 +7,7 @@ namespace garriTra.Models.Session
     /// </summary>
     public interface IPathIcon : IIcon
     {
-        Geometry Data { get; }
-        Color Color { get; }
+        System.Windows.Media.Geometry Data { get; }
+        System.Windows.Media.Color Color { get; }
     }
 }

@@ -61,7 +61,7 @@ namespace garriTra.Models.Session
 
         Task<Tag.TagsResponseModel> GetContentTags(ContentType contentType, bool noFilter = false, CancellationToken token = default(CancellationToken));
 
-        Task<Content.ItemsResponseModel> GetContentItems(ContentType contentType, Content.SearchRequestModel searchRequest, CancellationToken token = default(CancellationToken));
+        Task<global::garriTra.Models.Content.ItemsResponseModel> GetContentItems(ContentType contentType, global::garriTra.Models.Content.SearchRequestModel searchRequest, CancellationToken token = default(CancellationToken));
 
         Task<Bulletin.TagsResponseModel> GetBulletinTags(CancellationToken token = default(CancellationToken));
 
@@ -82,7 +82,7 @@ namespace garriTra.Models.Session
         /// <summary>
         /// Token has no default here, unlike most members, so callers must pass one.
         /// </summary>
-        Task UploadTag(Content.TagModel model, CancellationToken token);
+        Task UploadTag(global::garriTra.Models.Content.TagModel model, CancellationToken token);
 
         Task<bool> DeleteContent(int contentId, CancellationToken token);
 

@@ -15,7 +15,7 @@ namespace garriTra.Models.Session
         private readonly System.Windows.Media.Color _color;
 
         [JsonConstructor]
-        public PathIconModel(Geometry data, System.Windows.Media.Color color)
+        public PathIconModel(System.Windows.Media.Geometry data, System.Windows.Media.Color color)
         {
             _type = IconKind.Path;
             _data = data;

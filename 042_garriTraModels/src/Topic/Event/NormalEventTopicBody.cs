@@ -23,7 +23,7 @@ namespace garriTra.Models.Topic.Event
         /// <summary>
         /// The body event.
         /// </summary>
-        public BodyEvent Event { get; }
+        public virtual BodyEvent Event { get; set; }
     }
 
     public class UserLoggedInTopicBody : INormalEventTopicBody
