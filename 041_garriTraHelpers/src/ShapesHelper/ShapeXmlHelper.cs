@@ -231,7 +231,7 @@ namespace garriTra.Helpers.ShapesHelper
             string tagValue,
             Action<GroupShape> handleGroupShape)
         {
-            var slideSize = slide.GetSlideSize();
+            var slideSize = SlideSizeHelper.GetSlideSize(slide);
             var slideWidth = slideSize.Width;
             var slideHeight = slideSize.Height;
 

@@ -38,7 +38,7 @@ namespace garriTra.Models.Content
         {
             // The JSON text of this request, handy as a cache key or log entry since equal
             // requests serialize identically.
-            return JsonHelper.SerializeObject(this);
+            return JsonHelper.Serialize(this);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace garriTra.Models.Converters
             if (reader.Value is string hex)
             {
                 var rgb = HexConverter.ToRgb(hex);
-                var color = ColorSpaces.Converters.ColorConverter.ToColor(rgb);
+                var color = global::ColorSpaces.Converters.ColorConverter.ToColor(rgb);
                 return color;
             }
 

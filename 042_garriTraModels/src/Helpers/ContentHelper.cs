@@ -174,7 +174,7 @@ namespace garriTra.Models.Helpers
             // export don't linger in the folder.
             Directory.GetFiles(todoFolder, uniqueId + "-gallery*")
                      .ToList()
-                     .ForEach(FileHelper.DeleteFile);
+                     .ForEach(FileHelper.TryDeleteFile);
             var presentationHeight = presentation.PageSetup.SlideHeight;
             var presentationWidth = presentation.PageSetup.SlideWidth;
             var gallery = new List<string>();
@@ -362,10 +362,10 @@ namespace garriTra.Models.Helpers
                             break;
                         case "gif":
                             thumbnail.Save(tempFile, ImageFormat.Gif);
-                            ImageCompressorHelper.CompressGif(tempFile, destFile, GifOptimizationLevel.ThreeFrameDiffLZW, 0);
+                            ImageCompressorHelper.CompressGif(tempFile, destFile, GifOptimizationLevel.O3, 0);
                             break;
                     }
-                    FileHelper.DeleteFile(tempFile);
+                    FileHelper.TryDeleteFile(tempFile);
                 }
             }
         }

@@ -112,7 +112,7 @@ namespace garriTra.Models.Proxy
                     {
                         // Any failure here resets every proxy field, so a half-built manual
                         // setting is never left in place.
-                        Log.Error(e, constants.proxySettingError, false);
+                        garriTra.Logger.Log.Error(e, constants.proxySettingError, false);
                         ClearProxy();
                     }
 
@@ -160,7 +160,7 @@ namespace garriTra.Models.Proxy
                     // chooses the proxy for each destination.
                     Proxy = systemProxy;
                     Credentials = proxyCredentials;
-                    Log.Info("proxy:" + proxyAddress);
+                    garriTra.Logger.Log.Info("proxy:" + proxyAddress);
                 }
                 else
                 {
@@ -169,7 +169,7 @@ namespace garriTra.Models.Proxy
             }
             catch (Exception e)
             {
-                Log.Error(e, constants.proxySettingError, false);
+                garriTra.Logger.Log.Error(e, constants.proxySettingError, false);
                 ClearProxy();
             }
         }

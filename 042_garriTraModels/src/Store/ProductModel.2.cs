@@ -100,7 +100,7 @@ namespace garriTra.Models.Store
                     IsDiscountVisible = value < 1;
 
                     // 折扣系数: 中文版为9折为0.9, 英文为1折为0.9
-                    var discountFactor = CultureInfoHelper.GetCultureInfo().Name == ProductStoreCountryCode.Chinese ? (1 - Discount)*100 : Discount*10;
+                    var discountFactor = System.Globalization.CultureInfo.CurrentUICulture.Name == ProductStoreCountryCode.Chinese ? (1 - Discount)*100 : Discount*10;
                     // For example, Discount 0.25 gives a factor of 75 under the Chinese culture
                     // and 2.5 under any other culture.
                     DiscountDisplay = string.Format(Resources.Payment_Discount, discountFactor);

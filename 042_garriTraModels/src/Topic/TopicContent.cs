@@ -61,7 +61,7 @@ namespace garriTra.Models.Topic
             var value = Base64StringHelper.Decode(encodedBase64String);
             return string.IsNullOrWhiteSpace(value)
                 ? null
-                : JsonHelper.DeserializeObject<TopicContent>(value);
+                : JsonHelper.Deserialize<TopicContent>(value);
         }
 
         /// <summary>

@@ -38,6 +38,8 @@ namespace garriTra.Models.ColorSpaces.Conversions
             return new Rgb(ToRgbChannel(r), ToRgbChannel(g), ToRgbChannel(b));
         }
 
+        internal static double CubicRoot(double n) => Math.Pow(n, 1d / 3);
+
         private static double PivotRgb(double n)
         {
             return (n > 0.04045 ? Math.Pow((n + 0.055) / 1.055, 2.4) : n / 12.92) * 100;

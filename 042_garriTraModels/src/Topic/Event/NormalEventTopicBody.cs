@@ -20,6 +20,10 @@ namespace garriTra.Models.Topic.Event
             Event = @event;
         }
 
+        protected NormalEventTopicBody()
+        {
+        }
+
         /// <summary>
         /// The body event.
         /// </summary>

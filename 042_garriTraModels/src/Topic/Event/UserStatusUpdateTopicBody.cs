@@ -5,6 +5,6 @@ namespace garriTra.Models.Topic.Event
         /// <summary>
         /// The default lets new instances identify their event without the caller setting it.
         /// </summary>
-        public override BodyEvent Event { get; set; } = BodyEvent.UserStatusUpdate;
+        public override BodyEvent Event { get; set; } = BodyEvent.UserStatusUpdated;
     }
 }

@@ -85,12 +85,12 @@ namespace garriTra.Models.User.Info
         /// </summary>
         private void Update()
         {
-            CanBind = Status == BindingStatus.Unbinding && Permission.HasFlag(BindingPermission.Add);
-            CanChangePassword = Status != BindingStatus.Unbinding &&
+            CanBind = Status == BindingStatus.None && Permission.HasFlag(BindingPermission.Add);
+            CanChangePassword = Status != BindingStatus.None &&
                                 Permission.HasFlag(BindingPermission.ModifyPassword);
-            CanChangeBinding = Status != BindingStatus.Unbinding &&
+            CanChangeBinding = Status != BindingStatus.None &&
                                Permission.HasFlag(BindingPermission.ModifyBinding);
-            CanUnbind = Status != BindingStatus.Unbinding && Permission.HasFlag(BindingPermission.Delete);
+            CanUnbind = Status != BindingStatus.None && Permission.HasFlag(BindingPermission.Delete);
             // A locked method can still report CanUnbind or CanChangePassword if its permission
             // flags allow them.
             IsLocked = Status == BindingStatus.Locked;
