@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using Shape = DocumentFormat.OpenXml.Drawing.Shape;
+using garriTra.Helpers.CloneHelper;
+using garriTra.Helpers.FileSystemHelper;
+using garriTra.Helpers.Md5Helper;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Helpers.StreamHelper;
+using garriTra.Helpers.TextHelper;
+using garriTra.Models.ColorSpaces;
+using garriTra.Models.ColorSpaces.Comparisons;
+using garriTra.Models.Proxy;
+using Xunit;
+using ModelsBase64 = garriTra.Models.Helpers.Base64StringHelper;
+
+namespace garriTra.Tests
+{
+    /// <summary>
+    /// The jobs that only the Helpers (041) and Models (042) parts hold.
+    /// </summary>
+    public class HelpersModelsTests
+    {
+        [Fact]
+        public void Helpers_text_checks_and_base64()
+        {
+            Assert.Equal("中文 text", Base64StringHelper.DecodeFromBase64String(Base64StringHelper.EncodeToBase64String("中文 text")));
+            Assert.True(PasswordValidationHelper.Validate("abcd1234"));
+            Assert.False(PasswordValidationHelper.Validate("abcdefgh"));
+            Assert.True(EmailValidationHelper.Validate("someone@mail.example"));
+            Assert.False(EmailValidationHelper.Validate("someone@"));
+        }
+
+        [Fact]
+        public void Helpers_unit_conversion_and_md5()
+        {
+            Assert.Equal(72, garriTra.Helpers.UnitConverter.InchToPoint(1));
+            Assert.Equal(1, garriTra.Helpers.UnitConverter.CentimeterToInch(2.54), 10);
+            Assert.Equal("900150983cd24fb0d6963f7d28e17f72", HashHelper.HashBytes(Encoding.ASCII.GetBytes("abc")));
+        }
+
+        [Fact]
+        public void Helpers_zip_from_files_and_stream_to_file()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "helpers-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var file = Path.Combine(dir, "a.txt");
+                using (var stream = new MemoryStream(Encoding.UTF8.GetBytes("hello")))
+                {
+                    StreamHelper.WriteStreamToFile(stream, file);
+                }
+                var zip = Path.Combine(dir, "out.zip");
+                ZipFileHelper.CreateFromFiles(new[] { file }, zip);
+
+                using (var archive = ZipFile.OpenRead(zip))
+                using (var reader = new StreamReader(archive.Entries.Single().Open()))
+                {
+                    Assert.Equal("a.txt", archive.Entries.Single().Name);
+                    Assert.Equal("hello", reader.ReadToEnd());
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        public class Sample
+        {
+            public string Name { get; set; }
+            public int[] Values { get; set; }
+        }
+
+        [Fact]
+        public void Helpers_deep_clone_copies_nested_values()
+        {
+            var source = new Sample { Name = "n", Values = new[] { 1, 2 } };
+            var copy = source.DeepClone();
+
+            Assert.NotSame(source.Values, copy.Values);
+            Assert.Equal(source.Values, copy.Values);
+            Assert.Equal("n", copy.Name);
+        }
+
+        [Fact]
+        public void Helpers_shape_template_holds_one_shape_on_its_canvas()
+        {
+            var resources = typeof(ShapeXmlHelper).Assembly.GetType("garriTra.Helpers.Properties.Resources");
+            var template = (byte[])resources.GetProperty("ShapeZip", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+            int shapes = 0;
+            using (var rewritten = ShapeXmlHelper.ReplaceDrawingStream(new MemoryStream(template), canvas =>
+                   {
+                       shapes = canvas.Descendants<Shape>().Count();
+                       canvas.Descendants<Shape>().Single().NonVisualShapeProperties.NonVisualDrawingProperties.Name = "Renamed";
+                   }))
+            using (var archive = new ZipArchive(new MemoryStream(rewritten.ToArray())))
+            using (var reader = new StreamReader(archive.GetEntry(ShapeXmlHelper.DrawingEntryFileName).Open()))
+            {
+                Assert.Equal(1, shapes);
+                Assert.Contains("name=\"Renamed\"", reader.ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void Models_colour_spaces_convert_through_rgb()
+        {
+            var red = new Rgb(255, 0, 0);
+
+            var hsl = red.To<Hsl>();
+            Assert.Equal(0, hsl.H, 3);
+            Assert.Equal(100, hsl.S, 3);
+            Assert.Equal(50, hsl.L, 3);
+
+            var cmyk = red.To<Cmyk>();
+            Assert.Equal(new[] { 0d, 1, 1, 0 }, new[] { cmyk.C, cmyk.M, cmyk.Y, cmyk.K });
+
+            var white = new Rgb(255, 255, 255).To<Lab>();
+            Assert.Equal(100, white.L, 1);
+
+            var back = new Lab { L = 53.24, A = 80.09, B = 67.2 }.To<Rgb>();
+            Assert.Equal(255, back.R, 0);
+            Assert.Equal(0, back.G, 0);
+        }
+
+        [Fact]
+        public void Models_office_long_hex_and_colour_distance()
+        {
+            var rgb = new Rgb(1, 2, 3);
+            Assert.Equal(1 + 2 * 256 + 3 * 65536, rgb.To<ColorSpaceLong>().Value);
+            Assert.Equal(3, new ColorSpaceLong(1 + 2 * 256 + 3 * 65536).To<Rgb>().B);
+
+            Assert.Equal("010203", rgb.To<ColorSpaceHex>().Value);
+            Assert.Equal(255, new ColorSpaceHex("#FF8000").To<Rgb>().R);
+
+            Assert.Equal(0, rgb.Compare(new Rgb(1, 2, 3), new Cie1976Comparison()), 6);
+            Assert.True(rgb.Compare(new Rgb(255, 255, 255), new Cie1976Comparison()) > 90);
+        }
+
+        [Fact]
+        public void Models_proxy_authorization_and_base64()
+        {
+            var header = new NetworkCredential("user", "pass").GetAuthorization();
+            Assert.Equal("Basic " + Convert.ToBase64String(Encoding.Unicode.GetBytes("user:pass")), header);
+            Assert.Null(new NetworkCredential("user", "").GetAuthorization());
+
+            Assert.Equal("文本", ModelsBase64.Decode(ModelsBase64.Encode("文本")));
+        }
+    }
+}
