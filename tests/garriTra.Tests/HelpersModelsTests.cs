@@ -152,5 +152,11 @@ namespace garriTra.Tests
 
             Assert.Equal("文本", ModelsBase64.Decode(ModelsBase64.Encode("文本")));
         }
+
+        [Fact]
+        public void Models_strings_come_from_their_resource_table()
+        {
+            Assert.Equal("Try Premium", garriTra.Models.Properties.Resources.UpgradePremium_Trial);
+        }
     }
 }
