@@ -20,10 +20,14 @@ namespace garriTra.Models.Topic.Event
             Event = @event;
         }
 
+        protected NormalEventTopicBody()
+        {
+        }
+
         /// <summary>
         /// The body event.
         /// </summary>
-        public BodyEvent Event { get; }
+        public virtual BodyEvent Event { get; set; }
     }
 
     public class UserLoggedInTopicBody : INormalEventTopicBody
