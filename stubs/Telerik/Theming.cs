@@ -1,13 +1,21 @@
 // Stand-in for Telerik's theming and localization (Telerik.Windows.Controls): Theme, StyleManager's
-// attached Theme, and LocalizationManager, which holds the resource manager
+// attached Theme, the Fluent theme's palette (its colours, settable), and LocalizationManager, which holds the resource manager
 // that the controls' texts come from.
 using System.Resources;
 using System.Windows;
+using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {
     public class Theme
     {
+    }
+
+    public class FluentPalette
+    {
+        public static FluentPalette Palette { get; } = new FluentPalette();
+
+        public Color MainColor { get; set; } = Colors.White;
     }
 
     public static class StyleManager
