@@ -1,6 +1,6 @@
 // Stand-in for Telerik's theming and localization (Telerik.Windows.Controls): Theme, StyleManager's
-// attached Theme, the Fluent theme's palette (its colours, settable), and LocalizationManager, which holds the resource manager
-// that the controls' texts come from.
+// attached Theme, the Fluent theme's palette (its colours, settable), and LocalizationManager, which
+// holds the resource manager that the controls' texts come from.
 using System.Resources;
 using System.Windows;
 using System.Windows.Media;
