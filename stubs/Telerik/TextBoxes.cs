@@ -33,5 +33,10 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadPasswordBox : RadWatermarkTextBox
     {
+        public string Password
+        {
+            get => Text;
+            set => Text = value;
+        }
     }
 }
