@@ -1,0 +1,294 @@
+// Stands in for the product's web service: its endpoints, answered from the data it holds. Sign-in is
+// plain (accounts and passwords of the data file); the licence always refuses; orders stay unpaid;
+// functions outside the free list are not permitted.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace garriTra.WebService
+{
+    public class Routes
+    {
+        private readonly ServiceData _data;
+        private readonly Dictionary<string, Func<ApiRequest, ApiReply>> _routes =
+            new Dictionary<string, Func<ApiRequest, ApiReply>>(StringComparer.OrdinalIgnoreCase);
+
+        public Routes(ServiceData data)
+        {
+            _data = data;
+
+            // device, time and host
+            Add("GET /ping", r => ApiReply.Ok(new JObject { ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }));
+            Add("POST /device", RegisterDevice);
+            Add("GET /portal", r => ApiReply.Ok(Portal(r)));
+            Add("GET /embed/portal", r => ApiReply.Ok(Portal(r)));
+            Add("GET /globalization", r => ApiReply.Ok(_data.Data["globalization"]));
+
+            // sign-in, session, messages
+            Add("POST /sign-in", SignIn);
+            Add("GET /sign-in/connections", r => ApiReply.Ok(new JArray()));
+            Add("GET /user/token", ExchangeCode);
+            Add("PUT /embed/token", ExchangeCode);
+            Add("POST /user/sign-out", SignOut);
+            Add("GET /message/pull", r => ApiReply.Ok(new JObject { ["messages"] = new JArray(_data.Pull(r.AppKey)) }));
+            Add("GET /profile", r => WithUser(r, user => new JObject { ["user"] = UserJson(user), ["permission"] = Permissions(user) }));
+            Add("GET /user", r => WithUser(r, UserJson));
+            Add("GET /user/permissions", r => WithUser(r, Permissions));
+
+            // paid features, licence, orders
+            Add("GET /function/permission", ValidateFunction);
+            Add("GET /license", r => WithUser(r, user => Unlicensed()));
+            Add("GET /license/display", r => WithUser(r, user => Unlicensed()));
+            Add("POST /license", r => WithUser(r, user => (JToken) null, _ => ApiReply.Error(ErrorCode.AuthorizationRequired, "the licence code is not valid")));
+            Add("GET /products", r => ApiReply.Ok(_data.Data["products"]));
+            Add("GET /order/charge", Charge);
+            Add("POST /order", r => WithUser(r, user => (JToken) null, _ => CreateOrder(r)));
+            Add("GET /order", GetOrder);
+
+            // update
+            Add("GET /package/latest", r => LatestPackage(r.Value("level")));
+            Add("POST /manage/client/GetLatestPackage", r => LatestPackage(r.Value("channel")));
+
+            // bulletins, ads, tracking
+            Add("GET /bulletins", r => ApiReply.Ok(new JObject { ["items"] = _data.Array("bulletins") }));
+            Add("POST /bulletins/track", Track);
+            Add("GET /ads/ribbon", r => ApiReply.Ok(new JArray()));
+            Add("GET /ads/content", r => ApiReply.Ok(new JArray()));
+            Add("GET /ads/sign-in", r => ApiReply.Ok(new JArray()));
+            Add("POST /ads/track", Track);
+            Add("POST /track", Track);
+            Add("POST /presentation/rating/track", Track);
+            Add("POST /api/Profile/AddPresentationRatingData", Track);
+
+            // contents
+            Add("GET /contents", ListContents);
+            Add("GET /contents/filters", r => ApiReply.Ok(_data.Array("contentFilters")));
+            Add("GET /contents/groups", r => ApiReply.Ok(_data.Array("contentGroups")));
+            Add("GET /contents/tags", r => ApiReply.Ok(Tags()));
+            Add("GET /contents/tags/popular", r => ApiReply.Ok(Tags()));
+            Add("GET /contents/keywords/popular", r => ApiReply.Ok(new JArray()));
+            Add("GET /contents/updates", r => ApiReply.Ok(new JArray()));
+            Add("GET /content", GetContent);
+        }
+
+        private void Add(string route, Func<ApiRequest, ApiReply> handler) => _routes[route] = handler;
+
+        public ApiReply Dispatch(ApiRequest request)
+        {
+            if (_routes.TryGetValue(request.Method + " " + request.Path, out var handler))
+                return handler(request);
+            // the files the contents point at
+            if (request.Method == "GET" && request.Path.StartsWith("/files/", StringComparison.OrdinalIgnoreCase))
+                return GetFile(request.Path.Substring("/files/".Length));
+            // online ribbon buttons: the client asks for the button set by its name ("Feedback", "Ribbon.Plugins.Outline"...)
+            if (request.Method == "GET" && _data.Data["ribbonButtons"] is JObject sets
+                && sets.TryGetValue(request.Path.TrimStart('/'), StringComparison.OrdinalIgnoreCase, out var buttons))
+                return ApiReply.Ok(buttons);
+            if (_routes.Keys.Any(k => k.Substring(k.IndexOf(' ') + 1).Equals(request.Path, StringComparison.OrdinalIgnoreCase)))
+                return ApiReply.Error(ErrorCode.NotFound, $"{request.Method} is not allowed on {request.Path}", 405);
+            return ApiReply.Error(ErrorCode.NotFound, $"no endpoint {request.Method} {request.Path}", 404);
+        }
+
+        private static JObject Portal(ApiRequest request) =>
+            new JObject { ["private"] = request.BaseAddress, ["public"] = request.BaseAddress, ["api"] = request.BaseAddress };
+
+        private ApiReply RegisterDevice(ApiRequest request)
+        {
+            var hardwareId = request.Value("hardwareId");
+            if (string.IsNullOrWhiteSpace(hardwareId))
+                return ApiReply.Error(ErrorCode.BadRequest, "hardwareId is required", 400);
+            var appKey = _data.Devices.GetOrAdd(hardwareId, _ => Guid.NewGuid().ToString("N"));
+            return ApiReply.Ok(new JObject { ["appKey"] = appKey });
+        }
+
+        /// <summary>
+        /// Password sign-in: a known account gets a single-use code (also pushed as a signedIn message to
+        /// the device that asked, the way the client learns of a sign-in); an unknown one is refused.
+        /// </summary>
+        private ApiReply SignIn(ApiRequest request)
+        {
+            var user = _data.FindUser(request.Value("account"), request.Value("password"));
+            if (user == null)
+                return ApiReply.Error(ErrorCode.LoginFail, "wrong account or password");
+            var code = Guid.NewGuid().ToString("N");
+            _data.Codes[code] = (string) user["id"];
+            _data.Post(request.AppKey, new JObject
+            {
+                ["event"] = "signedIn",
+                ["closeWindow"] = true,
+                ["body"] = new JObject { ["code"] = code }
+            }.ToString(Formatting.None));
+            return ApiReply.Ok(new JObject { ["code"] = code });
+        }
+
+        private ApiReply ExchangeCode(ApiRequest request)
+        {
+            var code = request.Value("code");
+            if (string.IsNullOrEmpty(code) || !_data.Codes.TryRemove(code, out var userId))
+                return ApiReply.Error(ErrorCode.LoginFail, "the sign-in code is not valid");
+            var sessionId = Guid.NewGuid().ToString("N");
+            _data.Sessions[sessionId] = userId;
+            return ApiReply.Ok(new JObject { ["sessionId"] = sessionId });
+        }
+
+        private ApiReply SignOut(ApiRequest request)
+        {
+            var sessionId = request.SessionId;
+            if (sessionId == null || !_data.Sessions.TryRemove(sessionId, out _))
+                return ApiReply.Error(ErrorCode.NeedLogin, "not signed in", 401);
+            return ApiReply.Ok(null);
+        }
+
+        private JObject SessionUser(ApiRequest request)
+        {
+            var sessionId = request.SessionId;
+            return sessionId != null && _data.Sessions.TryGetValue(sessionId, out var userId) ? _data.UserById(userId) : null;
+        }
+
+        private ApiReply WithUser(ApiRequest request, Func<JObject, JToken> body, Func<JObject, ApiReply> reply = null)
+        {
+            var user = SessionUser(request);
+            if (user == null)
+                return ApiReply.Error(ErrorCode.NeedLogin, "sign in first", 401);
+            return reply != null ? reply(user) : ApiReply.Ok(body(user));
+        }
+
+        private static JObject UserJson(JObject user) => new JObject
+        {
+            ["id"] = user["id"],
+            ["name"] = user["name"],
+            ["account"] = user["account"],
+            ["group"] = user["group"],
+            ["subscriptions"] = new JArray()
+        };
+
+        private JObject Permissions(JObject user) => new JObject
+        {
+            ["premium"] = false,
+            ["functions"] = new JArray(_data.Array("freeFunctions"))
+        };
+
+        private static JObject Unlicensed() => new JObject { ["licensed"] = false, ["subscriptions"] = new JArray() };
+
+        /// <summary>The paid-feature check: only the data's free functions are valid; nobody is premium here.</summary>
+        private ApiReply ValidateFunction(ApiRequest request)
+        {
+            var id = request.Value("id");
+            if (string.IsNullOrEmpty(id))
+                return ApiReply.Error(ErrorCode.BadRequest, "id is required", 400);
+            var free = _data.Array("freeFunctions").Any(f => string.Equals((string) f, id, StringComparison.OrdinalIgnoreCase));
+            return ApiReply.Ok(new JObject
+            {
+                ["valid"] = free,
+                ["prompt"] = free ? JValue.CreateNull() : _data.Data["functionPrompt"] ?? JValue.CreateNull()
+            });
+        }
+
+        private JObject Product(string id)
+        {
+            return (_data.Data["products"]?["items"] as JArray)?.OfType<JObject>().FirstOrDefault(p => (string) p["id"] == id);
+        }
+
+        private ApiReply Charge(ApiRequest request)
+        {
+            var product = Product(request.Value("productId"));
+            if (product == null)
+                return ApiReply.Error(ErrorCode.NotFound, "no such product");
+            var quantity = int.TryParse(request.Value("quantity"), out var q) && q > 0 ? q : 1;
+            return ApiReply.Ok(new JObject
+            {
+                ["promoCode"] = JValue.CreateNull(),
+                ["charge"] = new JObject
+                {
+                    ["currency"] = product["currency"],
+                    ["actualAmount"] = (int) product["currentPrice"] * quantity,
+                    ["savedAmount"] = 0,
+                    ["subscription"] = JValue.CreateNull()
+                }
+            });
+        }
+
+        /// <summary>An order is recorded and stays unpaid: there is no payment here, so its link leads nowhere.</summary>
+        private ApiReply CreateOrder(ApiRequest request)
+        {
+            if (Product(request.Value("productId")) == null)
+                return ApiReply.Error(ErrorCode.NotFound, "no such product");
+            var id = Guid.NewGuid().ToString("N");
+            _data.Orders[id] = new JObject
+            {
+                ["id"] = id,
+                ["productId"] = request.Value("productId"),
+                ["payment"] = request.Value("payment"),
+                ["paid"] = false,
+                ["status"] = "unpaid"
+            };
+            return ApiReply.Ok(new JObject { ["link"] = request.BaseAddress + "order?id=" + id, ["type"] = "system", ["id"] = id });
+        }
+
+        private ApiReply GetOrder(ApiRequest request)
+        {
+            var id = request.Value("id");
+            if (id == null || !_data.Orders.TryGetValue(id, out var order))
+                return ApiReply.Error(ErrorCode.NotFound, "no such order");
+            return ApiReply.Ok(order);
+        }
+
+        private ApiReply LatestPackage(string channel)
+        {
+            var packages = _data.Data["packages"] as JObject;
+            var package = packages?[string.IsNullOrEmpty(channel) ? "release" : channel.ToLowerInvariant()] ?? packages?["release"];
+            return package == null ? ApiReply.Error(ErrorCode.NotFound, "no package") : ApiReply.Ok(package);
+        }
+
+        private ApiReply Track(ApiRequest request)
+        {
+            _data.Tracks.Enqueue(new JObject { ["path"] = request.Path, ["data"] = request.Body ?? JObject.FromObject(request.Query) });
+            return ApiReply.Ok(null);
+        }
+
+        private JArray Tags() =>
+            new JArray(_data.Array("contents").SelectMany(c => c["tags"] as JArray ?? new JArray()).Select(t => (string) t).Distinct());
+
+        /// <summary>Contents filtered by type, group, tag and keyword, paged by page (from 1) and size.</summary>
+        private ApiReply ListContents(ApiRequest request)
+        {
+            IEnumerable<JObject> items = _data.Array("contents").OfType<JObject>();
+            bool Is(JObject c, string field, string value) =>
+                value == null || string.Equals((string) c[field], value, StringComparison.OrdinalIgnoreCase);
+            var type = request.Value("type");
+            var group = request.Value("group");
+            var tag = request.Value("tag");
+            var keyword = request.Value("keyword");
+            items = items.Where(c => Is(c, "type", type) && Is(c, "group", group)
+                && (tag == null || (c["tags"] as JArray ?? new JArray()).Any(t => string.Equals((string) t, tag, StringComparison.OrdinalIgnoreCase)))
+                && (keyword == null || ((string) c["title"] ?? "").IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0));
+            var all = items.ToList();
+            var page = int.TryParse(request.Value("page"), out var p) && p > 0 ? p : 1;
+            var size = int.TryParse(request.Value("size"), out var s) && s > 0 ? s : 20;
+            return ApiReply.Ok(new JObject
+            {
+                ["total"] = all.Count,
+                ["page"] = page,
+                ["size"] = size,
+                ["items"] = new JArray(all.Skip((page - 1) * size).Take(size))
+            });
+        }
+
+        private ApiReply GetContent(ApiRequest request)
+        {
+            var id = request.Value("id");
+            var item = _data.Array("contents").OfType<JObject>().FirstOrDefault(c => (string) c["id"] == id);
+            return item == null ? ApiReply.Error(ErrorCode.NotFound, "no such content") : ApiReply.Ok(item);
+        }
+
+        private ApiReply GetFile(string name)
+        {
+            if (!(_data.Data["files"] is JObject files) || !files.TryGetValue(name, out var content))
+                return ApiReply.Error(ErrorCode.NotFound, "no such file", 404);
+            return ApiReply.File(Encoding.UTF8.GetBytes((string) content ?? ""));
+        }
+    }
+}
