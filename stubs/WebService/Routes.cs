@@ -65,14 +65,45 @@ namespace garriTra.WebService
 
             // contents
             Add("GET /contents", ListContents);
-            Add("GET /contents/filters", r => ApiReply.Ok(_data.Array("contentFilters")));
-            Add("GET /contents/groups", r => ApiReply.Ok(_data.Array("contentGroups")));
-            Add("GET /contents/tags", r => ApiReply.Ok(Tags()));
-            Add("GET /contents/tags/popular", r => ApiReply.Ok(Tags()));
-            Add("GET /contents/keywords/popular", r => ApiReply.Ok(new JArray()));
-            Add("GET /contents/updates", r => ApiReply.Ok(new JArray()));
+            Add("GET /contents/filters", r => ApiReply.Ok(Items(_data.Array("contentFilters"))));
+            Add("GET /contents/groups", r => ApiReply.Ok(Items(_data.Array("contentGroups"))));
+            Add("GET /contents/tags", r => ApiReply.Ok(Items(Tags())));
+            Add("GET /contents/tags/popular", r => ApiReply.Ok(new JObject { ["id"] = "popular", ["name"] = "Popular", ["items"] = Tags() }));
+            Add("GET /contents/keywords/popular", r => ApiReply.Ok(Items(new JArray())));
+            Add("GET /contents/updates", r => ApiReply.Ok(Items(new JArray())));
             Add("GET /content", GetContent);
+            Add("POST /content/favorite", r => Favorite(r, true));
+            Add("DELETE /content/favorite", r => Favorite(r, false));
+            // uploads: nobody has an upload space here
+            Add("GET /contents/upload/spaces", r => WithUser(r, user => Items(new JArray())));
+            Add("DELETE /contents", r => WithUser(r, user => (JToken) null, _ => ApiReply.Error(ErrorCode.NotFound, "no such upload")));
+
+            // documents, help, area codes
+            Add("GET /document", r => ApiReply.Ok(_data.Data["document"]));
+            Add("GET /help", r => ApiReply.Ok(_data.Data["help"]));
+            Add("GET /area-codes", r => ApiReply.Ok(_data.Array("areaCodes")));
+
+            // account management (sign-up, passwords, bindings, enterprise, invitations) is not offered
+            // by the stand-in: the sign-in accounts are the data file's
+            foreach (var route in new[]
+            {
+                "GET /captcha", "POST /sign-up", "GET /sign-up/code", "GET /password/code", "POST /password",
+                "GET /user/password/code", "POST /user/password", "POST /user/password/verifications",
+                "GET /user/bind/code", "GET /user/bind/new/code", "GET /user/bind/old/code", "POST /user/bind/password",
+                "POST /user/unbind", "POST /enterprise", "GET /enterprise/code", "POST /enterprise/leave",
+                "POST /invitation", "POST /invitation/redeem"
+            })
+                Add(route, NotOffered);
+            Add("GET /sign-up/protocol", r => ApiReply.Ok(new JObject { ["link"] = "" }));
+            Add("GET /user/accounts", r => WithUser(r, user => new JArray(new JObject { ["kind"] = "email", ["account"] = user["account"] })));
+            Add("GET /enterprise/display", r => WithUser(r, user => (JToken) null));
+            Add("GET /invitation/users", r => WithUser(r, user => Items(new JArray())));
         }
+
+        private static ApiReply NotOffered(ApiRequest request) =>
+            ApiReply.Error(ErrorCode.Failed, $"{request.Path} is not offered by this service");
+
+        private static JObject Items(JArray items) => new JObject { ["items"] = items };
 
         private void Add(string route, Func<ApiRequest, ApiReply> handler) => _routes[route] = handler;
 
@@ -83,6 +114,9 @@ namespace garriTra.WebService
             // the files the contents point at
             if (request.Method == "GET" && request.Path.StartsWith("/files/", StringComparison.OrdinalIgnoreCase))
                 return GetFile(request.Path.Substring("/files/".Length));
+            // uploads (POST /contents/{space}/{kind}) and their changes (PUT /contents/{id}): there are no spaces
+            if (request.Path.StartsWith("/contents/", StringComparison.OrdinalIgnoreCase) && (request.Method == "POST" || request.Method == "PUT"))
+                return WithUser(request, user => (JToken) null, _ => ApiReply.Error(ErrorCode.AuthorizationRequired, "no upload space"));
             // online ribbon buttons: the client asks for the button set by its name ("Feedback", "Ribbon.Plugins.Outline"...)
             if (request.Method == "GET" && _data.Data["ribbonButtons"] is JObject sets
                 && sets.TryGetValue(request.Path.TrimStart('/'), StringComparison.OrdinalIgnoreCase, out var buttons))
@@ -249,39 +283,90 @@ namespace garriTra.WebService
             return ApiReply.Ok(null);
         }
 
+        /// <summary>The tags of all contents as selector items {id, name}.</summary>
         private JArray Tags() =>
-            new JArray(_data.Array("contents").SelectMany(c => c["tags"] as JArray ?? new JArray()).Select(t => (string) t).Distinct());
+            new JArray(_data.Array("contents").SelectMany(c => (c["tags"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+                .GroupBy(t => t.Name).Select(g => new JObject { ["id"] = g.Key, ["name"] = g.First().Value }));
 
-        /// <summary>Contents filtered by type, group, tag and keyword, paged by page (from 1) and size.</summary>
+        private static IEnumerable<string> List(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+                return Enumerable.Empty<string>();
+            // a list comes as JSON (body) or comma-separated (query)
+            if (value.StartsWith("["))
+                return JArray.Parse(value).Select(v => (string) v);
+            return value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(v => v.Trim());
+        }
+
+        /// <summary>A content as served: its files' site paths made full addresses of this server, its favourite mark the user's.</summary>
+        private JObject Served(JObject content, ApiRequest request)
+        {
+            var copy = (JObject) content.DeepClone();
+            if (copy["files"] is JObject files)
+                foreach (var file in files.Properties().ToList())
+                    if (((string) file.Value)?.StartsWith("/") == true)
+                        file.Value = request.BaseAddress.TrimEnd('/') + (string) file.Value;
+            var user = SessionUser(request);
+            copy["isFavorite"] = user != null && _data.Favorites.ContainsKey((string) user["id"] + "/" + (string) content["id"]);
+            return copy;
+        }
+
+        /// <summary>
+        /// Contents of a kind (type), filtered by group, tags, filters and keywords, from start (0-based)
+        /// for size items: {items, total, viewTotal, noMore, empty}.
+        /// </summary>
         private ApiReply ListContents(ApiRequest request)
         {
-            IEnumerable<JObject> items = _data.Array("contents").OfType<JObject>();
-            bool Is(JObject c, string field, string value) =>
-                value == null || string.Equals((string) c[field], value, StringComparison.OrdinalIgnoreCase);
+            bool Is(string field, string value) => value == null || string.Equals(field, value, StringComparison.OrdinalIgnoreCase);
             var type = request.Value("type");
             var group = request.Value("group");
-            var tag = request.Value("tag");
-            var keyword = request.Value("keyword");
-            items = items.Where(c => Is(c, "type", type) && Is(c, "group", group)
-                && (tag == null || (c["tags"] as JArray ?? new JArray()).Any(t => string.Equals((string) t, tag, StringComparison.OrdinalIgnoreCase)))
-                && (keyword == null || ((string) c["title"] ?? "").IndexOf(keyword, StringComparison.OrdinalIgnoreCase) >= 0));
-            var all = items.ToList();
-            var page = int.TryParse(request.Value("page"), out var p) && p > 0 ? p : 1;
-            var size = int.TryParse(request.Value("size"), out var s) && s > 0 ? s : 20;
+            var tags = List(request.Value("tags")).ToList();
+            var filters = List(request.Value("filters")).ToList();
+            var keywords = request.Value("keywords");
+            var all = _data.Array("contents").OfType<JObject>().Where(c =>
+                Is((string) c["type"], type)
+                && Is((string) c["group"]?["id"], group)
+                && tags.All(t => (c["tags"] as JObject)?[t] != null)
+                && filters.All(f => Is((string) c["type"], f))
+                && (string.IsNullOrEmpty(keywords)
+                    || ((string) c["title"] + " " + (string) c["keywords"]).IndexOf(keywords, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+            var start = int.TryParse(request.Value("start"), out var st) && st > 0 ? st : 0;
+            var size = int.TryParse(request.Value("size"), out var sz) && sz > 0 ? sz : 20;
+            var page = all.Skip(start).Take(size).Select(c => Served(c, request)).ToList();
             return ApiReply.Ok(new JObject
             {
+                ["items"] = new JArray(page),
                 ["total"] = all.Count,
-                ["page"] = page,
-                ["size"] = size,
-                ["items"] = new JArray(all.Skip((page - 1) * size).Take(size))
+                ["viewTotal"] = all.Count,
+                ["noMore"] = JValue.CreateNull(),
+                ["empty"] = JValue.CreateNull()
             });
         }
 
+        /// <summary>The download record of a content: {files: {name: address}}.</summary>
         private ApiReply GetContent(ApiRequest request)
         {
             var id = request.Value("id");
             var item = _data.Array("contents").OfType<JObject>().FirstOrDefault(c => (string) c["id"] == id);
-            return item == null ? ApiReply.Error(ErrorCode.NotFound, "no such content") : ApiReply.Ok(item);
+            if (item == null)
+                return ApiReply.Error(ErrorCode.NotFound, "no such content");
+            return ApiReply.Ok(new JObject { ["files"] = Served(item, request)["files"] });
+        }
+
+        private ApiReply Favorite(ApiRequest request, bool add)
+        {
+            return WithUser(request, user => (JToken) null, user =>
+            {
+                var id = request.Value("id");
+                if (!_data.Array("contents").OfType<JObject>().Any(c => (string) c["id"] == id))
+                    return ApiReply.Error(ErrorCode.NotFound, "no such content");
+                var key = (string) user["id"] + "/" + id;
+                if (add)
+                    _data.Favorites[key] = true;
+                else
+                    _data.Favorites.TryRemove(key, out _);
+                return ApiReply.Ok(null);
+            });
         }
 
         private ApiReply GetFile(string name)

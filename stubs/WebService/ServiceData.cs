@@ -47,6 +47,9 @@ namespace garriTra.WebService
         /// <summary>Order id → order (all unpaid).</summary>
         public ConcurrentDictionary<string, JObject> Orders { get; } = new ConcurrentDictionary<string, JObject>();
 
+        /// <summary>User id + "/" + content id of the favourite contents.</summary>
+        public ConcurrentDictionary<string, bool> Favorites { get; } = new ConcurrentDictionary<string, bool>();
+
         /// <summary>Tracked events (bulletins, ads, ratings...), newest last.</summary>
         public ConcurrentQueue<JObject> Tracks { get; } = new ConcurrentQueue<JObject>();
 

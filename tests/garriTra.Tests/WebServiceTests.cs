@@ -123,6 +123,29 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task ContentsAreListedAndDownloaded()
+        {
+            var contents = await Send<Response<JObject>>(HttpMethod.Get, "/contents", new { type = "icon", start = 0, size = 10 });
+            Assert.Equal(1, (int) contents.Body["total"]);
+            var id = (string) contents.Body["items"][0]["id"];
+
+            var download = await Send<Response<JObject>>(HttpMethod.Get, "/content", new { id });
+            var address = (string) download.Body["files"]["default"];
+            Assert.StartsWith(server.BaseAddress, address);
+            Assert.Contains("<svg", await http.GetStringAsync(address));
+        }
+
+        [Fact]
+        public async Task BulletinsAndRibbonButtonsAreServed()
+        {
+            var bulletins = await Send<Response<JObject>>(HttpMethod.Get, "/bulletins");
+            Assert.Empty((JArray) bulletins.Body["items"]);
+
+            var buttons = await Send<Response<List<RibbonButton>>>(HttpMethod.Get, "Ribbon.Plugins.Outline");
+            Assert.Equal("Outline", Assert.Single(buttons.Body).Id);
+        }
+
+        [Fact]
         public async Task UnknownEndpointIsRefused()
         {
             var response = await Send<Response<JObject>>(HttpMethod.Get, "/no/such/endpoint");
