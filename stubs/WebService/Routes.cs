@@ -78,6 +78,13 @@ namespace garriTra.WebService
             Add("GET /contents/upload/spaces", r => WithUser(r, user => Items(new JArray())));
             Add("DELETE /contents", r => WithUser(r, user => (JToken) null, _ => ApiReply.Error(ErrorCode.NotFound, "no such upload")));
 
+            // website library (ideas)
+            Add("GET /idea/groups", r => ApiReply.Ok(Items(_data.Array("ideaGroups"))));
+            Add("GET /idea/tags", r => ApiReply.Ok(_data.Data["ideaTags"]));
+            Add("GET /ideas", ListIdeas);
+            Add("GET /idea/section1", r => ApiReply.Ok(Section("section1")));
+            Add("GET /idea/section2", r => ApiReply.Ok(Section("section2")));
+
             // documents, help, area codes
             Add("GET /document", r => ApiReply.Ok(_data.Data["document"]));
             Add("GET /help", r => ApiReply.Ok(_data.Data["help"]));
@@ -341,6 +348,40 @@ namespace garriTra.WebService
                 ["noMore"] = JValue.CreateNull(),
                 ["empty"] = JValue.CreateNull()
             });
+        }
+
+        /// <summary>Ideas (websites) filtered by group, tag and keywords, from start for size items.</summary>
+        private ApiReply ListIdeas(ApiRequest request)
+        {
+            var group = request.Value("group");
+            var tag = request.Value("tag");
+            var keywords = request.Value("keywords");
+            var all = _data.Array("ideas").OfType<JObject>().Where(i =>
+                (string.IsNullOrEmpty(group) || (string) i["group"] == group)
+                && (string.IsNullOrEmpty(tag) || (i["tags"] as JArray)?.Any(t => (string) t == tag) == true)
+                && (string.IsNullOrEmpty(keywords) || ((string) i["title"] ?? "").IndexOf(keywords, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+            var start = int.TryParse(request.Value("start"), out var st) && st > 0 ? st : 0;
+            var size = int.TryParse(request.Value("size"), out var sz) && sz > 0 ? sz : 20;
+            return ApiReply.Ok(new JObject
+            {
+                ["items"] = new JArray(all.Skip(start).Take(size)),
+                ["total"] = all.Count,
+                ["noMore"] = JValue.CreateNull(),
+                ["empty"] = JValue.CreateNull()
+            });
+        }
+
+        private JObject Section(string name)
+        {
+            var items = _data.Array("ideas").OfType<JObject>().Where(i => (string) i["section"] == name).ToList();
+            return new JObject
+            {
+                ["total"] = items.Count,
+                ["items"] = new JArray(items),
+                ["title"] = name,
+                ["noMore"] = JValue.CreateNull(),
+                ["empty"] = JValue.CreateNull()
+            };
         }
 
         /// <summary>The download record of a content: {files: {name: address}}.</summary>
