@@ -55,11 +55,13 @@ namespace garriTra.WebService
             // bulletins, ads, tracking
             Add("GET /bulletins", r => ApiReply.Ok(new JObject { ["items"] = _data.Array("bulletins") }));
             Add("POST /bulletins/track", Track);
-            Add("GET /ads/ribbon", r => ApiReply.Ok(new JArray()));
-            Add("GET /ads/content", r => ApiReply.Ok(new JArray()));
-            Add("GET /ads/sign-in", r => ApiReply.Ok(new JArray()));
+            // no advertisements here: the ribbon's is absent, the lists are empty
+            Add("GET /ads/ribbon", r => ApiReply.Ok(null));
+            Add("GET /ads/content", r => ApiReply.Ok(Items(new JArray())));
+            Add("GET /ads/sign-in", r => ApiReply.Ok(Items(new JArray())));
             Add("POST /ads/track", Track);
-            Add("POST /track", Track);
+            // the analytics id: none, so nothing is reported anywhere
+            Add("GET /track", r => ApiReply.Ok(new JObject { ["id"] = JValue.CreateNull() }));
             Add("POST /presentation/rating/track", Track);
             Add("POST /api/Profile/AddPresentationRatingData", Track);
 
