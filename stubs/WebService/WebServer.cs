@@ -169,7 +169,10 @@ namespace garriTra.WebService
                 string text;
                 using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8))
                     text = reader.ReadToEnd();
-                if (!string.IsNullOrWhiteSpace(text))
+                // JSON bodies are parsed; others (a multipart upload) are left to the route
+                var json = (request.ContentType ?? "").IndexOf("json", StringComparison.OrdinalIgnoreCase) >= 0
+                    || text.TrimStart().StartsWith("{") || text.TrimStart().StartsWith("[");
+                if (json && !string.IsNullOrWhiteSpace(text))
                     body = JToken.Parse(text);
             }
 
