@@ -28,5 +28,11 @@ namespace garriTra.Plugins.FileAnalytics
             // registered navigation service.
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<FileAnalyticsViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonFileAnalytics_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonFileAnalytics_Image;
+
+        public string RibbonButtonFileAnalytics_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonFileAnalytics_Label;
     }
 }

@@ -10,7 +10,7 @@ public class PartSizeComparer : global::System.Collections.IComparer
         if (x is IOpenXmlPartSize xPoints && y is IOpenXmlPartSize yPoints)
         {
             // Negated so larger sizes sort first.
-            return -xPoints.DublicateSize.CompareTo(yPoints.DublicateSize);
+            return -xPoints.Size.CompareTo(yPoints.Size);
         }
 
         // Items that are not part sizes compare equal and keep no defined order.

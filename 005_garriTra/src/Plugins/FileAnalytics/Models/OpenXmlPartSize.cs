@@ -138,8 +138,7 @@ public sealed class OpenXmlSlideLayoutPartSize : OpenXmlPartSize<SlideLayoutPart
                 .Select(t => t.DataPart)));
 
         yield return new OpenXmlDetailPartSize(this, OpenXmlPartKind.Other,
-            GetPartsSize(slideLayoutPart.ContentParts, 
-                slideLayoutPart.CustomXmlParts, 
+            GetPartsSize(slideLayoutPart.CustomXmlParts, 
                 slideLayoutPart.UserDefinedTagsParts));
     }
 

@@ -67,7 +67,6 @@ namespace garriTra.Plugins.FileAnalytics.Models
                 GetPartsSize(
                     slidePart.GetPartsOfType<CustomXmlPart>(),
                     slidePart.GetPartsOfType<CustomXmlPropertiesPart>(),
-                    slidePart.GetPartsOfType<CustomXmlPropertiesParticularPart>(),
                     slidePart.GetPartsOfType<ExtendedPart>()
                 )
             );

@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using DocumentFormat.OpenXml.Packaging;
+using garriTra.Plugins.FileAnalytics.Helpers;
 using garriTra.Plugins.FileAnalytics.Models;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Helpers;
@@ -89,7 +90,7 @@ namespace garriTra.Plugins.FileAnalytics.ViewModels
 
         public IMvxCommand RefreshCommand => _refreshCommand ??= new MvxAsyncCommand(async () =>
         {
-            await this.ShowBusyIndicatorAsync(ReloadPartSizes,
+            await this.Try(ReloadPartSizes,
                 Properties.Resources.FileAnalytics_Main_DataLoading);
         });
 
@@ -114,14 +115,14 @@ namespace garriTra.Plugins.FileAnalytics.ViewModels
                 foreach (var part in list)
                 {
                     PartSizes.Add(part);
-                    // Collects the default view of every non-null ChildrenView in this part's
+                    // Collects the default view of every non-null Children in this part's
                     // tree, breadth-first; a node with no children yields an empty list, so the
                     // walk stops there. Sorting works only on views gathered here.
                     _viewSource?.AddRange(
                         MoreEnumerable.TraverseBreadthFirst(part, (IOpenXmlPartSize xmlPart) =>
-                                (IEnumerable<IOpenXmlPartSize>) xmlPart.ChildrenView ?? new List<IOpenXmlPartSize>())
-                            .Where(source => source.ChildrenView != null)
-                            .Select(source => CollectionViewSource.GetDefaultView(source.ChildrenView)));
+                                (IEnumerable<IOpenXmlPartSize>) xmlPart.Children ?? new List<IOpenXmlPartSize>())
+                            .Where(source => source.Children != null)
+                            .Select(source => CollectionViewSource.GetDefaultView(source.Children)));
                 }
 
                 // On load, only the first top-level entry (the slides) is expanded;
@@ -133,7 +134,7 @@ namespace garriTra.Plugins.FileAnalytics.ViewModels
             }
             catch (Exception ex)
             {
-                var result = await this.ShowMessageAsync(Properties.Resources.FileAnalytics_Dialog_Content,
+                var result = await this.ShowMessageAsyncEx(Properties.Resources.FileAnalytics_Dialog_Content,
                     ex.Message, MessageDialogStyle.Affirmative, null);
                 if (result == MessageDialogResult.Affirmative)
                     await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Close(this);
@@ -195,11 +196,11 @@ namespace garriTra.Plugins.FileAnalytics.ViewModels
 
         private void AddChildren(IOpenXmlPartSize size)
         {
-            if (size?.ChildrenView == null)
+            if (size?.Children == null)
                 return;
             // A node whose children are all detail entries stays collapsed, and the recursion
             // stops at it.
-            if (size.ChildrenView.All(source => source is OpenXmlDetailPartSize))
+            if (size.Children.All(source => source is OpenXmlDetailPartSize))
             {
                 size.IsExpanded = false;
                 return;
@@ -208,7 +209,7 @@ namespace garriTra.Plugins.FileAnalytics.ViewModels
             // Slide nodes stay collapsed, but their children are still visited, so nested nodes
             // below a slide can be expanded.
             size.IsExpanded = !(size is OpenXmlSlidePartSize);
-            foreach (var source in size.ChildrenView) AddChildren(source);
+            foreach (var source in size.Children) AddChildren(source);
         }
 
         private void UpdateSortDescriptions()

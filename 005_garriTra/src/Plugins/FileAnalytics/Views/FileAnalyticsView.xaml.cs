@@ -19,6 +19,11 @@ namespace garriTra.Plugins.FileAnalytics.Views
             InitializeComponent();
         }
 
+        private void OnPartClicked(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            (DataContext as ViewModels.FileAnalyticsViewModel)?.GoToPositionCommand.Execute(e);
+        }
+
         /// <summary>
         /// MvvmCross calls this for each request to place this view; it ignores the request and
         /// always returns a document-window attribute, which takes the place of any presentation

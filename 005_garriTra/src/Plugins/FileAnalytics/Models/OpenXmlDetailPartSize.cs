@@ -8,7 +8,7 @@ namespace garriTra.Plugins.FileAnalytics.Models
     /// </summary>
     public class OpenXmlDetailPartSize : OpenXmlPartSize<DocumentFormat.OpenXml.Packaging.OpenXmlPart>
     {
-        public OpenXmlDetailPartSize(IOpenXmlPartSize parent, string name, long size) : base(parent, 0, name)
+        public OpenXmlDetailPartSize(IOpenXmlPartSize parent, OpenXmlPartKind kind, long size) : base(parent, kind)
         {
             Size = size;
         }

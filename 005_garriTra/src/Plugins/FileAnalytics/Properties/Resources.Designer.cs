@@ -218,5 +218,42 @@ namespace garriTra.Plugins.FileAnalytics.Properties {
                 return ResourceManager.GetString("RibbonButtonFileAnalytics_Label", resourceCulture);
             }
         }
+
+        
+        public static string FileAnalytics_Dialog_Content {
+            get {
+                return ResourceManager.GetString("FileAnalytics_Dialog_Content", resourceCulture);
+            }
+        }
+        
+        public static string FileAnalytics_Main_AnalysisSlide {
+            get {
+                return ResourceManager.GetString("FileAnalytics_Main_AnalysisSlide", resourceCulture);
+            }
+        }
+        
+        public static string FileAnalytics_Main_AnalysisSlideMaster {
+            get {
+                return ResourceManager.GetString("FileAnalytics_Main_AnalysisSlideMaster", resourceCulture);
+            }
+        }
+        
+        public static string FileAnalytics_Main_AnalysisSlideMaster_ErrorGuide {
+            get {
+                return ResourceManager.GetString("FileAnalytics_Main_AnalysisSlideMaster_ErrorGuide", resourceCulture);
+            }
+        }
+        
+        public static string FileAnalytics_Main_AnalysisSlideMaster_Practice {
+            get {
+                return ResourceManager.GetString("FileAnalytics_Main_AnalysisSlideMaster_Practice", resourceCulture);
+            }
+        }
+        
+        public static string FileAnalytics_Main_DataLoading {
+            get {
+                return ResourceManager.GetString("FileAnalytics_Main_DataLoading", resourceCulture);
+            }
+        }
     }
 }

@@ -1,0 +1,86 @@
+using System.IO;
+using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using garriTra.Plugins.FileAnalytics.Helpers;
+using garriTra.Plugins.FileAnalytics.Models;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using Xunit;
+
+namespace garriTra.Tests
+{
+    /// <summary>
+    /// FileAnalytics: the size tree of a saved file and the jump from a node to its slide. The
+    /// window's refresh runs behind the WPF busy dialog, so the tree is built here the way
+    /// GetPartSize builds it.
+    /// </summary>
+    public class FileAnalyticsTests
+    {
+        [Fact]
+        public void A_saved_file_gives_one_node_per_slide_whose_size_is_the_sum_of_its_categories_and_a_click_selects_it()
+        {
+            var powerPoint = new ApplicationClass();
+            var presentation = powerPoint.Presentations.Add();
+            presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var second = presentation.Slides.Add(2, PpSlideLayout.ppLayoutBlank);
+            second.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 10, 100, 50);
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pptx");
+            presentation.SaveAs(path);
+            try
+            {
+                OpenXmlSlidesPartSize slides;
+                using (var document = PresentationDocument.Open(path, false))
+                {
+                    slides = new OpenXmlSlidesPartSize(document.PresentationPart);
+                    var masters = new OpenXmlSlideMastersPartSize(document.PresentationPart);
+                    Assert.NotEmpty(masters.Children);
+                    Assert.True(masters.Size > 0);
+                }
+
+                Assert.Equal(new[] { "Slide 1", "Slide 2" }, slides.Children.Select(c => c.Name));
+                foreach (var slide in slides.Children)
+                {
+                    Assert.Equal(7, slide.Children.Count);
+                    Assert.True(slide.Children.All(c => c is OpenXmlDetailPartSize && c.Parent == slide));
+                    Assert.Equal(slide.Children.Sum(c => c.Size), slide.Size);
+                    Assert.True(slide.Children.Single(c => c.Kind == OpenXmlPartKind.Base).Size > 0);
+                }
+                Assert.Equal(slides.Children.Sum(c => c.Size), slides.Size);
+
+                // A click on a category row of the second slide goes to that slide.
+                GeneratorHelper.Navigate(slides.Children[1].Children[0], powerPoint);
+                Assert.Equal(second.SlideID, powerPoint.ActiveWindow.Selection.SlideRange[1].SlideID);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Theory]
+        [InlineData("https://example.invalid/docs/a.pptx", true)]
+        [InlineData(@"\\server\share\a.pptx", true)]
+        [InlineData("relative.pptx", true)]
+        public void Only_a_local_absolute_file_is_not_remote(string path, bool remote)
+        {
+            Assert.Equal(remote, FileHelper.IsRemotePath(path));
+        }
+
+        [Fact]
+        public void A_local_file_is_not_remote_and_loses_its_read_only_flag()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                File.SetAttributes(path, FileAttributes.ReadOnly);
+                Assert.False(FileHelper.IsRemotePath(path));
+                FileHelper.RemoveReadOnly(path);
+                Assert.Equal(0, (int)(File.GetAttributes(path) & FileAttributes.ReadOnly));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
