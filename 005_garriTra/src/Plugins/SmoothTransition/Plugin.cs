@@ -41,5 +41,11 @@ namespace garriTra.Plugins.SmoothTransition
             // is made here for an already open window.
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<SmoothTransitionViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonSmoothTransition_GetImage(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.ResourcesEx.RibbonButtonSmoothTransition_Image;
+
+        public string RibbonButtonSmoothTransition_GetLabel(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonSmoothTransition_Label;
     }
 }

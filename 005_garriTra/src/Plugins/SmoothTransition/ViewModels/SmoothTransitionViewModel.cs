@@ -1,12 +1,13 @@
 using System;
 using System.Threading.Tasks;
 using garriTra.Helpers;
-using garriTra.Helpers.LogHelper;
+using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Plugins.SmoothTransition.Helpers;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.SmoothTransition.Models;
 using garriTra.Plugins.SmoothTransition.Properties;
-using garriTra.Properties;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Models;
 using MvvmCross;
@@ -134,7 +135,8 @@ namespace garriTra.Plugins.SmoothTransition.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            var application = MvxSingleton<Application>.Instance;
+            LoadSettings();
+            var application = Application;
             var window = application?.ActiveWindow;
             if (window != null)
             {
@@ -171,11 +173,11 @@ namespace garriTra.Plugins.SmoothTransition.ViewModels
             // editor is hidden.
             if (selection == null)
             {
-                var activeWin = this.GetActiveWindow();
+                var activeWin = ActiveWindow;
                 selection = activeWin?.Selection;
             }
 
-            var shapeRange = selection?.GetShapeRange(false);
+            var shapeRange = selection?.GetSelectedShapeRange(false);
 
             // The editor is shown only for exactly two selected shapes; any other count hides it
             // and leaves the previous shapes in place.
@@ -198,7 +200,7 @@ namespace garriTra.Plugins.SmoothTransition.ViewModels
             var localSettings =
                 SettingsHelper.GetJsonSetting<UserSettings>(
                     Settings.Default,
-                    Factories.ResourceFactory.AppPluginsSettings.SmoothTransition);
+                    nameof(Settings.SmoothTransitionSettings), false, new UserSettings());
 
             // Assignment order matters: each setter enforces the sum rule against the current
             // value of the other, so a stored pair is applied in this order and Decelerate can
@@ -212,7 +214,7 @@ namespace garriTra.Plugins.SmoothTransition.ViewModels
         {
             SettingsHelper.SetJsonSetting(
                 Settings.Default,
-                Factories.ResourceFactory.AppPluginsSettings.SmoothTransition,
+                nameof(Settings.SmoothTransitionSettings),
                 new UserSettings(Accelerate, Decelerate, Duration));
         }
 
@@ -222,7 +224,7 @@ namespace garriTra.Plugins.SmoothTransition.ViewModels
         /// <returns></returns>
         private async Task ApplyCommandExecute()
         {
-            await DialogCoordinator.ShowModalBusyIndicator(this, DoWorkTask, string.Empty);
+            await this.Try(DoWorkTask, string.Empty);
         }
 
         private Task DoWorkTask(BusyIndicatorDialogController controller)
@@ -230,17 +232,16 @@ namespace garriTra.Plugins.SmoothTransition.ViewModels
             controller.SetTitle(string.Empty);
             controller.SetMessage(string.Empty);
 
-            var slideHeight = _addin.PowerPointApp.ActivePresentation.PageSetup.SlideHeight;
-            var slideWidth = _addin.PowerPointApp.ActivePresentation.PageSetup.SlideWidth;
+            var slideHeight = _addin.Application.ActivePresentation.PageSetup.SlideHeight;
+            var slideWidth = _addin.Application.ActivePresentation.PageSetup.SlideWidth;
 
             // The shapes may still be null if two were never selected; the busy dialog closes
             // either way.
             if (_sourceShape != null && _targetShape != null)
             {
-                MorphAnimation.MorphAnimate(_sourceShape, _targetShape, Accelerate, Decelerate, Duration, slideWidth, slideHeight);
+                SmoothTransitionService.SetAnimate(_sourceShape, _targetShape, Accelerate, Decelerate, Duration, slideHeight, slideWidth);
+                SaveSettings();
             }
-            // Close busy dialog controller
-            DialogCoordinator.Close(this);
             return Task.CompletedTask;
         }
     }
