@@ -42,5 +42,11 @@ namespace garriTra.Plugins.UniformParagraph
                 .Resolve<IMvxNavigationService>()
                 .Navigate<UniformParagraphViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonUniformParagraph_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonUniformParagraph_Image;
+
+        public string RibbonButtonUniformParagraph_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonUniformParagraph_Label;
     }
 }

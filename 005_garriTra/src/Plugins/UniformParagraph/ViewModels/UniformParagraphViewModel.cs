@@ -33,7 +33,6 @@ namespace garriTra.Plugins.UniformParagraph.ViewModels
             _spaceInterval = 0.01;
             _spaceIntervalLarge = 0.1;
             _spaceStringFormat = "0.# ";
-            UserControl.UpdateLayout();
         }
 
         #endregion
@@ -92,8 +91,8 @@ namespace garriTra.Plugins.UniformParagraph.ViewModels
             // Settings are read from the "UniformParagraph" section of UPConfig.json, and each
             // stored field is copied into its bound property so the view shows the remembered
             // values.
-            var userSetting = SettingsHelper.GetJsonSetting<UserSettings>(
-                "UPConfig.json", "UniformParagraph");
+            var userSetting = SettingsHelper.GetJsonValue<UserSettings>(
+                "UPConfig.json", "UniformParagraph") ?? new UserSettings();
             SpaceWithin = userSetting.SpaceWithin;
             SpaceBefore = userSetting.SpBfVal;
             SpaceAfter = userSetting.SpAfVal;
@@ -106,7 +105,7 @@ namespace garriTra.Plugins.UniformParagraph.ViewModels
         {
             // This runs through Task.Run from ApplyUniformTextFrame, so each applied frame writes
             // the settings file again with the current property values.
-            SettingsHelper.SetJsonSetting(
+            SettingsHelper.SetJsonValue(
                 "UPConfig.json", "UniformParagraph", new UserSettings(
                     spaceWithin: SpaceWithin,
                     spBfVal: SpaceBefore, spAfVal: SpaceAfter));
@@ -143,7 +142,7 @@ namespace garriTra.Plugins.UniformParagraph.ViewModels
                     Microsoft.Office.Core.MsoAutoSize.msoAutoSizeNone;
 
             //统一文本框内段落行距
-            textFrame.TextRange.ParagraphFormat.Space1 
+            textFrame.TextRange.ParagraphFormat.SpaceWithin 
                 = (float)SpaceWithin;
             // The before and after values go into the PowerPoint SpaceBefore and SpaceAfter
             // properties unchanged, as floats from the same 0 to 5 range as the within value.

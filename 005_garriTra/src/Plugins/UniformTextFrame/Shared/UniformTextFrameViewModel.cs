@@ -6,8 +6,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross.Commands;
-using garriTra.Extensions;
-using garriTra.Module;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 
 namespace garriTra.Plugins.UniformTextFrame.Shared
@@ -36,10 +35,10 @@ namespace garriTra.Plugins.UniformTextFrame.Shared
         /// </summary>
         public IMvxCommand ApplyCommand => _applyCommand ??= new MvxAsyncCommand(async () =>
         {
-            await QueueInPptAsync(async () =>
+            await this.Try(async () =>
             {
                 await Apply();
-            });
+            }, nameof(ApplyCommand));
         });
 
 
@@ -114,12 +113,12 @@ namespace garriTra.Plugins.UniformTextFrame.Shared
 
         public async Task ApplyToSlides(List<Slide> slidesList)
         {
-            await ShowingBusyIndicatorDialogAsync(async controller =>
+            await this.Try(async controller =>
             {
                 // All changes go into one undo entry, so a single undo reverts the whole run.
                 Application?.StartNewUndoEntry();
 
-                controller.UpdateProgressIsIndeterminate(true);
+                controller.SetIndeterminate(true);
                 // A null list still shows the dialog briefly, but nothing is changed.
                 if (slidesList == null) return;
                 for (int i = 0; i < slidesList.Count; i++)
@@ -142,7 +141,7 @@ namespace garriTra.Plugins.UniformTextFrame.Shared
                     // can be seen between slides.
                     await Task.Delay(1);
                 }
-            });
+            }, nameof(ApplyToSlides));
         }
     }
 }

@@ -1,0 +1,69 @@
+using garriTra.Plugins.UniformParagraph.ViewModels;
+using garriTra.Plugins.UniformTextFrame.Shared;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Office.Core;
+using Microsoft.Extensions.Logging;
+using Microsoft.Office.Interop.PowerPoint;
+using Moq;
+using MvvmCross.Base;
+using MvvmCross.IoC;
+using garriTra.Models.Plugin;
+using Xunit;
+
+namespace garriTra.Tests
+{
+    /// <summary>
+    /// UniformParagraph: the walk over the chosen slides runs behind the WPF busy dialog, so the
+    /// spacing is applied here to a text frame the way the walk hands each one over.
+    /// </summary>
+    [Collection("container")]
+    public class UniformParagraphTests
+    {
+        public UniformParagraphTests()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton(new Mock<IAddin>().Object);
+            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
+            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+        }
+
+        [Fact]
+        public void A_text_frame_gets_the_chosen_spacing_and_stops_autofitting()
+        {
+            var slide = new ApplicationClass().Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var box = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
+            box.TextFrame2.TextRange.Text = "one\rtwo";
+            box.TextFrame2.AutoSize = MsoAutoSize.msoAutoSizeShapeToFitText;
+            var viewModel = new UniformParagraphViewModel(NullLogger.Instance)
+            {
+                SpaceWithin = 1.5,
+                SpaceBefore = 6,
+                SpaceAfter = 3
+            };
+
+            viewModel.ApplyUniformTextFrame(box.TextFrame2);
+
+            Assert.Equal(MsoAutoSize.msoAutoSizeNone, box.TextFrame2.AutoSize);
+            var format = box.TextFrame2.TextRange.ParagraphFormat;
+            Assert.Equal(1.5f, format.SpaceWithin);
+            Assert.Equal(6f, format.SpaceBefore);
+            Assert.Equal(3f, format.SpaceAfter);
+        }
+
+        [Fact]
+        public void A_missing_frame_is_skipped()
+        {
+            new UniformParagraphViewModel(NullLogger.Instance).ApplyUniformTextFrame(null);
+        }
+
+        [Theory]
+        [InlineData("16.0", OfficeVersion.Office2016)]
+        [InlineData("12.0", OfficeVersion.Office2007)]
+        public void The_office_release_comes_from_the_major_version(string version, OfficeVersion expected)
+        {
+            Assert.Equal(expected, new ApplicationClass(version).GetOfficeVersion());
+        }
+    }
+}
