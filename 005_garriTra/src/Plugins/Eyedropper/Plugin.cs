@@ -31,4 +31,7 @@ public class Plugin : global::garriTra.Models.Plugin.IPlugin
     {
         global::MvvmCross.Mvx.IoCProvider.Resolve<global::MvvmCross.Navigation.IMvxNavigationService>().Navigate<global::garriTra.Plugins.Eyedropper.ViewModels.EyedropperViewModel>();
     }
+
+    public string RibbonButtonEyedropper_GetLabel(IRibbonControl control) =>
+        Properties.Resources.RibbonButtonEyedropper_Label;
 }

@@ -3,7 +3,11 @@ using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Media;
+using ColorSpaces.Converters;
+using garriTra.Helpers.SelectionHelper;
+using garriTra.Models.Helpers;
 using garriTra.Models.OfficeColor;
 using garriTra.Themes.Extensions.Models;
 using MvvmCross.Commands;
@@ -116,7 +120,7 @@ public class EyedropperViewModel : MetroFuncDialogModel
     private void UpdateRecentColors()
     {
         var presentation = Application?.ActivePresentation;
-        var result = presentation.GetThemeColors();
+        var result = OfficeColorHelper.GetThemeColors(presentation);
         // The same collection instance is cleared and refilled, so bindings to it stay attached.
         OfficeRecentColors.Clear();
         foreach (var item in result)
@@ -132,6 +136,25 @@ public class EyedropperViewModel : MetroFuncDialogModel
     #endregion Command
 
     #region Methods
+
+    public override async Task InitializeViewModel()
+    {
+        await base.InitializeViewModel();
+        // Follows the selection of PowerPoint while the window is open, starting from the current
+        // one, and lists the theme colours of the presentation.
+        if (Application != null)
+            Application.WindowSelectionChange += SelectionChanged;
+        if (ActiveWindow != null)
+            SelectionChanged(ActiveWindow.Selection);
+        SelectionEventsHandlerOnSelectionChanged();
+    }
+
+    public override async Task FinalizeViewModel()
+    {
+        if (Application != null)
+            Application.WindowSelectionChange -= SelectionChanged;
+        await base.FinalizeViewModel();
+    }
 
     private void ApplyTextAction()
     {
@@ -182,14 +205,14 @@ public class EyedropperViewModel : MetroFuncDialogModel
 
     private void SetSelectColorToSelectedColor(OfficeRecentColor recentColor)
     {
-        SelectedColor = recentColor.Color.ToColor();
+        SelectedColor = recentColor.Color.Color;
     }
     
     private void IteratePickShapeAndApplyColor(ApplyRange range)
     {
         // Office RGB properties take red in the low byte. Pure red (255,0,0) becomes 255, and pure
         // blue (0,0,255) becomes 16711680 (0xFF0000).
-        var color = SelectedColor.ToBgrColorNumber();
+        var color = SelectedColor.ToRgb().ToLong();
         var presentation = ActivePresentation;
         // The colour is added to the presentation's extra colours before any shape is touched. It
         // is still recorded even if applying it fails partway.
@@ -275,7 +298,7 @@ public class EyedropperViewModel : MetroFuncDialogModel
         // The selection is stored before the shape range. Setting the range re-queries the
         // commands, and text colouring reads this field.
         _selection = selection;
-        SelectedShapeRange = selection.GetShapeRange(true);
+        SelectedShapeRange = selection.GetSelectedShapeRange(true);
     }
 
     #endregion
