@@ -3,6 +3,7 @@ using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportReadonlyPres.ViewModels;
 using garriTra.Themes.Extensions.Mvx.Navigation;
 using Microsoft.Office.Core;
+using MvvmCross;
 using MvvmCross.Navigation;
 
 namespace garriTra.Plugins.ExportReadonlyPres
@@ -25,12 +26,18 @@ namespace garriTra.Plugins.ExportReadonlyPres
         {
             // Closing every open export window on shutdown keeps none of them alive after the
             // plugin is terminated.
-            await Locator.Resolve<IMvxNavigationService>().CloseAll<ExportReadonlyPresentationViewModel>();
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportReadonlyPresentationViewModel>();
         }
 
         public void RibbonButtonExportReadonlyPresentation_OnAction(IRibbonControl control)
         {
-            Locator.Resolve<IMvxNavigationService>().Navigate<ExportReadonlyPresentationViewModel>();
+            Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<ExportReadonlyPresentationViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonExportReadonlyPresentation_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportReadonlyPresentation_Image;
+
+        public string RibbonButtonExportReadonlyPresentation_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportReadonlyPresentation_Label;
     }
 }

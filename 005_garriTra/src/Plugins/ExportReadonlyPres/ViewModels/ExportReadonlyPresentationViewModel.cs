@@ -8,19 +8,14 @@ using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Office2010.Drawing;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
-using garriTra.Helpers.RibbonUIHelpers;
+using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SettingsHelper;
-using garriTra.Language;
+using garriTra.Helpers.TextHelper;
 using garriTra.Plugins.ExportReadonlyPres.Models;
-using garriTra.Restful;
+using garriTra.Plugins.ExportReadonlyPres.Properties;
 using garriTra.Themes.Core.Controls.DialogWindows;
-using garriTra.Themes.Core.Styles;
-using garriTra.Themes.Extensions.Events;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Themes.Extensions.NotificationMessage;
-using garriTra.Themes.Extensions.NotificationMessage.Common;
-using garriTra.Themes.Icons;
-using garriTra.Utils;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross.Commands;
@@ -165,6 +160,8 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
             }
         }
 
+        public string Description { get; set; }
+
         public string Password
         {
             get => _password;
@@ -193,7 +190,7 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
             // fire during construction. Both options start checked.
             _isContentLockChecked = true;
             _isPasswordProtectChecked = true;
-            Description = EN.a_Description;
+            Description = Resources.ExportReadonlyPresentation_Description;
             // A password is generated right away so the field is never empty when the dialog first
             // shows.
             GetNewPassword();
@@ -229,7 +226,7 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
         {
             // The arguments are ReadOnly false, Untitled false and WithWindow false. The copy is
             // opened for writing without showing a window, then saved and closed again.
-            var presentation = ThisAddIn.CurrentPowerPointApplication?.Presentations.Open(filePath, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse);
+            var presentation = Application?.Presentations.Open(filePath, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse);
 
             presentation.Password = Password;
 
@@ -240,14 +237,14 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
 
         private async Task Export()
         {
-            var doc = ThisAddIn.CurrentPowerPointApplication?.ActivePresentation;
+            var doc = Application?.ActivePresentation;
 
             var saveFilePath = doc?.Path;
 
             var filename = doc?.Name;
 
             // The suggested file name always carries the suffix "_Readonly".
-            var fileNameWithoutExt = $"{StringHelper.GetFilenameNoExt(filename)}_Readonly";
+            var fileNameWithoutExt = $"{System.IO.Path.GetFileNameWithoutExtension(filename)}_Readonly";
 
             var sfd = new System.Windows.Forms.SaveFileDialog
             {
@@ -262,7 +259,7 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
             // If the save dialog is cancelled, nothing is written and no progress dialog appears.
             if (dialogResult != System.Windows.Forms.DialogResult.OK) return;
 
-            await this.ShowProgressAsync(controller =>
+            await this.Try(controller =>
             {
                 controller.SetMessage(string.Empty);
 
@@ -276,22 +273,22 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
                 // later open it to apply the content lock.
                 doc?.SaveAs(saveAsFilePath, PpSaveAsFileType.ppSaveAsOpenXMLPresentation, MsoTriState.msoTriStateMixed);
 
-                // The password step runs before the content lock step. Both work on the saved
-                // copy.
-                if (IsPasswordProtectChecked)
-                {
-                    GeneratePresentation(saveAsFilePath);
-                }
-
+                // The content lock step runs before the password step: the Open XML SDK cannot
+                // open the copy once the password has encrypted it. Both work on the saved copy.
                 if (IsContentLockChecked)
                 {
                     ApplyLockContent(saveAsFilePath, controller);
                 }
 
+                if (IsPasswordProtectChecked)
+                {
+                    GeneratePresentation(saveAsFilePath);
+                }
+
                 // The folder is opened only after every requested step has finished.
                 if (IsOpenExploreAfterDone)
                 {
-                    ExplorerHelper.ShowExplorer(saveAsFilePath);
+                    WindowsExplorerHelper.OpenFilePath(saveAsFilePath);
                 }
 
                 // All of the work above runs synchronously, so an already-completed task is
@@ -310,7 +307,7 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
         private void GetNewPassword()
         {
             // A fresh 16-character random string replaces any password typed or generated before.
-            Password = 16.RandomString();
+            Password = StringHelper.RandomString(16);
         }
 
         private void ApplyLockContent(string filePath, BusyIndicatorDialogController controller)
@@ -399,15 +396,15 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
         {
             // Reading and writing use the same file and the same key built from the type names, so
             // both sides must change together.
-            var settings = SettingsHelper.GetJsonSetting<UserSettings>(PluginConstants.ExportReadonlyPlugin_SettingsFile,
-                $"{nameof(ExportReadonlyPresentationViewModel)}.{nameof(UserSettings)}");
+            var settings = SettingsHelper.GetJsonValue<UserSettings>(PluginConstants.ExportReadonlyPlugin_SettingsFile,
+                $"{nameof(ExportReadonlyPresentationViewModel)}.{nameof(UserSettings)}") ?? new UserSettings(false);
 
             IsOpenExploreAfterDone = settings.IsOpenExploreAfterDone;
         }
 
         private void WriteSettings()
         {
-            SettingsHelper.SetJsonSetting(PluginConstants.ExportReadonlyPlugin_SettingsFile, $"{nameof(ExportReadonlyPresentationViewModel)}.{nameof(UserSettings)}", new UserSettings(IsOpenExploreAfterDone));
+            SettingsHelper.SetJsonValue(PluginConstants.ExportReadonlyPlugin_SettingsFile, $"{nameof(ExportReadonlyPresentationViewModel)}.{nameof(UserSettings)}", new UserSettings(IsOpenExploreAfterDone));
         }
 
         #endregion
@@ -421,7 +418,7 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
                 // Only this exact key produces a message. Every other name reports no error.
                 if (columnName ==
                     $"{nameof(ExportReadonlyPresentationViewModel)}.{nameof(UserSettings)}")
-                    return EN.a_SelectExportPage;
+                    return Resources.ExportReadonlyPresentation_SelectExportPage;
 
                 return null;
             }

@@ -121,5 +121,17 @@ namespace garriTra.Plugins.ExportReadonlyPres.Properties {
                 return ResourceManager.GetString("RibbonButtonExportReadonlyPresentation_Label", resourceCulture);
             }
         }
+        
+        public static string ExportReadonlyPresentation_Description {
+            get {
+                return ResourceManager.GetString("ExportReadonlyPresentation_Description", resourceCulture);
+            }
+        }
+        
+        public static string ExportReadonlyPresentation_SelectExportPage {
+            get {
+                return ResourceManager.GetString("ExportReadonlyPresentation_SelectExportPage", resourceCulture);
+            }
+        }
     }
 }
