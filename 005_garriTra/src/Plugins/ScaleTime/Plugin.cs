@@ -16,5 +16,7 @@ namespace garriTra.Plugins.ScaleTime {
         /// Each click navigates again, opening another scaling window.
         /// </summary>
         public void RibbonButtonScaleTime_OnAction( Microsoft.Office.Core.IRibbonControl control ) => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<ScaleTimeViewModel>();
+        public System.Drawing.Bitmap RibbonButtonScaleTime_GetImage( Microsoft.Office.Core.IRibbonControl control ) => Properties.Resources.RibbonButtonScaleTime_Image;
+        public string RibbonButtonScaleTime_GetLabel( Microsoft.Office.Core.IRibbonControl control ) => Properties.Resources.RibbonButtonScaleTime_Label;
     }
 }

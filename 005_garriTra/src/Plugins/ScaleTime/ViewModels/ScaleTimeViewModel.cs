@@ -4,13 +4,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Interop.PowerPoint;
-using garriTra.Application;
-using garriTra.Extensions;
-using garriTra.Helpers;
 using garriTra.Helpers.SettingsHelper;
-using garriTra.Plugins.ScaleTime.Models;
+using garriTra.Plugins.ScaleTime.Helpers;
 using garriTra.Plugins.ScaleTime.Properties;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using MahApps.Metro.Controls.Dialogs;
 using MvvmCross.Commands;
@@ -148,7 +146,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
                 return;
             }
 
-            await ProgressHelper.ShowProgressAsync(this, ApplyTimingAsync, Resources.Message_Optimizing_presentation);
+            await this.Try(ApplyTimingAsync, Resources.Message_Optimizing_presentation);
         }
 
         private bool CanApply()
@@ -169,7 +167,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
 
             // Property changes are pushed to the main thread because the dialog's bindings read
             // them there.
-            InvokeOnMainThread(() =>
+            AsyncDispatcher.ExecuteOnMainThreadAsync(() =>
             {
                 var totalSeconds = SumSlideDurations();
                 var sourceSpan = TimeSpan.FromSeconds(totalSeconds);
@@ -217,7 +215,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
                 return;
             }
 
-            await ProgressHelper.ShowProgressAsync(this, async controller =>
+            await this.Try(async controller =>
             {
                 controller.SetTitle(Resources.Message_Preparing_time_optimizer);
                 controller.SetMessage(Resources.Message_Please_wait);
@@ -310,18 +308,18 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
 
         private void LoadUserSetting()
         {
-            var userSettings = SettingsHelper.GetJsonSetting<UserSettings>(
-                PathTab.Plugins.Directory, "ScaleTime.json", false, null);
+            var userSettings = SettingsHelper.GetJsonValue<UserSettings>(
+                "Plugins", "ScaleTime.json") ?? new UserSettings();
 
-            // The dereference assumes the stored settings always carry a ratio. Setting the ratio
-            // before the refresh means the first total is computed with the saved ratio.
-            ScaleRatio = userSettings.ScaleRatio!.Value;
+            // Setting the ratio before the refresh means the first total is computed with the
+            // saved ratio.
+            ScaleRatio = userSettings.ScaleRatio;
         }
 
         private void SaveUserSetting()
         {
-            SettingsHelper.SetJsonSetting(PathTab.Plugins.Directory, "ScaleTime.json",
-                new UserSettings(ScaleRatio), false);
+            SettingsHelper.SetJsonValue("Plugins", "ScaleTime.json",
+                new UserSettings(ScaleRatio));
         }
 
         #endregion
@@ -429,7 +427,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
 
             if (clamped)
             {
-                await ShowMessageAsync("Scale Time",
+                await this.ShowMessageAsyncEx("Scale Time",
                     "Some animation timings were out of range and have been clamped.",
                     MessageDialogStyle.Affirmative, null);
             }
