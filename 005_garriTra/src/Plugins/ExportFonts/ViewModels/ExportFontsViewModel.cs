@@ -6,8 +6,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Plugins.ExportFonts.Helpers;
 using garriTra.Plugins.ExportFonts.Models;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using Microsoft.Office.Interop.PowerPoint;
 using MoreLinq;
@@ -128,7 +130,7 @@ namespace garriTra.Plugins.ExportFonts.ViewModels
             if (!fonts.Any())
                 return;
 
-            await ShowWaitIndicate(controller =>
+            await this.Try(controller =>
             {
                 if (string.IsNullOrEmpty(ExportFolderPath))
                     return Task.CompletedTask;
@@ -154,7 +156,7 @@ namespace garriTra.Plugins.ExportFonts.ViewModels
 
                     // Progress runs from 1/n to 1 as each font is handled, even if it is then
                     // skipped.
-                    controller.Progress((i + 1d) / fonts.Count);
+                    controller.SetProgress((i + 1d) / fonts.Count);
                     Thread.Sleep(10);
 
                     // Missing sources are skipped and existing targets are never overwritten, so
@@ -175,13 +177,12 @@ namespace garriTra.Plugins.ExportFonts.ViewModels
                 }
 
                 return Task.CompletedTask;
-            });
+            }, nameof(Export));
         }
 
         private void LoadSettings()
         {
-            var s = SettingsHelper.GetJsonSetting<UserSettings>(UserSettings.ExportFontsSettingFile, ""
-                , false, null);
+            var s = SettingsHelper.GetJsonValue<UserSettings>(UserSettings.ExportFontsSettingFile, "");
 
             if (s != null)
                 IsOpenExploreAfterDone = s.IsOpenExploreAfterDone;
@@ -189,19 +190,19 @@ namespace garriTra.Plugins.ExportFonts.ViewModels
 
         private void SaveSettings()
         {
-            SettingsHelper.SetJsonSetting<UserSettings>(UserSettings.ExportFontsSettingFile, ""
-                , new UserSettings(IsOpenExploreAfterDone), false);
+            SettingsHelper.SetJsonValue(UserSettings.ExportFontsSettingFile, ""
+                , new UserSettings(IsOpenExploreAfterDone));
         }
 
         private async Task LoadFonts()
         {
-            await ShowWaitIndicate(async controller =>
+            await this.Try(async controller =>
             {
                 // Fonts are gathered off the UI thread; the collection is then replaced as a whole
                 // rather than filled in place.
                 var fonts = await Task.Run(GetPresentationFonts).ConfigureAwait(false);
                 Fonts = new ObservableCollection<FontModel>(fonts);
-            });
+            }, nameof(LoadFonts));
         }
 
         private void SelectedFontsChanged(object sender, NotifyCollectionChangedEventArgs e)

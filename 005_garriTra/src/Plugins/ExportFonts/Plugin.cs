@@ -1,7 +1,6 @@
-using garriTra.Models;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportFonts.ViewModels;
-using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Themes.Extensions.Mvx.Navigation;
 using MvvmCross;
 using MvvmCross.Navigation;
 using System.Threading.Tasks;
@@ -14,22 +13,22 @@ namespace garriTra.Plugins.ExportFonts
     /// <summary>
     /// Plug-in entry point whose ribbon button is hidden until Initialize runs.
     /// </summary>
+    [Plugin(515)]
     public class Plugin : IPlugin
     {
         public string Id => "garriTra.Plugins.ExportFonts";
 
         private bool Enabled = false;
 
-        public void Initialize()
+        public async Task Initialize()
         {
             Enabled = true;
+            await Task.CompletedTask;
         }
 
-        public void Terminate()
+        public async Task Terminate()
         {
-            // The close task is not awaited, so Terminate returns before open export windows have
-            // closed.
-            Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportFontsViewModel>().ConfigureAwait(false);
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportFontsViewModel>();
         }
 
         #region Ribbon Events
@@ -46,6 +45,12 @@ namespace garriTra.Plugins.ExportFonts
         {
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<ExportFontsViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonExportFonts_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportFonts_Image;
+
+        public string RibbonButtonExportFonts_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportFonts_Label;
 
         #endregion
     }

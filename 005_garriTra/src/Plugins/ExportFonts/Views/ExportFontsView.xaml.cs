@@ -1,5 +1,5 @@
-using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
-using garriTra.Theme.Extensions.Mvx.Views;
+using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Themes.Extensions.Mvx.Views;
 using garriTra.Plugins.ExportFonts.ViewModels;
 using MvvmCross.Platforms.Wpf.Presenters.Attributes;
 using MvvmCross.Presenters;
@@ -16,6 +16,18 @@ namespace garriTra.Plugins.ExportFonts.Views
             this.InitializeComponent();
         }
 
+        private void OnFontChecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (((System.Windows.FrameworkElement)sender).DataContext is Models.FontModel font && !ViewModel.SelectedFonts.Contains(font))
+                ViewModel.SelectedFonts.Add(font);
+        }
+
+        private void OnFontUnchecked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (((System.Windows.FrameworkElement)sender).DataContext is Models.FontModel font)
+                ViewModel.SelectedFonts.Remove(font);
+        }
+
         /// <summary>
         /// Overrides the attribute-based presentation so every navigation to this view opens it as
         /// a modal window.
@@ -23,9 +35,9 @@ namespace garriTra.Plugins.ExportFonts.Views
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
         {
             var presentationAttribute = new MetroMvxWindowPresentationAttribute();
-            // Modal blocks the presentation while exporting; Terminate still closes these windows
-            // through CloseAll.
-            presentationAttribute.Modal = true;
+            // The window belongs to the presentation's document window; Terminate closes these
+            // windows through CloseAll.
+            presentationAttribute.Domain = MetroMvxWindowDomain.DocumentWindow;
             return presentationAttribute;
         }
     }

@@ -4,6 +4,11 @@ namespace garriTra.Plugins.ExportFonts.Models
 
     public class UserSettings
     {
+        /// <summary>
+        /// Settings module (registry key) of the font export.
+        /// </summary>
+        public const string ExportFontsSettingFile = "ExportFonts";
+
         private readonly bool isOpenExploreAfterDone;
 
         /// <summary>
