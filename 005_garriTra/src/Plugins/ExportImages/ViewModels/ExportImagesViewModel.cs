@@ -5,13 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using MvvmCross.Commands;
-using garriTra.Extensions;
+using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.Plugins.ExportImages.Models;
-using garriTra.Service.lorneRixService;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
-using garriTra.Tools.Helpers.FileHelper;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 
@@ -177,7 +176,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
         private async Task ExportCommandExecute()
         {
             //显示 忙碌状态提示框
-            await this.ShowBusyIndicator(LoadSlidesProcess, "Exporting");
+            await this.Try(LoadSlidesProcess, "Exporting");
 
         }
 
@@ -206,7 +205,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
         private void SaveSettings()
         {
             var userSettings = new UserSettings(ImageWidth, IsOpenExploreAfterDone);
-            SettingsHelper.SetJsonSetting(SettingsHelper.SettingsDirectory, @"users\ExportImages.json", userSettings, false);
+            SettingsHelper.SetJsonValue("Plugins", @"users\ExportImages.json", userSettings);
         }
 
 
@@ -217,7 +216,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
         {
             // Reads the stored width and open-afterwards choice before the ratio is computed, so
             // they are applied even when no presentation is open.
-            var settings = SettingsHelper.GetJsonSetting<UserSettings>(SettingsHelper.SettingsDirectory, @"users\ExportImages.json", false, null);
+            var settings = SettingsHelper.GetJsonValue<UserSettings>("Plugins", @"users\ExportImages.json") ?? new UserSettings();
             ImageWidth = settings.ImageWidth;
             IsOpenExploreAfterDone = settings.IsOpenExploreAfterDone;
         }
@@ -231,8 +230,8 @@ namespace garriTra.Plugins.ExportImages.ViewModels
         /// </summary>
         private async Task LoadSlidesProcess(BusyIndicatorDialogController controller)
         {
-            controller.Title = "Export Images";
-            controller.Message = "Loading";
+            controller.SetTitle("Export Images");
+            controller.SetMessage("Loading");
             // Counted before hidden slides are filtered out, so this count decides between the
             // single-file and the folder layout.
             var slidesCount = Slides.Count;
@@ -265,7 +264,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
             // ".png" and then "png".
             var filterName = fileExtension?.Split('.').Last();
 
-            controller.IsIndeterminate = true;
+            controller.SetIndeterminate(true);
 
             string folderPath;
             string fileName;
@@ -296,7 +295,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
 
             var count = slides.Count;
             var imageWidth = ImageWidth;
-            var imageHeight = (int)(imageWidth * _slideUIPxToPPRatio);
+            var imageHeight = (int)(imageWidth / _slideUIPxToPPRatio);
 
 
             for (int i = 0; i < count; i++)
@@ -318,7 +317,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
 
 
                 //进度
-                controller.Progress = (i + 1d) / count;
+                controller.SetProgress((i + 1d) / count);
 
                 // Yields to the UI thread between slides so the progress bar repaints and a cancel
                 // click is seen.
@@ -330,9 +329,9 @@ namespace garriTra.Plugins.ExportImages.ViewModels
             if (IsOpenExploreAfterDone)
             {
                 if (slidesCount == 1)
-                    Explorer.OpenFileInExplorer(outputFile);
+                    WindowsExplorerHelper.OpenFilePath(outputFile);
                 else
-                    Explorer.OpenDirectoryInExplorer(_tempFolderPath);
+                    WindowsExplorerHelper.OpenFolderPath(_tempFolderPath);
             }
 
             // Reached only after the loop finishes, so a dialog or progress cancel leaves the

@@ -2,7 +2,8 @@
 
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportImages.ViewModels;
-using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Themes.Extensions.Mvx.Navigation;
+using System.Threading.Tasks;
 using MvvmCross;
 using MvvmCross.Navigation;
 using Microsoft.Office.Core;
@@ -15,6 +16,7 @@ namespace garriTra.Plugins.ExportImages
     /// Ribbon entry point for the image export dialog; the ribbon button stays hidden until
     /// Initialize has run.
     /// </summary>
+    [Plugin(511)]
     public class Plugin : IPlugin
     {
         #region Fields
@@ -31,16 +33,16 @@ namespace garriTra.Plugins.ExportImages
 
         #region Public Methods
 
-        public void Initialize()
+        public async Task Initialize()
         {
             _loaded = true;
+            await Task.CompletedTask;
         }
 
-        public void Terminate()
+        public async Task Terminate()
         {
-            // Closes any open export dialogs; the returned task is not awaited, so Terminate does
-            // not block on it.
-            Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportImagesViewModel>().ConfigureAwait(false);
+            // Closes any open export dialogs.
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportImagesViewModel>();
         }
 
         #endregion
@@ -56,6 +58,12 @@ namespace garriTra.Plugins.ExportImages
         {
             return _loaded;
         }
+
+        public System.Drawing.Bitmap RibbonButtonExportImages_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportImages_Image;
+
+        public string RibbonButtonExportImages_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportImages_Label;
 
         #endregion
     }

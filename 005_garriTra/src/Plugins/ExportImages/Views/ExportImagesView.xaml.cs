@@ -4,8 +4,8 @@ using System.Windows.Markup;
 using MvvmCross.Presenters;
 using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
-using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
-using garriTra.Theme.Extensions.Mvx.Views;
+using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Themes.Extensions.Mvx.Views;
 using garriTra.Plugins.ExportImages.ViewModels;
 
 #endregion
@@ -26,14 +26,13 @@ namespace garriTra.Plugins.ExportImages.Views
         #region Interface Implementations
 
         /// <summary>
-        /// Forces the export window to open modally, so the presentation cannot change while slides
-        /// are being exported.
+        /// Opens the export window on the presentation's document window.
         /// </summary>
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
         {
             return new MetroMvxWindowPresentationAttribute
             {
-                Modal = true
+                Domain = MetroMvxWindowDomain.DocumentWindow
             };
         }
 
