@@ -1,5 +1,17 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using AddinExpress.MSO;
+using garriTra.Core;
+using garriTra.Models.Client.Session;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Moq;
+using MvvmCross.Base;
+using MvvmCross.IoC;
+using MvvmCross.Plugin.Messenger;
 using DocumentFormat.OpenXml.Packaging;
 using garriTra.Plugins.FileAnalytics.Helpers;
 using garriTra.Plugins.FileAnalytics.Models;
@@ -14,8 +26,59 @@ namespace garriTra.Tests
     /// window's refresh runs behind the WPF busy dialog, so the tree is built here the way
     /// GetPartSize builds it.
     /// </summary>
+    [Collection("container")]
     public class FileAnalyticsTests
     {
+        /// <summary>
+        /// The ribbon places each button of this part of the plug-ins in its group or menu, and its
+        /// click and label go to the plug-in that declares them.
+        /// </summary>
+        [Theory]
+        [InlineData("RibbonButtonFileAnalytics", "RibbonGroupTools", typeof(Plugins.FileAnalytics.Plugin), "File Analytics")]
+        [InlineData("RibbonButtonSmoothTransition", "RibbonGroupAnimations", typeof(Plugins.SmoothTransition.Plugin), "Smooth Transition")]
+        [InlineData("RibbonButtonScaleTime", "RibbonGroupAnimations", typeof(Plugins.ScaleTime.Plugin), "Scale Time")]
+        [InlineData("RibbonButtonUniformParagraph", "RibbonMenuStandardSpecification", typeof(Plugins.UniformParagraph.Plugin), "Uniform Paragraph")]
+        [InlineData("RibbonButtonEyedropper", "RibbonGroupDesign", typeof(Plugins.Eyedropper.Plugin), "颜色吸取")]
+        [InlineData("RibbonButtonExportReadonlyPresentation", "RibbonMenuSecurity", typeof(Plugins.ExportReadonlyPres.Plugin), "Export ReadOnly Presentation(ExportPresentationToReadOnly)")]
+        [InlineData("RibbonButtonExportFonts", "RibbonGroupTools", typeof(Plugins.ExportFonts.Plugin), "Export Fonts")]
+        [InlineData("RibbonButtonExportImages", "RibbonGroupTools", typeof(Plugins.ExportImages.Plugin), "导出图片")]
+        public async Task The_ribbon_button_sits_in_its_group_and_reaches_its_plug_in(string id, string parent, Type plugin, string label)
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            ioc.RegisterSingleton(new Mock<IClient>().Object);
+            ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
+            var presenter = new Mock<garriTra.Themes.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>();
+            presenter.Setup(p => p.HWndViews).Returns(new System.Collections.Generic.List<garriTra.Themes.Extensions.Mvx.Presenters.IHWndView>());
+            ioc.RegisterSingleton(presenter.Object);
+            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
+            addin.ConnectToHost(new ApplicationClass());
+            await addin.Started;
+
+            var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
+            var button = ribbon.Descendants().Single(e => (string)e.Attribute("id") == id);
+            Assert.Equal(parent, (string)button.Parent.Attribute("id"));
+            object target = null;
+            var method = "OnAction";
+            addin.OnCallEvent(id, null, null, ref target, ref method);
+            Assert.IsType(plugin, target);
+            Assert.Equal(id + "_OnAction", method);
+            Assert.Equal(label, addin.GetLabel(new Control(id)));
+        }
+
+        private sealed class Control : IRibbonControl
+        {
+            public Control(string id) => Id = id;
+
+            public string Id { get; }
+
+            public object Context => null;
+
+            public string Tag => null;
+        }
+
         [Fact]
         public void A_saved_file_gives_one_node_per_slide_whose_size_is_the_sum_of_its_categories_and_a_click_selects_it()
         {
