@@ -1,13 +1,10 @@
 using garriTra.Models.Plugin;
-using garriTra.Plugins.Extensions;
-using garriTra.Plugins.ZoomIt.Extensions;
 using System.Threading.Tasks;
 using garriTra.Plugins.ZoomIt.ViewModels;
 using garriTra.Themes.Extensions.Mvx.Navigation;
 using MvvmCross;
 using MvvmCross.Navigation;
 using Microsoft.Office.Core;
-using garriTra.Core.Ribbon;
 
 namespace garriTra.Plugins.ZoomIt
 {
@@ -21,7 +18,7 @@ namespace garriTra.Plugins.ZoomIt
 
         public Plugin()
         {
-            State = new RibbonButtonStateWithZoomItManager(Constants.Ribbon.ButtonZoomItId);
+            State = new RibbonButtonStateWithZoomItManager("RibbonButtonZoomIt");
         }
 
         public async Task Initialize()
@@ -39,16 +36,22 @@ namespace garriTra.Plugins.ZoomIt
 
         public bool RibbonButtonZoomIt_GetPressed(IRibbonControl control)
         {
-            return State.Pressed;
+            return State.IsPressed;
         }
 
         /// <summary>
-        /// Ribbon toggle callback: the pressed value passed in becomes the manager's state, which
-        /// GetPressed then reports back.
+        /// Ribbon toggle callback: the pressed value passed in starts or ends ZoomIt, and the
+        /// manager's state, which GetPressed then reports back, follows it.
         /// </summary>
         public void RibbonButtonZoomIt_OnAction(IRibbonControl control, bool pressed)
         {
-            State.Pressed = pressed;
+            State.Sync(pressed);
         }
+
+        public System.Drawing.Bitmap RibbonButtonZoomIt_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonZoomIt_Image;
+
+        public string RibbonButtonZoomIt_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonZoomIt_Label;
     }
 }

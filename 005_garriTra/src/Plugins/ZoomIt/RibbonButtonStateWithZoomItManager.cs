@@ -32,7 +32,7 @@ namespace garriTra.Plugins.ZoomIt
         protected override async Task HandleIfPressed()
         {
             // Read each press, so a cache path changed since the last press is used.
-            _userCachePath = SettingsHelper.ZoomItUserCachePath;
+            _userCachePath = ZoomItPaths.UserCachePath;
             if (!File.Exists(_userCachePath))
             {
                 // No cached executable yet: only the guide view is shown and the button stays up,
@@ -50,9 +50,9 @@ namespace garriTra.Plugins.ZoomIt
                 }
                 else
                 {
-                    // The guide is shown again unless the user settings record
-                    // NewUserChoiceZoomIt; the tool starts either way.
-                    if (!SettingsHelper.GetJsonSetting<UserSettings>(SettingsHelper.UserSettingsPath, "UserSettings", false, null).NewUserChoiceZoomIt)
+                    // The guide is shown again unless the user chose not to see it next time; the
+                    // tool starts either way.
+                    if (!(SettingsHelper.GetJsonValue<UserSettings>(ZoomItPaths.SettingsModule, nameof(UserSettings))?.DoNotShowNextTime ?? false))
                     {
                         await OpenZoomIt();
                     }
@@ -125,10 +125,10 @@ namespace garriTra.Plugins.ZoomIt
 
         private void OnZoomItMessage(ZoomItMessage message)
         {
-            if (message.Installed)
+            if (message.Ready)
             {
-                // An installed result releases the button.
-                RibbonButton.Pressed = false;
+                // A ready result releases the button.
+                IsPressed = false;
             }
         }
     }

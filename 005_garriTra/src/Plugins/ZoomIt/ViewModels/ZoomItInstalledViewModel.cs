@@ -7,7 +7,7 @@ using garriTra.Plugins.ZoomIt.Models;
 using garriTra.Themes.Extensions.Models;
 using garriTra.Themes.Extensions.Mvx.Navigation;
 using MvvmCross.Commands;
-using MvvmCross.Ioc;
+using MvvmCross;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 
@@ -73,19 +73,18 @@ namespace garriTra.Plugins.ZoomIt.ViewModels
 
         private void UpdateUserSettings()
         {
-            SettingsHelper.SetJsonSetting(
-                Globals.ThisAddIn.GetPluginDataPath(),
-                Constants.LucidpressSignStateFileName,
-                new UserSettings(DoNotShowNextTime),
-                false);
+            SettingsHelper.SetJsonValue(
+                ZoomItPaths.SettingsModule,
+                nameof(UserSettings),
+                new UserSettings(DoNotShowNextTime));
         }
 
         private void GetUserSettings()
         {
             // Writes the field directly so that loading does not run the setter and save the value
             // straight back. A missing setting or a null result falls back to false.
-            _doNotShowNextTime = SettingsHelper.GetJsonSetting<UserSettings>(Globals.ThisAddIn.GetPluginDataPath(),
-                Constants.LucidpressSignStateFileName, false, null)?.DoNotShowNextTime ?? false;
+            _doNotShowNextTime = SettingsHelper.GetJsonValue<UserSettings>(ZoomItPaths.SettingsModule,
+                nameof(UserSettings))?.DoNotShowNextTime ?? false;
         }
 
         #endregion User Settings

@@ -5,7 +5,7 @@ using CefSharp;
 using CefSharp.Wpf;
 using garriTra.Themes.Extensions.Models;
 using Microsoft.Office.Core;
-using MvvmCross.Ioc;
+using MvvmCross;
 using MvvmCross.Navigation;
 using aem = AddinExpress.MSO;
 using garriTra.Themes.Extensions.Mvx.Navigation;

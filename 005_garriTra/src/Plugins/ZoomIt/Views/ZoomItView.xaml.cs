@@ -24,7 +24,7 @@ namespace garriTra.Plugins.ZoomIt.Views
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
         {
             var attribute = new MetroMvxWindowPresentationAttribute();
-            attribute.SetMetroMvxWindowDomain(MetroMvxWindowDomain.DocumentWindow);
+            attribute.Domain = MetroMvxWindowDomain.DocumentWindow;
             return attribute;
         }
     }

@@ -1,5 +1,3 @@
-using System.Windows.Media;
-
 namespace garriTra.Plugins.ZoomIt.Models
 {
     /// <summary>
@@ -8,12 +6,12 @@ namespace garriTra.Plugins.ZoomIt.Models
     /// </summary>
     public class ZoomItem
     {
-        private readonly Geometry _iconData;
+        private readonly string _iconData;
         private readonly string _title;
         private readonly string _description;
         private readonly string _escDescription;
 
-        public ZoomItem(Geometry iconData, string title, string description, string escDescription)
+        public ZoomItem(string iconData, string title, string description, string escDescription)
         {
             _iconData = iconData;
             _title = title;
@@ -21,7 +19,7 @@ namespace garriTra.Plugins.ZoomIt.Models
             _escDescription = escDescription;
         }
 
-        public Geometry IconData => _iconData;
+        public string IconData => _iconData;
 
         public string Title => _title;
 
