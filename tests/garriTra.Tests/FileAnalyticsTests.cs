@@ -42,6 +42,7 @@ namespace garriTra.Tests
         [InlineData("RibbonButtonExportReadonlyPresentation", "RibbonMenuSecurity", typeof(Plugins.ExportReadonlyPres.Plugin), "Export ReadOnly Presentation(ExportPresentationToReadOnly)")]
         [InlineData("RibbonButtonExportFonts", "RibbonGroupTools", typeof(Plugins.ExportFonts.Plugin), "Export Fonts")]
         [InlineData("RibbonButtonExportImages", "RibbonGroupTools", typeof(Plugins.ExportImages.Plugin), "导出图片")]
+        [InlineData("RibbonButtonExportVideo", "RibbonGroupTools", typeof(Plugins.ExportVideo.Plugin), "Video...")]
         public async Task The_ribbon_button_sits_in_its_group_and_reaches_its_plug_in(string id, string parent, Type plugin, string label)
         {
             MvxSingleton.ClearAllSingletons();

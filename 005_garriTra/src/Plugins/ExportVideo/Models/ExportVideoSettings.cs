@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
-using garriTra.Properties;
+using garriTra.Plugins.ExportVideo.Properties;
 using MvvmCross.ViewModels;
 using Newtonsoft.Json;
 
@@ -51,7 +51,7 @@ namespace garriTra.Plugins.ExportVideo.Models
             DefaultSlideDurationInterval = 1;
             DefaultSlideDurationStringFormat = "{0} s";
 
-            _exportVideoPreset = exportVideoPreset ?? ExportVideoPreset.k720P30FPS;
+            _exportVideoPreset = exportVideoPreset ?? ExportVideoPreset.InternetQuality;
             _vertResolution = vertResolution ?? 720;
             _framesPerSecond = framesPerSecond ?? 30;
             _quality = quality ?? 100;

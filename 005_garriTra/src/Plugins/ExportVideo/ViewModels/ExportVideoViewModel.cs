@@ -5,7 +5,9 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using garriTra.Helpers;
 using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.FileSystemHelper;
 using garriTra.Plugins.ExportVideo.Models;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using MahApps.Metro.Controls.Dialogs;
 using MvvmCross.Commands;
@@ -38,7 +40,7 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
             // the stored settings are loaded.
             this.selectedSetting = ExportVideoPreset.InternetQuality;
             this.Title = "";
-            this.exportVideoSetting = new ExportVideoSettings();
+            this.exportVideoSetting = new ExportVideoSettings(null, null, null, null, null, null);
         }
 
         public Type ExportVideoPresetType => typeof(ExportVideoPreset);
@@ -96,8 +98,8 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
             // false, so the legacy filter is used.
             Version? version = this.Application?.GetVersion();
             this.DialogFilter = version > Version.PowerPoint2010
-                ? ErrorMessages.ExportVideoFilterNew
-                : ErrorMessages.ExportVideoFilterLegacy;
+                ? Properties.Resources.ExportVideo_Filter10
+                : Properties.Resources.ExportVideo_Filter13;
         }
 
         private async Task ExportAsVideoAsync()
@@ -125,16 +127,16 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
                 // FileHelper.
                 string fileName = Path.GetFullPath(dialog.FileName);
 
-                await this.ShowBusyIndicatorAsync(
+                await this.Try(
                     async controller =>
                     {
-                        controller.Title = "";
-                        controller.Message = "正在导出视频....";
+                        controller.SetTitle("");
+                        controller.SetMessage("正在导出视频....");
                         presentation.CreateVideo(
                             fileName,
                             this.ExportVideoSetting.UseTimingsAndNarrations,
                             this.ExportVideoSetting.DefaultSlideDuration,
-                            this.ExportVideoSetting.VerticalResolution,
+                            this.ExportVideoSetting.VertResolution,
                             this.ExportVideoSetting.FramesPerSecond,
                             this.ExportVideoSetting.Quality);
 
@@ -154,12 +156,12 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
                         // for it.
                         if (status == PpMediaTaskStatus.ppMediaTaskStatusDone && this.IsOpenExplorerAfterDone)
                         {
-                            FileHelper.OpenFolderAndSelectFile(fileName);
+                            WindowsExplorerHelper.OpenFilePath(fileName);
                         }
 
                         if (status == PpMediaTaskStatus.ppMediaTaskStatusFailed)
                         {
-                            await this.ShowMessageAsync("", "", MessageDialogStyle.AffirmativeAndNegative, null);
+                            await this.ShowMessageAsyncEx("", "", MessageDialogStyle.AffirmativeAndNegative, null);
                         }
                     },
                     "");
@@ -202,7 +204,7 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
                 // are loaded more than once. Otherwise each change would be handled twice.
                 this.ExportVideoSetting.PropertyChanged -= this.OnViewModelChanged;
                 this.ExportVideoSetting.PropertyChanged += this.OnViewModelChanged;
-                this.ExportVideoSetting.Load();
+                this.ExportVideoSetting.LoadSetting();
             }
 
             // The folder option is stored apart from the video settings, in the application
@@ -212,7 +214,7 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
 
         private void SaveSettings()
         {
-            this.ExportVideoSetting?.Save();
+            this.ExportVideoSetting?.SaveSetting();
             Properties.Settings.Default.IsOpenExplorerAfterExportVideo = this.IsOpenExplorerAfterDone;
             Properties.Settings.Default.Save();
         }
@@ -243,7 +245,7 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
             // the PropertyChanged subscription made in LoadSettings, which a new object would
             // lose.
             this.exportVideoSetting.FramesPerSecond = source.FramesPerSecond;
-            this.exportVideoSetting.VerticalResolution = source.VerticalResolution;
+            this.exportVideoSetting.VertResolution = source.VertResolution;
             this.exportVideoSetting.UseTimingsAndNarrations = source.UseTimingsAndNarrations;
             this.exportVideoSetting.DefaultSlideDuration = source.DefaultSlideDuration;
             this.exportVideoSetting.Quality = source.Quality;

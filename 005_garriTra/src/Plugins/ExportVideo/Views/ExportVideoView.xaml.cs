@@ -1,9 +1,10 @@
 using System.Windows;
-using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
-using garriTra.Theme.Extensions.Mvx.Views;
+using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Themes.Extensions.Mvx.Views;
 using garriTra.Plugins.ExportVideo.ViewModels;
 using MvvmCross.Platforms.Wpf.Presenters.Attributes;
 using MvvmCross.Presenters;
+using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
 
 namespace garriTra.Plugins.ExportVideo.Views
@@ -19,14 +20,13 @@ namespace garriTra.Plugins.ExportVideo.Views
         }
 
         /// <summary>
-        /// Forces this window to open modally, so the deck cannot be edited while an export is
-        /// being configured or rendered.
+        /// Opens the export window on the presentation's document window.
         /// </summary>
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
         {
             return new MetroMvxWindowPresentationAttribute()
             {
-                Modal = true
+                Domain = MetroMvxWindowDomain.DocumentWindow
             };
         }
     }

@@ -1,6 +1,7 @@
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportVideo.ViewModels;
-using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Themes.Extensions.Mvx.Navigation;
+using System.Threading.Tasks;
 using Microsoft.Office.Core;
 using MvvmCross;
 using MvvmCross.Navigation;
@@ -11,6 +12,7 @@ namespace garriTra.Plugins.ExportVideo
     /// Entry point the host loads for the video export add-in; it opens the export window from the
     /// ribbon and closes it when the presentation app shuts down.
     /// </summary>
+    [Plugin(514)]
     public class Plugin : IPlugin
     {
         public string Id
@@ -21,20 +23,21 @@ namespace garriTra.Plugins.ExportVideo
         /// <summary>
         /// 初始化，ppt启动时调用
         /// </summary>
-        public void Initialize()
+        public async Task Initialize()
         {
             // Only ever set here, so the ribbon button is hidden until Initialize has run and
             // visible from then on.
             isImplicitlyAvailable = true;
+            await Task.CompletedTask;
         }
 
         /// <summary>
         /// 终止函数，ppt关闭时调用
         /// </summary>
-        public void Terminate()
+        public async Task Terminate()
         {
             // Closes any export window still open so it does not outlive the host on shutdown.
-            Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportVideoViewModel>();
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportVideoViewModel>();
         }
 
         /// <summary>
@@ -62,6 +65,12 @@ namespace garriTra.Plugins.ExportVideo
             // ignores it here.
             return isImplicitlyAvailable;
         }
+
+        public System.Drawing.Bitmap RibbonButtonExportVideo_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportVideo_Image;
+
+        public string RibbonButtonExportVideo_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportVideo_Label;
 
     }
 }
