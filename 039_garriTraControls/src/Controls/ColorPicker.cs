@@ -15,7 +15,7 @@ using Color = System.Windows.Media.Color;
 using Cursor = System.Windows.Forms.Cursor;
 using Point = System.Drawing.Point;
 
-namespace garriTra.Controls.Controls
+namespace garriTra.Controls.Controls.ColorPicker
 {
     /// <summary>
     /// Lets the user sample any screen pixel by toggling the picker button, or stop with Escape.

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using garriTra.Themes.Core.Controls;
 
 namespace garriTra.Controls.Controls.TreeListView {
     public class TreeListView : TreeView {
