@@ -16,6 +16,9 @@ namespace garriTra.Controls
     {
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            // Both logging facades start here, each showing its errors through 039's window.
+            garriTra.IoC.Logger.Initialize(new Models.ErrorDisplay());
+            garriTra.Logger.Log.Initialize(new Models.ErrorDispaly());
         }
 
         /// <summary>
