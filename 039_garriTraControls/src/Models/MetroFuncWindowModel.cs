@@ -1,7 +1,7 @@
 using System;
 using GalaSoft.MvvmLight.Command;
-using garriTra.Client.Models;
-using garriTra.Client.Web.Session;
+using garriTra.IoC;
+using garriTra.Models.Session;
 using garriTra.Helpers.TextHelper;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Office.Interop.PowerPoint;
@@ -128,7 +128,7 @@ namespace garriTra.Controls.Models
         private void ExecuteOpenFunctionLinkCommand()
         {
             // The fixed "window" argument is passed with every link request from these models.
-            Session.Instance.OpenFunctionLink(_id, "window");
+            GlobalContainer.Instance.Resolve<ISession>().GetHelp(_id, "window");
         }
 
         private bool CanExecuteOpenFunctionLinkCommand()
