@@ -4,6 +4,8 @@ using System.Windows.Shapes;
 
 namespace garriTra.Controls.Controls;
 
+using Geometry = System.Windows.Media.Geometry;
+
 /// <summary>
 /// Templated tooltip that draws IconData as a Path; the look comes from the default style in the
 /// theme.

@@ -1,4 +1,4 @@
-using garriTra.Controls.Controls.Helper;
+using garriTra.Controls.Helpers;
 
 using garriTra.Helpers.WebHelper;
 

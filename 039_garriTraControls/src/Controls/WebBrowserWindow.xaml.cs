@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Navigation;
-using garriTra.Controls.Controls.Helper;
+using garriTra.Controls.Helpers;
 using garriTra.Helpers.WebHelper;
 using MahApps.Metro.Controls;
 

@@ -2,9 +2,7 @@ using System;
 using garriTra.Models;
 using garriTra.Models.Plugin;
 using garriTra.Models.Event;
-using Microsoft.DwayneNeed.Extensions;
 using MahApps.Metro.Controls.Dialogs;
-using EventArgs = garriTra.Models.Event.EventArgs;
 
 namespace garriTra.Controls.Models
 {
@@ -47,7 +45,7 @@ namespace garriTra.Controls.Models
                 {
                     if (IsOpenChanged != null)
                     {
-                        IsOpenChanged.RaiseEvent(this, new EventArgs<bool>(value));
+                        IsOpenChanged?.Invoke(this, new EventArgs<bool>(value));
                     }
                 }
             }

@@ -3,8 +3,6 @@ using garriTra.Models;
 using MahApps.Metro.Controls.Dialogs;
 using garriTra.Models.Plugin;
 using garriTra.Models.Event;
-using Microsoft.DwayneNeed.Extensions;
-using EventArgs = garriTra.Models.Event.EventArgs;
 
 namespace garriTra.Controls.Models
 {
@@ -53,7 +51,7 @@ namespace garriTra.Controls.Models
                 // 在initialize前先做事件处理
                 if (IsOpenChanged != null)
                 {
-                    IsOpenChanged.RaiseEvent(this, new EventArgs<bool>(value));
+                    IsOpenChanged?.Invoke(this, new EventArgs<bool>(value));
                 }
 
                 if (IsOpen)

@@ -8,6 +8,7 @@ using garriTra.Models.Content;
 using garriTra.Models.Helpers;
 using garriTra.Models.Plugin;
 using garriTra.Models.Tag;
+using TagModel = garriTra.Models.Tag.TagModel;
 using garriTra.Models.Upload;
 using MahApps.Metro.Controls.Dialogs;
 using System;

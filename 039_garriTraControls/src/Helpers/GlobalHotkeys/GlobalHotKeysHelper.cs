@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using garriTra.Helpers;
+using NativeMethodsHelper = garriTra.Helpers.NativeMethodsHelper;
 
 namespace garriTra.Controls.Helpers.GlobalHotKeys
 {

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using garriTra.Logger;
 using garriTra.Models.ColorSpaces;
 using garriTra.Models.Event;
-using garriTra.Models.LocalizationResources;
 using MahApps.Metro.Controls;
 
 namespace garriTra.Controls.Controls.ColorPicker.Hsl

@@ -296,7 +296,7 @@ namespace garriTra.Controls.Controls.ColorPicker.Lab
         /// Raised after the numeric values have been refreshed, with the new colour as the
         /// argument. It is raised for colours set both from inside and from outside the control.
         /// </summary>
-        public event EventHandler<Models.Event.EventArgs<Color>> ColorChanged;
+        public event EventHandler<garriTra.Models.Event.EventArgs<Color>> ColorChanged;
 
         private static void InitProperties()
         {
@@ -370,7 +370,7 @@ namespace garriTra.Controls.Controls.ColorPicker.Lab
             // The flag is restored before ColorChanged is raised, so a listener that sets the
             // numeric values in response is handled normally again.
             _doUpdate = true;
-            ColorChanged?.Invoke(this, new Models.Event.EventArgs<Color>(color));
+            ColorChanged?.Invoke(this, new garriTra.Models.Event.EventArgs<Color>(color));
         }
 
         [Category("ColorPicker")]
