@@ -137,7 +137,7 @@ namespace garriTra.Controls.Controls
       var currentColor = baseValue as OfficeColor;
       // Only theme colors are matched against the list, and the brush is cloned from the matching
       // entry. Other kinds, and theme colors with no match, pass through unchanged.
-      if (currentColor != null && currentColor.Type == OfficeColorType.Theme)
+      if (currentColor != null && currentColor.Type == OfficeColorType.ThemeColor)
       {
         var match = selector._colors.FirstOrDefault(color => color.Equals(currentColor));
         if (match != null)
@@ -150,12 +150,9 @@ namespace garriTra.Controls.Controls
 
     private void OnCustomColorButtonClick(object sender, RoutedEventArgs e)
     {
-      var dialog = new ColorPickerDialog();
-      if (SelectedOfficeColor != null)
-      {
-        dialog.InitialColor = SelectedOfficeColor.Brush.Color;
-      }
-      if (dialog.ShowDialog() != true)
+      var dialog = new ColorPickerDialog(SelectedOfficeColor?.Brush.Color ?? default(Color));
+      dialog.ShowDialog();
+      if (dialog.DialogResult != true)
       {
         return;
       }

@@ -1,5 +1,4 @@
 using garriTra.Controls.Helpers;
-using garriTra.Helpers.Extensions;
 using garriTra.Logger;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -12,6 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using garriTra.Helpers.Converters;
+using garriTra.Controls.Converters;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using SlideRangeMode = garriTra.Controls.Helpers.SlideRangeSelector.SlideRangeMode;
 

@@ -136,7 +136,7 @@ namespace garriTra.Controls.Controls
                     }
                 };
 
-                WebBrowserHelper.SetActiveXSilent(_webBrowser);
+                WebBrowserHelper.SetActiveXSilent(_webBrowser, true);
             }
 
             _openInSystemWebBrowserButton = GetTemplateChild("OpenInSystemWebBrowserButton") as Button;

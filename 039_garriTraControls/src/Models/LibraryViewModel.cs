@@ -4,6 +4,7 @@ namespace garriTra.Controls.Models
     using GalaSoft.MvvmLight.Messaging;
     using GalaSoft.MvvmLight.Threading;
     using garriTra.Controls.Helpers;
+    using DialogCoordinatorHelper = garriTra.Controls.Helpers.DialogCoordinatorHelper;
     using garriTra.Controls.Properties;
     using garriTra.Helpers;
     using garriTra.Models;

@@ -1,5 +1,6 @@
 using System;
 using GalaSoft.MvvmLight.Command;
+using DryIoc;
 using garriTra.IoC;
 using garriTra.Models.Session;
 using garriTra.Helpers.TextHelper;

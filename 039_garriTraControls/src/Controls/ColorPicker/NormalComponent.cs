@@ -79,7 +79,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<Lab>().L);
+            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<garriTra.Models.ColorSpaces.Lab>().L);
         }
     }
 
@@ -94,7 +94,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<Lab>().A);
+            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<garriTra.Models.ColorSpaces.Lab>().A);
         }
     }
 
@@ -109,7 +109,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<Lab>().B);
+            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<garriTra.Models.ColorSpaces.Lab>().B);
         }
     }
 }
