@@ -47,9 +47,9 @@ namespace garriTra.Controls.Models
         protected MetroFuncDialogModel(IDialogCoordinator dialogCoordinator, IPluginHost host, IMetroDialogModel viewModel)
             : base(dialogCoordinator, host, viewModel)
         {
-            // The id is the type name with the host view model's type name trimmed from its end;
-            // the help command is enabled only when this leaves a non-blank string.
-            Id = TrimHelper.TrimEndString(GetType().Name, typeof(Host.ViewModel).Name);
+            // The id is the type name with "ViewModel" trimmed from its end; the help command is
+            // enabled only when this leaves a non-blank string.
+            Id = TrimHelper.TrimEndString(GetType().Name, "ViewModel");
         }
         #endregion
 

@@ -1151,5 +1151,59 @@ namespace garriTra.Controls.Properties {
                 return ResourceManager.GetString("WebBrowser_Hint", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 出错了：{0}.
+        /// </summary>
+        public static string ErrorFormatMessage {
+            get {
+                return ResourceManager.GetString("ErrorFormatMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 删除资源{0}失败.
+        /// </summary>
+        public static string Library_DeleteDoneMessage {
+            get {
+                return ResourceManager.GetString("Library_DeleteDoneMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 加载分类失败.
+        /// </summary>
+        public static string Library_LoadingCategoriesWrapper {
+            get {
+                return ResourceManager.GetString("Library_LoadingCategoriesWrapper", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 加载{0}失败.
+        /// </summary>
+        public static string Library_LoadingResourcesWrapper {
+            get {
+                return ResourceManager.GetString("Library_LoadingResourcesWrapper", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 共{0}页.
+        /// </summary>
+        public static string Library_ResourcesCount {
+            get {
+                return ResourceManager.GetString("Library_ResourcesCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 正在跳转....
+        /// </summary>
+        public static string WebBrowser_Redirecting {
+            get {
+                return ResourceManager.GetString("WebBrowser_Redirecting", resourceCulture);
+            }
+        }
     }
 }
