@@ -10,7 +10,7 @@ namespace garriTra.Controls.Controls
     /// <summary>
     /// AutoCloseWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class AutoCloseWindow : MetroWindow
+    public partial class AutoCloseWindow : MahApps.Metro.Controls.MetroWindow
     {
         private const double DefaultWindowMargin = 10;
         private const double DefaultCloseDelay = 5000;

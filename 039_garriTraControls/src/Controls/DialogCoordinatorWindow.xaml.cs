@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using MahApps.Metro.Controls;
 
 namespace garriTra.Controls.Controls {
-    public partial class DialogCoordinatorWindow : MetroWindow {
+    public partial class DialogCoordinatorWindow : MahApps.Metro.Controls.MetroWindow {
         /// <summary>
         /// An empty MetroWindow, which leaves its content to whoever creates it.
         /// </summary>

@@ -7,7 +7,7 @@ namespace garriTra.Controls.Controls {
     /// <summary>
     /// ErrorWindow
     /// </summary>
-    public partial class ErrorWindow : MetroWindow {
+    public partial class ErrorWindow : MahApps.Metro.Controls.MetroWindow {
         public ErrorWindow(Exception exception) {
             InitializeComponent();
             // The message goes in the short header; the full ToString, including the stack trace,

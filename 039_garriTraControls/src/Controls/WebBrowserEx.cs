@@ -242,7 +242,7 @@ namespace garriTra.Controls.Controls {
         /// inspector page exists on disk.
         /// </summary>
         private void OpenInSystemWebBrowserButton_OnPreviewMouseRightButtonUp(object sender, MouseButtonEventArgs e) {
-            var devToolsHtml = Path.Combine(ProductPaths.DomainFolder, "front_end", "inspector.html");
+            var devToolsHtml = Path.Combine(ProductPaths.AppDomainFolder, "front_end", "inspector.html");
             if (!File.Exists(devToolsHtml)) {
                 return;
             }

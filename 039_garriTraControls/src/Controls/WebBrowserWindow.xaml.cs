@@ -14,7 +14,7 @@ namespace garriTra.Controls.Controls {
     /// <summary>
     /// WebBrowserWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class WebBrowserWindow : MetroWindow {
+    public partial class WebBrowserWindow : MahApps.Metro.Controls.MetroWindow {
         /// <summary>
         /// Hosts whose navigation hands the page to the default browser and closes this window;
         /// matched by substring on the current host.
@@ -70,7 +70,7 @@ namespace garriTra.Controls.Controls {
         /// <param name="e"></param>
         private void WebBrowserWindow_Loaded(object sender, RoutedEventArgs e) {
             // Runs once the window loads so script errors from the page do not raise dialogs.
-            WebBrowser?.SetActiveXSilent();
+            WebBrowserHelper.SetActiveXSilent(WebBrowser, true);
         }
 
         /// <summary>

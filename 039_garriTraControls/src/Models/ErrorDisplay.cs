@@ -4,6 +4,7 @@ using garriTra.Helpers;
 using garriTra.Helpers.ThreadingHelper;
 using garriTra.Helpers.WindowHelper;
 using garriTra.IoC;
+using NativeMethodsHelper = garriTra.Helpers.NativeMethodsHelper;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -22,10 +23,7 @@ namespace garriTra.Controls.Models
                 // the error was raised.
                 var foregroundHwnd = NativeMethodsHelper.User32.GetForegroundWindow();
                 var errorWindow = new ErrorWindow(exception);
-                errorWindow.HostCreated += (sender, args) =>
-                {
-                    MetroWindowHelper.SetWindowOwner(args.HostWindow, foregroundHwnd);
-                };
+                new System.Windows.Interop.WindowInteropHelper(errorWindow).Owner = foregroundHwnd;
                 errorWindow.Show();
             });
         }

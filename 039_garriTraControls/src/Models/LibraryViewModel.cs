@@ -564,15 +564,7 @@ namespace garriTra.Controls.Models
             // Pages are 1-based. With a 3 by 4 grid the size is 12, so page 3 starts at item 24.
             var pageStart = (this.PageIndex - 1) * pageSize;
 
-            var request = new SearchRequestModel
-            {
-                Keywords = this.Keyword,
-                Size = pageSize,
-                Start = pageStart,
-                Sort = this.Sort,
-                Tags = tags,
-                Group = this.Group,
-            };
+            var request = new SearchRequestModel(pageStart, pageSize, this.Keyword, tags, this.Sort, this.Group);
 
             var response = await this.Session.GetContentItems(this.ResourceType, request, token).ConfigureAwait(true);
 
@@ -599,7 +591,7 @@ namespace garriTra.Controls.Models
                 return;
             }
 
-            WebHelper.UrlHelper.OpenUrl(model.Link);
+            garriTra.Helpers.WebHelper.UrlHelper.OpenUrl(model.Link);
         }
 
         private void ExecuteCopyIdCommand(ItemModel model)
