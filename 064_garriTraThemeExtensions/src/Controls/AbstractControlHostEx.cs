@@ -9,11 +9,9 @@ using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using AddinExpress.Extensions;
 using AddinExpress.MSO;
 using AddinExpress.PP;
 using garriTra.Helpers.ApplicationHelper;
-using garriTra.Theme.Core.Extensions;
 using garriTra.Theme.Extensions.Helpers;
 using garriTra.Theme.Extensions.Models;
 using garriTra.Theme.Extensions.Mvx.Presenters;
@@ -136,7 +134,7 @@ namespace garriTra.Theme.Extensions.Controls
             var addinModule = AddinModule as ADXAddinModule;
             // The layout fix applies only when the host reports Office 2013; it controls the
             // ThemeIndex reset here and the hook on show.
-            _isNeedFixUws = addinModule != null && VersionHelper.GetVersion(addinModule) == OfficeVersion.Office2013;
+            _isNeedFixUws = addinModule != null && VersionHelper.GetVersion(addinModule) == OfficeVersion.PowerPoint2013;
 
             var container = ContainerControl;
 

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using Stretch = System.Windows.Media.Stretch;
 
 namespace garriTra.Theme.Extensions.Controls
 {
@@ -76,7 +77,7 @@ namespace garriTra.Theme.Extensions.Controls
                 new FrameworkPropertyMetadata(typeof(AsyncImage)));
         }
 
-        private IMvxLog Log => Mvx.IoCProvider.Resolve<IMvxLog>();
+        private IMvxLog Log => MvvmCross.Mvx.IoCProvider.Resolve<IMvxLog>();
 
         public Stretch Stretch
         {
@@ -186,13 +187,13 @@ namespace garriTra.Theme.Extensions.Controls
                                     else if ((source.Scheme == Uri.UriSchemeHttp || source.Scheme == Uri.UriSchemeHttps) && source.IsAbsoluteUri)
                                     {
                                         // try download image
-                                        var internetClient = Mvx.IoCProvider.Resolve<IClient>();
+                                        var internetClient = MvvmCross.Mvx.IoCProvider.Resolve<IClient>();
                                         if (internetClient != null)
                                         {
                                             // The downloaded file's path replaces the address, so
                                             // from here on web and local images take the same
                                             // path.
-                                            file = await internetClient.DownloadFile(iFile);
+                                            file = await internetClient.DownloadImage(iFile);
                                         }
                                     }
                                 }
@@ -211,7 +212,7 @@ namespace garriTra.Theme.Extensions.Controls
                                     // given directly is deleted too.
                                     if (file != null)
                                     {
-                                        FileHelper.DeleteFile(file);
+                                        FileHelper.TryDeleteFile(file);
                                     }
                                     throw;
                                 }

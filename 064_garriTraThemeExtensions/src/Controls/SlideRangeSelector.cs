@@ -83,7 +83,7 @@ namespace garriTra.Theme.Extensions.Controls
         /// </summary>
         public SlideRangeSelector()
         {
-            _mvxLog = Mvx.IoCProvider.Resolve<IMvxLog>();
+            _mvxLog = MvvmCross.Mvx.IoCProvider.Resolve<IMvxLog>();
             Loaded += OnLoaded;
         }
 
@@ -231,7 +231,34 @@ namespace garriTra.Theme.Extensions.Controls
 
         private static void DocumentWindowPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
+            // Selection changes are followed in the application of the current document window.
+            if (sender is SlideRangeSelector selector)
+            {
+                selector.DetachApplication();
+                selector.GApplication = (e.NewValue as DocumentWindow)?.Application;
+                if (selector.GApplication != null)
+                {
+                    selector.GApplication.WindowSelectionChange += selector.OnSelectionChangeHandler;
+                }
+            }
+
             RefreshSlideRangePropertyChanged(sender);
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs routedEventArgs)
+        {
+            DetachApplication();
+        }
+
+        private void DetachApplication()
+        {
+            if (GApplication == null)
+            {
+                return;
+            }
+
+            GApplication.WindowSelectionChange -= OnSelectionChangeHandler;
+            GApplication = null;
         }
 
         private static void IncludeHiddenPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)

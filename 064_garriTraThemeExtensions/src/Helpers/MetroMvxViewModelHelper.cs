@@ -23,7 +23,7 @@ namespace garriTra.Theme.Extensions.Helpers
         public static IMvxCommand<IMvxViewModel> GetHelpCommand => _getHelpCommand ?? (_getHelpCommand = new MvxAsyncCommand<IMvxViewModel>(
             async e =>
             {
-                if (Mvx.IoCProvider.TryResolve(out IClient client))
+                if (MvvmCross.Mvx.IoCProvider.TryResolve(out IClient client))
                     await client.GetHelp(e?.GetId(), "window");
             },
             e => true,
@@ -72,7 +72,7 @@ namespace garriTra.Theme.Extensions.Helpers
                 style, settings.GetOrDefaultDialogSettings());
         }
 
-        public static Task<garriTra.Theme.Core.Controls.DialogWindows.BusyIndicatorDialogController> ShowBusyIndicatorAsyncEx(
+        public static Task<garriTra.Themes.Core.Controls.DialogWindows.BusyIndicatorDialogController> ShowBusyIndicatorAsyncEx(
             this IMetroDialogModel viewModel,
             string title = null,
             string message = null,
@@ -100,15 +100,15 @@ namespace garriTra.Theme.Extensions.Helpers
             {
                 // The exception is logged and swallowed, so the returned task completes normally
                 // and callers cannot detect the failure.
-                Mvx.IoCProvider.Resolve<IMvxLog>().Fatal(ex, message);
+                MvvmCross.Mvx.IoCProvider.Resolve<IMvxLog>().Fatal(ex, message);
             }
         }
 
         public static async Task Try(this IMetroDialogModel viewModel,
-            Func<Core.Controls.DialogWindows.BusyIndicatorDialogController, Task> task,
+            Func<Themes.Core.Controls.DialogWindows.BusyIndicatorDialogController, Task> task,
             string message)
         {
-            Core.Controls.DialogWindows.BusyIndicatorDialogController dialog = null;
+            Themes.Core.Controls.DialogWindows.BusyIndicatorDialogController dialog = null;
 
             try
             {
@@ -123,7 +123,7 @@ namespace garriTra.Theme.Extensions.Helpers
             }
             catch (Exception ex)
             {
-                Mvx.IoCProvider.Resolve<IMvxLog>().Fatal(ex, message);
+                MvvmCross.Mvx.IoCProvider.Resolve<IMvxLog>().Fatal(ex, message);
             }
             finally
             {

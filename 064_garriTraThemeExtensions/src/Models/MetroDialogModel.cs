@@ -1,6 +1,6 @@
 using MahApps.Metro.Controls.Dialogs;
 using garriTra.Models.Session;
-using garriTra.Theme.Core.Controls.DialogWindows;
+using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Theme.Extensions.Helpers;
 using MvvmCross;
 using MvvmCross.ViewModels;
@@ -21,8 +21,8 @@ namespace garriTra.Theme.Extensions.Models
 
         protected MetroDialogModel()
         {
-            _dialog = Mvx.IoCProvider.Resolve<IDialogCoordinator>();
-            _dialogWindow = Mvx.IoCProvider.Resolve<IDialogWindowCoordinator>();
+            _dialog = MvvmCross.Mvx.IoCProvider.Resolve<IDialogCoordinator>();
+            _dialogWindow = MvvmCross.Mvx.IoCProvider.Resolve<IDialogWindowCoordinator>();
             // Each instance starts with its own source. The setter lets a subclass replace it, for
             // example after cancelling.
             CancellationTokenSource = new CancellationTokenSource();
@@ -74,7 +74,7 @@ namespace garriTra.Theme.Extensions.Models
         public virtual Task TrackViewModel()
         {
             // Tracking is skipped silently when no IClient is registered or it has no Tracker.
-            if(Mvx.IoCProvider.TryResolve(out IClient client))
+            if(MvvmCross.Mvx.IoCProvider.TryResolve(out IClient client))
             {
                 client.Tracker?.TrackPage(this.GetId());
             } 
@@ -83,7 +83,7 @@ namespace garriTra.Theme.Extensions.Models
 
         public Task UntrackViewModel()
         {
-            if (Mvx.IoCProvider.TryResolve(out IClient client))
+            if (MvvmCross.Mvx.IoCProvider.TryResolve(out IClient client))
             {
                 // Tracking a null page marks that no page is shown.
                 client.Tracker?.TrackPage(null);

@@ -22,7 +22,7 @@ namespace garriTra.Theme.Extensions.Models
         /// </summary>
         protected MetroFuncDialogModel()
         {
-            _addin = Mvx.IoCProvider.Resolve<IAddin>();
+            _addin = MvvmCross.Mvx.IoCProvider.Resolve<IAddin>();
             _application = Addin.Application;
         }
 
@@ -60,10 +60,28 @@ namespace garriTra.Theme.Extensions.Models
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
+            // The model follows the active window and presentation from opening until it is
+            // finalized.
+            if (Application != null)
+            {
+                Application.PresentationClose += Application_PresentationAfterClose;
+                Application.AfterNewPresentation += Application_AfterNewPresentation;
+                Application.WindowActivate += Application_WindowActivate;
+            }
+
+            UpdateActiveWindow();
+            UpdateActivePresentationWindow();
         }
 
         public override async Task FinalizeViewModel()
         {
+            if (Application != null)
+            {
+                Application.PresentationClose -= Application_PresentationAfterClose;
+                Application.AfterNewPresentation -= Application_AfterNewPresentation;
+                Application.WindowActivate -= Application_WindowActivate;
+            }
+
             await base.FinalizeViewModel();
         }
 

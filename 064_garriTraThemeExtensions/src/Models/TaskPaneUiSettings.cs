@@ -16,7 +16,7 @@ namespace garriTra.Theme.Extensions.Models
         /// <summary>
         /// Default layout when nothing is stored: docked right, 300 by 300.
         /// </summary>
-        public TaskPaneUiSettings() : this(ADXCTPDockPosition.adxCTPDockPositionRight, 300, 300)
+        public TaskPaneUiSettings() : this(ADXCTPDockPosition.ctpDockPositionRight, 300, 300)
         {
 
         }

@@ -27,6 +27,10 @@ using Vanara.PInvoke;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
 using Version = garriTra.Helpers.ApplicationHelper.Version;
 using Window = System.Windows.Window;
+using TaskPaneUiSettings = garriTra.Theme.Extensions.Models.TaskPaneUiSettings;
+using IMetroBasicModel = garriTra.Theme.Extensions.Models.IMetroBasicModel;
+using IMetroDialogModel = garriTra.Theme.Extensions.Models.IMetroDialogModel;
+using IControlHost = garriTra.Theme.Extensions.Controls.IControlHost;
 using WindowHelper = garriTra.Helpers.WindowHelper.WindowHelper;
 
 namespace garriTra.Theme.Extensions.Mvx.Presenters
@@ -163,10 +167,10 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
             _powerPointTaskPanesManager.ADXBeforeTaskPaneInstanceCreate +=
                 ADXPowerPointTaskPanesManager_ADXBeforeTaskPaneInstanceCreate;
 
-            // The reflection workaround below is applied only when the host reports version V11;
+            // The reflection workaround below is applied only when the host reports version 11 (WPS);
             // on every other version nothing further is set up after the event handler.
             _powerPointExIsShownBugFix = _addin.Instance != null &&
-                                         VersionHelper.GetVersion(_addin.Instance) == Version.V11;
+                                         VersionHelper.GetVersion(_addin.Instance) == Version.Wps;
 
             if (!_powerPointExIsShownBugFix)
             {
