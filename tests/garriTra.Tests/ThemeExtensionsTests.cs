@@ -17,6 +17,17 @@ namespace garriTra.Tests
     /// </summary>
     public class ThemeExtensionsTests
     {
+        // RegexHelper is internal; it is reached through reflection (Mono cannot read the part's
+        // assembly attributes, which name WPF's ThemeInfo, to grant access to internals).
+        private static readonly Type RegexHelper =
+            typeof(MetroMvxViewModelHelper).Assembly.GetType("garriTra.Theme.Extensions.Helpers.RegexHelper", true);
+
+        private static bool Check(string text) =>
+            (bool)RegexHelper.GetMethod("Check").Invoke(null, new object[] { text });
+
+        private static int[] GetSlideRange(string text) =>
+            ((IEnumerable<int>)RegexHelper.GetMethod("GetSlideRangeFromExpression").Invoke(null, new object[] { text })).ToArray();
+
         [Theory]
         [InlineData("1,3-5", true)]
         [InlineData(" 2 ", true)]
@@ -27,15 +38,15 @@ namespace garriTra.Tests
         [InlineData("a-3", false)]
         public void SlideRangeExpressionIsChecked(string text, bool valid)
         {
-            Assert.Equal(valid, RegexHelper.Check(text));
+            Assert.Equal(valid, Check(text));
         }
 
         [Fact]
         public void SlideRangeExpressionGivesRangesThenSingleNumbers()
         {
-            Assert.Equal(new[] { 3, 4, 5, 1 }, RegexHelper.GetSlideRangeFromExpression("1,3-5").ToArray());
-            Assert.Equal(new[] { 3, 4, 5 }, RegexHelper.GetSlideRangeFromExpression("5-3").ToArray());
-            Assert.Empty(RegexHelper.GetSlideRangeFromExpression("1,,2"));
+            Assert.Equal(new[] { 3, 4, 5, 1 }, GetSlideRange("1,3-5"));
+            Assert.Equal(new[] { 3, 4, 5 }, GetSlideRange("5-3"));
+            Assert.Empty(GetSlideRange("1,,2"));
         }
 
         [Fact]
