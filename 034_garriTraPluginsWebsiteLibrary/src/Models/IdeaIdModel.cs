@@ -20,5 +20,7 @@ namespace garriTra.Plugins.WebsiteLibrary.Models
         }
 
         public int Id { get; }
+
+        string IContentId.Id => Id.ToString();
     }
 }
