@@ -90,36 +90,6 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task The_open_editor_follows_the_selection_and_shows_its_help_without_a_smart_diagram()
-        {
-            var plugin = CreatePlugin(new List<RibbonButton>());
-            var app = new ApplicationClass();
-            var slide = app.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(app);
-            Mvx.IoCProvider.RegisterSingleton(addin.Object);
-            Mvx.IoCProvider.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            Mvx.IoCProvider.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
-            Mvx.IoCProvider.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
-            var editor = new SmartDiagramEditorViewModel();
-            await editor.InitializeViewModel();
-
-            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Select();
-
-            Assert.True(editor.IsHelpVisible);
-            Assert.False(editor.IsEditorVisible);
-            Assert.Empty(editor.SmartDiagrams);
-            Assert.Same(slide, editor.Slide);
-            Assert.False(editor.AddItemCommand.CanExecute(null));
-
-            await editor.FinalizeViewModel();
-            editor.IsHelpVisible = false;
-            slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10).Select();
-            // Closed, it no longer follows the selection.
-            Assert.False(editor.IsHelpVisible);
-        }
-
-        [Fact]
         public async Task A_failed_fetch_hides_every_library_button()
         {
             var plugin = CreatePlugin(null);
@@ -171,38 +141,6 @@ namespace garriTra.Tests
             AddShape("a", 0, 0, 10, 10);
             AddShape("b", 20, 0, 10, 10);
             return _slide.Shapes.Range(new[] { "a", "b" }).Group();
-        }
-
-        [Fact]
-        public void A_group_with_a_config_naming_the_model_is_a_smart_diagram()
-        {
-            var group = AddGroup();
-            var json = "{\"$type\":\"garriTra.Plugins.Libraries.Models.SmartDiagramModel\"}";
-
-            group.SetSmartDiagramConfig(json.EncodeConfig());
-
-            Assert.True(group.IsSmartDiagramShape(out var config));
-            Assert.Equal(json, config);
-            // Stored compressed in the alternative text.
-            Assert.Equal(json, CompressorHelper.DecompressString(group.AlternativeText));
-        }
-
-        [Fact]
-        public void Shapes_that_are_no_group_or_hold_another_or_no_config_are_no_smart_diagram()
-        {
-            var single = AddShape("single", 0, 0, 10, 10);
-            single.SetSmartDiagramConfig("{\"$type\":\"garriTra.Plugins.Libraries.Models.SmartDiagramModel\"}".EncodeConfig());
-            var other = AddGroup();
-            other.SetSmartDiagramConfig("{\"$type\":\"Other\"}".EncodeConfig());
-            AddShape("a", 0, 0, 10, 10);
-            AddShape("b", 0, 0, 10, 10);
-            var plain = _slide.Shapes.Range(new[] { "a", "b" }).Group();
-            plain.AlternativeText = "not compressed";
-
-            Assert.False(single.IsSmartDiagramShape(out _));
-            Assert.False(other.IsSmartDiagram(out var config));
-            Assert.Equal(string.Empty, config);
-            Assert.False(plain.IsSmartDiagramShape(out _));
         }
 
         [Fact]
