@@ -1,4 +1,4 @@
-using garriTra.Controls.Controls.Helper;
+using garriTra.Controls.Helpers;
 
 using garriTra.Helpers.WebHelper;
 
@@ -136,7 +136,7 @@ namespace garriTra.Controls.Controls
                     }
                 };
 
-                WebBrowserHelper.SetActiveXSilent(_webBrowser);
+                WebBrowserHelper.SetActiveXSilent(_webBrowser, true);
             }
 
             _openInSystemWebBrowserButton = GetTemplateChild("OpenInSystemWebBrowserButton") as Button;
