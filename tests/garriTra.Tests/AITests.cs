@@ -27,14 +27,8 @@ namespace garriTra.Tests
 
         private async Task<ThisAddin> StartAsync()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(_client.Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(new ApplicationClass());
-            await addin.Started;
+            var ioc = AddinStart.NewContainer(_client.Object);
+            var addin = await AddinStart.StartAsync(new ApplicationClass());
             return addin;
         }
 
@@ -53,20 +47,9 @@ namespace garriTra.Tests
             var addin = await StartAsync();
             await Task.Delay(100);
 
-            Assert.True(addin.GetVisible(new Control("RibbonButtonAI1")));
-            Assert.Equal("Draw", addin.GetLabel(new Control("RibbonButtonAI2")));
-            Assert.False(addin.GetVisible(new Control("RibbonButtonAI3")));
-        }
-
-        private sealed class Control : IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
+            Assert.True(addin.GetVisible(new RibbonControl("RibbonButtonAI1")));
+            Assert.Equal("Draw", addin.GetLabel(new RibbonControl("RibbonButtonAI2")));
+            Assert.False(addin.GetVisible(new RibbonControl("RibbonButtonAI3")));
         }
     }
 }

@@ -28,14 +28,8 @@ namespace garriTra.Tests
 
         private async Task<ThisAddin> StartAsync()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(_client.Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(new ApplicationClass());
-            await addin.Started;
+            var ioc = AddinStart.NewContainer(_client.Object);
+            var addin = await AddinStart.StartAsync(new ApplicationClass());
             return addin;
         }
 
@@ -55,20 +49,9 @@ namespace garriTra.Tests
             var addin = await StartAsync();
             await Task.Delay(100);
 
-            Assert.Equal("Components", addin.GetLabel(new Control("RibbonButtonComponentLibrary")));
-            Assert.True(addin.GetVisible(new Control("ContextMenuComponentLibrary")));
-            Assert.Equal("Save as component", addin.GetLabel(new Control("ContextMenuComponentLibrary")));
-        }
-
-        private sealed class Control : IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
+            Assert.Equal("Components", addin.GetLabel(new RibbonControl("RibbonButtonComponentLibrary")));
+            Assert.True(addin.GetVisible(new RibbonControl("ContextMenuComponentLibrary")));
+            Assert.Equal("Save as component", addin.GetLabel(new RibbonControl("ContextMenuComponentLibrary")));
         }
     }
 }

@@ -126,14 +126,8 @@ namespace garriTra.Tests
         [Fact]
         public async Task The_ribbon_buttons_of_the_tools_layout_and_standards_go_to_their_plug_ins()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Mock<IClient>().Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(new ApplicationClass());
-            await addin.Started;
+            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
+            var addin = await AddinStart.StartAsync(new ApplicationClass());
 
             var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
             var parents = new Dictionary<string, string>();
@@ -158,21 +152,10 @@ namespace garriTra.Tests
                 addin.OnCallEvent(id, null, null, ref target, ref method);
                 Assert.IsType(plugin, target);
                 Assert.Equal(id + "_OnAction", method);
-                Assert.Equal(label, addin.GetLabel(new Control(id)));
+                Assert.Equal(label, addin.GetLabel(new RibbonControl(id)));
             }
             // The guides button shows once its plug-in has started.
-            Assert.True(addin.GetVisible(new Control("RibbonButtonUniformGuides")));
-        }
-
-        private sealed class Control : Microsoft.Office.Core.IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
+            Assert.True(addin.GetVisible(new RibbonControl("RibbonButtonUniformGuides")));
         }
     }
 }

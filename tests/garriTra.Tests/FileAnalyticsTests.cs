@@ -45,18 +45,10 @@ namespace garriTra.Tests
         [InlineData("RibbonButtonExportVideo", "RibbonGroupTools", typeof(Plugins.ExportVideo.Plugin), "Video...")]
         public async Task The_ribbon_button_sits_in_its_group_and_reaches_its_plug_in(string id, string parent, Type plugin, string label)
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Mock<IClient>().Object);
+            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
             ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
-            var presenter = new Mock<garriTra.Themes.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>();
-            presenter.Setup(p => p.HWndViews).Returns(new System.Collections.Generic.List<garriTra.Themes.Extensions.Mvx.Presenters.IHWndView>());
-            ioc.RegisterSingleton(presenter.Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(new ApplicationClass());
-            await addin.Started;
+            AddinStart.RegisterPresenterWithoutWindows(ioc);
+            var addin = await AddinStart.StartAsync(new ApplicationClass());
 
             var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
             var button = ribbon.Descendants().Single(e => (string)e.Attribute("id") == id);
@@ -66,18 +58,7 @@ namespace garriTra.Tests
             addin.OnCallEvent(id, null, null, ref target, ref method);
             Assert.IsType(plugin, target);
             Assert.Equal(id + "_OnAction", method);
-            Assert.Equal(label, addin.GetLabel(new Control(id)));
-        }
-
-        private sealed class Control : IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
+            Assert.Equal(label, addin.GetLabel(new RibbonControl(id)));
         }
 
         [Fact]

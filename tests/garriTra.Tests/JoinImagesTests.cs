@@ -26,14 +26,8 @@ namespace garriTra.Tests
         [Fact]
         public async Task The_tools_and_animations_buttons_go_to_the_JoinImages_and_Tween_plug_ins()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Mock<IClient>().Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(new ApplicationClass());
-            await addin.Started;
+            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
+            var addin = await AddinStart.StartAsync(new ApplicationClass());
 
             var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
             var groups = new Dictionary<string, string>();
@@ -51,19 +45,8 @@ namespace garriTra.Tests
                 Assert.IsType(plugin, target);
                 Assert.Equal(id + "_OnAction", method);
             }
-            Assert.Equal("Join Images", addin.GetLabel(new Control("RibbonButtonJoinImages")));
-            Assert.Equal("Tween", addin.GetLabel(new Control("RibbonButtonTween")));
-        }
-
-        private sealed class Control : IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
+            Assert.Equal("Join Images", addin.GetLabel(new RibbonControl("RibbonButtonJoinImages")));
+            Assert.Equal("Tween", addin.GetLabel(new RibbonControl("RibbonButtonTween")));
         }
     }
 }

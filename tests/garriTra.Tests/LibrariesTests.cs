@@ -53,17 +53,17 @@ namespace garriTra.Tests
 
             await plugin.RefreshRibbonControls();
 
-            Assert.Equal("Pictures", plugin.RibbonButtonLibraries_GetLabel(new Control("RibbonButtonLibraries1")));
-            Assert.Equal("Icons", plugin.RibbonButtonLibraries_GetLabel(new Control("RibbonButtonLibraries2")));
-            Assert.Equal("super tip", plugin.RibbonButtonLibraries_GetSupertip(new Control("RibbonButtonLibraries2")));
-            Assert.True(plugin.RibbonButtonLibraries_GetVisible(new Control("RibbonButtonLibraries2")));
+            Assert.Equal("Pictures", plugin.RibbonButtonLibraries_GetLabel(new RibbonControl("RibbonButtonLibraries1")));
+            Assert.Equal("Icons", plugin.RibbonButtonLibraries_GetLabel(new RibbonControl("RibbonButtonLibraries2")));
+            Assert.Equal("super tip", plugin.RibbonButtonLibraries_GetSupertip(new RibbonControl("RibbonButtonLibraries2")));
+            Assert.True(plugin.RibbonButtonLibraries_GetVisible(new RibbonControl("RibbonButtonLibraries2")));
             // Buttons beyond the served list, up to 15, are hidden.
-            Assert.False(plugin.RibbonButtonLibraries_GetVisible(new Control("RibbonButtonLibraries3")));
-            Assert.False(plugin.RibbonButtonLibraries_GetVisible(new Control("RibbonButtonLibraries15")));
+            Assert.False(plugin.RibbonButtonLibraries_GetVisible(new RibbonControl("RibbonButtonLibraries3")));
+            Assert.False(plugin.RibbonButtonLibraries_GetVisible(new RibbonControl("RibbonButtonLibraries15")));
 
             await plugin.ExecuteRibbonControl("ICONS");
             _client.Verify(client => client.OpenUrl("https://library.invalid/icons"), Times.Once);
-            plugin.RibbonButtonLibraries_OnAction(new Control("RibbonButtonLibraries1"));
+            plugin.RibbonButtonLibraries_OnAction(new RibbonControl("RibbonButtonLibraries1"));
             _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Once);
             // No id runs the first button.
             await plugin.ExecuteRibbonControl();
@@ -98,19 +98,8 @@ namespace garriTra.Tests
 
             await plugin.RefreshRibbonControls();
 
-            Assert.False(plugin.RibbonButtonLibraries_GetVisible(new Control("RibbonButtonLibraries1")));
-            Assert.Null(plugin.RibbonButtonLibraries_GetLabel(new Control("RibbonButtonLibraries1")));
-        }
-
-        private sealed class Control : IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
+            Assert.False(plugin.RibbonButtonLibraries_GetVisible(new RibbonControl("RibbonButtonLibraries1")));
+            Assert.Null(plugin.RibbonButtonLibraries_GetLabel(new RibbonControl("RibbonButtonLibraries1")));
         }
     }
 

@@ -28,14 +28,8 @@ namespace garriTra.Tests
 
         private async Task<ThisAddin> StartAsync()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(_client.Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(new ApplicationClass());
-            await addin.Started;
+            var ioc = AddinStart.NewContainer(_client.Object);
+            var addin = await AddinStart.StartAsync(new ApplicationClass());
             return addin;
         }
 
@@ -54,8 +48,8 @@ namespace garriTra.Tests
             var addin = await StartAsync();
             await Task.Delay(100);
 
-            Assert.True(addin.GetVisible(new Control("RibbonButtonOutline")));
-            Assert.Equal("Outline", addin.GetLabel(new Control("RibbonButtonOutline")));
+            Assert.True(addin.GetVisible(new RibbonControl("RibbonButtonOutline")));
+            Assert.Equal("Outline", addin.GetLabel(new RibbonControl("RibbonButtonOutline")));
         }
 
         [Fact]
@@ -64,18 +58,7 @@ namespace garriTra.Tests
             var addin = await StartAsync();
             await Task.Delay(100);
 
-            Assert.False(addin.GetVisible(new Control("RibbonButtonOutline")));
-        }
-
-        private sealed class Control : IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
+            Assert.False(addin.GetVisible(new RibbonControl("RibbonButtonOutline")));
         }
     }
 }

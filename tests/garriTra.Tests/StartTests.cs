@@ -31,19 +31,11 @@ namespace garriTra.Tests
 
         private async Task<ThisAddin> StartAsync()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(_client.Object);
+            var ioc = AddinStart.NewContainer(_client.Object);
             // No window is open here: the plug-ins that close their windows at shut-down find none.
             ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
-            var presenter = new Mock<garriTra.Themes.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>();
-            presenter.Setup(p => p.HWndViews).Returns(new System.Collections.Generic.List<garriTra.Themes.Extensions.Mvx.Presenters.IHWndView>());
-            ioc.RegisterSingleton(presenter.Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(_powerPoint);
-            await addin.Started;
+            AddinStart.RegisterPresenterWithoutWindows(ioc);
+            var addin = await AddinStart.StartAsync(_powerPoint);
             return addin;
         }
 
@@ -74,9 +66,9 @@ namespace garriTra.Tests
             Assert.Equal("garriTra.Client.Feedback.Plugin", target.GetType().FullName);
             Assert.Equal("RibbonButtonFeedback_OnAction", method);
             // Account says the loading button is hidden; a control no plug-in serves stays visible.
-            Assert.False(addin.GetVisible(new Control("RibbonButtonLoading")));
-            Assert.True(addin.GetVisible(new Control("RibbonGroupAbout")));
-            Assert.Equal(Properties.Resources.RibbonGroupAbout_Label, addin.GetLabel(new Control("RibbonGroupAbout")));
+            Assert.False(addin.GetVisible(new RibbonControl("RibbonButtonLoading")));
+            Assert.True(addin.GetVisible(new RibbonControl("RibbonGroupAbout")));
+            Assert.Equal(Properties.Resources.RibbonGroupAbout_Label, addin.GetLabel(new RibbonControl("RibbonGroupAbout")));
             method = "OnAction";
             addin.OnCallEvent("NoSuchControl", null, null, ref target, ref method);
             Assert.Null(target);
@@ -98,17 +90,6 @@ namespace garriTra.Tests
             var path = Path.Combine(Path.GetTempPath(), "garriTra-start-tests.pptx");
             new ApplicationClass().Presentations.Add().SaveAs(path);
             _powerPoint.Presentations.Open(path);
-        }
-
-        private sealed class Control : IRibbonControl
-        {
-            public Control(string id) => Id = id;
-
-            public string Id { get; }
-
-            public object Context => null;
-
-            public string Tag => null;
         }
     }
 }

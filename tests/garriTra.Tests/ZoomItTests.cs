@@ -35,20 +35,12 @@ namespace garriTra.Tests
         public async Task The_toggle_without_a_cached_ZoomIt_opens_the_guide_and_stays_up()
         {
             Assert.False(File.Exists(ZoomItPaths.UserCachePath));
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Mock<IClient>().Object);
+            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
             var navigation = new Mock<IMvxNavigationService>();
             navigation.Setup(n => n.Navigate<ZoomItViewModel>(It.IsAny<IMvxBundle>(), It.IsAny<CancellationToken>())).ReturnsAsync(true);
             ioc.RegisterSingleton(navigation.Object);
-            var presenter = new Mock<garriTra.Themes.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>();
-            presenter.Setup(p => p.HWndViews).Returns(new System.Collections.Generic.List<garriTra.Themes.Extensions.Mvx.Presenters.IHWndView>());
-            ioc.RegisterSingleton(presenter.Object);
-            var addin = (ThisAddin)ADXAddinModule.CreateFromProgId(ThisAddinRegistry.ProgId, typeof(ThisAddin).Assembly);
-            addin.ConnectToHost(new ApplicationClass());
-            await addin.Started;
+            AddinStart.RegisterPresenterWithoutWindows(ioc);
+            var addin = await AddinStart.StartAsync(new ApplicationClass());
 
             var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
             var toggle = ribbon.Descendants().Single(e => (string)e.Attribute("id") == "RibbonButtonZoomIt");
