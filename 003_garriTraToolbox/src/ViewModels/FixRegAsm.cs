@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using garriTra.RegAsm;
 using garriTra.RegAsm.Shared;
 using garriTra.Toolbox.Models;
 using garriTra.Toolbox.Properties;
@@ -85,7 +86,7 @@ namespace garriTra.Toolbox.ViewModels
             {
                 // The result of the class registration feeds the Office add-in registration. Both
                 // steps append their progress lines to Information.
-                ComAddinHelper.Register(
+                ComAddinHelper.RegisterAddin(
                     RegisterHelper.Register(
                         CurrentRegistryHive,
                         new RegisterInfo(regasmPath, loaderx86path, loaderx64path, true),

@@ -1,6 +1,6 @@
+using DryIoc;
 using garriTra.Core.ViewModels;
 using garriTra.IoC;
-using garriTra.Theme.Controls;
 using garriTra.Toolbox.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
@@ -16,7 +16,7 @@ namespace garriTra.Toolbox.Windows
         {
             // DataContext is assigned before InitializeComponent, so markup bindings find the view
             // model when they first resolve.
-            DataContext = Container.Resolve<CommonViewModel>();
+            DataContext = GlobalContainer.Instance.Resolve<CommonViewModel>();
             InitializeComponent();
         }
     }

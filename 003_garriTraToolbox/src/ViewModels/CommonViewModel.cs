@@ -1,0 +1,51 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+
+using garriTra.Toolbox.Models;
+using garriTra.Toolbox.ViewModels;
+
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+
+namespace garriTra.Core.ViewModels
+{
+    /// <summary>
+    /// The toolbox window's list: one entry per fix, in FixType order; CheckCommand runs every
+    /// check, each entry's FixCommand its repair.
+    /// </summary>
+    public class CommonViewModel : ViewModelBase
+    {
+        private RelayCommand _checkCommand;
+
+        public CommonViewModel()
+        {
+            FixItems = new ObservableCollection<FixItemInfo>(typeof(FixItemInfo).Assembly.GetTypes()
+                .Where(type => type.IsSubclassOf(typeof(FixItemInfo)) && !type.IsAbstract)
+                .Select(type => (FixItemInfo)Activator.CreateInstance(type))
+                .OrderBy(item => item.CheckFixType));
+        }
+
+        public ObservableCollection<FixItemInfo> FixItems { get; }
+
+        public RelayCommand CheckCommand => _checkCommand ?? (_checkCommand = new RelayCommand(() => CheckAsync()));
+
+        /// <summary>
+        /// The checks wait on the network, WMI and the registry, so each runs on the thread pool;
+        /// one that throws is shown as Failed with its exception, and the others go on.
+        /// </summary>
+        public Task CheckAsync() => Task.WhenAll(FixItems.Select(item => Task.Run(() =>
+        {
+            try
+            {
+                item.Check();
+            }
+            catch (Exception ex)
+            {
+                item.Information = ex.ToString();
+                item.Status = StatusType.Failed;
+            }
+        })));
+    }
+}
