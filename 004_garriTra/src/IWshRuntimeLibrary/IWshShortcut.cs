@@ -12,6 +12,8 @@ namespace IWshRuntimeLibrary
 	[DefaultMember("FullName")]
 	[Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B")]
 	[TypeIdentifier]
+	// Called through IDispatch by the DispIds below: the members between FullName and TargetPath are not declared.
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IWshShortcut
 	{
 		/// <summary>

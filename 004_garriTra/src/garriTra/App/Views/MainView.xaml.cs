@@ -1,9 +1,6 @@
 using garriTra.App.Properties;
 using garriTra.App.ViewModels;
-using garriTra.Helpers.Presentation;
-using garriTra.Helpers.Presentation.Shell.Arguments;
 using garriTra.Theme.Extensions.Mvx.Views;
-using Vanara.PInvoke;
 
 namespace garriTra.App.Views
 {

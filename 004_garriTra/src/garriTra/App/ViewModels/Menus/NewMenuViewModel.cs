@@ -1,5 +1,3 @@
-using garriTra.App.Enums;
-using garriTra.App.ViewModels.TaskPane;
 using garriTra.Theme.Extensions.Helpers;
 using garriTra.Theme.Extensions.Models;
 using MahApps.Metro.Controls;

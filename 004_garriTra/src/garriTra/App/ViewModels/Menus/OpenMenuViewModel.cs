@@ -1,5 +1,5 @@
 using garriTra.App.Helpers;
-using garriTra.Helpers.Properties;
+using garriTra.Properties;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 

@@ -15,8 +15,6 @@ using garriTra.App.Models;
 using garriTra.Helpers;
 using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.TimeHelper;
-using garriTra.Theme.Core;
-using garriTra.Theme.Extensions.Shadows;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
 using MvvmCross.Commands;
