@@ -106,6 +106,11 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     {
         try
         {
+            // 日志: 两个记录器写到日志目录, 出错时由错误窗口显示
+            var errorDisplay = new Themes.Extensions.Controls.ErrorDisplay();
+            IoC.Logger.Initialize(errorDisplay);
+            Logger.Log.Initialize(errorDisplay);
+
             // PowerPoint 中没有 WPF 应用, 由它建立 IoC 容器; 已有容器(宿主先建好的)时沿用
             if (Mvx.IoCProvider == null)
             {

@@ -43,13 +43,21 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public void Product_paths_give_each_version_its_own_data_folder()
+        public void Temp_folder_is_the_one_set_until_it_is_reset_to_the_default()
         {
-            ProductPaths.Instance.Initialize("9.9.9-test");
+            var folder = Path.Combine(Path.GetTempPath(), "garriTra-temp-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Core.ProductPaths.SetTempFolder(folder);
 
-            Assert.EndsWith(Path.Combine("Datas", "9.9.9-test"), ProductPaths.Instance.DatasFolder);
-            Assert.True(Directory.Exists(ProductPaths.Instance.DatasFolder));
-            Assert.True(Directory.Exists(ProductPaths.Instance.LogsFolder));
+                Assert.True(Directory.Exists(folder));
+                Assert.Equal(folder, Core.ProductPaths.GetTempFolder());
+            }
+            finally
+            {
+                Core.ProductPaths.SetTempFolder(null);
+            }
+            Assert.Equal(Path.Combine(Path.GetTempPath(), "garriTra"), Core.ProductPaths.GetTempFolder());
         }
 
         [Fact]

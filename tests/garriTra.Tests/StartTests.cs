@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -52,6 +53,30 @@ namespace garriTra.Tests
             // The account plug-in's Initialize listens for opened presentations.
             OpenPresentation();
             _client.Verify(client => client.GetRibbonPortal(), Times.Once);
+        }
+
+        [Fact]
+        public async Task Start_up_initialises_both_loggers_so_their_lines_reach_the_logs_folder()
+        {
+            // Neither logger is initialised before the start.
+            typeof(Logger.Log).GetField("logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(IoC.Logger).GetProperty(nameof(IoC.Logger.NLogger)).SetValue(null, null);
+            var message = "start-" + Guid.NewGuid();
+
+            await StartAsync();
+            Logger.Log.Info(message);
+            IoC.Logger.Info(message);
+
+            Assert.Contains(message, ReadShared(Path.Combine(ProductPaths.LogsFolder, "current.log")));
+            Assert.Contains("\"message\": \"" + message + "\"", ReadShared(IoC.Logger.FileName));
+        }
+
+        private static string ReadShared(string path)
+        {
+            using (var reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)))
+            {
+                return reader.ReadToEnd();
+            }
         }
 
         [Fact]
