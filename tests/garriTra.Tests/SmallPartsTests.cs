@@ -52,6 +52,11 @@ namespace garriTra.Tests
 
                 Assert.True(Directory.Exists(folder));
                 Assert.Equal(folder, Core.ProductPaths.GetTempFolder());
+                // Kept in the registry, under the settings class's name.
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Core.ProductPaths.SettingsRegistryPath + @"\garriTra.Core.AppSettings"))
+                {
+                    Assert.Equal(folder, key.GetValue("TempPath"));
+                }
             }
             finally
             {
