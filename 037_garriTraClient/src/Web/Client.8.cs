@@ -115,7 +115,7 @@ namespace garriTra.Client.Web
             }
             catch (Exception ex)
             {
-                Logger.Error(ex, "fail to download file: " + url);
+                garriTra.IoC.Logger.Error(ex, "fail to download file: " + url);
                 return (default, default);
             }
             finally
