@@ -122,7 +122,7 @@ public class AsyncImage : Control {
                         // Removes a downloaded file that then failed to decode, so it is not
                         // reused later.
                         if (imagePath != null) {
-                            FileHelper.DeleteFile(imagePath);
+                            FileHelper.TryDeleteFile(imagePath);
                         }
 
                         Log.Error(exception, $"图片加载失败：{url}");

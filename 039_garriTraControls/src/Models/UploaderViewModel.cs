@@ -297,8 +297,8 @@ namespace garriTra.Controls.Models
         {
             var name = e.PropertyName;
 
-            // Only name changes are copied to the other selected configs.
-            if (name != nameof(TranslationModel.Name))
+            // Only title changes are copied to the other selected configs.
+            if (name != nameof(TranslationModel.Title))
                 return;
 
             var translation = sender as TranslationModel;

@@ -18,6 +18,11 @@ namespace garriTra.Helpers.ImageHelper
             }
         }
 
+        public static BitmapImage BitmapImageFromFile(string filePath)
+        {
+            return BitmapImageFromBytes(File.ReadAllBytes(filePath));
+        }
+
         public static BitmapImage BitmapImageFromBytes(byte[] bytes)
         {
             using (var stream = new MemoryStream(bytes))

@@ -20,6 +20,10 @@ namespace garriTra.Models.Content
         [EnumMember(Value = "private")]
         Private,
         [EnumMember(Value = "premium")]
-        Premium
+        Premium,
+        [EnumMember(Value = "business")]
+        Business,
+        [EnumMember(Value = "resource")]
+        Resource
     }
 }

@@ -15,6 +15,8 @@ namespace garriTra.Models.Content
         [EnumMember(Value = "recent")]
         Recent,
         [EnumMember(Value = "favorites")]
-        Favorites
+        Favorites,
+        [EnumMember(Value = "latest")]
+        Latest
     }
 }

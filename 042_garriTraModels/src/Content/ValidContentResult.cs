@@ -28,6 +28,22 @@ namespace garriTra.Models.Content
         [EnumMember(Value = "enterprise")]
         Enterprise,
         [EnumMember(Value = "overfrequency")]
-        OverFrequency
+        OverFrequency,
+        [EnumMember(Value = "valid")]
+        Valid,
+        [EnumMember(Value = "unlogined")]
+        UnLogined,
+        [EnumMember(Value = "freeuserlimitation")]
+        FreeUserLimitation,
+        [EnumMember(Value = "businessuserexpired")]
+        BusinessUserExpired,
+        [EnumMember(Value = "premiumuserlimitation")]
+        PremiumUserLimitation,
+        [EnumMember(Value = "nodownloadcontent")]
+        NoDownloadContent,
+        [EnumMember(Value = "nodownloadfile")]
+        NoDownloadFile,
+        [EnumMember(Value = "overdownloadlimit")]
+        OverDownloadLimit
     }
 }

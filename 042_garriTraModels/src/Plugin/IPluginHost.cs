@@ -14,6 +14,7 @@ namespace garriTra.Models.Plugin
     {
         Microsoft.Office.Interop.PowerPoint.Application Application { get; }
         IClient Client { get; }
+        ISession Session { get; }
         Window ShowWindow(object sender, WindowEventArgs e);
         void CloseWindow(object sender, WindowEventArgs e);
 

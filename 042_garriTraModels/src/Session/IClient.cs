@@ -41,6 +41,7 @@ namespace garriTra.Models.Session
         /// </summary>
         void GetHelp(string id, string source = null);
         void UpgradePremium();
+        Task OpenUrl(string url);
         void Invite();
         void CleanUpCache();
         void CleanUpLoginInfo();

@@ -8,6 +8,30 @@ namespace garriTra.Helpers.FileSystemHelper
 {
     public static class FileHelper
     {
+        private static readonly string[] SuffixList = { "bytes", "KB", "MB", "GB", "TB", "PB", "EB", "ZB", "YB" };
+
+        /// <summary>
+        /// A byte count in the largest unit it reaches (steps of 1024), e.g. 1536 with one decimal
+        /// place gives "1.5 KB".
+        /// </summary>
+        public static string GetSizeSuffix(long value, int decimalPlaces)
+        {
+            if (value < 0)
+            {
+                return "-" + GetSizeSuffix(-value, decimalPlaces);
+            }
+
+            var index = 0;
+            decimal size = value;
+            while (size >= 1024 && index < SuffixList.Length - 1)
+            {
+                size /= 1024;
+                index++;
+            }
+
+            return string.Format("{0:n" + decimalPlaces + "} {1}", size, SuffixList[index]);
+        }
+
         public static void TryDeleteFile(string filePath)
         {
             try

@@ -18,5 +18,9 @@ namespace garriTra.Models.User.Info
         Premium,
         [EnumMember(Value = "enterprise")]
         Enterprise,
+        [EnumMember(Value = "free")]
+        Free,
+        [EnumMember(Value = "anonymous")]
+        Anonymous,
     }
 }
