@@ -46,6 +46,24 @@ namespace garriTra.Controls.Models
 
         #endregion
 
+        /// <summary>
+        /// Called by the plug-in before its window shows: keeps the application and follows its
+        /// presentation and window events.
+        /// </summary>
+        public virtual void InitializeViewModel(Application application)
+        {
+            Application = application;
+            if (Application == null)
+            {
+                return;
+            }
+
+            Application.AfterPresentationOpen += Application_AfterPresentationOpen;
+            Application.AfterNewPresentation += Application_AfterNewPresentation;
+            Application.PresentationOpen += Application_PresentationOpen;
+            Application.WindowActivate += Application_WindowActivate;
+        }
+
         #region 事件处理程序
 
         /// <summary>
