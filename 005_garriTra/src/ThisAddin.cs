@@ -39,10 +39,13 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
 
     private readonly TaskCompletionSource<bool> _started = new TaskCompletionSource<bool>();
 
+    private readonly IContainer components = new Container();
+
     public ThisAddin()
     {
         AppEvents = new ADXPowerPointAppEvents();
         KeyboardShortcut = new ADXKeyboardShortcut();
+        TaskPanesManager = new AddinExpress.PP.ADXPowerPointTaskPanesManager(components);
         BindingAdxHostWindow = new HostWindow(new ADXHostWindow());
         AddinInitialize += ThisAddin_AddinInitialize;
         AddinBeforeFinalize += ThisAddin_AddinBeforeFinalize;
@@ -83,6 +86,8 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     public ADXPowerPointAppEvents AppEvents { get; }
 
     public ADXKeyboardShortcut KeyboardShortcut { get; }
+
+    public AddinExpress.PP.ADXPowerPointTaskPanesManager TaskPanesManager { get; }
 
     public IAdxHostWindow BindingAdxHostWindow { get; }
 
@@ -210,6 +215,15 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
         var application = new Themes.Extensions.Mvx.Views.MetroMvxApplication { ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown };
         application.InitializeTheme();
         application.ChangeTheme(GetThemeKind() == ThemeKind.Dark ? Themes.Core.ColorVariation.Dark : Themes.Core.ColorVariation.Light);
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
     }
 
     public string GetCustomUI(string RibbonID)

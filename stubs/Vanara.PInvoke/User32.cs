@@ -1,6 +1,7 @@
 // Stand-in for Vanara.PInvoke.User32: the user32.dll functions, enums and structs this tree calls.
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 using Microsoft.Win32.SafeHandles;
 
 namespace Vanara.PInvoke
@@ -27,6 +28,9 @@ namespace Vanara.PInvoke
         /// <summary>Kinds of hook procedure for SetWindowsHookEx.</summary>
         public enum HookType
         {
+            /// <summary>Messages before the system sends them to the destination window procedure.</summary>
+            WH_CALLWNDPROC = 4,
+
             /// <summary>Low-level mouse input events.</summary>
             WH_MOUSE_LL = 14,
         }
@@ -40,6 +44,24 @@ namespace Vanara.PInvoke
         /// <summary>A hook procedure.</summary>
         [UnmanagedFunctionPointer(CallingConvention.Winapi)]
         public delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>A callback of EnumChildWindows; returning false stops the enumeration.</summary>
+        [UnmanagedFunctionPointer(CallingConvention.Winapi)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public delegate bool EnumWindowsProc(HWND hwnd, IntPtr lParam);
+
+        /// <summary>The message passed to a WH_CALLWNDPROC hook procedure.</summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct CWPSTRUCT
+        {
+            public IntPtr lParam;
+
+            public IntPtr wParam;
+
+            public uint message;
+
+            public HWND hwnd;
+        }
 
         /// <summary>Mouse event data passed to a mouse hook procedure.</summary>
         [StructLayout(LayoutKind.Sequential)]
@@ -133,6 +155,22 @@ namespace Vanara.PInvoke
         [DllImport(Lib, SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool UnregisterHotKey(HWND hWnd, int id);
+
+        [DllImport(Lib, SetLastError = true, CharSet = CharSet.Auto)]
+        public static extern HWND FindWindowEx(HWND hWndParent, HWND hWndChildAfter, string lpszClass, string lpszWindow);
+
+        [DllImport(Lib, SetLastError = true)]
+        public static extern uint GetWindowThreadProcessId(HWND hWnd, out uint lpdwProcessId);
+
+        [DllImport(Lib, SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool EnumChildWindows(HWND hWndParent, EnumWindowsProc lpEnumFunc, IntPtr lParam);
+
+        [DllImport(Lib, SetLastError = true, CharSet = CharSet.Auto)]
+        public static extern int GetClassName(HWND hWnd, StringBuilder lpClassName, int nMaxCount);
+
+        [DllImport(Lib, SetLastError = true)]
+        public static extern HWND GetParent(HWND hWnd);
 
         [DllImport(Lib, EntryPoint = "UnhookWindowsHookEx", SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]

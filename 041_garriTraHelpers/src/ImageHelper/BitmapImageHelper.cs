@@ -5,7 +5,7 @@ using System.Windows.Media.Imaging;
 namespace garriTra.Helpers.ImageHelper
 {
     /// <summary>
-    ///     WPF BitmapImage 的创建：从 GDI+ 位图或字节数组载入，载入后冻结，可跨线程使用.
+    ///     WPF BitmapImage 的创建：从 GDI+ 位图、字节数组或文件载入，载入后冻结，可跨线程使用.
     /// </summary>
     public static class BitmapImageHelper
     {
@@ -16,6 +16,14 @@ namespace garriTra.Helpers.ImageHelper
                 bitmap.Save(stream, ImageFormat.Png);
                 return BitmapImageFromBytes(stream.ToArray());
             }
+        }
+
+        /// <summary>
+        ///     先读入内存再解码，文件不被占用，解码失败后可删除.
+        /// </summary>
+        public static BitmapImage BitmapImageFromFile(this string filePath)
+        {
+            return BitmapImageFromBytes(File.ReadAllBytes(filePath));
         }
 
         public static BitmapImage BitmapImageFromBytes(byte[] bytes)

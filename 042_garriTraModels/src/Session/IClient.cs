@@ -39,7 +39,7 @@ namespace garriTra.Models.Session
         /// <summary>
         /// source is optional and defaults to null.
         /// </summary>
-        void GetHelp(string id, string source = null);
+        Task GetHelp(string id, string source = null);
         void UpgradePremium();
         void Invite();
         void CleanUpCache();

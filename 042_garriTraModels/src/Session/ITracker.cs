@@ -28,6 +28,11 @@ namespace garriTra.Models.Session
         void TrackSearch(string searchTerm);
 
         /// <summary>
+        /// A page view of path; null sends nothing and only resets the current page.
+        /// </summary>
+        void TrackPage(string path);
+
+        /// <summary>
         /// value is an int amount in the given currency; coupon may be null.
         /// </summary>
         void TrackCheckout(int value, Currency currency, string coupon);

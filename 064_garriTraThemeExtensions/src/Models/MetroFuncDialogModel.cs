@@ -65,6 +65,7 @@ namespace garriTra.Theme.Extensions.Models
             if (Application != null)
             {
                 Application.PresentationClose += Application_PresentationAfterClose;
+                Application.PresentationCloseFinal += Application_PresentationCloseFinal;
                 Application.AfterNewPresentation += Application_AfterNewPresentation;
                 Application.WindowActivate += Application_WindowActivate;
             }
@@ -78,6 +79,7 @@ namespace garriTra.Theme.Extensions.Models
             if (Application != null)
             {
                 Application.PresentationClose -= Application_PresentationAfterClose;
+                Application.PresentationCloseFinal -= Application_PresentationCloseFinal;
                 Application.AfterNewPresentation -= Application_AfterNewPresentation;
                 Application.WindowActivate -= Application_WindowActivate;
             }

@@ -64,6 +64,9 @@ namespace AddinExpress.MSO
         /// <summary>True between ConnectToHost and DisconnectFromHost.</summary>
         public bool IsConnected { get; private set; }
 
+        /// <summary>The module connected last (its task panes take their host from it); null when none is.</summary>
+        internal static ADXAddinModule Connected { get; private set; }
+
         public event EventHandler AddinBeforeInitialize;
 
         public event EventHandler AddinInitialize;
@@ -116,6 +119,7 @@ namespace AddinExpress.MSO
             HostVersion = ReadProperty(application, "Version") as string;
             HostMajorVersion = ParseMajorVersion(HostVersion);
             IsConnected = true;
+            Connected = this;
 
             AddinBeforeInitialize?.Invoke(this, EventArgs.Empty);
             AddinInitialize?.Invoke(this, EventArgs.Empty);
@@ -142,6 +146,10 @@ namespace AddinExpress.MSO
             AddinFinalize?.Invoke(this, EventArgs.Empty);
 
             IsConnected = false;
+            if (Connected == this)
+            {
+                Connected = null;
+            }
             RibbonUI = null;
             HostApplication = null;
         }

@@ -25,6 +25,11 @@ namespace MvvmCross.Platforms.Wpf.Views
         FrameworkElement CreateView(MvxViewModelRequest request);
 
         /// <summary>
+        /// A view of the given class, with no view model.
+        /// </summary>
+        FrameworkElement CreateView(System.Type viewType);
+
+        /// <summary>
         /// The same as <see cref="CreateView"/>.
         /// </summary>
         FrameworkElement LoadView(MvxViewModelRequest request);

@@ -33,6 +33,14 @@ namespace MvvmCross.Platforms.Wpf.Views
             return element;
         }
 
+        public FrameworkElement CreateView(Type viewType)
+        {
+            var viewObject = Activator.CreateInstance(viewType);
+            if (!(viewObject is FrameworkElement element))
+                throw new MvxException("View {0} is not a FrameworkElement", viewType);
+            return element;
+        }
+
         public FrameworkElement LoadView(MvxViewModelRequest request) => CreateView(request);
     }
 }

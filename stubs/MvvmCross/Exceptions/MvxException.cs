@@ -63,5 +63,24 @@ namespace MvvmCross.Exceptions
         {
             return new MvxException(exception, messageFormat, formatArguments);
         }
+
+        /// <summary>
+        /// The exception's type, message and stack trace, then those of each inner exception.
+        /// </summary>
+        public static string ToLongString(this Exception exception)
+        {
+            if (exception == null)
+                return "null exception";
+            var text = new System.Text.StringBuilder();
+            for (var current = exception; current != null; current = current.InnerException)
+            {
+                if (current != exception)
+                    text.AppendLine("InnerException:");
+                text.Append(current.GetType().Name).Append(": ").AppendLine(current.Message);
+                if (current.StackTrace != null)
+                    text.AppendLine(current.StackTrace);
+            }
+            return text.ToString();
+        }
     }
 }

@@ -101,6 +101,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public event EApplication_WindowBeforeRightClickEventHandler WindowBeforeRightClick;
         public event EApplication_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
         public event EApplication_PresentationCloseEventHandler PresentationClose;
+        public event EApplication_PresentationCloseFinalEventHandler PresentationCloseFinal;
         public event EApplication_PresentationSaveEventHandler PresentationSave;
         public event EApplication_PresentationOpenEventHandler PresentationOpen;
         public event EApplication_NewPresentationEventHandler NewPresentation;
@@ -146,7 +147,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             return !cancel;
         }
 
-        internal void RaiseClose(PresentationImpl pres) => PresentationClose?.Invoke(pres);
+        /// <summary>PresentationClose, then PresentationCloseFinal, once the presentation has gone.</summary>
+        internal void RaiseClose(PresentationImpl pres)
+        {
+            PresentationClose?.Invoke(pres);
+            PresentationCloseFinal?.Invoke(pres);
+        }
 
         internal bool RaiseBeforeSave(PresentationImpl pres)
         {

@@ -8,6 +8,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     public delegate void EApplication_WindowBeforeRightClickEventHandler(Selection Sel, ref bool Cancel);
     public delegate void EApplication_WindowBeforeDoubleClickEventHandler(Selection Sel, ref bool Cancel);
     public delegate void EApplication_PresentationCloseEventHandler(Presentation Pres);
+    public delegate void EApplication_PresentationCloseFinalEventHandler(Presentation Pres);
     public delegate void EApplication_PresentationSaveEventHandler(Presentation Pres);
     public delegate void EApplication_PresentationOpenEventHandler(Presentation Pres);
     public delegate void EApplication_NewPresentationEventHandler(Presentation Pres);
@@ -32,6 +33,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         event EApplication_WindowBeforeRightClickEventHandler WindowBeforeRightClick;
         event EApplication_WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
         event EApplication_PresentationCloseEventHandler PresentationClose;
+        event EApplication_PresentationCloseFinalEventHandler PresentationCloseFinal;
         event EApplication_PresentationSaveEventHandler PresentationSave;
         event EApplication_PresentationOpenEventHandler PresentationOpen;
         event EApplication_NewPresentationEventHandler NewPresentation;

@@ -52,6 +52,11 @@ namespace garriTra.Models.Plugin
         ADXKeyboardShortcut KeyboardShortcut { get; }
 
         /// <summary>
+        /// The add-in's PowerPoint task panes (AddinExpress panes docked in PowerPoint's windows).
+        /// </summary>
+        AddinExpress.PP.ADXPowerPointTaskPanesManager TaskPanesManager { get; }
+
+        /// <summary>
         /// The window the add-in's task panes are hosted in.
         /// </summary>
         IAdxHostWindow BindingAdxHostWindow { get; }

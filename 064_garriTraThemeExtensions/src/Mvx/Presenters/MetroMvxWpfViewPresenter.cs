@@ -536,7 +536,7 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
         {
             // Settings are loaded and saved as JSON under the attribute's setting key, so panes
             // sharing a key share dock position and size.
-            return attribute.SettingsBase.LoadJsonSetting<TaskPaneUiSettings>(attribute.SettingKey, false);
+            return attribute.SettingsBase.GetJsonSetting<TaskPaneUiSettings>(attribute.SettingKey, false);
         }
 
         private void SaveUiSetting(CustomTaskPane? ctp, MetroMvxTaskPanePresentationAttribute attribute)
@@ -547,7 +547,7 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
             }
 
             var uiSettings = new TaskPaneUiSettings(ctp.DockPosition, ctp.Width, ctp.Height);
-            attribute.SettingsBase.SaveJsonSetting(attribute.SettingKey, uiSettings, false);
+            attribute.SettingsBase.SetJsonSetting(attribute.SettingKey, uiSettings, false);
         }
 
         #endregion

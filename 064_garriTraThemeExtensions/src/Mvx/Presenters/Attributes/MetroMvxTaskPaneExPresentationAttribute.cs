@@ -74,7 +74,7 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters.Attributes
         public TaskPaneExUiSettings GetSettings()
         {
             if (SettingsBase != null && SettingsKey != null)
-                return garriTra.Helpers.SettingsHelper.SettingsHelper.LoadJsonSetting<TaskPaneExUiSettings>(SettingsBase, SettingsKey, false, null);
+                return garriTra.Helpers.SettingsHelper.SettingsHelper.GetJsonSetting<TaskPaneExUiSettings>(SettingsBase, SettingsKey, false, null);
             else return null;
         }
 
