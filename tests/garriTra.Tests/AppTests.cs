@@ -43,7 +43,7 @@ namespace garriTra.Tests
             Assert.Null(NewMenuViewModel.GetPowerPointCommand());
 
             using (var key = Registry.CurrentUser.CreateSubKey(FileExts + @"\OpenWithProgids"))
-                key.SetValue("garriTra.Test.Wpp.6", new byte[0], RegistryValueKind.Binary);
+                key.SetValue("garriTra.Test.Wpp.6", "");
             SetNewCommand("garriTra.Test.Wpp.6", "wpp.exe \"%1\" /new");
             try
             {

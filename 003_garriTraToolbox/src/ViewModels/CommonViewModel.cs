@@ -21,10 +21,23 @@ namespace garriTra.Core.ViewModels
 
         public CommonViewModel()
         {
-            FixItems = new ObservableCollection<FixItemInfo>(typeof(FixItemInfo).Assembly.GetTypes()
-                .Where(type => type.IsSubclassOf(typeof(FixItemInfo)) && !type.IsAbstract)
-                .Select(type => (FixItemInfo)Activator.CreateInstance(type))
-                .OrderBy(item => item.CheckFixType));
+            FixItems = new ObservableCollection<FixItemInfo>
+            {
+                new FixDotNetFramework(),
+                new FixVisualStudioToolsForOffice(),
+                new FixVisualCPlusPlus2010(),
+                new FixNetwork(),
+                new FixApiNetWork(),
+                new FixMicrosoftOffice(),
+                new FixWindowsInfomation(),
+                new FixComAddIn(),
+                new FixTrustAddIn(),
+                new FixInstallDirectory(),
+                new FixEncryption(),
+                new FixWindowsManagementInstrumentation(),
+                new FixRegAsm(),
+                new FixRegAsmAdmin()
+            };
         }
 
         public ObservableCollection<FixItemInfo> FixItems { get; }

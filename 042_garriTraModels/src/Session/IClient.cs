@@ -39,8 +39,9 @@ namespace garriTra.Models.Session
         /// <summary>
         /// source is optional and defaults to null.
         /// </summary>
-        void GetHelp(string id, string source = null);
+        Task GetHelp(string id, string source = null);
         void UpgradePremium();
+        Task OpenUrl(string url);
         void Invite();
         void CleanUpCache();
         void CleanUpLoginInfo();
