@@ -173,14 +173,39 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     }
 
     /// <summary>
-    /// The [Plugin(n)] classes of the add-in, in index order.
+    /// The [Plugin(n)] classes of the add-in and of the parts beside it, in index order.
     /// </summary>
     private static IEnumerable<Type> GetPluginTypes() =>
-        LoadableTypes(typeof(ThisAddin).Assembly)
+        PartAssemblies().SelectMany(LoadableTypes)
             .Select(type => (type, attribute: PluginAttributeOf(type)))
             .Where(a => a.attribute != null)
             .OrderBy(a => a.attribute.Index)
             .Select(a => a.type);
+
+    /// <summary>
+    /// The add-in's assembly, then the parts (garriTra.*.dll) in its folder; a part that cannot be
+    /// loaded is skipped.
+    /// </summary>
+    private static IEnumerable<Assembly> PartAssemblies()
+    {
+        var addin = typeof(ThisAddin).Assembly;
+        yield return addin;
+        foreach (var file in Directory.GetFiles(Path.GetDirectoryName(addin.Location), "garriTra.*.dll"))
+        {
+            Assembly part = null;
+            try
+            {
+                part = Assembly.LoadFrom(file);
+            }
+            catch (Exception)
+            {
+            }
+            if (part != null && part != addin)
+            {
+                yield return part;
+            }
+        }
+    }
 
     private static IEnumerable<Type> LoadableTypes(Assembly assembly)
     {
