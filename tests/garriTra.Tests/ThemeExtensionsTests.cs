@@ -1,20 +1,33 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Threading.Tasks;
+using AddinExpress.PP;
+using garriTra.Models.Session;
 using garriTra.Theme.Extensions.Helpers;
+using garriTra.Theme.Extensions.Models;
+using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
+using garriTra.Themes.Core.Controls.DialogWindows;
+using MahApps.Metro.Controls.Dialogs;
+using Microsoft.Office.Interop.PowerPoint;
+using Moq;
 using MvvmCross.Base;
+using MvvmCross.Commands;
 using MvvmCross.IoC;
 using MvvmCross.Logging;
+using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Xunit;
 
 namespace garriTra.Tests
 {
     /// <summary>
-    /// The plain jobs of garriTra.Theme.Extensions (064): the slide-range expression and the view
-    /// model helper's error handling.
+    /// The plain jobs of garriTra.Theme.Extensions (064): the slide-range expression, the view
+    /// model helper's error handling and help command, page tracking, the dialog models that follow
+    /// PowerPoint, and the saved size of its PowerPoint task panes.
     /// </summary>
+    [Collection("container")]
     public class ThemeExtensionsTests
     {
         // RegexHelper is internal; it is reached through reflection (Mono cannot read the part's
@@ -72,8 +85,114 @@ namespace garriTra.Tests
             Assert.Same(failure, entry.Exception);
         }
 
+        /// <summary>
+        /// A container with no dialog coordinators (dialogs are WPF) and the given web client.
+        /// </summary>
+        private static IMvxIoCProvider NewContainer(IClient client)
+        {
+            var ioc = AddinStart.NewContainer(new Mock<garriTra.Models.Client.Session.IClient>().Object);
+            ioc.RegisterSingleton<IDialogCoordinator>(() => null);
+            ioc.RegisterSingleton<IDialogWindowCoordinator>(() => null);
+            ioc.RegisterSingleton(client);
+            return ioc;
+        }
+
+        [Fact]
+        public async Task DialogModelTracksItsPageWhileActiveAndNoPageAfter()
+        {
+            var tracker = new Mock<ITracker>();
+            var client = new Mock<IClient>();
+            client.Setup(c => c.Tracker).Returns(tracker.Object);
+            NewContainer(client.Object);
+            var model = new SampleDialogViewModel();
+
+            await model.TrackViewModel();
+            await model.UntrackViewModel();
+
+            tracker.Verify(t => t.TrackPage("SampleDialog"), Times.Once);
+            tracker.Verify(t => t.TrackPage(null), Times.Once);
+        }
+
+        [Fact]
+        public async Task HelpCommandAsksTheClientForTheHelpOfTheViewModel()
+        {
+            var client = new Mock<IClient>();
+            var help = new TaskCompletionSource<bool>();
+            client.Setup(c => c.GetHelp("Sample", "window")).Returns(help.Task);
+            NewContainer(client.Object);
+
+            var running = ((MvxAsyncCommand<IMvxViewModel>)MetroMvxViewModelHelper.GetHelpCommand).ExecuteAsync(new SampleViewModel());
+
+            Assert.False(running.IsCompleted);
+            help.SetResult(true);
+            await running;
+            client.Verify(c => c.GetHelp("Sample", "window"), Times.Once);
+        }
+
+        [Fact]
+        public async Task FuncDialogModelFollowsTheActivePresentationUntilFinalized()
+        {
+            var ioc = NewContainer(new Mock<IClient>().Object);
+            ioc.RegisterSingleton(new Mock<IMvxNavigationService>().Object);
+            AddinStart.RegisterPresenterWithoutWindows(ioc);
+            var powerPoint = new ApplicationClass();
+            var first = powerPoint.Presentations.Add();
+            var second = powerPoint.Presentations.Add();
+            var addin = await AddinStart.StartAsync(powerPoint);
+            var model = new SampleFuncDialogModel();
+
+            await model.InitializeViewModel();
+            Assert.Same(second, model.ActivePresentation);
+            second.Close();
+            Assert.Same(first, model.ActivePresentation);
+            await model.FinalizeViewModel();
+            first.Close();
+
+            Assert.Same(first, model.ActivePresentation);
+            addin.DisconnectFromHost();
+        }
+
+        [Fact]
+        public void TaskPaneExTakesItsSavedSizeAndAlwaysADockSide()
+        {
+            NewContainer(new Mock<IClient>().Object);
+            var settings = new PaneSettings();
+            var attribute = new MetroMvxTaskPaneExPresentationAttribute { SettingsBase = settings, SettingsKey = nameof(PaneSettings.PaneUiSettings) };
+
+            settings.PaneUiSettings = "";
+            Assert.Equal(300, attribute.GetWidth());
+            Assert.Equal(ADXPowerPointTaskPanePosition.Right, attribute.GetPosition());
+
+            settings.PaneUiSettings = "{\"Width\":420,\"Height\":180,\"Position\":0}";
+            Assert.Equal(420, attribute.GetWidth());
+            Assert.Equal(180, attribute.GetHeight());
+            Assert.Equal(ADXPowerPointTaskPanePosition.Right, attribute.GetPosition());
+
+            settings.PaneUiSettings = "{\"Width\":420,\"Height\":180,\"Position\":1}";
+            Assert.Equal(ADXPowerPointTaskPanePosition.Left, attribute.GetPosition());
+        }
+
         private sealed class SampleViewModel : MvxViewModel
         {
+        }
+
+        private sealed class SampleDialogViewModel : MetroDialogModel
+        {
+        }
+
+        private sealed class SampleFuncDialogModel : MetroFuncDialogModel
+        {
+        }
+
+        private sealed class PaneSettings : ApplicationSettingsBase
+        {
+            [UserScopedSetting]
+            [DefaultSettingValue("")]
+            public string PaneUiSettings
+            {
+                get => (string)this[nameof(PaneUiSettings)];
+                set => this[nameof(PaneUiSettings)] = value;
+            }
         }
 
         private sealed class RecordingLog : IMvxLog
