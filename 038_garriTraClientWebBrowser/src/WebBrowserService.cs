@@ -24,7 +24,7 @@ namespace garriTra.Client.WebBrowser
         public Task SetProxy(string proxy)
         {
             // Only stored here; it takes effect on the next ShowWindow call.
-            _proxySetting = JsonHelper.DeserializeObject<ProxySetting>(proxy);
+            _proxySetting = JsonHelper.Deserialize<ProxySetting>(proxy);
             return Task.CompletedTask;
         }
 

@@ -27,6 +27,9 @@ namespace CefSharp
         /// <summary>Runs work on CEF's UI thread; here, on the thread pool.</summary>
         public static TaskFactory UIThreadTaskFactory { get; } = new TaskFactory(TaskScheduler.Default);
 
+        /// <summary>Initialises the runtime once per process, without a browser process handler.</summary>
+        public static bool Initialize(CefSettings settings) => Initialize(settings, true, null);
+
         /// <summary>
         /// Initialises the runtime once per process; a second call fails, as CEF allows only one.
         /// </summary>
@@ -45,6 +48,15 @@ namespace CefSharp
                 Settings = settings;
                 IsInitialized = true;
                 return true;
+            }
+        }
+
+        /// <summary>Shuts the runtime down; it is no longer initialised.</summary>
+        public static void Shutdown()
+        {
+            lock (Lock)
+            {
+                IsInitialized = false;
             }
         }
     }

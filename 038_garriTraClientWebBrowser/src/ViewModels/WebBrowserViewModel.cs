@@ -181,10 +181,10 @@ namespace garriTra.Client.WebBrowser.ViewModels
                     case ProxyKind.NoProxy:
                         value = new System.Collections.Generic.Dictionary<string, object> { { "mode", "direct" } };
                         break;
-                    case ProxyKind.Auto:
+                    case ProxyKind.AutoDetectProxy:
                         value = new System.Collections.Generic.Dictionary<string, object> { { "mode", "auto_detect" } };
                         break;
-                    case ProxyKind.Manual:
+                    case ProxyKind.ManualProxy:
                         value = new System.Collections.Generic.Dictionary<string, object>
                         {
                             { "mode", "fixed_servers" }, { "server", $"http://{proxySetting.Host}:{proxySetting.Port}" }

@@ -111,6 +111,7 @@ namespace garriTra.Core
         public static bool IsAppDomainIsolated => isDomainIsolated;
         public static string AppDomainFolder => displayPath;
         public static string AppDomainArchName => archName;
+        public static string DomainArchFolder => Path.Combine(AppDomainFolder, AppDomainArchName);
         public static string IntroductionFilePath => tutorialPath;
         public static string ToolkitFilePath => toolkitPath;
         public static string BrowserFolder => browserFolder;

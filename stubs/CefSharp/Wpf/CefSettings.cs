@@ -8,11 +8,22 @@ namespace CefSharp.Wpf
     {
         public string CachePath { get; set; }
 
+        /// <summary>The program CEF starts for its render and GPU processes.</summary>
+        public string BrowserSubprocessPath { get; set; }
+
+        /// <summary>The file CEF writes its log to.</summary>
+        public string LogFile { get; set; }
+
         public string UserAgent { get; set; }
 
         public bool PersistSessionCookies { get; set; }
 
         /// <summary>Command-line switches for CEF; an empty value adds a switch with no argument.</summary>
         public IDictionary<string, string> CefCommandLineArgs { get; } = new Dictionary<string, string>();
+
+        /// <summary>Tunes CEF for off-screen rendering; with no engine here there is nothing to tune.</summary>
+        public void SetOffScreenRenderingBestPerformanceArgs()
+        {
+        }
     }
 }
