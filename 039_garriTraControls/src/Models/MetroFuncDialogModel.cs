@@ -94,13 +94,45 @@ namespace garriTra.Controls.Models
         }
         #endregion
 
+        /// <summary>
+        /// From opening until it is finalized the model follows the application's windows.
+        /// </summary>
+        public override void InitializeViewModel()
+        {
+            base.InitializeViewModel();
+            if (Application == null)
+            {
+                return;
+            }
+
+            Application.WindowActivate += Application_WindowActivate;
+            Application.WindowDeactivate += Application_WindowDeactivate;
+            Application.PresentationClose += Application_WindowBeforeClose;
+            Application.WindowBeforeRightClick += Application_WindowBeforeRightClick;
+            UpdateActiveWindow();
+            UpdateActivePresentation();
+        }
+
+        public override void FinalizeViewModel()
+        {
+            if (Application != null)
+            {
+                Application.WindowActivate -= Application_WindowActivate;
+                Application.WindowDeactivate -= Application_WindowDeactivate;
+                Application.PresentationClose -= Application_WindowBeforeClose;
+                Application.WindowBeforeRightClick -= Application_WindowBeforeRightClick;
+            }
+
+            base.FinalizeViewModel();
+        }
+
         #region [====== Private Methods ========]
-        private void Application_WindowDeactivate(Presentation pres)
+        private void Application_WindowDeactivate(Presentation pres, DocumentWindow wn)
         {
             UpdateActivePresentation();
         }
 
-        private void Application_WindowActivate(Presentation pres)
+        private void Application_WindowActivate(Presentation pres, DocumentWindow wn)
         {
             UpdateActivePresentation();
         }
@@ -114,7 +146,7 @@ namespace garriTra.Controls.Models
         /// A right click may target another window, so the window is refreshed before the
         /// presentation.
         /// </summary>
-        private void Application_WindowBeforeRightClick(Presentation pres, DocumentWindow wn)
+        private void Application_WindowBeforeRightClick(Selection sel, ref bool cancel)
         {
             UpdateActiveWindow();
             UpdateActivePresentation();
