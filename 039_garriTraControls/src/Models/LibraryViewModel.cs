@@ -881,7 +881,7 @@ namespace garriTra.Controls.Models
 
             switch (content.Type)
             {
-                case ValidContentResult.Valid:
+                case ValidContentResult.Ok:
                     // fileKey selects which file of the content to fetch, and it is "default"
                     // unless the caller names another.
                     return await this.Session.DownloadContentFile(content.File[fileKey], validFile, overwrite, token);
@@ -899,7 +899,7 @@ namespace garriTra.Controls.Models
                     action = this.Session.UpgradePremium;
                     break;
 
-                case ValidContentResult.PremiumUserLimitation:
+                case ValidContentResult.LimitedPremium:
                     caption = Resources.Library_DownloadUpgrade;
                     message = Resources.Library_DownloadLimitedPremium;
                     action = this.Session.UpgradePremium;
@@ -913,7 +913,7 @@ namespace garriTra.Controls.Models
                     message = Resources.Library_DownloadWarning;
                     break;
 
-                case ValidContentResult.OverDownloadLimit:
+                case ValidContentResult.OverFrequency:
                     caption = Resources.Attention;
                     message = Resources.Library_DownloadOverFrequency;
                     break;

@@ -29,21 +29,15 @@ namespace garriTra.Models.Content
         Enterprise,
         [EnumMember(Value = "overfrequency")]
         OverFrequency,
-        [EnumMember(Value = "valid")]
-        Valid,
         [EnumMember(Value = "unlogined")]
         UnLogined,
         [EnumMember(Value = "freeuserlimitation")]
         FreeUserLimitation,
         [EnumMember(Value = "businessuserexpired")]
         BusinessUserExpired,
-        [EnumMember(Value = "premiumuserlimitation")]
-        PremiumUserLimitation,
         [EnumMember(Value = "nodownloadcontent")]
         NoDownloadContent,
         [EnumMember(Value = "nodownloadfile")]
-        NoDownloadFile,
-        [EnumMember(Value = "overdownloadlimit")]
-        OverDownloadLimit
+        NoDownloadFile
     }
 }
