@@ -39,10 +39,13 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
 
     private readonly TaskCompletionSource<bool> _started = new TaskCompletionSource<bool>();
 
+    private readonly IContainer components = new Container();
+
     public ThisAddin()
     {
         AppEvents = new ADXPowerPointAppEvents();
         KeyboardShortcut = new ADXKeyboardShortcut();
+        TaskPanesManager = new AddinExpress.PP.ADXPowerPointTaskPanesManager(components);
         BindingAdxHostWindow = new HostWindow(new ADXHostWindow());
         AddinInitialize += ThisAddin_AddinInitialize;
         AddinBeforeFinalize += ThisAddin_AddinBeforeFinalize;
@@ -83,6 +86,8 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     public ADXPowerPointAppEvents AppEvents { get; }
 
     public ADXKeyboardShortcut KeyboardShortcut { get; }
+
+    public AddinExpress.PP.ADXPowerPointTaskPanesManager TaskPanesManager { get; }
 
     public IAdxHostWindow BindingAdxHostWindow { get; }
 
@@ -168,14 +173,39 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     }
 
     /// <summary>
-    /// The [Plugin(n)] classes of the add-in, in index order.
+    /// The [Plugin(n)] classes of the add-in and of the parts beside it, in index order.
     /// </summary>
     private static IEnumerable<Type> GetPluginTypes() =>
-        LoadableTypes(typeof(ThisAddin).Assembly)
+        PartAssemblies().SelectMany(LoadableTypes)
             .Select(type => (type, attribute: PluginAttributeOf(type)))
             .Where(a => a.attribute != null)
             .OrderBy(a => a.attribute.Index)
             .Select(a => a.type);
+
+    /// <summary>
+    /// The add-in's assembly, then the parts (garriTra.*.dll) in its folder; a part that cannot be
+    /// loaded is skipped.
+    /// </summary>
+    private static IEnumerable<Assembly> PartAssemblies()
+    {
+        var addin = typeof(ThisAddin).Assembly;
+        yield return addin;
+        foreach (var file in Directory.GetFiles(Path.GetDirectoryName(addin.Location), "garriTra.*.dll"))
+        {
+            Assembly part = null;
+            try
+            {
+                part = Assembly.LoadFrom(file);
+            }
+            catch (Exception)
+            {
+            }
+            if (part != null && part != addin)
+            {
+                yield return part;
+            }
+        }
+    }
 
     private static IEnumerable<Type> LoadableTypes(Assembly assembly)
     {
@@ -215,6 +245,15 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
         var application = new Themes.Extensions.Mvx.Views.MetroMvxApplication { ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown };
         application.InitializeTheme();
         application.ChangeTheme(GetThemeKind() == ThemeKind.Dark ? Themes.Core.ColorVariation.Dark : Themes.Core.ColorVariation.Light);
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
     }
 
     public string GetCustomUI(string RibbonID)
