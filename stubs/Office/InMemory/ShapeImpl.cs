@@ -493,6 +493,9 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public MsoTriState Child => ParentGroupImpl != null ? MsoTriState.msoTrue : MsoTriState.msoFalse;
 
+        // The in-memory PowerPoint holds no OLE objects.
+        public OLEFormat OLEFormat => throw Errors.Invalid("Shape.OLEFormat", "This member can only be accessed for an OLE object.");
+
         public PlaceholderFormat PlaceholderFormat => PlaceholderType != null ? new PlaceholderFormatImpl(this) : throw Errors.Invalid("Shape.PlaceholderFormat", "This member can only be accessed for a placeholder.");
 
         public string AlternativeText { get; set; } = string.Empty;

@@ -74,6 +74,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         GroupShapes GroupItems { get; }
         Shape ParentGroup { get; }
         MsoTriState Child { get; }
+        OLEFormat OLEFormat { get; }
         PlaceholderFormat PlaceholderFormat { get; }
         PictureFormat PictureFormat { get; }
         ShadowFormat Shadow { get; }
@@ -193,5 +194,13 @@ namespace Microsoft.Office.Interop.PowerPoint
         void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
         void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale = MsoScaleFrom.msoScaleFromTopLeft);
         void Export(string PathName, PpShapeFormat Filter, int ScaleWidth = 0, int ScaleHeight = 0, PpExportMode ExportMode = PpExportMode.ppRelativeToSlide);
+    }
+
+    /// <summary>
+    /// An embedded or linked OLE object's format: its program id.
+    /// </summary>
+    public interface OLEFormat
+    {
+        string ProgID { get; }
     }
 }

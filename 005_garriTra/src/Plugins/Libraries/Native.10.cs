@@ -1,9 +1,6 @@
-using garriTra.Base.Tools;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.Libraries.Models;
 using garriTra.Plugins.Libraries.Shared;
-using garriTra.Plugins.Libraries.Utils;
-using garriTra.Service;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Interop.PowerPoint;
 using System;
@@ -11,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using MvvmCross;
 
 namespace garriTra.Plugins.Libraries
 {
@@ -18,7 +16,7 @@ namespace garriTra.Plugins.Libraries
     {
         public async Task Appbar()
         {
-            await Resolver.Resolve<Plugin>().SafeUI();
+            await addin.Plugins.OfType<Plugin>().First().RefreshRibbonControls();
         }
 
         public async Task<UploadResult> Shape(ShapeUploadConfig config)
@@ -26,13 +24,13 @@ namespace garriTra.Plugins.Libraries
             ShapeRange range = null;
             // With no active window or no slide in the view, range stays null and the upload is
             // built around a null range.
-            var slide = Host.Application.ActiveWindow?.View.Slide;
+            var slide = addin.Application.ActiveWindow?.View.Slide;
             if (slide != null)
             {
                 var shapes = (Shapes)((dynamic)slide).Shapes;
                 var indexes = shapes.OfType<Shape>()
                     .Select((shape, index) => (id: shape.Id, index))
-                    .Where(_ => _.id == config.ShapeId)
+                    .Where(_ => config.ShapeIds.Contains(_.id))
                     .Select(_ => _.index + 1).ToArray();
 
                 // Shapes.Range takes 1-based positions, so each match's zero-based index from
@@ -47,7 +45,7 @@ namespace garriTra.Plugins.Libraries
         {
             // With no active presentation the list is null; slides are kept in presentation order,
             // not the order of SlideIds.
-            var slides = Host.Application.ActivePresentation?.Slides.OfType<Slide>()
+            var slides = addin.Application.ActivePresentation?.Slides.OfType<Slide>()
                 .Where(_ => config.SlideIds.Contains(_.SlideID))
                 .Select(_ => new SlideUpload(_)).ToList();
             return await Task.FromResult(new UploadResult(slides));
@@ -55,19 +53,19 @@ namespace garriTra.Plugins.Libraries
 
         public async Task Apply(PictureApplyConfig config)
         {
-            var filename = config.Path;
+            var filename = config.FilePath;
             if (!File.Exists(filename)) throw new FileNotFoundException("File does not exist");
 
             try
             {
-                var powerpoint = Host.Application;
+                var powerpoint = addin.Application;
                 // The selection is only read after the slide view is ensured.
                 powerpoint.EnsureSlideView();
                 powerpoint.ActiveWindow.Selection.ApplyPicture(filename);
             }
             catch (Exception)
             {
-                Resolver.Resolve<ILogger>().LogInformation("§NotSupportFormat");
+                Mvx.IoCProvider.Resolve<ILogger>().LogInformation("§NotSupportFormat");
                 Notifications.ShowNotSupported(filename);
                 throw;
             }

@@ -9,6 +9,9 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross;
 using Vanara.Extensions.Reflection;
+using garriTra.Helpers.SelectionHelper;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Plugins.Libraries.Helpers;
 using Exception = System.Exception;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
@@ -47,7 +50,7 @@ namespace garriTra.Plugins.Libraries
 
         public async System.Threading.Tasks.Task ShapeApply(ShapeApplyConfig config)
         {
-            var context = config.item3;
+            var context = config.FilePath;
             if (!File.Exists(context))
             {
                 throw new FileNotFoundException(nameof(context));
@@ -57,7 +60,7 @@ namespace garriTra.Plugins.Libraries
 
             try
             {
-                var app = AddinModule.PowerPointApp;
+                var app = addin.Application;
 
                 // One undo entry groups the whole insertion.
                 app.StartNewUndoEntry();
@@ -81,7 +84,7 @@ namespace garriTra.Plugins.Libraries
                 // read as a locked canvas and applied as a layout.
                 if (shape.Type == MsoShapeType.msoGroup)
                 {
-                    var shapeRange = app.ActiveWindow.Selection.GetShapeRange(false);
+                    var shapeRange = app.ActiveWindow.Selection.GetSelectedShapeRange(false);
                     if (shapeRange == null || shapeRange.Count != 1)
                     {
                         return;
@@ -89,7 +92,7 @@ namespace garriTra.Plugins.Libraries
 
                     object slide = shapeRange.Parent;
                     var sourceShape = shapeRange.Item(1);
-                    var from = sourceShape.GetBounds();
+                    var from = sourceShape.GetRect();
                     var zOrder = sourceShape.ZOrderPosition;
 
                     // The group is pasted from the clipboard, so it must be copied while the
@@ -103,13 +106,13 @@ namespace garriTra.Plugins.Libraries
                     me.Close();
 
                     var shapeNew = pasted.Item(1);
-                    var to = shapeNew.GetBounds();
+                    var to = shapeNew.GetRect();
                     // The pasted group is scaled uniformly to fit inside the replaced shape's
                     // bounds, so its aspect ratio is kept rather than stretched to the target's
                     // exact size.
                     var destRect = ImageHelper.GetRect(to.Size, from, ImageHelper.Stretch.UniformToRect);
 
-                    ImageHelper.SetSizeWithinBounds(shapeNew, destRect);
+                    shapeNew.RestoreRect(destRect);
 
                     // The z-order is read before the paste because pasting adds the new shape on
                     // top; restoring it puts the group at the replaced shape's depth.
@@ -142,7 +145,7 @@ namespace garriTra.Plugins.Libraries
 
         public async System.Threading.Tasks.Task ShapesApply(ShapesApplyConfig config)
         {
-            var context = config.item3;
+            var context = config.FilePath;
             if (!File.Exists(context))
             {
                 throw new FileNotFoundException(nameof(context));
@@ -152,7 +155,7 @@ namespace garriTra.Plugins.Libraries
 
             try
             {
-                var application = AddinModule.PowerPointApp;
+                var application = addin.Application;
                 var window = application.ActiveWindow;
                 object slide = window?.View.Slide;
                 if (window == null || slide == null)
@@ -163,7 +166,7 @@ namespace garriTra.Plugins.Libraries
                 var selection = window.Selection.ShapeRange;
                 // The selection's bounds are read before anything is pasted, since the selection
                 // is deleted once the paste succeeds.
-                var bounds = selection.GetBounds();
+                var bounds = selection.GetRect();
 
                 me = application.Presentations.Open(context,
                     MsoTriState.msoFalse, MsoTriState.msoFalse,
@@ -200,8 +203,8 @@ namespace garriTra.Plugins.Libraries
                     var offsetT = array.OrderBy(p => p.Top).Select(p => p.Top).FirstOrDefault();
                     foreach (var item in array)
                     {
-                        item.Left = item.Left - offsetL + (float)point.Left;
-                        item.Top = item.Top - offsetT + (float)point.Top;
+                        item.Left = item.Left - offsetL + (float)point.X;
+                        item.Top = item.Top - offsetT + (float)point.Y;
                     }
                 }
             }

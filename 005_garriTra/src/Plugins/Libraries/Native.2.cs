@@ -8,14 +8,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
 using garriTra.Helpers;
 using garriTra.Models.Plugin;
-using garriTra.Plugins.Libraries.Base;
 using garriTra.Plugins.Libraries.Shared;
-using garriTra.Services;
-using garriTra.Services.Messaging;
-using garriTra.Services.UI;
-using garriTra.Windows;
-using garriTra.Windows.Dialogs.Libraries;
-using garriTra.Windows.ViewModels;
 using Microsoft.VisualBasic;
 using Newtonsoft.Json;
 using NLog;
@@ -28,7 +21,7 @@ public partial class Native : INative
 {
     #region Types
 
-    public partial record ColorSchemeApplyConfig(string FilePath, ColorSchemeScope Scope) : ApplyConfig(FilePath, false);
+    public partial record ColorSchemeApplyConfig;
 
     /// <summary>
     /// Upload settings for a colour scheme; adds no members of its own, so it carries exactly what

@@ -10,13 +10,7 @@ using System.Web;
 using System.Windows;
 using System.Windows.Interop;
 using garriTra.Models.Plugin;
-using garriTra.Native;
-using garriTra.Native.Layer;
 using garriTra.Plugins.Libraries.Models;
-using garriTra.Utils.Helpers;
-using garriTra.Utils.Helpers.Network;
-using garriTra.Utils.Helpers.Resources;
-using garriTra.Utils.Helpers.Storage;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
@@ -31,25 +25,24 @@ using System.Xml.Linq;
 using System.Linq.Expressions;
 using Vanara.PInvoke;
 using MoreLinq;
+using garriTra.Helpers.ShapesHelper;
 // ReSharper disable NotAccessedVariable
 #pragma warning disable 4014
 
 namespace garriTra.Plugins.Libraries
 {
-    [Native("Libraries")]
-    [ComVisible(true), ClassInterface(ClassInterfaceType.AutoDual)]
     public partial class Native : INative
     {
         public async Task Generate(GenerateSlide config)
         {
-            var layout = config.layout?.file;
+            var layout = config.Layout?.File;
             if (layout == null || !File.Exists(layout)) throw new FileNotFoundException();
 
             Presentation pptx = null;
             Slide slide = null;
             try
             {
-                var app = (Application) J90AYAC9U2;
+                var app = addin.Application;
                 var window = app.ActiveWindow;
                 var view = window?.View.Slide;
                 if (window is null || !(view is Slide activeSlide)) throw new Exception();
@@ -79,29 +72,29 @@ namespace garriTra.Plugins.Libraries
                 app.StartNewUndoEntry();
 
                 slide = presentation.Slides.Add(activeSlide.SlideIndex + 1, PpSlideLayout.ppLayoutTitleOnly);
-                var pasted = slide.GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>("Placeholders").Paste();
+                var pasted = slide.Shapes.Paste();
                 // A null paste leaves the new slide in place without scaling or text and returns
                 // without error.
                 if (pasted == null) return;
 
-                if (!string.IsNullOrEmpty(config.name))
-                    slide.Name = config.name;
+                if (!string.IsNullOrEmpty(config.Name))
+                    slide.Name = config.Name;
 
                 var slideSize = new Size(presentation.PageSetup.SlideWidth, presentation.PageSetup.SlideHeight);
-                var sizeCorrect = pptxSize.SizeCorrection(layoutSize, slideSize);
-                pasted.SetRect(sizeCorrect);
+                var sizeCorrect = ComputeFittedRect(pptxSize, layoutSize, slideSize);
+                pasted.RestoreRect(sizeCorrect);
                 pasted.ZOrder(MsoZOrderCmd.msoSendToBack);
 
-                var placeholders = config.placeholders;
+                var placeholders = config.Placeholders;
                 // Assumes the first pasted shape is a group; its items are the shapes whose text
                 // is filled in below.
                 var placeholderShapes = pasted[1].GroupItems.OfType<Microsoft.Office.Interop.PowerPoint.Shape>().ToList();
                 // The title entry goes into the slide's own title placeholder, not into a pasted
                 // shape.
-                var generatePlaceholder = placeholders?.FirstOrDefault(x => x.IsTitle());
+                var generatePlaceholder = placeholders?.FirstOrDefault(x => x.Type == GeneratePlaceholderType.Title);
                 if (generatePlaceholder != null)
                 {
-                    var title = generatePlaceholder.text ?? "";
+                    var title = generatePlaceholder.Data ?? "";
                     var placeholderShape =
                         slide.Shapes.Placeholders.OfType<Microsoft.Office.Interop.PowerPoint.Shape>().FirstOrDefault(x => x.PlaceholderFormat.Type == PpPlaceholderType.ppPlaceholderTitle);
                     if (placeholderShape != null) placeholderShape.TextFrame.TextRange.Text = title;
@@ -110,27 +103,27 @@ namespace garriTra.Plugins.Libraries
                     // as a title entry with id 0, so it can fill a title shape inside the pasted
                     // group.
                     placeholders.Remove(generatePlaceholder);
-                    var textGenerate = placeholders?.FirstOrDefault(x => x.IsTitleOrBody());
+                    var textGenerate = placeholders?.FirstOrDefault(x => x.Type is GeneratePlaceholderType.Title or GeneratePlaceholderType.Body);
                     if (textGenerate != null)
                     {
                         placeholders.Add(new GeneratePlaceholder(GeneratePlaceholderType.Title, 0,
-                            textGenerate.text ?? ""));
+                            textGenerate.Data ?? ""));
                         placeholders.Remove(textGenerate);
                     }
                 }
 
                 foreach (var shapeItem in placeholderShapes)
                 {
-                    var placeholder = shapeItem.ToGeneratePlaceholder();
+                    var placeholder = ParsePlaceholder(shapeItem);
                     if (placeholder == null) continue;
 
                     // Text is set only where a config entry matches the shape on both id and type;
                     // shapes without a match keep their layout text.
                     var placeholderData =
-                        placeholders?.FirstOrDefault(x => x.id == placeholder.id && x.type == placeholder.type);
+                        placeholders?.FirstOrDefault(x => x.Index == placeholder.Index && x.Type == placeholder.Type);
                     if (placeholderData == null) continue;
 
-                    shapeItem.TextFrame.TextRange.Text = placeholderData.text;
+                    shapeItem.TextFrame.TextRange.Text = placeholderData.Data;
                 }
             }
             catch (Exception e)
@@ -151,15 +144,15 @@ namespace garriTra.Plugins.Libraries
 
         public async Task ApplyPicture(PictureApplyConfig config)
         {
-            var file = config.file;
+            var file = config.FilePath;
             if (file == null || !File.Exists(file)) throw new FileNotFoundException();
 
             try
             {
-                var slide = (Slide) ((Application) J90AYAC9U2).ActiveWindow.View.Slide;
-                var shapes = slide.GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>("Placeholders");
+                var slide = (Slide) (addin.Application).ActiveWindow.View.Slide;
+                var shapes = slide.Shapes;
                 // Inserted at the origin and then moved to the top of the stacking order.
-                shapes?.AddPicture(file, MsoTriState.msoFalse, MsoTriState.msoTrue, 0, 0).InsertOnTop(true);
+                shapes?.AddPicture(file, MsoTriState.msoFalse, MsoTriState.msoTrue, 0, 0).ZOrder(MsoZOrderCmd.msoBringToFront);
             }
             catch (Exception e)
             {
@@ -176,20 +169,20 @@ namespace garriTra.Plugins.Libraries
 
         public async Task ApplyMedia(MediaApplyConfig config)
         {
-            var file = config.file;
+            var file = config.FilePath;
             // Unlike the picture path, a null file name is not checked separately here.
             if (!File.Exists(file)) throw new FileNotFoundException();
 
             try
             {
-                var app = (Application) J90AYAC9U2;
+                var app = addin.Application;
                 var slide = app.ActiveWindow.View.Slide;
                 if (slide == null) throw new Exception();
 
                 // Gives the media insertion its own undo step.
                 app.StartNewUndoEntry();
-                var shapes = slide.GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>("Placeholders");
-                shapes?.AddMediaObject2(file)?.InsertOnTop(true);
+                var shapes = ((Slide)slide).Shapes;
+                shapes?.AddMediaObject2(file)?.ZOrder(MsoZOrderCmd.msoBringToFront);
             }
             catch (Exception e)
             {

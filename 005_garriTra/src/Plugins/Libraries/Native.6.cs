@@ -9,24 +9,22 @@ using Microsoft.Office.Core;
 using Microsoft.Extensions.Logging;
 using MvvmCross;
 using MoreLinq.Extensions;
-using garriTra.Helpers;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.SlideHelper;
 using garriTra.Models.Plugin;
 
 namespace garriTra.Plugins.Libraries
 {
-    [Native("Libraries")]
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.AutoDual)]
     public partial class Native : INative
     {
         // 添加图片到当前页
         public async Task AddPicture(PictureApplyConfig config)
         {
-            var path = config.PicturePath;
+            var path = config.FilePath;
             if (!File.Exists(path)) throw new FileNotFoundException();
             try
             {
-                var Application = AddinModule.PowerPointApplication();
+                var Application = addin.Application;
                 var Window = Application.ActiveWindow;
                 var Presentation = Application.ActivePresentation;
                 var View = Window.View.Slide;
@@ -36,8 +34,8 @@ namespace garriTra.Plugins.Libraries
 
                 var size = Presentation.GetSlideSize();
 
-                var Shape = View.AddPicture(path, MsoAutoShapeType.msoShapeRectangle, 0f, 0f, (float)size.Width, (float)size.Height);
-                Shape.Select(true);
+                var Shape = ((Slide)View).Shapes.AddPicture(path, MsoTriState.msoFalse, MsoTriState.msoTrue, 0f, 0f, (float)size.Width, (float)size.Height);
+                Shape.Select(MsoTriState.msoTrue);
             }
             catch (Exception ex)
             {
@@ -54,16 +52,16 @@ namespace garriTra.Plugins.Libraries
         // 打开演示文稿
         public async Task Apply(PresentationApplyConfig config)
         {
-            var path = config.PicturePath;
+            var path = config.FilePath;
             if (!File.Exists(path)) throw new FileNotFoundException();
             try
             {
-                var Application = AddinModule.PowerPointApplication();
-                var Presentation = Application.OpenPresentation(path);
+                var Application = addin.Application;
+                var Presentation = Application.TryOpenPresentation(path);
                 if (Presentation == null) return;
 
-                var version = Application.GetApplicationVersion();
-                if (version == ApplicationHelper.Version.Wps || version == ApplicationHelper.Version.Office2013 || version == ApplicationHelper.Version.Office2016)
+                var version = Application.GetVersion();
+                if (version == garriTra.Helpers.ApplicationHelper.Version.Wps || version == garriTra.Helpers.ApplicationHelper.Version.PowerPoint2013 || version == garriTra.Helpers.ApplicationHelper.Version.PowerPoint2016)
                 {
                     // The zoom is set only for these versions; the window index is 1-based.
                     Presentation.Windows[1].View.Zoom = 100;
@@ -81,12 +79,12 @@ namespace garriTra.Plugins.Libraries
         // 复制形状到当前页
         public async Task Apply(ShapeApplyConfig config)
         {
-            var path = config.PicturePath;
+            var path = config.FilePath;
             if (!File.Exists(path)) throw new FileNotFoundException();
             Presentation Presentation = null;
             try
             {
-                var Application = AddinModule.PowerPointApplication();
+                var Application = addin.Application;
                 var View = Application.ActiveWindow.View.Slide;
                 if (View == null) throw new Exception("Init Error");
                 Application.StartNewUndoEntry();

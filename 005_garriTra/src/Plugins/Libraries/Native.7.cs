@@ -10,13 +10,12 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Vanara.Extensions.Reflection;
-using garriTra.Windows;
-using garriTra.Services;
 using MvvmCross;
 using Newtonsoft.Json;
 using garriTra.ViewModels;
 using Vanara.PInvoke;
-using static garriTra.Utils.UnitsConverter;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Helpers.SlideHelper;
 
 namespace garriTra.Plugins.Libraries
 {
@@ -29,7 +28,7 @@ namespace garriTra.Plugins.Libraries
         /// </summary>
         public async Task ApplySlide(SlideApplyConfig config)
         {
-            var filePath = config.Path;
+            var filePath = config.FilePath;
             if (!File.Exists(filePath))
             {
                 throw new FileNotFoundException("Cannot apply slide by a missing file");
@@ -38,7 +37,7 @@ namespace garriTra.Plugins.Libraries
             Microsoft.Office.Interop.PowerPoint.Presentation presentation = null;
             try
             {
-                var app = _addinModule.PowerPointApp;
+                var app = addin.Application;
                 var window = app.ActiveWindow;
                 // Read as object so the pattern check below also rejects a view whose Slide is not
                 // a Slide, such as a master view.
@@ -57,12 +56,12 @@ namespace garriTra.Plugins.Libraries
                 // Only the first slide of the template file is used.
                 var templateSlide = presentation.Slides[1];
                 var templateSize = presentation.GetSlideSize();
-                var shapes = templateSlide.Shapes.Range();
+                var shapes = templateSlide.Shapes.Range(Type.Missing);
                 // Bounds are taken in template coordinates before copying, so they can be mapped
                 // onto a target slide whose size may differ.
-                var bounds = shapes.GetBounds();
+                var bounds = shapes.GetRect();
                 Microsoft.Office.Interop.PowerPoint.ShapeRange pasted = null;
-                if (config.IsElementBg)
+                if (config.AutoNewSlide)
                 {
                     try
                     {
@@ -80,7 +79,7 @@ namespace garriTra.Plugins.Libraries
                         targetPresentation.Slides.InsertFromFile(filePath, slideIndex, 1, 1);
                         slide = targetPresentation.Slides[slideIndex + 1];
                         slide.Select();
-                        pasted = slide.Shapes.Range();
+                        pasted = slide.Shapes.Range(Type.Missing);
                     }
                 }
                 else if (shapes.Count > 0)
@@ -94,8 +93,8 @@ namespace garriTra.Plugins.Libraries
                     var slideSize = targetPresentation.GetSlideSize();
                     // Scales the template bounds by the ratio of the two slide sizes so the
                     // inserted content keeps its relative place.
-                    var targetBounds = ConvertBounds(templateSize, bounds, slideSize);
-                    pasted.SetBounds(targetBounds);
+                    var targetBounds = ComputeFittedRect(templateSize, bounds, slideSize);
+                    pasted.RestoreRect(targetBounds);
                 }
 
                 presentation.Close();
@@ -117,7 +116,7 @@ namespace garriTra.Plugins.Libraries
         /// </summary>
         public async Task ApplyShapes(ShapesApplyConfig config)
         {
-            var filePath = config.Path;
+            var filePath = config.FilePath;
             if (!File.Exists(filePath))
             {
                 throw new FileNotFoundException("Cannot apply shapes by a missing file");
@@ -126,7 +125,7 @@ namespace garriTra.Plugins.Libraries
             Microsoft.Office.Interop.PowerPoint.Presentation presentation = null;
             try
             {
-                var app = _addinModule.PowerPointApp;
+                var app = addin.Application;
                 var window = app.ActiveWindow;
                 object slide = window?.View.Slide;
                 if (window == null || slide == null)
@@ -136,7 +135,7 @@ namespace garriTra.Plugins.Libraries
 
                 presentation = app.Presentations.Open(filePath, MsoTriState.msoFalse, MsoTriState.msoFalse,
                     MsoTriState.msoFalse);
-                var shapes = presentation.Slides[1].Shapes.Range();
+                var shapes = presentation.Slides[1].Shapes.Range(Type.Missing);
                 var hasRange = shapes.Count != 0;
                 // Copy runs even when the range is empty; the early return comes only after the
                 // template is closed and released.
@@ -153,7 +152,7 @@ namespace garriTra.Plugins.Libraries
 
                 // The slide is reached through reflection because it is held as object.
                 var pasted = slide.GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>(nameof(Shapes)).Paste();
-                var anchorPos = config.AnchorPosition;
+                var anchorPos = config.Position;
                 if (pasted != null && anchorPos != null)
                 {
                     var orderByX = pasted.OfType<Shape>().ToList();

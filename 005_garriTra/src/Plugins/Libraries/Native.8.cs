@@ -12,15 +12,13 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using garriTra.Helpers;
-using garriTra.Helpers.API;
 using garriTra.Models;
 using garriTra.Models.OfficeColor;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.Libraries.Helpers;
 using garriTra.Plugins.Libraries.Models;
 using garriTra.Plugins.Libraries.Shared;
-using garriTra.Shared;
-using garriTra.Validates;
+using MvvmCross;
 using Vanara.PInvoke;
 using Office = Microsoft.Office.Core;
 
@@ -31,18 +29,16 @@ namespace garriTra.Plugins.Libraries
     {
         public async Task ApplyColorScheme(ColorSchemeApplyConfig config)
         {
-            var colorPath = config.File;
+            var colorPath = config.FilePath;
 
             if (!File.Exists(colorPath))
             {
-                throw new FileNotFoundException(Resources.Phrase.PhraseFileNotFound);
+                throw new FileNotFoundException(Properties.Resources.PhraseFileNotFound);
             }
 
             try
             {
-                var application = Instances.Application.PPTApplication;
-
-                application.Process();
+                var application = addin.Application;
 
                 var tempFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("D"));
 
@@ -54,7 +50,7 @@ namespace garriTra.Plugins.Libraries
                 // GUID-named folder of its own; the source path is left untouched.
                 file.CopyTo(Path.Combine(tempFolder, file.Name));
 
-                var colorScheme = new OfficeColorScheme(tempFolder);
+                var colorScheme = OfficeColorScheme.From(Path.Combine(tempFolder, file.Name));
 
                 switch (config.Scope)
                 {
@@ -69,7 +65,7 @@ namespace garriTra.Plugins.Libraries
                             return;
                         }
 
-                        presentation.ApplyColorScheme(colorScheme);
+                        ColorSchemeHelper.ApplyToPresentation(presentation, colorScheme);
 
                         break;
                     case ColorSchemeScope.SelectedSlideRange:
@@ -80,10 +76,10 @@ namespace garriTra.Plugins.Libraries
                         {
                             // Thrown when there is no active window or no slide range; an empty
                             // selection gives an empty list and is not an error.
-                            throw new Exception(Phrase.InvalidSlides);
+                            throw new Exception(Properties.Resources.InvalidSlides);
                         }
 
-                        slides.ApplyColorScheme(colorScheme);
+                        ColorSchemeHelper.ApplyToSlides(slides, colorScheme);
 
                         break;
                 }
@@ -94,7 +90,7 @@ namespace garriTra.Plugins.Libraries
             }
             catch (Exception e)
             {
-                Container.Instance.Resolve<ILogger>().LogError(e, $"{nameof(ApplyColorScheme)}.");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, $"{nameof(ApplyColorScheme)}.");
 
                 // On any failure the downloaded source file itself is deleted, not the temp copy,
                 // so a later call must download it again; the temp folder is left behind on this
@@ -109,22 +105,22 @@ namespace garriTra.Plugins.Libraries
 
         public async Task ApplyPresentation(PresentationApplyConfig config)
         {
-            var path = config.File;
+            var path = config.FilePath;
 
             if (!File.Exists(path))
             {
-                throw new FileNotFoundException(Resources.Phrase.PhraseFileNotFound);
+                throw new FileNotFoundException(Properties.Resources.PhraseFileNotFound);
             }
 
             try
             {
                 // Opens read-write, untitled and with a window, so saving asks for a new path
                 // rather than overwriting the downloaded file.
-                Instances.Application.PPTApplication.Presentations.Open(path, Office.MsoTriState.msoFalse, Office.MsoTriState.msoTrue, Office.MsoTriState.msoTrue);
+                addin.Application.Presentations.Open(path, Office.MsoTriState.msoFalse, Office.MsoTriState.msoTrue, Office.MsoTriState.msoTrue);
             }
             catch (Exception e)
             {
-                Container.Instance.Resolve<ILogger>().LogError(e, $"{nameof(ApplyPresentation)}.");
+                Mvx.IoCProvider.Resolve<ILogger>().LogError(e, $"{nameof(ApplyPresentation)}.");
 
                 // A file that fails to open is deleted so it is not reused; the exception is still
                 // rethrown.
@@ -140,13 +136,13 @@ namespace garriTra.Plugins.Libraries
         {
             List<Upload> list = new List<Upload>();
 
-            var presentation = Instances.Application.PPTApplication.ActivePresentation;
+            var presentation = addin.Application.ActivePresentation;
 
             if (presentation != null)
             {
                 // The open presentation's own scheme, if any, is always listed first, ahead of the
                 // installed theme files.
-                list.Add(new ColorUpload(presentation.ToColorScheme()));
+                list.Add(new ColorUpload(ColorUpload.ColorLocation.Active, OfficeColorScheme.From(presentation.SlideMaster.Theme.ThemeColorScheme)));
             }
 
             var themeColorsFile = ColorSchemeHelper.ThemeColorsFolder;
@@ -156,7 +152,7 @@ namespace garriTra.Plugins.Libraries
                 // Only .thmx files directly in the folder are listed; subfolders are ignored.
                 var files = Directory.GetFiles(themeColorsFile, "*.thmx", SearchOption.TopDirectoryOnly);
 
-                list.AddRange(files.Select(it => new ColorUpload(it)));
+                list.AddRange(files.Select(it => new ColorUpload(ColorUpload.ColorLocation.Local, OfficeColorScheme.From(it))));
             }
 
             return await Task.FromResult(new UploadResult(list));

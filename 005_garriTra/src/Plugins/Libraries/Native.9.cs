@@ -20,7 +20,7 @@ namespace garriTra.Plugins.Libraries {
         /// </summary>
         public async Task<GenerateSlide> GetGenerateSlide() {
             try {
-                var window = _addinModule.PowerPointApp.ActiveWindow;
+                var window = addin.Application.ActiveWindow;
                 var slide = window?.View.Slide as Slide;
                 if (window == null || slide == null)
                     throw new Exception("Unable to get active slide.");
@@ -54,10 +54,10 @@ namespace garriTra.Plugins.Libraries {
                         // they never clash with the slide title at index 0.
                         switch (shape.Type) {
                             case GeneratePlaceholderType.Title:
-                                placeholders.Add(new GeneratePlaceholder(GeneratePlaceholderType.Subtitle, 0, shape.Text));
+                                placeholders.Add(new GeneratePlaceholder(GeneratePlaceholderType.Subtitle, 0, shape.Data));
                                 break;
                             case GeneratePlaceholderType.Subtitle:
-                                placeholders.Add(new GeneratePlaceholder(GeneratePlaceholderType.Subtitle, 1, shape.Text));
+                                placeholders.Add(new GeneratePlaceholder(GeneratePlaceholderType.Subtitle, 1, shape.Data));
                                 break;
                             default:
                                 placeholders.Add(shape);
@@ -66,7 +66,7 @@ namespace garriTra.Plugins.Libraries {
                     }
                 }
 
-                var generateSlide = new GenerateSlide(slide.Name, new GenerateLayout(GenerateLayoutType.TitleOnly, null), slide.SlideID, placeholders);
+                var generateSlide = new GenerateSlide(slide.SlideIndex, new GenerateLayout(GenerateLayoutType.TitleOnly, null), null, placeholders) { Name = slide.Name, Id = slide.SlideID };
                 await Task.CompletedTask;
                 return generateSlide;
             }
@@ -111,10 +111,10 @@ namespace garriTra.Plugins.Libraries {
         }
         
         public async Task<UploadResult> UploadShapes(ShapeUploadConfig config) {
-            var window = _addinModule.PowerPointApp.ActiveWindow;
+            var window = addin.Application.ActiveWindow;
             // With no active window or no slide range, uploaded is null, and that null is passed
             // to UploadResult.
-            var uploaded = window?.Selection.SlideRange?.Shapes.OfType<Shape>().Where(x => config.Filter(x)).Select(x => new ShapeUpload(x)).ToList();
+            var uploaded = window?.Selection.SlideRange?.Shapes.OfType<Shape>().Where(x => config.ShapeIds.Contains(x.Id)).Select(x => new ShapeUpload(x)).ToList();
             return await Task.FromResult(new UploadResult(uploaded));
         }
     }

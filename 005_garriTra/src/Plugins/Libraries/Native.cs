@@ -14,28 +14,16 @@ using AddinExpress.MSO;
 using AddinExpress.PP;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
-using garriTra.EMUs;
 using garriTra.Models.Client;
-using garriTra.Models.Client.Messages.DownloadSignal;
-using garriTra.Models.File.Master;
 using garriTra.Models.Plugin;
-using garriTra.Native;
-using garriTra.Plugins.Files.PowerPoint;
-using garriTra.Plugins.Libraries.Loading;
 using garriTra.Plugins.Libraries.Shared;
-using garriTra.Plugins.Presentation;
 using garriTra.Utils;
-using garriTra.Utils.Components;
-using garriTra.Utils.Components.Log;
-using garriTra.Utils.Components.PowerPoint;
-using garriTra.Utils.Components.PowerPoint.Extensions;
-using garriTra.Views.Windows;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Newtonsoft.Json;
 using AlignType = AddinExpress.MSO.AlignType;
+using Message = garriTra.Models.Plugin.INative.Message;
 using Path = System.IO.Path;
-using Presentation = ThemeManager.Presentation;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 using Size = System.Windows.Size;
 using Slide = Microsoft.Office.Interop.PowerPoint.Slide;
@@ -46,7 +34,7 @@ namespace garriTra.Plugins.Libraries;
 /// <summary>
 /// Libraries互动类
 /// </summary>
-[Models.Plugin.Native("Libraries")]
+[garriTra.Models.Plugin.Native("Libraries")]
 [System.Runtime.InteropServices.ComVisible(true)]
 [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
 public partial class Native : INative
@@ -66,7 +54,7 @@ public partial class Native : INative
 
     private async Task RefreshRibbonControlsAsync()
     {
-        await Task.CompletedTask;
+        await addin.Plugins.OfType<Plugin>().First().RefreshRibbonControls();
     }
 
     #endregion RefreshRibbonControls
@@ -207,7 +195,7 @@ public partial class Native : INative
             : default;
 
         var current = (currentOrDefault is { } range ?
-            (Shape)selection.Slide.Shapes[range.Id]
+            range
             : (selection?.HasChildShapeRange ?? false)
                              && selection!.Type == PpSelectionType.ppSelectionShapes
                              && selection.ShapeRange.Count == 1
@@ -217,7 +205,7 @@ public partial class Native : INative
 
         // Only shapes of this OLE class are exported back as a preview. Everything else falls
         // through to the last generated master.
-        if (current is { Ole.Class: "Iconswave.Concept.1" })
+        if (current is { Type: MsoShapeType.msoEmbeddedOLEObject, OLEFormat.ProgID: "Iconswave.Concept.1" })
         {
             // 查找父元素，这里一般有两种情况，第一种是剪取的情况下，第二种是幻灯片中直接插入时的情况。
             var parent = current.GetParent();
@@ -231,7 +219,7 @@ public partial class Native : INative
             var svgFilePath = $"{path}.svg";
             // The shape is saved under a random name, and the exported file is then found by its
             // prefix in the package folder.
-            id.Save(path, PpShapeFormat.ppShapeFormatSVG);
+            id.Export(path, PpShapeFormat.ppShapeFormatSVG);
 
             var directory = svgFilePath.Parent();
 
@@ -267,7 +255,7 @@ public partial class Native : INative
                 Id = id.Id,
                 OriginSlide = PowerPoint.Application.ActiveWindow.View.Slide,
                 PackagePath = localPath,
-                Position = new MSO.CommandBarControl { Left = current.Left, Top = current.Top, Width = current.Width, Height = current.Height },
+                Position = new PositionData { Left = current.Left, Top = current.Top, Width = current.Width, Height = current.Height },
             };
 
             return previewSlide;
@@ -300,7 +288,7 @@ public partial class Native : INative
 
         var generateSlide = new GenerateSlideWpf(data)
         {
-            Position = new MSO.CommandBarControl
+            Position = new PositionData
             {
                 Left = data.Area.Position![0],
                 Top = data.Area.Position![1],
@@ -394,7 +382,7 @@ public partial class Native : INative
         // The method returns without work when there is no file and no id, when the file is absent
         // and the path is remote, or when the file is locked.
         if ((!File.Exists(filePath) && string.IsNullOrEmpty(id))
-            || (!File.Exists(filePath) && CoreUtils.IsRemote(filePath))
+            || (!File.Exists(filePath) && FileAnalytics.Helpers.FileHelper.IsRemotePath(filePath))
             || IsLocked(filePath)) return;
         if (!File.Exists(filePath) && !string.IsNullOrEmpty(id))
         {
@@ -454,6 +442,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task AddShapeAsync(ShapeApplyConfig config)
     {
+        await Apply(config);
     }
 
     /// <summary>
@@ -463,6 +452,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task AddShapesAsync(ShapesApplyConfig config)
     {
+        await ApplyShapes(config);
     }
 
     /// <summary>
@@ -472,6 +462,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task ReplaceShapeAsync(ShapeApplyConfig config)
     {
+        await ShapeApply(config);
     }
 
     /// <summary>
@@ -481,6 +472,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task ReplaceShapesAsync(ShapesApplyConfig config)
     {
+        await ShapesApply(config);
     }
 
     public async Task<UploadResult> GetShapeUploadsAsync(ShapeUploadConfig config)
@@ -557,6 +549,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task AddPictureAsync(PictureApplyConfig config)
     {
+        await AddPicture(config);
     }
 
     /// <summary>
@@ -566,6 +559,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task ReplacePictureAsync(PictureApplyConfig config)
     {
+        await Apply(config);
     }
 
 
@@ -593,6 +587,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task AddMediaAsync(MediaApplyConfig config)
     {
+        await ApplyMedia(config);
     }
 
     #endregion Media
@@ -611,6 +606,7 @@ public partial class Native : INative
     /// <returns></returns>
     public async Task AddSlideAsync(SlideApplyConfig config)
     {
+        await ApplySlide(config);
     }
 
 

@@ -10,7 +10,8 @@ using TPath = System.IO.Path;
 using TFile = System.IO.File;
 using TDirectory = System.IO.Directory;
 using System.IO;
-using garriTra.Helpers;
+using garriTra.Helpers.SlideHelper;
+using garriTra.Plugins.Libraries.Helpers;
 
 namespace garriTra.Plugins.Libraries.Models
 {
@@ -21,7 +22,7 @@ namespace garriTra.Plugins.Libraries.Models
     public record PresentationUpload : Upload
     {
 
-        public PresentationUpload(string filePath)
+        public PresentationUpload(string filePath) : base(TPath.GetFileNameWithoutExtension(filePath), null, null, null)
         {
             Presentation presen = null;
             try
@@ -29,7 +30,7 @@ namespace garriTra.Plugins.Libraries.Models
                 // Opened read-only, untitled and without a window, so nothing is shown to the user
                 // and the source cannot be saved over.
                 presen = Mvx.IoCProvider.Resolve<IAddin>()
-                   .App
+                   .Application
                    .Presentations.Open(
                      filePath,
                      Ppt.MsoTriState.msoFalse,
@@ -40,13 +41,13 @@ namespace garriTra.Plugins.Libraries.Models
                 var slideRatio = slideSize.Width / slideSize.Height;
                 var slides = presen.Slides.OfType<Slide>().ToList();
 
-                Run(
+                HandleGalleryThumbnail(
                   (gallery, index) =>
                   {
                     // Height is derived from the slide aspect ratio; with a width of 1000 and a
                     // 4:3 slide, 1000 / 1.333 gives 750.
                     slides[index].Export(
-                      gallery, GalleryConfig.Format,
+                      gallery, GalleryConfig.Filter,
                       GalleryConfig.Width,
                       (int)(GalleryConfig.Width / slideRatio)
                     );
@@ -54,8 +55,8 @@ namespace garriTra.Plugins.Libraries.Models
                   },
                   slides.Count,
                   null,
-                  Thumbnail => File.Copy(filePath, Thumbnail),
-                  TPath.GetFileNameWithoutExtension(filePath)
+                  Thumbnail => TFile.Copy(filePath, Thumbnail),
+                  TPath.GetExtension(filePath)
                 );
             }
             finally

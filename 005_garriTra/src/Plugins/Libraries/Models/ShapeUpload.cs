@@ -7,8 +7,8 @@ using TDirectory = System.IO.Directory;
 using IOPath = System.IO.Path;
 using System.Windows;
 using garriTra.Plugins.Libraries.Shared;
-using garriTra.Shared.Helpers;
-using garriTra.Helpers;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Plugins.Libraries.Helpers;
 
 namespace garriTra.Plugins.Libraries.Models
 {
@@ -19,14 +19,14 @@ namespace garriTra.Plugins.Libraries.Models
     public record ShapeUpload : Upload
     {
 
-        public ShapeUpload(Microsoft.Office.Interop.PowerPoint.Shape input)
+        public ShapeUpload(Microsoft.Office.Interop.PowerPoint.Shape input) : base(null, null, null, null)
         {
-            var tempPath = Environment.ExpandEnvironmentVariables("");
+            var tempPath = TPath.Combine(TPath.GetTempPath(), TPath.GetRandomFileName() + ".pptx");
 
-            Run((gallery,a) => {
+            HandleGalleryThumbnail((gallery,a) => {
                 input.ExportToPresentation(tempPath, (slide, shape) =>
                 {
-                    Name = shape.Name;
+                    Title = shape.Name;
                     var slideWidth = slide.Master.Width;
                     var slideHeight = slide.Master.Height;
                     var size = GalleryConfig.Width;
@@ -35,7 +35,7 @@ namespace garriTra.Plugins.Libraries.Models
                     var isNotFreeform = shape.Type != Ppt.MsoShapeType.msoFreeform;
 
                     // Saved so the shape can be put back after it is scaled for the preview.
-                    var OriginalPositionRect = shape.Position();
+                    var OriginalPositionRect = shape.GetRect();
 
                     // Centring on both axes runs before the resize, which then places the shape
                     // into an explicit rectangle.
@@ -57,11 +57,11 @@ namespace garriTra.Plugins.Libraries.Models
                     );
                     var fOffsetRect = new Rect(fOffset, fOffsetSize);
 
-                    shape.Position(ImageHelper.Fit(OriginalPositionRect.Size, fOffsetRect, ImageHelper.Stretch.Uniform));
+                    shape.RestoreRect(ImageHelper.Fit(OriginalPositionRect.Size, fOffsetRect, ImageHelper.Stretch.Uniform));
 
                     if (isNotFreeform)
                     {
-                        slide.Export(gallery, GalleryConfig.Format, size, fSlideSize);
+                        slide.Export(gallery, GalleryConfig.Filter, size, fSlideSize);
                     }
                     else
                     {
@@ -71,13 +71,13 @@ namespace garriTra.Plugins.Libraries.Models
                     }
 
                     ImageHelper.Compress(gallery, null, 100);
-                    shape.Position(OriginalPositionRect);
+                    shape.RestoreRect(OriginalPositionRect);
                 });
             },
             1,
             null,
             a => TFile.Copy(tempPath, a),
-            "");
+            ".pptx");
         }
     }
 

@@ -266,5 +266,17 @@ namespace garriTra.Plugins.Libraries.Properties {
                 return ResourceManager.GetString("SmartDiagramLibrary_Open", resourceCulture);
             }
         }
+        
+        public static string PhraseFileNotFound {
+            get {
+                return ResourceManager.GetString("PhraseFileNotFound", resourceCulture);
+            }
+        }
+        
+        public static string InvalidSlides {
+            get {
+                return ResourceManager.GetString("InvalidSlides", resourceCulture);
+            }
+        }
     }
 }

@@ -1,8 +1,11 @@
 namespace garriTra.Plugins.Libraries.Shared
 {
     /// <summary>
-    /// Positional record with no members, so any two instances compare equal.
+    /// Type names the kind of upload, Url where the server lists them.
     /// </summary>
-    public record UploadConfig;
+    public record UploadConfig(string Type = null)
+    {
+        public string Url { get; init; }
+    }
 
 }
