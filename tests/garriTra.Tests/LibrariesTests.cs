@@ -1,10 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using garriTra.Helpers.TextHelper;
 using garriTra.Models.Client.Session;
+using garriTra.Models.Client;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.Libraries.Helpers;
 using garriTra.Plugins.Libraries.Models;
@@ -20,6 +23,7 @@ using MvvmCross.Commands;
 using MvvmCross.IoC;
 using Xunit;
 using LibrariesPlugin = garriTra.Plugins.Libraries.Plugin;
+using LibrariesNative = garriTra.Plugins.Libraries.Native;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
 namespace garriTra.Tests
@@ -202,6 +206,242 @@ namespace garriTra.Tests
         {
             Assert.Equal(0.5, new ValueProperty("v", 50, -50, 150, true, 0).PercentValue(), 6);
             Assert.Equal(1, new ValueProperty("v", 500, 0, 100, true, 0).PercentValue(), 6);
+        }
+    }
+
+    /// <summary>
+    /// The page bridge's jobs, called as the page's messages reach them, on the in-memory
+    /// PowerPoint: content downloaded as a presentation file is put into the active presentation,
+    /// and uploads are made from it.
+    /// </summary>
+    [Collection("container")]
+    public class LibrariesBridgeTests : IDisposable
+    {
+        private readonly ApplicationClass _powerPoint = new ApplicationClass();
+        private readonly Presentation _presentation;
+        private readonly Slide _slide;
+        private readonly LibrariesNative _native;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public LibrariesBridgeTests()
+        {
+            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
+            _presentation = _powerPoint.Presentations.Add();
+            _slide = _presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var addin = new Mock<IAddin>();
+            addin.Setup(a => a.Application).Returns(_powerPoint);
+            ioc.RegisterSingleton(addin.Object);
+            _native = new LibrariesNative(addin.Object, new Mock<IDownloadManager>().Object);
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        /// <summary>
+        /// A downloaded file: a presentation of the given slide size whose first slide holds the
+        /// named rectangles.
+        /// </summary>
+        private string Template(float width, float height, params (string Name, float Left, float Top, float Width, float Height)[] shapes)
+        {
+            var presentation = _powerPoint.Presentations.Add(MsoTriState.msoFalse);
+            presentation.PageSetup.SlideWidth = width;
+            presentation.PageSetup.SlideHeight = height;
+            var slide = presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            foreach (var shape in shapes)
+            {
+                slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, shape.Left, shape.Top, shape.Width, shape.Height).Name = shape.Name;
+            }
+            var path = Path.Combine(_folder, Path.GetRandomFileName() + ".pptx");
+            presentation.SaveAs(path);
+            presentation.Close();
+            return path;
+        }
+
+        private static byte[] FromDataUri(string dataUri) => Convert.FromBase64String(dataUri.Substring(dataUri.IndexOf(",", StringComparison.Ordinal) + 1));
+
+        [Fact]
+        public async Task Add_shape_pastes_the_first_shape_of_the_file_on_the_current_slide()
+        {
+            var path = Template(960, 540, ("star", 100, 50, 80, 40), ("other", 300, 300, 10, 10));
+
+            await _native.AddShapeAsync(new LibrariesNative.ShapeApplyConfig(path));
+
+            var shape = _slide.Shapes.OfType<Shape>().Single();
+            Assert.Equal(100, shape.Left);
+            Assert.Equal(50, shape.Top);
+            Assert.Equal(80, shape.Width);
+        }
+
+        [Fact]
+        public async Task Add_shapes_moves_them_to_the_anchor_keeping_their_layout()
+        {
+            var path = Template(960, 540, ("a", 100, 50, 20, 20), ("b", 150, 80, 20, 20));
+
+            await _native.AddShapesAsync(new LibrariesNative.ShapesApplyConfig(path, new LibrariesNative.Position(20, 30)));
+
+            var shapes = _slide.Shapes.OfType<Shape>().OrderBy(s => s.Left).ToList();
+            Assert.Equal(2, shapes.Count);
+            Assert.Equal(20, shapes[0].Left);
+            Assert.Equal(30, shapes[0].Top);
+            Assert.Equal(70, shapes[1].Left);
+            Assert.Equal(60, shapes[1].Top);
+        }
+
+        [Fact]
+        public async Task Replace_shapes_puts_the_file_shapes_where_the_selection_was_and_removes_it()
+        {
+            var selected = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 300, 200, 50, 50);
+            selected.Name = "old";
+            selected.Select(MsoTriState.msoTrue);
+            var path = Template(960, 540, ("a", 100, 50, 20, 20), ("b", 150, 80, 20, 20));
+
+            await _native.ReplaceShapesAsync(new LibrariesNative.ShapesApplyConfig(path, null));
+
+            var shapes = _slide.Shapes.OfType<Shape>().OrderBy(s => s.Left).ToList();
+            Assert.DoesNotContain(shapes, s => s.Name == "old");
+            Assert.Equal(2, shapes.Count);
+            Assert.Equal(300, shapes[0].Left);
+            Assert.Equal(200, shapes[0].Top);
+            Assert.Equal(350, shapes[1].Left);
+            Assert.Equal(230, shapes[1].Top);
+        }
+
+        [Fact]
+        public async Task Add_slide_scales_the_template_shapes_onto_a_larger_slide_keeping_an_edge_they_touch()
+        {
+            // On a 480x270 template the shape touches the left edge: twice the size on 960x540,
+            // still at the left, and centred in its proportional slot vertically.
+            var path = Template(480, 270, ("box", 0, 27, 96, 54));
+
+            await _native.AddSlideAsync(new LibrariesNative.SlideApplyConfig(path, false));
+
+            var shape = _slide.Shapes.OfType<Shape>().Single();
+            Assert.Equal(0, shape.Left, 3);
+            Assert.Equal(54, shape.Top, 3);
+            Assert.Equal(192, shape.Width, 3);
+            Assert.Equal(108, shape.Height, 3);
+        }
+
+        [Fact]
+        public async Task Add_slide_as_a_new_slide_inserts_the_template_slide_after_the_current_one()
+        {
+            var path = Template(960, 540, ("box", 10, 10, 50, 50));
+
+            await _native.AddSlideAsync(new LibrariesNative.SlideApplyConfig(path, true));
+
+            Assert.Equal(2, _presentation.Slides.Count);
+            Assert.Empty(_slide.Shapes.OfType<Shape>());
+            Assert.Equal(10, _presentation.Slides[2].Shapes.OfType<Shape>().Single().Left);
+        }
+
+        [Fact]
+        public async Task Applying_a_template_opens_it_as_a_new_untitled_presentation()
+        {
+            var path = Template(960, 540, ("title", 10, 10, 100, 20));
+            var before = _powerPoint.Presentations.Count;
+
+            await _native.ApplyTemplateAsync(new LibrariesNative.PresentationApplyConfig(path));
+
+            Assert.Equal(before + 1, _powerPoint.Presentations.Count);
+            var opened = _powerPoint.Presentations[_powerPoint.Presentations.Count];
+            Assert.Equal("title", opened.Slides[1].Shapes.OfType<Shape>().Single().Name);
+            Assert.True(File.Exists(path));
+        }
+
+        [Fact]
+        public async Task A_template_with_neither_a_file_nor_an_id_is_not_applied()
+        {
+            var before = _powerPoint.Presentations.Count;
+
+            await _native.ApplyTemplateAsync(new LibrariesNative.PresentationApplyConfig(Path.Combine(_folder, "missing.pptx")));
+
+            Assert.Equal(before, _powerPoint.Presentations.Count);
+        }
+
+        [Fact]
+        public async Task Add_picture_covers_the_slide_with_the_picture_and_selects_it()
+        {
+            var path = Path.Combine(_folder, "picture.png");
+            using (var bitmap = new System.Drawing.Bitmap(40, 20))
+            {
+                bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+            }
+
+            await _native.AddPictureAsync(new LibrariesNative.PictureApplyConfig(path));
+
+            var picture = _slide.Shapes.OfType<Shape>().Single();
+            Assert.Equal(MsoShapeType.msoPicture, picture.Type);
+            Assert.Equal(_presentation.PageSetup.SlideWidth, picture.Width);
+            Assert.Equal(_presentation.PageSetup.SlideHeight, picture.Height);
+            Assert.Equal(1, _powerPoint.ActiveWindow.Selection.ShapeRange.Count);
+        }
+
+        [Fact]
+        public async Task A_missing_file_is_reported_and_nothing_is_inserted()
+        {
+            await Assert.ThrowsAsync<FileNotFoundException>(() => _native.AddShapesAsync(new LibrariesNative.ShapesApplyConfig(Path.Combine(_folder, "gone.pptx"), null)));
+
+            Assert.Empty(_slide.Shapes.OfType<Shape>());
+        }
+
+        [Fact]
+        public async Task Uploading_a_presentation_gives_one_gallery_image_per_slide_and_the_file()
+        {
+            var path = Template(960, 540, ("a", 10, 10, 50, 50));
+            var presentation = _powerPoint.Presentations.Open(path, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse);
+            presentation.Slides.Add(2, PpSlideLayout.ppLayoutBlank);
+            presentation.Save();
+            presentation.Close();
+
+            var result = await _native.UploadPresentation(new LibrariesNative.PresentationUploadConfig(new[] { path }));
+
+            var upload = result.Uploads.Single();
+            Assert.Equal(Path.GetFileNameWithoutExtension(path), upload.Title);
+            Assert.Equal(2, upload.Gallery.Count);
+            Assert.All(upload.Gallery, image => Assert.StartsWith("data:image/png;base64,", image));
+            Assert.Equal(upload.Gallery[0], upload.Thumbnail);
+            Assert.Equal(File.ReadAllBytes(path), FromDataUri(upload.File));
+        }
+
+        [Fact]
+        public async Task Uploading_a_slide_gives_its_preview_and_a_presentation_of_that_slide_alone()
+        {
+            _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 10, 50, 50).Name = "kept";
+            _presentation.Slides.Add(2, PpSlideLayout.ppLayoutBlank);
+
+            var result = await _native.Slides(new LibrariesNative.SlideUploadConfig(new[] { _slide.SlideID }));
+
+            var upload = result.Uploads.Single();
+            Assert.Single(upload.Gallery);
+            var file = Path.Combine(_folder, "slide.pptx");
+            File.WriteAllBytes(file, FromDataUri(upload.File));
+            var uploaded = _powerPoint.Presentations.Open(file, MsoTriState.msoTrue, MsoTriState.msoFalse, MsoTriState.msoFalse);
+            Assert.Equal(1, uploaded.Slides.Count);
+            Assert.Equal("kept", uploaded.Slides[1].Shapes.OfType<Shape>().Single().Name);
+            uploaded.Close();
+        }
+
+        [Fact]
+        public async Task Uploading_shapes_takes_the_selected_ones_by_id()
+        {
+            var wanted = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 10, 50, 50);
+            wanted.Name = "wanted";
+            _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 100, 10, 50, 50).Name = "left alone";
+            _slide.Select();
+
+            var result = await _native.UploadShapes(new LibrariesNative.ShapeUploadConfig(new[] { wanted.Id }));
+
+            var upload = result.Uploads.Single();
+            Assert.Single(upload.Gallery);
+            var file = Path.Combine(_folder, "shape.pptx");
+            File.WriteAllBytes(file, FromDataUri(upload.File));
+            var uploaded = _powerPoint.Presentations.Open(file, MsoTriState.msoTrue, MsoTriState.msoFalse, MsoTriState.msoFalse);
+            var shape = uploaded.Slides[1].Shapes.OfType<Shape>().Single();
+            Assert.Equal(upload.Title, shape.Name);
+            // Put back where it was after the preview.
+            Assert.Equal(10, shape.Left, 3);
+            Assert.Equal(50, shape.Width, 3);
+            uploaded.Close();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace garriTra.Plugins.Libraries
     {
         public async Task Appbar()
         {
-            await addin.Plugins.OfType<Plugin>().First().RefreshRibbonControls();
+            await addin.Plugins.OfType<Plugin>().Single().RefreshRibbonControls();
         }
 
         public async Task<UploadResult> Shape(ShapeUploadConfig config)

@@ -179,7 +179,7 @@ namespace garriTra.Plugins.Libraries
                 shapeRange.Copy();
 
                 me.Close();
-                Marshal.ReleaseComObject(me);
+                if (Marshal.IsComObject(me)) Marshal.ReleaseComObject(me);
 
                 // Opening the file can move focus away, so the original window is activated again
                 // before pasting into its slide.

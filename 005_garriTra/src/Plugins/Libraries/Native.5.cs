@@ -64,7 +64,7 @@ namespace garriTra.Plugins.Libraries
                 // already holds them when the file is released.
                 shapes.Copy();
                 pptx.Close();
-                Marshal.ReleaseComObject(pptx);
+                if (Marshal.IsComObject(pptx)) Marshal.ReleaseComObject(pptx);
                 // Focus goes back to the user's window because opening the layout file may have
                 // changed the active window.
                 window.Activate();
@@ -149,7 +149,7 @@ namespace garriTra.Plugins.Libraries
 
             try
             {
-                var slide = (Slide) (addin.Application).ActiveWindow.View.Slide;
+                var slide = (Slide) addin.Application.ActiveWindow.View.Slide;
                 var shapes = slide.Shapes;
                 // Inserted at the origin and then moved to the top of the stacking order.
                 shapes?.AddPicture(file, MsoTriState.msoFalse, MsoTriState.msoTrue, 0, 0).ZOrder(MsoZOrderCmd.msoBringToFront);

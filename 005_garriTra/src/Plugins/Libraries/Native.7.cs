@@ -141,7 +141,7 @@ namespace garriTra.Plugins.Libraries
                 // template is closed and released.
                 shapes.Copy();
                 presentation.Close();
-                Marshal.ReleaseComObject(presentation);
+                if (Marshal.IsComObject(presentation)) Marshal.ReleaseComObject(presentation);
                 // Focus returns to the user's window before pasting, since opening the template
                 // can change the active window.
                 window.Activate();

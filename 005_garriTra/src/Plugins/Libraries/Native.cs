@@ -54,7 +54,7 @@ public partial class Native : INative
 
     private async Task RefreshRibbonControlsAsync()
     {
-        await addin.Plugins.OfType<Plugin>().First().RefreshRibbonControls();
+        await addin.Plugins.OfType<Plugin>().Single().RefreshRibbonControls();
     }
 
     #endregion RefreshRibbonControls

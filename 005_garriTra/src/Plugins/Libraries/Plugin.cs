@@ -36,6 +36,10 @@ namespace garriTra.Plugins.Libraries
 
         public async Task Initialize()
         {
+            // The library buttons are loaded from the web service at start; the page asks again
+            // through the bridge once its content has loaded.
+            _ = RefreshRibbonControls();
+
             // The smart diagram editor starts only when the host build is 14 or higher; on older
             // hosts the manager stays null.
             if ((int)_addin.Version >= 14)
