@@ -39,10 +39,13 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
 
     private readonly TaskCompletionSource<bool> _started = new TaskCompletionSource<bool>();
 
+    private readonly IContainer components = new Container();
+
     public ThisAddin()
     {
         AppEvents = new ADXPowerPointAppEvents();
         KeyboardShortcut = new ADXKeyboardShortcut();
+        TaskPanesManager = new AddinExpress.PP.ADXPowerPointTaskPanesManager(components);
         BindingAdxHostWindow = new HostWindow(new ADXHostWindow());
         AddinInitialize += ThisAddin_AddinInitialize;
         AddinBeforeFinalize += ThisAddin_AddinBeforeFinalize;
@@ -84,6 +87,8 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
 
     public ADXKeyboardShortcut KeyboardShortcut { get; }
 
+    public AddinExpress.PP.ADXPowerPointTaskPanesManager TaskPanesManager { get; }
+
     public IAdxHostWindow BindingAdxHostWindow { get; }
 
     public Version Version => this.GetVersion();
@@ -106,6 +111,11 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     {
         try
         {
+            // 日志: 两个记录器写到日志目录, 出错时由错误窗口显示
+            var errorDisplay = new Themes.Extensions.Controls.ErrorDisplay();
+            IoC.Logger.Initialize(errorDisplay);
+            Logger.Log.Initialize(errorDisplay);
+
             // PowerPoint 中没有 WPF 应用, 由它建立 IoC 容器; 已有容器(宿主先建好的)时沿用
             if (Mvx.IoCProvider == null)
             {
@@ -210,6 +220,15 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
         var application = new Themes.Extensions.Mvx.Views.MetroMvxApplication { ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown };
         application.InitializeTheme();
         application.ChangeTheme(GetThemeKind() == ThemeKind.Dark ? Themes.Core.ColorVariation.Dark : Themes.Core.ColorVariation.Light);
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
     }
 
     public string GetCustomUI(string RibbonID)
