@@ -296,8 +296,11 @@ public partial class Native
 
     public static class UploadHelper
     {
+        /// <summary>
+        /// Waits on a pool thread, so a caller on the UI thread does not block the reply.
+        /// </summary>
         public static List<UploadedItem> GetUploads(string type, string url) =>
-            Client.Request<Response<List<UploadedItem>>>(HttpMethod.Get, url ?? $"Uploads/{type}").GetAwaiter().GetResult()?.Body ?? [];
+            Task.Run(() => Client.Request<Response<List<UploadedItem>>>(HttpMethod.Get, url ?? $"Uploads/{type}")).GetAwaiter().GetResult()?.Body ?? [];
     }
 
     public static class MasterImageConverter
@@ -463,7 +466,7 @@ public partial class Native
     public class DiagramService
     {
         public AssetInfo GetAssetInfo(int assetId) =>
-            Client.Request<Response<AssetInfo>>(HttpMethod.Get, $"Diagram/{assetId}").GetAwaiter().GetResult()?.Body;
+            Task.Run(() => Client.Request<Response<AssetInfo>>(HttpMethod.Get, $"Diagram/{assetId}")).GetAwaiter().GetResult()?.Body;
     }
 
     public record RecentItem(string Path);

@@ -28,6 +28,7 @@ namespace garriTra.Plugins.Libraries.Models
                 null,
                 file => TFile.Copy(tempPath, file),
                 ".pptx");
+            TFile.Delete(tempPath);
         }
     }
 

@@ -24,5 +24,6 @@ public record SlideUpload : Upload
             null,
             file => System.IO.File.Copy(tempPath, file),
             ".pptx");
+        System.IO.File.Delete(tempPath);
     }
 }
