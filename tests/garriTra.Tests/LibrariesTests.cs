@@ -376,6 +376,54 @@ namespace garriTra.Tests
             Assert.Equal(1, _powerPoint.ActiveWindow.Selection.ShapeRange.Count);
         }
 
+        private string Picture()
+        {
+            var path = Path.Combine(_folder, Path.GetRandomFileName() + ".png");
+            using (var bitmap = new System.Drawing.Bitmap(40, 20))
+            {
+                bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            return path;
+        }
+
+        [Fact]
+        public async Task Replace_picture_fills_the_selected_shape_with_the_picture()
+        {
+            var selected = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 300, 200, 50, 50);
+            selected.Select(MsoTriState.msoTrue);
+
+            await _native.ReplacePictureAsync(new LibrariesNative.PictureApplyConfig(Picture()));
+
+            Assert.Equal(MsoFillType.msoFillPicture, selected.Fill.Type);
+            Assert.Single(_slide.Shapes.OfType<Shape>());
+        }
+
+        [Fact]
+        public async Task Add_media_puts_the_media_on_the_current_slide()
+        {
+            var path = Path.Combine(_folder, "clip.mp4");
+            File.WriteAllBytes(path, new byte[] { 0, 0, 0, 24 });
+
+            await _native.AddMediaAsync(new LibrariesNative.MediaApplyConfig(path));
+
+            Assert.Single(_slide.Shapes.OfType<Shape>());
+        }
+
+        [Fact]
+        public async Task The_current_slide_is_read_as_a_title_and_one_slot_per_bullet()
+        {
+            var slide = _presentation.Slides.Add(1, PpSlideLayout.ppLayoutText);
+            _powerPoint.ActiveWindow.View.GotoSlide(1);
+            slide.Shapes.Placeholders[1].TextFrame.TextRange.Text = "Plan";
+            slide.Shapes.Placeholders[2].TextFrame.TextRange.Text = "First\rSecond";
+
+            var generated = await _native.GetGenerateSlide();
+
+            Assert.Equal(slide.SlideID, generated.Id);
+            Assert.Equal(new[] { "Title 0 Plan", "Bullet 0 First", "Bullet 1 Second" },
+                generated.Placeholders.Select(p => $"{p.Type} {p.Index} {p.Data}"));
+        }
+
         [Fact]
         public async Task A_missing_file_is_reported_and_nothing_is_inserted()
         {
