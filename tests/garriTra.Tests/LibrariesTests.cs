@@ -425,6 +425,33 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task Generate_adds_a_title_slide_after_the_current_one_with_the_layout_scaled_behind()
+        {
+            var layout = _powerPoint.Presentations.Add(MsoTriState.msoFalse);
+            layout.PageSetup.SlideWidth = 480;
+            layout.PageSetup.SlideHeight = 270;
+            var layoutSlide = layout.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            layoutSlide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 27, 48, 54).Name = "a";
+            layoutSlide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 48, 27, 48, 54).Name = "b";
+            layoutSlide.Shapes.Range(new[] { "a", "b" }).Group();
+            var path = Path.Combine(_folder, "layout.pptx");
+            layout.SaveAs(path);
+            layout.Close();
+            var placeholders = new List<LibrariesNative.GeneratePlaceholder> { new LibrariesNative.GeneratePlaceholder(LibrariesNative.GeneratePlaceholderType.Title, 0, "Agenda") };
+
+            await _native.Generate(new LibrariesNative.GenerateSlide(0, new LibrariesNative.GenerateLayout(LibrariesNative.GenerateLayoutType.TitleOnly, path), null, placeholders) { Name = "generated" });
+
+            Assert.Equal(2, _presentation.Slides.Count);
+            var slide = _presentation.Slides[2];
+            Assert.Equal("generated", slide.Name);
+            Assert.Equal("Agenda", slide.Shapes.Placeholders[1].TextFrame.TextRange.Text);
+            var group = slide.Shapes.OfType<Shape>().Single(s => s.Type == MsoShapeType.msoGroup);
+            Assert.Equal(1, group.ZOrderPosition);
+            Assert.Equal(0, group.Left, 3);
+            Assert.Equal(192, group.Width, 3);
+        }
+
+        [Fact]
         public async Task A_missing_file_is_reported_and_nothing_is_inserted()
         {
             await Assert.ThrowsAsync<FileNotFoundException>(() => _native.AddShapesAsync(new LibrariesNative.ShapesApplyConfig(Path.Combine(_folder, "gone.pptx"), null)));
