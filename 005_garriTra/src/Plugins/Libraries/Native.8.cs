@@ -46,8 +46,8 @@ namespace garriTra.Plugins.Libraries
 
                 Directory.CreateDirectory(tempFolder);
 
-                // OfficeColorScheme is built from a folder, so the file is copied into a fresh
-                // GUID-named folder of its own; the source path is left untouched.
+                // OfficeColorScheme is read from a copy of the file in a fresh GUID-named folder
+                // of its own; the source path is left untouched.
                 file.CopyTo(Path.Combine(tempFolder, file.Name));
 
                 var colorScheme = OfficeColorScheme.From(Path.Combine(tempFolder, file.Name));

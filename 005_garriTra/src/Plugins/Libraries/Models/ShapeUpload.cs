@@ -78,6 +78,7 @@ namespace garriTra.Plugins.Libraries.Models
             null,
             a => TFile.Copy(tempPath, a),
             ".pptx");
+            TFile.Delete(tempPath);
         }
     }
 
