@@ -221,17 +221,18 @@ namespace garriTra.Tests
         private readonly Presentation _presentation;
         private readonly Slide _slide;
         private readonly LibrariesNative _native;
+        private readonly Mock<IAddin> _addin = new Mock<IAddin>();
+        private readonly Mock<IClient> _client = new Mock<IClient>();
         private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         public LibrariesBridgeTests()
         {
-            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
+            var ioc = AddinStart.NewContainer(_client.Object);
             _presentation = _powerPoint.Presentations.Add();
             _slide = _presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_powerPoint);
-            ioc.RegisterSingleton(addin.Object);
-            _native = new LibrariesNative(addin.Object, new Mock<IDownloadManager>().Object);
+            _addin.Setup(a => a.Application).Returns(_powerPoint);
+            ioc.RegisterSingleton(_addin.Object);
+            _native = new LibrariesNative(_addin.Object, new Mock<IDownloadManager>().Object);
             Directory.CreateDirectory(_folder);
         }
 
@@ -449,6 +450,19 @@ namespace garriTra.Tests
             Assert.Equal(1, group.ZOrderPosition);
             Assert.Equal(0, group.Left, 3);
             Assert.Equal(192, group.Width, 3);
+        }
+
+        [Fact]
+        public async Task The_page_asking_for_the_app_bar_reloads_the_library_buttons_of_the_plug_in()
+        {
+            var plugin = new LibrariesPlugin(_addin.Object);
+            _addin.Setup(a => a.Plugins).Returns(new List<IPlugin> { plugin });
+            _client.Setup(client => client.Request<Response<List<RibbonButton>>>(HttpMethod.Get, "Libraries", null, It.IsAny<CancellationToken>()))
+                .ReturnsAsync(new Response<List<RibbonButton>>(0, "", new List<RibbonButton> { new RibbonButton("icons", null, "Icons", "", "", "", null) { Name = new RibbonButton.LocalizedText("Icons") } }));
+
+            await _native.Appbar();
+
+            Assert.Equal("Icons", plugin.RibbonButtonLibraries_GetLabel(new RibbonControl("RibbonButtonLibraries1")));
         }
 
         [Fact]
