@@ -1,6 +1,7 @@
 namespace garriTra.Themes.Extensions.Mvx.Core 
 {
     using System.Collections.Generic;
+    using System.Linq;
     using System.Reflection;
     using System.Windows.Controls;
     using MvvmCross.IoC;
@@ -35,9 +36,9 @@ namespace garriTra.Themes.Extensions.Mvx.Core
 
         public override IEnumerable<Assembly> GetViewAssemblies() 
         {
-            // Views and view models are scanned only in this library's assembly, not in
-            // TApplication's assembly.
-            return new[] { typeof(MetroMvxWpfSetup<TApplication>).Assembly };
+            // Views are scanned in this library's assembly and in the assemblies the application
+            // registered the setup with (a program's own views among them).
+            return new[] { typeof(MetroMvxWpfSetup<TApplication>).Assembly }.Union(base.GetViewAssemblies());
         }
 
         public override IEnumerable<Assembly> GetViewModelAssemblies() 
