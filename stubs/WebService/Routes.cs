@@ -1,6 +1,6 @@
 // Stands in for the product's web service: its endpoints, answered from the data it holds. Sign-in is
-// plain (accounts and passwords of the data file); the licence always refuses; orders stay unpaid;
-// functions outside the free list are not permitted.
+// refused; the licence always refuses; orders stay unpaid; functions outside the free list are not
+// permitted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +26,7 @@ namespace garriTra.WebService
             Add("GET /portal", r => ApiReply.Ok(Portal(r)));
             Add("GET /embed/portal", r => ApiReply.Ok(Portal(r)));
             Add("GET /globalization", r => ApiReply.Ok(_data.Data["globalization"]));
+            Add("POST /feedback", Feedback);
 
             // sign-in, session, messages
             Add("POST /sign-in", SignIn);
@@ -93,7 +94,7 @@ namespace garriTra.WebService
             Add("GET /area-codes", r => ApiReply.Ok(_data.Array("areaCodes")));
 
             // account management (sign-up, passwords, bindings, enterprise, invitations) is not offered
-            // by the stand-in: the sign-in accounts are the data file's
+            // by the stand-in, which refuses sign-in
             foreach (var route in new[]
             {
                 "GET /captcha", "POST /sign-up", "GET /sign-up/code", "GET /password/code", "POST /password",
@@ -148,23 +149,11 @@ namespace garriTra.WebService
         }
 
         /// <summary>
-        /// Password sign-in: a known account gets a single-use code (also pushed as a signedIn message to
-        /// the device that asked, the way the client learns of a sign-in); an unknown one is refused.
+        /// Sign-in is refused: the stand-in hands out no sign-in codes, so no session is ever opened.
         /// </summary>
-        private ApiReply SignIn(ApiRequest request)
+        private static ApiReply SignIn(ApiRequest request)
         {
-            var user = _data.FindUser(request.Value("account"), request.Value("password"));
-            if (user == null)
-                return ApiReply.Error(ErrorCode.LoginFail, "wrong account or password");
-            var code = Guid.NewGuid().ToString("N");
-            _data.Codes[code] = (string) user["id"];
-            _data.Post(request.AppKey, new JObject
-            {
-                ["event"] = "signedIn",
-                ["closeWindow"] = true,
-                ["body"] = new JObject { ["code"] = code }
-            }.ToString(Formatting.None));
-            return ApiReply.Ok(new JObject { ["code"] = code });
+            return ApiReply.Error(ErrorCode.LoginFail, "sign-in is not offered by this service");
         }
 
         private ApiReply ExchangeCode(ApiRequest request)
@@ -284,6 +273,17 @@ namespace garriTra.WebService
             var packages = _data.Data["packages"] as JObject;
             var package = packages?[string.IsNullOrEmpty(channel) ? "release" : channel.ToLowerInvariant()] ?? packages?["release"];
             return package == null ? ApiReply.Error(ErrorCode.NotFound, "no package") : ApiReply.Ok(package);
+        }
+
+        /// <summary>The feedback (a zip of the logs and the form, posted as multipart) is kept; its id is answered.</summary>
+        private ApiReply Feedback(ApiRequest request)
+        {
+            if (request.RawBody == null || request.RawBody.Length == 0
+                || (request.Headers["Content-Type"] ?? "").IndexOf("multipart/form-data", StringComparison.OrdinalIgnoreCase) < 0)
+                return ApiReply.Error(ErrorCode.BadRequest, "a multipart upload is required", 400);
+            var id = Guid.NewGuid().ToString("N");
+            _data.Feedbacks[id] = request.RawBody;
+            return ApiReply.Ok(new JObject { ["id"] = id, ["prompt"] = JValue.CreateNull() });
         }
 
         private ApiReply Track(ApiRequest request)

@@ -50,6 +50,9 @@ namespace garriTra.WebService
         /// <summary>User id + "/" + content id of the favourite contents.</summary>
         public ConcurrentDictionary<string, bool> Favorites { get; } = new ConcurrentDictionary<string, bool>();
 
+        /// <summary>Feedback id → the upload as received.</summary>
+        public ConcurrentDictionary<string, byte[]> Feedbacks { get; } = new ConcurrentDictionary<string, byte[]>();
+
         /// <summary>Tracked events (bulletins, ads, ratings...), newest last.</summary>
         public ConcurrentQueue<JObject> Tracks { get; } = new ConcurrentQueue<JObject>();
 
@@ -61,15 +64,6 @@ namespace garriTra.WebService
         public JArray Array(string name)
         {
             return Data[name] as JArray ?? new JArray();
-        }
-
-        public JObject FindUser(string account, string password)
-        {
-            if (string.IsNullOrEmpty(account) || password == null)
-                return null;
-            return Array("users").OfType<JObject>().FirstOrDefault(u =>
-                string.Equals((string) u["account"], account, StringComparison.OrdinalIgnoreCase)
-                && (string) u["password"] == password);
         }
 
         public JObject UserById(string id)

@@ -35,6 +35,8 @@ namespace garriTra.WebService
         public string Path { get; set; }
         public Dictionary<string, string> Query { get; set; }
         public JToken Body { get; set; }
+        /// <summary>The body as received.</summary>
+        public byte[] RawBody { get; set; }
         public WebHeaderCollection Headers { get; set; }
         public string BaseAddress { get; set; }
 
@@ -164,11 +166,15 @@ namespace garriTra.WebService
                 query[key] = request.QueryString[key];
 
             JToken body = null;
+            byte[] raw = null;
             if (request.HasEntityBody)
             {
-                string text;
-                using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8))
-                    text = reader.ReadToEnd();
+                using (var copy = new MemoryStream())
+                {
+                    request.InputStream.CopyTo(copy);
+                    raw = copy.ToArray();
+                }
+                var text = (request.ContentEncoding ?? Encoding.UTF8).GetString(raw);
                 // JSON bodies are parsed; others (a multipart upload) are left to the route
                 var json = (request.ContentType ?? "").IndexOf("json", StringComparison.OrdinalIgnoreCase) >= 0
                     || text.TrimStart().StartsWith("{") || text.TrimStart().StartsWith("[");
@@ -185,6 +191,7 @@ namespace garriTra.WebService
                 Path = path,
                 Query = query,
                 Body = body,
+                RawBody = raw,
                 Headers = (WebHeaderCollection) request.Headers,
                 BaseAddress = BaseAddress
             };

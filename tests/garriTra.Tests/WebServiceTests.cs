@@ -82,44 +82,27 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task SignInExchangesTheCodeForASessionAndRefusesUnknownAccounts()
+        public async Task SignInIsRefusedAndWhatNeedsItStaysClosed()
         {
             var device = await Send<Response<JObject>>(HttpMethod.Post, "/device", new { hardwareId = "HW-1" });
             var appKey = (string) device.Body["appKey"];
             Assert.False(string.IsNullOrEmpty(appKey));
             var headers = new Dictionary<string, string> { ["X-LORNERIX-APPKEY"] = appKey };
 
-            var refused = await Send<Response<JObject>>(HttpMethod.Post, "/sign-in", new { account = "demo@localhost", password = "wrong" }, headers);
-            Assert.NotEqual(0, refused.Code);
+            var refused = await Send<Response<JObject>>(HttpMethod.Post, "/sign-in", new { account = "demo@localhost", password = "demo" }, headers);
+            Assert.Equal((int) ErrorCode.LoginFail, refused.Code);
             Assert.Null(refused.Body);
-
-            var signedIn = await Send<Response<JObject>>(HttpMethod.Post, "/sign-in", new { account = "demo@localhost", password = "demo" }, headers);
-            Assert.Equal(0, signedIn.Code);
-
-            // the client learns of the sign-in by pulling its messages
+            // no code is pushed, none is exchanged
             var pulled = await Send<Response<JObject>>(HttpMethod.Get, "/message/pull", null, headers);
-            var message = JObject.Parse((string) pulled.Body["messages"][0]);
-            Assert.Equal("signedIn", (string) message["event"]);
-            var code = (string) message["body"]["code"];
+            Assert.Empty((JArray) pulled.Body["messages"]);
+            Assert.NotEqual(0, (await Send<Response<JObject>>(HttpMethod.Get, "/user/token", new { code = "ANY-CODE" }, headers)).Code);
 
-            var token = await Send<Response<JObject>>(HttpMethod.Get, "/user/token", new { code }, headers);
-            var sessionId = (string) token.Body["sessionId"];
-            Assert.False(string.IsNullOrEmpty(sessionId));
-            // the code is single-use
-            Assert.NotEqual(0, (await Send<Response<JObject>>(HttpMethod.Get, "/user/token", new { code }, headers)).Code);
-
-            Assert.NotEqual(0, (await Send<Response<JObject>>(HttpMethod.Get, "/profile", null, headers)).Code);
-            headers["X-LORNERIX-ACCESS-TOKEN"] = sessionId;
-            var profile = await Send<Response<JObject>>(HttpMethod.Get, "/profile", null, headers);
-            Assert.Equal("Demo", (string) profile.Body["user"]["name"]);
-
-            // the licence always refuses, the paid feature stays closed, an order stays unpaid
+            // the profile, the licence and orders need a session; the paid feature stays closed
+            Assert.Equal((int) ErrorCode.NeedLogin, (await Send<Response<JObject>>(HttpMethod.Get, "/profile", null, headers)).Code);
             Assert.NotEqual(0, (await Send<Response<JObject>>(HttpMethod.Post, "/license", new { code = "ANY-CODE" }, headers)).Code);
+            Assert.NotEqual(0, (await Send<Response<JObject>>(HttpMethod.Post, "/order", new { productId = 1, quantity = 1, payment = "alipay" }, headers)).Code);
             var permission = await Send<Response<JObject>>(HttpMethod.Get, "/function/permission", new { id = "JoinImages" }, headers);
             Assert.False((bool) permission.Body["valid"]);
-            var order = await Send<Response<JObject>>(HttpMethod.Post, "/order", new { productId = 1, quantity = 1, payment = "alipay" }, headers);
-            var status = await Send<Response<JObject>>(HttpMethod.Get, "/order", new { id = (string) order.Body["id"] }, headers);
-            Assert.False((bool) status.Body["paid"]);
         }
 
         [Fact]

@@ -7,6 +7,16 @@ namespace garriTra.Models.Proxy
     {
         NoProxy,
         AutoDetectProxy,
-        ManualProxy
+        ManualProxy,
+        /// <summary>
+        /// The system's (Internet Explorer's) proxy settings, read from the registry.
+        /// </summary>
+        UseRegisterSetting,
+        Auto = AutoDetectProxy,
+        Manual = ManualProxy,
+        /// <summary>
+        /// The user's own host and port.
+        /// </summary>
+        Defined = ManualProxy
     }
 }

@@ -6,7 +6,8 @@ namespace garriTra.Models.Session
     public enum OrderLinkKind
     {
         Embed,
-        System
+        System,
+        None
     }
 
     public interface IOrderResult

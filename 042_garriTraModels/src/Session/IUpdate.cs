@@ -8,7 +8,7 @@ using Version = System.Version;
 namespace garriTra.Models.Session
 {
     /// <summary>
-    /// Members have explicit values 1 to 3, so the default 0 is not a named level; JSON uses the
+    /// Members have explicit values 1 to 5, so the default 0 is not a named level; JSON uses the
     /// lowercase strings.
     /// </summary>
     [JsonConverter(typeof(StringEnumConverter))]
@@ -19,7 +19,11 @@ namespace garriTra.Models.Session
         [EnumMember(Value = "slow")]
         Slow = 2,
         [EnumMember(Value = "fast")]
-        Fast = 3
+        Fast = 3,
+        [EnumMember(Value = "release")]
+        Release = 4,
+        [EnumMember(Value = "standard")]
+        Standard = 5
     }
 
     /// <summary>

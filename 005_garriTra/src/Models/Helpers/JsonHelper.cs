@@ -33,5 +33,18 @@ namespace garriTra.Models.Helpers
         {
             return JsonConvert.DeserializeObject<T>(value, JsonSerializerCamelCaseSettings);
         }
+
+        public static string SerializeObject(object value)
+        {
+            return Serialize(value);
+        }
+
+        /// <summary>
+        /// Null input returns default(T).
+        /// </summary>
+        public static T DeserializeObject<T>(string value)
+        {
+            return value == null ? default(T) : Deserialize<T>(value);
+        }
     }
 }

@@ -6,8 +6,8 @@ namespace garriTra.Client.Models.Http.Message
     public class UserLoggedInMessage : Message<UserLoggedInBody>
     {
         [JsonConstructor]
-        public UserLoggedInMessage(MessageKind @event, UserLoggedInBody body)
-            : base(@event, body)
+        public UserLoggedInMessage(MessageKind @event, bool closeWindow, UserLoggedInBody body)
+            : base(@event, closeWindow, body)
         {
         }
     }

@@ -9,7 +9,7 @@ namespace garriTra.Client.Models.Http.Response.Body
     public class DescriptionResponse : Response<DescriptionModel>
     {
         public DescriptionResponse(DescriptionModel body, ErrorModel error, int time)
-            : base(body, error, time)
+            : base(body, time, error)
         {
         }
     }

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using garriTra.Client.Protocols.Helpers;
 
 namespace garriTra.Client.Models.Http.Response.Body
 {

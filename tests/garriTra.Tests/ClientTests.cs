@@ -1,0 +1,158 @@
+// Tests of the client part (037): its REST Session against the stand-in web service, started on
+// 127.0.0.1 at a free port.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using garriTra.Client.Models.Http;
+using garriTra.Client.Models.Http.Request.Body;
+using garriTra.Client.Models.Http.Response.Body;
+using garriTra.Models.Session;
+using garriTra.Models.Session.Content;
+using garriTra.WebService;
+using Xunit;
+using ErrorCode = garriTra.WebService.ErrorCode;
+
+namespace garriTra.Tests
+{
+    public class ClientTests : IDisposable
+    {
+        private readonly WebServer server;
+        private readonly Session session;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "garriTra.ClientTests." + Guid.NewGuid().ToString("N"));
+
+        public ClientTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint) probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = new WebServer(port, ServiceData.Load(ServiceData.DefaultFile));
+            server.Start();
+            session = new Session(server.BaseAddress);
+            Directory.CreateDirectory(folder);
+        }
+
+        public void Dispose()
+        {
+            session.Dispose();
+            server.Dispose();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>The reply envelope as the client reads it.</summary>
+        private class Reply<T> : Response<T>
+        {
+            public Reply(T body, long time, ErrorModel error = null, List<ActionModel> actions = null)
+                : base(body, time, error, actions)
+            {
+            }
+        }
+
+        [Fact]
+        public async Task SessionRegistersTheDeviceAndSendsItsAppKey()
+        {
+            var device = await session.Request<Reply<DeviceModel>>(HttpMethod.Post, "/device", new { hardwareId = "HW-CLIENT" });
+            Assert.True(device.IsSuccessful);
+            Assert.False(string.IsNullOrEmpty(device.Body.AppKey));
+            session.SetAppKey(device.Body.AppKey);
+
+            var ping = await session.Request<Reply<object>>(HttpMethod.Get, "/ping");
+            session.SyncTime(ping.Time);
+            Assert.InRange(session.Now, ping.Time - 1000, ping.Time + 10000);
+
+            // messages are pulled for the device the app key names
+            server.Data.Post(device.Body.AppKey, "{\"event\":\"gotoUrl\"}");
+            var pulled = await session.Request<Reply<Newtonsoft.Json.Linq.JObject>>(HttpMethod.Get, "/message/pull");
+            Assert.Single(pulled.Body["messages"]);
+        }
+
+        [Fact]
+        public async Task SessionUploadsTheFeedbackFile()
+        {
+            var file = Path.Combine(folder, "feedback.zip");
+            File.WriteAllText(file, "logs of the add-in");
+
+            var reply = await session.Upload<Reply<FeedbackResultModel>>(HttpMethod.Post, "/feedback", new Dictionary<string, string> { ["file"] = file });
+
+            Assert.True(reply.IsSuccessful);
+            var stored = server.Data.Feedbacks[reply.Body.Id];
+            Assert.Contains("logs of the add-in", Encoding.UTF8.GetString(stored));
+            Assert.Contains("feedback.zip", Encoding.UTF8.GetString(stored));
+        }
+
+        [Fact]
+        public async Task SessionListsContentsAndDownloadsTheirFiles()
+        {
+            var search = new ContentSearchModel(ContentKind.Icon, 0, 10, null, null, Enumerable.Empty<string>(), Enumerable.Empty<string>());
+            var contents = await session.Request<Reply<ContentsModel>>(HttpMethod.Get, "/contents", search);
+            Assert.True(contents.IsSuccessful);
+            var content = Assert.Single(contents.Body.Items);
+            Assert.Equal(ContentKind.Icon, content.Type);
+
+            var download = await session.Request<Reply<ContentDownloadModel>>(HttpMethod.Get, "/content", new { id = content.Id });
+            var address = download.Body.Files["default"];
+            Assert.Contains("<svg", Encoding.UTF8.GetString(await session.Download(address)));
+
+            var file = Path.Combine(folder, "icon.svg");
+            var reports = new List<double>();
+            await session.Download(address, file, (received, total, percent) => reports.Add(percent));
+            Assert.Contains("<svg", File.ReadAllText(file));
+            Assert.Equal(100, reports.Last(), 3);
+        }
+
+        [Fact]
+        public async Task SignInIsRefusedAndTheProfileStaysClosed()
+        {
+            var signIn = await session.Request<Reply<UserCodeModel>>(HttpMethod.Post, "/sign-in", new { account = "demo@localhost", password = "demo" });
+            Assert.False(signIn.IsSuccessful);
+            Assert.Equal((int) ErrorCode.LoginFail, signIn.Error.Code);
+
+            // a session id nobody handed out opens nothing
+            session.SetSession("not-a-session");
+            var profile = await session.Request<Reply<Newtonsoft.Json.Linq.JObject>>(HttpMethod.Get, "/profile");
+            Assert.False(profile.IsSuccessful);
+            Assert.Equal((int) ErrorCode.NeedLogin, profile.Error.Code);
+        }
+
+        [Fact]
+        public async Task CachedRepliesLastUntilTheCacheIsCleared()
+        {
+            var first = await session.Request<Reply<object>>(HttpMethod.Get, "/ping", null, default, TimeSpan.FromMinutes(1));
+            var again = await session.Request<Reply<object>>(HttpMethod.Get, "/ping", null, default, TimeSpan.FromMinutes(1));
+            Assert.Same(first, again);
+            // without an expiration nothing is cached
+            Assert.NotSame(first, await session.Request<Reply<object>>(HttpMethod.Get, "/ping"));
+
+            session.ClearCache(key => key.Contains("ping"));
+            Assert.NotSame(first, await session.Request<Reply<object>>(HttpMethod.Get, "/ping", null, default, TimeSpan.FromMinutes(1)));
+        }
+
+        [Fact]
+        public async Task RefusedRepliesAreNotCached()
+        {
+            var first = await session.Request<Reply<object>>(HttpMethod.Get, "/no/such/endpoint", null, default, TimeSpan.FromMinutes(1));
+            Assert.False(first.IsSuccessful);
+            Assert.NotSame(first, await session.Request<Reply<object>>(HttpMethod.Get, "/no/such/endpoint", null, default, TimeSpan.FromMinutes(1)));
+        }
+
+        [Fact]
+        public void WithoutAnAddressNoHostIsCalled()
+        {
+            using (var unset = new Session(null))
+            {
+                Assert.Throws<InvalidOperationException>(() => unset.GetFullUrl("/ping"));
+                // a host the web service names takes the place of the setting, null goes back to it
+                unset.SetHost(server.BaseAddress);
+                Assert.Equal(server.BaseAddress + "ping", unset.GetFullUrl("/ping").ToString());
+                unset.SetHost(null);
+                Assert.Throws<InvalidOperationException>(() => unset.GetFullUrl("/ping"));
+            }
+        }
+    }
+}
