@@ -84,9 +84,10 @@ namespace garriTra.Core
         }
         /// <summary>
         /// Empty input resets to the default; otherwise the path is made absolute and created
-        /// before being stored, so an invalid path throws and nothing is saved.
+        /// before being stored, so an invalid path throws and nothing is saved. Returns the folder now
+        /// in use.
         /// </summary>
-        public static void SetTempFolder(string value)
+        public static string SetTempFolder(string value)
         {
             if (string.IsNullOrEmpty(value))
             {
@@ -100,9 +101,14 @@ namespace garriTra.Core
             }
             AppSettings.Default.TempPath = tempFolder;
             AppSettings.Default.Save();
+            return tempFolder;
         }
 
-        private static string DefaultTempFolder => defaultTempFolder;
+        /// <summary>
+        /// The temp folder in use: the one last set or read, else the setting's.
+        /// </summary>
+        public static string TempFolder => tempFolder ?? GetTempFolder();
+        public static string DefaultTempFolder => defaultTempFolder;
         public static string DataFolder => appDataFolder;
         public static string DesktopFolder => desktopFolder;
         public static string LogsFolder => logFolder;
@@ -113,6 +119,10 @@ namespace garriTra.Core
         public static string AppDomainArchName => archName;
         public static string IntroductionFilePath => tutorialPath;
         public static string ToolkitFilePath => toolkitPath;
+        /// <summary>
+        /// The browser program (038) beside the add-in.
+        /// </summary>
+        public static string WebBrowserProgramFilePath => Path.Combine(AppDomainFolder, "garriTra.Client.WebBrowser.exe");
         public static string BrowserFolder => browserFolder;
         public static string SettingsRegistryPath => optionsPath;
     }

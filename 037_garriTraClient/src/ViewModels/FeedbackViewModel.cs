@@ -380,7 +380,7 @@ namespace garriTra.Client.ViewModels
                               };
                 var logFilePaths = new List<string>
                                    {
-                                       Path.Combine(ProductPaths.WebBrowserFolder,
+                                       Path.Combine(ProductPaths.BrowserFolder,
                                                     "cef.log"),
                                        Path.Combine(Path.GetTempPath(),
                                                     "adxloader.log")

@@ -124,7 +124,7 @@ namespace garriTra.Client.Web
                 process = Process.GetProcessesByName(processName).FirstOrDefault();
                 if (process == null)
                 {
-                    process = Process.Start(new ProcessStartInfo(Path.Combine(ProductPaths.DomainFolder, fileName), arguments));
+                    process = Process.Start(new ProcessStartInfo(Path.Combine(ProductPaths.AppDomainFolder, fileName), arguments));
                 }
 
                 if (process != null)
