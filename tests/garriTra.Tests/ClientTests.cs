@@ -78,10 +78,10 @@ namespace garriTra.Tests
             var file = Path.Combine(folder, "feedback.zip");
             File.WriteAllText(file, "logs of the add-in");
 
-            var reply = await session.Upload<Reply<FeedbackResultModel>>(HttpMethod.Post, "/feedback", new Dictionary<string, string> { ["file"] = file });
+            var result = await session.Feedback(file);
 
-            Assert.True(reply.IsSuccessful);
-            var stored = server.Data.Feedbacks[reply.Body.Id];
+            Assert.NotNull(result);
+            var stored = server.Data.Feedbacks[result.Id];
             Assert.Contains("logs of the add-in", Encoding.UTF8.GetString(stored));
             Assert.Contains("feedback.zip", Encoding.UTF8.GetString(stored));
         }
@@ -118,6 +118,17 @@ namespace garriTra.Tests
             var profile = await session.Request<Reply<Newtonsoft.Json.Linq.JObject>>(HttpMethod.Get, "/profile");
             Assert.False(profile.IsSuccessful);
             Assert.Equal((int) ErrorCode.NeedLogin, profile.Error.Code);
+        }
+
+        [Fact]
+        public async Task UploadsIntoAContentSpaceNeedASession()
+        {
+            // the web service takes uploads into content spaces only for users who have one
+            var file = Path.Combine(folder, "slide.pptx");
+            File.WriteAllText(file, "slide");
+            var refused = await session.Upload<Reply<UploadResultModel>>(HttpMethod.Post, "/contents/space/slide", new Dictionary<string, string> { ["file"] = file });
+            Assert.False(refused.IsSuccessful);
+            Assert.Equal((int) ErrorCode.NeedLogin, refused.Error.Code);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Flurl;
+using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Models.Helpers;
 using garriTra.Models.Session;
 
@@ -112,6 +113,16 @@ namespace garriTra.Client.Models.Http
             }
             request.Content = content;
             return await Send<TResponse>(request, token).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Posts the feedback archive (logs and form); null when the web service refuses it.
+        /// </summary>
+        public async Task<FeedbackResultModel?> Feedback(string filePath, CancellationToken token = default)
+        {
+            var response = await Upload<Response<FeedbackResultModel>>(HttpMethod.Post, "/feedback",
+                new Dictionary<string, string> { ["file"] = filePath }, token).ConfigureAwait(false);
+            return response.IsSuccessful ? response.Body : null;
         }
 
         public async Task<byte[]> Download(string url, CancellationToken token = default)
