@@ -16,7 +16,7 @@ namespace garriTra.Client.WebBrowser
         {
             // Dependent assemblies are looked up in the domain folder and its
             // architecture-specific folder when normal probing fails.
-            AppDomain.CurrentDomain.AssemblyResolve += (o, @as) => AssemblyResolveHelper.Resolve(fileName => new[] { ProductPaths.DomainFolder, ProductPaths.DomainArchFolder }, @as.Name);
+            AppDomain.CurrentDomain.AssemblyResolve += (o, @as) => AssemblyResolveHelper.Resolve(@as.Name);
 
             // The process has no main window, so it must stay alive until shutdown is requested;
             // closing the browser window must not end it.

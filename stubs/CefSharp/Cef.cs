@@ -30,7 +30,7 @@ namespace CefSharp
         /// <summary>
         /// Initialises the runtime once per process; a second call fails, as CEF allows only one.
         /// </summary>
-        public static bool Initialize(CefSettings settings, bool performDependencyCheck, IBrowserProcessHandler browserProcessHandler)
+        public static bool Initialize(CefSettings settings, bool performDependencyCheck = true, IBrowserProcessHandler browserProcessHandler = null)
         {
             if (settings == null)
             {
@@ -45,6 +45,15 @@ namespace CefSharp
                 Settings = settings;
                 IsInitialized = true;
                 return true;
+            }
+        }
+
+        /// <summary>Shuts the runtime down; it cannot be initialised again in this process.</summary>
+        public static void Shutdown()
+        {
+            lock (Lock)
+            {
+                IsInitialized = false;
             }
         }
     }

@@ -91,7 +91,21 @@ namespace CefSharp
             IsLoading = isLoading;
         }
 
+        public LoadingStateChangedEventArgs(bool isLoading, bool canGoBack, bool canGoForward, bool canReload)
+            : this(isLoading)
+        {
+            CanGoBack = canGoBack;
+            CanGoForward = canGoForward;
+            CanReload = canReload;
+        }
+
         public bool IsLoading { get; }
+
+        public bool CanGoBack { get; }
+
+        public bool CanGoForward { get; }
+
+        public bool CanReload { get; }
     }
 
     /// <summary>The result of evaluating a script.</summary>

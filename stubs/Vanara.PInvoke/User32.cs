@@ -35,6 +35,13 @@ namespace Vanara.PInvoke
             WH_MOUSE_LL = 14,
         }
 
+        /// <summary>Which value of a window SetWindowLong changes.</summary>
+        public enum WindowLongFlags
+        {
+            /// <summary>The extended window styles.</summary>
+            GWL_EXSTYLE = -20,
+        }
+
         /// <summary>Modifier keys of a hot key.</summary>
         [Flags]
         public enum HotKeyModifiers : uint
@@ -171,6 +178,23 @@ namespace Vanara.PInvoke
 
         [DllImport(Lib, SetLastError = true)]
         public static extern HWND GetParent(HWND hWnd);
+
+        [DllImport(Lib, SetLastError = true)]
+        public static extern HWND SetParent(HWND hWndChild, HWND hWndNewParent);
+
+        /// <summary>Sets a value of a window; returns the previous one.</summary>
+        public static IntPtr SetWindowLong(HWND hWnd, WindowLongFlags nIndex, IntPtr dwNewLong)
+        {
+            return IntPtr.Size == 8
+                ? NativeSetWindowLongPtr(hWnd, nIndex, dwNewLong)
+                : new IntPtr(NativeSetWindowLong(hWnd, nIndex, dwNewLong.ToInt32()));
+        }
+
+        [DllImport(Lib, EntryPoint = "SetWindowLongPtrW", SetLastError = true)]
+        private static extern IntPtr NativeSetWindowLongPtr(HWND hWnd, WindowLongFlags nIndex, IntPtr dwNewLong);
+
+        [DllImport(Lib, EntryPoint = "SetWindowLongW", SetLastError = true)]
+        private static extern int NativeSetWindowLong(HWND hWnd, WindowLongFlags nIndex, int dwNewLong);
 
         [DllImport(Lib, EntryPoint = "UnhookWindowsHookEx", SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]

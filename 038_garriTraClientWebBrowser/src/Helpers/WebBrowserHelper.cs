@@ -38,7 +38,7 @@ namespace garriTra.Client.WebBrowser.Helpers
                     }
                 }
 
-                var cacheFolder = ProductPaths.WebBrowserFolder;
+                var cacheFolder = ProductPaths.BrowserFolder;
                 var browserSubprocessFile = Path.Combine(ProductPaths.DomainArchFolder, "CefSharp.BrowserSubprocess.exe");
                 var cachePathFolder = Path.Combine(cacheFolder, "cache");
                 var logFile = Path.Combine(cacheFolder, "cef.log");

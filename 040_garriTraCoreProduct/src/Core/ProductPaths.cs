@@ -117,6 +117,10 @@ namespace garriTra.Core
         public static bool IsAppDomainIsolated => isDomainIsolated;
         public static string AppDomainFolder => displayPath;
         public static string AppDomainArchName => archName;
+        /// <summary>
+        /// The architecture subfolder of the add-in's folder (native libraries, the browser's subprocess).
+        /// </summary>
+        public static string DomainArchFolder => Path.Combine(AppDomainFolder, AppDomainArchName);
         public static string IntroductionFilePath => tutorialPath;
         public static string ToolkitFilePath => toolkitPath;
         /// <summary>

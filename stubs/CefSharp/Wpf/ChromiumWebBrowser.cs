@@ -96,6 +96,12 @@ namespace CefSharp.Wpf
             Navigate();
         }
 
+        /// <summary>Shows <paramref name="html"/> as the page at <paramref name="url"/>: the address is recorded as by Load.</summary>
+        public void LoadHtml(string html, string url)
+        {
+            Load(url);
+        }
+
         public void Reload(bool ignoreCache = false)
         {
             ThrowIfDisposed();
@@ -157,8 +163,8 @@ namespace CefSharp.Wpf
         private void Navigate()
         {
             Address = _history[_current];
-            LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(true));
-            LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(false));
+            LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(true, CanGoBack, CanGoForward, false));
+            LoadingStateChanged?.Invoke(this, new LoadingStateChangedEventArgs(false, CanGoBack, CanGoForward, true));
         }
 
         private void ThrowIfDisposed()
