@@ -132,6 +132,43 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task UpdateCheckReadsTheLatestPackageOfTheLevel()
+        {
+            var reply = await session.Request<Reply<UpdateModel>>(HttpMethod.Get, "/package/latest", new UpdateLevelModel(UpdateLevel.Release));
+
+            Assert.True(reply.IsSuccessful);
+            Assert.Equal("1.0.0", reply.Body.Version);
+            Assert.True(reply.Body.HasNewVersion(new Version(0, 9)));
+            Assert.False(reply.Body.HasNewVersion(new Version(1, 0, 0)));
+        }
+
+        [Fact]
+        public async Task PaidFunctionsStayClosed()
+        {
+            var paid = await session.Request<Reply<ValidationResultModel>>(HttpMethod.Get, "/function/permission", new ValidationModel("JoinImages"));
+            Assert.False(paid.Body.Valid);
+            Assert.NotNull(paid.Body.Prompt);
+
+            var free = await session.Request<Reply<ValidationResultModel>>(HttpMethod.Get, "/function/permission", new ValidationModel("CopyPosition"));
+            Assert.True(free.Body.Valid);
+        }
+
+        [Fact]
+        public async Task OrdersArePricedButNeedASessionAndTheLicenceIsRefused()
+        {
+            var charge = await session.Request<Reply<OrderChargeResultModel>>(HttpMethod.Get, "/order/charge", new OrderChargeRequestModel(1, 3, null, "alipay"));
+            // the service counts in cents, the client shows the amount in the currency
+            Assert.Equal(59.70, charge.Body.Charge.ActualAmount, 2);
+
+            var order = await session.Request<Reply<object>>(HttpMethod.Post, "/order", new OrderRequestModel(1, 1, null, "alipay", true));
+            Assert.False(order.IsSuccessful);
+            Assert.Equal((int) ErrorCode.NeedLogin, order.Error.Code);
+
+            var licence = await session.Request<Reply<object>>(HttpMethod.Post, "/license", new { code = "ANY-CODE" });
+            Assert.False(licence.IsSuccessful);
+        }
+
+        [Fact]
         public async Task CachedRepliesLastUntilTheCacheIsCleared()
         {
             var first = await session.Request<Reply<object>>(HttpMethod.Get, "/ping", null, default, TimeSpan.FromMinutes(1));
