@@ -30,6 +30,7 @@ namespace garriTra.WebService
 
             // sign-in, session, messages
             Add("POST /sign-in", SignIn);
+            Add("GET /auth", Authenticate);
             Add("GET /sign-in/connections", r => ApiReply.Ok(new JArray()));
             Add("GET /user/token", ExchangeCode);
             Add("PUT /embed/token", ExchangeCode);
@@ -154,6 +155,18 @@ namespace garriTra.WebService
         private static ApiReply SignIn(ApiRequest request)
         {
             return ApiReply.Error(ErrorCode.LoginFail, "sign-in is not offered by this service");
+        }
+
+        /// <summary>
+        /// The client's signed-in link (its app key, session and the page to go to): the browser goes on
+        /// to the page; a session this service handed out would sign it in, and it hands out none.
+        /// </summary>
+        private ApiReply Authenticate(ApiRequest request)
+        {
+            var callback = request.Value("callback");
+            if (!Uri.TryCreate(callback, UriKind.Absolute, out var page) || (page.Scheme != Uri.UriSchemeHttp && page.Scheme != Uri.UriSchemeHttps))
+                return ApiReply.Error(ErrorCode.BadRequest, "callback must be an http(s) address", 400);
+            return ApiReply.Redirect(page.AbsoluteUri);
         }
 
         private ApiReply ExchangeCode(ApiRequest request)

@@ -79,6 +79,8 @@ namespace garriTra.WebService
         public string Message { get; set; } = "ok";
         public JToken Body { get; set; }
         public byte[] Raw { get; set; }
+        /// <summary>The address a redirect goes to.</summary>
+        public string Location { get; set; }
 
         public static ApiReply Ok(object body) =>
             new ApiReply { Body = body == null ? JValue.CreateNull() : body as JToken ?? JToken.FromObject(body) };
@@ -87,6 +89,8 @@ namespace garriTra.WebService
             new ApiReply { Status = status, Code = code, Message = message };
 
         public static ApiReply File(byte[] bytes) => new ApiReply { Raw = bytes };
+
+        public static ApiReply Redirect(string location) => new ApiReply { Status = 302, Location = location, Raw = new byte[0] };
     }
 
     public sealed class WebServer : IDisposable
@@ -200,6 +204,8 @@ namespace garriTra.WebService
         private static void Write(HttpListenerResponse response, ApiReply reply)
         {
             response.StatusCode = reply.Status;
+            if (reply.Location != null)
+                response.RedirectLocation = reply.Location;
             byte[] bytes;
             if (reply.Raw != null)
             {

@@ -190,6 +190,21 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task TheSignedInLinkCarriesTheDeviceAndLeadsToThePage()
+        {
+            session.SetAppKey("APP-KEY");
+            var link = session.BuildAuthUrl(server.BaseAddress + "idea/groups");
+            Assert.Contains("appKey=APP-KEY", link.Query);
+
+            using (var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
+            using (var response = await http.GetAsync(link))
+            {
+                Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+                Assert.Equal(server.BaseAddress + "idea/groups", response.Headers.Location.ToString());
+            }
+        }
+
+        [Fact]
         public void WithoutAnAddressNoHostIsCalled()
         {
             using (var unset = new Session(null))
