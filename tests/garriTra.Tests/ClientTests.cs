@@ -182,6 +182,14 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task ANewSessionDropsWhatThePreviousUserHadCached()
+        {
+            var first = await session.Request<Reply<object>>(HttpMethod.Get, "/ping", null, default, TimeSpan.FromMinutes(1));
+            session.SetSession("another-user");
+            Assert.NotSame(first, await session.Request<Reply<object>>(HttpMethod.Get, "/ping", null, default, TimeSpan.FromMinutes(1)));
+        }
+
+        [Fact]
         public async Task RefusedRepliesAreNotCached()
         {
             var first = await session.Request<Reply<object>>(HttpMethod.Get, "/no/such/endpoint", null, default, TimeSpan.FromMinutes(1));
