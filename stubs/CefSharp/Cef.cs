@@ -27,13 +27,10 @@ namespace CefSharp
         /// <summary>Runs work on CEF's UI thread; here, on the thread pool.</summary>
         public static TaskFactory UIThreadTaskFactory { get; } = new TaskFactory(TaskScheduler.Default);
 
-        /// <summary>Initialises the runtime once per process, without a browser process handler.</summary>
-        public static bool Initialize(CefSettings settings) => Initialize(settings, true, null);
-
         /// <summary>
         /// Initialises the runtime once per process; a second call fails, as CEF allows only one.
         /// </summary>
-        public static bool Initialize(CefSettings settings, bool performDependencyCheck, IBrowserProcessHandler browserProcessHandler)
+        public static bool Initialize(CefSettings settings, bool performDependencyCheck = true, IBrowserProcessHandler browserProcessHandler = null)
         {
             if (settings == null)
             {
@@ -51,7 +48,7 @@ namespace CefSharp
             }
         }
 
-        /// <summary>Shuts the runtime down; it is no longer initialised.</summary>
+        /// <summary>Shuts the runtime down; it cannot be initialised again in this process.</summary>
         public static void Shutdown()
         {
             lock (Lock)

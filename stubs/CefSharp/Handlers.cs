@@ -91,7 +91,8 @@ namespace CefSharp
             IsLoading = isLoading;
         }
 
-        public LoadingStateChangedEventArgs(bool isLoading, bool canGoBack, bool canGoForward, bool canReload) : this(isLoading)
+        public LoadingStateChangedEventArgs(bool isLoading, bool canGoBack, bool canGoForward, bool canReload)
+            : this(isLoading)
         {
             CanGoBack = canGoBack;
             CanGoForward = canGoForward;

@@ -71,7 +71,7 @@ namespace garriTra.Tests
             // As the client writes it (camel-case names, the kind as a number), and as SetProxy reads it.
             var json = "{\"kind\":2,\"host\":\"127.0.0.1\",\"port\":8080,\"isAuthorizationRequired\":true,\"userName\":\"u\",\"password\":\"p\",\"domain\":\"d\"}";
 
-            var setting = JsonHelper.Deserialize<ProxySetting>(json);
+            var setting = JsonHelper.DeserializeObject<ProxySetting>(json);
 
             Assert.Equal(ProxyKind.ManualProxy, setting.Kind);
             Assert.Equal("127.0.0.1", setting.Host);

@@ -11,7 +11,7 @@ namespace CefSharp.Wpf
         /// <summary>The program CEF starts for its render and GPU processes.</summary>
         public string BrowserSubprocessPath { get; set; }
 
-        /// <summary>The file CEF writes its log to.</summary>
+        /// <summary>CEF's log file.</summary>
         public string LogFile { get; set; }
 
         public string UserAgent { get; set; }
@@ -21,9 +21,13 @@ namespace CefSharp.Wpf
         /// <summary>Command-line switches for CEF; an empty value adds a switch with no argument.</summary>
         public IDictionary<string, string> CefCommandLineArgs { get; } = new Dictionary<string, string>();
 
-        /// <summary>Tunes CEF for off-screen rendering; with no engine here there is nothing to tune.</summary>
+        /// <summary>The switches for off-screen rendering, which the WPF control uses.</summary>
         public void SetOffScreenRenderingBestPerformanceArgs()
         {
+            CefCommandLineArgs["disable-gpu"] = "1";
+            CefCommandLineArgs["disable-gpu-compositing"] = "1";
+            CefCommandLineArgs["enable-begin-frame-scheduling"] = "1";
+            CefCommandLineArgs["disable-gpu-vsync"] = "1";
         }
     }
 }

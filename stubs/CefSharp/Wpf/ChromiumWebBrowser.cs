@@ -96,7 +96,7 @@ namespace CefSharp.Wpf
             Navigate();
         }
 
-        /// <summary>Shows <paramref name="html"/> as the page at <paramref name="url"/>: records the address.</summary>
+        /// <summary>Shows <paramref name="html"/> as the page at <paramref name="url"/>: the address is recorded as by Load.</summary>
         public void LoadHtml(string html, string url)
         {
             Load(url);
