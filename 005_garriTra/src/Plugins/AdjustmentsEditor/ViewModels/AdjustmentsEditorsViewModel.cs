@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using garriTra.Plugins.AdjustmentsEditor.Models;
-using garriTra.Services.PowerPoint.Interop.Extensions;
-using garriTra.Services.PowerPoint.Interop.Helpers;
-using garriTra.Services.PowerPoint.Interop.VO;
+using garriTra.Helpers.SelectionHelper;
 using garriTra.Themes.Extensions.Models;
 using MvvmCross.Commands;
 using Microsoft.Office.Core;
@@ -40,7 +39,7 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
             _adjustmentValues = new ObservableCollection<AdjustmentValue>();
 
             _msoAutoShapeType = MsoAutoShapeType.msoShapeMixed;
-            _autoShapeTypeAdjusPresetValues = AdjustmentPresetValue.AdjustmentValuePresetDictionary.Value;
+            _autoShapeTypeAdjusPresetValues = AdjustmentPresetValues.Instance.Value;
         }
 
         public ObservableCollection<AdjustmentValue> AdjustmentValues
@@ -82,7 +81,7 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
                 // is left unchanged.
                 if (_window == null) return;
 
-                UIInvoke(() =>
+                AsyncDispatcher.ExecuteOnMainThreadAsync(() =>
                 {
                     var isMixed = value == MsoAutoShapeType.msoShapeMixed;
                     // The preview resource key is the enum name, for example "msoShapeRectangle";
@@ -104,6 +103,24 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
         public IMvxCommand<AdjustmentValue> ResetAdjustmentValueCommand => _resetAdjustmentValueCommand ?? (_resetAdjustmentValueCommand = 
             new MvxCommand<AdjustmentValue>(ResetValue));
 
+        public override async Task InitializeViewModel()
+        {
+            await base.InitializeViewModel();
+            // The editor follows PowerPoint's selection while it is open, starting from the
+            // current one.
+            if (Application != null)
+                Application.WindowSelectionChange += OnSelectionChanged;
+            if (ActiveWindow != null)
+                OnSelectionChanged(ActiveWindow.Selection);
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            if (Application != null)
+                Application.WindowSelectionChange -= OnSelectionChanged;
+            await base.FinalizeViewModel();
+        }
+
         private void ViewsTaskBarFavoritesChanged(object a, EventArgs b)
         {
             DrawEditor();
@@ -113,7 +130,7 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
         {
             // The selection is handed to the ShapeSelect extension, and its result is stored as
             // the range the editor works on.
-            ShapeRange = a.ShapeSelect(true);
+            ShapeRange = a.GetSelectedShapeRange(true);
         }
 
 
@@ -134,7 +151,7 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
         {
             // Assigning the default raises ValueChanged, which writes the value to every selected
             // shape.
-            value.Value = (double)value.DefaultValue;
+            value.Value = value.Preset.DefaultValue;
         }
 
         private void DrawEditor()

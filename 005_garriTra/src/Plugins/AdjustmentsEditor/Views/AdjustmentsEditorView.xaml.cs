@@ -1,7 +1,4 @@
 using garriTra.Models.Client.Session;
-using garriTra.Models.DotNet.Extensions;
-using garriTra.Plugins.AdjustmentsEditor.Models.Adjustments;
-using garriTra.Plugins.AdjustmentsEditor.Models.Widgets;
 using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
 using garriTra.Themes.Extensions.Mvx.Views;
 using MahApps.Metro.Controls;
