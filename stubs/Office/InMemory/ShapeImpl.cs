@@ -85,12 +85,25 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             shape.FillImpl.SetSolid(Pres.Theme.Colors.Slots[4].RGB);
             shape.LineImpl.ForeColorImpl.RGB = Rgb.FromHex("2F528F");
             shape.LineImpl.Weight = 1f;
-            if (Type == MsoAutoShapeType.msoShapeRoundedRectangle)
+            if (DefaultAdjustments.TryGetValue(Type, out var values))
             {
-                shape.AdjustmentsImpl.Values.Add(0.16667f);
+                shape.AdjustmentsImpl.Values.AddRange(values);
             }
             return Add(shape);
         }
+
+        /// <summary>
+        /// The handles a new AutoShape starts with: lengths as fractions of its shorter side,
+        /// angles in degrees clockwise from three o'clock.
+        /// </summary>
+        private static readonly Dictionary<MsoAutoShapeType, float[]> DefaultAdjustments = new Dictionary<MsoAutoShapeType, float[]>
+        {
+            [MsoAutoShapeType.msoShapeRoundedRectangle] = new[] { 0.16667f },
+            [MsoAutoShapeType.msoShapeDonut] = new[] { 0.25f },
+            [MsoAutoShapeType.msoShapeBlockArc] = new[] { 180f, 0f, 0.25f },
+            [MsoAutoShapeType.msoShapePie] = new[] { 0f, 270f },
+            [MsoAutoShapeType.msoShapeArc] = new[] { 270f, 0f },
+        };
 
         /// <summary>The name PowerPoint gives an AutoShape: its kind in words.</summary>
         private static string AutoShapeName(MsoAutoShapeType type)

@@ -1,8 +1,10 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using garriTra.Helpers.ApplicationHelper;
 using garriTra.Plugins.CircularCrop.Models;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross.Commands;
@@ -133,6 +135,29 @@ namespace garriTra.Plugins.CircularCrop.ViewModels
 			_space = 100.0;
 		}
 
+		public override async Task InitializeViewModel()
+		{
+			await base.InitializeViewModel();
+			// Follows PowerPoint's selection while the window is open, starting from the current one.
+			if (Application != null)
+			{
+				Application.WindowSelectionChange += OnDocWindowSelectionChanged;
+			}
+			if (ActiveWindow != null)
+			{
+				OnDocWindowSelectionChanged(ActiveWindow.Selection);
+			}
+		}
+
+		public override async Task FinalizeViewModel()
+		{
+			if (Application != null)
+			{
+				Application.WindowSelectionChange -= OnDocWindowSelectionChanged;
+			}
+			await base.FinalizeViewModel();
+		}
+
 		private void OnAppSelectionChanged(Selection selection)
 		{
 			ShapeRange shapeRange = selection?.ShapeRange;
@@ -168,7 +193,7 @@ namespace garriTra.Plugins.CircularCrop.ViewModels
 		private async Task OnApplyCommandAsync()
 		{
 			_isOs = true;
-			await ShowBusyIndicatorAsync(ApplyCrop, "");
+			await this.Try(ApplyCrop, "");
 			_isOs = false;
 		}
 
@@ -186,7 +211,7 @@ namespace garriTra.Plugins.CircularCrop.ViewModels
 		{
 			controller.SetTitle("");
 			controller.SetMessage("");
-			object slide = DesignDocWindow.View.Slide;
+			object slide = ActiveWindow?.View.Slide;
 			if (slide == null)
 			{
 				return Task.CompletedTask;
@@ -201,7 +226,7 @@ namespace garriTra.Plugins.CircularCrop.ViewModels
 			float rotation = shape.Rotation;
 			CircularCropBase circularCropBase = _circularCropFactory.CreateCircularCropMethod(shape);
 			circularCropBase.SpecifyGuideByCount(shape, Count, Space, IsFromCenter);
-			DesignDocWindow?.Selection.Unselect();
+			ActiveWindow?.Selection.Unselect();
 			for (int i = 0; i < Count; i++)
 			{
 				Shape shapeCircle = circularCropBase.GetShapeCircle(propertyValue, i, Space, rotation);
@@ -210,15 +235,15 @@ namespace garriTra.Plugins.CircularCrop.ViewModels
 				controller.SetProgress((i + 1d) / Count);
 				if (shapeCircle != null)
 				{
-					// A null ring is skipped, so fewer than Count shapes may remain
-					// visible-flagged; each created ring is hidden.
-					shapeCircle.Visible = Microsoft.Office.Core.MsoTriState.msoFalse;
+					// A null ring is skipped, so fewer than Count rings may be made; each
+					// made ring is shown.
+					shapeCircle.Visible = Microsoft.Office.Core.MsoTriState.msoTrue;
 				}
 			}
 			shape.Delete();
-			// Runs only after _isOs is reset by the caller? No: _isOs is still true here, so this
-			// call is skipped; the caller's reset follows.
-			OnDocWindowSelectionChanged(DesignDocWindow?.Selection);
+			// The source is gone: the editor follows the selection left, while _isOs still keeps
+			// the selection events out.
+			OnAppSelectionChanged(ActiveWindow?.Selection);
 			Application?.EnableScreenUpdating();
 			return Task.CompletedTask;
 		}
