@@ -89,6 +89,10 @@ namespace Vanara.PInvoke
 
         [DllImport(Lib, SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool EnableWindow(HWND hWnd, [MarshalAs(UnmanagedType.Bool)] bool bEnable);
+
+        [DllImport(Lib, SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool ShowWindow(HWND hWnd, ShowWindowCommand nCmdShow);
 
         [DllImport(Lib, SetLastError = true)]

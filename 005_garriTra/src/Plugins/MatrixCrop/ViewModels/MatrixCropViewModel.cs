@@ -1,12 +1,16 @@
 namespace garriTra.Plugins.MatrixCrop.ViewModels;
 
+using Helpers.ApplicationHelper;
 using Helpers.ClipboardHelper;
+using Helpers.SelectionHelper;
+using Helpers.ShapesHelper;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using MvvmCross.Commands;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using Themes.Extensions.Helpers;
 using Themes.Extensions.Models;
 using Vanara.Extensions.Reflection;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
@@ -122,9 +126,9 @@ public class MatrixCropViewModel : MetroFuncDialogModel
         // Holds off selection-change handling while the pieces are made, so the editor does not
         // switch to pasted or clipped shapes.
         this.isApplyLocked = true;
-        var documentWindow = this.PowerPointApp.ActiveWindow;
+        var documentWindow = this.ActiveWindow;
         var hasPictureFill = false;
-        await this.MainWindowController.Value.ShowBusyIndicatorAsync("应用中...", async controller =>
+        await this.Try(async controller =>
         {
             controller.SetCancelable(false);
 
@@ -132,14 +136,14 @@ public class MatrixCropViewModel : MetroFuncDialogModel
             double horizontalSpaceRatio = this.HorizontalSpace / 100;  // 水平距离比
             double verticalSpaceRatio = this.VerticalSpace / 100;  // 垂直距离比
             var shape = this.SelectedShape;
-            var rect = shape.BoundsRect();
-            var visualRect = shape.VisualBounds();
+            var rect = shape.GetActualRect();
+            var visualRect = shape.GetRect();
             // Cells and gaps fill the bounds exactly: width = n*cell + (n-1)*cell*ratio, so 300
             // wide, 3 columns, 10% gap gives 300/(3+0.2) = 93.75 per cell.
             var cellWidth = ToRatioValue(rect.Width, this.HorizontalCount, horizontalSpaceRatio);  // 子形状宽度
             var cellHeight = ToRatioValue(rect.Height, this.VerticalCount, verticalSpaceRatio);  // 子形状高度
-            var center = rect.CenterPoint();
-            var slide = documentWindow.ActiveSlide();
+            var center = rect.GetCenter();
+            var slide = documentWindow.GetViewSlide();
             if (slide == null)
             {
                 return;
@@ -147,7 +151,7 @@ public class MatrixCropViewModel : MetroFuncDialogModel
 
             // Interaction stays off until the loop ends; an early return after this point would
             // leave it off.
-            this.PowerPointApp?.Interactive(false);
+            this.Application?.Interactive(false);
             documentWindow?.Selection.Unselect();
 
             var slideRect = new Rect();
@@ -171,7 +175,7 @@ public class MatrixCropViewModel : MetroFuncDialogModel
                 {
                     // The shape is stored before it is deleted; every piece is pasted from this
                     // stored copy.
-                    clipboardManager.Store(shape);  // 暂存形状
+                    clipboardManager.Copy(shape);  // 暂存形状
                     shape.Delete();
                 }
 
@@ -193,7 +197,7 @@ public class MatrixCropViewModel : MetroFuncDialogModel
                             var shapeCopy = clipboardManager.Paste(shapes)[1];
                             // The pasted copy is put back on the original visual bounds so every
                             // cell cuts the same area.
-                            shapeCopy.VisualBounds(visualRect);
+                            shapeCopy.RestoreRect(visualRect);
                             var shapeClip = shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, (float)x, (float)y, (float)cellWidth, (float)cellHeight);
                             shapes.Range(new[] { shapeCopy.Name, shapeClip.Name }).MergeShapes(MsoMergeCmd.msoMergeIntersect, shapeCopy);
                         }
@@ -206,7 +210,7 @@ public class MatrixCropViewModel : MetroFuncDialogModel
                             var cell = shapes[countAfter];
                             if (hasPictureFill)
                             {
-                                var point = cell.VisualBounds().CenterPoint();
+                                var point = cell.GetRect().GetCenter();
                                 // A default rect means the fill bounds were not read (no picture
                                 // or pattern fill, or the read threw), so the fill is left as
                                 // pasted.
@@ -239,8 +243,8 @@ public class MatrixCropViewModel : MetroFuncDialogModel
                 this.UnShowEditor(documentWindow?.Selection);
             }
 
-            this.PowerPointApp?.Interactive(true);
-        });
+            this.Application?.Interactive(true);
+        }, "应用中...");
         this.isApplyLocked = false;
     }
 
@@ -249,6 +253,26 @@ public class MatrixCropViewModel : MetroFuncDialogModel
     /// divided by 100.
     /// </summary>
     private static double ToRatioValue(double a, int b, double c) => a / (b + ((b - 1) * c));
+
+    public override async Task InitializeViewModel()
+    {
+        await base.InitializeViewModel();
+        // Follows PowerPoint's selection while the window is open, starting from the current one.
+        if (this.Application != null)
+        {
+            this.Application.WindowSelectionChange += this.PowerPointApp_WindowSelectionChange;
+        }
+        this.UnShowEditor(this.ActiveWindow?.Selection);
+    }
+
+    public override async Task FinalizeViewModel()
+    {
+        if (this.Application != null)
+        {
+            this.Application.WindowSelectionChange -= this.PowerPointApp_WindowSelectionChange;
+        }
+        await base.FinalizeViewModel();
+    }
 
     private void FillRadioButton1_Checked(object sender, EventArgs e)
     {
@@ -272,7 +296,7 @@ public class MatrixCropViewModel : MetroFuncDialogModel
 
     private void UnShowEditor(Selection selection = null)
     {
-        var shapeRange = selection?.GetShapeRange(false);
+        var shapeRange = selection?.GetSelectedShapeRange(false);
         // Only a single auto shape, freeform or picture becomes the target; anything else clears
         // it and hides the editor.
         if (shapeRange != null && shapeRange.Count == 1)

@@ -20,12 +20,11 @@ namespace garriTra.Plugins.MatrixCrop.Views
 
         /// <summary>
         /// MvvmCross asks the view for this attribute instead of reading a class attribute, so
-        /// every request opens the window in the application domain; the false flag goes unnamed
-        /// here.
+        /// every request opens the window in the application domain.
         /// </summary>
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
         {
-            return new MetroMvxWindowPresentationAttribute(MetroMvxWindowDomain.Application, false);
+            return new MetroMvxWindowPresentationAttribute { Domain = MetroMvxWindowDomain.Application };
         }
     }
 }
