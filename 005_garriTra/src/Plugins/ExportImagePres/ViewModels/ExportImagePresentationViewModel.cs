@@ -5,9 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using garriTra.Helpers.ApplicationHelper;
+using garriTra.Helpers.FileSystemHelper;
+using garriTra.Helpers.SelectionHelper;
 using garriTra.Plugins.ExportImagePres.Models;
 using garriTra.Properties;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using garriTra.Themes.Extensions.Models;
 using MvvmCross.Commands;
 using Microsoft.Office.Core;
@@ -28,13 +32,12 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
 
         public ExportImagePresentationViewModel()
         {
-            Slides = SelectionHelper.GetSelectedSlides();
+            Slides = Application?.TryGetActiveWindow()?.Selection.GetSelectedSlideRange()?.OfType<Slide>().ToList();
         }
 
-        public string DialogTitle =>
-            MvxApp.Resolver.Resolve<ILocalizationService>().Translate(Resources.Resources.EXI_WinTitle);
+        public string DialogTitle => Themes.Extensions.Properties.Resources.SaveAsTo;
 
-        public string DialogFilter => Resources.Resources.EXI_WinFilter;
+        public string DialogFilter => garriTra.Properties.Resources.PresentationFileFilter;
         public List<Slide> Slides
         {
             get => _slides;
@@ -84,7 +87,7 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
             var presentationName = presentation?.Name;
             var presentationPath = presentation?.Path;
             var baseName = Path.GetFileNameWithoutExtension(presentationName);
-            var defaultFileName = string.Format(Resources.Resources.EXI_DefaultFileName, baseName);
+            var defaultFileName = string.Format(Properties.Resources.ExportImagePresentation_DefaultFileName, baseName);
 
             var dialog = new SaveFileDialog
             {
@@ -98,7 +101,7 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
             if (dialog.ShowDialog() != DialogResult.OK) return;
 
             _tmpSaveFile = dialog.FileName;
-            await OpenBusyIndicatorAsync(SlidesPartExtractDoneExec, Resources.Resources.EXI_Running);
+            await this.Try(SlidesPartExtractDoneExec, Properties.Resources.ExportImagePresentation_ExportingPresentation);
         }
 
         /// <summary>
@@ -111,7 +114,7 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
 
         private List<string> UpdateSlideNotes(BusyIndicatorDialogController busy)
         {
-            _tempNewPicPath = PathHelper.CreateTempDirectory(null);
+            _tempNewPicPath = DirectoryHelper.CreateTempDirectory(null);
 
             var pictures = new List<string>();
 
@@ -130,8 +133,8 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
                 // Exported at four times the slide size in points, so a 960 by 540 slide gives a
                 // 3840 by 2160 image.
                 slide.Export(picPath, "png", _picWidth * 4, _picHeight * 4);
-                busy.Message = Resources.Resources.EXI_Exporting;
-                busy.Percent = (double)(i + 1) / newSlidesCount;
+                busy.SetMessage(Properties.Resources.ExportImagePresentation_ExportingImages);
+                busy.SetProgress((double)(i + 1) / newSlidesCount);
             }
 
             return pictures;
@@ -142,7 +145,7 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
             var pictureIndex = 0;
             var selectedSlides = Slides;
 
-            if (_tmpSaveFile.IsNullOrEmpty()) return true;
+            if (string.IsNullOrEmpty(_tmpSaveFile)) return true;
 
             var saveFile = _tmpSaveFile;
             // From here on the field holds the target folder instead of the file, so the later
@@ -201,7 +204,7 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
                     var fillFormat = slide.Background.Fill;
                     fillFormat.Visible = MsoTriState.msoTrue;
                     fillFormat.UserPicture(picPath);
-                    busy.Percent = (1d + i) / count;
+                    busy.SetProgress((1d + i) / count);
                 }
             }
             catch (Exception)
@@ -232,13 +235,13 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
         private void ReadUserSettings()
         {
             // The setting key must match the one used in SaveUserSettings.
-            var us = Helpers.SettingsHelper.SettingsHelper.GetJsonSetting<UserSettings>(Resources.SettingFile, "EXI WinPara");
+            var us = Helpers.SettingsHelper.SettingsHelper.GetJsonValue<UserSettings>("Plugins", "EXI WinPara") ?? new UserSettings();
             IsOpenExploreAfterDone = us.IsOpenExploreAfterDone;
         }
 
         private void SaveUserSettings()
         {
-            Helpers.SettingsHelper.SettingsHelper.SetJsonSetting<UserSettings>(Resources.SettingFile, "EXI WinPara",
+            Helpers.SettingsHelper.SettingsHelper.SetJsonValue("Plugins", "EXI WinPara",
                 new UserSettings(IsOpenExploreAfterDone));
         }
 
@@ -248,9 +251,9 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
         /// </summary>
         private Task SlidesPartExtractDoneExec(BusyIndicatorDialogController busy)
         {
-            busy.Title = "";
-            busy.Message = "";
-            busy.IsCancelable = true;
+            busy.SetTitle("");
+            busy.SetMessage("");
+            busy.SetCancelable(true);
 
             var pictures = UpdateSlideNotes(busy);
             if (pictures == null) return Task.CompletedTask;
@@ -265,7 +268,7 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
 
             // The temporary folder is not removed when the user cancels during the image export.
             if (_tempNewPicPath != null)
-                PathHelper.DeleteDirectory(_tempNewPicPath);
+                DirectoryHelper.DeleteDirectory(_tempNewPicPath);
 
             return Task.CompletedTask;
         }

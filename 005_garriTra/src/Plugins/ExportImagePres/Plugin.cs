@@ -1,24 +1,18 @@
-using garriTra.Helpers.ApplicationHelper;
-using garriTra.Helpers.FileSystemHelper;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportImagePres.Models;
 using garriTra.Plugins.ExportImagePres.ViewModels;
-using garriTra.Theme.Core.Controls.DialogWindows;
-using garriTra.Theme.Extensions.Helpers;
-using garriTra.Theme.Extensions.Mvx.Navigation;
+using garriTra.Themes.Extensions.Mvx.Navigation;
 using MvvmCross;
-using MvvmCross.Commands;
 using MvvmCross.Navigation;
-using Application = Microsoft.Office.Interop.PowerPoint.Application;
-using garriTra.Helpers.SettingsHelper;
+using System.Threading.Tasks;
 using Microsoft.Office.Core;
-using Microsoft.Office.Interop.PowerPoint;
 
 namespace garriTra.Plugins.ExportImagePres
 {
     /// <summary>
     /// 插件实现
     /// </summary>
+    [Plugin(512)]
     public class Plugin : IPlugin
     {
 
@@ -27,7 +21,7 @@ namespace garriTra.Plugins.ExportImagePres
         /// <summary>
         /// 插件Id
         /// </summary>
-        public string Id => PluginInfos.PluginName;
+        public string Id => "garriTra.Plugins.ExportImagePres";
 
         #endregion
 
@@ -38,20 +32,21 @@ namespace garriTra.Plugins.ExportImagePres
         private bool IsPptVersionSupported = false;
 
         /// <summary>Initializes the plugin.</summary>
-        public void Initialize()
+        public async Task Initialize()
         {
             // Every version counts as supported here, so the button becomes visible as soon as the
             // plugin is initialized.
             IsPptVersionSupported = true;
+            await Task.CompletedTask;
         }
 
         /// <summary>
         /// 卸载插件
         /// </summary>
-        public void Terminate()
+        public async Task Terminate()
         {
             //关闭所有本插件的窗口
-            Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportImagePresentationViewModel>().ConfigureAwait(false);
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().CloseAll<ExportImagePresentationViewModel>();
         }
 
         /// <summary>
@@ -72,5 +67,11 @@ namespace garriTra.Plugins.ExportImagePres
             // Read by the ribbon for the button's visibility, not just whether it is enabled.
             return IsPptVersionSupported;
         }
+
+        public System.Drawing.Bitmap RibbonButtonExportImagePresentation_GetImage(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportImagePresentation_Image;
+
+        public string RibbonButtonExportImagePresentation_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonExportImagePresentation_Label;
     }
 }

@@ -1,12 +1,10 @@
 using garriTra.Plugins.ExportImagePres.ViewModels;
-using garriTra.Theme.Core.Controls.Windows;
-using garriTra.Theme.Extensions.Mvx.Views;
+using garriTra.Themes.Extensions.Mvx.Views;
 using MvvmCross.Presenters;
 using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
 using System.Windows;
-using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
-using MvvmCross.Platforms.Wpf.Presenters.Attributes;
+using garriTra.Themes.Extensions.Mvx.Presenters.Attributes;
 
 namespace garriTra.Plugins.ExportImagePres.Views
 {
@@ -21,14 +19,14 @@ namespace garriTra.Plugins.ExportImagePres.Views
         }
 
         /// <summary>
-        /// Overrides the presenter's default attribute so this window always opens modally, keeping
-        /// the active presentation from changing while an export is set up or running.
+        /// Overrides the presenter's default attribute so this window always opens on the
+        /// presentation's document window.
         /// </summary>
         public MvxBasePresentationAttribute PresentationAttribute(MvxViewModelRequest request)
         {
             return new MetroMvxWindowPresentationAttribute
             {
-                Modal = true
+                Domain = MetroMvxWindowDomain.DocumentWindow
             };
         }
     }
