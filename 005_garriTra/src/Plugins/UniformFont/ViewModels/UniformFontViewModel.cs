@@ -10,10 +10,10 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
 using garriTra.Helpers;
 using garriTra.Helpers.ApplicationHelper;
-using garriTra.Helpers.PowerPointHelper;
 using garriTra.Plugins.UniformFont.Models;
 using garriTra.Plugins.UniformTextFrame.Shared;
 using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.Themes.Extensions.Helpers;
 using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 using File = System.IO.File;
@@ -111,7 +111,7 @@ namespace garriTra.Plugins.UniformFont.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
-            await ShowBusyIndicator(GetFonts, "<loading>");
+            await this.Try(GetFonts, "<loading>");
         }
 
         public override async Task Apply()
@@ -126,7 +126,7 @@ namespace garriTra.Plugins.UniformFont.ViewModels
                 throw new System.Exception(LocalizationContext.UniformFontViewModel_LatinFontIsNull);
             }
 
-            var ppApp = PowerPointApplication;
+            var ppApp = Application;
             var pptPres = ppApp?.ActivePresentation;
             if (pptPres == null)
             {
@@ -161,7 +161,7 @@ namespace garriTra.Plugins.UniformFont.ViewModels
                 case UniformFontMode.Theme:
                     UniformSystemFont(pptPres);
                     // The theme is rewritten first, then every slide is initialised against it.
-                    await InitializeTheme(PowerPointApplication.ActivePresentation.Slides.OfType<Slide>().ToList());
+                    await ApplyToSlides(Application.ActivePresentation.Slides.OfType<Slide>().ToList());
                     break;
                 case UniformFontMode.Force:
                     await base.Apply();
@@ -315,7 +315,7 @@ namespace garriTra.Plugins.UniformFont.ViewModels
             string savePath = null;
             // The copy is saved under a localized name built from the original file name. A
             // cancelled or failed save leaves the open presentation untouched.
-            if (!pres.TrySaveCopy(string.Format(LocalizationContext.UniformFontViewModel_CopyFileName, fileName), ref savePath))
+            if (!pres.TrySaveAs(string.Format(LocalizationContext.UniformFontViewModel_CopyFileName, fileName), out savePath))
             {
                 return;
             }
@@ -328,7 +328,7 @@ namespace garriTra.Plugins.UniformFont.ViewModels
             // The copy is rewritten on disk before it is opened. Opening it first would lock the
             // file against the Open XML edit.
             UniformDocumentFont(savePath);
-            PowerPoint.Application ppApp = PowerPointApplication;
+            PowerPoint.Application ppApp = Application;
             if (ppApp == null)
             {
                 return;
@@ -486,11 +486,15 @@ namespace garriTra.Plugins.UniformFont.ViewModels
 
         private void LoadRemenber()
         {
-            var settings = SettingsHelper.SettingsHelper.GetJsonSetting<UserSettings>("plugin.uniformfont",
-                "settings", false, null);
+            var settings = Helpers.SettingsHelper.SettingsHelper.GetJsonValue<UserSettings>("plugin.uniformfont",
+                "settings");
+            if (settings == null)
+            {
+                return;
+            }
             // A saved font is restored only when it is still installed, so the selection never
             // points outside Fonts.
-            string savedEastAsianFont = settings.EastAsianFont;
+            string savedEastAsianFont = settings.EastAsianFontName;
             if (!string.IsNullOrEmpty(savedEastAsianFont))
             {
                 string fontFamily =
@@ -501,7 +505,7 @@ namespace garriTra.Plugins.UniformFont.ViewModels
                 }
             }
 
-            string savedLatinFont = settings.LatinFont;
+            string savedLatinFont = settings.LatinFontName;
             if (!string.IsNullOrEmpty(savedLatinFont))
             {
                 string fontFamily = Fonts.FirstOrDefault(x => x.Equals(savedLatinFont));
@@ -525,8 +529,8 @@ namespace garriTra.Plugins.UniformFont.ViewModels
                 return;
             }
 
-            SettingsHelper.SettingsHelper.SetJsonSetting("plugin.uniformfont", "settings",
-                new UserSettings(_targetEastAsianFont, _targetLatinFont, UniformFontMode), false);
+            Helpers.SettingsHelper.SettingsHelper.SetJsonValue("plugin.uniformfont", "settings",
+                new UserSettings(_targetEastAsianFont, _targetLatinFont, UniformFontMode));
         }
 
         /// <summary>
@@ -554,14 +558,14 @@ namespace garriTra.Plugins.UniformFont.ViewModels
 
         private async Task GetFonts(BusyIndicatorDialogController controller)
         {
-            controller.Title = LocalizationContext.UniformFontViewModel_Processing;
-            controller.Content = LocalizationContext.UniformFontViewModel_LoadFonts;
+            controller.SetTitle(LocalizationContext.UniformFontViewModel_Processing);
+            controller.SetMessage(LocalizationContext.UniformFontViewModel_LoadFonts);
             // Fonts are enumerated off the UI thread. ConfigureAwait(false) means the code below
             // may run on a pool thread.
             var fonts = await Task.Run((Func<IEnumerable<string>>)FontFamilyHelper.GetFontNames).ConfigureAwait(false);
             // 读取历史字体信息, 实现优先顺序排序
-            var list = SettingsHelper.SettingsHelper.GetJsonSetting<List<string>>("plugin.uniformfont",
-                "fonts", false, new List<string>());
+            var list = Helpers.SettingsHelper.SettingsHelper.GetJsonValue<List<string>>("plugin.uniformfont",
+                "fonts") ?? new List<string>();
             // Fonts absent from history share index Count, so they sort after every remembered
             // font. OrderBy is stable, so they keep their system order. Example: history [B, A]
             // puts B, then A, then the rest.

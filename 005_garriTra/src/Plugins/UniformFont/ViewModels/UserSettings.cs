@@ -1,10 +1,7 @@
+using garriTra.Plugins.UniformFont.Models;
+
 namespace garriTra.Plugins.UniformFont.ViewModels
 {
-	public enum UniformFontMode
-	{
-		Theme,
-		Force
-	}
 	public class UserSettings
 	{
 		private readonly string eastAsianFontName;
@@ -20,12 +17,11 @@ namespace garriTra.Plugins.UniformFont.ViewModels
 		public UniformFontMode UniformFontMode => uniformFontMode;
 
 		/// <summary>
-		/// The mode keeps its default, Theme.
+		/// The mode keeps its default, Theme; the fonts have none (their defaults were hidden
+		/// strings).
 		/// </summary>
 		public UserSettings()
 		{
-			eastAsianFontName = tZph2sritoKFr2x0iF.D8G5F5RqXlRBgrKcDo.l5BaI3bys(824);
-			latinFontName = tZph2sritoKFr2x0iF.D8G5F5RqXlRBgrKcDo.l5BaI3bys(858);
 		}
 
 		/// <summary>
