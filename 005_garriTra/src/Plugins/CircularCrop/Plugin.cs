@@ -34,5 +34,8 @@ namespace garriTra.Plugins.CircularCrop
         /// </summary>
         public void RibbonButtonCircularCrop_OnAction(IRibbonControl control) =>
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<CircularCropViewModel>();
+
+        public string RibbonButtonCircularCrop_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonCircularCrop_Label;
     }
 }

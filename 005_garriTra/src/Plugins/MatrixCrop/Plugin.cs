@@ -28,5 +28,11 @@ namespace garriTra.Plugins.MatrixCrop
         {
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<MatrixCropViewModel>();
         }
+
+        public System.Drawing.Bitmap RibbonButtonMatrixCrop_GetImage(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonMatrixCrop_Image;
+
+        public string RibbonButtonMatrixCrop_GetLabel(Microsoft.Office.Core.IRibbonControl control) =>
+            Properties.Resources.RibbonButtonMatrixCrop_Label;
     }
 }

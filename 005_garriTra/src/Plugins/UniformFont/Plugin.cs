@@ -30,5 +30,8 @@ namespace garriTra.Plugins.UniformFont
             // another window.
             Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<UniformFontViewModel>();
         }
+
+        public string RibbonButtonUniformFont_GetLabel(IRibbonControl control) =>
+            LocalizationContext.RibbonButtonUniformFont_Label;
     }
 }
