@@ -1,16 +1,27 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using AddinExpress.MSO;
 using garriTra.Core;
 using garriTra.Models.Client.Session;
+using garriTra.Models.Plugin;
+using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Mvx.Presenters;
+using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
 using Moq;
 using MvvmCross.Base;
 using MvvmCross.IoC;
 using MvvmCross.Plugin.Messenger;
+using Xunit;
 
 namespace garriTra.Tests
 {
@@ -34,6 +45,63 @@ namespace garriTra.Tests
         }
 
         /// <summary>
+        /// A fresh container for a plug-in's view models: the logger, an add-in on the given
+        /// PowerPoint and the dialog coordinators.
+        /// </summary>
+        public static IMvxIoCProvider NewPluginContainer(Application powerPoint = null)
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton(AddinOn(powerPoint).Object);
+            ioc.RegisterSingleton(new Mock<IDialogCoordinator>().Object);
+            ioc.RegisterSingleton(new Mock<IDialogWindowCoordinator>().Object);
+            return ioc;
+        }
+
+        /// <summary>
+        /// An add-in whose every name for PowerPoint gives the given application.
+        /// </summary>
+        public static Mock<IAddin> AddinOn(Application powerPoint)
+        {
+            var addin = new Mock<IAddin>();
+            foreach (var name in new Expression<Func<IAddin, Application>>[] { a => a.Application, a => a.App, a => a.PowerPoint, a => a.PowerPointApp, a => a.PowerpointApp, a => a.PpApp, a => a.ApplicationObject, a => a.Context })
+                addin.Setup(name).Returns(powerPoint);
+            return addin;
+        }
+
+        /// <summary>
+        /// A blank first slide in a new presentation.
+        /// </summary>
+        public static Slide NewSlide(Application powerPoint) => powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+
+        /// <summary>
+        /// The web client serves these ribbon buttons at the uri.
+        /// </summary>
+        public static void Serve(this Mock<IClient> client, string uri, params RibbonButton[] buttons) =>
+            client.Setup(c => c.Request<Response<List<RibbonButton>>>(HttpMethod.Get, uri, It.IsAny<object>(), It.IsAny<CancellationToken>()))
+                .ReturnsAsync(new Response<List<RibbonButton>>(200, "OK", new List<RibbonButton>(buttons)));
+
+        public static RibbonButton Button(string label) =>
+            new RibbonButton(label, null, label, null, null, null, null) { Name = new RibbonButton.LocalizedText(label) };
+
+        /// <summary>
+        /// The ribbon places the button in its group or menu, and its click and label go to the
+        /// plug-in that declares them.
+        /// </summary>
+        public static void AssertRouted(ThisAddin addin, string id, string parent, Type plugin, string label)
+        {
+            var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
+            Assert.Equal(parent, (string)ribbon.Descendants().Single(e => (string)e.Attribute("id") == id).Parent.Attribute("id"));
+            object target = null;
+            var method = "OnAction";
+            addin.OnCallEvent(id, null, null, ref target, ref method);
+            Assert.IsType(plugin, target);
+            Assert.Equal(id + "_OnAction", method);
+            Assert.Equal(label, addin.GetLabel(new RibbonControl(id)));
+        }
+
+        /// <summary>
         /// A presenter with no window open, for plug-ins that close their windows at shut-down.
         /// </summary>
         public static void RegisterPresenterWithoutWindows(IMvxIoCProvider ioc)
@@ -49,6 +117,15 @@ namespace garriTra.Tests
             addin.ConnectToHost(powerPoint);
             await addin.Started;
             return addin;
+        }
+
+        /// <summary>
+        /// Starts the add-in on a new PowerPoint, in a fresh container with the given web client.
+        /// </summary>
+        public static Task<ThisAddin> StartAsync(IClient client)
+        {
+            NewContainer(client);
+            return StartAsync(new ApplicationClass());
         }
     }
 

@@ -20,7 +20,7 @@ namespace garriTra.Tests
 
         public AnimationSequenceTests()
         {
-            _slide = new ApplicationClass().Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            _slide = AddinStart.NewSlide(new ApplicationClass());
             for (var i = 0; i < 3; i++)
             {
                 var shape = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10 + i * 60, 10, 50, 50);

@@ -2,13 +2,8 @@ using System.Linq;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.CompressPresentation.Models;
 using garriTra.Helpers.SlideHelper;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -27,12 +22,7 @@ namespace garriTra.Tests
 
         public CompressPresentationTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_powerPoint);
-            ioc.RegisterSingleton(addin.Object);
+            AddinStart.NewPluginContainer(_powerPoint);
             _presentation = _powerPoint.Presentations.Add();
             _slide = _presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
         }

@@ -1,24 +1,17 @@
 using System;
 using System.IO;
-using System.Collections.Generic;
 using System.Linq;
-using System.Xml.Linq;
 using AddinExpress.MSO;
 using garriTra.Core;
 using garriTra.Models.Client.Session;
-using MvvmCross.Plugin.Messenger;
 using System.Threading.Tasks;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.CropPictures.Models;
 using garriTra.Plugins.CropPictures.Models.Presets;
 using garriTra.Plugins.CropPictures.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -37,15 +30,8 @@ namespace garriTra.Tests
 
         public CropPicturesTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_powerPoint);
-            ioc.RegisterSingleton(addin.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
-            _slide = _powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            AddinStart.NewPluginContainer(_powerPoint);
+            _slide = AddinStart.NewSlide(_powerPoint);
             // A 400 x 300 GIF header is all the stand-in reads of a picture file.
             File.WriteAllBytes(_picturePath, new byte[] { (byte)'G', (byte)'I', (byte)'F', (byte)'8', (byte)'9', (byte)'a', 0x90, 0x01, 0x2C, 0x01, 0, 0, 0 });
         }
@@ -126,14 +112,8 @@ namespace garriTra.Tests
         [Fact]
         public async Task The_ribbon_buttons_of_the_tools_layout_and_standards_go_to_their_plug_ins()
         {
-            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
-            var addin = await AddinStart.StartAsync(new ApplicationClass());
+            var addin = await AddinStart.StartAsync(new Mock<IClient>().Object);
 
-            var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
-            var parents = new Dictionary<string, string>();
-            foreach (var element in ribbon.Descendants())
-                if ((string)element.Attribute("id") is { } id && id.StartsWith("RibbonButton"))
-                    parents[id] = (string)element.Parent.Attribute("id");
             var expected = new (string Id, string Parent, System.Type Plugin, string Label)[]
             {
                 ("RibbonButtonCropPictures", "RibbonGroupTools", typeof(Plugins.CropPictures.Plugin), "Crop pictures"),
@@ -145,15 +125,7 @@ namespace garriTra.Tests
                 ("RibbonButtonUniformGuides", "RibbonMenuStandardSpecification", typeof(Plugins.UniformGuides.Plugin), "Uniform guides"),
             };
             foreach (var (id, parent, plugin, label) in expected)
-            {
-                Assert.Equal(parent, parents[id]);
-                object target = null;
-                var method = "OnAction";
-                addin.OnCallEvent(id, null, null, ref target, ref method);
-                Assert.IsType(plugin, target);
-                Assert.Equal(id + "_OnAction", method);
-                Assert.Equal(label, addin.GetLabel(new RibbonControl(id)));
-            }
+                AddinStart.AssertRouted(addin, id, parent, plugin, label);
             // The guides button shows once its plug-in has started.
             Assert.True(addin.GetVisible(new RibbonControl("RibbonButtonUniformGuides")));
         }

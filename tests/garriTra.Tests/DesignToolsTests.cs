@@ -7,7 +7,6 @@ using garriTra.Plugins.DesignTools.Models.Position;
 using garriTra.Plugins.DesignTools.Models.Resize;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
 using Xunit;
 
 namespace garriTra.Tests
@@ -24,14 +23,8 @@ namespace garriTra.Tests
 
         public DesignToolsTests()
         {
-            var presentation = _powerPoint.Presentations.Add();
-            _slide = presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_powerPoint);
-            addin.Setup(a => a.PowerpointApp).Returns(_powerPoint);
-            addin.Setup(a => a.PpApp).Returns(_powerPoint);
-            addin.Setup(a => a.Context).Returns(_powerPoint);
-            _addin = addin.Object;
+            _slide = AddinStart.NewSlide(_powerPoint);
+            _addin = AddinStart.AddinOn(_powerPoint).Object;
         }
 
         private Shape AddSelected(float left, float top, float width, float height, bool replace = false)

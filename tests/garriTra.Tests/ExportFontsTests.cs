@@ -3,12 +3,8 @@ using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportFonts.Helpers;
 using garriTra.Plugins.ExportFonts.Models;
 using garriTra.Plugins.ExportFonts.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Win32;
-using Moq;
 using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -44,13 +40,8 @@ namespace garriTra.Tests
         [Fact]
         public void Export_needs_a_checked_font_and_a_folder()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            var ioc = AddinStart.NewPluginContainer();
             ioc.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
-            ioc.RegisterSingleton(new Mock<IAddin>().Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
             var viewModel = new ExportFontsViewModel { ExportFolderPath = Path.GetTempPath() };
             Assert.False(viewModel.ExportCommand.CanExecute());
 

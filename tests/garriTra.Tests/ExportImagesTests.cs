@@ -2,12 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportImages.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -22,12 +17,7 @@ namespace garriTra.Tests
         [Fact]
         public void Export_needs_slides_from_the_range_selector()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton(new Mock<IAddin>().Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            AddinStart.NewPluginContainer();
             var presentation = new ApplicationClass().Presentations.Add();
             presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
             var viewModel = new ExportImagesViewModel();

@@ -1,11 +1,6 @@
 using System.Linq;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportReadonlyPres.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
-using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -19,12 +14,7 @@ namespace garriTra.Tests
     {
         public ExportReadonlyPresTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton(new Mock<IAddin>().Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            AddinStart.NewPluginContainer();
         }
 
         [Fact]

@@ -2,12 +2,8 @@ using System.Threading.Tasks;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ExportVideo.Models;
 using garriTra.Plugins.ExportVideo.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
 using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -21,15 +17,8 @@ namespace garriTra.Tests
     {
         private static async Task<ExportVideoViewModel> OpenAsync(string version)
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            var ioc = AddinStart.NewPluginContainer(new ApplicationClass(version));
             ioc.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(new ApplicationClass(version));
-            ioc.RegisterSingleton(addin.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
             var viewModel = new ExportVideoViewModel();
             await viewModel.InitializeViewModel();
             return viewModel;

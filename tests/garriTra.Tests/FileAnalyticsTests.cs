@@ -2,16 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using System.Xml.Linq;
 using AddinExpress.MSO;
 using garriTra.Core;
 using garriTra.Models.Client.Session;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
-using MvvmCross.Plugin.Messenger;
 using DocumentFormat.OpenXml.Packaging;
 using garriTra.Plugins.FileAnalytics.Helpers;
 using garriTra.Plugins.FileAnalytics.Models;
@@ -50,15 +44,7 @@ namespace garriTra.Tests
             AddinStart.RegisterPresenterWithoutWindows(ioc);
             var addin = await AddinStart.StartAsync(new ApplicationClass());
 
-            var ribbon = XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation"));
-            var button = ribbon.Descendants().Single(e => (string)e.Attribute("id") == id);
-            Assert.Equal(parent, (string)button.Parent.Attribute("id"));
-            object target = null;
-            var method = "OnAction";
-            addin.OnCallEvent(id, null, null, ref target, ref method);
-            Assert.IsType(plugin, target);
-            Assert.Equal(id + "_OnAction", method);
-            Assert.Equal(label, addin.GetLabel(new RibbonControl(id)));
+            AddinStart.AssertRouted(addin, id, parent, plugin, label);
         }
 
         [Fact]

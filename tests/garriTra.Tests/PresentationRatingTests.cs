@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -12,11 +11,8 @@ using garriTra.Models.Plugin;
 using garriTra.Plugins.PresentationRating.Helpers;
 using garriTra.Plugins.PresentationRating.Model;
 using garriTra.Plugins.PresentationRating.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Moq;
 using MvvmCross.Base;
-using MvvmCross.IoC;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Xunit;
@@ -74,15 +70,8 @@ namespace garriTra.Tests
         [Fact]
         public async Task The_rating_command_rates_the_active_presentation_and_reports_the_result()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            var ioc = AddinStart.NewPluginContainer(_presentation.Application);
             ioc.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_presentation.Application);
-            ioc.RegisterSingleton(addin.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
             var client = new Mock<IClient>();
             ioc.RegisterSingleton(client.Object);
             var viewModel = new PresentationRatingViewModel();

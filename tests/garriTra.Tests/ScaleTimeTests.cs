@@ -1,13 +1,9 @@
 using System.Reflection;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.ScaleTime.ViewModels;
-using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -24,14 +20,9 @@ namespace garriTra.Tests
 
         public ScaleTimeTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton(new Mock<IAddin>().Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            AddinStart.NewPluginContainer();
             _viewModel = new ScaleTimeViewModel(NullLogger.Instance);
-            _slide = new ApplicationClass().Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            _slide = AddinStart.NewSlide(new ApplicationClass());
         }
 
         private T Call<T>(string name, params object[] args) =>

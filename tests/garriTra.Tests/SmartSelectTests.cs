@@ -3,13 +3,8 @@ using System.Threading.Tasks;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.SmartSelect.Models;
 using garriTra.Plugins.SmartSelect.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -26,15 +21,8 @@ namespace garriTra.Tests
 
         public SmartSelectTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_powerPoint);
-            ioc.RegisterSingleton(addin.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
-            _slide = _powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            AddinStart.NewPluginContainer(_powerPoint);
+            _slide = AddinStart.NewSlide(_powerPoint);
         }
 
         private Shape Add(MsoAutoShapeType type, int red, int green, int blue)

@@ -3,13 +3,9 @@ using System.Threading.Tasks;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.SmoothTransition.Helpers;
 using garriTra.Plugins.SmoothTransition.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
 using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -24,19 +20,14 @@ namespace garriTra.Tests
     {
         private readonly ApplicationClass _powerPoint = new ApplicationClass();
         private readonly Slide _slide;
-        private readonly Mock<IAddin> _addin = new Mock<IAddin>();
+        private readonly IAddin _addin;
 
         public SmoothTransitionTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            var ioc = AddinStart.NewPluginContainer(_powerPoint);
             ioc.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
-            _addin.Setup(a => a.Application).Returns(_powerPoint);
-            ioc.RegisterSingleton(_addin.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
-            _slide = _powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            _addin = ioc.Resolve<IAddin>();
+            _slide = AddinStart.NewSlide(_powerPoint);
         }
 
         [Fact]
@@ -44,7 +35,7 @@ namespace garriTra.Tests
         {
             var first = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 100, 50);
             var second = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 400, 200, 200, 100);
-            var viewModel = new SmoothTransitionViewModel(_addin.Object);
+            var viewModel = new SmoothTransitionViewModel(_addin);
             await viewModel.InitializeViewModel();
             Assert.False(viewModel.IsEditorVisible);
 
@@ -92,7 +83,7 @@ namespace garriTra.Tests
         [Fact]
         public void Accelerate_and_decelerate_never_sum_above_one()
         {
-            var viewModel = new SmoothTransitionViewModel(_addin.Object);
+            var viewModel = new SmoothTransitionViewModel(_addin);
             viewModel.Accelerate = 0.7f;
             Assert.Equal(0.3f, viewModel.Decelerate, 3);
             viewModel.Decelerate = 0.8f;

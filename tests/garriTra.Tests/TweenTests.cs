@@ -5,13 +5,8 @@ using garriTra.Helpers.ShapesHelper;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.Tween.Models;
 using garriTra.Plugins.Tween.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -29,15 +24,8 @@ namespace garriTra.Tests
 
         public TweenTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_powerPoint);
-            ioc.RegisterSingleton(addin.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
-            _slide = _powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            AddinStart.NewPluginContainer(_powerPoint);
+            _slide = AddinStart.NewSlide(_powerPoint);
         }
 
         private async Task<TweenViewModel> OpenAsync()

@@ -4,13 +4,9 @@ using System.Windows;
 using garriTra.Models.Plugin;
 using garriTra.Plugins.UniformGuides.Models;
 using garriTra.Plugins.UniformGuides.ViewModels;
-using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
 using MvvmCross.Base;
-using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
@@ -27,14 +23,7 @@ namespace garriTra.Tests
 
         public UniformGuidesTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            var addin = new Mock<IAddin>();
-            addin.Setup(a => a.Application).Returns(_powerPoint);
-            ioc.RegisterSingleton(addin.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            AddinStart.NewPluginContainer(_powerPoint);
             _presentation = _powerPoint.Presentations.Add();
             _presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
         }

@@ -2,11 +2,7 @@ using garriTra.Plugins.UniformParagraph.ViewModels;
 using garriTra.Plugins.UniformTextFrame.Shared;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
-using Microsoft.Extensions.Logging;
 using Microsoft.Office.Interop.PowerPoint;
-using Moq;
-using MvvmCross.Base;
-using MvvmCross.IoC;
 using garriTra.Models.Plugin;
 using Xunit;
 
@@ -21,18 +17,13 @@ namespace garriTra.Tests
     {
         public UniformParagraphTests()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton(new Mock<IAddin>().Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            AddinStart.NewPluginContainer();
         }
 
         [Fact]
         public void A_text_frame_gets_the_chosen_spacing_and_stops_autofitting()
         {
-            var slide = new ApplicationClass().Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var slide = AddinStart.NewSlide(new ApplicationClass());
             var box = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
             box.TextFrame2.TextRange.Text = "one\rtwo";
             box.TextFrame2.AutoSize = MsoAutoSize.msoAutoSizeShapeToFitText;
