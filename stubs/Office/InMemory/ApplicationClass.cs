@@ -314,23 +314,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public IEnumerator GetEnumerator() => _app.PresentationList.ToList().GetEnumerator();
     }
 
-    public class DocumentWindowsImpl : DocumentWindows
+    public class DocumentWindowsImpl : ListImpl<DocumentWindowImpl>, DocumentWindows
     {
-        private readonly List<DocumentWindowImpl> _windows;
-
-        internal DocumentWindowsImpl(IEnumerable<DocumentWindowImpl> windows)
+        internal DocumentWindowsImpl(IEnumerable<DocumentWindowImpl> windows) : base(windows.ToList(), w => w.Caption, "DocumentWindows.Item")
         {
-            _windows = windows.ToList();
         }
 
-        public int Count => _windows.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public DocumentWindow this[int Index] => Item(Index);
+        public DocumentWindow this[int Index] => One(Index);
 
-        public DocumentWindow Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_windows, Index, w => w.Caption, "DocumentWindows.Item");
-
-        public IEnumerator GetEnumerator() => _windows.GetEnumerator();
+        public DocumentWindow Item(int Index) => One(Index);
     }
 
     public class DocumentWindowImpl : DocumentWindow
@@ -420,23 +413,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public int PointsToScreenPixelsY(float Points) => (int)Math.Round((Top + Points * ViewImpl.Zoom / 100f) * 96f / 72f);
     }
 
-    public class PanesImpl : Panes
+    public class PanesImpl : ListImpl<PaneImpl>, Panes
     {
-        private readonly List<PaneImpl> _panes;
-
-        internal PanesImpl(List<PaneImpl> panes)
+        internal PanesImpl(List<PaneImpl> panes) : base(panes, p => p.ViewType.ToString(), "Panes.Item")
         {
-            _panes = panes;
         }
 
-        public int Count => _panes.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public Pane this[int Index] => Item(Index);
+        public Pane this[int Index] => One(Index);
 
-        public Pane Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_panes, Index, p => p.ViewType.ToString(), "Panes.Item");
-
-        public IEnumerator GetEnumerator() => _panes.GetEnumerator();
+        public Pane Item(int Index) => One(Index);
     }
 
     public class PaneImpl : Pane
@@ -730,23 +716,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class SlideShowWindowsImpl : SlideShowWindows
+    public class SlideShowWindowsImpl : ListImpl<SlideShowWindowImpl>, SlideShowWindows
     {
-        private readonly List<SlideShowWindowImpl> _shows;
-
-        internal SlideShowWindowsImpl(IEnumerable<SlideShowWindowImpl> shows)
+        internal SlideShowWindowsImpl(IEnumerable<SlideShowWindowImpl> shows) : base(shows.ToList(), w => null, "SlideShowWindows.Item")
         {
-            _shows = shows.ToList();
         }
 
-        public int Count => _shows.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public SlideShowWindow this[int Index] => Item(Index);
+        public SlideShowWindow this[int Index] => One(Index);
 
-        public SlideShowWindow Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_shows, Index, w => null, "SlideShowWindows.Item");
-
-        public IEnumerator GetEnumerator() => _shows.GetEnumerator();
+        public SlideShowWindow Item(int Index) => One(Index);
     }
 
     public class SlideShowSettingsImpl : SlideShowSettings

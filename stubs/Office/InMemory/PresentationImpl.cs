@@ -457,23 +457,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class DesignsImpl : Designs
+    public class DesignsImpl : ListImpl<DesignImpl>, Designs
     {
-        private readonly List<DesignImpl> _designs;
-
-        internal DesignsImpl(IEnumerable<DesignImpl> designs)
+        internal DesignsImpl(IEnumerable<DesignImpl> designs) : base(designs.ToList(), d => d.Name, "Designs.Item")
         {
-            _designs = designs.ToList();
         }
 
-        public int Count => _designs.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public Design this[object Index] => Item(Index);
+        public Design this[object Index] => One(Index);
 
-        public Design Item(object Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_designs, Index, d => d.Name, "Designs.Item");
-
-        public IEnumerator GetEnumerator() => _designs.GetEnumerator();
+        public Design Item(object Index) => One(Index);
     }
 
     public class DesignImpl : Design

@@ -289,23 +289,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class PlaceholdersImpl : Placeholders
+    public class PlaceholdersImpl : ListImpl<ShapeImpl>, Placeholders
     {
-        private readonly List<ShapeImpl> _shapes;
-
-        internal PlaceholdersImpl(List<ShapeImpl> shapes)
+        internal PlaceholdersImpl(List<ShapeImpl> shapes) : base(shapes, s => s.Name, "Placeholders.Item")
         {
-            _shapes = shapes;
         }
 
-        public int Count => _shapes.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public Shape this[int Index] => Item(Index);
+        public Shape this[int Index] => One(Index);
 
-        public Shape Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_shapes, Index, s => s.Name, "Placeholders.Item");
-
-        public IEnumerator GetEnumerator() => _shapes.GetEnumerator();
+        public Shape Item(int Index) => One(Index);
     }
 
     public class PlaceholderFormatImpl : PlaceholderFormat

@@ -461,23 +461,18 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class CommentsImpl : Comments
+    public class CommentsImpl : ListImpl<CommentImpl>, Comments
     {
-        private readonly List<CommentImpl> _comments;
-
-        internal CommentsImpl(List<CommentImpl> comments)
+        internal CommentsImpl(List<CommentImpl> comments) : base(comments, c => c.Text, "Comments.Item")
         {
-            _comments = comments;
         }
 
-        public int Count => _comments.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public Comment this[int Index] => Item(Index);
+        public Comment this[int Index] => One(Index);
 
-        public Comment Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_comments, Index, c => c.Text, "Comments.Item");
+        public Comment Item(int Index) => One(Index);
 
-        public IEnumerator GetEnumerator() => _comments.ToList().GetEnumerator();
+        public override IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
     }
 
     public class CommentImpl : Comment
@@ -673,23 +668,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class AnimationBehaviorsImpl : AnimationBehaviors
+    public class AnimationBehaviorsImpl : ListImpl<AnimationBehaviorImpl>, AnimationBehaviors
     {
-        private readonly List<AnimationBehaviorImpl> _behaviors;
-
-        internal AnimationBehaviorsImpl(List<AnimationBehaviorImpl> behaviors)
+        internal AnimationBehaviorsImpl(List<AnimationBehaviorImpl> behaviors) : base(behaviors, b => null, "AnimationBehaviors.Item")
         {
-            _behaviors = behaviors;
         }
 
-        public int Count => _behaviors.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public AnimationBehavior this[int Index] => Item(Index);
+        public AnimationBehavior this[int Index] => One(Index);
 
-        public AnimationBehavior Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_behaviors, Index, b => null, "AnimationBehaviors.Item");
-
-        public IEnumerator GetEnumerator() => _behaviors.GetEnumerator();
+        public AnimationBehavior Item(int Index) => One(Index);
     }
 
     public class AnimationBehaviorImpl : AnimationBehavior

@@ -23,6 +23,30 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             new COMException(member + " : Integer out of range. " + index + " is not in the valid range.", OutOfRange);
     }
 
+    /// <summary>
+    /// A list PowerPoint hands out as it stands: counted, enumerated, and its items got by 1-based
+    /// number (or name, where they have one). Each subclass gives the indexer and Item of its type.
+    /// </summary>
+    public abstract class ListImpl<T> : IEnumerable
+    {
+        private protected readonly List<T> Items;
+        private readonly Func<T, string> _name;
+        private readonly string _member;
+
+        private protected ListImpl(List<T> items, Func<T, string> name, string member)
+        {
+            Items = items;
+            _name = name;
+            _member = member;
+        }
+
+        public int Count => Items.Count;
+
+        private protected T One(object index) => Index.One(Items, index, _name, _member);
+
+        public virtual IEnumerator GetEnumerator() => Items.GetEnumerator();
+    }
+
     /// <summary>Resolves the Index arguments that PowerPoint collections take (1-based int, name, or an array of them).</summary>
     internal static class Index
     {

@@ -114,28 +114,17 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         Run,
     }
 
-    public class TextFrameImpl : TextFrame
+    /// <summary>What TextFrame and TextFrame2 read and write alike on a shape's text.</summary>
+    public abstract class TextFrameBase
     {
-        private readonly TextStore _store;
+        private protected readonly TextStore _store;
 
-        internal TextFrameImpl(TextStore store)
+        private protected TextFrameBase(TextStore store)
         {
             _store = store;
         }
 
-        public TextRange TextRange => new TextRangeImpl(_store, 0, _store.Value.Length, TextUnit.Whole);
-
         public MsoTriState HasText => _store.Value.Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
-
-        public PpAutoSize AutoSize
-        {
-            get => _store.AutoSize;
-            set
-            {
-                _store.AutoSize = value;
-                _store.TextToFitShape = false;
-            }
-        }
 
         public MsoTriState WordWrap
         {
@@ -174,6 +163,25 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
 
         public void DeleteText() => _store.Value = string.Empty;
+    }
+
+    public class TextFrameImpl : TextFrameBase, TextFrame
+    {
+        internal TextFrameImpl(TextStore store) : base(store)
+        {
+        }
+
+        public TextRange TextRange => new TextRangeImpl(_store, 0, _store.Value.Length, TextUnit.Whole);
+
+        public PpAutoSize AutoSize
+        {
+            get => _store.AutoSize;
+            set
+            {
+                _store.AutoSize = value;
+                _store.TextToFitShape = false;
+            }
+        }
     }
 
     /// <summary>
@@ -433,18 +441,13 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class TextFrame2Impl : TextFrame2
+    public class TextFrame2Impl : TextFrameBase, TextFrame2
     {
-        private readonly TextStore _store;
-
-        internal TextFrame2Impl(TextStore store)
+        internal TextFrame2Impl(TextStore store) : base(store)
         {
-            _store = store;
         }
 
         public TextRange2 TextRange => new TextRange2Impl(_store, 0, _store.Value.Length);
-
-        public MsoTriState HasText => _store.Value.Length > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
 
         public MsoAutoSize AutoSize
         {
@@ -455,44 +458,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 _store.AutoSize = value == MsoAutoSize.msoAutoSizeShapeToFitText ? PpAutoSize.ppAutoSizeShapeToFitText : PpAutoSize.ppAutoSizeNone;
             }
         }
-
-        public MsoTriState WordWrap
-        {
-            get => _store.WordWrap;
-            set => _store.WordWrap = value;
-        }
-
-        public MsoTextOrientation Orientation
-        {
-            get => _store.Orientation;
-            set => _store.Orientation = value;
-        }
-
-        public float MarginLeft
-        {
-            get => _store.MarginLeft;
-            set => _store.MarginLeft = value;
-        }
-
-        public float MarginRight
-        {
-            get => _store.MarginRight;
-            set => _store.MarginRight = value;
-        }
-
-        public float MarginTop
-        {
-            get => _store.MarginTop;
-            set => _store.MarginTop = value;
-        }
-
-        public float MarginBottom
-        {
-            get => _store.MarginBottom;
-            set => _store.MarginBottom = value;
-        }
-
-        public void DeleteText() => _store.Value = string.Empty;
     }
 
     public class TextRange2Impl : TextRange2
