@@ -15,6 +15,42 @@ namespace MvvmCross.Platforms.Wpf.Views
     {
     }
 
+    /// <summary>
+    /// What a window view and a user control view do alike: the view model is the view's
+    /// DataContext and its binding context's, and hears the view appear and go.
+    /// </summary>
+    internal static class MvxWpfViewLife
+    {
+        internal static void SetViewModel<TView>(TView view, IMvxViewModel viewModel)
+            where TView : FrameworkElement, IMvxWpfView
+        {
+            view.DataContext = viewModel;
+            if (view.BindingContext != null)
+                view.BindingContext.DataContext = viewModel;
+        }
+
+        internal static IMvxBindingContext CreateBindingContext(IMvxBindingContextOwner view)
+        {
+            if (Mvx.IoCProvider == null)
+                return null;
+            view.CreateBindingContext();
+            return view.BindingContext;
+        }
+
+        internal static void Appear(IMvxViewModel viewModel)
+        {
+            viewModel?.ViewAppearing();
+            viewModel?.ViewAppeared();
+        }
+
+        internal static void Destroy(IMvxViewModel viewModel)
+        {
+            viewModel?.ViewDisappearing();
+            viewModel?.ViewDisappeared();
+            viewModel?.ViewDestroy();
+        }
+    }
+
     public interface IMvxWindow
     {
         string Identifier { get; set; }

@@ -26,23 +26,12 @@ namespace MvvmCross.Platforms.Wpf.Views
         public IMvxViewModel ViewModel
         {
             get => _viewModel;
-            set
-            {
-                _viewModel = value;
-                DataContext = value;
-                if (BindingContext != null)
-                    BindingContext.DataContext = value;
-            }
+            set => MvxWpfViewLife.SetViewModel(this, _viewModel = value);
         }
 
         public IMvxBindingContext BindingContext
         {
-            get
-            {
-                if (_bindingContext == null && Mvx.IoCProvider != null)
-                    this.CreateBindingContext();
-                return _bindingContext;
-            }
+            get => _bindingContext ?? MvxWpfViewLife.CreateBindingContext(this);
             set => _bindingContext = value;
         }
 
@@ -52,11 +41,7 @@ namespace MvvmCross.Platforms.Wpf.Views
             set => DataContext = value;
         }
 
-        private void MvxWindow_Loaded(object sender, RoutedEventArgs e)
-        {
-            ViewModel?.ViewAppearing();
-            ViewModel?.ViewAppeared();
-        }
+        private void MvxWindow_Loaded(object sender, RoutedEventArgs e) => MvxWpfViewLife.Appear(ViewModel);
 
         private void MvxWindow_Unloaded(object sender, RoutedEventArgs e) => Unload();
 
@@ -70,9 +55,7 @@ namespace MvvmCross.Platforms.Wpf.Views
             if (_unloaded)
                 return;
             _unloaded = true;
-            ViewModel?.ViewDisappearing();
-            ViewModel?.ViewDisappeared();
-            ViewModel?.ViewDestroy();
+            MvxWpfViewLife.Destroy(ViewModel);
         }
 
         public void Dispose()

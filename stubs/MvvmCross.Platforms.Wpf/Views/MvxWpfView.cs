@@ -23,23 +23,12 @@ namespace MvvmCross.Platforms.Wpf.Views
         public IMvxViewModel ViewModel
         {
             get => _viewModel;
-            set
-            {
-                _viewModel = value;
-                DataContext = value;
-                if (BindingContext != null)
-                    BindingContext.DataContext = value;
-            }
+            set => MvxWpfViewLife.SetViewModel(this, _viewModel = value);
         }
 
         public IMvxBindingContext BindingContext
         {
-            get
-            {
-                if (_bindingContext == null && Mvx.IoCProvider != null)
-                    this.CreateBindingContext();
-                return _bindingContext;
-            }
+            get => _bindingContext ?? MvxWpfViewLife.CreateBindingContext(this);
             set => _bindingContext = value;
         }
 
@@ -49,18 +38,9 @@ namespace MvvmCross.Platforms.Wpf.Views
             set => DataContext = value;
         }
 
-        private void MvxWpfView_Loaded(object sender, RoutedEventArgs e)
-        {
-            ViewModel?.ViewAppearing();
-            ViewModel?.ViewAppeared();
-        }
+        private void MvxWpfView_Loaded(object sender, RoutedEventArgs e) => MvxWpfViewLife.Appear(ViewModel);
 
-        private void MvxWpfView_Unloaded(object sender, RoutedEventArgs e)
-        {
-            ViewModel?.ViewDisappearing();
-            ViewModel?.ViewDisappeared();
-            ViewModel?.ViewDestroy();
-        }
+        private void MvxWpfView_Unloaded(object sender, RoutedEventArgs e) => MvxWpfViewLife.Destroy(ViewModel);
 
         public void Dispose()
         {
