@@ -35,6 +35,8 @@ namespace garriTra.WebService
         public string Path { get; set; }
         public Dictionary<string, string> Query { get; set; }
         public JToken Body { get; set; }
+        /// <summary>The body as received.</summary>
+        public byte[] RawBody { get; set; }
         public WebHeaderCollection Headers { get; set; }
         public string BaseAddress { get; set; }
 
@@ -77,6 +79,8 @@ namespace garriTra.WebService
         public string Message { get; set; } = "ok";
         public JToken Body { get; set; }
         public byte[] Raw { get; set; }
+        /// <summary>The address a redirect goes to.</summary>
+        public string Location { get; set; }
 
         public static ApiReply Ok(object body) =>
             new ApiReply { Body = body == null ? JValue.CreateNull() : body as JToken ?? JToken.FromObject(body) };
@@ -85,6 +89,8 @@ namespace garriTra.WebService
             new ApiReply { Status = status, Code = code, Message = message };
 
         public static ApiReply File(byte[] bytes) => new ApiReply { Raw = bytes };
+
+        public static ApiReply Redirect(string location) => new ApiReply { Status = 302, Location = location, Raw = new byte[0] };
     }
 
     public sealed class WebServer : IDisposable
@@ -164,11 +170,15 @@ namespace garriTra.WebService
                 query[key] = request.QueryString[key];
 
             JToken body = null;
+            byte[] raw = null;
             if (request.HasEntityBody)
             {
-                string text;
-                using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8))
-                    text = reader.ReadToEnd();
+                using (var copy = new MemoryStream())
+                {
+                    request.InputStream.CopyTo(copy);
+                    raw = copy.ToArray();
+                }
+                var text = (request.ContentEncoding ?? Encoding.UTF8).GetString(raw);
                 // JSON bodies are parsed; others (a multipart upload) are left to the route
                 var json = (request.ContentType ?? "").IndexOf("json", StringComparison.OrdinalIgnoreCase) >= 0
                     || text.TrimStart().StartsWith("{") || text.TrimStart().StartsWith("[");
@@ -185,6 +195,7 @@ namespace garriTra.WebService
                 Path = path,
                 Query = query,
                 Body = body,
+                RawBody = raw,
                 Headers = (WebHeaderCollection) request.Headers,
                 BaseAddress = BaseAddress
             };
@@ -193,6 +204,8 @@ namespace garriTra.WebService
         private static void Write(HttpListenerResponse response, ApiReply reply)
         {
             response.StatusCode = reply.Status;
+            if (reply.Location != null)
+                response.RedirectLocation = reply.Location;
             byte[] bytes;
             if (reply.Raw != null)
             {
