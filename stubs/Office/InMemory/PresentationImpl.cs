@@ -179,29 +179,27 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         internal float SlideHeight => PageSetupImpl.SlideHeight;
     }
 
-    public class ExtraColorsImpl : ExtraColors
+    public class ExtraColorsImpl : ListImpl<int>, ExtraColors
     {
-        private readonly List<int> _colors = new List<int>();
-
-        public int Count => _colors.Count;
+        public ExtraColorsImpl() : base(new List<int>(), c => null, "ExtraColors.Item", true)
+        {
+        }
 
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public int this[int Index] => Item(Index);
 
-        public int Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_colors, Index, c => null, "ExtraColors.Item");
+        public int Item(int Index) => One(Index);
 
         /// <summary>Adds a colour unless it is there already.</summary>
         public void Add(int Type)
         {
-            if (!_colors.Contains(Type))
+            if (!Items.Contains(Type))
             {
-                _colors.Add(Type);
+                Items.Add(Type);
             }
         }
 
-        public void Clear() => _colors.Clear();
-
-        public IEnumerator GetEnumerator() => _colors.ToList().GetEnumerator();
+        public void Clear() => Items.Clear();
     }
 
     public class PageSetupImpl : PageSetup
@@ -388,21 +386,19 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             Layouts.FirstOrDefault(l => l.Kind == layout) ?? Layouts.First(l => l.Kind == PpSlideLayout.ppLayoutText);
     }
 
-    public class CustomLayoutsImpl : CustomLayouts
+    public class CustomLayoutsImpl : ListImpl<CustomLayoutImpl>, CustomLayouts
     {
         private readonly MasterImpl _master;
 
-        internal CustomLayoutsImpl(MasterImpl master)
+        internal CustomLayoutsImpl(MasterImpl master) : base(master.Layouts, l => l.Name, "CustomLayouts.Item", true)
         {
             _master = master;
         }
 
-        public int Count => _master.Layouts.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public CustomLayout this[object Index] => Item(Index);
 
-        public CustomLayout Item(object Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_master.Layouts, Index, l => l.Name, "CustomLayouts.Item");
+        public CustomLayout Item(object Index) => One(Index);
 
         public CustomLayout Add(int Index)
         {
@@ -410,8 +406,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             _master.Layouts.Insert(Math.Max(0, Math.Min(Index - 1, _master.Layouts.Count)), layout);
             return layout;
         }
-
-        public IEnumerator GetEnumerator() => _master.Layouts.ToList().GetEnumerator();
     }
 
     public class CustomLayoutImpl : CustomLayout

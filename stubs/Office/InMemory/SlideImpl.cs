@@ -463,7 +463,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
     public class CommentsImpl : ListImpl<CommentImpl>, Comments
     {
-        internal CommentsImpl(List<CommentImpl> comments) : base(comments, c => c.Text, "Comments.Item")
+        internal CommentsImpl(List<CommentImpl> comments) : base(comments, c => c.Text, "Comments.Item", true)
         {
         }
 
@@ -471,8 +471,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public Comment this[int Index] => One(Index);
 
         public Comment Item(int Index) => One(Index);
-
-        public override IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
     }
 
     public class CommentImpl : Comment
@@ -526,21 +524,19 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class SequencesImpl : Sequences
+    public class SequencesImpl : ListImpl<SequenceImpl>, Sequences
     {
         private readonly TimeLineImpl _timeLine;
 
-        internal SequencesImpl(TimeLineImpl timeLine)
+        internal SequencesImpl(TimeLineImpl timeLine) : base(timeLine.Interactive, s => null, "Sequences.Item", true)
         {
             _timeLine = timeLine;
         }
 
-        public int Count => _timeLine.Interactive.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public Sequence this[int Index] => Item(Index);
 
-        public Sequence Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_timeLine.Interactive, Index, s => null, "Sequences.Item");
+        public Sequence Item(int Index) => One(Index);
 
         public Sequence Add(int Index = -1)
         {
@@ -555,8 +551,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
             return sequence;
         }
-
-        public IEnumerator GetEnumerator() => _timeLine.Interactive.ToList().GetEnumerator();
     }
 
     public class SequenceImpl : Sequence

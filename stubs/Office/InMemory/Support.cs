@@ -32,19 +32,22 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         private protected readonly List<T> Items;
         private readonly Func<T, string> _name;
         private readonly string _member;
+        private readonly bool _snapshot;
 
-        private protected ListImpl(List<T> items, Func<T, string> name, string member)
+        /// <param name="snapshot">Enumerate a copy, so that the loop may delete or add items.</param>
+        private protected ListImpl(List<T> items, Func<T, string> name, string member, bool snapshot = false)
         {
             Items = items;
             _name = name;
             _member = member;
+            _snapshot = snapshot;
         }
 
         public int Count => Items.Count;
 
         private protected T One(object index) => Index.One(Items, index, _name, _member);
 
-        public virtual IEnumerator GetEnumerator() => Items.GetEnumerator();
+        public IEnumerator GetEnumerator() => (_snapshot ? new List<T>(Items) : Items).GetEnumerator();
     }
 
     /// <summary>Resolves the Index arguments that PowerPoint collections take (1-based int, name, or an array of them).</summary>
