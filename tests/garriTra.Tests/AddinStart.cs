@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -12,6 +14,7 @@ using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Themes.Extensions.Mvx.Presenters;
+using garriTra.WebService;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -117,6 +120,20 @@ namespace garriTra.Tests
             addin.ConnectToHost(powerPoint);
             await addin.Started;
             return addin;
+        }
+
+        /// <summary>
+        /// The stand-in web service on a free port of this machine, serving its own data.
+        /// </summary>
+        public static WebServer StartWebServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint) probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new WebServer(port, ServiceData.Load(ServiceData.DefaultFile));
+            server.Start();
+            return server;
         }
 
         /// <summary>

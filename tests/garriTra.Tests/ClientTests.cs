@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using garriTra.Client.Models.Http;
@@ -28,12 +27,7 @@ namespace garriTra.Tests
 
         public ClientTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = new WebServer(port, ServiceData.Load(ServiceData.DefaultFile));
-            server.Start();
+            server = AddinStart.StartWebServer();
             session = new Session(server.BaseAddress);
             Directory.CreateDirectory(folder);
         }

@@ -3,9 +3,7 @@
 // into the client's own Response<T>).
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Flurl;
@@ -25,12 +23,7 @@ namespace garriTra.Tests
 
         public WebServiceTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = new WebServer(port, ServiceData.Load(ServiceData.DefaultFile));
-            server.Start();
+            server = AddinStart.StartWebServer();
         }
 
         public void Dispose()
