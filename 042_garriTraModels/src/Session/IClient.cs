@@ -17,7 +17,7 @@ namespace garriTra.Models.Session
     /// Client session to the online library; Dispose releases it, and the events report state
     /// changes.
     /// </summary>
-    public interface IClient : IDisposable
+    public interface IClient : IDisposable, garriTra.Models.Client.Session.IClient
     {
         /// <summary>
         /// Content calls are meant to be made only after IsReady is true; IsReadyChanged reports
@@ -28,12 +28,12 @@ namespace garriTra.Models.Session
 
         ITracker Tracker { get; }
 
-        void Open();
-        void Close();
-        void Restart();
+        Task Open();
+        Task Close();
+        Task Restart();
 
-        void Login();
-        void Logout();
+        Task Login();
+        Task Logout();
 
         void ShowProfileWindow();
         /// <summary>

@@ -26,7 +26,7 @@ namespace MvvmCross.IoC
         void RegisterSingleton(Type tInterface, object theObject);
         void RegisterSingleton(Type tInterface, Func<object> theConstructor);
 
-        TInterface ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface;
+        TType ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface;
 
         void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface;
         void LazyConstructAndRegisterSingleton<TInterface>(Func<TInterface> constructor) where TInterface : class;

@@ -229,10 +229,10 @@ namespace MvvmCross.IoC
         public void RegisterSingleton(Type tInterface, Func<object> theConstructor)
             => Register(tInterface, new LazySingletonResolver(theConstructor));
 
-        public TInterface ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
+        public TType ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
         {
-            var instance = (TInterface)IoCConstruct(typeof(TType));
-            RegisterSingleton(instance);
+            var instance = (TType)IoCConstruct(typeof(TType));
+            RegisterSingleton<TInterface>(instance);
             return instance;
         }
 

@@ -2,13 +2,11 @@ using System;
 using System.Threading.Tasks;
 using MvvmCross;
 using MvvmCross.IoC;
-using garriTra.Client.Core.Onboarding.Models;
-using garriTra.Client.Core.Web;
+using garriTra.Client.Web;
 using garriTra.Models.Client;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
 using garriTra.Client.Core.Models;
-using garriTra.Client.Core.Helpers;
 
 namespace garriTra.Client.Core
 {
@@ -25,10 +23,12 @@ namespace garriTra.Client.Core
             // _client keeps the same instance that IClient resolves to, so sign-in wait and logout
             // act on the session other consumers share.
             _client = Mvx.IoCProvider.ConstructAndRegisterSingleton<IClient, Web.Client>();
+            Mvx.IoCProvider.RegisterSingleton<garriTra.Models.Session.IClient>(_client);
         }
 
         public async Task Initialize()
         {
+            await _client.Open().ConfigureAwait(false);
             await _client.WaitLoginCompleteAsync().ConfigureAwait(false);
         }
 
