@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows;
 using Flurl;
-using garriTra.Client.Mvx.Models;
 using garriTra.Models.Session;
 using MvvmCross;
 using MvvmCross.Logging;
@@ -19,14 +18,9 @@ using MvvmCross.Platforms.Wpf.Presenters.Attributes;
 using MvvmCross.Platforms.Wpf.Views;
 using Newtonsoft.Json;
 using Nito.AsyncEx;
-using garriTra.Models.Api.Response.Body;
-using garriTra.Models.Api.Response.Error;
 using garriTra.Client.Models.Http.Request;
 using garriTra.Client.Models.Http.Response.Body;
-using garriTra.Client.Models.Http.Response.Error;
 using garriTra.Models.Report;
-using garriTra.Client.Models.Session;
-using garriTra.Client.Models.Dto;
 using garriTra.Client.Properties;
 using MahApps.Metro.Controls;
 using JsonSerializer = Newtonsoft.Json.JsonSerializer;
@@ -36,7 +30,7 @@ namespace garriTra.Client.Web
 {
     public partial class Client : IClient, IDisposable
     {
-        private async Task Open()
+        public async Task Open()
         {
             // A session still running, or a leftover cancellation source, is closed first so only
             // one session task runs at a time.
@@ -121,7 +115,7 @@ namespace garriTra.Client.Web
             }, cancellationToken);
         }
 
-        private async Task Close()
+        public async Task Close()
         {
             try
             {

@@ -14,5 +14,7 @@ namespace garriTra.Models.Report
         Close,
         Click,
         Search,
+        Loaded,
+        Unloaded,
     }
 }

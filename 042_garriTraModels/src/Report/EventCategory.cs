@@ -9,6 +9,10 @@ namespace garriTra.Models.Report
         Ribbon,
         Session,
         Engagement,
-        Ecommerce
+        Ecommerce,
+        SignIin,
+        Notification,
+        Error,
+        Confirm
     }
 }

@@ -12,6 +12,9 @@ namespace garriTra.Models.Session
         GotoUrl,
         GotoEmbedUrl,
         Login,
-        Logout
+        Logout,
+        OpenUrl,
+        ShowAboutWindow,
+        OpenFilePath
     }
 }
