@@ -62,7 +62,7 @@ namespace garriTra.Themes.Extensions.Mvx.Views
             // The setup type is generic over the view-model application class from the ViewModels
             // namespace, not over this view class. All loaded assemblies are passed so the setup
             // can find views and view models in any of them.
-            this.RegisterSetupType<MetroMvxWpfSetup<ViewModels.MetroMvxApplication>>(AppDomain.CurrentDomain.GetAssemblies());
+            RegisterMetroSetupType();
 
             // Setup must be initialized before the registrations below, because IoCProvider is
             // only available after that.
@@ -74,6 +74,13 @@ namespace garriTra.Themes.Extensions.Mvx.Views
             MvvmCross.Mvx.IoCProvider.RegisterSingleton(typeof(IDialogCoordinator), DialogCoordinator.Instance);
             MvvmCross.Mvx.IoCProvider.RegisterSingleton(typeof(IDialogWindowCoordinator), DialogWindowCoordinator.Instance);
         }
+
+        /// <summary>
+        /// Registers the setup type; an application whose library subclasses the setup registers
+        /// that one instead.
+        /// </summary>
+        protected virtual void RegisterMetroSetupType() =>
+            this.RegisterSetupType<MetroMvxWpfSetup<ViewModels.MetroMvxApplication>>(AppDomain.CurrentDomain.GetAssemblies());
 
         /// <summary>
         /// Initializes the MahApps.Metro theme for the current application
