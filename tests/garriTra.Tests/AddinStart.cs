@@ -10,6 +10,7 @@ using Microsoft.Office.Core;
 using Moq;
 using MvvmCross.Base;
 using MvvmCross.IoC;
+using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 
 namespace garriTra.Tests
@@ -41,6 +42,19 @@ namespace garriTra.Tests
             var presenter = new Mock<IMetroMvxWpfViewPresenter>();
             presenter.Setup(p => p.HWndViews).Returns(new List<IHWndView>());
             ioc.RegisterSingleton(presenter.Object);
+        }
+
+        /// <summary>
+        /// Starts the add-in on <paramref name="powerPoint"/> with a navigation service that records
+        /// the windows the plug-ins ask for (WPF windows cannot open here).
+        /// </summary>
+        public static async Task<(ThisAddin Addin, Mock<IMvxNavigationService> Navigation)> StartWithNavigationAsync(object powerPoint)
+        {
+            var ioc = NewContainer(new Mock<IClient>().Object);
+            var navigation = new Mock<IMvxNavigationService>();
+            ioc.RegisterSingleton(navigation.Object);
+            RegisterPresenterWithoutWindows(ioc);
+            return (await StartAsync(powerPoint), navigation);
         }
 
         public static async Task<ThisAddin> StartAsync(object powerPoint)
