@@ -62,5 +62,8 @@ namespace garriTra.Plugins.UniformColor
                 await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate(_viewModels[id]);
             }
         }
+
+        public string RibbonButtonUniformColor_GetLabel(IRibbonControl control) =>
+            Properties.Resources.RibbonButtonUniformColor_Label;
     }
 }
