@@ -101,7 +101,7 @@ public class EyedropperViewModel : MetroFuncDialogModel
     {
         get
         {
-            return _setSelectedColorCommand ??= new MvxCommand<OfficeRecentColor>(SetSelectColorToSelectedColor);
+            return _setSelectedColorCommand ??= new MvxCommand<OfficeColor>(SetSelectColorToSelectedColor);
         }
     }
 
@@ -203,7 +203,7 @@ public class EyedropperViewModel : MetroFuncDialogModel
         return SelectedShapeRange is { Count: > 0 };
     }
 
-    private void SetSelectColorToSelectedColor(OfficeRecentColor recentColor)
+    private void SetSelectColorToSelectedColor(OfficeColor recentColor)
     {
         SelectedColor = recentColor.Color.Color;
     }
