@@ -30,7 +30,7 @@ namespace garriTra.Tests
         [Fact]
         public void Only_shapes_tagged_by_the_add_page_are_found_as_watermarks_grouped_by_the_tag_value()
         {
-            var slide = new ApplicationClass().Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var slide = AddinStart.NewSlide(new ApplicationClass());
             Shape Add(string tag, string value)
             {
                 var shape = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);

@@ -31,8 +31,8 @@ namespace garriTra.Tests
         [Fact]
         public void The_layout_binds_to_the_selected_shapes_in_selection_order_and_to_nothing_else()
         {
-            AddinStart.NewContainer(new Mock<garriTra.Models.Client.Session.IClient>().Object);
-            var slide = _powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            AddinStart.NewPluginContainer(_powerPoint);
+            var slide = AddinStart.NewSlide(_powerPoint);
             var anchor = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 50, 20);
             anchor.TextFrame.TextRange.Text = "anchor";
             var member = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 100, 0, 20, 20);

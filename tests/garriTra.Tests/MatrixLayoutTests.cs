@@ -32,10 +32,9 @@ namespace garriTra.Tests
         [Fact]
         public void Spacing_in_millimetres_and_slide_percent_is_turned_into_points()
         {
-            var presentation = _powerPoint.Presentations.Add();
-            presentation.PageSetup.SlideWidth = 960;
-            presentation.PageSetup.SlideHeight = 540;
-            var shape = presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank).Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            var shape = AddinStart.NewSlide(_powerPoint).Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            _powerPoint.ActivePresentation.PageSetup.SlideWidth = 960;
+            _powerPoint.ActivePresentation.PageSetup.SlideHeight = 540;
 
             Assert.Equal(72, UnitConverter.MillimeterToPoint(25.4), 6);
             // Slide percent is taken of the slide the shapes stand on.
