@@ -267,7 +267,8 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     /// Finds the plug-in that serves the callback <paramref name="method"/> (OnAction when null) of
     /// the control <paramref name="id"/>: target becomes that plug-in and method the full name of
     /// its "控件Id_回调名" method (a numbered id such as RibbonButtonLibraries1 also finds the method of
-    /// RibbonButtonLibraries); target stays null when no plug-in serves it.
+    /// RibbonButtonLibraries); a plug-in that holds plug-ins (the MEF plug-in host) is searched with
+    /// them; target stays null when no plug-in serves it.
     /// </summary>
     public void OnCallEvent(string id, object context, string tag, ref object target, ref string method)
     {
@@ -275,7 +276,7 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
         var callback = method ?? "OnAction";
         foreach (var name in new[] { $"{id}_{callback}", $"{id?.TrimEnd("0123456789".ToCharArray())}_{callback}" })
         {
-            target = Plugins.Cast<object>().Append(this).FirstOrDefault(handler => handler.GetType().GetMethod(name) != null);
+            target = Plugins.SelectMany(plugin => (plugin as IEnumerable<IPlugin> ?? Enumerable.Empty<IPlugin>()).Prepend(plugin)).Cast<object>().Append(this).FirstOrDefault(handler => handler.GetType().GetMethod(name) != null);
             if (target != null)
             {
                 method = name;

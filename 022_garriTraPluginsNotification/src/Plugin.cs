@@ -1,11 +1,11 @@
 using garriTra.Controls.Models;
 using garriTra.Helpers.Converters;
-using garriTra.Helpers.Office;
 using garriTra.Models.Event;
 using garriTra.Models.Plugin;
 using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Resources;
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace garriTra.Plugins.Notification
@@ -60,8 +60,9 @@ namespace garriTra.Plugins.Notification
         /// <summary>
         /// 初始化事件
         /// </summary>
-        public void Initialize()
+        public Task Initialize()
         {
+            return Task.CompletedTask;
         }
 
         /// <summary>
@@ -95,8 +96,9 @@ namespace garriTra.Plugins.Notification
         /// <summary>
         /// 终结事件
         /// </summary>
-        public void Terminate()
+        public Task Terminate()
         {
+            return Task.CompletedTask;
         }
 
         #region IRibbonControl Events

@@ -27,6 +27,8 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty IconProperty = HostProperty(nameof(Icon), typeof(object), null);
         public static readonly DependencyProperty HideMinimizeButtonProperty = HostProperty(nameof(HideMinimizeButton), typeof(bool), false);
         public static readonly DependencyProperty HideMaximizeButtonProperty = HostProperty(nameof(HideMaximizeButton), typeof(bool), false);
+        public static readonly DependencyProperty TopmostProperty = HostProperty(nameof(Topmost), typeof(bool), false);
+        public static readonly DependencyProperty ShowInTaskbarProperty = HostProperty(nameof(ShowInTaskbar), typeof(bool), true);
 
         public static readonly DependencyProperty ModalBackgroundProperty =
             DependencyProperty.Register(nameof(ModalBackground), typeof(Brush), typeof(RadWindow), new PropertyMetadata(null));
@@ -58,6 +60,10 @@ namespace Telerik.Windows.Controls
         public bool HideMinimizeButton { get => (bool)GetValue(HideMinimizeButtonProperty); set => SetValue(HideMinimizeButtonProperty, value); }
 
         public bool HideMaximizeButton { get => (bool)GetValue(HideMaximizeButtonProperty); set => SetValue(HideMaximizeButtonProperty, value); }
+
+        public bool Topmost { get => (bool)GetValue(TopmostProperty); set => SetValue(TopmostProperty, value); }
+
+        public bool ShowInTaskbar { get => (bool)GetValue(ShowInTaskbarProperty); set => SetValue(ShowInTaskbarProperty, value); }
 
         public Brush ModalBackground { get => (Brush)GetValue(ModalBackgroundProperty); set => SetValue(ModalBackgroundProperty, value); }
 
@@ -164,6 +170,8 @@ namespace Telerik.Windows.Controls
             _host.ResizeMode = ResizeMode;
             _host.WindowState = WindowState;
             _host.SizeToContent = SizeToContent;
+            _host.Topmost = Topmost;
+            _host.ShowInTaskbar = ShowInTaskbar;
             if (Icon is ImageSource icon)
                 _host.Icon = icon;
         }

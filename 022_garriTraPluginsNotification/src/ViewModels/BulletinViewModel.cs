@@ -120,7 +120,7 @@ namespace garriTra.Plugins.Notification.ViewModels
                     {
                         // Marks the bulletin as read when the popup's close button is used;
                         // Bulletin must be set before this runs.
-                        Client.UpdateBulletinReadState(this.Bulletin.Id, true);
+                        Host.Client.UpdateBulletinReadState(this.Bulletin.Id, true);
                     }));
             }
         }

@@ -35,13 +35,13 @@ namespace garriTra.Plugins.Notification.ViewModels
                 async (controller) =>
                 {
                     // 加载数据标签
-                    var tagsResponse = await Client.GetBulletinTags();
+                    var tagsResponse = await Host.Client.GetBulletinTags();
                     this.Tags = tagsResponse.Tags;
                     // Adds an "all" entry at the top with a null Id, which the item query sends as
                     // TagId meaning no tag filter.
                     this.Tags.Insert(0, new TagModel() { Id = null, Title = "全部", CanBeUnsubscribed = false });
                     // 加载消息列表
-                    var itemsResponse = await Client.GetBulletinItems(new SearchRequestModel()
+                    var itemsResponse = await Host.Client.GetBulletinItems(new SearchRequestModel()
                     {
                         TagId = this.SelectedTag?.Id,
                         Start = 0,
