@@ -1,3 +1,4 @@
+using GalaSoft.MvvmLight.Command;
 using garriTra.Controls.Models;
 using garriTra.Models.Bulletin;
 using garriTra.Models.Plugin;
@@ -55,6 +56,19 @@ namespace garriTra.Plugins.Notification.ViewModels
                 null,
                 null
             );
+        }
+
+        /// <summary>
+        /// 关闭消息窗口
+        /// </summary>
+        private RelayCommand _closedCommand;
+        public RelayCommand ClosedCommand
+        {
+            get
+            {
+                return _closedCommand
+                    ?? (_closedCommand = new RelayCommand(() => Host.CloseWindow(this, new WindowEventArgs(typeof(Windows.MetroNotificationsWindow)))));
+            }
         }
 
         /// <summary>
