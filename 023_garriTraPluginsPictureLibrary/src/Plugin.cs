@@ -1,11 +1,11 @@
 using garriTra.Models.Content;
 using garriTra.Models;
-using garriTra.Models.Common;
 using garriTra.Models.Plugin;
 using Microsoft.Office.Core;
 using System;
 using System.ComponentModel.Composition;
 using System.Drawing;
+using System.Threading.Tasks;
 
 namespace garriTra.Plugins.PictureLibrary
 {
@@ -25,7 +25,7 @@ namespace garriTra.Plugins.PictureLibrary
         /// Selects which library this plugin serves; the base class reads it through the
         /// ContentType override.
         /// </summary>
-        private readonly ContentType _contentType = ContentType.PictureLibrary; // 当前库插件的类型
+        private readonly ContentType _contentType = ContentType.Picture; // 当前库插件的类型
 
         #region 覆盖从父类中继承的属性
         protected override string RibbonButtonLibraryControlId
@@ -71,10 +71,10 @@ namespace garriTra.Plugins.PictureLibrary
 
         #region 覆盖IPlugin接口定义的方法及从父类继承的方法
         // 插件的初始化工作
-        public override void Initialize()
+        public override async Task Initialize()
         {
             // 先调用父类，完成一些插件通用的初始化工作
-            base.Initialize();
+            await base.Initialize();
 
             // 然后初始化插件独有的一些设置
             this.DefaultRibbonButtonLibraryBitmap = base.Host.GetResourceByKey("Resources.RibbonPictureLibrary.jpg") as Bitmap;

@@ -38,15 +38,30 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
         {
             Header = Resources.RibbonButtonPictureLibrary_Label;
 
-            ViewType = typeof(PictureLibraryView);
+            ViewType = typeof(Views.PictureLibraryView);
             ResourceType = ContentType.Picture;
             UniformLayout = UiSettings.UniformLayout;
             FilterLayout = UiSettings.FilterLayout;
-            DefaultContentGroups = new[] { ContentGroup.ON, ContentGroup.Cliparts };
+            DefaultContentGroups = new[] { ContentGroup.Free, ContentGroup.Premium };
 
             UploaderViewModel = new UploadPictureViewModel(dialogCoordinator, host, this);
 
             LoadSettings(Settings.Default, Const.Name);
+        }
+
+        /// <summary>
+        /// 打开时跟随 PowerPoint 的选择区 (替换只在选中自选图形时可用), 关闭时停止
+        /// </summary>
+        public override void InitializeViewModel()
+        {
+            base.InitializeViewModel();
+            Application.WindowSelectionChange += SelectionChange;
+        }
+
+        public override void FinalizeViewModel()
+        {
+            Application.WindowSelectionChange -= SelectionChange;
+            base.FinalizeViewModel();
         }
 
         public RelayCommand<ItemModel> InsertPictureCommand
@@ -93,16 +108,16 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
                                 // Open the undo entry before changing the slide, so the insert can
                                 // be undone as one step.
                                 UndoHelper.NewUndoEntry(Application);
-                                ShapeRangeHelper.TrySelect(PictureHelper.InsertPicture(sourceSlide, itemContentFile), true);
+                                Helpers.SelectionHelper.ShapeRangeHelper.TrySelect(PictureHelper.InsertPicture(sourceSlide, itemContentFile), true);
                             }
                             catch (Exception)
                             {
                                 // A failed insert deletes the downloaded file and rethrows. Usage
                                 // is logged only when the insert succeeds.
-                                FileHelper.DeleteFile(itemContentFile);
+                                FileHelper.TryDeleteFile(itemContentFile);
                                 throw;
                             }
-                            Client.Tracker.TrackEvent(EventCategory.Plugin, EventAction.Insert, Id, itemId);
+                            Host.Client.Tracker.TrackEvent(EventCategory.Library, EventAction.Insert, Id, itemId);
                         }
                     }, $"UniqueId {uniqueId}", cts);
             }
@@ -145,10 +160,10 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
                             {
                                 // A failed replace removes the downloaded file and rethrows, so
                                 // usage is never logged for it.
-                                FileHelper.DeleteFile(itemContentFile);
+                                FileHelper.TryDeleteFile(itemContentFile);
                                 throw;
                             }
-                            Client.Tracker.TrackEvent(EventCategory.Plugin, EventAction.Replace, Id, itemId);
+                            Host.Client.Tracker.TrackEvent(EventCategory.Library, EventAction.Replace, Id, itemId);
                         }
                     }, $"UniqueId {uniqueId}", cts);
             }
@@ -175,7 +190,7 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
 
             _lastSelection = o;
 
-            var rng = ShapeRangeHelper.GetSelectedShapeRange(o, true);
+            var rng = Helpers.SelectionHelper.ShapeRangeHelper.GetSelectedShapeRange(o, true);
 
             // Replace is offered only when every selected shape is an autoshape or freeform. An
             // empty or missing range disables it, and Insert is always the exact opposite, so

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using garriTra.Models.Common;
 
 namespace garriTra.Plugins.PictureLibrary.Views
 {

@@ -26,6 +26,17 @@ namespace garriTra.Helpers.ImageHelper
             return BitmapImageFromBytes(File.ReadAllBytes(filePath));
         }
 
+        /// <summary>
+        ///     图片文件的像素大小 (GDI+ 读取, 也读 EMF/WMF 图元文件).
+        /// </summary>
+        public static System.Windows.Size GetImageSizeFromFilePath(string filePath)
+        {
+            using (var image = System.Drawing.Image.FromFile(filePath))
+            {
+                return new System.Windows.Size(image.Width, image.Height);
+            }
+        }
+
         public static BitmapImage BitmapImageFromBytes(byte[] bytes)
         {
             using (var stream = new MemoryStream(bytes))

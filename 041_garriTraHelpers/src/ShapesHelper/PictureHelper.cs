@@ -26,7 +26,7 @@ namespace garriTra.Helpers.ShapesHelper
         /// </summary>
         public static Microsoft.Office.Interop.PowerPoint.Shape InsertPicture(object slide, string filePath)
         {
-            var slideSize = slide.GetSlideSize();
+            var slideSize = SlideSizeHelper.GetSlideSize(slide);
             var pageWidth = slideSize.Width;
             var pageHeight = slideSize.Height;
 
@@ -36,7 +36,7 @@ namespace garriTra.Helpers.ShapesHelper
             var imgSize = BitmapImageHelper.GetImageSizeFromFilePath(filePath);
             // UniformToFill can make the rect larger than the slide with a negative Left or Top,
             // so the overflow is spread evenly past both edges.
-            var rect = imgSize.GetStretchRect(new Rect(0, 0, pageWidth, pageHeight), Stretch.UniformToFill);
+            var rect = StretchHelper.GetStretchRect(imgSize, new Rect(0, 0, pageWidth, pageHeight), Stretch.UniformToFill);
             Microsoft.Office.Interop.PowerPoint.Shape pic =
                 slideShapes.AddShape(MsoAutoShapeType.msoShapeRectangle,
                     (float)rect.Left,
@@ -55,7 +55,7 @@ namespace garriTra.Helpers.ShapesHelper
 
         public static void ReplacePicture(this Microsoft.Office.Interop.PowerPoint.Selection selection, string filePath)
         {
-            var shapeRange = selection.GetSelectedShapeRange(handleTextSelection: true);
+            var shapeRange = selection.GetSelectedShapeRange();
             if (shapeRange == null)
             {
                 return;
@@ -87,7 +87,7 @@ namespace garriTra.Helpers.ShapesHelper
                 // The fill rect covers the whole shape at the image's aspect ratio; the offsets
                 // below are fractions of the shape size, while the width and height stay in
                 // points.
-                var rect = imgSize.GetStretchRect(shapeSize, Stretch.UniformToFill);
+                var rect = StretchHelper.GetStretchRect(imgSize, shapeSize, Stretch.UniformToFill);
                 shape.Fill.UserPicture(filePath);
 
                 // A failed crop is only logged, so the picture is still applied, just stretched,
@@ -156,7 +156,7 @@ namespace garriTra.Helpers.ShapesHelper
             // Takes the largest box with the target ratio that fits inside the original picture
             // and crops equal margins on each side. Example: with a 400x300 picture and a 1:1
             // target, 50 is cropped from the left and from the right.
-            var stretchRect = new Size(destWidth, destHeight).GetStretchRect(new Rect(pictureSize), Stretch.Uniform);
+            var stretchRect = StretchHelper.GetStretchRect(new Size(destWidth, destHeight), new Rect(pictureSize), Stretch.Uniform);
             var cropHeight = (pictureSize.Height - stretchRect.Height) / 2;
             var cropWidth = (pictureSize.Width - stretchRect.Width) / 2;
             var crop = picture.PictureFormat;

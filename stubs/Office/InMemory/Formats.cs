@@ -151,6 +151,8 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public float GradientAngle { get; set; }
 
+        public MsoTriState RotateWithObject { get; set; }
+
         public void Solid()
         {
             Type = MsoFillType.msoFillSolid;
@@ -245,6 +247,12 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
 
         public GradientStops GradientStops => _fills[0].GradientStops;
+
+        public MsoTriState RotateWithObject
+        {
+            get => _fills[0].RotateWithObject;
+            set => _fills.ForEach(f => f.RotateWithObject = value);
+        }
 
         public float GradientAngle
         {

@@ -37,6 +37,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         float Transparency { get; set; }
         GradientStops GradientStops { get; }
         float GradientAngle { get; set; }
+        MsoTriState RotateWithObject { get; set; }
         void Solid();
         void Background();
         void UserPicture(string PictureFile);
