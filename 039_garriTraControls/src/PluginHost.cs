@@ -15,6 +15,7 @@ using garriTra.Core;
 using garriTra.Models.Plugin;
 using garriTra.Models.Session;
 using MahApps.Metro.Controls.Dialogs;
+using Microsoft.Extensions.Logging;
 using Microsoft.Office.Core;
 using MvvmCross;
 using Application = Microsoft.Office.Interop.PowerPoint.Application;
@@ -56,19 +57,36 @@ namespace garriTra.Controls
             _container = new CompositionContainer(new DirectoryCatalog(folder, "garriTra.Plugins.*.dll"));
             _container.ComposeExportedValue<IPluginHost>(this);
             _plugins.AddRange(_container.GetExportedValues<IPlugin>());
+            // 与加载项的启动一样: 某个插件启动出错时记录下来, 其余插件照常启动
+            Mvx.IoCProvider.TryResolve(out ILogger logger);
             foreach (var plugin in _plugins)
             {
-                await plugin.Initialize();
-                Call(plugin, "Enable");
+                try
+                {
+                    await plugin.Initialize();
+                    Call(plugin, "Enable");
+                }
+                catch (Exception ex)
+                {
+                    logger?.LogError(ex, "plug-in {0} could not be enabled", plugin.GetType().FullName);
+                }
             }
         }
 
         public async Task Terminate()
         {
+            Mvx.IoCProvider.TryResolve(out ILogger logger);
             foreach (var plugin in Enumerable.Reverse(_plugins))
             {
-                Call(plugin, "Disable");
-                await plugin.Terminate();
+                try
+                {
+                    Call(plugin, "Disable");
+                    await plugin.Terminate();
+                }
+                catch (Exception ex)
+                {
+                    logger?.LogError(ex, "plug-in {0} could not be terminated", plugin.GetType().FullName);
+                }
             }
             _plugins.Clear();
             _container?.Dispose();
