@@ -85,12 +85,25 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             shape.FillImpl.SetSolid(Pres.Theme.Colors.Slots[4].RGB);
             shape.LineImpl.ForeColorImpl.RGB = Rgb.FromHex("2F528F");
             shape.LineImpl.Weight = 1f;
-            if (Type == MsoAutoShapeType.msoShapeRoundedRectangle)
+            if (DefaultAdjustments.TryGetValue(Type, out var values))
             {
-                shape.AdjustmentsImpl.Values.Add(0.16667f);
+                shape.AdjustmentsImpl.Values.AddRange(values);
             }
             return Add(shape);
         }
+
+        /// <summary>
+        /// The handles a new AutoShape starts with: lengths as fractions of its shorter side,
+        /// angles in degrees clockwise from three o'clock.
+        /// </summary>
+        private static readonly Dictionary<MsoAutoShapeType, float[]> DefaultAdjustments = new Dictionary<MsoAutoShapeType, float[]>
+        {
+            [MsoAutoShapeType.msoShapeRoundedRectangle] = new[] { 0.16667f },
+            [MsoAutoShapeType.msoShapeDonut] = new[] { 0.25f },
+            [MsoAutoShapeType.msoShapeBlockArc] = new[] { 180f, 0f, 0.25f },
+            [MsoAutoShapeType.msoShapePie] = new[] { 0f, 270f },
+            [MsoAutoShapeType.msoShapeArc] = new[] { 270f, 0f },
+        };
 
         /// <summary>The name PowerPoint gives an AutoShape: its kind in words.</summary>
         private static string AutoShapeName(MsoAutoShapeType type)
@@ -289,23 +302,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class PlaceholdersImpl : Placeholders
+    public class PlaceholdersImpl : ListImpl<ShapeImpl>, Placeholders
     {
-        private readonly List<ShapeImpl> _shapes;
-
-        internal PlaceholdersImpl(List<ShapeImpl> shapes)
+        internal PlaceholdersImpl(List<ShapeImpl> shapes) : base(shapes, s => s.Name, "Placeholders.Item")
         {
-            _shapes = shapes;
         }
 
-        public int Count => _shapes.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public Shape this[int Index] => Item(Index);
+        public Shape this[int Index] => One(Index);
 
-        public Shape Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_shapes, Index, s => s.Name, "Placeholders.Item");
-
-        public IEnumerator GetEnumerator() => _shapes.GetEnumerator();
+        public Shape Item(int Index) => One(Index);
     }
 
     public class PlaceholderFormatImpl : PlaceholderFormat
