@@ -1,3 +1,4 @@
+using GalaSoft.MvvmLight.Command;
 using garriTra.Controls.Models;
 using garriTra.Models.Bulletin;
 using garriTra.Models.Plugin;
@@ -35,13 +36,13 @@ namespace garriTra.Plugins.Notification.ViewModels
                 async (controller) =>
                 {
                     // 加载数据标签
-                    var tagsResponse = await Client.GetBulletinTags();
+                    var tagsResponse = await Host.Client.GetBulletinTags();
                     this.Tags = tagsResponse.Tags;
                     // Adds an "all" entry at the top with a null Id, which the item query sends as
                     // TagId meaning no tag filter.
                     this.Tags.Insert(0, new TagModel() { Id = null, Title = "全部", CanBeUnsubscribed = false });
                     // 加载消息列表
-                    var itemsResponse = await Client.GetBulletinItems(new SearchRequestModel()
+                    var itemsResponse = await Host.Client.GetBulletinItems(new SearchRequestModel()
                     {
                         TagId = this.SelectedTag?.Id,
                         Start = 0,
@@ -55,6 +56,19 @@ namespace garriTra.Plugins.Notification.ViewModels
                 null,
                 null
             );
+        }
+
+        /// <summary>
+        /// 关闭消息窗口
+        /// </summary>
+        private RelayCommand _closedCommand;
+        public RelayCommand ClosedCommand
+        {
+            get
+            {
+                return _closedCommand
+                    ?? (_closedCommand = new RelayCommand(() => Host.CloseWindow(this, new WindowEventArgs(typeof(Windows.MetroNotificationsWindow)))));
+            }
         }
 
         /// <summary>
