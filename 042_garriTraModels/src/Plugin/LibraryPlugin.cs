@@ -7,6 +7,7 @@ namespace garriTra.Models.Plugin
     using garriTra.Models.Content;
     using garriTra.Models.Event;
     using System;
+    using System.Threading.Tasks;
 
     /// <summary>
     /// Provide a base class for implementing a library plugin.
@@ -46,7 +47,7 @@ namespace garriTra.Models.Plugin
                 _defaultRibbonButtonLibraryBitmap = value;
                 HintRibbonButtonLibraryBitmap = _defaultRibbonButtonLibraryBitmap == null 
                     ? null 
-                    : BitmapImageHelper.AddHint(_defaultRibbonButtonLibraryBitmap);
+                    : BitmapHelper.AddHint(_defaultRibbonButtonLibraryBitmap);
                 UpdateRibbonButtonLibraryImage(_defaultRibbonButtonLibraryBitmap);
             }
         }
@@ -72,7 +73,7 @@ namespace garriTra.Models.Plugin
             set { _host = value; }
         }
 
-        public virtual void Initialize() { }
+        public virtual Task Initialize() { return Task.CompletedTask; }
 
         /// <summary>
         /// Host must already be imported by MEF before this runs. Each call adds another handler,
@@ -94,7 +95,7 @@ namespace garriTra.Models.Plugin
             Host.Client.ContentCountChanged -= OnContentCountChanged;
         }
 
-        public virtual void Terminate() { }
+        public virtual Task Terminate() { return Task.CompletedTask; }
 
         #endregion IPlugin
 

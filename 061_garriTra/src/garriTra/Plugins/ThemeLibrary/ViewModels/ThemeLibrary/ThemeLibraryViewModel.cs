@@ -1,11 +1,9 @@
 using GalaSoft.MvvmLight.Command;
-using garriTra.Client.Web.Session;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Controls.Models;
 using garriTra.Helpers.FileSystemHelper;
-using garriTra.Helpers.Localization;
 using garriTra.Models.Content;
-using garriTra.Plugins.Library.Models;
+using garriTra.Models.Plugin;
 using garriTra.Plugins.ThemeLibrary.Models;
 using garriTra.Plugins.ThemeLibrary.Properties;
 using garriTra.Plugins.ThemeLibrary.Views;
@@ -26,7 +24,7 @@ namespace garriTra.Plugins.ThemeLibrary.ViewModels.ThemeLibrary
         /// <summary>
         /// 初始化<see cref="ThemeLibraryViewModel"/>类的新实列
         /// </summary>
-        public ThemeLibraryViewModel() : this(null)
+        public ThemeLibraryViewModel() : this(null, null, null)
         {
 
         }
@@ -34,10 +32,10 @@ namespace garriTra.Plugins.ThemeLibrary.ViewModels.ThemeLibrary
         /// 初始化<see cref="ThemeLibraryViewModel"/>类的新实列
         /// </summary>
         /// <param name="dialogCoordinator"></param>
-        public ThemeLibraryViewModel(IDialogCoordinator dialogCoordinator = null) : base(dialogCoordinator)
+        public ThemeLibraryViewModel(IDialogCoordinator dialogCoordinator, IPluginHost host, IMetroDialogModel viewModel) : base(dialogCoordinator, host, viewModel)
         {
             this.Header = Resources.RibbonButtonThemeLibrary_Label;
-            this.ContentType = typeof(ThemeLibraryView);
+            this.ViewType = typeof(ThemeLibraryView);
             this.ResourceType = garriTra.Models.Content.ContentType.Theme;
             // Grid layout for the library view, built as UniformLayoutModel(2, 5, 186, 104).
             this.UniformLayout = new UniformLayoutModel(2, 5, 186, 104);
@@ -48,6 +46,8 @@ namespace garriTra.Plugins.ThemeLibrary.ViewModels.ThemeLibrary
         #region 属性
 
         #region DownloadThemeCommand
+
+        private RelayCommand<ContentFileInfo> _downloadThemeCommand;
 
         public RelayCommand<ContentFileInfo> DownloadThemeCommand
         {
@@ -72,7 +72,7 @@ namespace garriTra.Plugins.ThemeLibrary.ViewModels.ThemeLibrary
                 var key = fileInfo.Key;
                 var fileUrl = fileInfo.FileUrl;
 
-                var filePath = await Session.Instance.DownloadContent(id, fileUrl, token);
+                var filePath = await DownloadContent(id, key, token: token);
 
 
                 //尝试打开文件时发生异常应该删除文件
@@ -88,14 +88,14 @@ namespace garriTra.Plugins.ThemeLibrary.ViewModels.ThemeLibrary
                 {
                     // A file that failed to open is deleted before the exception is rethrown, so a
                     // broken download is not kept.
-                    FileHelper.DeleteFile(filePath);
+                    FileHelper.TryDeleteFile(filePath);
 
                     throw;
                 }
 
                 // Usage is reported only after the presentation opened successfully.
-                Session.Instance.ReportUsage("garriTra.Plugins.ThemeLibrary", $"Download.{key}", id);
-            }, $"download theme error with id: {fileInfo.Id}", token);
+                Session.ReportUsage("garriTra.Plugins.ThemeLibrary", $"Download.{key}", id);
+            }, $"download theme error with id: {fileInfo.Id}", null);
         }
 
         #endregion DownloadThemeCommand
