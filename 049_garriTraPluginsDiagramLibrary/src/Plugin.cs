@@ -1,9 +1,10 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Drawing;
+using System.Threading.Tasks;
 using garriTra.Models.Content;
 using garriTra.Models.Plugin;
-using garriTra.Plugins.DiagramLibrary.Views;
+using garriTra.Plugins.DiagramLibrary.ViewModels;
 using garriTra.Plugins.DiagramLibrary.Properties;
 using Microsoft.Office.Core;
 
@@ -32,9 +33,9 @@ namespace garriTra.Plugins.DiagramLibrary
             get { return PluginInfos.PluginVersion; }
         }
 
-        public override void Initialize()
+        public override async Task Initialize()
         {
-            base.Initialize();
+            await base.Initialize();
             // Runs after base initialization so Host is usable; a resource that is not a Bitmap
             // leaves the default null.
             DefaultRibbonButtonLibraryBitmap = Host.GetResourceByKey(Resources.RibbonButtonDiagramLibrary_Image) as Bitmap;
@@ -44,7 +45,7 @@ namespace garriTra.Plugins.DiagramLibrary
         {
             base.Disable();
             // Closes the library window when the plugin is disabled so no view outlives it.
-            Host.CloseWindow(this, new WindowEventArgs(typeof(DiagramLibraryView), null, true));
+            Host.CloseWindow(this, new WindowEventArgs(typeof(Windows.DiagramLibraryWindow), null, true));
         }
 
         #endregion
@@ -78,8 +79,8 @@ namespace garriTra.Plugins.DiagramLibrary
         {
             // Resets the ribbon image to the default before the window opens.
             UpdateRibbonButtonLibraryImage(DefaultRibbonButtonLibraryBitmap);
-            // The view type must match the one passed in Disable so the same window gets closed.
-            Host.ShowWindow(this, new WindowEventArgs(typeof(DiagramLibraryView), typeof(Windows.DiagramLibraryWindow), false));
+            // The window type must match the one passed in Disable so the same window gets closed.
+            Host.ShowWindow(this, new WindowEventArgs(typeof(Windows.DiagramLibraryWindow), typeof(DiagramLibraryViewModel), false));
         }
 
         #endregion

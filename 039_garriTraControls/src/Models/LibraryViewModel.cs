@@ -17,6 +17,7 @@ namespace garriTra.Controls.Models
     using MahApps.Metro.Controls.Dialogs;
     using System;
     using System.Collections.ObjectModel;
+    using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
     using System.Windows;
@@ -88,6 +89,10 @@ namespace garriTra.Controls.Models
         protected ContentGroup[] DefaultContentGroups = new ContentGroup[] { ContentGroup.Free, ContentGroup.Premium };
 
         protected ContentType ResourceType;
+
+        private System.Configuration.ApplicationSettingsBase settings;
+
+        private string settingsKey;
 
         /// <summary>
         /// Prevents a default instance of the LibraryViewModel class from being created.
@@ -1015,8 +1020,25 @@ namespace garriTra.Controls.Models
 
         #region Tags
 
+        /// <summary>
+        /// Keeps the selected tag keys (comma separated) in the setting <paramref name="key"/> of
+        /// <paramref name="settings"/>: they are selected again when the tags load, and saved when
+        /// the selection changes.
+        /// </summary>
+        protected void LoadSettings(System.Configuration.ApplicationSettingsBase settings, string key)
+        {
+            this.settings = settings;
+            this.settingsKey = key;
+        }
+
         private async void ThisViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            if (this.settings != null)
+            {
+                this.settings[this.settingsKey] = string.Join(",", this.Tags.GetSelectedTagKeys());
+                this.settings.Save();
+            }
+
             await this.RefreshItemsAsync(true, false);
         }
 
@@ -1059,6 +1081,15 @@ namespace garriTra.Controls.Models
             }
 
             this.Tags = result;
+
+            var savedKeys = (this.settings?[this.settingsKey] as string)?.Split(',');
+            if (savedKeys != null && this.Tags.Values != null)
+            {
+                foreach (var tag in this.Tags.Values)
+                {
+                    tag.SelectedValue = tag.Values.FirstOrDefault(value => savedKeys.Contains(value.Id)) ?? tag.SelectedValue;
+                }
+            }
             // Subscribed only after the assignment, so storing the new tags does not itself start
             // a search. From then on, any property change on the tag model, such as a changed
             // selection, refetches from page 1.

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using garriTra.Controls.Models;
 using garriTra.Helpers.ApplicationHelper;
-using garriTra.Helpers.ClipboardHelper;
+using garriTra.Helpers.ShapesHelper;
 using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.TextHelper;
@@ -14,6 +14,7 @@ using garriTra.Models.Plugin;
 using garriTra.Models.Report;
 using garriTra.Plugins.DiagramLibrary.Models;
 using garriTra.Plugins.DiagramLibrary.Properties;
+using garriTra.Plugins.DiagramLibrary.Views;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Office.Interop.PowerPoint;
@@ -45,7 +46,7 @@ namespace garriTra.Plugins.DiagramLibrary.ViewModels
         {
             _copyrightKey = "A09IspsgMPXgNr4813DqZmzlEisri6hDCdZrZFgewhxw4EMw3QP73n6e1msOEk6dHcyuw";
             Header = Resources.DiagramLibrary;
-            ViewType = typeof(ViewType);
+            ViewType = typeof(DiagramLibraryView);
             ResourceType = ContentType.Diagram;
             UniformLayout = UiSettings.UniformLayout;
             FilterLayout = UiSettings.FilterLayout;
@@ -113,20 +114,20 @@ namespace garriTra.Plugins.DiagramLibrary.ViewModels
                         try
                         {
                             var diagramXml = CompressorHelper.ReadCompressedStringFromFile(filePath);
-                            ShapeRangeHelper.TrySelect(ShapeXmlHelper.InsertGroupShapeToSlideCenter(tempObj, diagramXml, _copyrightKey, id.ToString(), ShapeXmlHelper.AddCopyright), true);
+                            Helpers.SelectionHelper.ShapeRangeHelper.TrySelect(ShapeXmlHelper.InsertGroupShapeToSlideCenter(tempObj, diagramXml, _copyrightKey, id.ToString(), ShapeXmlHelper.AddCopyright), true);
                         }
                         catch (Exception)
                         {
                             // A file that fails to read or insert is deleted before the error is
                             // rethrown, so the next attempt downloads it again rather than reusing
                             // it.
-                            FileHelper.DeleteFile(filePath);
+                            FileHelper.TryDeleteFile(filePath);
                             throw;
                         }
 
                         // The event is tracked only after the file path is non-empty and the
                         // insert did not throw.
-                        Client.Tracker.TrackEvent(EventCategory.Plugins, autoNewSlide ? EventAction.InsertToNewSlide : EventAction.InsertToCurrentSlide, Id, id);
+                        Host.Client.Tracker.TrackEvent(EventCategory.Library, autoNewSlide ? EventAction.InsertToNew : EventAction.InsertToCurrent, Id, id);
                     }
                 }, string.Format("{0}", id), tokenSource, null);
         }
