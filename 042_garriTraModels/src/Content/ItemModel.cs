@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Runtime.Serialization;
 using GalaSoft.MvvmLight;
 using Newtonsoft.Json;
@@ -84,6 +85,12 @@ namespace garriTra.Models.Content
             get { return _fileUrl; }
             set { Set(() => FileUrl, ref _fileUrl, value); }
         }
+
+        /// <summary>
+        /// The key of the item's file in FileUrl, which names its file type (".svg", ".igrp"...);
+        /// null without files.
+        /// </summary>
+        public string FileNameExtension => FileUrl?.Keys.FirstOrDefault();
 
         /// <summary>
         /// Read-only and computed from FileUrl; no change notification is raised for it, so

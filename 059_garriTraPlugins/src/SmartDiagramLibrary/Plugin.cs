@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using Microsoft.Office.Core;
 using System.Drawing;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using garriTra.Helpers.SelectionHelper;
 using garriTra.Models.Content;
 using garriTra.Models.Plugin;
@@ -68,12 +69,30 @@ namespace garriTra.Plugins.SmartDiagramLibrary
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void Initialize()
+        public override async Task Initialize()
         {
-            base.Initialize();
+            await base.Initialize();
 
             // "as" yields null if the resource is missing or not a Bitmap.
             DefaultRibbonButtonLibraryBitmap = Host.GetResourceByKey("SmartDiagramLibrary_16") as Bitmap;
+        }
+
+        /// <summary>
+        /// While enabled, the edit button follows the selection of the PowerPoint windows.
+        /// </summary>
+        public override void Enable()
+        {
+            base.Enable();
+            _editVisibility = true;
+            Host.Application.WindowSelectionChange += Host_OnSelectionChanged;
+        }
+
+        public override void Disable()
+        {
+            base.Disable();
+            _editVisibility = false;
+            Host.Application.WindowSelectionChange -= Host_OnSelectionChanged;
+            Host.InvalidateControl("RibbonButtonEditSmartDiagram");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -113,7 +132,7 @@ namespace garriTra.Plugins.SmartDiagramLibrary
 
             // Opens the library in normal mode. The last argument is false here and true for the
             // edit button.
-            Host.ShowWindow(this, new WindowEventArgs(typeof(Windows.SmartDiagramLibraryWindow), typeof(Views.SmartDiagramLibraryView), false));
+            Host.ShowWindow(this, new WindowEventArgs(typeof(Windows.SmartDiagramLibraryWindow), typeof(SmartDiagramLibraryViewModel), false));
 
         }
 
@@ -125,7 +144,7 @@ namespace garriTra.Plugins.SmartDiagramLibrary
         public void RibbonButtonEditSmartDiagram_OnAction(IRibbonControl control)
         {
             //显示窗口
-            var uc = Host.ShowWindow(this, new WindowEventArgs(typeof(Windows.SmartDiagramLibraryWindow), typeof(Views.SmartDiagramLibraryView), true));
+            var uc = Host.ShowWindow(this, new WindowEventArgs(typeof(Windows.SmartDiagramLibraryWindow), typeof(SmartDiagramLibraryViewModel), true));
 
             //获取Library的上下文
             if ((uc.DataContext as SmartDiagramLibraryViewModel) != null)

@@ -1,3 +1,5 @@
+using System;
+using garriTra.Logger;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
@@ -6,6 +8,17 @@ namespace garriTra.Models.Helpers
 {
     public static class JsonHelper
     {
+        public static EventHandler<ErrorEventArgs> JsonSerializerErrorHandler(object value)
+        {
+            // The message shows the string itself when the value is text, otherwise only its type,
+            // and the lambda captures the value for later logging.
+            return (sender, args) =>
+                Log.Error(args.ErrorContext.Error,
+                    value is string
+                        ? $"无法序列化目标字符：{value}"
+                        : $"无法序列化目标类型：{value.GetType()}", false);
+        }
+
         /// <summary>
         /// Shared settings: camel-case property names on both serialize and deserialize.
         /// </summary>

@@ -27,7 +27,7 @@ namespace garriTra.Plugins.SmartDiagramLibrary.ViewModels
             _autoRefresh = true;
 
             Header = Resources.SmartDiagramEditor;
-            ViewType = typeof(SmartDiagramEditor);
+            ViewType = typeof(Views.SmartDiagramEditorView);
         }
         #endregion
         #region proteries

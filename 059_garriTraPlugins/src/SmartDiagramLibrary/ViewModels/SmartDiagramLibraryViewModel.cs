@@ -8,7 +8,7 @@ using garriTra.Controls.Models;
 using garriTra.Controls.Properties;
 using garriTra.Models.Client;
 using garriTra.Helpers.ApplicationHelper;
-using garriTra.Helpers.ClipboardHelper;
+using garriTra.Helpers.ShapesHelper;
 using garriTra.Helpers.ComHelper;
 using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SelectionHelper;
@@ -63,7 +63,7 @@ namespace garriTra.Plugins.SmartDiagramLibrary.ViewModels
             // 初始化属性
             Header = Properties.Resources.SmartDiagramLibrary;
             ViewType = typeof(SmartDiagramLibraryView);
-            ResourceType = ContentType.Shapes;
+            ResourceType = ContentType.SmartDiagram;
             UniformLayout = UiSettings.UniformLayout;
             FilterLayout = UiSettings.FilterLayout;
             SmartDiagramEditorViewModel = new SmartDiagramEditorViewModel(dialogCoordinator, host, ThisViewModel);
@@ -121,12 +121,12 @@ namespace garriTra.Plugins.SmartDiagramLibrary.ViewModels
                                 // A file that failed to insert is deleted so a later attempt
                                 // downloads it again rather than reusing it; the error is then
                                 // rethrown for the dialog to report.
-                                FileHelper.DeleteFile(downloaded);
+                                FileHelper.TryDeleteFile(downloaded);
                                 throw;
                             }
 
                             // 客户端事件追踪
-                            Client.Tracker.TrackEvent(EventCategory.Plugin, EventAction.Plugin_SmartDiagramLibrary_InsertToCurrentSlide,
+                            Host.Client.Tracker.TrackEvent(EventCategory.Library, EventAction.InsertToCurrent,
                                 Id, id);
                         }
                     }, "IsLibraryDownloading" + o.UniqueId, token);
@@ -176,12 +176,12 @@ namespace garriTra.Plugins.SmartDiagramLibrary.ViewModels
                             }
                             catch (Exception)
                             {
-                                FileHelper.DeleteFile(downloaded);
+                                FileHelper.TryDeleteFile(downloaded);
                                 throw;
                             }
 
                             // 客户端事件追踪
-                            Client.Tracker.TrackEvent(EventCategory.Plugin, EventAction.Plugin_SmartDiagramLibrary_InsertToNewSlide,
+                            Host.Client.Tracker.TrackEvent(EventCategory.Library, EventAction.InsertToNew,
                                 Id, id);
                         }
                     }, "IsLibraryDownloading" + o.UniqueId, token);

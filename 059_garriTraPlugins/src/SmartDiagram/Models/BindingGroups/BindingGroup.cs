@@ -32,6 +32,8 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingGroups
         [DataMember]
         public BindingGroupType Type {get { return _type; } set { Set(() => Type, ref _type, value); }}
 
+        public string DisplayName => Type.ToString();
+
         public object ParentSlide { get { return _parentSlide; } set { Set(() => ParentSlide, ref _parentSlide, value); } }
         [DataMember]
         public ObservableCollection<IBindingItem> BindingItems { get; set; }

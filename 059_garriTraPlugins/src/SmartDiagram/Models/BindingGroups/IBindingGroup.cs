@@ -34,6 +34,11 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingGroups
         BindingGroupType Type { get; set; }
 
         /// <summary>
+        /// The name the editor groups the binding groups by.
+        /// </summary>
+        string DisplayName { get; }
+
+        /// <summary>
         /// Fills the group's items from the given root shape on the slide.
         /// </summary>
         void Populate(Shape rootShape);

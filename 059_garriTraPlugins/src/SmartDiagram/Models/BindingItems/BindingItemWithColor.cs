@@ -100,8 +100,8 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
             foreach (Shape shape in BindingShapes)
             {
                 // Declared dynamic because the fill and line colours are PowerPoint ColorFormat
-                // objects while the text colour is an Office core ColorFormat; Set is bound at run
-                // time.
+                // objects while the text colour is an Office core ColorFormat; ApplyTo is bound at
+                // run time.
                 dynamic colorToSet = null;
 
                 switch (bindingParameter.Type)
@@ -122,7 +122,7 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
 
                 if (colorToSet != null)
                 {
-                    color.Set(colorToSet);
+                    color.ApplyTo(colorToSet);
                 }
             }
         }

@@ -60,7 +60,7 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
                     continue;
                 }
 
-                primaryColor?.u3TDCpqzBSnO4(o.ForeColor);
+                primaryColor?.ApplyTo(o.ForeColor);
                 o.rQFx4wZXJUyHP0QBb9();
                 Marshal.ReleaseComObject(o);
             }
@@ -79,9 +79,9 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
                 // within the boundary shape.
                 var subFillValue = fillValue - fillMax;
 
-                primaryColor?.u3TDCpqzBSnO4(o.ForeColor);
+                primaryColor?.ApplyTo(o.ForeColor);
 
-                secondaryColor?.u3TDCpqzBSnO4(o.BackColor);
+                secondaryColor?.ApplyTo(o.BackColor);
 
                 o.KeSyMUgqW11x(MsoGradientStyle.msoGradientVertical, 1, 1);
 
@@ -93,15 +93,15 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
                 // instead of a blend.
                 o.GradientStops.i0YhKTnFXot(0, (float)(subFillValue + 0.001));
 
-                primaryColor?.u3TDCpqzBSnO4(o.GradientStops[1].Color);
+                primaryColor?.ApplyTo(o.GradientStops[1].Color);
 
-                primaryColor?.u3TDCpqzBSnO4(o.GradientStops[1].Color);
+                primaryColor?.ApplyTo(o.GradientStops[1].Color);
 
-                secondaryColor?.u3TDCpqzBSnO4(o.GradientStops[2].Color);
+                secondaryColor?.ApplyTo(o.GradientStops[2].Color);
 
-                primaryColor?.u3TDCpqzBSnO4(o.GradientStops[3].Color);
+                primaryColor?.ApplyTo(o.GradientStops[3].Color);
 
-                secondaryColor?.u3TDCpqzBSnO4(o.GradientStops[4].Color);
+                secondaryColor?.ApplyTo(o.GradientStops[4].Color);
 
                 // Each fill is released right after use so that no COM reference stays open on the
                 // slide.
@@ -117,7 +117,7 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
                     continue;
                 }
 
-                secondaryColor?.u3TDCpqzBSnO4(o.ForeColor);
+                secondaryColor?.ApplyTo(o.ForeColor);
                 o.rQFx4wZXJUyHP0QBb9();
                 Marshal.ReleaseComObject(o);
             }
