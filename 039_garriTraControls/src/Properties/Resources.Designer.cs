@@ -317,6 +317,42 @@ namespace garriTra.Controls.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to {0}_{1}.
+        /// </summary>
+        public static string FileFormatTheme {
+            get {
+                return ResourceManager.GetString("FileFormatTheme", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 正在下载 {0}.
+        /// </summary>
+        public static string Library_DownloadingP0 {
+            get {
+                return ResourceManager.GetString("Library_DownloadingP0", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to normal.png.
+        /// </summary>
+        public static string ResourceNameNormal {
+            get {
+                return ResourceManager.GetString("ResourceNameNormal", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to theme.svg.
+        /// </summary>
+        public static string ResourceNameTheme {
+            get {
+                return ResourceManager.GetString("ResourceNameTheme", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to 删除资源文件.
         /// </summary>
         public static string Library_DeleteTitle {

@@ -24,6 +24,10 @@ namespace garriTra.Models.Content
         [EnumMember(Value = "business")]
         Business,
         [EnumMember(Value = "resource")]
-        Resource
+        Resource,
+        [EnumMember(Value = "icons")]
+        Icons,
+        [EnumMember(Value = "iconsets")]
+        IconSets
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Drawing;
+using System.Threading.Tasks;
 
 using garriTra.Models.Plugin;
 using garriTra.Plugins.IconLibrary.Properties;
@@ -74,10 +75,10 @@ namespace garriTra.Plugins.IconLibrary
         /// <summary>
         /// 初始化
         /// </summary>
-        public override void Initialize()
+        public override async Task Initialize()
         {
             // Base initialization runs first so that Host is ready before the resource lookup.
-            base.Initialize();
+            await base.Initialize();
             // The "as" cast gives null when the key is missing or the resource is not a Bitmap.
             DefaultRibbonButtonLibraryBitmap = Host.GetResourceByKey("plugin_icon_library_3807ec75-7fde-4b18-9cca-a14286af4eee") as Bitmap;
         }
@@ -123,8 +124,8 @@ namespace garriTra.Plugins.IconLibrary
             // Resets the button image to the default before showing the window, replacing any
             // image set earlier.
             UpdateRibbonButtonLibraryImage(DefaultRibbonButtonLibraryBitmap);
-            // Hosts IconLibraryView inside IconLibraryWindow.
-            Host.ShowWindow(this, new WindowEventArgs(typeof(Windows.IconLibraryWindow), typeof(Views.IconLibraryView), false));
+            // Opens IconLibraryWindow with its view model.
+            Host.ShowWindow(this, new WindowEventArgs(typeof(Windows.IconLibraryWindow), typeof(ViewModels.IconLibraryViewModel), false));
         }
         #endregion
     }

@@ -14,22 +14,22 @@ namespace garriTra.Plugins.IconLibrary.Models
             UniformLayout = new UniformLayoutModel(
                 columns: 6,
                 rows: 8,
-                previewWidth: 62,
-                previewHeight: 62,
-                titleHeight: 32,
-                tagsHeight: 32,
-                isShowChecked: true);
+                itemWidth: 62,
+                itemHeight: 62 + 32 + 32,
+                innerWidth: 62,
+                innerHeight: 62,
+                isBorderVisible: true);
             FilterLayout = new FilterLayoutModel(true, true, true, true);
             // The uploader grid uses fewer, larger cells: 4 by 3 with 93-pixel previews and taller
             // title and tag rows.
             UploaderUniformLayout = new UniformLayoutModel(
                 columns: 4,
                 rows: 3,
-                previewWidth: 93,
-                previewHeight: 93,
-                titleHeight: 48,
-                tagsHeight: 48,
-                isShowChecked: true);
+                itemWidth: 93,
+                itemHeight: 93 + 48 + 48,
+                innerWidth: 93,
+                innerHeight: 93,
+                isBorderVisible: true);
         }
     }
 }

@@ -6,7 +6,7 @@ using GalaSoft.MvvmLight.Command;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Controls.Models;
 using garriTra.Helpers.ApplicationHelper;
-using garriTra.Helpers.ClipboardHelper;
+using garriTra.Helpers.ShapesHelper;
 using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.TextHelper;
@@ -33,11 +33,11 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
             :base(dialogCoordinator, host, viewModel)
         {
             Header = Properties.Resources.IconLibrary;
-            ViewType = typeof (IconLibraryControl);
+            ViewType = typeof (Views.IconLibraryView);
 
             UniformLayout = Models.UiSettings.UniformLayout;
             FilterLayout = Models.UiSettings.FilterLayout;
-            ResourceType = ContentType.Svg;
+            ResourceType = ContentType.Icon;
             // The default browse covers both single icons and icon sets.
             DefaultContentGroups = new[] {ContentGroup.Icons, ContentGroup.IconSets};
 
@@ -84,7 +84,7 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
                                     // If the insert fails, the downloaded file is deleted so a
                                     // broken file is not left behind, and the error is rethrown
                                     // for the progress dialog to surface.
-                                    FileHelper.DeleteFile(file);
+                                    FileHelper.TryDeleteFile(file);
                                     throw;
                                 }
                                 // Usage is reported only after a successful insert; a failure or
@@ -152,7 +152,7 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
                                 }
                                 catch (Exception)
                                 {
-                                    FileHelper.DeleteFile(file);
+                                    FileHelper.TryDeleteFile(file);
                                     throw;
                                 }
                                 Session.ReportUsage("ICON", "REPLACED", contentId);
@@ -189,6 +189,22 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
             return _hasSelection;
         }
 
+        /// <summary>
+        /// While open, the insert and replace commands follow the selection of the PowerPoint
+        /// windows.
+        /// </summary>
+        public override void InitializeViewModel()
+        {
+            base.InitializeViewModel();
+            Application.WindowSelectionChange += ExecuteRoutine;
+        }
+
+        public override void FinalizeViewModel()
+        {
+            Application.WindowSelectionChange -= ExecuteRoutine;
+            base.FinalizeViewModel();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecuteRoutine(Selection o)
         {
@@ -197,7 +213,7 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
             // is cleared.
             if (_isProcessing)
                 return;
-            var range = ShapeRangeHelper.GetSelectedShapeRange(ActiveWindow.Selection, true);
+            var range = Helpers.SelectionHelper.ShapeRangeHelper.GetSelectedShapeRange(ActiveWindow.Selection, true);
             // A null range counts as no selection, the same as an empty one.
             _hasSelection = range != null && range.Count > 0;
             _isSelectionEmpty = !_hasSelection;

@@ -30,9 +30,7 @@ using MahApps.Metro.Controls.Dialogs;
 using garriTra.Controls.Helpers;
 using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.ClipboardHelper;
-using garriTra.Helpers.MasterCopyHelper;
 using garriTra.Helpers.ShapesHelper;
-using garriTra.Helpers.WindowsHelper;
 using garriTra.Helpers.TextHelper;
 using garriTra.Plugins.IconLibrary.Properties;
 using garriTra.Plugins.IconLibrary.Models;
@@ -52,7 +50,7 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
             : base(dialogCoordinator, host, viewModel)
         {
             Header = Resources.RibbonButtonUploadIcons_Label;
-            ViewType = typeof (UploadIconView);
+            ViewType = typeof (Views.UploadIconView);
             ResourceType = ContentType.Icon;
 
             // Both sides are equal, so the uniform stretch below fits every shape into the same
@@ -111,7 +109,7 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
                                 // 1.0.
                                 controller.SetProgress((i + 1) / (double) list.Count);
                             }
-                        });
+                        }, null);
 
                 // The collection is replaced only after every shape has loaded, so the view never
                 // sees a partial list.
@@ -126,7 +124,7 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
             var originalRect = o.GetRect();
 
             // Keeps the aspect ratio: a 200 x 100 shape becomes 48.0067 x 24.0033.
-            var calcRect = originalRect.Size.GetStretchRect(_maxSize, Stretch.Uniform);
+            var calcRect = StretchHelper.GetStretchRect(originalRect.Size, _maxSize, Stretch.Uniform);
             // The live shape on the slide is resized, so the PNG export and the clipboard copy
             // below both capture it at icon size.
             o.Width = (float)calcRect.Width;
@@ -194,7 +192,7 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
         private static bool CheckIfShapeIsFreeForm(Shape o)
         {
             // Only freeforms qualify; other shape types in the selection are silently skipped.
-            return o.Type == Core.MsoShapeType.msoFreeform;
+            return o.Type == Microsoft.Office.Core.MsoShapeType.msoFreeform;
         }
     }
 }
