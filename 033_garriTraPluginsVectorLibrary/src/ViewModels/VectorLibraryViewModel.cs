@@ -5,7 +5,7 @@ using GalaSoft.MvvmLight.Command;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Controls.Models;
 using garriTra.Helpers.ApplicationHelper;
-using garriTra.Helpers.ClipboardHelper;
+using garriTra.Helpers.ShapesHelper;
 using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.TextHelper;
@@ -16,6 +16,7 @@ using garriTra.Plugins.VectorLibrary.Views;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Office.Interop.PowerPoint;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+using ShapeRangeHelper = garriTra.Helpers.SelectionHelper.ShapeRangeHelper;
 
 namespace garriTra.Plugins.VectorLibrary.ViewModels
 {
@@ -45,10 +46,10 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
 
         public VectorLibraryViewModel(IDialogCoordinator dialogCoordinator, IPluginHost host, IMetroDialogModel viewModel) : base(dialogCoordinator, host, viewModel)
         {
-            _copyright = $"Copyright: {ApplicationBaseModel.WebsiteLong}";
+            _copyright = $"Copyright: {garriTra.Core.ProductInfos.Website}";
             Header = Plugins.VectorLibrary.Properties.Resources.RibbonButtonVectorLibrary_Label;
             ViewType = typeof(VectorLibraryView);
-            ResourceType = ContentType.VectorLibrary;
+            ResourceType = ContentType.Vector;
             UniformLayout = UiSettings.UniformLayout;
             FilterLayout = UiSettings.FilterLayout;
         }
@@ -102,7 +103,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
                         {
                             // A file that could not be read or inserted is removed before the
                             // error is rethrown.
-                            FileHelper.DeleteFile(path);
+                            FileHelper.TryDeleteFile(path);
                             throw;
                         }
                         finally
@@ -114,7 +115,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
                         // insert and never when the download returns no path.
                         Session.ReportUsage(nameof(VectorLibrary), nameof(InsertPictureCommand), viewId);
                     }
-                }, string.Format(Controls.Properties.Resources.ActionIdFormat, uniqueId), ctSource);
+                }, string.Format(Controls.Properties.Resources.Library_DownloadingP0, uniqueId), ctSource);
             }
         }
 
@@ -155,7 +156,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
                                 }
                                 catch (Exception)
                                 {
-                                    FileHelper.DeleteFile(path);
+                                    FileHelper.TryDeleteFile(path);
                                     throw;
                                 }
                                 finally
@@ -165,13 +166,28 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
 
                                 Session.ReportUsage(nameof(VectorLibrary), nameof(ReplacePictureCommand), viewId);
                             }
-                        }, string.Format(Controls.Properties.Resources.ActionIdFormat, o.UniqueId), ctSource);
+                        }, string.Format(Controls.Properties.Resources.Library_DownloadingP0, o.UniqueId), ctSource);
             }
         }
 
         private bool CanReplacePictureCommand(ItemModel o)
         {
             return _canReplace;
+        }
+
+        /// <summary>
+        /// While open, insert and replace follow the selection of the PowerPoint windows.
+        /// </summary>
+        public override void InitializeViewModel()
+        {
+            base.InitializeViewModel();
+            Application.WindowSelectionChange += OnSelectionChanged;
+        }
+
+        public override void FinalizeViewModel()
+        {
+            Application.WindowSelectionChange -= OnSelectionChanged;
+            base.FinalizeViewModel();
         }
 
         private void OnSelectionChanged(Selection o)
