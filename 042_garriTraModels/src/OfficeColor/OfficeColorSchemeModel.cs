@@ -63,7 +63,7 @@ namespace garriTra.Models.OfficeColor
         public static OfficeColorSchemeModel FromXmlFilePath(string filePath, ColorSchemeLocation colorSchemeLocation = ColorSchemeLocation.Custom, string name = null)
         {
             // A null name falls back to the name read from the XML file itself.
-            var officeColorScheme = OfficeColorScheme.FromFilePath(filePath);
+            var officeColorScheme = OfficeColorScheme.From(filePath);
             return new OfficeColorSchemeModel
             {
                 Location = colorSchemeLocation,
@@ -86,7 +86,7 @@ namespace garriTra.Models.OfficeColor
             // The scheme is written to a freshly generated path so it can be read back through the
             // same XML loading path as any file-based scheme; the model's FilePath then points at
             // this generated file.
-            var filePath = FileHelper.GenerateRandomeFilePath();
+            var filePath = FileHelper.GetRandomFilePath();
 
             themeColorScheme.Save(filePath);
 
@@ -127,7 +127,8 @@ namespace garriTra.Models.OfficeColor
             // FilePath is updated before writing, so it reflects the new path even if the save
             // then throws.
             FilePath = xmlFilePath;
-            ColorScheme.Save(xmlFilePath, Name);
+            ColorScheme.Name = Name;
+            System.IO.File.WriteAllText(xmlFilePath, ColorScheme.ToXml());
         }
     }
 

@@ -9,11 +9,11 @@ namespace garriTra.Plugins.ColorLibrary.Models
     public static class UiSettings
     {
         /// <summary>
-        /// Cells are 372 by 52 with 10 padding, and the 205 by 40 image fits inside that height.
+        /// Two columns of eight cells of 372 by 52; the 205 by 40 image fits inside that height.
         /// </summary>
-        private static readonly UniformLayoutModel uniformLayout = new UniformLayoutModel(BaseCellAspectRatio: 1, Padding: 10, Width: 372, Height: 52, ImageWidth: 205, ImageHeight:40, IsAutoSize:true);
+        private static readonly UniformLayoutModel uniformLayout = new UniformLayoutModel(columns: 2, rows: 8, itemWidth: 372, itemHeight: 52, innerWidth: 205, innerHeight: 40, isBorderVisible: true);
 
-        private static readonly FilterLayoutModel filterLayout = new FilterLayoutModel(ShowImageLayer: true, ShowTitleLayer: true, ShowDescription: false, ShowTag: true);
+        private static readonly FilterLayoutModel filterLayout = new FilterLayoutModel(true, true, false, true);
 
         public static UniformLayoutModel UniformLayout
         {

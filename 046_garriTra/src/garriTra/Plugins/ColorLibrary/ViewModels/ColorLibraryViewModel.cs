@@ -32,7 +32,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
         {
             Header = Resources.ColorLibrary;
             ViewType = typeof(Views.ColorLibraryView);
-            ResourceType = ContentType.ColorScheme;
+            ResourceType = ContentType.Color;
             UniformLayout = UiSettings.UniformLayout;
             FilterLayout = UiSettings.FilterLayout;
 
@@ -100,20 +100,20 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
                     {
                         // The undo entry is started before any change to the presentation.
                         UndoHelper.NewUndoEntry(Application);
-                        var newFilePath = FileHelper.GenerateRandomeFilePath();
+                        var newFilePath = FileHelper.GetRandomFilePath();
                         // The downloaded file holds compressed text, so it is expanded into a
                         // fresh file and the callback reads that one rather than the download.
                         var data = CompressorHelper.ReadCompressedStringFromFile(filePath);
                         File.WriteAllText(newFilePath, data);
                         applyColorScheme?.Invoke(newFilePath);
-                        FileHelper.DeleteFile(newFilePath);
+                        FileHelper.TryDeleteFile(newFilePath);
                     }
                     catch (Exception)
                     {
                         // On failure the downloaded file is deleted and the exception is rethrown.
-                        // The temporary file is left in place, because DeleteFile on it is only
+                        // The temporary file is left in place, because TryDeleteFile on it is only
                         // reached when the apply step succeeds.
-                        FileHelper.DeleteFile(filePath);
+                        FileHelper.TryDeleteFile(filePath);
                         throw;
                     }
                     Session.ReportUsage(ApiUsageEvent.Events.Apply, ApiUsageEvent.Types.Color, itemId);

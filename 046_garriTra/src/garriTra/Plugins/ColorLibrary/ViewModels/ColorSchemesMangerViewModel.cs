@@ -17,7 +17,6 @@ using garriTra.Controls.Helpers;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Helpers.SelectionHelper;
 using garriTra.Helpers.FileSystemHelper;
-using garriTra.Helpers.PowerPointHelper;
 using garriTra.Helpers.ApplicationHelper;
 using garriTra.Plugins.ColorLibrary.Helpers.ColorScheme;
 using garriTra.Controls.Controls.ColorPicker;
@@ -49,7 +48,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
         {
             _colorSchemes = new ObservableCollection<OfficeColorSchemeModel>();
             Header = Properties.Resources.ColorSchemesManager;
-            ViewType = typeof(ColorSchemesMangerView);
+            ViewType = typeof(Views.ColorSchemesManagerView);
             // Groups the default view by Location, so custom and Office schemes show as separate
             // groups. The grouping is set only here, on the collection created in the constructor.
             CollectionViewSource.GetDefaultView(_colorSchemes).GroupDescriptions.Add(new PropertyGroupDescription(nameof(OfficeColorSchemeModel.Location)));
@@ -83,7 +82,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
                         {
                             // With no slide selection there is no scheme, and the editor is not
                             // opened.
-                            Core.ThemeColorScheme colorScheme = ActiveWindow.Selection.GetSelectedSlideRange()?.ThemeColorScheme;
+                            Microsoft.Office.Core.ThemeColorScheme colorScheme = ActiveWindow.Selection.GetSelectedSlideRange()?.ThemeColorScheme;
                             if (colorScheme == null) return;
                             OfficeColorSchemeModel officeColorScheme = OfficeColorSchemeModel.FromThemeColorScheme(colorScheme);
                             EditColorScheme(officeColorScheme);
@@ -101,7 +100,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
                         {
                             // Only the slide range is null-checked. Master and Theme are read from
                             // it directly.
-                            Core.ThemeColorScheme colorScheme = ActiveWindow.Selection.GetSelectedSlideRange()?.Master.Theme.ThemeColorScheme;
+                            Microsoft.Office.Core.ThemeColorScheme colorScheme = ActiveWindow.Selection.GetSelectedSlideRange()?.Master.Theme.ThemeColorScheme;
                             if (colorScheme == null) return;
                             OfficeColorSchemeModel officeColorScheme = OfficeColorSchemeModel.FromThemeColorScheme(colorScheme);
                             EditColorScheme(officeColorScheme);
@@ -180,7 +179,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
                                 // Only Negative cancels. Any other result deletes the file and
                                 // then removes the entry on the UI thread.
                                 if (result == MessageDialogResult.Negative) return;
-                                FileHelper.DeleteFile(officeColorScheme.FilePath);
+                                FileHelper.TryDeleteFile(officeColorScheme.FilePath);
                                 DispatcherHelper.CheckBeginInvokeOnUI(() => ColorSchemes.Remove(officeColorScheme));
                             }, $"{officeColorScheme.FilePath}", MessageDialogStyle.Affirmative);
                         })
@@ -213,10 +212,10 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
                     new RelayCommand<OfficeThemeColor>(
                         (officeColor) =>
                         {
-                            ColorPickerDialog colorPicker = new ColorPickerDialog() { InitialColor = officeColor.Brush.Color };
-                            // ShowDialog returns a nullable bool, so both cancel (false) and no
-                            // result (null) leave the color unchanged.
-                            if (colorPicker.ShowDialog() != true) return;
+                            Controls.Controls.ColorPickerDialog colorPicker = new Controls.Controls.ColorPickerDialog(officeColor.Brush.Color);
+                            // Both cancel (false) and no result (null) leave the color unchanged.
+                            colorPicker.ShowDialog();
+                            if (colorPicker.DialogResult != true) return;
                             Color color = colorPicker.SelectedColor;
                             // A new brush is assigned instead of changing the old brush's Color,
                             // so the Brush setter runs.
@@ -254,7 +253,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
                                 // editor must have been opened before saving.
                                 bool isCustomColorScheme = _oldOfficeColorScheme.Location == ColorSchemeLocation.Custom;
                                 bool isSameName = _oldOfficeColorScheme.Name == officeColorScheme.Name;
-                                string validFileName = officeColorScheme.Name.ValidFileName();
+                                string validFileName = FileHelper.ValidateFileName(officeColorScheme.Name);
                                 string filePath = Path.Combine(ColorSchemeHelper.UserColorSchemeFolerPath, $"{validFileName}.xml");
                                 // A scheme that came from the Office folder and keeps its name
                                 // gets a random suffix, e.g. "Ocean" is saved as "Ocean_" plus a
