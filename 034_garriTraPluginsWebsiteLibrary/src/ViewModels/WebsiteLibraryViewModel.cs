@@ -14,7 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using garriTra.Models.Tag;
 using garriTra.Helpers.Converters;
-using garriTra.Controls.Controls.Helper;
+using garriTra.Controls.Helpers;
 using System.Collections.ObjectModel;
 using GalaSoft.MvvmLight.Command;
 using System.Windows.Media.Imaging;
@@ -55,8 +55,8 @@ namespace garriTra.Plugins.WebsiteLibrary.ViewModels
             isPreviewOpen = true;
 
             Header = Properties.Resources.RibbonButtonWebsiteLibrary_Label.TrimEnd();
-            ViewType = typeof(WebsiteLibrary);
-            ResourceType = ContentType.WebsiteLibrary;
+            ViewType = typeof(Views.WebsiteLibraryView);
+            ResourceType = ContentType.Website;
             UniformLayout = UiSettings.UniformLayout;
             FilterLayout = UiSettings.FilterLayout;
         }
@@ -200,7 +200,7 @@ namespace garriTra.Plugins.WebsiteLibrary.ViewModels
             if (webBrowser == null)
                 return;
             
-            webBrowser.SetActiveXSilent();
+            WebBrowserHelper.SetActiveXSilent(webBrowser, true);
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace garriTra.Plugins.WebsiteLibrary.ViewModels
             if (Tags == null)
                 return;
 
-            Tags.First().Value.SelectedValue = Tags.First().Value.Values.FirstOrDefault(x => x.Id == Properties.Resources.Tag_Tutorials);
+            Tags.KeyValues.First().Value.SelectedValue = Tags.KeyValues.First().Value.Values.FirstOrDefault(x => x.Id == Properties.Resources.Tag_Tutorials);
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace garriTra.Plugins.WebsiteLibrary.ViewModels
             if (Tags == null)
                 return;
 
-            Tags.First().Value.SelectedValue = Tags.First().Value.Values.FirstOrDefault(x => x.Id == Properties.Resources.Tag_Announcements);
+            Tags.KeyValues.First().Value.SelectedValue = Tags.KeyValues.First().Value.Values.FirstOrDefault(x => x.Id == Properties.Resources.Tag_Announcements);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace garriTra.Plugins.WebsiteLibrary.ViewModels
 
             if (isFirst)
             {
-                Tags.First().Value.SelectedValue = Tags.First().Value.Values.FirstOrDefault();
+                Tags.KeyValues.First().Value.SelectedValue = Tags.KeyValues.First().Value.Values.FirstOrDefault();
                 isFirst = false;
                 return;
             }
@@ -356,15 +356,7 @@ namespace garriTra.Plugins.WebsiteLibrary.ViewModels
 
         private async Task<ItemsResponseModel> GetItemsAsync(string tag, int start, int size, CancellationToken token)
         {
-            var model = new SearchRequestModel
-            {
-                Keywords = String.Empty,
-                Size = size,
-                Start = start,
-                Sort = Sort,
-                Tags = new List<string>{ tag },
-                Group = Group
-            };
+            var model = new SearchRequestModel(start, size, String.Empty, new List<string>{ tag }, Sort, Group);
             return await Session.GetContentItems(ResourceType, model, token);
         }
 
