@@ -42,5 +42,47 @@ namespace garriTra.Tests
             item.ChildShapeNames.Single(name => name.Value == "Bar").IsSelected = true;
             Assert.Equal(new[] { "Bar", "Label" }, item.BindingShapeNames.OrderBy(name => name));
         }
+
+        [Fact]
+        public void SmartDiagramPositionBindingSizesTheBarInsideItsTrack()
+        {
+            var powerPoint = new ApplicationClass();
+            var slide = powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var track = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 100, 100, 200, 50);
+            track.Name = "Track";
+            var bar = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 10, 10);
+            bar.Name = "Bar";
+            var group = slide.Shapes.Range(new object[] { "Track", "Bar" }).Group();
+
+            var item = new BindingItemWithPostion
+            {
+                BindingParameter = new BindingItemWithPostionParameter
+                {
+                    ValueShapeName = "Bar",
+                    RelativeShapeName = "Track",
+                    HorizontalAlignment = BindingHorizontalAlignmentParameter.Center,
+                    VerticalAlignment = BindingVerticalAlignmentParameter.Stretch,
+                    KeepMinimumSize = true
+                }
+            };
+            item.BindingShapeNames.Add("Track");
+            item.BindingShapeNames.Add("Bar");
+            item.Populate(group);
+
+            // 40 of 0..100: 0.4 of the way; the bar keeps at least the track's height (50):
+            // 50 + (200 - 50) * 0.4 = 110 wide, centred: (200 - 110) / 2 = 45 in; full height.
+            item.PopulateValue(new BindingValue { MinimumValue = 0, MiddleValue = 0, MaximumValue = 100, Value = 40 });
+
+            var placed = group.GroupItems.Cast<Shape>().Single(s => s.Name == "Bar");
+            Assert.Equal(110f, placed.Width, 3);
+            Assert.Equal(145f, placed.Left, 3);
+            Assert.Equal(50f, placed.Height, 3);
+            Assert.Equal(100f, placed.Top, 3);
+
+            // Without its value shape nothing moves.
+            item.BindingParameter.ValueShapeName = "Missing";
+            item.PopulateValue(new BindingValue { Value = 90 });
+            Assert.Equal(110f, placed.Width, 3);
+        }
     }
 }
