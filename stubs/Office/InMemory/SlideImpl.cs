@@ -461,23 +461,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class CommentsImpl : Comments
+    public class CommentsImpl : ListImpl<CommentImpl>, Comments
     {
-        private readonly List<CommentImpl> _comments;
-
-        internal CommentsImpl(List<CommentImpl> comments)
+        internal CommentsImpl(List<CommentImpl> comments) : base(comments, c => c.Text, "Comments.Item", true)
         {
-            _comments = comments;
         }
 
-        public int Count => _comments.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public Comment this[int Index] => Item(Index);
+        public Comment this[int Index] => One(Index);
 
-        public Comment Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_comments, Index, c => c.Text, "Comments.Item");
-
-        public IEnumerator GetEnumerator() => _comments.ToList().GetEnumerator();
+        public Comment Item(int Index) => One(Index);
     }
 
     public class CommentImpl : Comment
@@ -531,21 +524,19 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class SequencesImpl : Sequences
+    public class SequencesImpl : ListImpl<SequenceImpl>, Sequences
     {
         private readonly TimeLineImpl _timeLine;
 
-        internal SequencesImpl(TimeLineImpl timeLine)
+        internal SequencesImpl(TimeLineImpl timeLine) : base(timeLine.Interactive, s => null, "Sequences.Item", true)
         {
             _timeLine = timeLine;
         }
 
-        public int Count => _timeLine.Interactive.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public Sequence this[int Index] => Item(Index);
 
-        public Sequence Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_timeLine.Interactive, Index, s => null, "Sequences.Item");
+        public Sequence Item(int Index) => One(Index);
 
         public Sequence Add(int Index = -1)
         {
@@ -560,8 +551,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
             return sequence;
         }
-
-        public IEnumerator GetEnumerator() => _timeLine.Interactive.ToList().GetEnumerator();
     }
 
     public class SequenceImpl : Sequence
@@ -673,23 +662,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         }
     }
 
-    public class AnimationBehaviorsImpl : AnimationBehaviors
+    public class AnimationBehaviorsImpl : ListImpl<AnimationBehaviorImpl>, AnimationBehaviors
     {
-        private readonly List<AnimationBehaviorImpl> _behaviors;
-
-        internal AnimationBehaviorsImpl(List<AnimationBehaviorImpl> behaviors)
+        internal AnimationBehaviorsImpl(List<AnimationBehaviorImpl> behaviors) : base(behaviors, b => null, "AnimationBehaviors.Item")
         {
-            _behaviors = behaviors;
         }
 
-        public int Count => _behaviors.Count;
-
         [System.Runtime.CompilerServices.IndexerName("_Default")]
-        public AnimationBehavior this[int Index] => Item(Index);
+        public AnimationBehavior this[int Index] => One(Index);
 
-        public AnimationBehavior Item(int Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(_behaviors, Index, b => null, "AnimationBehaviors.Item");
-
-        public IEnumerator GetEnumerator() => _behaviors.GetEnumerator();
+        public AnimationBehavior Item(int Index) => One(Index);
     }
 
     public class AnimationBehaviorImpl : AnimationBehavior
