@@ -30,11 +30,7 @@ namespace garriTra.Tests
 
             addin.Plugins.Add(new Holder(notification));
 
-            object target = null;
-            string method = null;
-            addin.OnCallEvent("RibbonButtonNotification", null, null, ref target, ref method);
-            Assert.Same(notification, target);
-            Assert.Equal("RibbonButtonNotification_OnAction", method);
+            AddinStart.AssertRouted(addin, "RibbonButtonNotification", "RibbonGroupAbout", typeof(Plugins.Notification.Plugin), "Notifications");
             // The notification button is hidden until the host enables the plug-in.
             Assert.False(addin.GetVisible(new RibbonControl("RibbonButtonNotification")));
             addin.DisconnectFromHost();
