@@ -112,7 +112,7 @@ namespace garriTra.Controls
                 }
                 _windows.RemoveAll(w => !w.IsVisible);
                 _windows.Add(window);
-                // 窗口关闭时 (MetroToolWindow) 释放视图模型
+                // 打开时初始化视图模型, 关闭时由 MetroToolWindow 释放
                 (window.DataContext as IMetroBasicModel)?.InitializeViewModel();
             }
             if (e.Modal)
