@@ -41,11 +41,29 @@ namespace garriTra.Tests
         public static IMvxIoCProvider NewContainer(IClient client)
         {
             MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
+            var ioc = new ContainerKeepingClient();
             ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
             ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
             ioc.RegisterSingleton(client);
             return ioc;
+        }
+
+        /// <summary>
+        /// The host's container, which the add-in uses as it is: once it holds a web client, the
+        /// Core plug-in's own client is built but not registered over it.
+        /// </summary>
+        private sealed class ContainerKeepingClient : MvxIoCProvider, IMvxIoCProvider
+        {
+            private bool Keeps(Type type) => type == typeof(IClient) && CanResolve(type);
+
+            public new TType ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface =>
+                Keeps(typeof(TInterface)) ? IoCConstruct<TType>() : base.ConstructAndRegisterSingleton<TInterface, TType>();
+
+            public new void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class
+            {
+                if (!Keeps(typeof(TInterface)))
+                    base.RegisterSingleton(theObject);
+            }
         }
 
         /// <summary>

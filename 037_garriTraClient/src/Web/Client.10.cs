@@ -96,7 +96,7 @@ namespace garriTra.Client.Web
             }
             catch (Exception e)
             {
-                _log.Error(e, "invalid message body: " + messageString);
+                Log.Error(e, "invalid message body: " + messageString);
             }
         }
 

@@ -10,7 +10,9 @@ using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Request.Body;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Client.Shared;
+#if CLIENT_SCREENS // the client's screens are not built yet
 using garriTra.Client.ViewModels;
+#endif
 using garriTra.Models.Session;
 using garriTra.Models.Session.Content;
 using MvvmCross;
@@ -45,6 +47,7 @@ namespace garriTra.Client.Web
 			SetAppKey(appKey);
 		}
 
+#if CLIENT_SCREENS // the client's screens are not built yet
 		private async Task ShowBrowser(string url)
 		{
 			async Task<bool> ConnectServerService()
@@ -131,7 +134,9 @@ namespace garriTra.Client.Web
 			            await ConnectWebBrowserService();
 			await ShowBrowserWindow(!flag);
 		}
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
 		private async Task HideBrowser()
 		{
 			try
@@ -147,6 +152,7 @@ namespace garriTra.Client.Web
 				_logger.Error(exception, "fail to hide server window");
 			}
 		}
+#endif
 
 		private async Task<bool> TrackAdvertisement(
 			int id, TrackActionKind action, CancellationToken token)

@@ -1,6 +1,8 @@
 namespace garriTra.Client.Web
 {
+#if CLIENT_SCREENS // the client's screens are not built yet
     using garriTra.Client.Controls;
+#endif
     using garriTra.Client.Models.Http.Request.Body;
     using garriTra.Client.Models.Http.Response.Body;
     using garriTra.Models.Report;
@@ -27,6 +29,7 @@ namespace garriTra.Client.Web
             return response.Body;
         }
 
+#if CLIENT_TRACKER // the tracker with string actions (037 GoogleAnalytics) is not built yet
         public async Task<bool> TrackNotification(int id, TrackActionKind action)
         {
             var resource = $"/bulletins/track";
@@ -37,6 +40,7 @@ namespace garriTra.Client.Web
             this.Tracker?.TrackEvent(EventCategory.Notification, action.ToString(), $"Notifications/{id}");
             return response.IsSuccessful;
         }
+#endif
 
         #endregion
 
@@ -56,6 +60,7 @@ namespace garriTra.Client.Web
 
         #region Dialog
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         public void ShowError(Exception ex, Operation operation)
         {
             Tracker?.TrackEvent(EventCategory.Error, operation.ToString(), ex.ToString());
@@ -81,7 +86,9 @@ namespace garriTra.Client.Web
                 error.Show();
             });
         }
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task Handle(IAction action)
         {
             switch (action.Type)
@@ -105,6 +112,8 @@ namespace garriTra.Client.Web
             }
 
         }
+#endif
+#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task<bool> Confirm(IDialog dialog = default, Func<Task> callback = default)
         {
             var value = await ShowConfirmation(dialog?.Title, dialog?.Message, dialog?.OkContent, dialog?.CancelContent, dialog?.Icon, callback, true);
@@ -112,6 +121,7 @@ namespace garriTra.Client.Web
             Tracker?.TrackEvent(EventCategory.Confirm, dialog?.Action.Type.ToString(), dialog?.Action.Data?.ToString(), value ? 1 : 0);
             return value;
         }
+#endif
 
         #endregion
 

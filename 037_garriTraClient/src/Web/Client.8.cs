@@ -74,7 +74,7 @@ namespace garriTra.Client.Web
                 {
                     // The temp file path depends only on the url, so a file written once is served
                     // from disk for every later call with that url.
-                    var tempUrlFilePath = FileHelper.GenerateTempUrlFilePath(url);
+                    var tempUrlFilePath = FileHelper.GetFilePathFromUrl(url);
                     byte[] data;
                     if (File.Exists(tempUrlFilePath))
                     {

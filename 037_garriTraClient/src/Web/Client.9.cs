@@ -43,11 +43,11 @@ namespace garriTra.Client.Web
             {
                 try
                 {
-                    _log.Info("hook ready and busy changed");
+                    Log.Info("hook ready and busy changed");
                     HookReadyChanged();
                     HookBusyChanged();
 
-                    _log.Info("start to open session");
+                    Log.Info("start to open session");
 
                     bool isOpened;
                     try
@@ -76,7 +76,7 @@ namespace garriTra.Client.Web
                         // Open completion is signalled before the update checks, so
                         // HandlingActions can go ahead without waiting for them.
                         _openCompleted.Set();
-                        _log.Info("session is ready");
+                        Log.Info("session is ready");
                         _sessionReady.Set();
 
                         // Update failures are only logged; the session stays open and the sign-in
@@ -85,11 +85,11 @@ namespace garriTra.Client.Web
                         {
                             await CheckUpdatesAsync(cancellationToken);
                             await GetLatestPackage(cancellationToken);
-                            _log.Info("open session completely");
+                            Log.Info("open session completely");
                         }
                         catch (Exception exception)
                         {
-                            _log.Error(exception, "fail to get updates");
+                            Log.Error(exception, "fail to get updates");
                         }
 
                         Tracker?.TrackEvent(EventCategory.SignIin, EventAction.Loaded, null);
@@ -104,7 +104,7 @@ namespace garriTra.Client.Web
                 {
                     await Close();
                     SetReady(false);
-                    _log.Error(exception, "fail to open session");
+                    Log.Error(exception, "fail to open session");
                 }
                 finally
                 {
@@ -132,7 +132,7 @@ namespace garriTra.Client.Web
             }
             catch (Exception e)
             {
-                _log.Error(e, "fail to close session");
+                Log.Error(e, "fail to close session");
             }
         }
 
@@ -144,6 +144,7 @@ namespace garriTra.Client.Web
             await Open();
         }
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         private async Task HandlingActions()
         {
             // Portal actions are run only while no user is signed in, and only after the open
@@ -158,6 +159,7 @@ namespace garriTra.Client.Web
                 }
             }
         }
+#endif
 
         private async Task logout()
         {
@@ -181,6 +183,7 @@ namespace garriTra.Client.Web
             return this.EmbedPortal = response.Body;
         }
 
+#if CLIENT_TRACKER // the tracker with a Builder (037 GoogleAnalytics) is not built yet
         private async Task token(string code, CancellationToken token)
         {
             try
@@ -206,5 +209,6 @@ namespace garriTra.Client.Web
                 throw;
             }
         }
+#endif
     }
 }

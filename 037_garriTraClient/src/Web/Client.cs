@@ -2,16 +2,10 @@ using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Request;
 using garriTra.Client.Models.Http.Response.Body;
-using garriTra.Client.Platforms.Wpf.Theme.Windows.About;
-using garriTra.Client.Platforms.Wpf.Views.WebBrowser;
 using garriTra.Client.Properties;
+#if CLIENT_SCREENS // the client's screens are not built yet
 using garriTra.Client.ViewModels;
-using garriTra.Client.Web.Http;
-using garriTra.Client.Web.Wcf.API;
-using garriTra.Client.Web.Wcf.API.PowerPoint;
-using garriTra.Client.Web.Wcf.API.WebBrowser;
-using garriTra.Client.Web.Wcf.Client;
-using garriTra.Client.Web.Wcf.Server;
+#endif
 using garriTra.Core;
 using garriTra.Helpers;
 using garriTra.Models.Event;
@@ -42,15 +36,28 @@ namespace garriTra.Client.Web
     {
         #region Services
 
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private readonly ClientService clientService;
+#endif
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private readonly string clientServiceAddress;
+#endif
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private ServiceHost serverServiceHost;
+#endif
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private Shared.IServerService serverService;
+#endif
 
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private Shared.IWebBrowserService webBrowserService;
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         private ViewModels.WebBrowserViewModel webBrowserHostUI;
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         /// <summary>
         /// Show about window.
         /// </summary>
@@ -66,13 +73,14 @@ namespace garriTra.Client.Web
                 window.Show(about);
             }
         }
+#endif
 
         /// <summary>
         /// Gets information about this add-in.
         /// </summary>
         public async Task<IAbout> GetAbout(CancellationToken token = default)
         {
-            var about = await this.Session.GetAbout(token).ConfigureAwait(false);
+            var about = (await this.Request<Response<AboutModel>>(HttpMethod.Get, "/about", null, token).ConfigureAwait(false)).Body;
             return about;
         }
 
@@ -89,6 +97,7 @@ namespace garriTra.Client.Web
 
         #region Wcf
 
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private void StartWcfServices()
         {
             Log.Info("start to initialize services");
@@ -103,7 +112,9 @@ namespace garriTra.Client.Web
 
             Log.Info("initialize services completely");
         }
+#endif
 
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private void StopWcfServices()
         {
             Log.Info("start to finalize services completely");
@@ -114,19 +125,25 @@ namespace garriTra.Client.Web
 
             Log.Info("finalize services completely");
         }
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         public void RefreshWebBrowserLoadingState(bool isLoading, bool canGoBack, bool canGoForward, bool canReload)
         {
             this.webBrowserHostUI?.RefreshLoadingState(isLoading, canGoBack, canGoForward, canReload);
         }
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         public void RefreshWebBrowserTitle(string title)
         {
             // Title updates are ignored while no browser host UI exists.
             if (this.webBrowserHostUI == null) return;
             this.webBrowserHostUI.Header = title;
         }
+#endif
 
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private async Task StartWebBrowserService(string url)
         {
             try
@@ -148,7 +165,9 @@ namespace garriTra.Client.Web
                 Log.Error(exception, "fail to register client.");
             }
         }
+#endif
 
+#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private async Task StopWebBrowserService()
         {
             try
@@ -174,6 +193,7 @@ namespace garriTra.Client.Web
                 Log.Error(exception, "fail to unregister client.");
             }
         }
+#endif
 
         #endregion Wcf
 
@@ -220,6 +240,7 @@ namespace garriTra.Client.Web
 
         #region AppKey
 
+#if CLIENT_WCF_V1 // the app key of an older browser contract's client service
         private async Task UpdateAppKey(CancellationToken token)
         {
             // If Session or ClientService is null, task is null and awaiting it throws a
@@ -230,6 +251,7 @@ namespace garriTra.Client.Web
 
             this.SetAppKey(appKey);
         }
+#endif
 
         private void SetAppKey(string appKey)
         {
@@ -262,7 +284,7 @@ namespace garriTra.Client.Web
 
         public async Task<IContentAdvertisements> GetContentAdvertisements(ContentKind type, int start, int size, string keywords, string group, IEnumerable<string> filters, IEnumerable<string> tags, CancellationToken token = default)
         {
-            var advertisements = await this.Session.GetContentAdvertisements(type, start, size, keywords, group, filters, tags, token).ConfigureAwait(false);
+            var advertisements = await this.SearchContentAdvertisements(type, start, size, keywords, group, filters, tags, token).ConfigureAwait(false);
             return advertisements;
         }
 
@@ -272,10 +294,11 @@ namespace garriTra.Client.Web
         /// <returns>True if succeed, otherwise false.</returns>
         public async Task<bool> TrackAdvertisement(TrackActionKind action, int id, CancellationToken token = default)
         {
-            var ok = await this.Session.TrackAdvertisement(action, id, token).ConfigureAwait(false);
+            var ok = await this.TrackAdvertisement(id, action, token).ConfigureAwait(false);
             return ok;
         }
 
+#if CLIENT_MODELS // no reply model implements IAdvertisementWithIcon
         /// <summary>
         /// Refresh ribbon advertisement.
         /// </summary>
@@ -283,10 +306,11 @@ namespace garriTra.Client.Web
         {
             // ConfigureAwait(false) means the change event below may be raised on a thread-pool
             // thread; handlers that touch UI must marshal themselves.
-            var advertisement = await this.Session.GetRibbonAdvertisement().ConfigureAwait(false);
+            var advertisement = (await this.Request<Response<AdvertisementModel>>(HttpMethod.Get, "/ads/ribbon").ConfigureAwait(false)).Body;
 
             this.RibbonAdvertisementInternal(advertisement);
         }
+#endif
 
         private void RibbonAdvertisementInternal(IAdvertisementWithIcon value)
         {
@@ -300,6 +324,7 @@ namespace garriTra.Client.Web
 
         #region Error
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         /// <summary>
         /// Show error window.
         /// </summary>
@@ -319,6 +344,7 @@ namespace garriTra.Client.Web
                 _ = System.Windows.MessageBox.Show(exception?.Message, garriTra.Theme.Extensions.Properties.Resources.Error, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
+#endif
 
         #endregion Error
 
@@ -326,7 +352,7 @@ namespace garriTra.Client.Web
 
         public async Task<IValidationResult> ValidateFunction(string id, CancellationToken token = default)
         {
-            var result = await this.Session.ValidateFunction(id, token).ConfigureAwait(false);
+            var result = await this.Validate(id, token).ConfigureAwait(false);
             return result;
         }
 
@@ -348,20 +374,29 @@ namespace garriTra.Client.Web
 
         #region Notification
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         private Models.NotificationsManager updateChecker;
+#endif
 
+#if CLIENT_REPEATS // built once, in Client.5/.7
         internal async Task<NotificationMessage> GetNotification()
         {
             var notification = await this.Session.GetNotification().ConfigureAwait(false);
             return notification;
         }
+#endif
 
+
+#if CLIENT_REPEATS // built once, in Client.5/.7
         internal async Task<bool> TrackNotification(int id, TrackActionKind action)
         {
             var ok = await this.Session.TrackNotification(id, action).ConfigureAwait(false);
             return ok;
         }
+#endif
 
+
+#if CLIENT_SCREENS // the client's screens are not built yet
         private void StartNotification()
         {
             try
@@ -378,7 +413,9 @@ namespace garriTra.Client.Web
                 Mvx.IoCProvider.Resolve<IMvxLog>().Error(exception, "fail to start notification.");
             }
         }
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         private void StopNotification()
         {
             try
@@ -390,38 +427,56 @@ namespace garriTra.Client.Web
                 Mvx.IoCProvider.Resolve<IMvxLog>().Error(exception, "fail to stop notification.");
             }
         }
+#endif
 
         #endregion Notification
 
         #region Request
 
+#if CLIENT_REPEATS // built once, in Client.5/.7
         public async Task<TResponse> Request<TResponse>(HttpMethod method, string resource, object data = null, CancellationToken token = default, TimeSpan expiration = default) where TResponse : IResponse
         {
             var response = await this.Session.Request<TResponse>(method, resource, data, token, expiration).ConfigureAwait(false);
             return response;
         }
+#endif
 
+
+#if CLIENT_REPEATS // built once, in Client.5/.7
         public async Task<TResponse> Upload<TResponse>(HttpMethod method, string resource, Dictionary<string, string> filePaths, CancellationToken token = default) where TResponse : IResponse
         {
             var response = await this.Session.Upload<TResponse>(method, resource, filePaths, token).ConfigureAwait(false);
             return response;
         }
+#endif
 
+
+#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task HandleAction(IAction action)
         {
-            await this.Session.HandleAction(action).ConfigureAwait(false);
+            await this.Handle(action).ConfigureAwait(false);
         }
+#endif
 
         public async Task<TResponse> GetResponseWithRetry<TResponse>(string urlPath, Func<Task<TResponse>> get, Func<Task<TResponse>> retry, CancellationToken token = default) where TResponse : IResponse
         {
-            var response = await this.Session.GetResponseWithRetry(urlPath, get, retry, token).ConfigureAwait(false);
-            return response;
+            try
+            {
+                return await get().ConfigureAwait(false);
+            }
+            catch (HttpRequestException exception) when (!token.IsCancellationRequested)
+            {
+                // A failed connection is tried once more from scratch.
+                Log.Error(exception, "request failed, retrying: " + urlPath);
+                return await retry().ConfigureAwait(false);
+            }
         }
 
         #endregion Request
 
         #region Dialog
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         private async Task<bool> Show(string title, string message, string okContent, string cancelContent = "", IPathIcon icon = null, Func<Task> okAction = null, bool isModal = true)
         {
             // Falls back to a no-op action so the message box always gets a non-null OK callback.
@@ -429,11 +484,13 @@ namespace garriTra.Client.Web
 
             return await garriTra.Theme.Drawing.MessageBox.ShowAsync(title, message, okContent, cancelContent, icon, isModal, okAction);
         }
+#endif
 
         #endregion Dialog
 
         #region BreakingChangeReminder
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         private bool IsBreakingChange()
         {
             var current = ProductInfos.Version;
@@ -454,7 +511,9 @@ namespace garriTra.Client.Web
             var result = current.Major.CompareTo(last.Major) > 0;
             return result;
         }
+#endif
 
+#if CLIENT_SCREENS // the client's screens are not built yet
         private void ShowBreakingChangeReminder()
         {
             // IsBreakingChange also saves the current version, so calling it here has a side
@@ -472,6 +531,7 @@ namespace garriTra.Client.Web
                                                    , icon: garriTra.Theme.Extensions.Properties.Resources.SvgReminder);
             }, true);
         }
+#endif
 
         #endregion BreakingChangeReminder
 
@@ -479,39 +539,47 @@ namespace garriTra.Client.Web
 
         public async Task<IUploadSpaces> GetUploadSpaces(CancellationToken token = default)
         {
-            var spaces = await this.Session.GetUploadSpaces(token).ConfigureAwait(false);
+            var spaces = (await this.Request<Response<UploadSpacesModel>>(HttpMethod.Get, "/contents/upload/spaces", null, token).ConfigureAwait(false)).Body;
             return spaces;
         }
 
         public async Task<IUploadPermission> GetUploadPermission(string spaceId, ContentKind type, CancellationToken token = default)
         {
-            var permission = await this.Session.GetUploadPermission(spaceId, type, token).ConfigureAwait(false);
+            var permission = (await this.Request<Response<UploadPermissionModel>>(HttpMethod.Get, "/contents/upload/permission", new { spaceId, type }, token).ConfigureAwait(false)).Body;
             return permission;
         }
 
+#if CLIENT_MODELS // no reply model implements IUploads
         public async Task<IUploads> GetUploads(string spaceId, ContentKind type, int start, int size, CancellationToken token = default)
         {
             var uploads = await this.Session.GetUploads(spaceId, type, start, size, token).ConfigureAwait(false);
             return uploads;
         }
+#endif
 
         public async Task<IUploadResult> PostUpload(string spaceId, ContentKind type, string filePath, CancellationToken token = default)
         {
-            var result = await this.Session.PostUpload(spaceId, type, filePath, token).ConfigureAwait(false);
+            var result = await this.UploadContent(spaceId, type, filePath, token).ConfigureAwait(false);
             return result;
         }
 
+#if CLIENT_REPEATS // built once, in Client.5/.7
         public async Task<bool> DeleteUpload(string id, ContentKind type, CancellationToken token = default)
         {
             var ok = await this.Session.DeleteUpload(id, type, token).ConfigureAwait(false);
             return ok;
         }
+#endif
 
+
+#if CLIENT_REPEATS // built once, in Client.5/.7
         public async Task<bool> UpdateUpload(IUpload upload, ContentKind type, CancellationToken token = default)
         {
             var ok = await this.Session.UpdateUpload(upload, type, token).ConfigureAwait(false);
             return ok;
         }
+#endif
+
 
         #endregion Upload
 
@@ -564,14 +632,14 @@ namespace garriTra.Client.Web
         private bool IsLoggedInraw;
         private Task actionstask;
         private CancellationTokenSource actionstasksource;
-        private readonly Session sessionraw;
+        private readonly Models.Http.Session sessionraw;
         private EmbedPortalModel hideWebTask;
         private Models.Http.Message.MessageKind noTrackApmsg;
         private DateTime noTrackApmsgExpiration;
         private int noTrackApcount;
         private string traceId;
-        private ProxySetting proxySetting;
-        private RegistryHelper.RegistryMonitor monitor;
+        private garriTra.Models.Proxy.ProxySetting proxySetting;
+        private garriTra.Helpers.RegistryHelper.RegistryMonitor monitor;
 
         private garriTra.Models.Session.ITracker tracker;
 

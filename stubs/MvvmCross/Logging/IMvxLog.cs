@@ -26,6 +26,11 @@ namespace MvvmCross.Logging
             logger.Log(MvxLogLevel.Error, () => message, exception, formatParams);
         }
 
+        public static void Info(this IMvxLog logger, string message, params object[] formatParams)
+        {
+            logger.Log(MvxLogLevel.Info, () => message, null, formatParams);
+        }
+
         public static void Fatal(this IMvxLog logger, Exception exception, string message, params object[] formatParams)
         {
             logger.Log(MvxLogLevel.Fatal, () => message, exception, formatParams);

@@ -12,6 +12,15 @@ namespace garriTra.Helpers.ApplicationHelper
     /// </summary>
     public static class CultureInfoHelper
     {
+        public const string DefaultLanguage = "en-US";
+
+        static CultureInfo Info = new CultureInfo(DefaultLanguage);
+
+        public static CultureInfo GetCultureInfo()
+        {
+            return Info;
+        }
+
         /// <summary>
         /// 获取当前PowerPoint的文化信息
         /// </summary>

@@ -1,0 +1,335 @@
+// The members of the one IClient (042's garriTra.Models.Session.IClient and 005's
+// garriTra.Models.Client.Session.IClient it derives from) that no version of the class implements,
+// written on the client's Request/Upload/Download and the web service's REST paths.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using garriTra.Client.Helpers;
+using garriTra.Helpers.FileSystemHelper;
+using garriTra.Models.Content;
+using garriTra.Models.Event;
+using garriTra.Models.Proxy;
+using garriTra.Models.Session;
+using garriTra.Models.Updates;
+using garriTra.Models.Upload;
+using garriTra.Models.User.About;
+using garriTra.Models.User.Info;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using br = garriTra.Models.Bulletin;
+using tag = garriTra.Models.Tag;
+using core = garriTra.Models.Client.Session;
+
+namespace garriTra.Client.Web
+{
+    public partial class Client
+    {
+        private bool hasInternet;
+        private EventHandler<EventArgs<UserModel>> infoUserChanged;
+
+        public event EventHandler<EventArgs<ContentCountModel>> ContentCountChanged;
+        public event EventHandler ServerErrorOccurred;
+        public event EventHandler VersionTooLowOccurred;
+        public event EventHandler UserLoggedIn;
+        public event EventHandler UserLoggedOut;
+        public event EventHandler UserKickedOff;
+        public event EventHandler UserLocked;
+        public event EventHandler BindingChanged;
+        public event EventHandler<EventArgs<br.ItemModel>> BulletinReceived;
+        public event EventHandler<EventArgs<UserModel>> PremiumUpgraded;
+        public event EventHandler<EventArgs<garriTra.Models.Updates.UpdateModel>> UpdateChecked;
+        public event EventHandler<EventArgs<bool>> IsOnlineChanged;
+        public event EventHandler<EventArgs<bool>> RequestCompleted;
+        public event EventHandler<EventArgs<bool>> RequestFailed;
+
+        event EventHandler<EventArgs<UserModel>> garriTra.Models.Session.IClient.UserChanged
+        {
+            add { infoUserChanged += value; }
+            remove { infoUserChanged -= value; }
+        }
+
+        /// <summary>
+        /// The signed-in user as the older generation reads it.
+        /// </summary>
+        UserModel garriTra.Models.Session.IClient.User =>
+            userraw == null ? null : new UserModel(int.TryParse(userraw.Id, out var id) ? id : 0, default, userraw.Profile?.Name,
+                userraw.Profile?.Avatar?.Data, default, 0, 0, default, default,
+                Enum.TryParse<garriTra.Models.User.UserStatus>(userraw.Status.ToString(), out var status) ? status : default, null);
+
+        public bool IsOnline => hasInternet;
+
+        public bool IsLoggedIn => IsSignedIn();
+
+        private void OnForceOnline(Task task)
+        {
+            hasInternet = true;
+            IsOnlineChanged?.Invoke(this, new EventArgs<bool>(true));
+        }
+
+        private void OnForceIdle(Task task)
+        {
+            IsBusy = false;
+        }
+
+        public Task Connect() => Open();
+
+        public Task Restart() => Reconnect();
+
+        public Task Reset()
+        {
+            ClearUserData();
+            ClearAppKey();
+            return Restart();
+        }
+
+        private void ClearPassword()
+        {
+            UserTokenManager.Instance.Reset();
+        }
+
+        public Task<string> GetSession() => Task.FromResult(UserTokenManager.Instance.Value?.SessionId);
+
+        public async Task RefreshSession()
+        {
+            if (await SignInAsync(CancellationToken.None))
+                await RefreshUserProfile(CancellationToken.None, true);
+        }
+
+        public Task ResetSession()
+        {
+            ClearUserData();
+            ClearCache();
+            return Task.CompletedTask;
+        }
+
+        public async Task Login()
+        {
+            if (await SignInAsync(CancellationToken.None))
+            {
+                await RefreshUserProfile(CancellationToken.None, true);
+                UserLoggedIn?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public async Task Logout()
+        {
+            await logout();
+            UserLoggedOut?.Invoke(this, EventArgs.Empty);
+        }
+
+        public Task LogoutAsync() => Logout();
+
+        public Task WaitLoginCompleteAsync() => _openCompleted.WaitAsync();
+
+        public Task UpdateUserInfo() => RefreshUserProfile(CancellationToken.None, true);
+
+        public void ShowProfileWindow() => _ = OpenUrl(Session.GetFullUrl("/user").OriginalString);
+
+        public void UpgradePremium() => _ = OpenUrl(Session.GetFullUrl("/products").OriginalString);
+
+        public void Invite() => _ = OpenUrl(Session.GetFullUrl("/invitation").OriginalString);
+
+        public Task GetHelp(string id, string source = null) => DownloadAssetFile(id, source);
+
+        public void CleanUpCache() => ClearCache();
+
+        public void CleanUpLoginInfo() => ClearLogin();
+
+        /// <summary>
+        /// The web service decides whether the content may be downloaded (login, premium); null when it refuses.
+        /// </summary>
+        public async Task<ContentDownloadModel> ValidContent(int contentId, CancellationToken token = default)
+        {
+            var response = await Request<Response<ContentDownloadModel>>(HttpMethod.Get, "/content", new ContentIdModel(contentId), token);
+            return response.IsSuccessful ? response.Body : null;
+        }
+
+        public async Task<string> DownloadContentFile(string fileUrl, Func<string, bool> validFile = null, bool overwrite = false, CancellationToken token = default)
+        {
+            var filePath = FileHelper.GetFilePathFromUrl(fileUrl);
+            if (overwrite || !File.Exists(filePath) || validFile?.Invoke(filePath) == false)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+                await Session.Download(fileUrl, filePath, (received, total, percent) => { }, token);
+            }
+            return validFile?.Invoke(filePath) == false ? null : filePath;
+        }
+
+        public Task<string> DownloadImage(string imageUrl, bool overwrite = false, CancellationToken token = default) =>
+            DownloadContentFile(imageUrl, null, overwrite, token);
+
+        private async Task<string> DownloadFile(string url, CancellationToken token) => (await DownloadBytes(url, false, token)).file;
+
+        public Task DownloadFile(string fileUrl, string destFilePath, Action<int, int, double> reportProgress, CancellationToken token = default) =>
+            Session.Download(fileUrl, destFilePath, (received, total, percent) => reportProgress?.Invoke((int) received, (int) total, percent), token);
+
+        public async Task<tag.TagsResponseModel> GetContentTags(ContentType contentType, bool noFilter = false, CancellationToken token = default)
+        {
+            var response = await Request<Response<tag.TagsResponseModel>>(HttpMethod.Get, "/contents/tags", new { type = contentType, noFilter }, token, MetadataCacheTime);
+            return response.Body;
+        }
+
+        public async Task<ItemsResponseModel> GetContentItems(ContentType contentType, SearchRequestModel searchRequest, bool autoNextPage = true, CancellationToken token = default)
+        {
+            var query = JObject.FromObject(searchRequest);
+            query["type"] = contentType.ToString();
+            query["autoNextPage"] = autoNextPage;
+            var response = await Request<Response<ItemsResponseModel>>(HttpMethod.Get, "/contents", query.ToObject<Dictionary<string, object>>(), token, ContentsCacheTime);
+            return response.Body;
+        }
+
+        public async Task<br.TagsResponseModel> GetBulletinTags(CancellationToken token = default)
+        {
+            var response = await Request<Response<br.TagsResponseModel>>(HttpMethod.Get, "/bulletins/tags", null, token, MetadataCacheTime);
+            return response.Body;
+        }
+
+        public async Task<br.ItemsResponseModel> GetBulletinItems(br.SearchRequestModel searchRequest, CancellationToken token = default)
+        {
+            var response = await Request<Response<br.ItemsResponseModel>>(HttpMethod.Get, "/bulletins", searchRequest, token);
+            return response.Body;
+        }
+
+        private async Task<bool> SetState(string uri, bool state, object data, CancellationToken token)
+        {
+            var response = await Request<Response<object>>(state ? HttpMethod.Post : HttpMethod.Delete, uri, data, token, TimeSpan.Zero);
+            return response.IsSuccessful;
+        }
+
+        public Task<bool> UpdateContentLikeState(int contentId, ContentType contentType, bool like, CancellationToken token = default) =>
+            SetState("/content/favorite", like, new { id = contentId, type = contentType }, token);
+
+        public Task<bool> UpdateContentThumbsUpState(int contentId, bool thumbsUp, CancellationToken token = default) =>
+            SetState("/content/thumbs-up", thumbsUp, new ContentIdModel(contentId), token);
+
+        public Task<bool> UpdateBulletinSubscribeState(int id, bool subscribe, CancellationToken token = default) =>
+            SetState("/bulletins/subscription", subscribe, new { id }, token);
+
+        public Task<bool> UpdateBulletinReadState(int id, bool read, CancellationToken token = default) =>
+            SetState("/bulletins/read", read, new { id }, token);
+
+        public async Task<UploadLimitResponseModel> UploadLimit(ContentType contentType, CancellationToken token = default)
+        {
+            var response = await Request<Response<UploadLimitResponseModel>>(HttpMethod.Get, "/contents/upload/limit", new { type = contentType }, token);
+            return response.Body;
+        }
+
+        /// <summary>
+        /// Uploads the files of the folder with the content's configuration beside them.
+        /// </summary>
+        public async Task<ContentIdModel> UploadContent(ConfigModel configModel, string todoFolderPath, CancellationToken token = default)
+        {
+            var configFile = Path.Combine(todoFolderPath, "config.json");
+            File.WriteAllText(configFile, JsonConvert.SerializeObject(configModel));
+            var files = new Dictionary<string, string>();
+            foreach (var file in Directory.GetFiles(todoFolderPath))
+                files[Path.GetFileName(file)] = file;
+            var response = await Upload<Response<ContentIdModel>>(HttpMethod.Post, "/contents/upload", files, token);
+            return response.Body;
+        }
+
+        public async Task UploadTag(TagModel model, CancellationToken token)
+        {
+            await Request<Response<object>>(HttpMethod.Post, "/contents/tags", model, token);
+        }
+
+        public async Task<bool> DeleteContent(ContentType contentType, int contentId, CancellationToken token)
+        {
+            var response = await Request<Response<object>>(HttpMethod.Delete, "/contents", new { type = contentType, id = contentId }, token, TimeSpan.Zero);
+            return response.IsSuccessful;
+        }
+
+        public async Task<garriTra.Models.Updates.UpdateModel> CheckForUpdates(CancellationToken token = default)
+        {
+            var response = await Request<Response<garriTra.Models.Updates.UpdateModel>>(HttpMethod.Get, "/package/latest", null, token);
+            if (response.IsSuccessful)
+                UpdateChecked?.Invoke(this, new EventArgs<garriTra.Models.Updates.UpdateModel>(response.Body));
+            return response.Body;
+        }
+
+        private async Task CheckUpdatesAsync(CancellationToken token) => await CheckForUpdates(token);
+
+        private async Task GetLatestPackage(CancellationToken token)
+        {
+            var response = await Request<Response<Models.Http.Response.Body.UpdateModel>>(HttpMethod.Get, "/package/latest", null, token);
+            currentUpdate = response.Body;
+            updateChanged?.Invoke(this, new EventArgs<IUpdate>(currentUpdate));
+        }
+
+        public async Task<AboutInfoModel> GetAboutInfo(CancellationToken token)
+        {
+            var response = await Request<Response<AboutInfoModel>>(HttpMethod.Get, "/about", null, token);
+            return response.Body;
+        }
+
+        public ProxySetting GetProxySetting() => proxySetting;
+
+        public void SaveProxySetting(ProxySetting setting)
+        {
+            proxySetting = setting;
+            setting?.PopulateFromSettings();
+            Session.SetProxy(setting?.Proxy);
+        }
+
+        /// <summary>
+        /// The request of 005's contract: the same call, its reply read into 005's envelope.
+        /// </summary>
+        async Task<TResponse> core.IClient.Request<TResponse>(HttpMethod method, string uri, object data, CancellationToken token)
+        {
+            var reply = await Request<Response<JToken>>(method, uri, data, token);
+            var envelope = new JObject
+            {
+                ["code"] = reply.IsSuccessful ? 200 : reply.Error?.Code ?? 0,
+                ["message"] = reply.Error?.Message,
+                ["time"] = reply.Time,
+                ["body"] = reply.Body
+            };
+            (reply.IsSuccessful ? RequestCompleted : RequestFailed)?.Invoke(this, new EventArgs<bool>(reply.IsSuccessful));
+            return envelope.ToObject<TResponse>();
+        }
+
+        public async Task<core.RibbonPortalModel> GetRibbonPortal()
+        {
+            var response = await ((core.IClient) this).Request<core.Response<core.RibbonPortalModel>>(HttpMethod.Get, "/ribbon/portal");
+            return response.Body;
+        }
+
+        public async Task<core.ServiceContract.UpdateSettingsResponse> GetUpdateSettingsAsync()
+        {
+            var response = await ((core.IClient) this).Request<core.Response<core.ServiceContract.UpdateSettingsResponse>>(HttpMethod.Get, "/update/settings");
+            return response.Body;
+        }
+
+        /// <summary>
+        /// The session actions of 005's contract.
+        /// </summary>
+        public async Task HandleAction(core.Action action)
+        {
+            switch (action?.Type)
+            {
+                case core.ActionKind.ResetSession:
+                    await ResetSession();
+                    break;
+                case core.ActionKind.RefreshSession:
+                    await RefreshSession();
+                    break;
+                case core.ActionKind.GotoUrl:
+                case core.ActionKind.GotoEmbedUrl:
+                    await OpenUrl(action.Data);
+                    break;
+                case core.ActionKind.Login:
+                    await Login();
+                    break;
+                case core.ActionKind.Logout:
+                    await Logout();
+                    break;
+            }
+        }
+
+        public Task ExecuteActionOnlyWebAsync(core.Action action) =>
+            action?.Type == core.ActionKind.GotoUrl || action?.Type == core.ActionKind.GotoEmbedUrl ? OpenUrl(action.Data) : Task.CompletedTask;
+    }
+}

@@ -1,0 +1,244 @@
+// The client's state and the steps its readable versions (Client.cs, .4 .5 .7 .8 .9 .10) call but declare
+// nowhere, written from those callers.
+using System;
+using System.Collections.Concurrent;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using garriTra.Client.Helpers;
+using garriTra.Client.Models.Http.Request.Body;
+using garriTra.Client.Models.Http.Response.Body;
+using garriTra.Helpers.WebHelper;
+using garriTra.Models.Event;
+using garriTra.Models.Session;
+using garriTra.Models.Session.Content;
+using MvvmCross;
+using MvvmCross.Logging;
+using Nito.AsyncEx;
+
+namespace garriTra.Client.Web
+{
+    public partial class Client
+    {
+        private static readonly TimeSpan MetadataCacheTime = TimeSpan.FromMinutes(30);
+        private static readonly TimeSpan ContentsCacheTime = TimeSpan.FromMinutes(5);
+        private static readonly TimeSpan ValidationExpiration = TimeSpan.FromMinutes(1);
+        private static readonly TimeSpan HeartbeatInterval = TimeSpan.FromMinutes(1);
+
+        private readonly ConcurrentDictionary<string, AsyncLock> Locks = new ConcurrentDictionary<string, AsyncLock>();
+        private readonly AsyncManualResetEvent _openCompleted = new AsyncManualResetEvent(false);
+        private readonly AsyncManualResetEvent _sessionReady = new AsyncManualResetEvent(false);
+        private Task _sessionTask;
+        private CancellationTokenSource _sessionCancellation;
+        private Timer _heartbeat;
+        private bool _isReady;
+        private bool _isBusy;
+
+        public Client()
+        {
+            sessionraw = new Models.Http.Session(Properties.Settings.Default.OverriddenHost);
+            Log = Mvx.IoCProvider.TryResolve(out IMvxLog log)
+                ? log
+                : new MvxLog(Mvx.IoCProvider.TryResolve(out Microsoft.Extensions.Logging.ILogger logger) ? logger : null);
+        }
+
+        private Models.Http.Session Session => sessionraw;
+
+        private Task InitializeAsync() => Open();
+
+        /// <summary>
+        /// The web service's address a portal names, the public one first.
+        /// </summary>
+        private static string GetHost(PortalModel portal) => portal?.Public ?? portal?.Api;
+
+        public IEmbedPortalModel EmbedPortal { get; private set; }
+
+        public IUser User => userraw;
+
+        public IUserPermissions Permissions => permissionsraw;
+
+        public ITracker Tracker => tracker;
+
+        public bool IsReady => _isReady;
+
+        public bool IsBusy
+        {
+            get => _isBusy;
+            private set
+            {
+                if (_isBusy == value) return;
+                _isBusy = value;
+                IsBusyChanged?.Invoke(this, new EventArgs<bool>(value));
+            }
+        }
+
+        public event EventHandler<PropertyChangedEventArgs<IUser>> UserChanged
+        {
+            add { userChanged += value; }
+            remove { userChanged -= value; }
+        }
+
+        public event EventHandler<PropertyChangedEventArgs<IUserPermissions>> PermissionsChanged
+        {
+            add { userPermissionsChanged += value; }
+            remove { userPermissionsChanged -= value; }
+        }
+
+        private void SetReady(bool isReady)
+        {
+            if (_isReady == isReady) return;
+            _isReady = isReady;
+            if (!isReady) _sessionReady.Reset();
+            IsReadyChanged?.Invoke(this, new EventArgs<bool>(isReady));
+        }
+
+        // The session's readiness and business are this client's own (SetReady, IsBusy); nothing else
+        // reports them, so the hooks only log.
+        private void HookReadyChanged() => Log.Info("ready changes are raised by the client");
+        private void UnhookReadyChanged() => Log.Info("ready changes stop with the session");
+        private void HookBusyChanged() => Log.Info("busy changes are raised by the client");
+        private void UnhookBusyChanged() => Log.Info("busy changes stop with the session");
+
+        /// <summary>
+        /// The message pipe of the session: the device's app key and the server's time.
+        /// </summary>
+        private async Task<bool> OpenPipeAsync(CancellationToken token)
+        {
+            await RegisterAppKey(token);
+            return await Ping(token);
+        }
+
+        private Task ClosePipeAsync(CancellationToken? token = null, bool clearSession = false, bool clearAppKey = false)
+        {
+            _heartbeat?.Dispose();
+            _heartbeat = null;
+            if (clearSession)
+                Session.SetSession(null);
+            if (clearAppKey)
+                ClearAppKey();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Signs in with the stored user token, else asks the server's sign-in for one.
+        /// </summary>
+        private async Task<bool> SignInAsync(CancellationToken token)
+        {
+            var stored = UserTokenManager.Instance.Value;
+            if (!string.IsNullOrEmpty(stored?.SessionId))
+            {
+                Session.SetSession(stored.SessionId);
+                return true;
+            }
+            var response = await Request<Response<UserTokenModel>>(HttpMethod.Post, "/sign-in", null, token);
+            if (!response.IsSuccessful || response.Body == null)
+            {
+                Log.Info("sign-in refused: " + response.Error?.Message);
+                return false;
+            }
+            SetUserToken(response.Body);
+            return true;
+        }
+
+        private void SetUserToken(IUserToken value)
+        {
+            Session.SetSession(value?.SessionId);
+            UserTokenManager.Instance.Save(value);
+        }
+
+        private async Task InitializeSessionAsync(CancellationToken token)
+        {
+            await SetPortal(token);
+        }
+
+        private void ApplySession()
+        {
+            SetReady(true);
+        }
+
+        private async Task LoadSettingsAsync(CancellationToken token)
+        {
+            await FetchEmbedPortal(token);
+        }
+
+        private void StartHeartbeat()
+        {
+            _heartbeat?.Dispose();
+            _heartbeat = new Timer(async _ =>
+            {
+                try
+                {
+                    await Ping(CancellationToken.None);
+                    await Loop();
+                }
+                catch (Exception exception)
+                {
+                    Log.Error(exception, "heartbeat failed");
+                }
+            }, null, HeartbeatInterval, HeartbeatInterval);
+        }
+
+        private void RegisterHandlers()
+        {
+            IsReadyChanged += (sender, args) => Log.Info("session ready: " + args.Value);
+        }
+
+        public async Task RefreshUserProfile(CancellationToken token = default, bool forceEvents = false)
+        {
+            var user = (await Request<Response<UserModel>>(HttpMethod.Get, "/user", null, token)).Body;
+            var permissions = (await Request<Response<UserPermissionsModel>>(HttpMethod.Get, "/user/permissions", null, token)).Body;
+            var oldUser = userraw;
+            userraw = user;
+            if (forceEvents || !Equals(oldUser, user))
+                userChanged?.Invoke(this, new PropertyChangedEventArgs<IUser>(oldUser, user));
+            var oldPermissions = permissionsraw;
+            permissionsraw = permissions;
+            if (!Equals(oldPermissions, permissions))
+                userPermissionsChanged?.Invoke(this, new PropertyChangedEventArgs<IUserPermissions>(oldPermissions, permissions));
+        }
+
+        private bool IsSignedIn() => userraw != null;
+
+        private Task BeforeSignOutAsync()
+        {
+            SetReady(false);
+            return Task.CompletedTask;
+        }
+
+        private void ClearUserData()
+        {
+            Session.SetSession(string.Empty);
+            UserTokenManager.Instance.Reset();
+            LocalPortalManager.Instance.Reset();
+            var oldUser = userraw;
+            userraw = null;
+            permissionsraw = null;
+            if (oldUser != null)
+                userChanged?.Invoke(this, new PropertyChangedEventArgs<IUser>(oldUser, null));
+        }
+
+        private Task HideLoadingWindowAsync() => Task.CompletedTask;
+
+        private Task Launch(string url)
+        {
+            UrlHelper.OpenUrl(url);
+            return Task.CompletedTask;
+        }
+
+        private void ClearPagesCache(ContentKind type)
+        {
+            Session.ClearCache(key => key.StartsWith("contents?") && key.Contains("type=" + type));
+        }
+
+        private void ApplyContentUpdates(IContentUpdates updates)
+        {
+            contentUpdatesChanged?.Invoke(this, new EventArgs<IContentUpdates>(updates));
+        }
+
+        public void Dispose()
+        {
+            _heartbeat?.Dispose();
+            _sessionCancellation?.Cancel();
+        }
+    }
+}
