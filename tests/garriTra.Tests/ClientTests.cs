@@ -14,7 +14,15 @@ using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Models.Session;
 using garriTra.Models.Session.Content;
 using garriTra.WebService;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Office.Interop.PowerPoint;
+using MvvmCross;
+using MvvmCross.Base;
+using MvvmCross.IoC;
+using MvvmCross.Plugin.Messenger;
 using Xunit;
+using CoreClient = garriTra.Models.Client.Session.IClient;
 using ErrorCode = garriTra.WebService.ErrorCode;
 
 namespace garriTra.Tests
@@ -218,6 +226,64 @@ namespace garriTra.Tests
                 unset.SetHost(null);
                 Assert.Throws<InvalidOperationException>(() => unset.GetFullUrl("/ping"));
             }
+        }
+
+        /// <summary>
+        /// The client's settings (037's Properties.Settings), whose OverriddenHost names the web service.
+        /// </summary>
+        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
+            (System.Configuration.ApplicationSettingsBase) typeof(garriTra.Client.Web.Client).Assembly
+                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
+
+        /// <summary>
+        /// Starts the add-in in a container with no web client of its own, the client's setting
+        /// OverriddenHost pointed at the stand-in web service.
+        /// </summary>
+        private async Task<ThisAddin> StartOnTheServerAsync()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            ioc.RegisterSingleton(new Moq.Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
+            AddinStart.RegisterPresenterWithoutWindows(ioc);
+            ClientSettings["OverriddenHost"] = server.BaseAddress;
+            try
+            {
+                return await AddinStart.StartAsync(new ApplicationClass());
+            }
+            finally
+            {
+                ClientSettings["OverriddenHost"] = "";
+            }
+        }
+
+        [Fact]
+        public async Task TheStartRegistersTheClient()
+        {
+            var addin = await StartOnTheServerAsync();
+
+            var client = Assert.IsType<garriTra.Client.Web.Client>(Mvx.IoCProvider.Resolve<CoreClient>());
+            Assert.Same(client, Mvx.IoCProvider.Resolve<IClient>());
+            Assert.Contains(addin.Plugins, plugin => plugin is garriTra.Client.Core.Plugin);
+        }
+
+        [Fact]
+        public async Task SignInThroughTheClientIsRefused()
+        {
+            await StartOnTheServerAsync();
+            var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+            await client.ResetSession();
+            var signedIn = false;
+            client.UserLoggedIn += (sender, args) => signedIn = true;
+
+            Assert.False(client.IsReady);
+
+            // the web service refuses the sign-in: no session, no user, the session stays closed
+            await client.Login();
+            Assert.False(signedIn);
+            Assert.False(client.IsLoggedIn);
+            Assert.Null(await client.GetSession());
         }
     }
 }

@@ -10,6 +10,7 @@ using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Helpers.ApplicationHelper;
 using garriTra.Helpers.WebHelper;
 using garriTra.Models.Helpers;
+using garriTra.Models.Event;
 using garriTra.Models.Session;
 using MvvmCross;
 using MvvmCross.Logging;
@@ -70,21 +71,25 @@ namespace garriTra.Client.Web
                     case MessageKind.SignedIn:
                         var code = JsonHelper.DeserializeObject<Message<UserLoggedInBody>>(messageString).Body.Code;
                         await SignIn(code, CancellationToken.None);
+                        UserLoggedIn?.Invoke(this, EventArgs.Empty);
                         break;
                     case MessageKind.ProfileUpdated:
                         await RefreshUserProfile(CancellationToken.None, false);
                         break;
                     case MessageKind.SubscriptionUpdated:
                         await RefreshUserProfile(CancellationToken.None, false);
+                        PremiumUpgraded?.Invoke(this, new EventArgs<garriTra.Models.User.Info.UserModel>(((IClient) this).User));
                         break;
                     case MessageKind.BindingChanged:
                         await RefreshUserProfile(CancellationToken.None, false);
+                        BindingChanged?.Invoke(this, EventArgs.Empty);
                         break;
                     case MessageKind.SignedOut:
                         await Logout();
                         break;
                     case MessageKind.KickedOff:
                         await Logout();
+                        UserKickedOff?.Invoke(this, EventArgs.Empty);
                         break;
                     case MessageKind.GotoUrl:
                         var url = JsonHelper.DeserializeObject<Message<GotoUrlBody>>(messageString).Body.Url;
