@@ -108,14 +108,17 @@ namespace garriTra.Client.Web
             return await Ping(token);
         }
 
-        private Task ClosePipeAsync(CancellationToken? token = null, bool clearSession = false, bool clearAppKey = false)
+        /// <summary>
+        /// Stops the heartbeat; on sign-out also drops the session and the replies cached for it.
+        /// </summary>
+        private Task ClosePipeAsync(CancellationToken? token = null, bool clearSession = false, bool clearCache = false)
         {
             _heartbeat?.Dispose();
             _heartbeat = null;
             if (clearSession)
                 Session.SetSession(null);
-            if (clearAppKey)
-                ClearAppKey();
+            if (clearCache)
+                Session.ClearCache();
             return Task.CompletedTask;
         }
 
@@ -180,8 +183,11 @@ namespace garriTra.Client.Web
 
         private void RegisterHandlers()
         {
-            IsReadyChanged += (sender, args) => Log.Info("session ready: " + args.Value);
+            IsReadyChanged -= OnReadyChanged;
+            IsReadyChanged += OnReadyChanged;
         }
+
+        private void OnReadyChanged(object sender, EventArgs<bool> args) => Log.Info("session ready: " + args.Value);
 
         public async Task RefreshUserProfile(CancellationToken token = default, bool forceEvents = false)
         {
