@@ -10,7 +10,7 @@ using garriTra.Models;
 using garriTra.Models.Helpers;
 using garriTra.Models.Plugin;
 using garriTra.Models.Session;
-using garriTra.Theme.Core.Controls.DialogWindows;
+using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.Theme.Extensions.Helpers;
 using garriTra.Theme.Extensions.Models;
 using MvvmCross;

@@ -32,6 +32,15 @@ namespace MahApps.Metro.Controls
         public static readonly DependencyProperty ShowMaxRestoreButtonProperty =
             DependencyProperty.Register(nameof(ShowMaxRestoreButton), typeof(bool), typeof(MetroWindow), new PropertyMetadata(true));
 
+        public static readonly DependencyProperty ShowIconOnTitleBarProperty =
+            DependencyProperty.Register(nameof(ShowIconOnTitleBar), typeof(bool), typeof(MetroWindow), new PropertyMetadata(true));
+
+        public static readonly DependencyProperty ShowCloseButtonProperty =
+            DependencyProperty.Register(nameof(ShowCloseButton), typeof(bool), typeof(MetroWindow), new PropertyMetadata(true));
+
+        public static readonly DependencyProperty ShowSystemMenuOnRightClickProperty =
+            DependencyProperty.Register(nameof(ShowSystemMenuOnRightClick), typeof(bool), typeof(MetroWindow), new PropertyMetadata(true));
+
         public MetroWindow()
         {
             SetCurrentValue(MetroDialogOptionsProperty, new MetroDialogSettings());
@@ -77,6 +86,27 @@ namespace MahApps.Metro.Controls
         {
             get => (int)GetValue(TitleBarHeightProperty);
             set => SetValue(TitleBarHeightProperty, value);
+        }
+
+        /// <summary>The title bar setting of that name; the plain window keeps it only.</summary>
+        public bool ShowIconOnTitleBar
+        {
+            get => (bool)GetValue(ShowIconOnTitleBarProperty);
+            set => SetValue(ShowIconOnTitleBarProperty, value);
+        }
+
+        /// <summary>The title bar setting of that name; the plain window keeps it only.</summary>
+        public bool ShowCloseButton
+        {
+            get => (bool)GetValue(ShowCloseButtonProperty);
+            set => SetValue(ShowCloseButtonProperty, value);
+        }
+
+        /// <summary>The title bar setting of that name; the plain window keeps it only.</summary>
+        public bool ShowSystemMenuOnRightClick
+        {
+            get => (bool)GetValue(ShowSystemMenuOnRightClickProperty);
+            set => SetValue(ShowSystemMenuOnRightClickProperty, value);
         }
 
         /// <summary>Whether the minimize button is shown; the plain window keeps it only.</summary>
