@@ -135,13 +135,16 @@ namespace garriTra.Tests
 
         /// <summary>
         /// Starts the add-in on <paramref name="powerPoint"/> with a navigation service that records
-        /// the windows the plug-ins ask for (WPF windows cannot open here).
+        /// the windows the plug-ins ask for (WPF windows cannot open here) and mocked dialog
+        /// coordinators.
         /// </summary>
         public static async Task<(ThisAddin Addin, Mock<IMvxNavigationService> Navigation)> StartWithNavigationAsync(object powerPoint)
         {
             var ioc = NewContainer(new Mock<IClient>().Object);
             var navigation = new Mock<IMvxNavigationService>();
             ioc.RegisterSingleton(navigation.Object);
+            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
+            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
             RegisterPresenterWithoutWindows(ioc);
             return (await StartAsync(powerPoint), navigation);
         }

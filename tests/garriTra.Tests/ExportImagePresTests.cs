@@ -1,12 +1,10 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using garriTra.Models.Client.Session;
 using garriTra.Plugins.ExportImagePres.ViewModels;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Moq;
-using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Xunit;
 
@@ -23,17 +21,11 @@ namespace garriTra.Tests
         [Fact]
         public async Task The_button_opens_the_export_of_the_selected_slides()
         {
-            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
-            var navigation = new Mock<IMvxNavigationService>();
-            ioc.RegisterSingleton(navigation.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
-            AddinStart.RegisterPresenterWithoutWindows(ioc);
             var powerPoint = new ApplicationClass();
             var presentation = powerPoint.Presentations.Add();
             presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
             var second = presentation.Slides.Add(2, PpSlideLayout.ppLayoutBlank);
-            var addin = await AddinStart.StartAsync(powerPoint);
+            var (addin, navigation) = await AddinStart.StartWithNavigationAsync(powerPoint);
 
             var control = new RibbonControl("RibbonButtonExportImagePresentation");
             Assert.True(addin.GetVisible(control));

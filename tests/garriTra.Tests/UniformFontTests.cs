@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using garriTra.Models.Client.Session;
 using garriTra.Plugins.UniformFont;
 using garriTra.Plugins.UniformFont.Models;
 using garriTra.Plugins.UniformFont.ViewModels;
@@ -9,7 +8,6 @@ using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
 using Moq;
-using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Xunit;
 
@@ -26,16 +24,10 @@ namespace garriTra.Tests
         [Fact]
         public async Task The_button_opens_the_window_and_theme_mode_sets_the_theme_fonts()
         {
-            var ioc = AddinStart.NewContainer(new Mock<IClient>().Object);
-            var navigation = new Mock<IMvxNavigationService>();
-            ioc.RegisterSingleton(navigation.Object);
-            ioc.RegisterSingleton(new Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
-            AddinStart.RegisterPresenterWithoutWindows(ioc);
             var powerPoint = new ApplicationClass();
             var presentation = powerPoint.Presentations.Add();
             presentation.Slides.Add(1, PpSlideLayout.ppLayoutTitle);
-            var addin = await AddinStart.StartAsync(powerPoint);
+            var (addin, navigation) = await AddinStart.StartWithNavigationAsync(powerPoint);
             addin.OnAction(new RibbonControl("RibbonButtonUniformFont"));
             navigation.Verify(n => n.Navigate<UniformFontViewModel>(It.IsAny<IMvxBundle>(), It.IsAny<CancellationToken>()), Times.Once);
 
