@@ -27,16 +27,14 @@ public static class ImageHelper
     }
 
     /// <summary>
-    /// The size scaled uniformly to fit the bounds, centred in them: 200x100 into (0,0,100,100)
-    /// gives (0,25,100,50).
+    /// The size scaled uniformly to fit the bounds, centred in them (the add-in's
+    /// <see cref="garriTra.Helpers.ImageHelper.StretchHelper"/> Uniform): 200x100 into
+    /// (0,0,100,100) gives (0,25,100,50).
     /// </summary>
     public static Rect Fit(Size size, Rect bounds, Stretch stretch)
     {
         if (size.Width <= 0 || size.Height <= 0) return bounds;
-        var scale = System.Math.Min(bounds.Width / size.Width, bounds.Height / size.Height);
-        var width = size.Width * scale;
-        var height = size.Height * scale;
-        return new Rect(bounds.X + (bounds.Width - width) / 2, bounds.Y + (bounds.Height - height) / 2, width, height);
+        return garriTra.Helpers.ImageHelper.StretchHelper.GetStretchRect(size, bounds, garriTra.Helpers.ImageHelper.Stretch.Uniform);
     }
 
     public static Rect GetRect(Size size, Rect bounds, Stretch stretch) => Fit(size, bounds, stretch);
