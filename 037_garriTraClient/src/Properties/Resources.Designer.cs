@@ -168,6 +168,12 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string CodeIsEmpty {
+            get {
+                return ResourceManager.GetString("CodeIsEmpty", resourceCulture);
+            }
+        }
+        
         public static string Feedback {
             get {
                 return ResourceManager.GetString("Feedback", resourceCulture);
@@ -584,6 +590,24 @@ namespace garriTra.Client.Properties {
             get {
                 object obj = ResourceManager.GetObject("RibbonMenuStandardSpecification_Image", resourceCulture);
                 return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static string PasswordInvalid {
+            get {
+                return ResourceManager.GetString("PasswordInvalid", resourceCulture);
+            }
+        }
+        
+        public static string PasswordIsEmpty {
+            get {
+                return ResourceManager.GetString("PasswordIsEmpty", resourceCulture);
+            }
+        }
+        
+        public static string PasswordsAreNotSame {
+            get {
+                return ResourceManager.GetString("PasswordsAreNotSame", resourceCulture);
             }
         }
         

@@ -1,4 +1,6 @@
 using System;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using Microsoft.Office.Interop.PowerPoint;
 using garriTra.Models.Plugin;
@@ -51,6 +53,14 @@ namespace garriTra.Controls.Models
         /// </summary>
         public virtual void FinalizeViewModel()
         {
+        }
+
+        /// <summary>
+        /// Asynchronous loading step of the account screens; empty by default.
+        /// </summary>
+        public virtual Task InitializeViewModelAsync()
+        {
+            return Task.CompletedTask;
         }
 
         private string header;
@@ -114,7 +124,20 @@ namespace garriTra.Controls.Models
             // Lets a wrapper pass the model that should stand for it; null falls back to this.
             this.thisViewModel = viewModel ?? this;
         }
+
+        /// <summary>
+        /// A model shown inside another one takes that one's coordinator.
+        /// </summary>
+        protected MetroDialogModel(IMetroDialogModel viewModel)
+            : this(viewModel?.DialogCoordinator ?? MahApps.Metro.Controls.Dialogs.DialogCoordinator.Instance, null, viewModel)
+        {
+        }
         #endregion
+
+        protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            return Set(propertyName, ref field, value);
+        }
         #region [======== Private Fields ========]
         private readonly IPluginHost host;
         private readonly ISession session;

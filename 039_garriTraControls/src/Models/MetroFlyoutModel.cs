@@ -28,6 +28,11 @@ namespace garriTra.Controls.Models
             : base(dialogCoordinator, host, viewModel)
         {
         }
+
+        public MetroFlyoutModel(IMetroDialogModel viewModel)
+            : base(viewModel)
+        {
+        }
         #endregion
 
         #region [========= Properties =========]

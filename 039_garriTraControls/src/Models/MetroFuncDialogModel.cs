@@ -51,6 +51,12 @@ namespace garriTra.Controls.Models
             // enabled only when this leaves a non-blank string.
             Id = TrimHelper.TrimEndString(GetType().Name, "ViewModel");
         }
+
+        protected MetroFuncDialogModel(IMetroDialogModel viewModel)
+            : base(viewModel)
+        {
+            Id = TrimHelper.TrimEndString(GetType().Name, "ViewModel");
+        }
         #endregion
 
         #region [========= Properties =========]

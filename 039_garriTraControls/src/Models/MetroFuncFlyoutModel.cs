@@ -31,6 +31,11 @@ namespace garriTra.Controls.Models
             : base(dialogCoordinator, host, viewModel)
         {
         }
+
+        public MetroFuncFlyoutModel(IMetroDialogModel viewModel)
+            : base(viewModel)
+        {
+        }
         #endregion
 
         #region [========= Properties =========]

@@ -46,6 +46,11 @@ namespace garriTra.Models.Session
         void CleanUpCache();
         void CleanUpLoginInfo();
 
+        /// <summary>
+        /// Calls the web service; a non-zero expiration keeps the reply cached that long.
+        /// </summary>
+        Task<TResponse> Request<TResponse>(System.Net.Http.HttpMethod method, string resource, object data = default, CancellationToken token = default, TimeSpan expiration = default) where TResponse : IResponse;
+
 
         event EventHandler<EventArgs<ContentCountModel>> ContentCountChanged;
 
