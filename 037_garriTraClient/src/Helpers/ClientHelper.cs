@@ -13,6 +13,9 @@ using System.Net.Http;
 using garriTra.Client.Properties;
 using garriTra.Models.Session;
 using garriTra.Helpers.TextHelper;
+using garriTra.Models.User.Account;
+using garriTra.Models.User.Login;
+using garriTra.Models.User.Signup;
 
 namespace garriTra.Client.Helpers
 {
@@ -702,6 +705,122 @@ namespace garriTra.Client.Helpers
 
         #endregion
 
+
+        #region Account
+
+        /// <summary>
+        /// The account dialogs ask for no captcha: their code requests go without one.
+        /// </summary>
+        private const String NoCaptcha = null;
+
+        /// <summary>
+        /// A request the web service refuses comes back without a body; the account operation fails
+        /// there, so the dialog shows the error and stays open.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static T Accepted<T>(T body, String urlPath) where T : class
+        {
+            return body ?? throw new InvalidDataException(urlPath + ": the request was refused");
+        }
+
+        /// <summary>
+        /// Sends the verification code of an account operation to the e-mail address or phone number
+        /// of the account type: sign-up, forgotten password, password of the signed-in account,
+        /// new binding, and the old and new address of a changed binding.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static async Task<SendCodeResponseModel> SendCode(this IClient client, AccountOperation operation,
+            AccountType type, String userName, CancellationToken token = default)
+        {
+            IntervalModel result;
+            String urlPath;
+            switch (operation)
+            {
+                case AccountOperation.Signup:
+                    // The sign-up dialog submits only while the protocol is agreed.
+                    urlPath = "/sign-up/code";
+                    result = await client.GetVerificationCode(userName, NoCaptcha, true, token);
+                    break;
+                case AccountOperation.ForgotPassword:
+                    urlPath = "/password/code";
+                    result = await client.GetPasswordVerificationCode(userName, NoCaptcha, token);
+                    break;
+                case AccountOperation.ResetPassword:
+                    // The code goes to the signed-in account's own address, named by the user name.
+                    urlPath = "/user/password/code";
+                    result = await client.GetVerificationCodeByType(urlPath, NoCaptcha, userName, token);
+                    break;
+                case AccountOperation.Bind:
+                    urlPath = "/user/bind/code";
+                    result = await client.GetAddBindingVerificationCode(userName, NoCaptcha,
+                        type == AccountType.Phone ? AccountNameMode.Phone : AccountNameMode.Email, token);
+                    break;
+                case AccountOperation.ChangeBinding1:
+                    urlPath = "/user/bind/old/code";
+                    result = await client.GetVerificationCodeByType(urlPath, NoCaptcha, userName, token);
+                    break;
+                case AccountOperation.ChangeBinding2:
+                    urlPath = "/user/bind/new/code";
+                    result = await client.GetSecondVerificationCodeByType(userName, NoCaptcha, type.ToString().ToLower(), token);
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(operation), operation, null);
+            }
+
+            return new SendCodeResponseModel(null, Accepted(result, urlPath).Interval);
+        }
+
+        /// <summary>
+        /// Finishes a sign-up, a password reset or a new binding: the code sent by SendCode first,
+        /// then the password (a new binding asks for one only when the server says so).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static async Task NewBinding(this IClient client, AccountOperation operation, AccountType type,
+            String userName, String code, String password, String confirmPassword, Boolean isProtocolAgreed,
+            CancellationToken token = default)
+        {
+            ValidateCodeException(code);
+            switch (operation)
+            {
+                case AccountOperation.Signup:
+                    Accepted(await client.ValidateSignUpCode(code, token), "/sign-up/code");
+                    Accepted(await client.ValidateSignUpPasswords(password, confirmPassword, token), "/sign-up");
+                    break;
+                case AccountOperation.ForgotPassword:
+                    Accepted(await client.ValidatePasswordCode(code, token), "/password/code");
+                    Accepted(await client.ValidatePasswords(password, confirmPassword, token), "/password");
+                    break;
+                case AccountOperation.ResetPassword:
+                    Accepted(await client.ValidateFirstCode("user/password", code, token), "/user/password/code");
+                    Accepted(await client.ValidateUserPasswords(password, confirmPassword, token), "/user/password");
+                    break;
+                case AccountOperation.Bind:
+                    var binding = Accepted(await client.ValidateCode(code, token), "/user/bind/code");
+                    if (binding.NeedSetPassword)
+                    {
+                        Accepted(await client.ValidateUserBindingPasswords(password, confirmPassword, token), "/user/bind/password");
+                    }
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(operation), operation, null);
+            }
+        }
+
+        /// <summary>
+        /// Moves a binding to the new address: the code sent to the old address, then the one sent
+        /// to the new address.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static async Task ChangeBinding(this IClient client, AccountOperation operation, AccountType type,
+            String userName, String oldCode, String newCode, CancellationToken token = default)
+        {
+            ValidateCodeException(oldCode);
+            ValidateCodeException(newCode);
+            Accepted(await client.ValidateFirstCode("user/bind/old", oldCode, token), "/user/bind/old/code");
+            Accepted(await client.ValidateNewCode(newCode, token), "/user/bind/new/code");
+        }
+
+        #endregion
 
         #region Profile
 

@@ -156,6 +156,60 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Binding_ChangeEmail {
+            get {
+                return ResourceManager.GetString("Binding_ChangeEmail", resourceCulture);
+            }
+        }
+        
+        public static string Binding_ChangePassword {
+            get {
+                return ResourceManager.GetString("Binding_ChangePassword", resourceCulture);
+            }
+        }
+        
+        public static string Binding_ChangePhone {
+            get {
+                return ResourceManager.GetString("Binding_ChangePhone", resourceCulture);
+            }
+        }
+        
+        public static string Binding_NewBinding {
+            get {
+                return ResourceManager.GetString("Binding_NewBinding", resourceCulture);
+            }
+        }
+        
+        public static string Binding_NewEmailWatermark {
+            get {
+                return ResourceManager.GetString("Binding_NewEmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_NewPhoneWatermark {
+            get {
+                return ResourceManager.GetString("Binding_NewPhoneWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_OldEmailWatermark {
+            get {
+                return ResourceManager.GetString("Binding_OldEmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_OldPhoneWatermark {
+            get {
+                return ResourceManager.GetString("Binding_OldPhoneWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_PrimaryQuestion {
+            get {
+                return ResourceManager.GetString("Binding_PrimaryQuestion", resourceCulture);
+            }
+        }
+        
         public static string CheckUpdate_ShowDetails {
             get {
                 return ResourceManager.GetString("CheckUpdate_ShowDetails", resourceCulture);
@@ -171,6 +225,12 @@ namespace garriTra.Client.Properties {
         public static string CodeIsEmpty {
             get {
                 return ResourceManager.GetString("CodeIsEmpty", resourceCulture);
+            }
+        }
+        
+        public static string EmailWatermark {
+            get {
+                return ResourceManager.GetString("EmailWatermark", resourceCulture);
             }
         }
         
@@ -608,6 +668,36 @@ namespace garriTra.Client.Properties {
         public static string PasswordsAreNotSame {
             get {
                 return ResourceManager.GetString("PasswordsAreNotSame", resourceCulture);
+            }
+        }
+        
+        public static string PhoneWatermark {
+            get {
+                return ResourceManager.GetString("PhoneWatermark", resourceCulture);
+            }
+        }
+        
+        public static string ResetPassword {
+            get {
+                return ResourceManager.GetString("ResetPassword", resourceCulture);
+            }
+        }
+        
+        public static string SignUp {
+            get {
+                return ResourceManager.GetString("SignUp", resourceCulture);
+            }
+        }
+        
+        public static string Verification_RemainingTime {
+            get {
+                return ResourceManager.GetString("Verification_RemainingTime", resourceCulture);
+            }
+        }
+        
+        public static string Verification_SendCode {
+            get {
+                return ResourceManager.GetString("Verification_SendCode", resourceCulture);
             }
         }
         

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight.Command;
+using garriTra.Client.Helpers;
 using garriTra.Client.ViewModels.Common;
 using garriTra.Client.Web;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
@@ -24,7 +25,7 @@ namespace garriTra.Client.ViewModels.Account
         protected AccountValidationViewModel(IDialogCoordinator dialogCoordinator, IPluginHost host, IMetroDialogModel viewModel)
             : base(dialogCoordinator, host, viewModel)
         {
-            ViewType = typeof(AccountValidationWindow);
+            ViewType = typeof(Views.Account.NewBindingView);
 
             // The send-code callback reads AccountOperation, AccountType and UserName only when
             // invoked, so it sends whatever user name is entered at that moment.
@@ -34,6 +35,11 @@ namespace garriTra.Client.ViewModels.Account
 
             }, viewModel);
         }
+
+        /// <summary>
+        /// The web client of the host the dialog was opened for.
+        /// </summary>
+        protected garriTra.Models.Session.IClient Client => Host?.Client;
 
         public abstract AccountOperation AccountOperation { get; }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
+using garriTra.Client.Helpers;
 using garriTra.Client.ViewModels.Common;
 using garriTra.Client.Web;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
@@ -30,8 +31,8 @@ namespace garriTra.Client.ViewModels.Account
             IMetroDialogModel viewModel)
             : base(dialogCoordinator, host, viewModel)
         {
-            // Subclasses keep this base type as the view type, so email and phone share one view.
-            ViewType = typeof (ChangeBindingViewModel);
+            // Subclasses keep this view type, so email and phone share one view.
+            ViewType = typeof (Views.Account.ChangeBindingView);
 
             //
             // Initialize
@@ -44,11 +45,16 @@ namespace garriTra.Client.ViewModels.Account
                 dialogCoordinator, host, SendNewVerificationCode, viewModel);
         }
 
+        /// <summary>
+        /// The web client of the host the flyout was opened for.
+        /// </summary>
+        protected garriTra.Models.Session.IClient Client => Host?.Client;
+
         public abstract AccountType AccountType { get; }
 
         public AccountOperation OldAccountOperation
         {
-            get { return AccountOperation.ChangeOldBinding; }
+            get { return AccountOperation.ChangeBinding1; }
         }
 
         public abstract string OldUserNameWatermark { get; }
@@ -67,7 +73,7 @@ namespace garriTra.Client.ViewModels.Account
 
         public AccountOperation NewAccountOperation
         {
-            get { return AccountOperation.ChangeNewBinding; }
+            get { return AccountOperation.ChangeBinding2; }
         }
 
         public abstract string NewUserNameWatermark { get; }

@@ -17,7 +17,7 @@ namespace garriTra.Client.ViewModels.Account
         /// </summary>
         private readonly string _ensureButtonDisplay;
         /// <summary>
-        /// Reset marks this dialog as a password reset rather than a sign-up, even though it shares
+        /// ForgotPassword marks this dialog as a password reset rather than a sign-up, even though it shares
         /// the email type and hint from the base class.
         /// </summary>
         private readonly AccountOperation _operation;
@@ -44,7 +44,7 @@ namespace garriTra.Client.ViewModels.Account
             _protocolVisible = false;
 
             // Initialize operation
-            _operation = AccountOperation.Reset;
+            _operation = AccountOperation.ForgotPassword;
 
             // Initialize user name editable
             _userNameEditable = true;

@@ -17,7 +17,7 @@ namespace garriTra.Client.ViewModels.Account
         /// </summary>
         private readonly string _ensureButtonDisplay;
         /// <summary>
-        /// Reset marks this dialog as a password reset rather than a phone sign-up.
+        /// ForgotPassword marks this dialog as a password reset rather than a phone sign-up.
         /// </summary>
         private readonly AccountOperation _operation;
         /// <summary>
@@ -39,7 +39,7 @@ namespace garriTra.Client.ViewModels.Account
             _protocolVisible = false;
 
             // Initialize operation
-            _operation = AccountOperation.Reset;
+            _operation = AccountOperation.ForgotPassword;
 
             // Initialize user name editable
             _userNameEditable = true;

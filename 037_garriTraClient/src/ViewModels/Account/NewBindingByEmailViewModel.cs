@@ -13,9 +13,9 @@ namespace garriTra.Client.ViewModels.Account
     public class NewBindingByEmailViewModel : EmailValidationViewModel
     {
         /// <summary>
-        /// NewBinding is sent both when requesting the code and when submitting.
+        /// Bind is sent both when requesting the code and when submitting.
         /// </summary>
-        private readonly AccountOperation _accountOperation = AccountOperation.NewBinding;
+        private readonly AccountOperation _accountOperation = AccountOperation.Bind;
         private readonly string _submitButtonDisplay = Resources.Binding_NewBinding;
         private readonly bool _isProtocolVisible = false;
         /// <summary>

@@ -98,7 +98,7 @@ namespace garriTra.Client.ViewModels.Common
 
         private async void SendCodeExecute()
         {
-            await this.DialogCoordinator.ShowSimpleMessageAsync(ThisViewModel, SendCodeAsync);
+            await this.DialogCoordinator.ShowSimpleMessageAsync(ThisViewModel, SendCodeAsync, "");
         }
 
         private bool SendCodeCanExecute()
