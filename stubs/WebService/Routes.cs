@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 
 namespace garriTra.WebService
 {
-    public class Routes
+    public partial class Routes
     {
         private readonly ServiceData _data;
         private readonly Dictionary<string, Func<ApiRequest, ApiReply>> _routes =
@@ -94,13 +94,13 @@ namespace garriTra.WebService
             Add("GET /help", r => ApiReply.Ok(_data.Data["help"]));
             Add("GET /area-codes", r => ApiReply.Ok(_data.Array("areaCodes")));
 
-            // account management (sign-up, passwords, bindings, enterprise, invitations) is not offered
-            // by the stand-in, which refuses sign-in
+            // sign-up, passwords and bindings by verification codes (AccountRoutes.cs)
+            AddAccountRoutes();
+            // the rest of account management (captcha, enterprise, invitations) is not offered by the
+            // stand-in, which refuses sign-in
             foreach (var route in new[]
             {
-                "GET /captcha", "POST /sign-up", "GET /sign-up/code", "GET /password/code", "POST /password",
-                "GET /user/password/code", "POST /user/password", "POST /user/password/verifications",
-                "GET /user/bind/code", "GET /user/bind/new/code", "GET /user/bind/old/code", "POST /user/bind/password",
+                "GET /captcha", "POST /user/password/verifications",
                 "POST /user/unbind", "POST /enterprise", "GET /enterprise/code", "POST /enterprise/leave",
                 "POST /invitation", "POST /invitation/redeem"
             })

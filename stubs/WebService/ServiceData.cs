@@ -53,6 +53,15 @@ namespace garriTra.WebService
         /// <summary>Feedback id → the upload as received.</summary>
         public ConcurrentDictionary<string, byte[]> Feedbacks { get; } = new ConcurrentDictionary<string, byte[]>();
 
+        /// <summary>
+        /// The verification codes sent, by e-mail address or phone number (the stand-in's outbox in
+        /// place of e-mails and text messages).
+        /// </summary>
+        public ConcurrentDictionary<string, string> SentCodes { get; } = new ConcurrentDictionary<string, string>();
+
+        /// <summary>Account flows waiting for their code or next step (flow/device or flow/session → {account, kind, code, verified}).</summary>
+        public ConcurrentDictionary<string, JObject> Verifications { get; } = new ConcurrentDictionary<string, JObject>();
+
         /// <summary>Tracked events (bulletins, ads, ratings...), newest last.</summary>
         public ConcurrentQueue<JObject> Tracks { get; } = new ConcurrentQueue<JObject>();
 

@@ -689,6 +689,12 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string SignUp_AgreeProtocol {
+            get {
+                return ResourceManager.GetString("SignUp_AgreeProtocol", resourceCulture);
+            }
+        }
+        
         public static string Verification_RemainingTime {
             get {
                 return ResourceManager.GetString("Verification_RemainingTime", resourceCulture);
