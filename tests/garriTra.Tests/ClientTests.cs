@@ -285,5 +285,38 @@ namespace garriTra.Tests
             Assert.False(client.IsLoggedIn);
             Assert.Null(await client.GetSession());
         }
+
+        [Fact]
+        public async Task TheBrowserProcessReachesTheClientThroughItsCallbackService()
+        {
+            // a device registered before: the client's start takes its stored app key
+            garriTra.Client.Helpers.AppKeyManager.Instance.Save("APP-KEY-BROWSER");
+            try
+            {
+                await StartOnTheServerAsync();
+                var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+                await client.WaitLoginCompleteAsync();
+                var kickedOff = 0;
+                var signedOut = 0;
+                client.UserKickedOff += (sender, args) => kickedOff++;
+                client.UserLoggedOut += (sender, args) => signedOut++;
+                var service = new garriTra.Client.Web.ClientService(client);
+
+                // a message the browser process pushes is handled by the client
+                await service.PushMessage("{\"event\":\"kickedOff\"}");
+                Assert.Equal(1, kickedOff);
+                Assert.Equal(1, signedOut);
+
+                // a page asking to pull has the client fetch what the web service holds for its device
+                server.Data.Post("APP-KEY-BROWSER", "{\"event\":\"signedOut\"}");
+                await service.PullMessage();
+                Assert.Equal(2, signedOut);
+                Assert.Equal(1, kickedOff);
+            }
+            finally
+            {
+                garriTra.Client.Helpers.AppKeyManager.Instance.Reset();
+            }
+        }
     }
 }

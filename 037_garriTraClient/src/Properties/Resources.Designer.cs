@@ -587,6 +587,30 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string WebBrowser_CheckIfSuccess {
+            get {
+                return ResourceManager.GetString("WebBrowser_CheckIfSuccess", resourceCulture);
+            }
+        }
+        
+        public static string WebBrowser_CopyUrl {
+            get {
+                return ResourceManager.GetString("WebBrowser_CopyUrl", resourceCulture);
+            }
+        }
+        
+        public static string WebBrowser_GoForward {
+            get {
+                return ResourceManager.GetString("WebBrowser_GoForward", resourceCulture);
+            }
+        }
+        
+        public static string WebBrowser_OpenInSystemWebBrowser {
+            get {
+                return ResourceManager.GetString("WebBrowser_OpenInSystemWebBrowser", resourceCulture);
+            }
+        }
+        
         public static string Welcome_Description {
             get {
                 return ResourceManager.GetString("Welcome_Description", resourceCulture);

@@ -112,7 +112,7 @@ namespace garriTra.Client.ViewModels
                                                         {
                                                             // Whether the page action succeeded is learned by
                                                             // pulling the next message from the client.
-                                                            await _client.PullMessage();
+                                                            await _client.Loop();
                                                         }));
 
         public IMvxCommand CopyUrlCommand => _copyUrlCommand ?? (_copyUrlCommand = new MvxAsyncCommand(async () =>

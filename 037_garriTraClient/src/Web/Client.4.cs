@@ -10,9 +10,7 @@ using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Request.Body;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Client.Shared;
-#if CLIENT_SCREENS // the client's screens are not built yet
 using garriTra.Client.ViewModels;
-#endif
 using garriTra.Models.Session;
 using garriTra.Models.Session.Content;
 using MvvmCross;
@@ -47,21 +45,20 @@ namespace garriTra.Client.Web
 			SetAppKey(appKey);
 		}
 
-#if CLIENT_SCREENS // the client's screens are not built yet
 		private async Task ShowBrowser(string url)
 		{
 			async Task<bool> ConnectServerService()
 			{
-				if (_serverHost == null)
+				if (serverServiceHost == null)
 					return false;
 
 				// An existing channel is reused only while it still answers Ping; a faulted
 				// channel makes this return false rather than being recreated.
-				if (_serverService != null)
+				if (serverService != null)
 				{
 					try
 					{
-						await _serverService.Ping();
+						await serverService.Ping();
 						return true;
 					}
 					catch (Exception)
@@ -72,17 +69,17 @@ namespace garriTra.Client.Web
 
 				try
 				{
-					_serverService =
+					serverService =
 						ChannelFactory<IServerService>.CreateChannel(
 							new NetNamedPipeBinding(),
 							new EndpointAddress(
 								"net.pipe://localhost/780B9995-ED7F-4C88-A5B3-BB44CEDA4680"));
-					_serverService?.Register(_clientRegistration);
+					serverService?.Register(clientServiceAddress);
 					return true;
 				}
 				catch (Exception exception)
 				{
-					_logger.Error(exception,
+					Log.Error(exception,
 						"fail to connect wcf server service");
 					return false;
 				}
@@ -91,20 +88,20 @@ namespace garriTra.Client.Web
 			async Task<bool> ConnectWebBrowserService()
 			{
 				// The duplex channel is created once and reused, so callbacks keep going to the
-				// same _browserCallback instance.
-				if (_webBrowserService == null)
-					_webBrowserService =
+				// same clientService instance.
+				if (webBrowserService == null)
+					webBrowserService =
 						DuplexChannelFactory<IWebBrowserService>.CreateChannel(
-							new InstanceContext(_browserCallback),
+							new InstanceContext(clientService),
 							new NetNamedPipeBinding(),
 							new EndpointAddress(
 								"net.pipe://localhost/E8809C42-0CA7-4EEC-BBA9-11EED5DB8064"));
 				try
 				{
-					await _webBrowserService.Ping();
+					await webBrowserService.Ping();
 					// The proxy is pushed on every connect, so the browser process picks up the
 					// current _proxy even after it restarts.
-					await _webBrowserService.SetProxy(_proxy.ToString());
+					await webBrowserService.SetProxy(_proxy.ToString());
 					return true;
 				}
 				catch
@@ -117,14 +114,14 @@ namespace garriTra.Client.Web
 			{
 				// The view model is built once with the first browser service channel and reused
 				// on later shows.
-				if (_webBrowserViewModel == null)
-					_webBrowserViewModel =
+				if (webBrowserHostUI == null)
+					webBrowserHostUI =
 						new WebBrowserViewModel(
-							this, _webBrowserService);
+							this, webBrowserService);
 				await Mvx.IoCProvider
 					.Resolve<IMvxNavigationService>()
-					.Navigate(_webBrowserViewModel);
-				await _webBrowserViewModel.Show(url, browserUnavailable);
+					.Navigate(webBrowserHostUI);
+				await webBrowserHostUI.Show(url, browserUnavailable);
 			}
 
 			// The browser is reported unavailable only when the server service connects but the
@@ -134,25 +131,22 @@ namespace garriTra.Client.Web
 			            await ConnectWebBrowserService();
 			await ShowBrowserWindow(!flag);
 		}
-#endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
 		private async Task HideBrowser()
 		{
 			try
 			{
 				// Closing failures are logged and swallowed so hiding never throws to the caller.
-				if (_webBrowserViewModel != null)
+				if (webBrowserHostUI != null)
 					await Mvx.IoCProvider
 						.Resolve<IMvxNavigationService>()
-						.Close(_webBrowserViewModel);
+						.Close(webBrowserHostUI);
 			}
 			catch (Exception exception)
 			{
-				_logger.Error(exception, "fail to hide server window");
+				Log.Error(exception, "fail to hide server window");
 			}
 		}
-#endif
 
 		private async Task<bool> TrackAdvertisement(
 			int id, TrackActionKind action, CancellationToken token)

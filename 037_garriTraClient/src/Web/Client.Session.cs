@@ -10,6 +10,7 @@ using garriTra.Client.Models.Http.Request.Body;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Helpers.WebHelper;
 using garriTra.Models.Event;
+using garriTra.Models.Proxy;
 using garriTra.Models.Session;
 using garriTra.Models.Session.Content;
 using MvvmCross;
@@ -40,11 +41,23 @@ namespace garriTra.Client.Web
             Log = Mvx.IoCProvider.TryResolve(out IMvxLog log)
                 ? log
                 : new MvxLog(Mvx.IoCProvider.TryResolve(out Microsoft.Extensions.Logging.ILogger logger) ? logger : null);
+            // The browser process calls back into this client; each client has its own callback address.
+            clientService = new ClientService(this);
+            clientServiceAddress = "net.pipe://localhost/1B49B607-8269-4D26-AB05-0777FECBD001/" + Guid.NewGuid().ToString();
         }
 
-        private Models.Http.Session Session => sessionraw;
+        internal Models.Http.Session Session => sessionraw;
 
         private Task InitializeAsync() => Open();
+
+        /// <summary>
+        /// The saved proxy in the client's own model, whose text is the JSON the browser process reads;
+        /// none saved leaves the system's settings in use.
+        /// </summary>
+        private Models.ProxySetting _proxy => proxySetting == null
+            ? new Models.ProxySetting(ProxyKind.UseRegisterSetting)
+            : new Models.ProxySetting((ProxyKind)proxySetting.ProxyType, proxySetting.Host, proxySetting.Port,
+                !string.IsNullOrEmpty(proxySetting.UserName), proxySetting.UserName, proxySetting.Password, proxySetting.Domain);
 
         /// <summary>
         /// The web service's address a portal names, the public one first.

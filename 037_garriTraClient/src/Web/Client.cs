@@ -36,26 +36,14 @@ namespace garriTra.Client.Web
     {
         #region Services
 
-#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private readonly ClientService clientService;
-#endif
-#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private readonly string clientServiceAddress;
-#endif
-#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private ServiceHost serverServiceHost;
-#endif
-#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private Shared.IServerService serverService;
-#endif
 
-#if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private Shared.IWebBrowserService webBrowserService;
-#endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private ViewModels.WebBrowserViewModel webBrowserHostUI;
-#endif
 
 #if CLIENT_SCREENS // the client's screens are not built yet
         /// <summary>
@@ -127,21 +115,17 @@ namespace garriTra.Client.Web
         }
 #endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public void RefreshWebBrowserLoadingState(bool isLoading, bool canGoBack, bool canGoForward, bool canReload)
         {
             this.webBrowserHostUI?.RefreshLoadingState(isLoading, canGoBack, canGoForward, canReload);
         }
-#endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public void RefreshWebBrowserTitle(string title)
         {
             // Title updates are ignored while no browser host UI exists.
             if (this.webBrowserHostUI == null) return;
             this.webBrowserHostUI.Header = title;
         }
-#endif
 
 #if CLIENT_WCF_V1 // an older browser contract (Register/Show/Navigate), not 008's
         private async Task StartWebBrowserService(string url)
@@ -324,7 +308,6 @@ namespace garriTra.Client.Web
 
         #region Error
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         /// <summary>
         /// Show error window.
         /// </summary>
@@ -336,7 +319,7 @@ namespace garriTra.Client.Web
                 // the catch below falls back to a plain system message box on the calling thread.
                 Mvx.IoCProvider.Resolve<IMvxMainThreadAsyncDispatcher>()?.ExecuteOnMainThreadAsync(() =>
                 {
-                    _ = garriTra.Theme.Drawing.MessageBox.ShowErrorAsync(exception?.Message, true);
+                    _ = garriTra.Themes.Extensions.Helpers.MetroViewModelHelper.ShowDialog(garriTra.Theme.Extensions.Properties.Resources.Error, exception?.Message, garriTra.Theme.Extensions.Properties.Resources.OK, isModal: true);
                 }, true);
             }
             catch (Exception)
@@ -344,7 +327,6 @@ namespace garriTra.Client.Web
                 _ = System.Windows.MessageBox.Show(exception?.Message, garriTra.Theme.Extensions.Properties.Resources.Error, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
-#endif
 
         #endregion Error
 
@@ -476,15 +458,13 @@ namespace garriTra.Client.Web
 
         #region Dialog
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private async Task<bool> Show(string title, string message, string okContent, string cancelContent = "", IPathIcon icon = null, Func<Task> okAction = null, bool isModal = true)
         {
             // Falls back to a no-op action so the message box always gets a non-null OK callback.
             okAction = okAction ?? (() => Task.CompletedTask);
 
-            return await garriTra.Theme.Drawing.MessageBox.ShowAsync(title, message, okContent, cancelContent, icon, isModal, okAction);
+            return await garriTra.Themes.Extensions.Helpers.MetroViewModelHelper.ShowDialog(title, message, okContent, cancelContent, okAction, isModal);
         }
-#endif
 
         #endregion Dialog
 

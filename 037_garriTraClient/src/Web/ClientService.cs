@@ -26,7 +26,7 @@ namespace garriTra.Client.Web
 
         public async Task PullMessage()
         {
-            await _client.PullMessage();
+            await _client.Loop();
         }
 
         public void OpenInSystemWebBrowser(string url)
