@@ -36,6 +36,16 @@ namespace garriTra.Tests
     internal static class AddinStart
     {
         /// <summary>
+        /// Mono has no WPF: the start loads every type of garriTra.Client.dll, among them the browser
+        /// view model with a field of WPF's Window, which Mono then marks unloadable; the client
+        /// holds that view model in a field, so its layout is taken first.
+        /// </summary>
+        static AddinStart()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(garriTra.Client.Web.Client).TypeHandle);
+        }
+
+        /// <summary>
         /// A fresh container with the logger, the messenger and the given web client.
         /// </summary>
         public static IMvxIoCProvider NewContainer(IClient client)

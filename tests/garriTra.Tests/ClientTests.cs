@@ -318,5 +318,30 @@ namespace garriTra.Tests
                 garriTra.Client.Helpers.AppKeyManager.Instance.Reset();
             }
         }
+
+        [Fact]
+        public async Task TheFeedbackFormSendsTheLogsWithTheMessage()
+        {
+            var addin = await StartOnTheServerAsync();
+            var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+            Directory.CreateDirectory(garriTra.Core.ProductPaths.LogsFolder);
+            Mvx.IoCProvider.RegisterSingleton(new Moq.Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
+            Mvx.IoCProvider.RegisterSingleton(new Moq.Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            var feedback = new garriTra.Client.ViewModels.FeedbackViewModel(addin, client);
+            await feedback.InitializeViewModel();
+
+            // no account to answer to: the form cannot be sent
+            feedback.Description = "the export stops";
+            Assert.False(feedback.SubmitCommand.CanExecute());
+
+            feedback.Account = "user@localhost.localdomain";
+            await ((MvvmCross.Commands.MvxAsyncCommand) feedback.SubmitCommand).ExecuteAsync();
+
+            Assert.True(feedback.IsSubmitted);
+            Assert.True(feedback.IsSubmitSuccess);
+            var stored = Encoding.UTF8.GetString(server.Data.Feedbacks[feedback.FeedbackResult.Id]);
+            Assert.Contains("index.json", stored);
+            Assert.Contains("log.zip", stored);
+        }
     }
 }

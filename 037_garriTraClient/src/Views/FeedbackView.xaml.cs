@@ -1,9 +1,6 @@
 using AddinExpress.MSO;
 using garriTra.Client.ViewModels;
 using garriTra.Core;
-using garriTra.Core.Api;
-using garriTra.Core.Storage;
-using garriTra.Models.Http.Request.Method;
 using garriTra.Theme.Extensions.Mvx.Presenters;
 using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
 using garriTra.Theme.Extensions.Mvx.Views;
@@ -15,8 +12,6 @@ using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
 using MvvmCross.Views;
 using MvvmCross.Binding.BindingContext;
-using MvvmCross.Binding.Attributes;
-using MvvmCross.WeakSubscription;
 using System.Windows;
 using System.Windows.Controls;
 
