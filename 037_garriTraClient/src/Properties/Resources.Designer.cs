@@ -611,6 +611,18 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Verification_RemainingTime {
+            get {
+                return ResourceManager.GetString("Verification_RemainingTime", resourceCulture);
+            }
+        }
+        
+        public static string Verification_SendCode {
+            get {
+                return ResourceManager.GetString("Verification_SendCode", resourceCulture);
+            }
+        }
+        
         public static string Welcome_Description {
             get {
                 return ResourceManager.GetString("Welcome_Description", resourceCulture);

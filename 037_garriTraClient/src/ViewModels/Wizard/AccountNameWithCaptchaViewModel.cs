@@ -3,6 +3,7 @@ using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using System.Runtime.CompilerServices;
 using Telerik.Windows.Controls.Wizard;
 

@@ -5,6 +5,7 @@ using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.IoC;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Prism.Events;
 using Telerik.Windows.Controls.Wizard;
 

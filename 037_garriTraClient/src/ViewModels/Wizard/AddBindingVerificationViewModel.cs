@@ -4,6 +4,7 @@ using Prism.Events;
 using System.Threading.Tasks;
 using garriTra.Client.Helpers;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using CommonSuccessModel = garriTra.Client.Models.Http.Response.Body.CommonSuccessModel;
 
 namespace garriTra.Client.ViewModels.Wizard

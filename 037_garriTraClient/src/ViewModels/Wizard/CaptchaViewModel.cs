@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Prism.Commands;
 using System.Runtime.CompilerServices;
 

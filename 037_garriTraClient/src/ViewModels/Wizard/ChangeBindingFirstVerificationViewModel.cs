@@ -1,4 +1,5 @@
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 
 namespace garriTra.Client.ViewModels.Wizard
 {

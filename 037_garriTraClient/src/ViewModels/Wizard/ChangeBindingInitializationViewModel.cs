@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Prism.Events;
 using Telerik.Windows.Controls.Wizard;
 

@@ -5,6 +5,7 @@ using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.IoC;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 
 namespace garriTra.Client.ViewModels.Wizard
 {

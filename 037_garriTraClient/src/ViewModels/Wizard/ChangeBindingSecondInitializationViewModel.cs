@@ -1,6 +1,7 @@
 using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Prism.Events;
 using System;
 using System.Runtime.CompilerServices;

@@ -1,5 +1,6 @@
 using garriTra.IoC;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Telerik.Windows.Controls.Wizard;
 
 namespace garriTra.Client.ViewModels.Wizard

@@ -6,6 +6,7 @@ using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Client.ViewModels;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 
 namespace garriTra.Client.ViewModels.Wizard
 {

@@ -12,7 +12,7 @@ namespace garriTra.Client.ViewModels.Wizard
     /// </summary>
     public class ForgetPasswordVerificationViewModel : PasswordVerificationViewModel
     {
-        public ForgetPasswordVerificationViewModel(garriTra.Models.Plugin.IMetroDialogModel viewModel) :
+        public ForgetPasswordVerificationViewModel(garriTra.Controls.Models.IMetroDialogModel viewModel) :
             base(viewModel)
         {
         }

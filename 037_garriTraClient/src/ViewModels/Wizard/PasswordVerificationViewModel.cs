@@ -4,6 +4,7 @@ using System;
 using System.Threading.Tasks;
 using garriTra.Client.Helpers;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 
 namespace garriTra.Client.ViewModels.Wizard
 {

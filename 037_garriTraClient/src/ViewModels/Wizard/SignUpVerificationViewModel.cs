@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 
 namespace garriTra.Client.ViewModels.Wizard
 {

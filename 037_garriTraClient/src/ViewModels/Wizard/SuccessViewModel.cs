@@ -5,6 +5,7 @@ using garriTra.Client.Helpers;
 using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Wizard;
 

@@ -6,6 +6,7 @@ using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.IoC;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Prism.Events;
 using Telerik.Windows.Controls.Wizard;
 

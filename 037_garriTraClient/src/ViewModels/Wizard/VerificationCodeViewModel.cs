@@ -6,6 +6,7 @@ using System.Timers;
 using garriTra.Client.Properties;
 using garriTra.Helpers.ThreadingHelper;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using Telerik.Windows.Controls.Wizard;
 
