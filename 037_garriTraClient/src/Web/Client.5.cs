@@ -116,7 +116,7 @@ namespace garriTra.Client.Web
 #if CLIENT_SCREENS // the client's screens are not built yet
         public async Task<bool> Confirm(IDialog dialog = default, Func<Task> callback = default)
         {
-            var value = await ShowConfirmation(dialog?.Title, dialog?.Message, dialog?.OkContent, dialog?.CancelContent, dialog?.Icon, callback, true);
+            var value = await Show(dialog?.Title, dialog?.Message, dialog?.OkContent, dialog?.CancelContent, dialog?.Icon, callback, true);
             // The result is tracked as 1 for confirmed and 0 for cancelled.
             Tracker?.TrackEvent(EventCategory.Confirm, dialog?.Action.Type.ToString(), dialog?.Action.Data?.ToString(), value ? 1 : 0);
             return value;
