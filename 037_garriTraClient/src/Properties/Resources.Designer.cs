@@ -156,6 +156,24 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Account_EmailWatermark {
+            get {
+                return ResourceManager.GetString("Account_EmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Account_PhoneOrEmailWatermark {
+            get {
+                return ResourceManager.GetString("Account_PhoneOrEmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Account_PhoneWatermark {
+            get {
+                return ResourceManager.GetString("Account_PhoneWatermark", resourceCulture);
+            }
+        }
+        
         public static string Binding_ChangeEmail {
             get {
                 return ResourceManager.GetString("Binding_ChangeEmail", resourceCulture);
