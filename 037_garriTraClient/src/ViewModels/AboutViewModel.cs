@@ -1,10 +1,7 @@
 using garriTra.Client.Models.Http.Response.Body;
-using garriTra.Client.Models.Http.Response.Body.Component;
 using garriTra.Client.Properties;
 using garriTra.Core;
 using garriTra.Helpers.FileSystemHelper;
-using garriTra.Models.Http.Request.Header;
-using garriTra.Models.Http.Request.Method;
 using garriTra.Models.Session;
 using garriTra.Theme.Extensions.Mvx.Presenters;
 using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
@@ -133,14 +130,14 @@ namespace garriTra.Client.ViewModels
 
             // The ribbon image is written to a new random temporary PNG because the logo model
             // takes a file path, not an image.
-            string logoFile = FileHelper.GenerateRandomFilePath(".png");
+            string logoFile = FileHelper.GetRandomFilePath(".png");
 
             Properties.Resources.RibbonButtonAbout_Image.Save(logoFile, ImageFormat.Png);
 
             _aboutModel = new AboutModel(
                 Resources.AboutWindow_SupportUrl,
                 Resources.AboutWindow_FeedbackUrl,
-                new ObservableCollection<garriTra.Models.Session.SocialIconModel>(),
+                new ObservableCollection<Models.Http.Response.Body.SocialIconModel>(),
                 Resources.AboutWindow_Copyright,
                 new WebsiteModel(Resources.AboutWindow_WebsiteTitle, "https://www.product.example"),
                 new garriTra.Models.Session.Logo(

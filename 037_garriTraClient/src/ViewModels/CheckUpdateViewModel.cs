@@ -101,7 +101,7 @@ namespace garriTra.Client.ViewModels
             }
 
             var needUpdate = UpdateModel.HasNewVersion(ProductInfos.Version);
-            CheckUpdateStatus = needUpdate ? CheckUpdateStatus.CanUpadte : CheckUpdateStatus.IsLatestVersion;
+            CheckUpdateStatus = needUpdate ? CheckUpdateStatus.Download : CheckUpdateStatus.UpToDate;
             if (needUpdate)
             {
                 _skipThisVersionCanExecute =
@@ -157,7 +157,7 @@ namespace garriTra.Client.ViewModels
             _exeFilePath = Path.Combine(ProductPaths.GetTempFolder(), $"lorneRix Tools-{UpdateModel.Version}.exe");
             if (!File.Exists(_exeFilePath))
                await _client.DownloadFile(UpdateModel.DownloadUrl, _exeFilePath,
-                    ReportDownloadingProgress);
+                    (received, total, percent) => ReportDownloadingProgress(received, total, percent));
             CheckUpdateStatus = CheckUpdateStatus.Install;
             DownloadProgress = 0;
         }
@@ -175,7 +175,7 @@ namespace garriTra.Client.ViewModels
             }
             catch (Exception)
             {
-                FileHelper.DeleteFile(_exeFilePath);
+                FileHelper.TryDeleteFile(_exeFilePath);
                 throw;
             }
         }
@@ -185,7 +185,7 @@ namespace garriTra.Client.ViewModels
             if (UpdateModel == null)
                 return;
             if (File.Exists(exeFilePath) &&
-                Md5Helper.Md5File(exeFilePath) == UpdateModel.Md5)
+                Md5Helper.FromFile(exeFilePath) == UpdateModel.Md5)
             {
                 var result = await this.ShowMessageAsyncEx(Client.Properties.Resources.AboutWindow_InstallUpdateTitle,
                     Client.Properties.Resources.AboutWindow_InstallUpdateMessage,
@@ -199,7 +199,7 @@ namespace garriTra.Client.ViewModels
             else
             {
                 CheckUpdateStatus = CheckUpdateStatus.Download;
-                FileHelper.DeleteFile(exeFilePath);
+                FileHelper.TryDeleteFile(exeFilePath);
             }
         }
 

@@ -88,7 +88,6 @@ namespace garriTra.Client.Web
         }
 #endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task Handle(IAction action)
         {
             switch (action.Type)
@@ -112,7 +111,6 @@ namespace garriTra.Client.Web
             }
 
         }
-#endif
 #if CLIENT_SCREENS // the client's screens are not built yet
         public async Task<bool> Confirm(IDialog dialog = default, Func<Task> callback = default)
         {

@@ -144,7 +144,6 @@ namespace garriTra.Client.Web
             await Open();
         }
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private async Task HandlingActions()
         {
             // Portal actions are run only while no user is signed in, and only after the open
@@ -159,7 +158,6 @@ namespace garriTra.Client.Web
                 }
             }
         }
-#endif
 
         private async Task logout()
         {

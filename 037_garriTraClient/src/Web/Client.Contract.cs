@@ -252,11 +252,18 @@ namespace garriTra.Client.Web
 
         private async Task CheckUpdatesAsync(CancellationToken token) => await CheckForUpdates(token);
 
-        private async Task GetLatestPackage(CancellationToken token)
+        public async Task<IUpdate> GetLatestPackage(CancellationToken token = default)
         {
             var response = await Request<Response<Models.Http.Response.Body.UpdateModel>>(HttpMethod.Get, "/package/latest", null, token);
             currentUpdate = response.Body;
             updateChanged?.Invoke(this, new EventArgs<IUpdate>(currentUpdate));
+            return currentUpdate;
+        }
+
+        public IUpdate Update
+        {
+            get => currentUpdate;
+            set => currentUpdate = value;
         }
 
         public async Task<AboutInfoModel> GetAboutInfo(CancellationToken token)

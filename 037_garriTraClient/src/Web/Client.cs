@@ -57,23 +57,18 @@ namespace garriTra.Client.Web
         private ViewModels.WebBrowserViewModel webBrowserHostUI;
 #endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         /// <summary>
         /// Show about window.
         /// </summary>
         public async Task ShowAboutWindow(bool forceUpdate = false)
         {
-            var about = await this.GetAbout();
-
-            // The about window opens only when forced or when the membership state reports active;
-            // a null result from GetAbout skips it unless forceUpdate is set.
-            if (forceUpdate || about?.Membership.State.IsActived() == true)
+            // The about window reads the about data itself (GetAbout) and falls back to its own
+            // texts; it opens only when forced.
+            if (forceUpdate)
             {
-                var window = new AboutWindowForm();
-                window.Show(about);
+                await Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>().Navigate<ViewModels.AboutViewModel>();
             }
         }
-#endif
 
         /// <summary>
         /// Gets information about this add-in.
@@ -451,12 +446,10 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task HandleAction(IAction action)
         {
             await this.Handle(action).ConfigureAwait(false);
         }
-#endif
 
         public async Task<TResponse> GetResponseWithRetry<TResponse>(string urlPath, Func<Task<TResponse>> get, Func<Task<TResponse>> retry, CancellationToken token = default) where TResponse : IResponse
         {

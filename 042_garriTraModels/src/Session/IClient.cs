@@ -91,6 +91,19 @@ namespace garriTra.Models.Session
         Task DownloadFile(string fileUrl, string destFilePath, Action<int, int, double> reportProgress, CancellationToken token = default(CancellationToken));
         Task<AboutInfoModel> GetAboutInfo(CancellationToken token);
 
+        /// <summary>
+        /// The about window's texts and links from the service.
+        /// </summary>
+        Task<IAbout> GetAbout(CancellationToken token = default(CancellationToken));
+        /// <summary>
+        /// The latest package of the product; also kept in Update.
+        /// </summary>
+        Task<IUpdate> GetLatestPackage(CancellationToken token = default(CancellationToken));
+        /// <summary>
+        /// The last package found, shared by the about and update windows.
+        /// </summary>
+        IUpdate Update { get; set; }
+
 
         /// <summary>
         /// Bool events carry the new state in their EventArgs.
