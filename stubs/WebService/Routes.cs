@@ -51,8 +51,8 @@ namespace garriTra.WebService
             Add("GET /order", GetOrder);
 
             // update
-            Add("GET /package/latest", r => LatestPackage(r.Value("level")));
-            Add("POST /manage/client/GetLatestPackage", r => LatestPackage(r.Value("channel")));
+            Add("GET /package/latest", r => LatestPackage(r, r.Value("level")));
+            Add("POST /manage/client/GetLatestPackage", r => LatestPackage(r, r.Value("channel")));
 
             // bulletins, ads, tracking
             Add("GET /bulletins", r => ApiReply.Ok(new JObject { ["items"] = _data.Array("bulletins") }));
@@ -281,11 +281,16 @@ namespace garriTra.WebService
             return ApiReply.Ok(order);
         }
 
-        private ApiReply LatestPackage(string channel)
+        /// <summary>The package of the channel (release by default), its installer's site path made a full address of this server.</summary>
+        private ApiReply LatestPackage(ApiRequest request, string channel)
         {
             var packages = _data.Data["packages"] as JObject;
-            var package = packages?[string.IsNullOrEmpty(channel) ? "release" : channel.ToLowerInvariant()] ?? packages?["release"];
-            return package == null ? ApiReply.Error(ErrorCode.NotFound, "no package") : ApiReply.Ok(package);
+            var package = (packages?[string.IsNullOrEmpty(channel) ? "release" : channel.ToLowerInvariant()] ?? packages?["release"])?.DeepClone();
+            if (package == null)
+                return ApiReply.Error(ErrorCode.NotFound, "no package");
+            if (((string) package["downloadUrl"])?.StartsWith("/") == true)
+                package["downloadUrl"] = request.BaseAddress.TrimEnd('/') + (string) package["downloadUrl"];
+            return ApiReply.Ok(package);
         }
 
         /// <summary>The feedback (a zip of the logs and the form, posted as multipart) is kept; its id is answered.</summary>

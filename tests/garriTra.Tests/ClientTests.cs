@@ -139,9 +139,9 @@ namespace garriTra.Tests
             var reply = await session.Request<Reply<UpdateModel>>(HttpMethod.Get, "/package/latest", new UpdateLevelModel(UpdateLevel.Release));
 
             Assert.True(reply.IsSuccessful);
-            Assert.Equal("1.0.0", reply.Body.Version);
+            Assert.Equal("3.5.0", reply.Body.Version);
             Assert.True(reply.Body.HasNewVersion(new Version(0, 9)));
-            Assert.False(reply.Body.HasNewVersion(new Version(1, 0, 0)));
+            Assert.False(reply.Body.HasNewVersion(new Version(3, 5, 0)));
         }
 
         [Fact]

@@ -60,8 +60,8 @@ namespace garriTra.Tests
             var response = await Send<Response<UpdateModel>>(HttpMethod.Post, "/manage/client/GetLatestPackage/", new UpdateChannelModel("release"));
 
             Assert.Equal(0, response.Code);
-            Assert.Equal("1.0.0", response.Body.Version);
-            Assert.Equal("1.0.0", response.Body.Detail.Version);
+            Assert.Equal("3.5.0", response.Body.Version);
+            Assert.Equal("3.5.0", response.Body.Detail.Version);
         }
 
         [Fact]

@@ -1,0 +1,117 @@
+// Tests of the client's update job (037): the update window's view model on the client the start
+// registers, against the stand-in web service.
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using garriTra.Client.ViewModels;
+using garriTra.Helpers.EncryptHelper;
+using garriTra.Themes.Core.Controls.DialogWindows;
+using garriTra.WebService;
+using MahApps.Metro.Controls.Dialogs;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Office.Interop.PowerPoint;
+using Moq;
+using MvvmCross;
+using MvvmCross.Base;
+using MvvmCross.IoC;
+using MvvmCross.Logging;
+using MvvmCross.Plugin.Messenger;
+using Xunit;
+using CoreClient = garriTra.Models.Client.Session.IClient;
+
+namespace garriTra.Tests
+{
+    public class UpdateTests : IDisposable
+    {
+        private readonly WebServer server = AddinStart.StartWebServer();
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "garriTra.UpdateTests." + Guid.NewGuid().ToString("N"));
+
+        public UpdateTests() => Directory.CreateDirectory(folder);
+
+        public void Dispose()
+        {
+            server.Dispose();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The client's settings (037's Properties.Settings): OverriddenHost names the web service,
+        /// SkipVersion the version the user skipped.
+        /// </summary>
+        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
+            (System.Configuration.ApplicationSettingsBase) typeof(garriTra.Client.Web.Client).Assembly
+                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
+
+        /// <summary>
+        /// Starts the add-in with the client's setting OverriddenHost pointed at the stand-in web
+        /// service.
+        /// </summary>
+        private async Task<garriTra.Client.Web.Client> StartOnTheServerAsync()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxLog>(new MvxLog(NullLogger.Instance));
+            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
+            ioc.RegisterSingleton(new Mock<IDialogCoordinator>().Object);
+            ioc.RegisterSingleton(new Mock<IDialogWindowCoordinator>().Object);
+            AddinStart.RegisterPresenterWithoutWindows(ioc);
+            ClientSettings["OverriddenHost"] = server.BaseAddress;
+            try
+            {
+                await AddinStart.StartAsync(new ApplicationClass());
+            }
+            finally
+            {
+                ClientSettings["OverriddenHost"] = "";
+            }
+            return (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+        }
+
+        [Fact]
+        public async Task TheUpdateWindowFindsTheNewerPackageWhoseDownloadHasItsMd5()
+        {
+            var client = await StartOnTheServerAsync();
+
+            // the web service's package is newer than this version: the window offers its download
+            var update = new CheckUpdateViewModel(client);
+            await update.InitializeViewModel();
+            Assert.Equal(CheckUpdateStatus.Download, update.CheckUpdateStatus);
+            Assert.Equal("3.5.0", update.UpdateModel.Version);
+            Assert.Same(update.UpdateModel, client.Update);
+
+            // the window keeps the installer only when it has the package's MD5 (its install step,
+            // which closes PowerPoint, needs WPF's dialogs and does not run here)
+            var installer = Path.Combine(folder, "setup.exe");
+            await client.DownloadFile(update.UpdateModel.DownloadUrl, installer, null);
+            Assert.Equal(update.UpdateModel.Md5, Md5Helper.FromFile(installer));
+            File.AppendAllText(installer, " ");
+            Assert.NotEqual(update.UpdateModel.Md5, Md5Helper.FromFile(installer));
+        }
+
+        [Fact]
+        public async Task ASkippedVersionCannotBeSkippedAgain()
+        {
+            var client = await StartOnTheServerAsync();
+            var update = new CheckUpdateViewModel(client);
+            await update.InitializeViewModel();
+            Assert.True(update.SkipThisVersionCommand.CanExecute());
+
+            update.SkipThisVersionCommand.Execute();
+            try
+            {
+                var again = new CheckUpdateViewModel(client);
+                await again.InitializeViewModel();
+                Assert.Equal(CheckUpdateStatus.Download, again.CheckUpdateStatus);
+                Assert.False(again.SkipThisVersionCommand.CanExecute());
+            }
+            finally
+            {
+                ClientSettings["SkipVersion"] = "";
+                ClientSettings.Save();
+            }
+        }
+    }
+}
