@@ -162,6 +162,9 @@ namespace garriTra.Client.Web
         private async Task LoadSettingsAsync(CancellationToken token)
         {
             await FetchEmbedPortal(token);
+            // The portal's main action (the about window, a page...) runs once the session has
+            // opened; Open does not wait for it.
+            actionstask = HandlingActions();
         }
 
         private void StartHeartbeat()

@@ -1,5 +1,6 @@
-// Tests of the client's update job (037): the update window's view model on the client the start
-// registers, against the stand-in web service.
+// Tests of the client's about and update jobs (037) on the client the start registers, against the
+// stand-in web service: the update window's view model, and the action that opens the about window
+// (whose view model holds WPF types and is not built here).
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -22,12 +23,12 @@ using CoreClient = garriTra.Models.Client.Session.IClient;
 
 namespace garriTra.Tests
 {
-    public class UpdateTests : IDisposable
+    public class AboutTests : IDisposable
     {
         private readonly WebServer server = AddinStart.StartWebServer();
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "garriTra.UpdateTests." + Guid.NewGuid().ToString("N"));
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "garriTra.AboutTests." + Guid.NewGuid().ToString("N"));
 
-        public UpdateTests() => Directory.CreateDirectory(folder);
+        public AboutTests() => Directory.CreateDirectory(folder);
 
         public void Dispose()
         {
@@ -112,6 +113,17 @@ namespace garriTra.Tests
                 ClientSettings["SkipVersion"] = "";
                 ClientSettings.Save();
             }
+        }
+
+        [Fact]
+        public async Task AnAboutActionOpensTheAboutWindow()
+        {
+            var client = await StartOnTheServerAsync();
+            var navigation = Mock.Get(Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>());
+
+            await client.HandleAction(new garriTra.Models.Session.ActionModel(garriTra.Models.Session.ActionKind.ShowAboutWindow, null, null));
+
+            navigation.Verify(n => n.Navigate<AboutViewModel>(It.IsAny<MvvmCross.ViewModels.IMvxBundle>(), It.IsAny<System.Threading.CancellationToken>()), Times.Once);
         }
     }
 }
