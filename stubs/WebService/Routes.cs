@@ -89,8 +89,9 @@ namespace garriTra.WebService
             Add("GET /idea/section1", r => ApiReply.Ok(Section("section1")));
             Add("GET /idea/section2", r => ApiReply.Ok(Section("section2")));
 
-            // documents, help, area codes
+            // documents, help, area codes, the about window's texts
             Add("GET /document", r => ApiReply.Ok(_data.Data["document"]));
+            Add("GET /about", r => ApiReply.Ok(_data.Data["about"]));
             Add("GET /help", r => ApiReply.Ok(_data.Data["help"]));
             Add("GET /area-codes", r => ApiReply.Ok(_data.Array("areaCodes")));
 
