@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using garriTra.Client.Helpers;
 using garriTra.Client.ViewModels.Common;
@@ -69,6 +70,7 @@ namespace garriTra.Tests
                 ClientSettings["OverriddenHost"] = "";
             }
             client = (WebClient) Mvx.IoCProvider.Resolve<CoreClient>();
+            await client.WaitLoginCompleteAsync();
             await client.ResetSession();
             return client;
         }
@@ -97,18 +99,33 @@ namespace garriTra.Tests
         {
             await StartAsync();
             DispatcherHelper.Initialize();
-            var verification = new VerificationViewModel(new Mock<IDialogCoordinator>().Object, null,
+            string error = null;
+            var coordinator = new Mock<IDialogCoordinator>();
+            coordinator.Setup(c => c.ShowMessageAsync(It.IsAny<object>(), It.IsAny<string>(), It.IsAny<string>(), It.IsAny<MessageDialogStyle>(), It.IsAny<MetroDialogSettings>()))
+                .Callback<object, string, string, MessageDialogStyle, MetroDialogSettings>((context, title, message, style, settings) => error = message)
+                .ReturnsAsync(MessageDialogResult.Affirmative);
+            var verification = new VerificationViewModel(coordinator.Object, null,
                 () => client.SendCode(AccountOperation.Signup, AccountType.Email, "new@localhost"), null);
 
-            verification.SendCodeCommand.Execute(null);
-            for (var i = 0; i < 100 && !verification.IsSended; i++)
-                await Task.Delay(50);
+            try
+            {
+                verification.SendCodeCommand.Execute(null);
+                for (var i = 0; i < 100 && !verification.IsSended; i++)
+                    await Task.Delay(50);
 
-            Assert.True(verification.IsSended);
-            // no second code until the countdown of the server's interval has run out
-            Assert.False(verification.CanSend);
-            Assert.False(verification.SendCodeCommand.CanExecute(null));
-            Assert.Matches("^[0-9]{6}$", server.Data.SentCodes["new@localhost"]);
+                Assert.True(verification.IsSended, error);
+                // no second code until the countdown of the server's interval has run out
+                Assert.False(verification.CanSend);
+                Assert.False(verification.SendCodeCommand.CanExecute(null));
+                Assert.Matches("^[0-9]{6}$", server.Data.SentCodes["new@localhost"]);
+            }
+            finally
+            {
+                // no UI thread runs the countdown here: its timer is stopped with the test
+                ((System.Timers.Timer) typeof(VerificationViewModel).GetField("_sendTimer", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(verification)).Dispose();
+                DispatcherHelper.Reset();
+            }
         }
 
         [Fact]
