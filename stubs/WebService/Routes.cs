@@ -55,8 +55,8 @@ namespace garriTra.WebService
             Add("POST /manage/client/GetLatestPackage", r => LatestPackage(r.Value("channel")));
 
             // bulletins, ads, tracking
-            Add("GET /bulletins", r => ApiReply.Ok(new JObject { ["items"] = _data.Array("bulletins") }));
-            Add("POST /bulletins/track", Track);
+            Add("GET /bulletins", r => ApiReply.Ok(new JObject { ["items"] = Bulletins(r) }));
+            Add("POST /bulletins/track", TrackBulletin);
             // no advertisements here: the ribbon's is absent, the lists are empty
             Add("GET /ads/ribbon", r => ApiReply.Ok(null));
             Add("GET /ads/content", r => ApiReply.Ok(Items(new JArray())));
@@ -297,6 +297,22 @@ namespace garriTra.WebService
             var id = Guid.NewGuid().ToString("N");
             _data.Feedbacks[id] = request.RawBody;
             return ApiReply.Ok(new JObject { ["id"] = id, ["prompt"] = JValue.CreateNull() });
+        }
+
+        /// <summary>
+        /// The bulletins the device has not finished with: one it reported clicked, acted on or closed
+        /// (anything but shown) is not sent to it again.
+        /// </summary>
+        private JArray Bulletins(ApiRequest request) =>
+            new JArray(_data.Array("bulletins").Where(b => !_data.ReadBulletins.ContainsKey(request.AppKey + "/" + (string) b["id"])));
+
+        private ApiReply TrackBulletin(ApiRequest request)
+        {
+            var id = request.Value("id");
+            var action = request.Value("action");
+            if (id != null && action != null && !string.Equals(action, "notice", StringComparison.OrdinalIgnoreCase))
+                _data.ReadBulletins[request.AppKey + "/" + id] = true;
+            return Track(request);
         }
 
         private ApiReply Track(ApiRequest request)

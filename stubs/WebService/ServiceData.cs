@@ -53,6 +53,9 @@ namespace garriTra.WebService
         /// <summary>Feedback id → the upload as received.</summary>
         public ConcurrentDictionary<string, byte[]> Feedbacks { get; } = new ConcurrentDictionary<string, byte[]>();
 
+        /// <summary>App key + "/" + bulletin id of the bulletins a device has finished with.</summary>
+        public ConcurrentDictionary<string, bool> ReadBulletins { get; } = new ConcurrentDictionary<string, bool>();
+
         /// <summary>Tracked events (bulletins, ads, ratings...), newest last.</summary>
         public ConcurrentQueue<JObject> Tracks { get; } = new ConcurrentQueue<JObject>();
 

@@ -115,7 +115,7 @@ namespace garriTra.Tests
         public async Task BulletinsAndRibbonButtonsAreServed()
         {
             var bulletins = await Send<Response<JObject>>(HttpMethod.Get, "/bulletins");
-            Assert.Empty((JArray) bulletins.Body["items"]);
+            Assert.Single((JArray) bulletins.Body["items"]);
 
             var buttons = await Send<Response<List<RibbonButton>>>(HttpMethod.Get, "Ribbon.Plugins.Outline");
             Assert.Equal("Outline", Assert.Single(buttons.Body).Id);

@@ -29,7 +29,6 @@ namespace garriTra.Client.Web
             return response.Body;
         }
 
-#if CLIENT_TRACKER // the tracker with string actions (037 GoogleAnalytics) is not built yet
         public async Task<bool> TrackNotification(int id, TrackActionKind action)
         {
             var resource = $"/bulletins/track";
@@ -40,7 +39,6 @@ namespace garriTra.Client.Web
             this.Tracker?.TrackEvent(EventCategory.Notification, action.ToString(), $"Notifications/{id}");
             return response.IsSuccessful;
         }
-#endif
 
         #endregion
 
@@ -88,7 +86,6 @@ namespace garriTra.Client.Web
         }
 #endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task Handle(IAction action)
         {
             switch (action.Type)
@@ -100,9 +97,11 @@ namespace garriTra.Client.Web
                         await Launch(uri.AbsoluteUri);
                     }
                     break;
+#if CLIENT_SCREENS // the about window is not built yet
                 case ActionKind.ShowAboutWindow:
                     await this.ShowAboutWindow(true);
                     break;
+#endif
                 case ActionKind.OpenFilePath:
                     if (action.Data is string path)
                     {
@@ -112,7 +111,6 @@ namespace garriTra.Client.Web
             }
 
         }
-#endif
 #if CLIENT_SCREENS // the client's screens are not built yet
         public async Task<bool> Confirm(IDialog dialog = default, Func<Task> callback = default)
         {

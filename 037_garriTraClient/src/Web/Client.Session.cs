@@ -109,12 +109,13 @@ namespace garriTra.Client.Web
         }
 
         /// <summary>
-        /// Stops the heartbeat; on sign-out also drops the session and the replies cached for it.
+        /// Stops the heartbeat and the bulletins; on sign-out also drops the session and the replies cached for it.
         /// </summary>
         private Task ClosePipeAsync(CancellationToken? token = null, bool clearSession = false, bool clearCache = false)
         {
             _heartbeat?.Dispose();
             _heartbeat = null;
+            StopNotification();
             if (clearSession)
                 Session.SetSession(null);
             if (clearCache)
@@ -164,6 +165,9 @@ namespace garriTra.Client.Web
             await FetchEmbedPortal(token);
         }
 
+        /// <summary>
+        /// The session's periodic work: the heartbeat (ping, pulled messages) and the bulletins.
+        /// </summary>
         private void StartHeartbeat()
         {
             _heartbeat?.Dispose();
@@ -179,6 +183,7 @@ namespace garriTra.Client.Web
                     Log.Error(exception, "heartbeat failed");
                 }
             }, null, HeartbeatInterval, HeartbeatInterval);
+            StartNotification();
         }
 
         private void RegisterHandlers()
@@ -244,6 +249,7 @@ namespace garriTra.Client.Web
         public void Dispose()
         {
             _heartbeat?.Dispose();
+            StopNotification();
             _sessionCancellation?.Cancel();
         }
     }

@@ -374,9 +374,7 @@ namespace garriTra.Client.Web
 
         #region Notification
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private Models.NotificationsManager updateChecker;
-#endif
 
 #if CLIENT_REPEATS // built once, in Client.5/.7
         internal async Task<NotificationMessage> GetNotification()
@@ -396,7 +394,6 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private void StartNotification()
         {
             try
@@ -413,9 +410,7 @@ namespace garriTra.Client.Web
                 Mvx.IoCProvider.Resolve<IMvxLog>().Error(exception, "fail to start notification.");
             }
         }
-#endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private void StopNotification()
         {
             try
@@ -427,7 +422,6 @@ namespace garriTra.Client.Web
                 Mvx.IoCProvider.Resolve<IMvxLog>().Error(exception, "fail to stop notification.");
             }
         }
-#endif
 
         #endregion Notification
 
@@ -451,12 +445,10 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task HandleAction(IAction action)
         {
             await this.Handle(action).ConfigureAwait(false);
         }
-#endif
 
         public async Task<TResponse> GetResponseWithRetry<TResponse>(string urlPath, Func<Task<TResponse>> get, Func<Task<TResponse>> retry, CancellationToken token = default) where TResponse : IResponse
         {

@@ -13,6 +13,7 @@ namespace garriTra.Models.Report
         SignIin,
         Notification,
         Error,
-        Confirm
+        Confirm,
+        Search
     }
 }

@@ -19,6 +19,12 @@ namespace garriTra.Models.Session
         Click,
         [EnumMember(Value = "close")]
         Close,
+        [EnumMember(Value = "notice")]
+        Notice,
+        [EnumMember(Value = "mechanism")]
+        Mechanism,
+        [EnumMember(Value = "pause")]
+        Pause,
     }
 
     /// <summary>

@@ -13,6 +13,11 @@ namespace garriTra.Models.Session
             int? eventValue = null);
 
         /// <summary>
+        /// An event whose action is free text (a notification's track kind, an error's operation...).
+        /// </summary>
+        void TrackEvent(EventCategory eventCategory, string eventAction, string eventLabel = null, long eventValue = 0);
+
+        /// <summary>
         /// appName defaults to a fixed product name when not given.
         /// </summary>
         void TrackScreen(string screenName, string appName = "lorneRix Tools", string appId = null, string appVersion = null,

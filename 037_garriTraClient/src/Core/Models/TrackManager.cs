@@ -11,6 +11,8 @@ namespace garriTra.Client.Core.Models
     /// </summary>
     public class TrackManager : ITrackManager
     {
+        public static TrackManager Instance { get; } = new TrackManager();
+
         public string CampaignMedium => Settings.Default.CampaignMedium;
 
         public string CampaignName => Settings.Default.CampaignName;

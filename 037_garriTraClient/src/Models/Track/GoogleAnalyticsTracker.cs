@@ -1,7 +1,9 @@
 using GoogleAnalytics;
-using garriTra.Client.Helpers;
+using garriTra.Client.Core.Models;
 using garriTra.Models.Report;
 using garriTra.Models.Session;
+using garriTra.Models.Store;
+using garriTra.Models.User.Login;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -116,6 +118,41 @@ namespace garriTra.Client.Models.Track
             // timingValue is taken as milliseconds, so 1500 becomes a span of 1.5 seconds.
             var hit = HitBuilder.CreateTiming(timingCategory, timingVar, TimeSpan.FromMilliseconds(timingValue), timingLabel).Build();
             Tracker.Send(hit);
+        }
+
+        void ITracker.TrackEvent(EventCategory eventCategory, EventAction eventAction, string eventLabel, int? eventValue)
+        {
+            TrackEvent(eventCategory, eventAction, eventLabel, eventValue ?? 0);
+        }
+
+        /// <summary>
+        /// The app's name and version are the tracker's own, set when it was made; the screen view
+        /// carries the screen's name.
+        /// </summary>
+        void ITracker.TrackScreen(string screenName, string appName, string appId, string appVersion, string appInstallerId)
+        {
+            TrackScreen(screenName);
+        }
+
+        void ITracker.TrackSocial(AccountType socialNetwork, SocialAction socialAction, string socialTarget)
+        {
+            TrackSocial(socialNetwork.ToString(), socialAction, socialTarget);
+        }
+
+        void ITracker.TrackException(string exDescription, bool? exFatal)
+        {
+            TrackException(exDescription, exFatal ?? false);
+        }
+
+        /// <summary>
+        /// Checkouts and purchases are not reported by this tracker.
+        /// </summary>
+        void ITracker.TrackCheckout(int value, Currency currency, string coupon)
+        {
+        }
+
+        void ITracker.TrackPurchase(string transactionId, int value, Currency currency, string coupon)
+        {
         }
 
         private static string GetUserAgent()
