@@ -97,11 +97,9 @@ namespace garriTra.Client.Web
                         await Launch(uri.AbsoluteUri);
                     }
                     break;
-#if CLIENT_SCREENS // the about window is not built yet
                 case ActionKind.ShowAboutWindow:
                     await this.ShowAboutWindow(true);
                     break;
-#endif
                 case ActionKind.OpenFilePath:
                     if (action.Data is string path)
                     {
