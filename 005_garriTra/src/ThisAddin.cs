@@ -117,6 +117,8 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
             Logger.Log.Initialize(errorDisplay);
 
             // PowerPoint 中没有 WPF 应用, 由它建立 IoC 容器; 已有容器(宿主先建好的)时沿用
+            // 先载入各部件, 应用的设置才能找到它们的视图
+            var pluginTypes = GetPluginTypes().ToList();
             if (Mvx.IoCProvider == null)
             {
                 CreateApplication();
@@ -125,7 +127,7 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
 
             // 某个插件无法创建或初始化时记录下来, 其余插件照常启动
             Mvx.IoCProvider.TryResolve(out ILogger logger);
-            foreach (var type in GetPluginTypes())
+            foreach (var type in pluginTypes)
             {
                 try
                 {

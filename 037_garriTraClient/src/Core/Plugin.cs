@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using MvvmCross;
 using MvvmCross.IoC;
+using MvvmCross.Presenters;
 using garriTra.Client.Web;
 using garriTra.Models.Client;
 using garriTra.Models.Client.Session;
@@ -24,6 +25,16 @@ namespace garriTra.Client.Core
             // act on the session other consumers share.
             _client = Mvx.IoCProvider.ConstructAndRegisterSingleton<IClient, Web.Client>();
             Mvx.IoCProvider.RegisterSingleton<garriTra.Models.Session.IClient>(_client);
+
+            // The client's windows carry 064's presentation attributes: the add-in's presenter shows
+            // them through 064's presenter, which their view models also resolve.
+            if (Mvx.IoCProvider.TryResolve(out IMvxViewPresenter addinPresenter) && addinPresenter is MvxAttributeViewPresenter attributePresenter)
+            {
+                var presenter = new garriTra.Theme.Extensions.Mvx.Presenters.MetroMvxWpfViewPresenter();
+                Mvx.IoCProvider.RegisterSingleton<garriTra.Theme.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>(presenter);
+                foreach (var pair in presenter.AttributeTypesToActionsDictionary)
+                    attributePresenter.AttributeTypesToActionsDictionary[pair.Key] = pair.Value;
+            }
         }
 
         public async Task Initialize()
