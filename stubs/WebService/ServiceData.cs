@@ -62,6 +62,9 @@ namespace garriTra.WebService
         /// <summary>Account flows waiting for their code or next step (flow/device or flow/session → {account, kind, code, verified}).</summary>
         public ConcurrentDictionary<string, JObject> Verifications { get; } = new ConcurrentDictionary<string, JObject>();
 
+        /// <summary>App key + "/" + bulletin id of the bulletins a device has finished with.</summary>
+        public ConcurrentDictionary<string, bool> ReadBulletins { get; } = new ConcurrentDictionary<string, bool>();
+
         /// <summary>Tracked events (bulletins, ads, ratings...), newest last.</summary>
         public ConcurrentQueue<JObject> Tracks { get; } = new ConcurrentQueue<JObject>();
 
