@@ -95,17 +95,19 @@ namespace garriTra.WebService
             Add("GET /help", r => ApiReply.Ok(_data.Data["help"]));
             Add("GET /area-codes", r => ApiReply.Ok(_data.Array("areaCodes")));
 
-            // sign-up, passwords and bindings by verification codes (AccountRoutes.cs)
-            AddAccountRoutes();
-            // the rest of account management (captcha, enterprise, invitations) is not offered by the
-            // stand-in, which refuses sign-in
+            // account management (sign-up, passwords, bindings, enterprise, invitations) is not offered
+            // by the stand-in, which refuses sign-in
             foreach (var route in new[]
             {
-                "GET /captcha", "POST /user/password/verifications",
+                "GET /captcha", "POST /sign-up", "GET /sign-up/code", "GET /password/code", "POST /password",
+                "GET /user/password/code", "POST /user/password", "POST /user/password/verifications",
+                "GET /user/bind/code", "GET /user/bind/new/code", "GET /user/bind/old/code", "POST /user/bind/password",
                 "POST /user/unbind", "POST /enterprise", "GET /enterprise/code", "POST /enterprise/leave",
                 "POST /invitation", "POST /invitation/redeem"
             })
                 Add(route, NotOffered);
+            // the signed-in user's verification codes and bindings (AccountRoutes.cs) take the place of some
+            AddAccountRoutes();
             Add("GET /sign-up/protocol", r => ApiReply.Ok(new JObject { ["link"] = "" }));
             Add("GET /user/accounts", r => WithUser(r, user => new JArray(new JObject { ["kind"] = "email", ["account"] = user["account"] })));
             Add("GET /enterprise/display", r => WithUser(r, user => (JToken) null));

@@ -59,8 +59,8 @@ namespace garriTra.WebService
         /// </summary>
         public ConcurrentDictionary<string, string> SentCodes { get; } = new ConcurrentDictionary<string, string>();
 
-        /// <summary>Account flows waiting for their code or next step (flow/device or flow/session → {account, kind, code, verified}).</summary>
-        public ConcurrentDictionary<string, JObject> Verifications { get; } = new ConcurrentDictionary<string, JObject>();
+        /// <summary>The codes sent for the signed-in users' flows (flow/session → {account, kind, code, verified}).</summary>
+        public ConcurrentDictionary<string, JObject> AccountCodes { get; } = new ConcurrentDictionary<string, JObject>();
 
         /// <summary>App key + "/" + bulletin id of the bulletins a device has finished with.</summary>
         public ConcurrentDictionary<string, bool> ReadBulletins { get; } = new ConcurrentDictionary<string, bool>();

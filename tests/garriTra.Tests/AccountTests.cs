@@ -97,7 +97,7 @@ namespace garriTra.Tests
         [Fact]
         public async Task SendingACodeCountsDownFromTheServersInterval()
         {
-            await StartAsync();
+            await StartSignedInAsync();
             DispatcherHelper.Initialize();
             string error = null;
             var coordinator = new Mock<IDialogCoordinator>();
@@ -105,8 +105,7 @@ namespace garriTra.Tests
                 .Callback<object, string, string, MessageDialogStyle, MetroDialogSettings>((context, title, message, style, settings) => error = message)
                 .ReturnsAsync(MessageDialogResult.Affirmative);
             var verification = new VerificationViewModel(coordinator.Object, null,
-                () => client.SendCode(AccountOperation.Signup, AccountType.Email, "new@localhost"), null);
-
+                () => client.SendCode(AccountOperation.Bind, AccountType.Phone, "13800138000"), null);
             try
             {
                 verification.SendCodeCommand.Execute(null);
@@ -117,7 +116,7 @@ namespace garriTra.Tests
                 // no second code until the countdown of the server's interval has run out
                 Assert.False(verification.CanSend);
                 Assert.False(verification.SendCodeCommand.CanExecute(null));
-                Assert.Matches("^[0-9]{6}$", server.Data.SentCodes["new@localhost"]);
+                Assert.Matches("^[0-9]{6}$", server.Data.SentCodes["13800138000"]);
             }
             finally
             {
@@ -129,55 +128,6 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task SignUpByEmailMakesTheAccountWithTheCodeSent()
-        {
-            await StartAsync();
-            await client.SendCode(AccountOperation.Signup, AccountType.Email, "new@localhost");
-
-            // a wrong code makes nothing
-            await Assert.ThrowsAsync<InvalidDataException>(() =>
-                client.NewBinding(AccountOperation.Signup, AccountType.Email, "new@localhost", "000000x", "secret123", "secret123", true));
-            Assert.Null(User("new@localhost"));
-
-            var code = server.Data.SentCodes["new@localhost"];
-            await client.NewBinding(AccountOperation.Signup, AccountType.Email, "new@localhost", code, "secret123", "secret123", true);
-            Assert.NotNull(User("new@localhost")["passwordHash"]);
-
-            // an address that has an account gets no sign-up code
-            await Assert.ThrowsAsync<InvalidDataException>(() => client.SendCode(AccountOperation.Signup, AccountType.Email, "new@localhost"));
-        }
-
-        [Fact]
-        public async Task AnEmptyCodeAndBadPasswordsAreRefusedBeforeThePasswordIsSent()
-        {
-            await StartAsync();
-            await client.SendCode(AccountOperation.ForgotPassword, AccountType.Email, "demo@localhost");
-            var code = server.Data.SentCodes["demo@localhost"];
-
-            await Assert.ThrowsAsync<NullReferenceException>(() =>
-                client.NewBinding(AccountOperation.ForgotPassword, AccountType.Email, "demo@localhost", " ", "secret123", "secret123", false));
-            // at least eight characters with letters and digits, typed twice alike
-            await Assert.ThrowsAsync<InvalidDataException>(() =>
-                client.NewBinding(AccountOperation.ForgotPassword, AccountType.Email, "demo@localhost", code, "short1", "short1", false));
-            await Assert.ThrowsAsync<Exception>(() =>
-                client.NewBinding(AccountOperation.ForgotPassword, AccountType.Email, "demo@localhost", code, "secret123", "secret124", false));
-            Assert.Null(User("demo@localhost")["passwordHash"]);
-        }
-
-        [Fact]
-        public async Task AForgottenPasswordIsResetForAKnownAddressOnly()
-        {
-            await StartAsync();
-            await Assert.ThrowsAsync<InvalidDataException>(() => client.SendCode(AccountOperation.ForgotPassword, AccountType.Email, "nobody@localhost"));
-
-            await client.SendCode(AccountOperation.ForgotPassword, AccountType.Email, "demo@localhost");
-            await client.NewBinding(AccountOperation.ForgotPassword, AccountType.Email, "demo@localhost",
-                server.Data.SentCodes["demo@localhost"], "secret123", "secret123", false);
-
-            Assert.NotNull(User("demo@localhost")["passwordHash"]);
-        }
-
-        [Fact]
         public async Task BindingsNeedASignedInUser()
         {
             await StartAsync();
@@ -186,17 +136,32 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task SignUpAndForgottenPasswordCodesAreNotSentWithoutACaptcha()
+        {
+            // the dialogs of sign-up and forgotten password ask for no captcha, which the web service's
+            // codes for them need
+            await StartAsync();
+            await Assert.ThrowsAsync<InvalidDataException>(() => client.SendCode(AccountOperation.Signup, AccountType.Email, "new@localhost"));
+            await Assert.ThrowsAsync<InvalidDataException>(() => client.SendCode(AccountOperation.ForgotPassword, AccountType.Email, "demo@localhost"));
+            Assert.Empty(server.Data.SentCodes);
+        }
+
+        [Fact]
         public async Task ASignedInUserBindsAPhoneNumber()
         {
             await StartSignedInAsync();
-
             // an e-mail address is no phone number
             await Assert.ThrowsAsync<InvalidDataException>(() => client.SendCode(AccountOperation.Bind, AccountType.Phone, "other@localhost"));
             await client.SendCode(AccountOperation.Bind, AccountType.Phone, "13800138000");
-            await client.NewBinding(AccountOperation.Bind, AccountType.Phone, "13800138000",
-                server.Data.SentCodes["13800138000"], "secret123", "secret123", false);
 
-            Assert.Equal("13800138000", (string) User("demo@localhost")["phone"]);
+            // a wrong code binds nothing
+            await Assert.ThrowsAsync<InvalidDataException>(() =>
+                client.NewBinding(AccountOperation.Bind, AccountType.Phone, "13800138000", "000000x", null, null, false));
+            Assert.Null(User("13800138000"));
+
+            await client.NewBinding(AccountOperation.Bind, AccountType.Phone, "13800138000",
+                server.Data.SentCodes["13800138000"], null, null, false);
+            Assert.Equal("demo@localhost", (string) User("13800138000")["email"]);
         }
 
         [Fact]
@@ -218,17 +183,24 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task ASignedInUserResetsThePasswordWithTheCodeSentToTheAccount()
+        public async Task TheAccountsPasswordCodeGoesToItsOwnAddressAndThePasswordsAreCheckedFirst()
         {
             await StartSignedInAsync();
-            // the code goes only to an address of the signed-in account
             await Assert.ThrowsAsync<InvalidDataException>(() => client.SendCode(AccountOperation.ResetPassword, AccountType.Email, "other@localhost"));
-
             await client.SendCode(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost");
-            await client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost",
-                server.Data.SentCodes["demo@localhost"], "secret123", "secret123", false);
+            var code = server.Data.SentCodes["demo@localhost"];
 
-            Assert.NotNull(User("demo@localhost")["passwordHash"]);
+            await Assert.ThrowsAsync<NullReferenceException>(() =>
+                client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost", " ", "secret123", "secret123", false));
+            // at least eight characters with letters and digits, typed twice alike
+            await Assert.ThrowsAsync<InvalidDataException>(() =>
+                client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost", code, "short1", "short1", false));
+            await Assert.ThrowsAsync<Exception>(() =>
+                client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost", code, "secret123", "secret124", false));
+            // the code is right, but the web service keeps no passwords
+            var refused = await Assert.ThrowsAsync<InvalidDataException>(() =>
+                client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost", code, "secret123", "secret123", false));
+            Assert.StartsWith("/user/password:", refused.Message);
         }
     }
 }
