@@ -20,15 +20,15 @@ namespace garriTra.WebService
         {
             // the code for the account's password goes to the account's own address
             Add("GET /user/password/code", r => WithUser(r, null, user => SendOwnCode(r, "user/password", user)));
-            Add("POST /user/password/code", r => WithUser(r, null, user => CheckCode(r, "user/password")));
+            Add("POST /user/password/code", r => WithUser(r, null, user => CheckAccountCode(r, "user/password")));
             // a new binding: a code to an address nobody has, then the address is the user's
-            Add("GET /user/bind/code", r => WithUser(r, null, user => SendCode(r, "user/bind", r.Value("accountName"), r.Value("type"))));
-            Add("POST /user/bind/code", r => WithUser(r, null, user => CheckCode(r, "user/bind", flow => Bind(r, user, flow, "user/bind"))));
+            Add("GET /user/bind/code", r => WithUser(r, null, user => SendAccountCode(r, "user/bind", r.Value("accountName"), r.Value("type"))));
+            Add("POST /user/bind/code", r => WithUser(r, null, user => CheckAccountCode(r, "user/bind", flow => Bind(r, user, flow, "user/bind"))));
             // a changed binding: a code to the current address, one to the new address, then both checked
             Add("GET /user/bind/old/code", r => WithUser(r, null, user => SendOwnCode(r, "user/bind/old", user)));
-            Add("POST /user/bind/old/code", r => WithUser(r, null, user => CheckCode(r, "user/bind/old")));
+            Add("POST /user/bind/old/code", r => WithUser(r, null, user => CheckAccountCode(r, "user/bind/old")));
             Add("GET /user/bind/new/code", r => WithUser(r, null, user => SendNewBindingCode(r)));
-            Add("POST /user/bind/new/code", r => WithUser(r, null, user => CheckCode(r, "user/bind/new", flow =>
+            Add("POST /user/bind/new/code", r => WithUser(r, null, user => CheckAccountCode(r, "user/bind/new", flow =>
             {
                 // the new address takes the current one's place only once that one's code is checked too
                 if (!_data.AccountCodes.TryGetValue(FlowKey(r, "user/bind/old"), out var old) || !(bool) old["verified"])
@@ -69,7 +69,7 @@ namespace garriTra.WebService
         }
 
         /// <summary>The code to an address nobody has (of the kind asked for, when one is).</summary>
-        private ApiReply SendCode(ApiRequest request, string flow, string address, string kind)
+        private ApiReply SendAccountCode(ApiRequest request, string flow, string address, string kind)
         {
             var addressKind = KindOf(address);
             if (addressKind == null)
@@ -86,7 +86,7 @@ namespace garriTra.WebService
         {
             if (!_data.AccountCodes.TryGetValue(FlowKey(request, "user/bind/old"), out var old))
                 return ApiReply.Error(ErrorCode.AuthorizationRequired, "ask for a code to the current address first");
-            return SendCode(request, "user/bind/new", request.Value("accountName"), (string) old["kind"]);
+            return SendAccountCode(request, "user/bind/new", request.Value("accountName"), (string) old["kind"]);
         }
 
         private ApiReply Sent(ApiRequest request, string flow, string address)
@@ -101,7 +101,7 @@ namespace garriTra.WebService
         }
 
         /// <summary>Checks the code sent for the flow; a right code opens the flow's next step.</summary>
-        private ApiReply CheckCode(ApiRequest request, string flow, Func<JObject, ApiReply> next = null)
+        private ApiReply CheckAccountCode(ApiRequest request, string flow, Func<JObject, ApiReply> next = null)
         {
             if (!_data.AccountCodes.TryGetValue(FlowKey(request, flow), out var sent))
                 return ApiReply.Error(ErrorCode.Failed, "ask for a code first");
