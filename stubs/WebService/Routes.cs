@@ -31,7 +31,7 @@ namespace garriTra.WebService
             // sign-in, session, messages
             Add("POST /sign-in", SignIn);
             Add("GET /auth", Authenticate);
-            Add("GET /sign-in/connections", r => ApiReply.Ok(new JArray()));
+            Add("GET /sign-in/connections", r => ApiReply.Ok(Items(_data.Array("singleSignOns"))));
             Add("GET /user/token", ExchangeCode);
             Add("PUT /embed/token", ExchangeCode);
             Add("POST /user/sign-out", SignOut);
@@ -92,20 +92,28 @@ namespace garriTra.WebService
             // documents, help, area codes
             Add("GET /document", r => ApiReply.Ok(_data.Data["document"]));
             Add("GET /help", r => ApiReply.Ok(_data.Data["help"]));
-            Add("GET /area-codes", r => ApiReply.Ok(_data.Array("areaCodes")));
+            Add("GET /area-codes", r => ApiReply.Ok(_data.Data["areaCodes"]));
+
+            // the steps before a new account or password: a captcha, then a code "sent" to the account
+            // (the data's code) and checked; the account or the password itself is not made (below)
+            Add("GET /captcha", Captcha);
+            Add("GET /sign-up/code", r => SendCode(r, false));
+            Add("POST /sign-up/code", CheckCode);
+            Add("GET /password/code", r => SendCode(r, true));
+            Add("POST /password/code", CheckCode);
 
             // account management (sign-up, passwords, bindings, enterprise, invitations) is not offered
             // by the stand-in, which refuses sign-in
             foreach (var route in new[]
             {
-                "GET /captcha", "POST /sign-up", "GET /sign-up/code", "GET /password/code", "POST /password",
+                "POST /sign-up", "POST /password",
                 "GET /user/password/code", "POST /user/password", "POST /user/password/verifications",
                 "GET /user/bind/code", "GET /user/bind/new/code", "GET /user/bind/old/code", "POST /user/bind/password",
                 "POST /user/unbind", "POST /enterprise", "GET /enterprise/code", "POST /enterprise/leave",
                 "POST /invitation", "POST /invitation/redeem"
             })
                 Add(route, NotOffered);
-            Add("GET /sign-up/protocol", r => ApiReply.Ok(new JObject { ["link"] = "" }));
+            Add("GET /sign-up/protocol", r => ApiReply.Ok(_data.Data["signUpProtocols"]));
             Add("GET /user/accounts", r => WithUser(r, user => new JArray(new JObject { ["kind"] = "email", ["account"] = user["account"] })));
             Add("GET /enterprise/display", r => WithUser(r, user => (JToken) null));
             Add("GET /invitation/users", r => WithUser(r, user => Items(new JArray())));
@@ -147,6 +155,56 @@ namespace garriTra.WebService
                 return ApiReply.Error(ErrorCode.BadRequest, "hardwareId is required", 400);
             var appKey = _data.Devices.GetOrAdd(hardwareId, _ => Guid.NewGuid().ToString("N"));
             return ApiReply.Ok(new JObject { ["appKey"] = appKey });
+        }
+
+        /// <summary>
+        /// A captcha picture for the token the client sends with it; its answer is the data's.
+        /// </summary>
+        private ApiReply Captcha(ApiRequest request)
+        {
+            var token = request.Value("token");
+            if (string.IsNullOrEmpty(token))
+                return ApiReply.Error(ErrorCode.BadRequest, "token is required", 400);
+            _data.Captchas[token] = (string) _data.Data["captcha"]?["answer"];
+            return ApiReply.Ok(new JObject { ["captcha"] = new JObject { ["data"] = _data.Data["captcha"]?["image"] } });
+        }
+
+        /// <summary>
+        /// "Sends" the verification code to the account when the captcha of the token is answered (and, to
+        /// sign up, the protocols agreed; to reset a password, the account known here); the device's next
+        /// code check is for that account.
+        /// </summary>
+        private ApiReply SendCode(ApiRequest request, bool knownAccount)
+        {
+            var account = request.Value("accountName");
+            var token = request.Value("token");
+            if (string.IsNullOrWhiteSpace(account))
+                return ApiReply.Error(ErrorCode.BadRequest, "accountName is required", 400);
+            if (string.IsNullOrEmpty(token) || !_data.Captchas.TryGetValue(token, out var answer)
+                || !string.Equals(answer, request.Value("captcha"), StringComparison.OrdinalIgnoreCase))
+                return ApiReply.Error(ErrorCode.Failed, "the captcha is not right");
+            if (!knownAccount && request.Value("isAgreedProtocol") != "1")
+                return ApiReply.Error(ErrorCode.Failed, "the protocols are not agreed");
+            if (knownAccount && !_data.Array("users").OfType<JObject>().Any(u => string.Equals((string) u["account"], account, StringComparison.OrdinalIgnoreCase)))
+                return ApiReply.Error(ErrorCode.NotFound, "no such account");
+            var verification = _data.Data["verification"];
+            _data.Verifications[request.AppKey ?? ""] = account;
+            return ApiReply.Ok(new JObject
+            {
+                ["interval"] = verification?["interval"],
+                ["description"] = string.Format((string) verification?["sent"] ?? "{0}", account)
+            });
+        }
+
+        /// <summary>The code sent to the device's account: right, it answers the password's rule.</summary>
+        private ApiReply CheckCode(ApiRequest request)
+        {
+            var verification = _data.Data["verification"];
+            if (!_data.Verifications.TryGetValue(request.AppKey ?? "", out _))
+                return ApiReply.Error(ErrorCode.Failed, "no code was sent");
+            if (request.Value("code") != (string) verification?["code"])
+                return ApiReply.Error(ErrorCode.Failed, "the code is not right");
+            return ApiReply.Ok(new JObject { ["description"] = verification?["passwordRule"] });
         }
 
         /// <summary>

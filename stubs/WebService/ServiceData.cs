@@ -1,5 +1,5 @@
 // Stands in for the product's web service: the data it serves (loaded from webservice.json) and what it
-// keeps while running (devices, sign-in codes, sessions, pending messages, orders).
+// keeps while running (devices, sign-in codes, sessions, captchas and verification codes, pending messages, orders).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -40,6 +40,12 @@ namespace garriTra.WebService
 
         /// <summary>Session id → user id.</summary>
         public ConcurrentDictionary<string, string> Sessions { get; } = new ConcurrentDictionary<string, string>();
+
+        /// <summary>Captcha token → its answer.</summary>
+        public ConcurrentDictionary<string, string> Captchas { get; } = new ConcurrentDictionary<string, string>();
+
+        /// <summary>App key → the account a verification code was sent to.</summary>
+        public ConcurrentDictionary<string, string> Verifications { get; } = new ConcurrentDictionary<string, string>();
 
         /// <summary>App key → messages waiting for /message/pull.</summary>
         public ConcurrentDictionary<string, ConcurrentQueue<string>> Messages { get; } = new ConcurrentDictionary<string, ConcurrentQueue<string>>();

@@ -228,6 +228,148 @@ namespace garriTra.Tests
             }
         }
 
+        [Fact]
+        public async Task TheSignUpWizardSendsACodeAfterTheCaptchaAndChecksIt()
+        {
+            await StartOnTheServerAsync();
+            var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+            await client.WaitLoginCompleteAsync();
+            var container = garriTra.IoC.GlobalContainer.Instance;
+            Assert.Same(client, DryIoc.Registrator.Resolve<IClient>(container));
+
+            // the first page loads the captcha, the area codes and the protocols; Next waits for all answers
+            // the pages of the wizard as its owner makes them
+            var wizard = new Moq.Mock<garriTra.Controls.Models.IMetroDialogModel>().Object;
+            var account = garriTra.IoC.ContainerHelper.New<garriTra.Client.ViewModels.Wizard.UserInitializationProtocolViewModel,
+                garriTra.Controls.Models.IMetroDialogModel>(container, wizard);
+            var code = garriTra.IoC.ContainerHelper.New<garriTra.Client.ViewModels.Wizard.SignUpVerificationViewModel,
+                garriTra.Controls.Models.IMetroDialogModel>(container, wizard);
+            await WithoutWpfImages(account.InitializeViewModelAsync);
+            Assert.Equal("+86", (await garriTra.Client.Helpers.ClientHelper.GetAreaCodes(client, default)).DefaultItem.Code);
+            Assert.Equal("Terms of use", (await garriTra.Client.Helpers.ClientHelper.GetSignUpProtocols(client)).UserProtocol);
+            account.Username = "new@localhost";
+            account.CaptchaString = "2468";
+            Assert.False(account.IsNextButtonEnabled);
+            account.IsProtocolsAgreed = true;
+            Assert.True(account.IsNextButtonEnabled);
+
+            // the code page hears of the code sent and counts down before it may be sent again
+            code.InitializeViewModel();
+            await account.GoToNext();
+            await WaitUntil(() => code.Description != null);
+            Assert.Equal("A verification code was sent to new@localhost.", code.Description);
+            Assert.Equal("new@localhost", code.AccountName);
+            Assert.False(code.SendCodeButtonIsEnabled);
+
+            // the code "sent" (the stand-in's) is checked by the server, which answers the password's rule
+            string rule = null;
+            var rules = DryIoc.Registrator.Resolve<Prism.Events.IEventAggregator>(container)
+                .GetEvent<Prism.Events.PubSubEvent<garriTra.Client.Models.PasswordRequirementDescriptionMessage>>();
+            rules.Subscribe(m => rule = m.Description, Prism.Events.ThreadOption.PublisherThread, true);
+            code.Code = "135790";
+            await code.GoToNext();
+            Assert.Equal("At least 8 characters, with letters and digits.", rule);
+            code.FinalizeViewModel();
+
+            // the account itself is not made: the stand-in refuses sign-up
+            Assert.Null(await garriTra.Client.Helpers.ClientHelper.ValidateSignUpPasswords(client, "secret123", "secret123"));
+        }
+
+        [Fact]
+        public async Task OneCaptchaServesEveryCodeRequestUntilTheNextOne()
+        {
+            await StartOnTheServerAsync();
+            var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+            await client.WaitLoginCompleteAsync();
+            await WithoutWpfImages(() => garriTra.Client.Helpers.ClientHelper.GetCaptcha(client));
+
+            // a wrong answer sends no code; the captcha's token stays for the next try and for a resend
+            Assert.Null(await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "1111"));
+            Assert.Equal(60, (await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "2468")).Interval);
+            Assert.Equal(60, (await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "2468")).Interval);
+
+            // the code sent is checked; the new password itself is not set here
+            Assert.Null(await garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "000000"));
+            Assert.Equal("At least 8 characters, with letters and digits.",
+                (await garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "135790")).Description);
+            Assert.Null(await garriTra.Client.Helpers.ClientHelper.ValidatePasswords(client, "secret123", "secret123"));
+        }
+
+        [Fact]
+        public async Task PasswordSignInIsRefusedAndNothingIsStored()
+        {
+            await StartOnTheServerAsync();
+            var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+            await client.WaitLoginCompleteAsync();
+            await client.ResetSession();
+            var signedIn = false;
+            client.UserLoggedIn += (sender, args) => signedIn = true;
+
+            var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => client.LoginWithPassword("demo@localhost", "demo1234"));
+            Assert.Contains("not offered", refused.Message);
+            Assert.False(signedIn);
+            Assert.False(client.IsLoggedIn);
+            Assert.Null(garriTra.Client.Helpers.UserTokenManager.Instance.Value?.SessionId);
+            Assert.True(string.IsNullOrEmpty((string) ClientSettings["UserLastLoginSetting"]));
+        }
+
+        [Fact]
+        public async Task PasswordsAreCheckedBeforeAnythingIsSent()
+        {
+            // no address: a password that got past the checks would fail on the missing host instead
+            var client = new Moq.Mock<IClient>(Moq.MockBehavior.Strict).Object;
+            var empty = await Assert.ThrowsAsync<NullReferenceException>(() => garriTra.Client.Helpers.ClientHelper.ValidateSignUpPasswords(client, "secret123", "  "));
+            Assert.Equal(garriTra.Client.Properties.Resources.PasswordIsEmpty, empty.Message);
+            var invalid = await Assert.ThrowsAsync<InvalidDataException>(() => garriTra.Client.Helpers.ClientHelper.ValidatePasswords(client, "secretsecret", "secretsecret"));
+            Assert.Equal(garriTra.Client.Properties.Resources.PasswordInvalid, invalid.Message);
+            // the rule is checked before the two are compared
+            await Assert.ThrowsAsync<InvalidDataException>(() => garriTra.Client.Helpers.ClientHelper.ValidateUserPasswords(client, "short1", "other"));
+            var different = await Assert.ThrowsAsync<Exception>(() => garriTra.Client.Helpers.ClientHelper.ValidateUserBindingPasswords(client, "secret123", "Secret123"));
+            Assert.Equal(garriTra.Client.Properties.Resources.PasswordsAreNotSame, different.Message);
+        }
+
+        [Fact]
+        public void ATokenPassesOnceAndOnlyTheLatestOfItsKind()
+        {
+            var client = new Moq.Mock<IClient>().Object;
+            var first = TokenOf(garriTra.Client.Helpers.ClientHelper.GetSocialLink(client, "https://sso.localhost/?p=1"));
+            var second = TokenOf(garriTra.Client.Helpers.ClientHelper.GetSocialLink(client, "https://sso.localhost/?p=1"));
+            Assert.NotEqual(first, second);
+
+            // a replaced token no longer passes, and a wrong one leaves the pending token in place
+            Assert.False(garriTra.Client.Helpers.ClientHelper.ValidateToken(garriTra.Client.Helpers.ClientHelper.TokenKind.Login, first));
+            Assert.False(garriTra.Client.Helpers.ClientHelper.ValidateToken(garriTra.Client.Helpers.ClientHelper.TokenKind.Captcha, second));
+            Assert.True(garriTra.Client.Helpers.ClientHelper.ValidateToken(garriTra.Client.Helpers.ClientHelper.TokenKind.Login, second));
+            Assert.False(garriTra.Client.Helpers.ClientHelper.ValidateToken(garriTra.Client.Helpers.ClientHelper.TokenKind.Login, second));
+        }
+
+        private static string TokenOf(string link)
+        {
+            Assert.StartsWith("https://sso.localhost/?p=1&token=", link);
+            return link.Substring(link.IndexOf("&token=", StringComparison.Ordinal) + "&token=".Length);
+        }
+
+        /// <summary>
+        /// The captcha's picture is a WPF image, which Mono cannot load: the request is made (and its
+        /// token kept), the reply is not read, and what would follow it is not done.
+        /// </summary>
+        private static async Task WithoutWpfImages(Func<Task> action)
+        {
+            try
+            {
+                await action();
+            }
+            catch (TypeLoadException exception) when (exception.Message.Contains("PresentationCore"))
+            {
+            }
+        }
+
+        private static async Task WaitUntil(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+                await Task.Delay(50);
+        }
+
         /// <summary>
         /// The client's settings (037's Properties.Settings), whose OverriddenHost names the web service.
         /// </summary>

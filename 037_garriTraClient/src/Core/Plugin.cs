@@ -1,5 +1,7 @@
 using System;
 using System.Threading.Tasks;
+using DryIoc;
+using garriTra.IoC;
 using MvvmCross;
 using MvvmCross.IoC;
 using garriTra.Client.Web;
@@ -7,6 +9,7 @@ using garriTra.Models.Client;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
 using garriTra.Client.Core.Models;
+using Prism.Events;
 
 namespace garriTra.Client.Core
 {
@@ -24,6 +27,10 @@ namespace garriTra.Client.Core
             // act on the session other consumers share.
             _client = Mvx.IoCProvider.ConstructAndRegisterSingleton<IClient, Web.Client>();
             Mvx.IoCProvider.RegisterSingleton<garriTra.Models.Session.IClient>(_client);
+            // The account screens' wizard pages take the client and their event aggregator from the
+            // global DryIoc container.
+            GlobalContainer.Instance.RegisterInstance<garriTra.Models.Session.IClient>(_client);
+            GlobalContainer.Instance.RegisterInstance<IEventAggregator>(new EventAggregator());
         }
 
         public async Task Initialize()

@@ -345,6 +345,12 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string ForgetPassword {
+            get {
+                return ResourceManager.GetString("ForgetPassword", resourceCulture);
+            }
+        }
+        
         public static string Guides_Description1 {
             get {
                 return ResourceManager.GetString("Guides_Description1", resourceCulture);
@@ -593,6 +599,12 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Login_Title {
+            get {
+                return ResourceManager.GetString("Login_Title", resourceCulture);
+            }
+        }
+        
         public static string PasswordInvalid {
             get {
                 return ResourceManager.GetString("PasswordInvalid", resourceCulture);
@@ -608,6 +620,12 @@ namespace garriTra.Client.Properties {
         public static string PasswordsAreNotSame {
             get {
                 return ResourceManager.GetString("PasswordsAreNotSame", resourceCulture);
+            }
+        }
+        
+        public static string SignUp {
+            get {
+                return ResourceManager.GetString("SignUp", resourceCulture);
             }
         }
         

@@ -30,6 +30,18 @@ namespace garriTra.Client.Properties {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string UserLastLoginSetting {
+            get {
+                return ((string)(this["UserLastLoginSetting"]));
+            }
+            set {
+                this["UserLastLoginSetting"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string SkipVersion {
             get {
                 return ((string)(this["SkipVersion"]));

@@ -88,7 +88,6 @@ namespace garriTra.Client.Web
         }
 #endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task Handle(IAction action)
         {
             switch (action.Type)
@@ -100,9 +99,11 @@ namespace garriTra.Client.Web
                         await Launch(uri.AbsoluteUri);
                     }
                     break;
+#if CLIENT_SCREENS // the about window is not built yet
                 case ActionKind.ShowAboutWindow:
                     await this.ShowAboutWindow(true);
                     break;
+#endif
                 case ActionKind.OpenFilePath:
                     if (action.Data is string path)
                     {
@@ -112,7 +113,6 @@ namespace garriTra.Client.Web
             }
 
         }
-#endif
 #if CLIENT_SCREENS // the client's screens are not built yet
         public async Task<bool> Confirm(IDialog dialog = default, Func<Task> callback = default)
         {

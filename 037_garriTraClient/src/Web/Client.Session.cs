@@ -24,6 +24,7 @@ namespace garriTra.Client.Web
         private static readonly TimeSpan ContentsCacheTime = TimeSpan.FromMinutes(5);
         private static readonly TimeSpan ValidationExpiration = TimeSpan.FromMinutes(1);
         private static readonly TimeSpan HeartbeatInterval = TimeSpan.FromMinutes(1);
+        private static readonly TimeSpan ListenInterval = TimeSpan.FromSeconds(3);
 
         private readonly ConcurrentDictionary<string, AsyncLock> Locks = new ConcurrentDictionary<string, AsyncLock>();
         private readonly AsyncManualResetEvent _openCompleted = new AsyncManualResetEvent(false);
@@ -31,6 +32,7 @@ namespace garriTra.Client.Web
         private Task _sessionTask;
         private CancellationTokenSource _sessionCancellation;
         private Timer _heartbeat;
+        private Timer _listener;
         private bool _isReady;
         private bool _isBusy;
 
@@ -143,6 +145,21 @@ namespace garriTra.Client.Web
             return true;
         }
 
+        /// <summary>
+        /// Signs in with an account name and its password (the same sign-in, with the account), then loads
+        /// the profile; a refused sign-in throws with the server's message and stores nothing.
+        /// </summary>
+        public async Task LoginWithPassword(string accountName, string password)
+        {
+            var response = await Request<Response<UserTokenModel>>(HttpMethod.Post, "/sign-in",
+                new SignInModel(accountName, password), CancellationToken.None);
+            if (!response.IsSuccessful || response.Body == null)
+                throw new InvalidOperationException(response.Error?.Message ?? "sign-in refused");
+            SetUserToken(response.Body);
+            await RefreshUserProfile(CancellationToken.None, true);
+            UserLoggedIn?.Invoke(this, EventArgs.Empty);
+        }
+
         private void SetUserToken(IUserToken value)
         {
             Session.SetSession(value?.SessionId);
@@ -188,6 +205,32 @@ namespace garriTra.Client.Web
         }
 
         private void OnReadyChanged(object sender, EventArgs<bool> args) => Log.Info("session ready: " + args.Value);
+
+        /// <summary>
+        /// Pulls the pushed messages (a sign-in code, a payment) every few seconds while a page that waits
+        /// for them is open; the heartbeat pulls them only once a minute.
+        /// </summary>
+        public void StartListenMessage()
+        {
+            _listener?.Dispose();
+            _listener = new Timer(async _ =>
+            {
+                try
+                {
+                    await Loop();
+                }
+                catch (Exception exception)
+                {
+                    Log.Error(exception, "message pull failed");
+                }
+            }, null, TimeSpan.Zero, ListenInterval);
+        }
+
+        public void StopListenMessage()
+        {
+            _listener?.Dispose();
+            _listener = null;
+        }
 
         public async Task RefreshUserProfile(CancellationToken token = default, bool forceEvents = false)
         {

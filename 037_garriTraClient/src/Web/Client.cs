@@ -451,12 +451,10 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         public async Task HandleAction(IAction action)
         {
             await this.Handle(action).ConfigureAwait(false);
         }
-#endif
 
         public async Task<TResponse> GetResponseWithRetry<TResponse>(string urlPath, Func<Task<TResponse>> get, Func<Task<TResponse>> retry, CancellationToken token = default) where TResponse : IResponse
         {

@@ -16,5 +16,10 @@ namespace garriTra.Controls.Models
 		/// 当前Dialog的View Model接口
 		/// </summary>
 		IMetroDialogModel ThisViewModel { get; }
+
+		/// <summary>
+		/// 承载当前View Model的窗体或任务窗格
+		/// </summary>
+		object RootControl { get; set; }
 	}
 }

@@ -110,6 +110,11 @@ namespace garriTra.Controls.Models
                 return thisViewModel;
             }
         }
+
+        /// <summary>
+        /// The window or task pane that hosts this view model, set by whoever shows it.
+        /// </summary>
+        public object RootControl { get; set; }
         #endregion
 
         #region [========= Constructors =========]

@@ -7,8 +7,8 @@ using MahApps.Metro.Controls.Dialogs;
 namespace garriTra.Controls.Models
 {
     /// <summary>
-    /// Flyout view model whose IsOpen change raises IsOpenChanged; unlike MetroFuncFlyoutModel it
-    /// never calls InitializeViewModel or FinalizeViewModel.
+    /// Flyout view model whose IsOpen change raises IsOpenChanged, then initializes the view model
+    /// when opened and finalizes it when closed.
     /// </summary>
     public class MetroFlyoutModel : MetroDialogModel, IMetroFlyoutModel
     {
@@ -51,6 +51,18 @@ namespace garriTra.Controls.Models
                     if (IsOpenChanged != null)
                     {
                         IsOpenChanged?.Invoke(this, new EventArgs<bool>(value));
+                    }
+
+                    // Opening initializes the flyout (its subscriptions at once, its data loaded
+                    // without waiting), closing finalizes it.
+                    if (value)
+                    {
+                        InitializeViewModel();
+                        _ = InitializeViewModelAsync();
+                    }
+                    else
+                    {
+                        FinalizeViewModel();
                     }
                 }
             }

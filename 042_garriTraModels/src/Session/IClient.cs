@@ -45,6 +45,15 @@ namespace garriTra.Models.Session
         void Invite();
         void CleanUpCache();
         void CleanUpLoginInfo();
+        /// <summary>
+        /// Pulls the pushed messages often while a page waits for one (a sign-in in the browser, a payment).
+        /// </summary>
+        void StartListenMessage();
+        void StopListenMessage();
+        /// <summary>
+        /// Runs an action the web service attached to a button or an advertisement.
+        /// </summary>
+        Task HandleAction(IAction action);
 
         /// <summary>
         /// Calls the web service; a non-zero expiration keeps the reply cached that long.

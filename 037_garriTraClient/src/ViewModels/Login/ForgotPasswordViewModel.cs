@@ -2,17 +2,14 @@ using System;
 using System.Threading.Tasks;
 using garriTra.Client.ViewModels.Wizard;
 using garriTra.Client.Properties;
-using garriTra.Controls.Extensions;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Models.Plugin;
 using garriTra.IoC;
 using Prism.Commands;
 using Telerik.Windows.Controls.Wizard;
-using garriTra.Extensions;
 using DryIoc;
 using Telerik.Windows.Controls;
 using garriTra.Controls.Models;
-using garriTra.Client.Common;
 
 namespace garriTra.Client.ViewModels.Login
 {

@@ -59,7 +59,7 @@ namespace garriTra.Client.ViewModels.Login
             // Read once at construction, so a later change to the stored setting is not seen by
             // this instance.
             _lastLoginSetting =
-                SettingsHelper.LoadJsonSetting<LoginSetting>(Settings.Default, "UserLastLoginSetting");
+                SettingsHelper.GetJsonSetting<LoginSetting>(Settings.Default, "UserLastLoginSetting");
 
             // The login panel is the only child created here; sign-up and reset panels are
             // assigned later through their setters.

@@ -6,6 +6,7 @@ using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Controls.Models;
+using garriTra.Helpers.EncryptHelper;
 using garriTra.Helpers.SettingsHelper;
 using garriTra.IoC;
 using garriTra.Models.Plugin;
@@ -81,7 +82,7 @@ namespace garriTra.Client.ViewModels.Login {
         public DelegateCommand<RadPasswordBox> PasswordLoadedCommand => passwordLoadedCommand ?? (passwordLoadedCommand = new DelegateCommand<RadPasswordBox>(OnPasswordLoaded));
 
         public DelegateCommand<RadPasswordBox> LoginCommand => loginCommand ?? (loginCommand = new DelegateCommand<RadPasswordBox>(async (passwordBox) => {
-            await this.DialogCoordinator.ShowSimpleProgressAsync(ThisViewModel, string.Empty, Controls.Properties.Resources.PleaseBePatient, async (_) => {
+            await this.DialogCoordinator.ShowSimpleProgressAsync(ThisViewModel, string.Empty, global::garriTra.Controls.Properties.Resources.PleaseBePatient, async (_) => {
 
                 var password = passwordBox.Password;
                 var accountName = AccountName;
@@ -92,13 +93,13 @@ namespace garriTra.Client.ViewModels.Login {
 
                 // Runs only after LoginWithPassword returns, so a failed sign-in never reaches the
                 // saved setting.
-                var encryptPassword = EncryptHelper.EncryptStringToString(password, PasswordEncryptionKey);
+                var encryptPassword = AesHelper.Encrypt(password, PasswordEncryptionKey);
 
                 // Without remember-me, an empty LoginSetting is saved, which replaces any
                 // previously stored account and password.
                 var lastLoginSetting = IsRememberMe ? new LoginSetting(accountName, encryptPassword, IsRememberMe) : new LoginSetting();
 
-                SettingsHelper.SaveJsonSetting(Properties.Settings.Default, "UserLastLoginSetting", lastLoginSetting, false);
+                SettingsHelper.SetJsonSetting(Properties.Settings.Default, "UserLastLoginSetting", lastLoginSetting, false);
             }, "fail to login with password", null);
         }));
 
@@ -151,7 +152,7 @@ namespace garriTra.Client.ViewModels.Login {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private async Task LoadAreaCodesAsync() {
-            var areaCodes = await ClientHelper.GetAreaCodes(client);
+            var areaCodes = await ClientHelper.GetAreaCodes(client, default);
             AreaCodes = areaCodes;
         }
 
@@ -182,7 +183,7 @@ namespace garriTra.Client.ViewModels.Login {
                 // A stored value that cannot be decrypted with PasswordEncryptionKey leaves the
                 // password box empty, while the account name stays filled.
                 try {
-                    var password = EncryptHelper.DecryptStringToString(lastLoginSetting.Password, PasswordEncryptionKey);
+                    var password = AesHelper.Decrypt(lastLoginSetting.Password, PasswordEncryptionKey);
                     passwordBox.Password = password;
                 }
                 catch (Exception) {

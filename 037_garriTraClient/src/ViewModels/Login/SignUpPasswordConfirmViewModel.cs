@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using garriTra.Client.Helpers;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 
 namespace garriTra.Client.ViewModels.Login
 {

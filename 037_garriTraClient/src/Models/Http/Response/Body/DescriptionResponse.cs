@@ -8,7 +8,7 @@ namespace garriTra.Client.Models.Http.Response.Body
     /// </summary>
     public class DescriptionResponse : Response<DescriptionModel>
     {
-        public DescriptionResponse(DescriptionModel body, ErrorModel error, int time)
+        public DescriptionResponse(DescriptionModel body, ErrorModel error, long time)
             : base(body, time, error)
         {
         }

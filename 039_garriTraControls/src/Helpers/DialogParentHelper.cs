@@ -1,5 +1,5 @@
 using AddinExpress.MSO;
-using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Telerik.Windows.Controls;
 
 namespace garriTra.Models.Helpers
