@@ -351,9 +351,7 @@ namespace garriTra.Client.Web
 
         #region Notification
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private Models.NotificationsManager updateChecker;
-#endif
 
 #if CLIENT_REPEATS // built once, in Client.5/.7
         internal async Task<NotificationMessage> GetNotification()
@@ -373,7 +371,6 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private void StartNotification()
         {
             try
@@ -390,9 +387,7 @@ namespace garriTra.Client.Web
                 Mvx.IoCProvider.Resolve<IMvxLog>().Error(exception, "fail to start notification.");
             }
         }
-#endif
 
-#if CLIENT_SCREENS // the client's screens are not built yet
         private void StopNotification()
         {
             try
@@ -404,7 +399,6 @@ namespace garriTra.Client.Web
                 Mvx.IoCProvider.Resolve<IMvxLog>().Error(exception, "fail to stop notification.");
             }
         }
-#endif
 
         #endregion Notification
 
