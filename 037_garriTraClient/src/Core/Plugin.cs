@@ -4,6 +4,7 @@ using DryIoc;
 using garriTra.IoC;
 using MvvmCross;
 using MvvmCross.IoC;
+using MvvmCross.Presenters;
 using garriTra.Client.Web;
 using garriTra.Models.Client;
 using garriTra.Models.Client.Session;
@@ -31,6 +32,16 @@ namespace garriTra.Client.Core
             // global DryIoc container.
             GlobalContainer.Instance.RegisterInstance<garriTra.Models.Session.IClient>(_client);
             GlobalContainer.Instance.RegisterInstance<IEventAggregator>(new EventAggregator());
+
+            // The client's windows carry 064's presentation attributes: the add-in's presenter shows
+            // them through 064's presenter, which their view models also resolve.
+            if (Mvx.IoCProvider.TryResolve(out IMvxViewPresenter addinPresenter) && addinPresenter is MvxAttributeViewPresenter attributePresenter)
+            {
+                var presenter = new garriTra.Theme.Extensions.Mvx.Presenters.MetroMvxWpfViewPresenter();
+                Mvx.IoCProvider.RegisterSingleton<garriTra.Theme.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>(presenter);
+                foreach (var pair in presenter.AttributeTypesToActionsDictionary)
+                    attributePresenter.AttributeTypesToActionsDictionary[pair.Key] = pair.Value;
+            }
         }
 
         public async Task Initialize()
