@@ -423,6 +423,12 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string ForgetPassword {
+            get {
+                return ResourceManager.GetString("ForgetPassword", resourceCulture);
+            }
+        }
+        
         public static string Guides_Description1 {
             get {
                 return ResourceManager.GetString("Guides_Description1", resourceCulture);
@@ -668,6 +674,12 @@ namespace garriTra.Client.Properties {
             get {
                 object obj = ResourceManager.GetObject("RibbonMenuStandardSpecification_Image", resourceCulture);
                 return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static string Login_Title {
+            get {
+                return ResourceManager.GetString("Login_Title", resourceCulture);
             }
         }
         
