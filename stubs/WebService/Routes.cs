@@ -39,11 +39,12 @@ namespace garriTra.WebService
             Add("GET /profile", r => WithUser(r, user => new JObject { ["user"] = UserJson(user), ["permission"] = Permissions(user) }));
             Add("GET /user", r => WithUser(r, UserJson));
             Add("GET /user/permissions", r => WithUser(r, Permissions));
+            Add("PUT /profile", UpdateProfile);
 
             // paid features, licence, orders
             Add("GET /function/permission", ValidateFunction);
             Add("GET /license", r => WithUser(r, user => Unlicensed()));
-            Add("GET /license/display", r => WithUser(r, user => Unlicensed()));
+            Add("GET /license/display", r => WithUser(r, user => _data.Data["licenseDisplay"]));
             Add("POST /license", r => WithUser(r, user => (JToken) null, _ => ApiReply.Error(ErrorCode.AuthorizationRequired, "the licence code is not valid")));
             Add("GET /products", r => ApiReply.Ok(_data.Data["products"]));
             Add("GET /order/charge", Charge);
@@ -106,9 +107,13 @@ namespace garriTra.WebService
             })
                 Add(route, NotOffered);
             Add("GET /sign-up/protocol", r => ApiReply.Ok(new JObject { ["link"] = "" }));
-            Add("GET /user/accounts", r => WithUser(r, user => new JArray(new JObject { ["kind"] = "email", ["account"] = user["account"] })));
-            Add("GET /enterprise/display", r => WithUser(r, user => (JToken) null));
-            Add("GET /invitation/users", r => WithUser(r, user => Items(new JArray())));
+            Add("GET /user/accounts", r => WithUser(r, Accounts));
+            // nobody belongs to a company here: the page offers to join one, which is not offered
+            Add("GET /enterprise", r => WithUser(r, user => _data.Data["enterprise"]));
+            Add("GET /enterprise/display", r => WithUser(r, user => _data.Data["enterpriseDisplay"]));
+            // invitations: nobody has been invited, so there is no reward to redeem
+            Add("GET /invitation", r => WithUser(r, user => _data.Data["invitations"]));
+            Add("GET /invitation/users", r => WithUser(r, user => _data.Data["invitedUsers"]));
         }
 
         private static ApiReply NotOffered(ApiRequest request) =>
@@ -216,6 +221,38 @@ namespace garriTra.WebService
             ["functions"] = new JArray(_data.Array("freeFunctions"))
         };
 
+        /// <summary>The user's accounts: the email they signed up with; no social connections.</summary>
+        private static JToken Accounts(JObject user) => new JObject
+        {
+            ["connections"] = new JObject { ["items"] = new JArray() },
+            ["systems"] = new JObject
+            {
+                ["items"] = new JArray(new JObject
+                {
+                    ["id"] = "email", ["name"] = "Email", ["loginName"] = user["account"], ["status"] = "bound",
+                    // binding is not offered here, so the account can be neither changed nor removed
+                    ["permission"] = 0, ["icon"] = JValue.CreateNull(), ["link"] = JValue.CreateNull(),
+                    ["mode"] = "Email", ["header"] = "Email"
+                }),
+                ["password"] = JValue.CreateNull()
+            }
+        };
+
+        /// <summary>The name (and avatar) the user chose: kept for the user of the session.</summary>
+        private ApiReply UpdateProfile(ApiRequest request)
+        {
+            return WithUser(request, user => (JToken) null, user =>
+            {
+                var name = request.Value("name");
+                if (!string.IsNullOrWhiteSpace(name))
+                    user["name"] = name;
+                var avatar = request.Value("avatar");
+                if (!string.IsNullOrEmpty(avatar))
+                    user["avatar"] = avatar;
+                return ApiReply.Ok(null);
+            });
+        }
+
         private static JObject Unlicensed() => new JObject { ["licensed"] = false, ["subscriptions"] = new JArray() };
 
         /// <summary>The paid-feature check: only the data's free functions are valid; nobody is premium here.</summary>
@@ -270,7 +307,8 @@ namespace garriTra.WebService
                 ["paid"] = false,
                 ["status"] = "unpaid"
             };
-            return ApiReply.Ok(new JObject { ["link"] = request.BaseAddress + "order?id=" + id, ["type"] = "system", ["id"] = id });
+            // the link is loaded in the account panel's browser ("embed")
+            return ApiReply.Ok(new JObject { ["link"] = request.BaseAddress + "order?id=" + id, ["type"] = "embed", ["id"] = id });
         }
 
         private ApiReply GetOrder(ApiRequest request)

@@ -174,6 +174,18 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string EmailIsInvalid {
+            get {
+                return ResourceManager.GetString("EmailIsInvalid", resourceCulture);
+            }
+        }
+        
+        public static string Enterprise_Title {
+            get {
+                return ResourceManager.GetString("Enterprise_Title", resourceCulture);
+            }
+        }
+        
         public static string Feedback {
             get {
                 return ResourceManager.GetString("Feedback", resourceCulture);
@@ -593,6 +605,54 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Invite_RedemptionTitle {
+            get {
+                return ResourceManager.GetString("Invite_RedemptionTitle", resourceCulture);
+            }
+        }
+        
+        public static string Invite_SendEmailsSuccessfully {
+            get {
+                return ResourceManager.GetString("Invite_SendEmailsSuccessfully", resourceCulture);
+            }
+        }
+        
+        public static string Invite_Sending {
+            get {
+                return ResourceManager.GetString("Invite_Sending", resourceCulture);
+            }
+        }
+        
+        public static string Invite_Title {
+            get {
+                return ResourceManager.GetString("Invite_Title", resourceCulture);
+            }
+        }
+        
+        public static string License_Redeem {
+            get {
+                return ResourceManager.GetString("License_Redeem", resourceCulture);
+            }
+        }
+        
+        public static string License_RedeemedSuccessfully {
+            get {
+                return ResourceManager.GetString("License_RedeemedSuccessfully", resourceCulture);
+            }
+        }
+        
+        public static string MyInvite_Title {
+            get {
+                return ResourceManager.GetString("MyInvite_Title", resourceCulture);
+            }
+        }
+        
+        public static string MyiSlide_Title {
+            get {
+                return ResourceManager.GetString("MyiSlide_Title", resourceCulture);
+            }
+        }
+        
         public static string PasswordInvalid {
             get {
                 return ResourceManager.GetString("PasswordInvalid", resourceCulture);
@@ -608,6 +668,18 @@ namespace garriTra.Client.Properties {
         public static string PasswordsAreNotSame {
             get {
                 return ResourceManager.GetString("PasswordsAreNotSame", resourceCulture);
+            }
+        }
+        
+        public static string Profile_AvatarFilter {
+            get {
+                return ResourceManager.GetString("Profile_AvatarFilter", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Title {
+            get {
+                return ResourceManager.GetString("Profile_Title", resourceCulture);
             }
         }
         

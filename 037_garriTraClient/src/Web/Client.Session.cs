@@ -24,6 +24,7 @@ namespace garriTra.Client.Web
         private static readonly TimeSpan ContentsCacheTime = TimeSpan.FromMinutes(5);
         private static readonly TimeSpan ValidationExpiration = TimeSpan.FromMinutes(1);
         private static readonly TimeSpan HeartbeatInterval = TimeSpan.FromMinutes(1);
+        private static readonly TimeSpan ListenInterval = TimeSpan.FromSeconds(2);
 
         private readonly ConcurrentDictionary<string, AsyncLock> Locks = new ConcurrentDictionary<string, AsyncLock>();
         private readonly AsyncManualResetEvent _openCompleted = new AsyncManualResetEvent(false);
@@ -31,6 +32,7 @@ namespace garriTra.Client.Web
         private Task _sessionTask;
         private CancellationTokenSource _sessionCancellation;
         private Timer _heartbeat;
+        private Timer _listener;
         private bool _isReady;
         private bool _isBusy;
 
@@ -82,6 +84,12 @@ namespace garriTra.Client.Web
         {
             add { userPermissionsChanged += value; }
             remove { userPermissionsChanged -= value; }
+        }
+
+        public event EventHandler<PropertyChangedEventArgs<ISubscriptions>> UserSubscriptionChanged
+        {
+            add { subscriptionsChanged += value; }
+            remove { subscriptionsChanged -= value; }
         }
 
         private void SetReady(bool isReady)
@@ -181,6 +189,39 @@ namespace garriTra.Client.Web
             }, null, HeartbeatInterval, HeartbeatInterval);
         }
 
+        /// <summary>
+        /// Pulls the pushed messages every two seconds while a page of the web service waits for its
+        /// answer (payment, licence, profile), until StopListenMessage.
+        /// </summary>
+        public void StartListenMessage()
+        {
+            var listener = new Timer(async _ =>
+            {
+                try
+                {
+                    await Loop();
+                }
+                catch (Exception exception)
+                {
+                    Log.Error(exception, "message pull failed");
+                }
+            }, null, TimeSpan.Zero, ListenInterval);
+            Interlocked.Exchange(ref _listener, listener)?.Dispose();
+        }
+
+        public void StopListenMessage() => Interlocked.Exchange(ref _listener, null)?.Dispose();
+
+        /// <summary>
+        /// Saves the name and/or the avatar (a base64 PNG) the user chose; null leaves that one as it is.
+        /// </summary>
+        public async Task UpdateUserProfile(string username, string avatar, CancellationToken token = default)
+        {
+            var response = await Request<Response<object>>(HttpMethod.Put, "/profile", new { name = username, avatar }, token);
+            if (!response.IsSuccessful)
+                throw new InvalidOperationException(response.Error?.Message);
+            await RefreshUserProfile(token);
+        }
+
         private void RegisterHandlers()
         {
             IsReadyChanged -= OnReadyChanged;
@@ -197,6 +238,8 @@ namespace garriTra.Client.Web
             userraw = user;
             if (forceEvents || !Equals(oldUser, user))
                 userChanged?.Invoke(this, new PropertyChangedEventArgs<IUser>(oldUser, user));
+            if (!Equals(oldUser?.Subscriptions, user?.Subscriptions))
+                subscriptionsChanged?.Invoke(this, new PropertyChangedEventArgs<ISubscriptions>(oldUser?.Subscriptions, user?.Subscriptions));
             var oldPermissions = permissionsraw;
             permissionsraw = permissions;
             if (!Equals(oldPermissions, permissions))

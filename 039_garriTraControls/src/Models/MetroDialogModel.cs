@@ -70,7 +70,7 @@ namespace garriTra.Controls.Models
             {
                 return this.header;
             }
-            protected set
+            set
             {
                 Set(() => Header, ref this.header, value);
             }

@@ -1,5 +1,6 @@
 using System;
 using garriTra.Models;
+using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Models.Plugin;
 using garriTra.Models.Event;
 using MahApps.Metro.Controls.Dialogs;
@@ -7,8 +8,8 @@ using MahApps.Metro.Controls.Dialogs;
 namespace garriTra.Controls.Models
 {
     /// <summary>
-    /// Flyout view model whose IsOpen change raises IsOpenChanged; unlike MetroFuncFlyoutModel it
-    /// never calls InitializeViewModel or FinalizeViewModel.
+    /// Flyout view model whose IsOpen change raises IsOpenChanged; opening it initializes it
+    /// (InitializeViewModel, then InitializeViewModelAsync), closing it finalizes it.
     /// </summary>
     public class MetroFlyoutModel : MetroDialogModel, IMetroFlyoutModel
     {
@@ -52,9 +53,25 @@ namespace garriTra.Controls.Models
                     {
                         IsOpenChanged?.Invoke(this, new EventArgs<bool>(value));
                     }
+                    OnIsOpenChanged(value);
                 }
             }
         }
         #endregion
+
+        /// <summary>
+        /// Async void, so the setter returns before the asynchronous step finishes; its failure is
+        /// logged and shown, not thrown.
+        /// </summary>
+        private async void OnIsOpenChanged(bool isOpen)
+        {
+            if (!isOpen)
+            {
+                FinalizeViewModel();
+                return;
+            }
+            InitializeViewModel();
+            await DialogCoordinator.ShowSimpleMessageAsync(ThisViewModel, InitializeViewModelAsync, "fail to initialize view model");
+        }
     }
 }

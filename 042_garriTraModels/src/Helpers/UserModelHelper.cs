@@ -1,6 +1,10 @@
+using System;
 using System.Drawing;
+using System.IO;
 using System.Runtime.CompilerServices;
+using System.Windows.Media.Imaging;
 using garriTra.Models.Properties;
+using garriTra.Models.Session;
 using garriTra.Models.User.Info;
 
 namespace garriTra.Models.Helpers
@@ -27,6 +31,42 @@ namespace garriTra.Models.Helpers
             var rawMessage = Resources.ResourceManager.GetString($"user_{user.Group}_{user.Permission}");
             // The resource text is a format string whose {0} receives the expiration value.
             return rawMessage == null ? null : string.Format(rawMessage, user.Expiration);
+        }
+
+        /// <summary>
+        /// The user's current subscription as the web service words it; null without one.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetStatusString(this IUser user)
+        {
+            return user?.Subscriptions?.GetCurrent()?.Description;
+        }
+
+        /// <summary>
+        /// The icon of the user's current subscription: a link the image is loaded from, or base64
+        /// data; null without one.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static BitmapSource GetPermissionBitmapSource(this IUser user, IClient client)
+        {
+            var icon = user?.Subscriptions?.GetCurrent()?.Icon;
+            if (string.IsNullOrEmpty(icon?.Data))
+            {
+                return null;
+            }
+            var bitmap = new BitmapImage();
+            bitmap.BeginInit();
+            if (icon.Type == IconKind.Base64)
+            {
+                bitmap.StreamSource = new MemoryStream(Convert.FromBase64String(icon.Data));
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+            }
+            else
+            {
+                bitmap.UriSource = new Uri(icon.Data, UriKind.RelativeOrAbsolute);
+            }
+            bitmap.EndInit();
+            return bitmap;
         }
     }
 }

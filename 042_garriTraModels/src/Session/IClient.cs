@@ -114,6 +114,14 @@ namespace garriTra.Models.Session
         event EventHandler<EventArgs<br.ItemModel>> BulletinReceived;
         event EventHandler<EventArgs<UserModel>> PremiumUpgraded;
         event EventHandler<EventArgs<UpdateModel>> UpdateChecked;
+        event EventHandler<PropertyChangedEventArgs<ISubscriptions>> UserSubscriptionChanged;
+
+        /// <summary>
+        /// While a page of the web service is open (payment, licence, profile), the messages it
+        /// pushes are pulled at once instead of at the next heartbeat, until StopListenMessage.
+        /// </summary>
+        void StartListenMessage();
+        void StopListenMessage();
 
         /// <summary>
         /// Proxy settings are read and saved through the client so network calls can use them.

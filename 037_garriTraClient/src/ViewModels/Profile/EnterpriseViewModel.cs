@@ -3,10 +3,8 @@ using Prism.Commands;
 using garriTra.Client.Helpers;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Client.Properties;
-using garriTra.Client.Views.Dialogs;
 using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Controls.Models;
-using garriTra.Helpers.ToolTipHelper;
 using garriTra.Models.Event;
 using garriTra.Models.Plugin;
 using garriTra.Models.Session;
@@ -29,7 +27,7 @@ namespace garriTra.Client.ViewModels.Profile
 
 		public EnterpriseViewModel(IMetroDialogModel viewModel, IClient client, IContainer container) : base(viewModel)
 		{
-			ViewType = typeof(Views.Profile.Enterprise);
+			ViewType = typeof(Views.Profile.EnterpriseView);
 			_client = client;
 			_container = container;
 		}

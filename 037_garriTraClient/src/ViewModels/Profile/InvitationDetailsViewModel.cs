@@ -1,20 +1,18 @@
 using System;
 using System.Threading.Tasks;
 
-using garriTra.Client.Common;
 using garriTra.Client.Helpers;
 using garriTra.Client.Models.Http.Response.Body;
-using garriTra.Client.Models.Payload;
 using garriTra.Core;
-using garriTra.Models.Http;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using garriTra.Models.Session;
 
 using Prism.Commands;
 
 namespace garriTra.Client.ViewModels.Profile
 {
-    public class InvitationDetailsViewModel : Controls.Models.MetroFlyoutModel
+    public class InvitationDetailsViewModel : garriTra.Controls.Models.MetroFlyoutModel
     {
         #region Fields
 
@@ -30,7 +28,7 @@ namespace garriTra.Client.ViewModels.Profile
         {
             // Header and ViewType tell the base flyout what title to show and which view to host.
             base.Header = Properties.Resources.MyInvite_Title;
-            base.ViewType = typeof(Common.Views.Profile.InvitationDetailsView);
+            base.ViewType = typeof(Views.Profile.InvitationDetailsView);
 
             _client = client;
         }

@@ -32,7 +32,7 @@ namespace garriTra.Client.ViewModels.Profile
 
         public InvitationViewModel(IMetroDialogModel viewModel, IClient client, Container container) : base(viewModel)
         {
-            ViewType = typeof(MyiSlide);
+            ViewType = typeof(Views.Profile.InvitationView);
             _client = client;
             _container = container;
         }
@@ -123,7 +123,7 @@ namespace garriTra.Client.ViewModels.Profile
                     var email = unsent_emails[i];
                     try
                     {
-                        if (!email.Validate())
+                        if (!EmailValidationHelper.Validate(email))
                         {
                             // Invalid addresses are recorded as errors without a server call.
                             throw new Exception(Resources.EmailIsInvalid);

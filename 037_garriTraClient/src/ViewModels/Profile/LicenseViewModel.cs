@@ -88,7 +88,7 @@ namespace garriTra.Client.ViewModels.Profile
             await DialogCoordinatorProgressHelper.ShowSimpleProgressAsync(DialogCoordinator,
               ThisViewModel,
               string.Empty,
-              Controls.Properties.Resources.PleaseBePatient,
+              garriTra.Controls.Properties.Resources.PleaseBePatient,
               async _ =>
               {
                   // A fresh event per attempt, so a signal left over from an earlier redeem cannot
@@ -105,7 +105,7 @@ namespace garriTra.Client.ViewModels.Profile
                   }
               },
               "fail to redeem license",
-              CancellationTokenSource);
+              new CancellationTokenSource());
         }
 
         private bool RedeemLicenseCommandCanExecute()
@@ -115,7 +115,7 @@ namespace garriTra.Client.ViewModels.Profile
 
         private async void GlobalClient_UserSubscriptionChanged(object sender, garriTra.Models.Event.PropertyChangedEventArgs<ISubscriptions> e)
         {
-            await DialogCoordinator.ShowAlertAsync(ThisViewModel, Controls.Properties.Resources.lorneRix, Properties.Resources.License_RedeemedSuccessfully);
+            await DialogCoordinator.ShowAlertAsync(ThisViewModel, garriTra.Controls.Properties.Resources.lorneRix, Properties.Resources.License_RedeemedSuccessfully);
             // The null check covers a subscription change that arrives before any redeem has
             // created the event.
             _licenseRedeemedAsyncAutoResetEvent?.Set();

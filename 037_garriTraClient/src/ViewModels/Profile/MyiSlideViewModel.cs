@@ -1,13 +1,13 @@
 namespace garriTra.Client.ViewModels.Profile {
-    using Controls.Models;
+    using garriTra.Controls.Models;
     using DryIoc;
-    using Helpers.ThreadingHelper;
-    using Helpers.WindowHelper;
+    using garriTra.Helpers.ThreadingHelper;
+    using garriTra.Helpers.WindowHelper;
     using IoC;
-    using Models.Event;
-    using Models.Helpers;
-    using Models.Plugin;
-    using Models.Session;
+    using garriTra.Models.Event;
+    using garriTra.Models.Helpers;
+    using garriTra.Models.Plugin;
+    using garriTra.Models.Session;
     using Properties;
     using System;
     using System.Collections.ObjectModel;
@@ -29,7 +29,7 @@ namespace garriTra.Client.ViewModels.Profile {
         private bool _isWebBrowserOpen;
         private IAccount _userAccount;
         private IUrlIcon _userAvatar;
-        private int? _userId;
+        private string _userId;
         private string _username;
         private BitmapSource _userPermissionIcon;
         private string _userPermissionDisplay;
@@ -47,7 +47,7 @@ namespace garriTra.Client.ViewModels.Profile {
         public MyiSlideViewModel(IContainer container, IClient client) : base((IMetroDialogModel)null) {
             _client = client;
             Header = Resources.MyiSlide_Title;
-            ViewType = typeof(IMyiSlideView);
+            ViewType = typeof(Views.Profile.MyiSlideView);
 
             // All four sub-pages are built once and kept in fields, so pages removed from the list
             // can be added back later with their state intact.
@@ -99,7 +99,7 @@ namespace garriTra.Client.ViewModels.Profile {
             [MethodImpl(MethodImplOptions.NoInlining)] get { return _enterpriseViewModel; }
         }
 
-        public int? UserId {
+        public string UserId {
             [MethodImpl(MethodImplOptions.NoInlining)] get { return _userId; }
             [MethodImpl(MethodImplOptions.NoInlining)] set { SetProperty(ref _userId, value); }
         }
@@ -174,15 +174,15 @@ namespace garriTra.Client.ViewModels.Profile {
             }
             // Fill the user fields once now, since the event only fires on later changes.
             OnUserChanged();
-            _client.UserChanged += ClientOnUserChanged;
-            _window = Window.GetWindow(ThisViewModel.GetRadWindow());
+            ((Web.Client)_client).UserChanged += ClientOnUserChanged;
+            _window = System.Windows.Application.Current?.Windows.OfType<Window>().FirstOrDefault(w => (w.Content as FrameworkElement)?.DataContext == ThisViewModel);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void FinalizeViewModel() {
             // Unsubscribe first so a late user change cannot update a panel that is being torn
             // down.
-            _client.UserChanged -= ClientOnUserChanged;
+            ((Web.Client)_client).UserChanged -= ClientOnUserChanged;
             // Closing the current page and the browser here undoes what was opened while the panel
             // was shown, including the message listener and the window size.
             CurrentViewModel = null;
@@ -200,7 +200,7 @@ namespace garriTra.Client.ViewModels.Profile {
             // The user change event may come from another thread, so the bound properties are set
             // on the UI thread.
             DispatcherHelper.CheckBeginInvokeOnUi(() => {
-                var user = _client.User;
+                var user = ((Web.Client)_client).User;
                 // With no signed-in user the previous values stay on screen.
                 if (user == null)
                     return;

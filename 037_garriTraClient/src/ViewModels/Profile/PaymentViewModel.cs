@@ -1,6 +1,6 @@
 using garriTra.Client.Helpers;
 using garriTra.Client.Models.Http.Response.Body;
-using garriTra.Controls.Helpers;
+using garriTra.Controls.Helpers.DialogCoordinatorHelper;
 using garriTra.Controls.Models;
 using garriTra.Controls.Properties;
 using garriTra.Models.Event;
@@ -165,7 +165,7 @@ namespace garriTra.Client.ViewModels.Profile
         DelegateCommand payCommand;
         public DelegateCommand PayCommand => this.payCommand ?? (this.payCommand = new DelegateCommand(async () =>
         {
-            await DialogCoordinatorHelper.DialogCoordinatorMessageHelper.ShowSimpleMessageAsync(this.DialogCoordinator, this.ThisViewModel, PayAsync, "fail to checkout").ConfigureAwait(true);
+            await DialogCoordinatorMessageHelper.ShowSimpleMessageAsync(this.DialogCoordinator, this.ThisViewModel, PayAsync, "fail to checkout").ConfigureAwait(true);
         }, () => IsAgreePremiumProtocol));
         #endregion
 
@@ -250,10 +250,10 @@ namespace garriTra.Client.ViewModels.Profile
                 {
                     // WebRequest loads the link inside the panel's browser. NavigateToUrl hands it
                     // to the client and shows the busy indicator.
-                    case OrderLinkKind.WebRequest:
+                    case OrderLinkKind.Embed:
                         viewModel.WebBrowserLink = link.Link;
                         break;
-                    case OrderLinkKind.NavigateToUrl:
+                    case OrderLinkKind.System:
                         viewModel.IsWebBrowserBusy = true;//display loading gif
                         this.client.OpenUrl(link.Link);
                         break;
@@ -267,7 +267,7 @@ namespace garriTra.Client.ViewModels.Profile
         /// </summary>
         async void RefreshOrderCharge()
         {
-            await DialogCoordinatorHelper.DialogCoordinatorMessageHelper.ShowSimpleMessageAsync(this.DialogCoordinator, this.ThisViewModel, RefreshOrderChargeAsync, "fail to refresh order charge").ConfigureAwait(true);
+            await DialogCoordinatorMessageHelper.ShowSimpleMessageAsync(this.DialogCoordinator, this.ThisViewModel, RefreshOrderChargeAsync, "fail to refresh order charge").ConfigureAwait(true);
         }
 
         async Task RefreshOrderChargeAsync()

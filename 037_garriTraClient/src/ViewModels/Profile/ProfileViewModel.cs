@@ -71,7 +71,7 @@ namespace garriTra.Client.ViewModels.Profile
             this.Header =
                 Resources.Profile_Title;
             this.ViewType =
-                typeof(ProfileView);
+                typeof(Views.Profile.ProfileView);
 
             this.m_client = client;
             this.m_dryIocContainer = container;
@@ -452,7 +452,7 @@ namespace garriTra.Client.ViewModels.Profile
             // UserChanged never fires.
             this.RefreshUser();
 
-            this.m_client.UserChanged +=
+            ((Client)this.m_client).UserChanged +=
                 this.Client_UserChanged;
         }
 
@@ -462,7 +462,7 @@ namespace garriTra.Client.ViewModels.Profile
         {
             // The handler is detached first, so a late user change cannot refresh a panel that is
             // being torn down.
-            this.m_client.UserChanged -=
+            ((Client)this.m_client).UserChanged -=
                 this.Client_UserChanged;
 
             // Child dialogs are closed so that none of them outlives the panel. Their models are
@@ -521,8 +521,8 @@ namespace garriTra.Client.ViewModels.Profile
                             this.DialogCoordinator
                             .ShowAlertAsync(
                                 this.ThisViewModel,
-                                Controls.Properties.Resources.lorneRix,
-                                Controls.Properties.Resources.SavedSuccessfully);
+                                garriTra.Controls.Properties.Resources.lorneRix,
+                                garriTra.Controls.Properties.Resources.SavedSuccessfully);
                     },
                     "fail to update user profile");
         }
@@ -541,7 +541,7 @@ namespace garriTra.Client.ViewModels.Profile
         public void RefreshUser()
         {
             var user =
-                this.m_client.User;
+                ((Client)this.m_client).User;
             // When no user is signed in, the previously shown values stay as they are. They are
             // not cleared.
             if (user == null)

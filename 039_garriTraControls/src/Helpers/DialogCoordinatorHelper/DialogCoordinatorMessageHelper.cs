@@ -44,6 +44,26 @@ namespace garriTra.Controls.Helpers.DialogCoordinatorHelper
         }
 
         /// <summary>
+        /// 显示一个只有确定按钮的提示对话框，关闭后返回
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static async Task<Telerik.Windows.Controls.WindowClosedEventArgs> ShowAlertAsync(this IDialogCoordinator dialogCoordinator, object viewModel, string title, string message)
+        {
+            await dialogCoordinator.ShowMessageAsync(viewModel, title, message, MessageDialogStyle.Affirmative, DialogCoordinatorHelper.GetNormalMetroDialogSettings());
+            return new Telerik.Windows.Controls.WindowClosedEventArgs { DialogResult = true };
+        }
+
+        /// <summary>
+        /// 显示确定/取消对话框，DialogResult 为 true 表示用户确定
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static async Task<Telerik.Windows.Controls.WindowClosedEventArgs> ShowConfirmAsync(this IDialogCoordinator dialogCoordinator, object viewModel, string title, string message, MetroDialogSettings metroDialogSettings = null)
+        {
+            var result = await dialogCoordinator.ShowMessageAsync(viewModel, title, message, MessageDialogStyle.AffirmativeAndNegative, DialogCoordinatorHelper.GetNormalMetroDialogSettings(metroDialogSettings));
+            return new Telerik.Windows.Controls.WindowClosedEventArgs { DialogResult = result == MessageDialogResult.Affirmative };
+        }
+
+        /// <summary>
         /// 简化具有异常处理的操作场景
         /// 默认使用错误消息对话框，可通过参数messageDialogStyle重置。
         /// 如果需要更改需自定义对话框相关参数，请使用metroDialogSettings参数。
