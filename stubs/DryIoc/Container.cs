@@ -50,6 +50,8 @@ namespace DryIoc
         public Container(Rules rules)
         {
             Rules = rules ?? Rules.Default;
+            // the container resolves itself, as a constructor parameter of the types it builds
+            registrations[typeof(IContainer)] = new List<Func<Container, object>> { container => container };
         }
 
         public Rules Rules { get; }

@@ -207,13 +207,21 @@ namespace garriTra.WebService
             return reply != null ? reply(user) : ApiReply.Ok(body(user));
         }
 
-        private static JObject UserJson(JObject user) => new JObject
+        /// <summary>The user as the client reads it; nobody has a subscription here.</summary>
+        private JObject UserJson(JObject user) => new JObject
         {
             ["id"] = user["id"],
-            ["name"] = user["name"],
-            ["account"] = user["account"],
-            ["group"] = user["group"],
-            ["subscriptions"] = new JArray()
+            ["profile"] = new JObject
+            {
+                ["name"] = user["name"],
+                // pictures are not kept here
+                ["avatar"] = JValue.CreateNull()
+            },
+            ["account"] = new JObject { ["id"] = user["id"], ["name"] = user["account"], ["icon"] = JValue.CreateNull() },
+            ["status"] = "Normal",
+            ["subscriptions"] = new JObject { ["currentId"] = JValue.CreateNull(), ["items"] = new JArray(), ["upgradeButton"] = JValue.CreateNull() },
+            ["privileges"] = JValue.CreateNull(),
+            ["buttons"] = _data.Data["userButtons"]?.DeepClone() ?? JValue.CreateNull()
         };
 
         private JObject Permissions(JObject user) => new JObject
@@ -239,7 +247,7 @@ namespace garriTra.WebService
             }
         };
 
-        /// <summary>The name (and avatar) the user chose: kept for the user of the session.</summary>
+        /// <summary>The name the user chose is kept for the user of the session; a new picture is not kept.</summary>
         private ApiReply UpdateProfile(ApiRequest request)
         {
             return WithUser(request, user => (JToken) null, user =>
@@ -247,9 +255,6 @@ namespace garriTra.WebService
                 var name = request.Value("name");
                 if (!string.IsNullOrWhiteSpace(name))
                     user["name"] = name;
-                var avatar = request.Value("avatar");
-                if (!string.IsNullOrEmpty(avatar))
-                    user["avatar"] = avatar;
                 return ApiReply.Ok(null);
             });
         }

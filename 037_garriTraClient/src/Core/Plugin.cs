@@ -24,6 +24,8 @@ namespace garriTra.Client.Core
             // act on the session other consumers share.
             _client = Mvx.IoCProvider.ConstructAndRegisterSingleton<IClient, Web.Client>();
             Mvx.IoCProvider.RegisterSingleton<garriTra.Models.Session.IClient>(_client);
+            // The account screens take the client from the DryIoc container.
+            DryIoc.Registrator.RegisterInstance<garriTra.Models.Session.IClient>(garriTra.IoC.GlobalContainer.Instance, _client);
         }
 
         public async Task Initialize()

@@ -156,6 +156,30 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Binding_ChangePassword {
+            get {
+                return ResourceManager.GetString("Binding_ChangePassword", resourceCulture);
+            }
+        }
+        
+        public static string Binding_ConfirmUnbinding {
+            get {
+                return ResourceManager.GetString("Binding_ConfirmUnbinding", resourceCulture);
+            }
+        }
+        
+        public static string Binding_MustKeepOneLoginMethod {
+            get {
+                return ResourceManager.GetString("Binding_MustKeepOneLoginMethod", resourceCulture);
+            }
+        }
+        
+        public static string Binding_Title {
+            get {
+                return ResourceManager.GetString("Binding_Title", resourceCulture);
+            }
+        }
+        
         public static string CheckUpdate_ShowDetails {
             get {
                 return ResourceManager.GetString("CheckUpdate_ShowDetails", resourceCulture);
@@ -641,6 +665,12 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Message_WaitForResult {
+            get {
+                return ResourceManager.GetString("Message_WaitForResult", resourceCulture);
+            }
+        }
+        
         public static string MyInvite_Title {
             get {
                 return ResourceManager.GetString("MyInvite_Title", resourceCulture);
@@ -671,6 +701,90 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Premium_Title {
+            get {
+                return ResourceManager.GetString("Premium_Title", resourceCulture);
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_1 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_1", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_2 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_2", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_3 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_3", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_4 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_4", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_5 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_5", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_6 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_6", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_1 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_1", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_2 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_2", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_3 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_3", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_4 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_4", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_5 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_5", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_6 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_6", resourceCulture);
+            }
+        }
+        
         public static string Profile_AvatarFilter {
             get {
                 return ResourceManager.GetString("Profile_AvatarFilter", resourceCulture);
@@ -680,6 +794,24 @@ namespace garriTra.Client.Properties {
         public static string Profile_Title {
             get {
                 return ResourceManager.GetString("Profile_Title", resourceCulture);
+            }
+        }
+        
+        public static string Upgrade_Enterprise {
+            get {
+                return ResourceManager.GetString("Upgrade_Enterprise", resourceCulture);
+            }
+        }
+        
+        public static string Upgrade_Renew {
+            get {
+                return ResourceManager.GetString("Upgrade_Renew", resourceCulture);
+            }
+        }
+        
+        public static string Upgrade_UpgradeNow {
+            get {
+                return ResourceManager.GetString("Upgrade_UpgradeNow", resourceCulture);
             }
         }
         

@@ -126,11 +126,29 @@ namespace garriTra.Client.Web
 
         public Task UpdateUserInfo() => RefreshUserProfile(CancellationToken.None, true);
 
-        public void ShowProfileWindow() => _ = OpenUrl(Session.GetFullUrl("/user").OriginalString);
+        public void ShowProfileWindow() => ShowMyiSlideWindow();
 
-        public void UpgradePremium() => _ = OpenUrl(Session.GetFullUrl("/products").OriginalString);
+        public void UpgradePremium() => ShowMyiSlideWindow().ProfileViewModel.UpgradePremiumCommand.Execute();
 
-        public void Invite() => _ = OpenUrl(Session.GetFullUrl("/invitation").OriginalString);
+        public void Invite()
+        {
+            var viewModel = ShowMyiSlideWindow();
+            viewModel.CurrentViewModel = viewModel.InvitationViewModel;
+        }
+
+        /// <summary>
+        /// The account window (profile, accounts, invitations, company), its pages built by the
+        /// account screens' container; it opens on the profile page.
+        /// </summary>
+        private ViewModels.Profile.MyiSlideViewModel ShowMyiSlideWindow()
+        {
+            var viewModel = DryIoc.Registrator.New<ViewModels.Profile.MyiSlideViewModel>(garriTra.IoC.GlobalContainer.Instance);
+            var window = new Windows.MyiSlideWindow { DataContext = viewModel };
+            window.Closed += (sender, args) => viewModel.IsOpen = false;
+            window.Show();
+            viewModel.IsOpen = true;
+            return viewModel;
+        }
 
         public Task GetHelp(string id, string source = null) => DownloadAssetFile(id, source);
 

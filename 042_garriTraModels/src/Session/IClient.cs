@@ -45,6 +45,15 @@ namespace garriTra.Models.Session
         void Invite();
         void CleanUpCache();
         void CleanUpLoginInfo();
+        /// <summary>
+        /// Pulls the pushed messages often while a page waits for one (a sign-in in the browser, a payment).
+        /// </summary>
+        void StartListenMessage();
+        void StopListenMessage();
+        /// <summary>
+        /// Runs an action the web service attached to a button or an advertisement.
+        /// </summary>
+        Task HandleAction(IAction action);
 
         /// <summary>
         /// Calls the web service; a non-zero expiration keeps the reply cached that long.
@@ -128,13 +137,6 @@ namespace garriTra.Models.Session
         event EventHandler<EventArgs<UserModel>> PremiumUpgraded;
         event EventHandler<EventArgs<UpdateModel>> UpdateChecked;
         event EventHandler<PropertyChangedEventArgs<ISubscriptions>> UserSubscriptionChanged;
-
-        /// <summary>
-        /// While a page of the web service is open (payment, licence, profile), the messages it
-        /// pushes are pulled at once instead of at the next heartbeat, until StopListenMessage.
-        /// </summary>
-        void StartListenMessage();
-        void StopListenMessage();
 
         /// <summary>
         /// Proxy settings are read and saved through the client so network calls can use them.

@@ -1,6 +1,6 @@
 using garriTra.Client.Helpers;
 using garriTra.Client.Models.Http.Response.Body;
-using garriTra.Controls.PasswordBox;
+using garriTra.Controls.Models;
 using garriTra.Models.Plugin;
 using System.Net.Http;
 using System.Threading.Tasks;

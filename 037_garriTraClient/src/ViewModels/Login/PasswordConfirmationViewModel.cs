@@ -7,6 +7,7 @@ using garriTra.Client.Models;
 using garriTra.Client.Models.Http.Response.Body;
 using garriTra.Client.ViewModels.Wizard;
 using garriTra.Models.Plugin;
+using garriTra.Controls.Models;
 using Prism.Commands;
 using Prism.Events;
 using Telerik.Windows.Controls;

@@ -38,7 +38,7 @@ namespace garriTra.Client.ViewModels.Profile
         public AccountsViewModel(IMetroDialogModel viewModel, IClient client, IContainer container) : base(viewModel)
         {
             Header = Resources.Binding_Title;
-            ViewType = typeof(AccountsControl);
+            ViewType = typeof(Views.Profile.AccountsView);
 
             _client = client;
             _container = container;

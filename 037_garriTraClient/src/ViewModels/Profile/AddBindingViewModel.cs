@@ -24,7 +24,7 @@ namespace garriTra.Client.ViewModels.Profile
             base(viewModel)
         {
             AccountNameMode = accountNameMode;
-            ViewType = typeof(BindingView);
+            ViewType = typeof(Views.Profile.AddBindingView);
             _client = client;
         }
 

@@ -43,7 +43,7 @@ namespace garriTra.Client.ViewModels.Profile
 
         public ChangePasswordViewModel(IMetroDialogModel viewModel, IClient client) : base(viewModel)
         {
-            this.ViewType = typeof(ChangePasswordView);
+            this.ViewType = typeof(Views.Profile.ChangePasswordView);
             this.Header = Resources.Binding_ChangePassword;
             _client = client;
         }
@@ -196,7 +196,7 @@ namespace garriTra.Client.ViewModels.Profile
                 ChangePasswordSuccessViewModel.IsOpen = true;
                 SelectedPageIndex++;
                 _isForceChanged = false;
-            }, message: "fail to execute next command");
+            }, errorMessage: "fail to execute next command");
         }
 
         private void FinishCommand_Action()

@@ -7,7 +7,6 @@ using GalaSoft.MvvmLight.Threading;
 using garriTra.Client.Models;
 using garriTra.Client.Properties;
 using garriTra.Controls.Models;
-using garriTra.Controls.ViewModels;
 using garriTra.Models.Event;
 using garriTra.Models.Helpers;
 using garriTra.Models.Plugin;
@@ -53,6 +52,11 @@ namespace garriTra.Client.ViewModels.Profile
         }
 
         #endregion
+
+        /// <summary>
+        /// The web client of the host the page was opened for.
+        /// </summary>
+        protected garriTra.Models.Session.IClient Client => Host?.Client;
 
         #region Private Properties
 
@@ -139,7 +143,7 @@ namespace garriTra.Client.ViewModels.Profile
                         {
                             // Each press replaces PaymentViewModel with a fresh, already open
                             // instance; PremiumUpgraded closes and clears it again.
-                            PaymentViewModel = new PaymentViewModel(DialogCoordinator, Host, ThisViewModel) { IsOpen = true };
+                            PaymentViewModel = new PaymentViewModel(ThisViewModel, Client) { IsOpen = true };
                         },
                         () =>
                         {

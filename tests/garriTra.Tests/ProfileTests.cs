@@ -1,0 +1,159 @@
+// Tests of the client's account window (037's ViewModels/Profile) against the stand-in web service, for
+// a user who signed in earlier on this machine: the service holds that session (it hands out none
+// itself, sign-in is refused there) and the client finds its token where it keeps it. The replies
+// that carry WPF types (the user's account icon, the share icons of the invitations, the coloured
+// buttons of the licence and company pages) cannot be read under Mono, so those pages are not
+// loaded here.
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using garriTra.Client.Helpers;
+using garriTra.Client.Models.Http.Response.Body;
+using garriTra.Client.ViewModels.Profile;
+using garriTra.Controls.Models;
+using garriTra.Models.Session;
+using garriTra.WebService;
+using MahApps.Metro.Controls.Dialogs;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Office.Interop.PowerPoint;
+using Moq;
+using MvvmCross;
+using MvvmCross.Base;
+using MvvmCross.IoC;
+using MvvmCross.Plugin.Messenger;
+using Xunit;
+using CoreClient = garriTra.Models.Client.Session.IClient;
+using WebClient = garriTra.Client.Web.Client;
+
+namespace garriTra.Tests
+{
+    public class ProfileTests : IDisposable
+    {
+        private const string SessionId = "profile-tests-session";
+
+        private readonly WebServer server = AddinStart.StartWebServer();
+        private WebClient client;
+
+        public void Dispose()
+        {
+            client?.StopListenMessage();
+            client?.Dispose();
+            UserTokenManager.Instance.Reset();
+            server.Dispose();
+        }
+
+        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
+            (System.Configuration.ApplicationSettingsBase) typeof(WebClient).Assembly
+                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
+
+        /// <summary>
+        /// Starts the add-in on the stand-in and signs the user 1001 in with the stored token (reading
+        /// the user record then fails under Mono, see above; the session stays).
+        /// </summary>
+        private async Task<WebClient> StartSignedInAsync()
+        {
+            server.Data.Sessions[SessionId] = "1001";
+            UserTokenManager.Instance.Save(new UserTokenModel(SessionId));
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            ioc.RegisterSingleton(new Moq.Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
+            AddinStart.RegisterPresenterWithoutWindows(ioc);
+            ClientSettings["OverriddenHost"] = server.BaseAddress;
+            try
+            {
+                await AddinStart.StartAsync(new ApplicationClass());
+            }
+            finally
+            {
+                ClientSettings["OverriddenHost"] = "";
+            }
+            client = (WebClient) Mvx.IoCProvider.Resolve<CoreClient>();
+            // signing in takes the stored token; the user record read after it needs WPF
+            await Assert.ThrowsAnyAsync<TypeLoadException>(() => client.Login());
+            return client;
+        }
+
+        /// <summary>
+        /// The page that opens the panels (the account window holds WPF fields, which Mono cannot load).
+        /// </summary>
+        private static IMetroDialogModel NewOwner()
+        {
+            var owner = new Mock<IMetroDialogModel>();
+            owner.Setup(o => o.DialogCoordinator).Returns(new Mock<IDialogCoordinator>().Object);
+            owner.Setup(o => o.ThisViewModel).Returns(() => owner.Object);
+            return owner.Object;
+        }
+
+        private static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !condition(); i++)
+                await Task.Delay(50);
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public async Task AnOrderGetsAPayLinkButTheUserStaysFree()
+        {
+            var client = await StartSignedInAsync();
+            var payment = new PaymentViewModel(NewOwner(), client);
+
+            // the products are listed, the service's default one chosen, and its charge computed
+            await payment.InitializeViewModelAsync();
+            Assert.Equal(2, payment.Products.Items.Count());
+            Assert.Equal(1, payment.SelectedProduct.Id);
+            Assert.Equal("alipay", payment.SelectedPayment.Id);
+            await Until(() => payment.OrderChargeResult != null);
+            Assert.Equal(19.90, payment.OrderChargeResult.Charge.ActualAmount, 2);
+
+            // a new quantity is charged again
+            payment.SelectedProduct.SelectedQuantity = 3;
+            await Until(() => Math.Abs(payment.OrderChargeResult.Charge.ActualAmount - 59.70) < 0.001);
+
+            // the order the Pay button places (the account window opens its link in its browser;
+            // that window holds WPF fields, which Mono cannot load)
+            var link = await ClientHelper.GetPaymentUrl(client, payment.SelectedProduct.Id, payment.SelectedProduct.SelectedQuantity,
+                payment.SelectedPayment.Id, String.Empty, payment.IsAgreePremiumProtocol);
+            Assert.Equal(OrderLinkKind.Embed, link.Type);
+            var order = Assert.Single(server.Data.Orders.Values);
+            Assert.Equal(server.BaseAddress + "order?id=" + (string) order["id"], link.Link);
+
+            // nothing is paid: the order stays unpaid and the paid feature stays closed
+            Assert.False((bool) order["paid"]);
+            Assert.False((await client.ValidateFunction("JoinImages")).Valid);
+        }
+
+        [Fact]
+        public void PayingNeedsTheAgreement()
+        {
+            var payment = new PaymentViewModel(NewOwner(), new Mock<IClient>().Object);
+
+            Assert.True(payment.PayCommand.CanExecute());
+            payment.IsAgreePremiumProtocol = false;
+            Assert.False(payment.PayCommand.CanExecute());
+        }
+
+        [Fact]
+        public async Task TheLicenceIsRefused()
+        {
+            var client = await StartSignedInAsync();
+
+            // what the licence page sends when its button is pressed; the paid feature stays closed
+            Assert.False(await ClientHelper.RedeemLicense(client, "ANY-CODE"));
+            Assert.False((await client.ValidateFunction("JoinImages")).Valid);
+        }
+
+        [Fact]
+        public async Task TheInvitationDetailsListTheInvitedUsers()
+        {
+            var client = await StartSignedInAsync();
+
+            // what the page loads when it opens (the page names its WPF view, which Mono cannot load)
+            var invitedUsers = await ClientHelper.GetInvitedUsers(client);
+            Assert.Equal(0, invitedUsers.InvitedCount);
+            Assert.Empty(invitedUsers.Items);
+        }
+    }
+}
