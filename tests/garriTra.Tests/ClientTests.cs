@@ -27,6 +27,7 @@ using ErrorCode = garriTra.WebService.ErrorCode;
 
 namespace garriTra.Tests
 {
+    [Collection("client")]
     public class ClientTests : IDisposable
     {
         private readonly WebServer server;

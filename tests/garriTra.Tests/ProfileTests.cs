@@ -28,6 +28,8 @@ using WebClient = garriTra.Client.Web.Client;
 
 namespace garriTra.Tests
 {
+    // the stored sign-in token is shared with the client's tests (Mono's registry)
+    [Collection("client")]
     public class ProfileTests : IDisposable
     {
         private const string SessionId = "profile-tests-session";
@@ -87,35 +89,24 @@ namespace garriTra.Tests
             return owner.Object;
         }
 
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-                await Task.Delay(50);
-            Assert.True(condition());
-        }
-
         [Fact]
         public async Task AnOrderGetsAPayLinkButTheUserStaysFree()
         {
+            // the payment panel's calls (its own refreshes go through the dialog helpers, whose
+            // MahApps settings hold WPF types)
             var client = await StartSignedInAsync();
-            var payment = new PaymentViewModel(NewOwner(), client);
 
-            // the products are listed, the service's default one chosen, and its charge computed
-            await payment.InitializeViewModelAsync();
-            Assert.Equal(2, payment.Products.Items.Count());
-            Assert.Equal(1, payment.SelectedProduct.Id);
-            Assert.Equal("alipay", payment.SelectedPayment.Id);
-            await Until(() => payment.OrderChargeResult != null);
-            Assert.Equal(19.90, payment.OrderChargeResult.Charge.ActualAmount, 2);
+            var products = await ClientHelper.GetProducts(client);
+            Assert.Equal(2, products.Items.Count());
+            Assert.Equal(1, products.Default);
+            Assert.Equal("alipay", products.Payments.First().Id);
 
-            // a new quantity is charged again
-            payment.SelectedProduct.SelectedQuantity = 3;
-            await Until(() => Math.Abs(payment.OrderChargeResult.Charge.ActualAmount - 59.70) < 0.001);
+            // three months of the first product
+            var charge = await ClientHelper.GetOrderCharge(client, 1, 3, null, "alipay");
+            Assert.Equal(59.70, charge.Charge.ActualAmount, 2);
 
-            // the order the Pay button places (the account window opens its link in its browser;
-            // that window holds WPF fields, which Mono cannot load)
-            var link = await ClientHelper.GetPaymentUrl(client, payment.SelectedProduct.Id, payment.SelectedProduct.SelectedQuantity,
-                payment.SelectedPayment.Id, String.Empty, payment.IsAgreePremiumProtocol);
+            // the order Pay places: its link opens in the account window's browser
+            var link = await ClientHelper.GetPaymentUrl(client, 1, 3, "alipay", String.Empty, true);
             Assert.Equal(OrderLinkKind.Embed, link.Type);
             var order = Assert.Single(server.Data.Orders.Values);
             Assert.Equal(server.BaseAddress + "order?id=" + (string) order["id"], link.Link);
