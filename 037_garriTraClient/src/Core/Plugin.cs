@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using MvvmCross;
 using MvvmCross.IoC;
+using MvvmCross.Presenters;
 using garriTra.Client.Web;
 using garriTra.Models.Client;
 using garriTra.Models.Client.Session;
@@ -26,6 +27,16 @@ namespace garriTra.Client.Core
             Mvx.IoCProvider.RegisterSingleton<garriTra.Models.Session.IClient>(_client);
             // The account screens take the client from the DryIoc container.
             DryIoc.Registrator.RegisterInstance<garriTra.Models.Session.IClient>(garriTra.IoC.GlobalContainer.Instance, _client);
+
+            // The client's windows carry 064's presentation attributes: the add-in's presenter shows
+            // them through 064's presenter, which their view models also resolve.
+            if (Mvx.IoCProvider.TryResolve(out IMvxViewPresenter addinPresenter) && addinPresenter is MvxAttributeViewPresenter attributePresenter)
+            {
+                var presenter = new garriTra.Theme.Extensions.Mvx.Presenters.MetroMvxWpfViewPresenter();
+                Mvx.IoCProvider.RegisterSingleton<garriTra.Theme.Extensions.Mvx.Presenters.IMetroMvxWpfViewPresenter>(presenter);
+                foreach (var pair in presenter.AttributeTypesToActionsDictionary)
+                    attributePresenter.AttributeTypesToActionsDictionary[pair.Key] = pair.Value;
+            }
         }
 
         public async Task Initialize()

@@ -29,7 +29,6 @@ namespace garriTra.Client.Web
             return response.Body;
         }
 
-#if CLIENT_TRACKER // the tracker with string actions (037 GoogleAnalytics) is not built yet
         public async Task<bool> TrackNotification(int id, TrackActionKind action)
         {
             var resource = $"/bulletins/track";
@@ -40,7 +39,6 @@ namespace garriTra.Client.Web
             this.Tracker?.TrackEvent(EventCategory.Notification, action.ToString(), $"Notifications/{id}");
             return response.IsSuccessful;
         }
-#endif
 
         #endregion
 

@@ -130,12 +130,13 @@ namespace garriTra.Client.Web
         }
 
         /// <summary>
-        /// Stops the heartbeat; on sign-out also drops the session and the replies cached for it.
+        /// Stops the heartbeat and the bulletins; on sign-out also drops the session and the replies cached for it.
         /// </summary>
         private Task ClosePipeAsync(CancellationToken? token = null, bool clearSession = false, bool clearCache = false)
         {
             _heartbeat?.Dispose();
             _heartbeat = null;
+            StopNotification();
             if (clearSession)
                 Session.SetSession(null);
             if (clearCache)
@@ -188,6 +189,9 @@ namespace garriTra.Client.Web
             actionstask = HandlingActions();
         }
 
+        /// <summary>
+        /// The session's periodic work: the heartbeat (ping, pulled messages) and the bulletins.
+        /// </summary>
         private void StartHeartbeat()
         {
             _heartbeat?.Dispose();
@@ -203,6 +207,7 @@ namespace garriTra.Client.Web
                     Log.Error(exception, "heartbeat failed");
                 }
             }, null, HeartbeatInterval, HeartbeatInterval);
+            StartNotification();
         }
 
         /// <summary>
@@ -303,6 +308,7 @@ namespace garriTra.Client.Web
         public void Dispose()
         {
             _heartbeat?.Dispose();
+            StopNotification();
             _sessionCancellation?.Cancel();
         }
     }
