@@ -39,11 +39,12 @@ namespace garriTra.WebService
             Add("GET /profile", r => WithUser(r, user => new JObject { ["user"] = UserJson(user), ["permission"] = Permissions(user) }));
             Add("GET /user", r => WithUser(r, UserJson));
             Add("GET /user/permissions", r => WithUser(r, Permissions));
+            Add("PUT /profile", UpdateProfile);
 
             // paid features, licence, orders
             Add("GET /function/permission", ValidateFunction);
             Add("GET /license", r => WithUser(r, user => Unlicensed()));
-            Add("GET /license/display", r => WithUser(r, user => Unlicensed()));
+            Add("GET /license/display", r => WithUser(r, user => _data.Data["licenseDisplay"]));
             Add("POST /license", r => WithUser(r, user => (JToken) null, _ => ApiReply.Error(ErrorCode.AuthorizationRequired, "the licence code is not valid")));
             Add("GET /products", r => ApiReply.Ok(_data.Data["products"]));
             Add("GET /order/charge", Charge);
@@ -115,9 +116,13 @@ namespace garriTra.WebService
             })
                 Add(route, NotOffered);
             Add("GET /sign-up/protocol", r => ApiReply.Ok(_data.Data["signUpProtocols"]));
-            Add("GET /user/accounts", r => WithUser(r, user => new JArray(new JObject { ["kind"] = "email", ["account"] = user["account"] })));
-            Add("GET /enterprise/display", r => WithUser(r, user => (JToken) null));
-            Add("GET /invitation/users", r => WithUser(r, user => Items(new JArray())));
+            Add("GET /user/accounts", r => WithUser(r, Accounts));
+            // nobody belongs to a company here: the page offers to join one, which is not offered
+            Add("GET /enterprise", r => WithUser(r, user => _data.Data["enterprise"]));
+            Add("GET /enterprise/display", r => WithUser(r, user => _data.Data["enterpriseDisplay"]));
+            // invitations: nobody has been invited, so there is no reward to redeem
+            Add("GET /invitation", r => WithUser(r, user => _data.Data["invitations"]));
+            Add("GET /invitation/users", r => WithUser(r, user => _data.Data["invitedUsers"]));
         }
 
         private static ApiReply NotOffered(ApiRequest request) =>
@@ -260,13 +265,21 @@ namespace garriTra.WebService
             return reply != null ? reply(user) : ApiReply.Ok(body(user));
         }
 
-        private static JObject UserJson(JObject user) => new JObject
+        /// <summary>The user as the client reads it; nobody has a subscription here.</summary>
+        private JObject UserJson(JObject user) => new JObject
         {
             ["id"] = user["id"],
-            ["name"] = user["name"],
-            ["account"] = user["account"],
-            ["group"] = user["group"],
-            ["subscriptions"] = new JArray()
+            ["profile"] = new JObject
+            {
+                ["name"] = user["name"],
+                // pictures are not kept here
+                ["avatar"] = JValue.CreateNull()
+            },
+            ["account"] = new JObject { ["id"] = user["id"], ["name"] = user["account"], ["icon"] = JValue.CreateNull() },
+            ["status"] = "Normal",
+            ["subscriptions"] = new JObject { ["currentId"] = JValue.CreateNull(), ["items"] = new JArray(), ["upgradeButton"] = JValue.CreateNull() },
+            ["privileges"] = JValue.CreateNull(),
+            ["buttons"] = _data.Data["userButtons"]?.DeepClone() ?? JValue.CreateNull()
         };
 
         private JObject Permissions(JObject user) => new JObject
@@ -274,6 +287,35 @@ namespace garriTra.WebService
             ["premium"] = false,
             ["functions"] = new JArray(_data.Array("freeFunctions"))
         };
+
+        /// <summary>The user's accounts: the email they signed up with; no social connections.</summary>
+        private static JToken Accounts(JObject user) => new JObject
+        {
+            ["connections"] = new JObject { ["items"] = new JArray() },
+            ["systems"] = new JObject
+            {
+                ["items"] = new JArray(new JObject
+                {
+                    ["id"] = "email", ["name"] = "Email", ["loginName"] = user["account"], ["status"] = "bound",
+                    // binding is not offered here, so the account can be neither changed nor removed
+                    ["permission"] = 0, ["icon"] = JValue.CreateNull(), ["link"] = JValue.CreateNull(),
+                    ["mode"] = "Email", ["header"] = "Email"
+                }),
+                ["password"] = JValue.CreateNull()
+            }
+        };
+
+        /// <summary>The name the user chose is kept for the user of the session; a new picture is not kept.</summary>
+        private ApiReply UpdateProfile(ApiRequest request)
+        {
+            return WithUser(request, user => (JToken) null, user =>
+            {
+                var name = request.Value("name");
+                if (!string.IsNullOrWhiteSpace(name))
+                    user["name"] = name;
+                return ApiReply.Ok(null);
+            });
+        }
 
         private static JObject Unlicensed() => new JObject { ["licensed"] = false, ["subscriptions"] = new JArray() };
 
@@ -329,7 +371,8 @@ namespace garriTra.WebService
                 ["paid"] = false,
                 ["status"] = "unpaid"
             };
-            return ApiReply.Ok(new JObject { ["link"] = request.BaseAddress + "order?id=" + id, ["type"] = "system", ["id"] = id });
+            // the link is loaded in the account panel's browser ("embed")
+            return ApiReply.Ok(new JObject { ["link"] = request.BaseAddress + "order?id=" + id, ["type"] = "embed", ["id"] = id });
         }
 
         private ApiReply GetOrder(ApiRequest request)

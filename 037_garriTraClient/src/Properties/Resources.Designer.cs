@@ -156,6 +156,30 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Binding_ChangePassword {
+            get {
+                return ResourceManager.GetString("Binding_ChangePassword", resourceCulture);
+            }
+        }
+        
+        public static string Binding_ConfirmUnbinding {
+            get {
+                return ResourceManager.GetString("Binding_ConfirmUnbinding", resourceCulture);
+            }
+        }
+        
+        public static string Binding_MustKeepOneLoginMethod {
+            get {
+                return ResourceManager.GetString("Binding_MustKeepOneLoginMethod", resourceCulture);
+            }
+        }
+        
+        public static string Binding_Title {
+            get {
+                return ResourceManager.GetString("Binding_Title", resourceCulture);
+            }
+        }
+        
         public static string CheckUpdate_ShowDetails {
             get {
                 return ResourceManager.GetString("CheckUpdate_ShowDetails", resourceCulture);
@@ -171,6 +195,18 @@ namespace garriTra.Client.Properties {
         public static string CodeIsEmpty {
             get {
                 return ResourceManager.GetString("CodeIsEmpty", resourceCulture);
+            }
+        }
+        
+        public static string EmailIsInvalid {
+            get {
+                return ResourceManager.GetString("EmailIsInvalid", resourceCulture);
+            }
+        }
+        
+        public static string Enterprise_Title {
+            get {
+                return ResourceManager.GetString("Enterprise_Title", resourceCulture);
             }
         }
         
@@ -599,9 +635,63 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Invite_RedemptionTitle {
+            get {
+                return ResourceManager.GetString("Invite_RedemptionTitle", resourceCulture);
+            }
+        }
+        
+        public static string Invite_SendEmailsSuccessfully {
+            get {
+                return ResourceManager.GetString("Invite_SendEmailsSuccessfully", resourceCulture);
+            }
+        }
+        
+        public static string Invite_Sending {
+            get {
+                return ResourceManager.GetString("Invite_Sending", resourceCulture);
+            }
+        }
+        
+        public static string Invite_Title {
+            get {
+                return ResourceManager.GetString("Invite_Title", resourceCulture);
+            }
+        }
+        
+        public static string License_Redeem {
+            get {
+                return ResourceManager.GetString("License_Redeem", resourceCulture);
+            }
+        }
+        
+        public static string License_RedeemedSuccessfully {
+            get {
+                return ResourceManager.GetString("License_RedeemedSuccessfully", resourceCulture);
+            }
+        }
+        
         public static string Login_Title {
             get {
                 return ResourceManager.GetString("Login_Title", resourceCulture);
+            }
+        }
+        
+        public static string Message_WaitForResult {
+            get {
+                return ResourceManager.GetString("Message_WaitForResult", resourceCulture);
+            }
+        }
+        
+        public static string MyInvite_Title {
+            get {
+                return ResourceManager.GetString("MyInvite_Title", resourceCulture);
+            }
+        }
+        
+        public static string MyiSlide_Title {
+            get {
+                return ResourceManager.GetString("MyiSlide_Title", resourceCulture);
             }
         }
         
@@ -623,9 +713,81 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Premium_Title {
+            get {
+                return ResourceManager.GetString("Premium_Title", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_1 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_1", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_2 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_2", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_3 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_3", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_4 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_4", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_5 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_5", resourceCulture);
+            }
+        }
+        
+        public static string PremiumPrivilege_Label_6 {
+            get {
+                return ResourceManager.GetString("PremiumPrivilege_Label_6", resourceCulture);
+            }
+        }
+        
+        public static string Profile_AvatarFilter {
+            get {
+                return ResourceManager.GetString("Profile_AvatarFilter", resourceCulture);
+            }
+        }
+        
+        public static string Profile_Title {
+            get {
+                return ResourceManager.GetString("Profile_Title", resourceCulture);
+            }
+        }
+        
         public static string SignUp {
             get {
                 return ResourceManager.GetString("SignUp", resourceCulture);
+            }
+        }
+        
+        public static string Upgrade_Enterprise {
+            get {
+                return ResourceManager.GetString("Upgrade_Enterprise", resourceCulture);
+            }
+        }
+        
+        public static string Upgrade_Renew {
+            get {
+                return ResourceManager.GetString("Upgrade_Renew", resourceCulture);
+            }
+        }
+        
+        public static string Upgrade_UpgradeNow {
+            get {
+                return ResourceManager.GetString("Upgrade_UpgradeNow", resourceCulture);
             }
         }
         
@@ -723,6 +885,42 @@ namespace garriTra.Client.Properties {
         public static string Welcome_WindowTitle {
             get {
                 return ResourceManager.GetString("Welcome_WindowTitle", resourceCulture);
+            }
+        }
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_1 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_1", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_2 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_2", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_3 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_3", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_4 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_4", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_5 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_5", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        public static global::System.Drawing.Bitmap PremiumPrivilege_Image_6 {
+            get {
+                object obj = ResourceManager.GetObject("PremiumPrivilege_Image_6", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
     }

@@ -25,7 +25,7 @@ namespace garriTra.Client.Web
         private static readonly TimeSpan ContentsCacheTime = TimeSpan.FromMinutes(5);
         private static readonly TimeSpan ValidationExpiration = TimeSpan.FromMinutes(1);
         private static readonly TimeSpan HeartbeatInterval = TimeSpan.FromMinutes(1);
-        private static readonly TimeSpan ListenInterval = TimeSpan.FromSeconds(3);
+        private static readonly TimeSpan ListenInterval = TimeSpan.FromSeconds(2);
 
         private readonly ConcurrentDictionary<string, AsyncLock> Locks = new ConcurrentDictionary<string, AsyncLock>();
         private readonly AsyncManualResetEvent _openCompleted = new AsyncManualResetEvent(false);
@@ -97,6 +97,12 @@ namespace garriTra.Client.Web
         {
             add { userPermissionsChanged += value; }
             remove { userPermissionsChanged -= value; }
+        }
+
+        public event EventHandler<PropertyChangedEventArgs<ISubscriptions>> UserSubscriptionChanged
+        {
+            add { subscriptionsChanged += value; }
+            remove { subscriptionsChanged -= value; }
         }
 
         private void SetReady(bool isReady)
@@ -219,22 +225,13 @@ namespace garriTra.Client.Web
             StartNotification();
         }
 
-        private void RegisterHandlers()
-        {
-            IsReadyChanged -= OnReadyChanged;
-            IsReadyChanged += OnReadyChanged;
-        }
-
-        private void OnReadyChanged(object sender, EventArgs<bool> args) => Log.Info("session ready: " + args.Value);
-
         /// <summary>
-        /// Pulls the pushed messages (a sign-in code, a payment) every few seconds while a page that waits
-        /// for them is open; the heartbeat pulls them only once a minute.
+        /// Pulls the pushed messages every two seconds while a page of the web service waits for its
+        /// answer (payment, licence, profile), until StopListenMessage.
         /// </summary>
         public void StartListenMessage()
         {
-            _listener?.Dispose();
-            _listener = new Timer(async _ =>
+            var listener = new Timer(async _ =>
             {
                 try
                 {
@@ -245,13 +242,29 @@ namespace garriTra.Client.Web
                     Log.Error(exception, "message pull failed");
                 }
             }, null, TimeSpan.Zero, ListenInterval);
+            Interlocked.Exchange(ref _listener, listener)?.Dispose();
         }
 
-        public void StopListenMessage()
+        public void StopListenMessage() => Interlocked.Exchange(ref _listener, null)?.Dispose();
+
+        /// <summary>
+        /// Saves the name and/or the avatar (a base64 PNG) the user chose; null leaves that one as it is.
+        /// </summary>
+        public async Task UpdateUserProfile(string username, string avatar, CancellationToken token = default)
         {
-            _listener?.Dispose();
-            _listener = null;
+            var response = await Request<Response<object>>(HttpMethod.Put, "/profile", new { name = username, avatar }, token);
+            if (!response.IsSuccessful)
+                throw new InvalidOperationException(response.Error?.Message);
+            await RefreshUserProfile(token);
         }
+
+        private void RegisterHandlers()
+        {
+            IsReadyChanged -= OnReadyChanged;
+            IsReadyChanged += OnReadyChanged;
+        }
+
+        private void OnReadyChanged(object sender, EventArgs<bool> args) => Log.Info("session ready: " + args.Value);
 
         public async Task RefreshUserProfile(CancellationToken token = default, bool forceEvents = false)
         {
@@ -261,6 +274,8 @@ namespace garriTra.Client.Web
             userraw = user;
             if (forceEvents || !Equals(oldUser, user))
                 userChanged?.Invoke(this, new PropertyChangedEventArgs<IUser>(oldUser, user));
+            if (!Equals(oldUser?.Subscriptions, user?.Subscriptions))
+                subscriptionsChanged?.Invoke(this, new PropertyChangedEventArgs<ISubscriptions>(oldUser?.Subscriptions, user?.Subscriptions));
             var oldPermissions = permissionsraw;
             permissionsraw = permissions;
             if (!Equals(oldPermissions, permissions))

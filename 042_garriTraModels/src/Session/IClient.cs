@@ -136,6 +136,7 @@ namespace garriTra.Models.Session
         event EventHandler<EventArgs<br.ItemModel>> BulletinReceived;
         event EventHandler<EventArgs<UserModel>> PremiumUpgraded;
         event EventHandler<EventArgs<UpdateModel>> UpdateChecked;
+        event EventHandler<PropertyChangedEventArgs<ISubscriptions>> UserSubscriptionChanged;
 
         /// <summary>
         /// Proxy settings are read and saved through the client so network calls can use them.
