@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 
 namespace garriTra.WebService
 {
-    public class Routes
+    public partial class Routes
     {
         private readonly ServiceData _data;
         private readonly Dictionary<string, Func<ApiRequest, ApiReply>> _routes =
@@ -115,6 +115,8 @@ namespace garriTra.WebService
                 "POST /invitation", "POST /invitation/redeem"
             })
                 Add(route, NotOffered);
+            // the signed-in user's verification codes and bindings (AccountRoutes.cs) take the place of some
+            AddAccountRoutes();
             Add("GET /sign-up/protocol", r => ApiReply.Ok(_data.Data["signUpProtocols"]));
             Add("GET /user/accounts", r => WithUser(r, Accounts));
             // nobody belongs to a company here: the page offers to join one, which is not offered

@@ -59,6 +59,15 @@ namespace garriTra.WebService
         /// <summary>Feedback id → the upload as received.</summary>
         public ConcurrentDictionary<string, byte[]> Feedbacks { get; } = new ConcurrentDictionary<string, byte[]>();
 
+        /// <summary>
+        /// The verification codes sent, by e-mail address or phone number (the stand-in's outbox in
+        /// place of e-mails and text messages).
+        /// </summary>
+        public ConcurrentDictionary<string, string> SentCodes { get; } = new ConcurrentDictionary<string, string>();
+
+        /// <summary>The codes sent for the signed-in users' flows (flow/session → {account, kind, code, verified}).</summary>
+        public ConcurrentDictionary<string, JObject> AccountCodes { get; } = new ConcurrentDictionary<string, JObject>();
+
         /// <summary>App key + "/" + bulletin id of the bulletins a device has finished with.</summary>
         public ConcurrentDictionary<string, bool> ReadBulletins { get; } = new ConcurrentDictionary<string, bool>();
 
