@@ -189,7 +189,7 @@ namespace garriTra.WebService
             if (knownAccount && !_data.Array("users").OfType<JObject>().Any(u => string.Equals((string) u["account"], account, StringComparison.OrdinalIgnoreCase)))
                 return ApiReply.Error(ErrorCode.NotFound, "no such account");
             var verification = _data.Data["verification"];
-            _data.Verifications[request.AppKey ?? ""] = account;
+            _data.CodeAccounts[request.AppKey ?? ""] = account;
             return ApiReply.Ok(new JObject
             {
                 ["interval"] = verification?["interval"],
@@ -201,7 +201,7 @@ namespace garriTra.WebService
         private ApiReply CheckCode(ApiRequest request)
         {
             var verification = _data.Data["verification"];
-            if (!_data.Verifications.TryGetValue(request.AppKey ?? "", out _))
+            if (!_data.CodeAccounts.TryGetValue(request.AppKey ?? "", out _))
                 return ApiReply.Error(ErrorCode.Failed, "no code was sent");
             if (request.Value("code") != (string) verification?["code"])
                 return ApiReply.Error(ErrorCode.Failed, "the code is not right");

@@ -45,7 +45,7 @@ namespace garriTra.WebService
         public ConcurrentDictionary<string, string> Captchas { get; } = new ConcurrentDictionary<string, string>();
 
         /// <summary>App key → the account a verification code was sent to.</summary>
-        public ConcurrentDictionary<string, string> Verifications { get; } = new ConcurrentDictionary<string, string>();
+        public ConcurrentDictionary<string, string> CodeAccounts { get; } = new ConcurrentDictionary<string, string>();
 
         /// <summary>App key → messages waiting for /message/pull.</summary>
         public ConcurrentDictionary<string, ConcurrentQueue<string>> Messages { get; } = new ConcurrentDictionary<string, ConcurrentQueue<string>>();

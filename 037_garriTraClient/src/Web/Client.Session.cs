@@ -25,7 +25,7 @@ namespace garriTra.Client.Web
         private static readonly TimeSpan ContentsCacheTime = TimeSpan.FromMinutes(5);
         private static readonly TimeSpan ValidationExpiration = TimeSpan.FromMinutes(1);
         private static readonly TimeSpan HeartbeatInterval = TimeSpan.FromMinutes(1);
-        private static readonly TimeSpan ListenInterval = TimeSpan.FromSeconds(3);
+        private static readonly TimeSpan ListenInterval = TimeSpan.FromSeconds(2);
 
         private readonly ConcurrentDictionary<string, AsyncLock> Locks = new ConcurrentDictionary<string, AsyncLock>();
         private readonly AsyncManualResetEvent _openCompleted = new AsyncManualResetEvent(false);
