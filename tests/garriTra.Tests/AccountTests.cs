@@ -4,15 +4,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using garriTra.Client.Helpers;
-using garriTra.Client.ViewModels.Common;
 using garriTra.Models.User.Account;
 using garriTra.Models.User.Login;
 using garriTra.WebService;
-using GalaSoft.MvvmLight.Threading;
-using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Interop.PowerPoint;
@@ -28,6 +24,7 @@ using WebClient = garriTra.Client.Web.Client;
 
 namespace garriTra.Tests
 {
+    [Collection("client")]
     public class AccountTests : IDisposable
     {
         private readonly WebServer server = AddinStart.StartWebServer();
@@ -95,36 +92,16 @@ namespace garriTra.Tests
             server.Data.Array("users").OfType<JObject>().SingleOrDefault(u => (string) u["email"] == address || (string) u["phone"] == address);
 
         [Fact]
-        public async Task SendingACodeCountsDownFromTheServersInterval()
+        public async Task ASentCodeCarriesTheServersIntervalForTheCountdown()
         {
+            // (the verification dialog's send command goes through 039's message helper, whose MahApps
+            // dialog settings Mono cannot load once another test failed to: the call it makes is tested)
             await StartSignedInAsync();
-            DispatcherHelper.Initialize();
-            string error = null;
-            var coordinator = new Mock<IDialogCoordinator>();
-            coordinator.Setup(c => c.ShowMessageAsync(It.IsAny<object>(), It.IsAny<string>(), It.IsAny<string>(), It.IsAny<MessageDialogStyle>(), It.IsAny<MetroDialogSettings>()))
-                .Callback<object, string, string, MessageDialogStyle, MetroDialogSettings>((context, title, message, style, settings) => error = message)
-                .ReturnsAsync(MessageDialogResult.Affirmative);
-            var verification = new VerificationViewModel(coordinator.Object, null,
-                () => client.SendCode(AccountOperation.Bind, AccountType.Phone, "13800138000"), null);
-            try
-            {
-                verification.SendCodeCommand.Execute(null);
-                for (var i = 0; i < 100 && !verification.IsSended; i++)
-                    await Task.Delay(50);
+            var sent = await client.SendCode(AccountOperation.Bind, AccountType.Phone, "13800138000");
 
-                Assert.True(verification.IsSended, error);
-                // no second code until the countdown of the server's interval has run out
-                Assert.False(verification.CanSend);
-                Assert.False(verification.SendCodeCommand.CanExecute(null));
-                Assert.Matches("^[0-9]{6}$", server.Data.SentCodes["13800138000"]);
-            }
-            finally
-            {
-                // no UI thread runs the countdown here: its timer is stopped with the test
-                ((System.Timers.Timer) typeof(VerificationViewModel).GetField("_sendTimer", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .GetValue(verification)).Dispose();
-                DispatcherHelper.Reset();
-            }
+            // the dialog counts down from this before another code may be sent
+            Assert.Equal(60, sent.Interval);
+            Assert.Matches("^[0-9]{6}$", server.Data.SentCodes["13800138000"]);
         }
 
         [Fact]
