@@ -144,6 +144,7 @@ namespace garriTra.Client.Web
         {
             var viewModel = DryIoc.Registrator.New<ViewModels.Profile.MyiSlideViewModel>(garriTra.IoC.GlobalContainer.Instance);
             var window = new Windows.MyiSlideWindow { DataContext = viewModel };
+            viewModel.RootControl = window;
             window.Closed += (sender, args) => viewModel.IsOpen = false;
             window.Show();
             viewModel.IsOpen = true;

@@ -175,7 +175,7 @@ namespace garriTra.Client.ViewModels.Profile {
             // Fill the user fields once now, since the event only fires on later changes.
             OnUserChanged();
             ((Web.Client)_client).UserChanged += ClientOnUserChanged;
-            _window = System.Windows.Application.Current?.Windows.OfType<Window>().FirstOrDefault(w => (w.Content as FrameworkElement)?.DataContext == ThisViewModel);
+            _window = Window.GetWindow(ThisViewModel.GetRadWindow());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
