@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 
 namespace garriTra.WebService
 {
-    public class Routes
+    public partial class Routes
     {
         private readonly ServiceData _data;
         private readonly Dictionary<string, Func<ApiRequest, ApiReply>> _routes =
@@ -115,6 +115,8 @@ namespace garriTra.WebService
                 "POST /invitation", "POST /invitation/redeem"
             })
                 Add(route, NotOffered);
+            // the signed-in user's verification codes and bindings (AccountRoutes.cs) take the place of some
+            AddAccountRoutes();
             Add("GET /sign-up/protocol", r => ApiReply.Ok(_data.Data["signUpProtocols"]));
             Add("GET /user/accounts", r => WithUser(r, Accounts));
             // nobody belongs to a company here: the page offers to join one, which is not offered
@@ -194,7 +196,7 @@ namespace garriTra.WebService
             if (knownAccount && !_data.Array("users").OfType<JObject>().Any(u => string.Equals((string) u["account"], account, StringComparison.OrdinalIgnoreCase)))
                 return ApiReply.Error(ErrorCode.NotFound, "no such account");
             var verification = _data.Data["verification"];
-            _data.Verifications[request.AppKey ?? ""] = account;
+            _data.CodeAccounts[request.AppKey ?? ""] = account;
             return ApiReply.Ok(new JObject
             {
                 ["interval"] = verification?["interval"],
@@ -206,7 +208,7 @@ namespace garriTra.WebService
         private ApiReply CheckCode(ApiRequest request)
         {
             var verification = _data.Data["verification"];
-            if (!_data.Verifications.TryGetValue(request.AppKey ?? "", out _))
+            if (!_data.CodeAccounts.TryGetValue(request.AppKey ?? "", out _))
                 return ApiReply.Error(ErrorCode.Failed, "no code was sent");
             if (request.Value("code") != (string) verification?["code"])
                 return ApiReply.Error(ErrorCode.Failed, "the code is not right");

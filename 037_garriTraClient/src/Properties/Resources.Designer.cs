@@ -156,9 +156,39 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string Account_EmailWatermark {
+            get {
+                return ResourceManager.GetString("Account_EmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Account_PhoneOrEmailWatermark {
+            get {
+                return ResourceManager.GetString("Account_PhoneOrEmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Account_PhoneWatermark {
+            get {
+                return ResourceManager.GetString("Account_PhoneWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_ChangeEmail {
+            get {
+                return ResourceManager.GetString("Binding_ChangeEmail", resourceCulture);
+            }
+        }
+        
         public static string Binding_ChangePassword {
             get {
                 return ResourceManager.GetString("Binding_ChangePassword", resourceCulture);
+            }
+        }
+        
+        public static string Binding_ChangePhone {
+            get {
+                return ResourceManager.GetString("Binding_ChangePhone", resourceCulture);
             }
         }
         
@@ -171,6 +201,42 @@ namespace garriTra.Client.Properties {
         public static string Binding_MustKeepOneLoginMethod {
             get {
                 return ResourceManager.GetString("Binding_MustKeepOneLoginMethod", resourceCulture);
+            }
+        }
+        
+        public static string Binding_NewBinding {
+            get {
+                return ResourceManager.GetString("Binding_NewBinding", resourceCulture);
+            }
+        }
+        
+        public static string Binding_NewEmailWatermark {
+            get {
+                return ResourceManager.GetString("Binding_NewEmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_NewPhoneWatermark {
+            get {
+                return ResourceManager.GetString("Binding_NewPhoneWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_OldEmailWatermark {
+            get {
+                return ResourceManager.GetString("Binding_OldEmailWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_OldPhoneWatermark {
+            get {
+                return ResourceManager.GetString("Binding_OldPhoneWatermark", resourceCulture);
+            }
+        }
+        
+        public static string Binding_PrimaryQuestion {
+            get {
+                return ResourceManager.GetString("Binding_PrimaryQuestion", resourceCulture);
             }
         }
         
@@ -201,6 +267,12 @@ namespace garriTra.Client.Properties {
         public static string EmailIsInvalid {
             get {
                 return ResourceManager.GetString("EmailIsInvalid", resourceCulture);
+            }
+        }
+        
+        public static string EmailWatermark {
+            get {
+                return ResourceManager.GetString("EmailWatermark", resourceCulture);
             }
         }
         
@@ -713,6 +785,12 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string PhoneWatermark {
+            get {
+                return ResourceManager.GetString("PhoneWatermark", resourceCulture);
+            }
+        }
+        
         public static string Premium_Title {
             get {
                 return ResourceManager.GetString("Premium_Title", resourceCulture);
@@ -767,9 +845,21 @@ namespace garriTra.Client.Properties {
             }
         }
         
+        public static string ResetPassword {
+            get {
+                return ResourceManager.GetString("ResetPassword", resourceCulture);
+            }
+        }
+        
         public static string SignUp {
             get {
                 return ResourceManager.GetString("SignUp", resourceCulture);
+            }
+        }
+        
+        public static string SignUp_AgreeProtocol {
+            get {
+                return ResourceManager.GetString("SignUp_AgreeProtocol", resourceCulture);
             }
         }
         
