@@ -40,9 +40,6 @@ namespace garriTra.Tests
         /// The client's settings (037's Properties.Settings): OverriddenHost names the web service,
         /// SkipVersion the version the user skipped.
         /// </summary>
-        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
-            (System.Configuration.ApplicationSettingsBase) typeof(garriTra.Client.Web.Client).Assembly
-                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
 
         /// <summary>
         /// Starts the add-in with the client's setting OverriddenHost pointed at the stand-in web
@@ -50,24 +47,12 @@ namespace garriTra.Tests
         /// </summary>
         private async Task<garriTra.Client.Web.Client> StartOnTheServerAsync()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxLog>(new MvxLog(NullLogger.Instance));
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
-            ioc.RegisterSingleton(new Mock<IDialogCoordinator>().Object);
-            ioc.RegisterSingleton(new Mock<IDialogWindowCoordinator>().Object);
-            AddinStart.RegisterPresenterWithoutWindows(ioc);
-            ClientSettings["OverriddenHost"] = server.BaseAddress;
-            try
+            await AddinStart.StartOnServerAsync(server, ioc =>
             {
-                await AddinStart.StartAsync(new ApplicationClass());
-            }
-            finally
-            {
-                ClientSettings["OverriddenHost"] = "";
-            }
+                ioc.RegisterSingleton<IMvxLog>(new MvxLog(NullLogger.Instance));
+                ioc.RegisterSingleton(new Mock<IDialogCoordinator>().Object);
+                ioc.RegisterSingleton(new Mock<IDialogWindowCoordinator>().Object);
+            });
             return (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
         }
 
@@ -110,8 +95,8 @@ namespace garriTra.Tests
             }
             finally
             {
-                ClientSettings["SkipVersion"] = "";
-                ClientSettings.Save();
+                AddinStart.ClientSettings["SkipVersion"] = "";
+                AddinStart.ClientSettings.Save();
             }
         }
 

@@ -39,9 +39,6 @@ namespace garriTra.Tests
             server.Dispose();
         }
 
-        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
-            (System.Configuration.ApplicationSettingsBase) typeof(WebClient).Assembly
-                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
 
         /// <summary>
         /// The add-in started on the stand-in web service, on a device registered there before (its app
@@ -51,21 +48,7 @@ namespace garriTra.Tests
         {
             server.Data.Devices["account-tests"] = appKey;
             AppKeyManager.Instance.Save(appKey);
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
-            AddinStart.RegisterPresenterWithoutWindows(ioc);
-            ClientSettings["OverriddenHost"] = server.BaseAddress;
-            try
-            {
-                await AddinStart.StartAsync(new ApplicationClass());
-            }
-            finally
-            {
-                ClientSettings["OverriddenHost"] = "";
-            }
+            await AddinStart.StartOnServerAsync(server);
             client = (WebClient) Mvx.IoCProvider.Resolve<CoreClient>();
             await client.WaitLoginCompleteAsync();
             await client.ResetSession();

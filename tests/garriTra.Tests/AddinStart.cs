@@ -170,6 +170,37 @@ namespace garriTra.Tests
         /// <summary>
         /// The stand-in web service on a free port of this machine, serving its own data.
         /// </summary>
+        /// <summary>
+        /// The client's settings (037's Properties.Settings), whose OverriddenHost names the web service.
+        /// </summary>
+        public static System.Configuration.ApplicationSettingsBase ClientSettings =>
+            (System.Configuration.ApplicationSettingsBase) typeof(garriTra.Client.Web.Client).Assembly
+                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
+
+        /// <summary>
+        /// Starts the add-in in a new container with no client of its own (the Core plug-in registers
+        /// 037's), the client's OverriddenHost pointed at <paramref name="server"/> while it starts.
+        /// </summary>
+        public static async Task<ThisAddin> StartOnServerAsync(WebServer server, Action<IMvxIoCProvider> register = null)
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
+            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            ioc.RegisterSingleton(new Mock<IMvxNavigationService>().Object);
+            RegisterPresenterWithoutWindows(ioc);
+            register?.Invoke(ioc);
+            ClientSettings["OverriddenHost"] = server.BaseAddress;
+            try
+            {
+                return await StartAsync(new ApplicationClass());
+            }
+            finally
+            {
+                ClientSettings["OverriddenHost"] = "";
+            }
+        }
+
         public static WebServer StartWebServer()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);

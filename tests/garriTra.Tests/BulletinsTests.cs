@@ -27,9 +27,6 @@ namespace garriTra.Tests
 
         public void Dispose() => server.Dispose();
 
-        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
-            (System.Configuration.ApplicationSettingsBase) typeof(garriTra.Client.Web.Client).Assembly
-                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
 
         /// <summary>
         /// The client the add-in starts, its address pointed at the stand-in web service, once its
@@ -37,21 +34,7 @@ namespace garriTra.Tests
         /// </summary>
         private async Task<garriTra.Client.Web.Client> StartClientAsync()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Moq.Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
-            AddinStart.RegisterPresenterWithoutWindows(ioc);
-            ClientSettings["OverriddenHost"] = server.BaseAddress;
-            try
-            {
-                await AddinStart.StartAsync(new ApplicationClass());
-            }
-            finally
-            {
-                ClientSettings["OverriddenHost"] = "";
-            }
+            await AddinStart.StartOnServerAsync(server);
             var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
             await client.WaitLoginCompleteAsync();
             return client;

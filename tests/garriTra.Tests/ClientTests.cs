@@ -311,7 +311,7 @@ namespace garriTra.Tests
             Assert.False(signedIn);
             Assert.False(client.IsLoggedIn);
             Assert.Null(garriTra.Client.Helpers.UserTokenManager.Instance.Value?.SessionId);
-            Assert.True(string.IsNullOrEmpty((string) ClientSettings["UserLastLoginSetting"]));
+            Assert.True(string.IsNullOrEmpty((string) AddinStart.ClientSettings["UserLastLoginSetting"]));
         }
 
         [Fact]
@@ -371,12 +371,6 @@ namespace garriTra.Tests
                 await Task.Delay(50);
         }
 
-        /// <summary>
-        /// The client's settings (037's Properties.Settings), whose OverriddenHost names the web service.
-        /// </summary>
-        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
-            (System.Configuration.ApplicationSettingsBase) typeof(garriTra.Client.Web.Client).Assembly
-                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
 
         /// <summary>
         /// Starts the add-in in a container with no web client of its own, the client's setting
@@ -384,21 +378,7 @@ namespace garriTra.Tests
         /// </summary>
         private async Task<ThisAddin> StartOnTheServerAsync()
         {
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Moq.Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
-            AddinStart.RegisterPresenterWithoutWindows(ioc);
-            ClientSettings["OverriddenHost"] = server.BaseAddress;
-            try
-            {
-                return await AddinStart.StartAsync(new ApplicationClass());
-            }
-            finally
-            {
-                ClientSettings["OverriddenHost"] = "";
-            }
+            return await AddinStart.StartOnServerAsync(server);
         }
 
         [Fact]

@@ -45,9 +45,6 @@ namespace garriTra.Tests
             server.Dispose();
         }
 
-        private static System.Configuration.ApplicationSettingsBase ClientSettings =>
-            (System.Configuration.ApplicationSettingsBase) typeof(WebClient).Assembly
-                .GetType("garriTra.Client.Properties.Settings").GetProperty("Default").GetValue(null);
 
         /// <summary>
         /// Starts the add-in on the stand-in and signs the user 1001 in with the stored token (reading
@@ -57,21 +54,7 @@ namespace garriTra.Tests
         {
             server.Data.Sessions[SessionId] = "1001";
             UserTokenManager.Instance.Save(new UserTokenModel(SessionId));
-            MvxSingleton.ClearAllSingletons();
-            var ioc = MvxIoCProvider.Initialize();
-            ioc.RegisterSingleton<ILogger>(NullLogger.Instance);
-            ioc.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
-            ioc.RegisterSingleton(new Moq.Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
-            AddinStart.RegisterPresenterWithoutWindows(ioc);
-            ClientSettings["OverriddenHost"] = server.BaseAddress;
-            try
-            {
-                await AddinStart.StartAsync(new ApplicationClass());
-            }
-            finally
-            {
-                ClientSettings["OverriddenHost"] = "";
-            }
+            await AddinStart.StartOnServerAsync(server);
             client = (WebClient) Mvx.IoCProvider.Resolve<CoreClient>();
             // signing in takes the stored token; the user record read after it needs WPF
             await Assert.ThrowsAnyAsync<TypeLoadException>(() => client.Login());
