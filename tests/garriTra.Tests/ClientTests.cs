@@ -257,7 +257,8 @@ namespace garriTra.Tests
             // the code page hears of the code sent and counts down before it may be sent again
             code.InitializeViewModel();
             await account.GoToNext();
-            await WaitUntil(() => code.Description != null);
+            // the message reaches the page on the test's synchronisation context: its description first, then its account
+            await WaitUntil(() => code.AccountName != null);
             Assert.Equal("A verification code was sent to new@localhost.", code.Description);
             Assert.Equal("new@localhost", code.AccountName);
             Assert.False(code.SendCodeButtonIsEnabled);
