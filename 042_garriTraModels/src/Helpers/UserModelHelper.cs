@@ -1,8 +1,8 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows.Media.Imaging;
+using garriTra.Helpers.ImageHelper;
 using garriTra.Models.Properties;
 using garriTra.Models.Session;
 using garriTra.Models.User.Info;
@@ -54,19 +54,11 @@ namespace garriTra.Models.Helpers
             {
                 return null;
             }
-            var bitmap = new BitmapImage();
-            bitmap.BeginInit();
             if (icon.Type == IconKind.Base64)
             {
-                bitmap.StreamSource = new MemoryStream(Convert.FromBase64String(icon.Data));
-                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                return BitmapImageHelper.BitmapImageFromBytes(Convert.FromBase64String(icon.Data));
             }
-            else
-            {
-                bitmap.UriSource = new Uri(icon.Data, UriKind.RelativeOrAbsolute);
-            }
-            bitmap.EndInit();
-            return bitmap;
+            return new BitmapImage(new Uri(icon.Data, UriKind.RelativeOrAbsolute));
         }
     }
 }
