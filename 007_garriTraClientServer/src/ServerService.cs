@@ -50,7 +50,7 @@ namespace garriTra.Client.Server
                 {
                     // A client whose call throws is marked dead and dropped after the loop, so it
                     // receives no later broadcasts.
-                    kvp.Value.PushMessage(message);
+                    await kvp.Value.PushMessage(message);
                 }
                 catch (Exception)
                 {

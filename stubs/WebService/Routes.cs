@@ -1,9 +1,11 @@
-// Stands in for the product's web service: its endpoints, answered from the data it holds. Sign-in is
-// refused; the licence always refuses; orders stay unpaid; functions outside the free list are not
-// permitted.
+// Stands in for the product's web service: its endpoints, answered from the data it holds. Sign-in
+// takes the data's user with its own account and password (a device without a user gets a session of its
+// own); the licence always refuses; orders stay unpaid; functions outside the free list are not permitted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -30,6 +32,7 @@ namespace garriTra.WebService
 
             // sign-in, session, messages
             Add("POST /sign-in", SignIn);
+            Add("GET /sign-in", SignInPage);
             Add("GET /auth", Authenticate);
             Add("GET /sign-in/connections", r => ApiReply.Ok(Items(_data.Array("singleSignOns"))));
             Add("GET /user/token", ExchangeCode);
@@ -216,12 +219,56 @@ namespace garriTra.WebService
         }
 
         /// <summary>
-        /// Sign-in is refused: the stand-in hands out no sign-in codes, so no session is ever opened.
+        /// Sign-in. With no account, the device its app key names signs in without a user: a session of
+        /// its own. With an account and a password, the data's user whose account and password they are
+        /// (anything else is refused): the client's own sign-in gets the user's session; the sign-in page's
+        /// form (it names the device) has a sign-in code pushed to the device, which the client exchanges
+        /// for the session at /user/token.
         /// </summary>
-        private static ApiReply SignIn(ApiRequest request)
+        private ApiReply SignIn(ApiRequest request)
         {
-            return ApiReply.Error(ErrorCode.LoginFail, "sign-in is not offered by this service");
+            var account = request.Value("accountName");
+            var sessionId = Guid.NewGuid().ToString("N");
+            if (string.IsNullOrEmpty(account))
+            {
+                if (string.IsNullOrEmpty(request.AppKey))
+                    return ApiReply.Error(ErrorCode.DeviceNotRegistered, "the device is not named (X-LORNERIX-APPKEY)", 401);
+                // a session with no user
+                _data.Sessions[sessionId] = null;
+                return ApiReply.Ok(new JObject { ["sessionId"] = sessionId });
+            }
+            var password = request.Value("password");
+            var user = _data.Array("users").OfType<JObject>().FirstOrDefault(u =>
+                string.Equals((string) u["account"], account, StringComparison.OrdinalIgnoreCase)
+                && !string.IsNullOrEmpty(password) && (string) u["password"] == password);
+            var device = request.Query.ContainsKey("appKey") ? request.Value("appKey") : null;
+            if (device == null)
+            {
+                if (user == null)
+                    return ApiReply.Error(ErrorCode.LoginFail, "the account or the password is not right");
+                _data.Sessions[sessionId] = (string) user["id"];
+                return ApiReply.Ok(new JObject { ["sessionId"] = sessionId });
+            }
+            if (user == null)
+                return ApiReply.Page(SignInForm(device, "The account or the password is not right."));
+            var code = Guid.NewGuid().ToString("N");
+            _data.Codes[code] = (string) user["id"];
+            _data.Post(device, new JObject
+            {
+                ["event"] = "signedIn", ["closeWindow"] = true, ["body"] = new JObject { ["code"] = code }
+            }.ToString(Formatting.None));
+            return ApiReply.Page("<!DOCTYPE html><html><body><p>Signed in. This window closes.</p></body></html>");
         }
+
+        /// <summary>The sign-in page of a device (its app key), which the client shows in its browser.</summary>
+        private static ApiReply SignInPage(ApiRequest request) => ApiReply.Page(SignInForm(request.Value("appKey") ?? "", null));
+
+        private static string SignInForm(string appKey, string error) =>
+            "<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>Sign in</title></head><body>"
+            + (error == null ? "" : "<p>" + WebUtility.HtmlEncode(error) + "</p>")
+            + "<form method=\"post\" action=\"/sign-in\"><input type=\"hidden\" name=\"appKey\" value=\"" + WebUtility.HtmlEncode(appKey) + "\">"
+            + "<input name=\"accountName\" placeholder=\"Account\"><input name=\"password\" type=\"password\" placeholder=\"Password\">"
+            + "<button type=\"submit\">Sign in</button></form></body></html>";
 
         /// <summary>
         /// The client's signed-in link (its app key, session and the page to go to): the browser goes on
@@ -392,8 +439,12 @@ namespace garriTra.WebService
             var package = (packages?[string.IsNullOrEmpty(channel) ? "release" : channel.ToLowerInvariant()] ?? packages?["release"])?.DeepClone();
             if (package == null)
                 return ApiReply.Error(ErrorCode.NotFound, "no package");
-            if (((string) package["downloadUrl"])?.StartsWith("/") == true)
-                package["downloadUrl"] = request.BaseAddress.TrimEnd('/') + (string) package["downloadUrl"];
+            var url = (string) package["downloadUrl"];
+            if (url?.StartsWith("/files/") == true && package["md5"] == null && FileBytes(url.Substring("/files/".Length)) is byte[] installer)
+                using (var md5 = MD5.Create())
+                    package["md5"] = string.Concat(md5.ComputeHash(installer).Select(b => b.ToString("x2")));
+            if (url?.StartsWith("/") == true)
+                package["downloadUrl"] = request.BaseAddress.TrimEnd('/') + url;
             return ApiReply.Ok(package);
         }
 
@@ -552,9 +603,26 @@ namespace garriTra.WebService
 
         private ApiReply GetFile(string name)
         {
+            var bytes = FileBytes(name);
+            return bytes == null ? ApiReply.Error(ErrorCode.NotFound, "no such file", 404) : ApiReply.File(bytes);
+        }
+
+        /// <summary>
+        /// A file of the data; the installer (installer.name) is its text repeated to an installer's size
+        /// (installer.size bytes).
+        /// </summary>
+        private byte[] FileBytes(string name)
+        {
             if (!(_data.Data["files"] is JObject files) || !files.TryGetValue(name, out var content))
-                return ApiReply.Error(ErrorCode.NotFound, "no such file", 404);
-            return ApiReply.File(Encoding.UTF8.GetBytes((string) content ?? ""));
+                return null;
+            var bytes = Encoding.UTF8.GetBytes((string) content ?? "");
+            var installer = _data.Data["installer"];
+            if ((string) installer?["name"] != name || bytes.Length == 0)
+                return bytes;
+            var sized = new byte[(int) installer["size"]];
+            for (var i = 0; i < sized.Length; i += bytes.Length)
+                Buffer.BlockCopy(bytes, 0, sized, i, Math.Min(bytes.Length, sized.Length - i));
+            return sized;
         }
     }
 }

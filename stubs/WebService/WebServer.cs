@@ -90,6 +90,12 @@ namespace garriTra.WebService
 
         public static ApiReply File(byte[] bytes) => new ApiReply { Raw = bytes };
 
+        /// <summary>An HTML page (the sign-in page).</summary>
+        public static ApiReply Page(string html) => new ApiReply { Raw = Encoding.UTF8.GetBytes(html), ContentType = "text/html; charset=utf-8" };
+
+        /// <summary>The type of a raw reply; a file when none.</summary>
+        public string ContentType { get; set; }
+
         public static ApiReply Redirect(string location) => new ApiReply { Status = 302, Location = location, Raw = new byte[0] };
     }
 
@@ -179,6 +185,10 @@ namespace garriTra.WebService
                     raw = copy.ToArray();
                 }
                 var text = (request.ContentEncoding ?? Encoding.UTF8).GetString(raw);
+                // a page's form (the sign-in page) is read as the query is
+                if ((request.ContentType ?? "").StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase))
+                    foreach (var pair in text.Split('&').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p.Length == 2))
+                        query[Uri.UnescapeDataString(pair[0].Replace('+', ' '))] = Uri.UnescapeDataString(pair[1].Replace('+', ' '));
                 // JSON bodies are parsed; others (a multipart upload) are left to the route
                 var json = (request.ContentType ?? "").IndexOf("json", StringComparison.OrdinalIgnoreCase) >= 0
                     || text.TrimStart().StartsWith("{") || text.TrimStart().StartsWith("[");
@@ -209,7 +219,7 @@ namespace garriTra.WebService
             byte[] bytes;
             if (reply.Raw != null)
             {
-                response.ContentType = "application/octet-stream";
+                response.ContentType = reply.ContentType ?? "application/octet-stream";
                 bytes = reply.Raw;
             }
             else

@@ -5,7 +5,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using garriTra.Client.ViewModels;
-using garriTra.Helpers.EncryptHelper;
 using garriTra.Themes.Core.Controls.DialogWindows;
 using garriTra.WebService;
 using MahApps.Metro.Controls.Dialogs;
@@ -68,13 +67,22 @@ namespace garriTra.Tests
             Assert.Equal("3.5.0", update.UpdateModel.Version);
             Assert.Same(update.UpdateModel, client.Update);
 
-            // the window keeps the installer only when it has the package's MD5 (its install step,
-            // which closes PowerPoint, needs WPF's dialogs and does not run here)
-            var installer = Path.Combine(folder, "setup.exe");
-            await client.DownloadFile(update.UpdateModel.DownloadUrl, installer, null);
-            Assert.Equal(update.UpdateModel.Md5, Md5Helper.FromFile(installer));
-            File.AppendAllText(installer, " ");
-            Assert.NotEqual(update.UpdateModel.Md5, Md5Helper.FromFile(installer));
+            // Download fetches the installer (of an installer's size, its length told) into the temp
+            // folder with its progress, then checks it: with the package's MD5 the window stays at
+            // Install for the user's confirmation (a WPF dialog, which does not run here), else it goes
+            // back to Download
+            var installer = Path.Combine(garriTra.Core.ProductPaths.GetTempFolder(), "lorneRix Tools-3.5.0.exe");
+            File.Delete(installer);
+            try
+            {
+                await ((MvvmCross.Commands.MvxAsyncCommand) update.DownloadUpdateCommand).ExecuteAsync();
+                Assert.Equal(string.Format(garriTra.Client.Properties.Resources.AboutWindow_DownloadingUpdates, 100), update.DownloadingProgressString);
+                Assert.Equal(CheckUpdateStatus.Install, update.CheckUpdateStatus);
+            }
+            finally
+            {
+                File.Delete(installer);
+            }
         }
 
         [Fact]

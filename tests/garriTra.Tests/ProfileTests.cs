@@ -1,6 +1,6 @@
 // Tests of the client's account window (037's ViewModels/Profile) against the stand-in web service, for
-// a user who signed in earlier on this machine: the service holds that session (it hands out none
-// itself, sign-in is refused there) and the client finds its token where it keeps it. The replies
+// a user who signed in earlier on this machine: the service holds that session and the client finds its
+// token where it keeps it. The replies
 // that carry WPF types (the user's account icon, the share icons of the invitations, the coloured
 // buttons of the licence and company pages) cannot be read under Mono, so those pages are not
 // loaded here.
@@ -57,7 +57,7 @@ namespace garriTra.Tests
             await AddinStart.StartOnServerAsync(server);
             client = (WebClient) Mvx.IoCProvider.Resolve<CoreClient>();
             // signing in takes the stored token; the user record read after it needs WPF
-            await Assert.ThrowsAnyAsync<TypeLoadException>(() => client.Login());
+            await Assert.ThrowsAnyAsync<TypeLoadException>(() => client.RefreshSession());
             return client;
         }
 

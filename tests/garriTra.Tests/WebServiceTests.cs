@@ -75,14 +75,14 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task SignInIsRefusedAndWhatNeedsItStaysClosed()
+        public async Task AWrongPasswordIsRefusedAndWhatNeedsASignInStaysClosed()
         {
             var device = await Send<Response<JObject>>(HttpMethod.Post, "/device", new { hardwareId = "HW-1" });
             var appKey = (string) device.Body["appKey"];
             Assert.False(string.IsNullOrEmpty(appKey));
             var headers = new Dictionary<string, string> { ["X-LORNERIX-APPKEY"] = appKey };
 
-            var refused = await Send<Response<JObject>>(HttpMethod.Post, "/sign-in", new { account = "demo@localhost", password = "demo" }, headers);
+            var refused = await Send<Response<JObject>>(HttpMethod.Post, "/sign-in", new { accountName = "demo@localhost", password = "demo" }, headers);
             Assert.Equal((int) ErrorCode.LoginFail, refused.Code);
             Assert.Null(refused.Body);
             // no code is pushed, none is exchanged

@@ -153,7 +153,7 @@ namespace garriTra.Client.Helpers
 
             var result = await client.Request<Response<CommonSuccessModel>>(HttpMethod.Post, urlPath, model, token);
 
-            return result.Body;
+            return Accepted(result);
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace garriTra.Client.Helpers
 
             // The body type is object because only success or failure matters; nothing from the
             // reply is returned.
-            await client.Request<Response<object>>(HttpMethod.Post, urlPath, default, token);
+            Accepted(await client.Request<Response<object>>(HttpMethod.Post, urlPath, default, token));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -283,7 +283,7 @@ namespace garriTra.Client.Helpers
             // The remark is sent along with the enterprise code in the same model.
             var model = new EnterpriseCodeModel(code, remark);
 
-            await client.Request<Response<object>>(HttpMethod.Post, urlPath, model, token);
+            Accepted(await client.Request<Response<object>>(HttpMethod.Post, urlPath, model, token));
         }
 
         #endregion
@@ -455,7 +455,7 @@ namespace garriTra.Client.Helpers
             InitialModel model, CancellationToken cancellationToken = default) 
         {
             var result = await client.Request<Response<IntervalModel>>(HttpMethod.Get, urlPath, model, cancellationToken);
-            return result.Body;
+            return Accepted(result);
         }
 
         #endregion
@@ -629,7 +629,7 @@ namespace garriTra.Client.Helpers
             // Uses DescriptionResponse rather than Response<T>, and returns its body as the
             // description model.
             var result = await client.Request<DescriptionResponse>(HttpMethod.Post, urlPath, model, token);
-            return result.Body;
+            return Accepted(result);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -684,7 +684,7 @@ namespace garriTra.Client.Helpers
             const String urlPath = "/user/bind/code";
 
             var result = await client.Request<Response<AddBindingSuccessModel>>(HttpMethod.Post, urlPath, model, token);
-            return result.Body;
+            return Accepted(result);
         }
 
         /// <summary>
@@ -700,7 +700,7 @@ namespace garriTra.Client.Helpers
             const String urlPath = "/user/bind/new/code";
 
             var result = await client.Request<Response<CommonSuccessModel>>(HttpMethod.Post, urlPath, model, token);
-            return result.Body;
+            return Accepted(result);
         }
 
         #endregion
@@ -714,13 +714,26 @@ namespace garriTra.Client.Helpers
         private const String NoCaptcha = null;
 
         /// <summary>
-        /// A request the web service refuses comes back without a body; the account operation fails
-        /// there, so the dialog shows the error and stays open.
+        /// A reply without a body fails the account operation too (a refusal fails it with the service's
+        /// message first), so the dialog shows the error and stays open.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static T Accepted<T>(T body, String urlPath) where T : class
         {
             return body ?? throw new InvalidDataException(urlPath + ": the request was refused");
+        }
+
+        /// <summary>
+        /// The body of a reply the web service accepted; a refused step (a wrong code, a refused account
+        /// or password, a refused company code) fails with the service's message, so the wizard or page
+        /// stays where it is and shows it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static T Accepted<T>(Response<T> result)
+        {
+            if (!result.IsSuccessful)
+                throw new InvalidOperationException(result.Error?.Message);
+            return result.Body;
         }
 
         /// <summary>

@@ -71,6 +71,8 @@ namespace garriTra.Client.Web
                     case MessageKind.SignedIn:
                         var code = JsonHelper.DeserializeObject<Message<UserLoggedInBody>>(messageString).Body.Code;
                         await SignIn(code, CancellationToken.None);
+                        // the sign-in page (Login) no longer waits
+                        StopListenMessage();
                         UserLoggedIn?.Invoke(this, EventArgs.Empty);
                         break;
                     case MessageKind.ProfileUpdated:

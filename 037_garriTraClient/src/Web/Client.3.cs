@@ -5,11 +5,15 @@ using garriTra.Client.ViewModels;
 using garriTra.Core;
 using garriTra.Helpers;
 using garriTra.Models.Event;
+#if CLIENT_OBFUSCATED // the obfuscated version's members, declared nowhere
 using garriTra.Models.Globalization.TranslateEngine.Bing;
+#endif
 using garriTra.Models.Session;
+#if CLIENT_OBFUSCATED
 using garriTra.Theme.Extensions.Mvx.Presenters;
 using garriTra.Theme.Extensions.Mvx.Presenters.Attributes;
 using Microsoft.Office.Interop.PowerPoint;
+#endif
 using MvvmCross;
 using MvvmCross.Logging;
 using MvvmCross.Navigation;
@@ -25,6 +29,8 @@ namespace garriTra.Client.Web
 {
     public partial class Client : garriTra.Models.Session.IClient, IDisposable
     {
+#if CLIENT_OBFUSCATED // the obfuscated version's members (its fields are declared nowhere); the pipe
+        // members below are built, on the built client's fields
         public event EventHandler<garriTra.Models.Event.PropertyChangedEventArgs<IUser>> UserChanged
         {
             add { Lt1tr3vYDA += value; }
@@ -112,6 +118,8 @@ namespace garriTra.Client.Web
             XIntCue8yM = TimeSpan.FromHours(1);
         }
 
+#endif
+
         private Process StartPComponent(string processName, string fileName, string arguments)
         {
             Process process = null;
@@ -136,7 +144,7 @@ namespace garriTra.Client.Web
             }
             catch (Exception ex)
             {
-                yqWtOgmhMD.Error(ex, "fail to start " + fileName);
+                Log.Error(ex, "fail to start " + fileName);
             }
 
             return process;
@@ -153,7 +161,7 @@ namespace garriTra.Client.Web
 
         private void WebBrowser_Exited(object s, EventArgs e)
         {
-            J1MtkjgMvi = null;
+            webBrowserService = null;
         }
 
         private void StartServer()
@@ -167,25 +175,27 @@ namespace garriTra.Client.Web
 
         private void Server_Exited(object s, EventArgs e)
         {
+#if CLIENT_OBFUSCATED
             ClearConversationPileThread();
+#endif
 
-            lojtAdikE1 = null;
+            serverService = null;
         }
 
         private void StartClientService()
         {
             // An open host is kept as is. A host in any other state is closed and rebuilt, and if
             // that fails the field is left null so the next call tries again.
-            if (Y6UtoZr48e?.State == CommunicationState.Opened)
+            if (serverServiceHost?.State == CommunicationState.Opened)
             {
                 return;
             }
 
             try
             {
-                Y6UtoZr48e?.Close();
+                serverServiceHost?.Close();
 
-                Y6UtoZr48e = new ServiceHost(this.p5XtqbjmjW, new Uri(G8btJRDYOL));
+                serverServiceHost = new ServiceHost(this.clientService, new Uri(clientServiceAddress));
 
                 // ReceiveTimeout of TimeSpan.MaxValue keeps idle pipe sessions from being dropped
                 // by the binding's default receive timeout.
@@ -194,18 +204,19 @@ namespace garriTra.Client.Web
                     ReceiveTimeout = TimeSpan.MaxValue,
                 };
 
-                Y6UtoZr48e.AddServiceEndpoint(typeof(IClient)
+                serverServiceHost.AddServiceEndpoint(typeof(garriTra.Client.Shared.IClientService)
                     , nBinding, "");
 
-                Y6UtoZr48e.Open();
+                serverServiceHost.Open();
             }
             catch (Exception ex)
             {
-                yqWtOgmhMD.Error(ex, "fail to start client service");
-                Y6UtoZr48e = null;
+                Log.Error(ex, "fail to start client service");
+                serverServiceHost = null;
             }
         }
 
+#if CLIENT_OBFUSCATED
         private void FinalizeWebBrowserService()
         {
             try
@@ -371,5 +382,6 @@ namespace garriTra.Client.Web
 
             return response;
         }
+#endif
     }
 }

@@ -105,13 +105,18 @@ namespace garriTra.Client.Web
             return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// The web service's sign-in page for this device, in the browser window (the obfuscated version
+        /// shows it with the step that Close runs to hide it), with the relay and the browser process
+        /// started; the page's sign-in reaches the client as a pushed SignedIn message with a code,
+        /// which the client pulls while the page waits.
+        /// </summary>
         public async Task Login()
         {
-            if (await SignInAsync(CancellationToken.None))
-            {
-                await RefreshUserProfile(CancellationToken.None, true);
-                UserLoggedIn?.Invoke(this, EventArgs.Empty);
-            }
+            StartServer();
+            StartWebBrowser();
+            StartListenMessage();
+            await ShowBrowser(Session.GetFullUrl("/sign-in", new { appKey = AppKeyManager.Instance.Value }).AbsoluteUri);
         }
 
         public async Task Logout()
@@ -120,7 +125,11 @@ namespace garriTra.Client.Web
             UserLoggedOut?.Invoke(this, EventArgs.Empty);
         }
 
-        public Task LogoutAsync() => Logout();
+        /// <summary>
+        /// The add-in's shut-down: the session closes, the user stays signed in for the next start
+        /// (signing out is Logout).
+        /// </summary>
+        public Task LogoutAsync() => Close();
 
         public Task WaitLoginCompleteAsync() => _openCompleted.WaitAsync();
 

@@ -46,6 +46,30 @@ namespace garriTra.Client.Web
             // The browser process calls back into this client; each client has its own callback address.
             clientService = new ClientService(this);
             clientServiceAddress = "net.pipe://localhost/1B49B607-8269-4D26-AB05-0777FECBD001/" + Guid.NewGuid().ToString();
+            // The proxy saved on the settings' proxy page (the add-in's proxy manager), followed as it changes.
+            if (Mvx.IoCProvider.TryResolve(out proxyManager))
+            {
+                Session.SetProxy(proxyManager.GetProxy());
+                proxyManager.Changed += OnProxyChanged;
+            }
+        }
+
+        private readonly garriTra.Models.Client.IProxyManager proxyManager;
+
+        /// <summary>
+        /// The requests and the browser process go through the proxy now saved.
+        /// </summary>
+        private void OnProxyChanged(object sender, EventArgs<garriTra.Models.Client.IProxySetting> args)
+        {
+            Session.SetProxy(proxyManager.GetProxy());
+            try
+            {
+                webBrowserService?.SetProxy(_proxy.ToString());
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "fail to pass the proxy to the browser");
+            }
         }
 
         internal Models.Http.Session Session => sessionraw;
@@ -53,11 +77,15 @@ namespace garriTra.Client.Web
         private Task InitializeAsync() => Open();
 
         /// <summary>
-        /// The saved proxy in the client's own model, whose text is the JSON the browser process reads;
-        /// none saved leaves the system's settings in use.
+        /// The saved proxy (the client's own, else the proxy manager's) in the client's own model, whose
+        /// text is the JSON the browser process reads; none saved leaves the system's settings in use.
         /// </summary>
         private Models.ProxySetting _proxy => proxySetting == null
-            ? new Models.ProxySetting(ProxyKind.UseRegisterSetting)
+            ? proxyManager?.GetProxySetting() is garriTra.Models.Client.IProxySetting saved
+                ? new Models.ProxySetting(saved.Kind == garriTra.Models.Client.ProxyKind.ManualProxy ? ProxyKind.ManualProxy
+                        : saved.Kind == garriTra.Models.Client.ProxyKind.NoProxy ? ProxyKind.NoProxy : ProxyKind.UseRegisterSetting,
+                    saved.Host, saved.Port, saved.IsAuthorizationRequired, saved.UserName, saved.Password, saved.Domain)
+                : new Models.ProxySetting(ProxyKind.UseRegisterSetting)
             : new Models.ProxySetting((ProxyKind)proxySetting.ProxyType, proxySetting.Host, proxySetting.Port,
                 !string.IsNullOrEmpty(proxySetting.UserName), proxySetting.UserName, proxySetting.Password, proxySetting.Domain);
 
@@ -121,10 +149,12 @@ namespace garriTra.Client.Web
         private void UnhookBusyChanged() => Log.Info("busy changes stop with the session");
 
         /// <summary>
-        /// The message pipe of the session: the device's app key and the server's time.
+        /// The message pipe of the session: the client's callback service on its pipe address (where the
+        /// relay and the browser process push their messages), the device's app key and the server's time.
         /// </summary>
         private async Task<bool> OpenPipeAsync(CancellationToken token)
         {
+            StartClientService();
             await RegisterAppKey(token);
             return await Ping(token);
         }
@@ -137,6 +167,15 @@ namespace garriTra.Client.Web
             _heartbeat?.Dispose();
             _heartbeat = null;
             StopNotification();
+            try
+            {
+                serverServiceHost?.Close();
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "fail to stop client service");
+            }
+            serverServiceHost = null;
             if (clearSession)
                 Session.SetSession(null);
             if (clearCache)
@@ -145,7 +184,9 @@ namespace garriTra.Client.Web
         }
 
         /// <summary>
-        /// Signs in with the stored user token, else asks the server's sign-in for one.
+        /// Signs in with the stored user token, else signs the device in without a user (the same
+        /// sign-in with no account, the device named by its app key): a session of the device alone,
+        /// which is not stored as the user's.
         /// </summary>
         private async Task<bool> SignInAsync(CancellationToken token)
         {
@@ -161,7 +202,7 @@ namespace garriTra.Client.Web
                 Log.Info("sign-in refused: " + response.Error?.Message);
                 return false;
             }
-            SetUserToken(response.Body);
+            Session.SetSession(response.Body.SessionId);
             return true;
         }
 
@@ -302,7 +343,10 @@ namespace garriTra.Client.Web
                 userChanged?.Invoke(this, new PropertyChangedEventArgs<IUser>(oldUser, null));
         }
 
-        private Task HideLoadingWindowAsync() => Task.CompletedTask;
+        /// <summary>
+        /// A page that is done (the sign-in page once signed in) closes the browser window it was shown in.
+        /// </summary>
+        private Task HideLoadingWindowAsync() => HideBrowser();
 
         private Task Launch(string url)
         {

@@ -433,13 +433,17 @@ namespace garriTra.Client.Web
             {
                 return await get().ConfigureAwait(false);
             }
-            catch (HttpRequestException exception) when (!token.IsCancellationRequested)
+            catch (HttpRequestException exception) when (!token.IsCancellationRequested && !retrying.Value)
             {
-                // A failed connection is tried once more from scratch.
+                // A failed connection is tried once more from scratch; the retry (which calls
+                // Request again) is not retried itself.
                 Log.Error(exception, "request failed, retrying: " + urlPath);
+                retrying.Value = true;
                 return await retry().ConfigureAwait(false);
             }
         }
+
+        private static readonly AsyncLocal<bool> retrying = new AsyncLocal<bool>();
 
         #endregion Request
 

@@ -58,8 +58,10 @@ namespace garriTra.Client.Diagnosis.ViewModels
             if (result == MessageDialogResult.Affirmative)
             {
                 // The profile is reset before the user info is refreshed, so the refresh sees the
-                // logged-out browser state.
+                // logged-out browser state; the client's own sign-in (its stored token) is dropped
+                // and its session closed by signing out.
                 await _browserManager.ResetProfile();
+                await _client.Logout();
                 await _client.UpdateUserInfo();
                 await this.ShowToastAsync("", 3000);
             }
