@@ -2,7 +2,7 @@
 // is "sent" to an e-mail address or phone number (kept in the data's outbox, SentCodes, in place of an
 // e-mail or text message), then checked; a checked code for a new address binds it to the user, and a
 // changed binding needs the codes of both the current and the new address. Passwords are not kept here
-// (setting one stays refused, like sign-in).
+// (setting one stays refused).
 using System;
 using System.Linq;
 using System.Security.Cryptography;

@@ -108,7 +108,7 @@ namespace garriTra.WebService
             Add("POST /password/code", CheckCode);
 
             // account management (sign-up, passwords, bindings, enterprise, invitations) is not offered
-            // by the stand-in, which refuses sign-in
+            // by the stand-in
             foreach (var route in new[]
             {
                 "POST /sign-up", "POST /password",

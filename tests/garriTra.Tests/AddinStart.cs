@@ -181,7 +181,13 @@ namespace garriTra.Tests
         /// Starts the add-in in a new container with no client of its own (the Core plug-in registers
         /// 037's), the client's OverriddenHost pointed at <paramref name="server"/> while it starts.
         /// </summary>
-        public static async Task<ThisAddin> StartOnServerAsync(WebServer server, Action<IMvxIoCProvider> register = null)
+        public static Task<ThisAddin> StartOnServerAsync(WebServer server, Action<IMvxIoCProvider> register = null) =>
+            StartOnAddressAsync(server.BaseAddress, register);
+
+        /// <summary>
+        /// Starts the add-in as above, the client's OverriddenHost pointed at <paramref name="address"/>.
+        /// </summary>
+        public static async Task<ThisAddin> StartOnAddressAsync(string address, Action<IMvxIoCProvider> register = null)
         {
             MvxSingleton.ClearAllSingletons();
             var ioc = MvxIoCProvider.Initialize();
@@ -190,7 +196,7 @@ namespace garriTra.Tests
             ioc.RegisterSingleton(new Mock<IMvxNavigationService>().Object);
             RegisterPresenterWithoutWindows(ioc);
             register?.Invoke(ioc);
-            ClientSettings["OverriddenHost"] = server.BaseAddress;
+            ClientSettings["OverriddenHost"] = address;
             try
             {
                 return await StartAsync(new ApplicationClass());

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using garriTra.Client.Models.Http;
 using garriTra.Client.Models.Http.Request.Body;
@@ -110,9 +111,9 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task SignInIsRefusedAndTheProfileStaysClosed()
+        public async Task AWrongPasswordIsRefusedAndTheProfileStaysClosed()
         {
-            var signIn = await session.Request<Reply<UserCodeModel>>(HttpMethod.Post, "/sign-in", new { account = "demo@localhost", password = "demo" });
+            var signIn = await session.Request<Reply<UserCodeModel>>(HttpMethod.Post, "/sign-in", new { accountName = "demo@localhost", password = "demo" });
             Assert.False(signIn.IsSuccessful);
             Assert.Equal((int) ErrorCode.LoginFail, signIn.Error.Code);
 
@@ -268,13 +269,18 @@ namespace garriTra.Tests
             var rules = DryIoc.Registrator.Resolve<Prism.Events.IEventAggregator>(container)
                 .GetEvent<Prism.Events.PubSubEvent<garriTra.Client.Models.PasswordRequirementDescriptionMessage>>();
             rules.Subscribe(m => rule = m.Description, Prism.Events.ThreadOption.PublisherThread, true);
+            // a wrong code stops the step with the service's message, and nothing goes on to the password page
+            code.Code = "000000";
+            Assert.Equal("the code is not right", (await Assert.ThrowsAsync<InvalidOperationException>(code.GoToNext)).Message);
+            Assert.Null(rule);
             code.Code = "135790";
             await code.GoToNext();
             Assert.Equal("At least 8 characters, with letters and digits.", rule);
             code.FinalizeViewModel();
 
-            // the account itself is not made: the stand-in refuses sign-up
-            Assert.Null(await garriTra.Client.Helpers.ClientHelper.ValidateSignUpPasswords(client, "secret123", "secret123"));
+            // the account itself is not made: the stand-in refuses sign-up, and the password page's step fails
+            var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.ValidateSignUpPasswords(client, "secret123", "secret123"));
+            Assert.Contains("not offered", refused.Message);
         }
 
         [Fact]
@@ -286,33 +292,47 @@ namespace garriTra.Tests
             await WithoutWpfImages(() => garriTra.Client.Helpers.ClientHelper.GetCaptcha(client));
 
             // a wrong answer sends no code; the captcha's token stays for the next try and for a resend
-            Assert.Null(await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "1111"));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "1111"));
             Assert.Equal(60, (await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "2468")).Interval);
             Assert.Equal(60, (await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "2468")).Interval);
 
             // the code sent is checked; the new password itself is not set here
-            Assert.Null(await garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "000000"));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "000000"));
             Assert.Equal("At least 8 characters, with letters and digits.",
                 (await garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "135790")).Description);
-            Assert.Null(await garriTra.Client.Helpers.ClientHelper.ValidatePasswords(client, "secret123", "secret123"));
+            await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.ValidatePasswords(client, "secret123", "secret123"));
         }
 
         [Fact]
-        public async Task PasswordSignInIsRefusedAndNothingIsStored()
+        public async Task TheDataUserSignsInWithItsPasswordAndTheTokenOutlivesTheShutDown()
         {
-            await StartOnTheServerAsync();
+            var addin = await StartOnTheServerAsync();
             var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
             await client.WaitLoginCompleteAsync();
             await client.ResetSession();
-            var signedIn = false;
-            client.UserLoggedIn += (sender, args) => signedIn = true;
+            try
+            {
+                // a wrong password stores nothing
+                var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => client.LoginWithPassword("demo@localhost", "demo"));
+                Assert.Equal("the account or the password is not right", refused.Message);
+                Assert.Null(garriTra.Client.Helpers.UserTokenManager.Instance.Value?.SessionId);
+                Assert.True(string.IsNullOrEmpty((string) AddinStart.ClientSettings["UserLastLoginSetting"]));
 
-            var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => client.LoginWithPassword("demo@localhost", "demo1234"));
-            Assert.Contains("not offered", refused.Message);
-            Assert.False(signedIn);
-            Assert.False(client.IsLoggedIn);
-            Assert.Null(garriTra.Client.Helpers.UserTokenManager.Instance.Value?.SessionId);
-            Assert.True(string.IsNullOrEmpty((string) AddinStart.ClientSettings["UserLastLoginSetting"]));
+                // the right one stores the user's session (reading the user record after it needs WPF)
+                await Assert.ThrowsAnyAsync<TypeLoadException>(() => client.LoginWithPassword("demo@localhost", "demo1234"));
+                var token = garriTra.Client.Helpers.UserTokenManager.Instance.Value.SessionId;
+                Assert.Equal("1001", server.Data.Sessions[token]);
+
+                // a shut-down closes the session and keeps the user for the next start
+                addin.DisconnectFromHost();
+                await Task.Delay(1000);
+                Assert.Equal(token, garriTra.Client.Helpers.UserTokenManager.Instance.Value?.SessionId);
+                Assert.True(server.Data.Sessions.ContainsKey(token));
+            }
+            finally
+            {
+                garriTra.Client.Helpers.UserTokenManager.Instance.Reset();
+            }
         }
 
         [Fact]
@@ -393,21 +413,108 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task SignInThroughTheClientIsRefused()
+        public async Task ASignedOutDeviceKeepsItsSessionAndTheSignInPageSignsTheUserIn()
+        {
+            // a device registered before (its hardware is read through WMI, which Mono lacks)
+            garriTra.Client.Helpers.AppKeyManager.Instance.Save("APP-KEY-DEVICE");
+            await StartOnTheServerAsync();
+            var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+            await client.WaitLoginCompleteAsync();
+            try
+            {
+                // the device signed in without a user: the web service gave it a session, no user's token is
+                // stored (the session then goes on to the heartbeat, whose bulletins window Mono cannot load)
+                Assert.Contains(server.Data.Sessions, s => s.Value == null);
+                Assert.Null(await client.GetSession());
+
+                // the sign-in page (Login shows it in the browser) names the device; a wrong password is
+                // refused on the page, the right one has a code pushed to the device, which signs it in
+                var appKey = garriTra.Client.Helpers.AppKeyManager.Instance.Value;
+                Assert.Contains("The account or the password is not right", await PostSignInPage(appKey, "demo"));
+                Assert.False(server.Data.Messages.TryGetValue(appKey, out var pending) && !pending.IsEmpty);
+                await PostSignInPage(appKey, "demo1234");
+                await client.Loop();
+                Assert.Equal("1001", server.Data.Sessions[await client.GetSession()]);
+            }
+            finally
+            {
+                garriTra.Client.Helpers.UserTokenManager.Instance.Reset();
+                garriTra.Client.Helpers.AppKeyManager.Instance.Reset();
+            }
+        }
+
+        private async Task<string> PostSignInPage(string appKey, string password)
+        {
+            using (var http = new HttpClient())
+            {
+                var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["appKey"] = appKey, ["accountName"] = "demo@localhost", ["password"] = password });
+                return await (await http.PostAsync(server.BaseAddress + "sign-in", form)).Content.ReadAsStringAsync();
+            }
+        }
+
+        [Fact]
+        public async Task RequestsGoThroughTheProxySavedOnTheProxyPage()
         {
             await StartOnTheServerAsync();
             var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
-            await client.ResetSession();
-            var signedIn = false;
-            client.UserLoggedIn += (sender, args) => signedIn = true;
+            await client.WaitLoginCompleteAsync();
+            var manager = Mvx.IoCProvider.Resolve<garriTra.Models.Client.IProxyManager>();
+            var saved = manager.GetProxySetting();
+            var proxy = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            try
+            {
+                // what the proxy page saves; the web service named by a name (this machine's addresses bypass a proxy)
+                manager.SetProxySetting(new garriTra.Client.Core.Proxy.Models.ProxySetting(garriTra.Models.Client.ProxyKind.ManualProxy)
+                    { Host = "127.0.0.1", Port = ((IPEndPoint) proxy.LocalEndpoint).Port });
+                client.Session.SetHost("http://service.invalid/");
+                var request = client.Request<Response<object>>(HttpMethod.Get, "/ping");
+                using (var connection = await proxy.AcceptTcpClientAsync())
+                    Assert.StartsWith("GET http://service.invalid/ping", new StreamReader(connection.GetStream()).ReadLine());
+                proxy.Stop();
+                await Assert.ThrowsAsync<HttpRequestException>(() => request);
+            }
+            finally
+            {
+                proxy.Stop();
+                manager.SetProxySetting(saved);
+            }
+        }
 
-            Assert.False(client.IsReady);
+        [Fact]
+        public async Task OfflineTheStartCompletesAndARequestIsRetriedOnce()
+        {
+            // a device registered before, and a host that answers no reply envelope: each request fails
+            garriTra.Client.Helpers.AppKeyManager.Instance.Save("APP-KEY-OFFLINE");
+            var address = server.BaseAddress;
+            server.Dispose();
+            var requests = 0;
+            using (var host = new HttpListener())
+            {
+                host.Prefixes.Add(address);
+                host.Start();
+                _ = Task.Run(async () =>
+                {
+                    while (host.IsListening)
+                    {
+                        var context = await host.GetContextAsync();
+                        if (context.Request.Url.AbsolutePath == "/ping")
+                            Interlocked.Increment(ref requests);
+                        context.Response.StatusCode = 503;
+                        context.Response.Close();
+                    }
+                });
 
-            // the web service refuses the sign-in: no session, no user, the session stays closed
-            await client.Login();
-            Assert.False(signedIn);
-            Assert.False(client.IsLoggedIn);
-            Assert.Null(await client.GetSession());
+                var start = AddinStart.StartOnAddressAsync(address);
+                Assert.Same(start, await Task.WhenAny(start, Task.Delay(TimeSpan.FromSeconds(30))));
+                var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+                await client.WaitLoginCompleteAsync();
+
+                // the session's first request (the ping) failed, was tried once more, and the session stayed closed
+                Assert.Equal(2, requests);
+                Assert.False(client.IsReady);
+                garriTra.Client.Helpers.AppKeyManager.Instance.Reset();
+            }
         }
 
         [Fact]
