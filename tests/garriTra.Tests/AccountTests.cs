@@ -157,10 +157,10 @@ namespace garriTra.Tests
                 client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost", code, "short1", "short1", false));
             await Assert.ThrowsAsync<Exception>(() =>
                 client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost", code, "secret123", "secret124", false));
-            // the code is right, but the web service keeps no passwords
+            // the code is right, but the web service sets no passwords: its refusal is the message
             var refused = await Assert.ThrowsAsync<InvalidDataException>(() =>
                 client.NewBinding(AccountOperation.ResetPassword, AccountType.Email, "demo@localhost", code, "secret123", "secret123", false));
-            Assert.StartsWith("/user/password:", refused.Message);
+            Assert.Equal("/user/password is not offered by this service", refused.Message);
         }
     }
 }

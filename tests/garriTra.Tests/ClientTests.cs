@@ -271,7 +271,7 @@ namespace garriTra.Tests
             rules.Subscribe(m => rule = m.Description, Prism.Events.ThreadOption.PublisherThread, true);
             // a wrong code stops the step with the service's message, and nothing goes on to the password page
             code.Code = "000000";
-            Assert.Equal("the code is not right", (await Assert.ThrowsAsync<InvalidOperationException>(code.GoToNext)).Message);
+            Assert.Equal("the code is not right", (await Assert.ThrowsAsync<InvalidDataException>(code.GoToNext)).Message);
             Assert.Null(rule);
             code.Code = "135790";
             await code.GoToNext();
@@ -279,7 +279,7 @@ namespace garriTra.Tests
             code.FinalizeViewModel();
 
             // the account itself is not made: the stand-in refuses sign-up, and the password page's step fails
-            var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.ValidateSignUpPasswords(client, "secret123", "secret123"));
+            var refused = await Assert.ThrowsAsync<InvalidDataException>(() => garriTra.Client.Helpers.ClientHelper.ValidateSignUpPasswords(client, "secret123", "secret123"));
             Assert.Contains("not offered", refused.Message);
         }
 
@@ -292,15 +292,15 @@ namespace garriTra.Tests
             await WithoutWpfImages(() => garriTra.Client.Helpers.ClientHelper.GetCaptcha(client));
 
             // a wrong answer sends no code; the captcha's token stays for the next try and for a resend
-            await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "1111"));
+            await Assert.ThrowsAsync<InvalidDataException>(() => garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "1111"));
             Assert.Equal(60, (await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "2468")).Interval);
             Assert.Equal(60, (await garriTra.Client.Helpers.ClientHelper.GetPasswordVerificationCode(client, "demo@localhost", "2468")).Interval);
 
             // the code sent is checked; the new password itself is not set here
-            await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "000000"));
+            await Assert.ThrowsAsync<InvalidDataException>(() => garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "000000"));
             Assert.Equal("At least 8 characters, with letters and digits.",
                 (await garriTra.Client.Helpers.ClientHelper.ValidatePasswordCode(client, "135790")).Description);
-            await Assert.ThrowsAsync<InvalidOperationException>(() => garriTra.Client.Helpers.ClientHelper.ValidatePasswords(client, "secret123", "secret123"));
+            await Assert.ThrowsAsync<InvalidDataException>(() => garriTra.Client.Helpers.ClientHelper.ValidatePasswords(client, "secret123", "secret123"));
         }
 
         [Fact]

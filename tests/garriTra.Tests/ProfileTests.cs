@@ -120,6 +120,16 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task ARefusedCompanyCodeFailsTheJoinWithTheServiceMessage()
+        {
+            var client = await StartSignedInAsync();
+
+            // what the join page's Apply sends: a refusal fails it, so the page stays open with the message
+            var refused = await Assert.ThrowsAsync<System.IO.InvalidDataException>(() => ClientHelper.JoinEnterprise(client, "ANY-CODE", ""));
+            Assert.Contains("/enterprise/code", refused.Message);
+        }
+
+        [Fact]
         public async Task TheInvitationDetailsListTheInvitedUsers()
         {
             var client = await StartSignedInAsync();

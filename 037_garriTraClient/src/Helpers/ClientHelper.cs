@@ -732,7 +732,7 @@ namespace garriTra.Client.Helpers
         private static T Accepted<T>(Response<T> result)
         {
             if (!result.IsSuccessful)
-                throw new InvalidOperationException(result.Error?.Message);
+                throw new InvalidDataException(result.Error?.Message);
             return result.Body;
         }
 
