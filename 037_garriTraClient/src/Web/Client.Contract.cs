@@ -107,12 +107,14 @@ namespace garriTra.Client.Web
 
         /// <summary>
         /// The web service's sign-in page for this device, in the browser window (the obfuscated version
-        /// shows it with the step that Close runs to hide it), with the relay and the browser process
-        /// started; the page's sign-in reaches the client as a pushed SignedIn message with a code,
-        /// which the client pulls while the page waits.
+        /// shows it with the step that Close runs to hide it), with the pipes the browser screen connects
+        /// through: the client's callback service hosted on its address, the relay and the browser process
+        /// started; the page's sign-in reaches the client as a pushed SignedIn message with a code, which
+        /// the client pulls while the page waits.
         /// </summary>
         public async Task Login()
         {
+            StartClientService();
             StartServer();
             StartWebBrowser();
             StartListenMessage();

@@ -149,12 +149,11 @@ namespace garriTra.Client.Web
         private void UnhookBusyChanged() => Log.Info("busy changes stop with the session");
 
         /// <summary>
-        /// The message pipe of the session: the client's callback service on its pipe address (where the
-        /// relay and the browser process push their messages), the device's app key and the server's time.
+        /// The message pipe of the session: the device's app key and the server's time (the WCF pipes
+        /// open with the browser, see Login).
         /// </summary>
         private async Task<bool> OpenPipeAsync(CancellationToken token)
         {
-            StartClientService();
             await RegisterAppKey(token);
             return await Ping(token);
         }
