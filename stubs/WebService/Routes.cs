@@ -272,7 +272,7 @@ namespace garriTra.WebService
 
         /// <summary>
         /// The client's signed-in link (its app key, session and the page to go to): the browser goes on
-        /// to the page; a session this service handed out would sign it in, and it hands out none.
+        /// to the page; the pages here keep no browser sign-in, so the session is not carried over.
         /// </summary>
         private ApiReply Authenticate(ApiRequest request)
         {
