@@ -125,6 +125,10 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
             }
             Mvx.IoCProvider.RegisterSingleton<IAddin>(this);
 
+            // 界面语言: 设置中选定的语言, 未选时跟随系统
+            var language = Properties.Settings.Default.Language;
+            RefreshCultureInfo(string.IsNullOrEmpty(language) ? null : new CultureInfo(language));
+
             // 某个插件无法创建或初始化时记录下来, 其余插件照常启动
             Mvx.IoCProvider.TryResolve(out ILogger logger);
             foreach (var type in pluginTypes)
@@ -209,7 +213,10 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
         }
     }
 
-    private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+    /// <summary>
+    /// The types of the assembly that can be loaded (where no WPF is installed, its windows cannot).
+    /// </summary>
+    internal static IEnumerable<Type> LoadableTypes(Assembly assembly)
     {
         try
         {
@@ -344,6 +351,8 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
     public bool RefreshCultureInfo(CultureInfo cultureInfo)
     {
         cultureInfo ??= CultureInfo.InstalledUICulture;
+        // 各部件的本地化资源表 (欢迎页的文字和图片) 也换成这一语言
+        Themes.Core.LocalizationManager.Instance.Culture = cultureInfo;
         if (Equals(Properties.Resources.Culture ?? CultureInfo.CurrentUICulture, cultureInfo))
         {
             return false;

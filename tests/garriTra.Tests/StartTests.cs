@@ -30,12 +30,13 @@ namespace garriTra.Tests
         private readonly Mock<IClient> _client = new Mock<IClient>();
         private readonly ApplicationClass _powerPoint = new ApplicationClass();
 
-        private async Task<ThisAddin> StartAsync()
+        private async Task<ThisAddin> StartAsync(System.Action<IMvxIoCProvider> register = null)
         {
             var ioc = AddinStart.NewContainer(_client.Object);
             // No window is open here: the plug-ins that close their windows at shut-down find none.
             ioc.RegisterSingleton(new Mock<MvvmCross.Navigation.IMvxNavigationService>().Object);
             AddinStart.RegisterPresenterWithoutWindows(ioc);
+            register?.Invoke(ioc);
             var addin = await AddinStart.StartAsync(_powerPoint);
             return addin;
         }
@@ -108,6 +109,43 @@ namespace garriTra.Tests
             OpenPresentation();
 
             _client.Verify(client => client.GetRibbonPortal(), Times.Never);
+        }
+
+        [Fact]
+        public async Task A_first_start_shows_the_welcome_and_a_start_of_the_same_version_shows_nothing()
+        {
+            // A first start (no version stored) in English. The welcome's presentation, window and
+            // tab are opened in one main-thread step, whose window code is WPF's and does not run here.
+            Client.Welcome.Properties.Settings.Default.LastVersion = "";
+            Properties.Settings.Default.Language = "en-US";
+            var mainThread = new Mock<IMvxMainThreadAsyncDispatcher>();
+            mainThread.Setup(d => d.ExecuteOnMainThreadAsync(It.IsAny<System.Action>(), It.IsAny<bool>())).Returns(Task.CompletedTask);
+            void MainThread(IMvxIoCProvider ioc) => ioc.RegisterSingleton(mainThread.Object);
+            var addin = await StartAsync(MainThread);
+            try
+            {
+                mainThread.Verify(d => d.ExecuteOnMainThreadAsync(It.IsAny<System.Action>(), It.IsAny<bool>()), Times.Once);
+                Assert.Equal(ProductInfos.Version.ToString(), Client.Welcome.Properties.Settings.Default.LastVersion);
+                // The presentation it opens ships beside the add-in.
+                Assert.Equal(1, _powerPoint.Presentations.Open(ProductInfos.WelcomeTemplatePath).Slides.Count);
+                // The window's and the guides' strings and pictures, in the language of the start.
+                Assert.Equal("Welcome to garriTra", Themes.Core.LocalizationManager.GetString("Welcome_Title"));
+                Assert.NotNull(Themes.Core.LocalizationManager.GetString("Guides_Description9"));
+                Assert.NotNull(Themes.Core.LocalizationManager.GetResource<System.Drawing.Bitmap>("Welcome_PageBackground_4"));
+                Assert.NotNull(Themes.Core.LocalizationManager.GetResource<System.Drawing.Bitmap>("toolbar.insert.group.proccess"));
+                // The tab it activates is the ribbon's.
+                var tab = System.Xml.Linq.XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation")).Descendants().Single(e => e.Name.LocalName == "tab");
+                Assert.Equal("garriTra.Map.License", (string)tab.Attribute("id"));
+                Assert.Equal("garriTra", addin.GetLabel(new RibbonControl("garriTra.Map.License")));
+
+                await StartAsync(MainThread);
+                mainThread.Verify(d => d.ExecuteOnMainThreadAsync(It.IsAny<System.Action>(), It.IsAny<bool>()), Times.Once);
+            }
+            finally
+            {
+                Properties.Settings.Default.Language = "";
+                addin.RefreshCultureInfo(System.Globalization.CultureInfo.InvariantCulture);
+            }
         }
 
         private void OpenPresentation()

@@ -79,6 +79,12 @@ namespace garriTra.Plugins.Libraries
             await this.ExecuteRibbonControl(id);
         }
 
+        /// <summary>
+        /// Opens the libraries (the welcome window asks with an empty id): the library button with
+        /// that id, the first when none is given.
+        /// </summary>
+        public Task ShowLibrariesPanel(string id) => this.ExecuteRibbonControl(id);
+
         public async Task RefreshRibbonControls()
         {
             await this.ButtonsLibrariesVD.Refresh();

@@ -139,14 +139,30 @@ namespace garriTra.Themes.Core
         private Dictionary<Type, ResourceManager> GetResourceManagers(IEnumerable<Assembly> assemblies) =>
             assemblies
                 .Where(a => a.FullName.StartsWith("garriTra"))
-                .SelectMany(a => a.GetTypes())
+                .SelectMany(ThisAddin.LoadableTypes)
                 .Where(t => t != null && t.FullName?.Contains("Properties.Resources") == true)
                 .ToDictionary(
                     t => t,
-                    t => t.GetProperty("ResourceManager", BindingFlags.Static | BindingFlags.Public)?.GetValue(null, null) as ResourceManager
+                    t => ResourceManagerOf(t)
                 )
                 .Where(pair => pair.Value != null)
                 .ToDictionary(pair => pair.Key, pair => pair.Value);
+
+        /// <summary>
+        /// The ResourceManager of a generated Resources class; null where it cannot be made (its
+        /// assembly's attributes name WPF types and no WPF is installed).
+        /// </summary>
+        private static ResourceManager ResourceManagerOf(Type type)
+        {
+            try
+            {
+                return type.GetProperty("ResourceManager", BindingFlags.Static | BindingFlags.Public)?.GetValue(null, null) as ResourceManager;
+            }
+            catch (TargetInvocationException)
+            {
+                return null;
+            }
+        }
 
         /// <summary>
         /// 当前文化下的资源缓存
@@ -160,8 +176,16 @@ namespace garriTra.Themes.Core
         {
             // If either set cannot be loaded, the whole table yields nothing rather than a partial
             // set.
-            var resourceSet = resourceManager.GetResourceSet(_culture, createIfNotExists: true, tryParents: true)?.OfType<System.Collections.DictionaryEntry>();
-            var resourceSet2 = resourceManager.GetResourceSet(System.Globalization.CultureInfo.InvariantCulture, createIfNotExists: true, tryParents: true)?.OfType<System.Collections.DictionaryEntry>();
+            // (A table with no resources in its assembly throws rather than giving null.)
+            IEnumerable<System.Collections.DictionaryEntry> resourceSet = null, resourceSet2 = null;
+            try
+            {
+                resourceSet = resourceManager.GetResourceSet(_culture, createIfNotExists: true, tryParents: true)?.OfType<System.Collections.DictionaryEntry>();
+                resourceSet2 = resourceManager.GetResourceSet(System.Globalization.CultureInfo.InvariantCulture, createIfNotExists: true, tryParents: true)?.OfType<System.Collections.DictionaryEntry>();
+            }
+            catch (MissingManifestResourceException)
+            {
+            }
             if (resourceSet == null || resourceSet2 == null)
                 yield break;
 
