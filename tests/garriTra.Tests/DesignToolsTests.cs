@@ -211,6 +211,22 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task Combine_by_paragraph_joins_the_text_boxes_into_one_on_the_slide()
+        {
+            var first = AddSelected(10, 20, 100, 30, replace: true);
+            first.TextFrame.TextRange.Text = "One";
+            var second = AddSelected(10, 60, 100, 30);
+            second.TextFrame.TextRange.Text = "Two";
+
+            await new NativeSplit(_addin).CombineShapesAsync(new NativeSplit.SplitShapesConfig(garriTra.Plugins.DesignTools.Models.Split.SplitKind.Paragraph));
+
+            var box = Assert.Single(_slide.Shapes.OfType<Shape>());
+            Assert.Equal("One\rTwo", box.TextFrame.TextRange.Text);
+            Assert.Equal(10, box.Left);
+            Assert.Equal(20, box.Top);
+        }
+
+        [Fact]
         public async Task Clip_to_slide_pairs_each_selected_shape_with_a_slide_sized_rectangle()
         {
             AddSelected(900, 10, 100, 50, replace: true);

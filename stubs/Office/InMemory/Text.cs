@@ -305,6 +305,8 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         {
             var at = From + Len;
             Store.Value = Store.Value.Insert(at, NewText ?? string.Empty);
+            // The range grows over what is appended to it, so a second InsertAfter follows the first.
+            Len += (NewText ?? string.Empty).Length;
             return new TextRangeImpl(Store, at, (NewText ?? string.Empty).Length, TextUnit.Whole);
         }
 

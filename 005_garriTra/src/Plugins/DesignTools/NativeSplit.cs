@@ -145,7 +145,7 @@ namespace garriTra.Plugins.DesignTools
 
 				Shape fristShape = selectedShapes.First();
 
-				Shape newShape = window.Presentation.GetPropertyValue<Shapes>("Placeholders").AddTextbox(
+				Shape newShape = window.View.Slide.GetPropertyValue<Shapes>("Shapes").AddTextbox(
 					Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal,
 					fristShape.Left, fristShape.Top,
 					totalWidth, maxHeight);

@@ -148,7 +148,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
                 return;
             }
 
-            var viewModel = (IMvxViewModel)MvvmCross.Mvx.IoCProvider.Resolve(typeof(TViewModel));
+            var viewModel = (IMvxViewModel)MvvmCross.Mvx.IoCProvider.IoCConstruct(typeof(TViewModel));
 
             await _navigationalService.Navigate(viewModel);
 
