@@ -227,24 +227,90 @@ namespace garriTra.Tests
         }
 
         [Fact]
-        public async Task Clip_to_slide_pairs_each_selected_shape_with_a_slide_sized_rectangle()
+        public async Task Merge_subtract_cuts_the_others_out_of_the_first_selected_shape()
+        {
+            var first = AddSelected(0, 0, 100, 100, replace: true);
+            first.Fill.ForeColor.RGB = 0x0000FF;
+            AddSelected(50, 0, 100, 100);
+
+            await new NativeVector(_addin).MergeShapesAsync(new NativeVector.MergeShapesConfig(MsoMergeCmd.msoMergeSubtract));
+
+            var piece = Assert.Single(_slide.Shapes.OfType<Shape>());
+            Assert.Equal(MsoShapeType.msoFreeform, piece.Type);
+            Assert.Equal(new[] { 0f, 0f, 50f, 100f }, new[] { piece.Left, piece.Top, piece.Width, piece.Height });
+            Assert.Equal(0x0000FF, piece.Fill.ForeColor.RGB);
+        }
+
+        [Fact]
+        public async Task Merge_fragment_gives_one_shape_per_region()
+        {
+            AddSelected(0, 0, 100, 100, replace: true);
+            AddSelected(50, 0, 100, 100);
+
+            await new NativeVector(_addin).MergeShapesAsync(new NativeVector.MergeShapesConfig(MsoMergeCmd.msoMergeFragment));
+
+            var widths = _slide.Shapes.OfType<Shape>().Select(s => s.Width).OrderBy(w => w);
+            Assert.Equal(new[] { 50f, 50f, 50f }, widths);
+        }
+
+        [Fact]
+        public async Task Text_to_shape_puts_a_freeform_in_place_of_the_text_box()
+        {
+            var box = _slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 40, 30, 200, 50);
+            box.TextFrame.TextRange.Text = "Hello";
+            box.Select();
+
+            await new NativeVector(_addin).ConvertTextToVectorAsync();
+
+            var shape = Assert.Single(_slide.Shapes.OfType<Shape>());
+            Assert.Equal(MsoShapeType.msoFreeform, shape.Type);
+            Assert.Equal(new[] { 40f, 30f, 200f, 50f }, new[] { shape.Left, shape.Top, shape.Width, shape.Height });
+        }
+
+        [Fact]
+        public async Task Convert_to_freeform_keeps_the_outline_of_the_autoshape()
+        {
+            var oval = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeOval, 10, 20, 100, 60);
+            oval.Select();
+            var nodes = oval.Nodes.Count;
+
+            await new NativeVector(_addin).ConvertToFreeFormAsync();
+
+            Assert.Equal(MsoShapeType.msoFreeform, oval.Type);
+            Assert.Equal(nodes, oval.Nodes.Count);
+            Assert.Equal(new[] { 10f, 20f, 100f, 60f }, new[] { oval.Left, oval.Top, oval.Width, oval.Height });
+        }
+
+        [Fact]
+        public async Task Same_height_scales_a_locked_picture_in_proportion()
+        {
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid() + ".gif");
+            // A 400 x 300 GIF header is all the stand-in reads of a picture file.
+            System.IO.File.WriteAllBytes(path, new byte[] { (byte)'G', (byte)'I', (byte)'F', (byte)'8', (byte)'9', (byte)'a', 0x90, 0x01, 0x2C, 0x01, 0, 0, 0 });
+            var picture = _slide.Shapes.AddPicture(path, MsoTriState.msoFalse, MsoTriState.msoTrue, 0, 0);
+            System.IO.File.Delete(path);
+            picture.Select();
+            AddSelected(400, 0, 100, 100);
+
+            await new NativeResize(_addin).ResizeAsync(new NativeResize.ResizeConfig(ResizeShapeMode.Height));
+
+            Assert.Equal(100, picture.Height);
+            Assert.Equal(133.333f, picture.Width, 3);
+        }
+
+        [Fact]
+        public async Task Clip_to_slide_cuts_each_selected_shape_to_the_slide()
         {
             AddSelected(900, 10, 100, 50, replace: true);
             AddSelected(-20, 100, 60, 60);
-            var size = _powerPoint.ActivePresentation.PageSetup;
 
             await new NativeVector(_addin).IntersectShapesToSlideAsync();
 
-            // PowerPoint's intersect command then cuts each pair; the stand-in runs no built-in
-            // commands, so the pairs stay.
-            var added = _slide.Shapes.OfType<Shape>().Skip(2).ToList();
-            Assert.Equal(2, added.Count);
-            Assert.All(added, rectangle =>
-            {
-                Assert.Equal(0, rectangle.Left);
-                Assert.Equal(size.SlideWidth, rectangle.Width);
-                Assert.Equal(size.SlideHeight, rectangle.Height);
-            });
+            // Each shape is cut to the part of it on the slide.
+            var pieces = _slide.Shapes.OfType<Shape>().ToList();
+            Assert.Equal(2, pieces.Count);
+            Assert.Equal(new[] { 900f, 60f }, new[] { pieces[0].Left, pieces[0].Width });
+            Assert.Equal(new[] { 0f, 40f }, new[] { pieces[1].Left, pieces[1].Width });
         }
     }
 }

@@ -12,8 +12,8 @@ namespace garriTra.Tests
 {
     /// <summary>
     /// MatrixCrop: the ribbon button opens the window. The cut itself intersects pasted copies
-    /// with rectangles (PowerPoint's MergeShapes, which the in-memory PowerPoint does not do)
-    /// behind the WPF busy dialog, in a view model holding a WPF window field Mono cannot load.
+    /// with rectangles (MergeShapes) behind the WPF busy dialog, through the Windows Forms
+    /// clipboard, in a view model holding a WPF window field Mono cannot load.
     /// </summary>
     [Collection("container")]
     public class MatrixCropTests

@@ -24,13 +24,14 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal int NextUntitled = 1;
         internal readonly Clipboard Clipboard = new Clipboard();
         private readonly PresentationsImpl _presentations;
-        private readonly CommandBarsImpl _commandBars = new CommandBarsImpl();
+        private readonly CommandBarsImpl _commandBars;
 
         /// <param name="version">The version PowerPoint reports ("16.0" is Office 2016 and later).</param>
         public ApplicationClass(string version = "16.0")
         {
             Version = version;
             _presentations = new PresentationsImpl(this);
+            _commandBars = new CommandBarsImpl(this);
         }
 
         public Presentations Presentations => _presentations;
@@ -807,20 +808,61 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
     }
 
     /// <summary>
-    /// Office's built-in commands need PowerPoint itself: ExecuteMso does nothing here and the
-    /// state queries answer "not enabled / not pressed".
+    /// Office's built-in commands, those this tree runs: the shape merges and grouping act on the
+    /// active window's selection, the selection pane is shown or hidden; Undo and the view switches
+    /// are taken and do nothing here (no undo history, one view). As in PowerPoint, an idMso it does
+    /// not know is refused. The state queries answer "not enabled / not pressed", but for the pane.
     /// </summary>
     public class CommandBarsImpl : CommandBars
     {
+        private static readonly Dictionary<string, MsoMergeCmd> Merges = new Dictionary<string, MsoMergeCmd>
+        {
+            ["ShapesUnion"] = MsoMergeCmd.msoMergeUnion,
+            ["ShapesCombine"] = MsoMergeCmd.msoMergeCombine,
+            ["ShapesIntersect"] = MsoMergeCmd.msoMergeIntersect,
+            ["ShapesSubtract"] = MsoMergeCmd.msoMergeSubtract,
+            ["ShapesFragment"] = MsoMergeCmd.msoMergeFragment,
+        };
+
+        private static readonly string[] Taken = { "Undo", "NormalViewUnthumbnailButton", "ViewSlideMasterView" };
+
+        private readonly ApplicationClass _app;
+        private bool _selectionPane;
+
+        internal CommandBarsImpl(ApplicationClass app)
+        {
+            _app = app;
+        }
+
         public void ExecuteMso(string idMso)
         {
+            if (idMso != null && Merges.TryGetValue(idMso, out var merge))
+            {
+                _app.ActiveWindow.Selection.ShapeRange.MergeShapes(merge);
+            }
+            else if (idMso == "ObjectsGroup")
+            {
+                _app.ActiveWindow.Selection.ShapeRange.Group().Select();
+            }
+            else if (idMso == "ObjectsUngroup")
+            {
+                _app.ActiveWindow.Selection.ShapeRange.Ungroup().Select();
+            }
+            else if (idMso == "SelectionPane")
+            {
+                _selectionPane = !_selectionPane;
+            }
+            else if (!Taken.Contains(idMso))
+            {
+                throw new ArgumentException("Value does not fall within the expected range.", nameof(idMso));
+            }
         }
 
         public bool GetEnabledMso(string idMso) => false;
 
         public bool GetVisibleMso(string idMso) => false;
 
-        public bool GetPressedMso(string idMso) => false;
+        public bool GetPressedMso(string idMso) => idMso == "SelectionPane" && _selectionPane;
 
         public string GetLabelMso(string idMso) => string.Empty;
     }

@@ -590,16 +590,53 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
     }
 
     /// <summary>The nodes of a freeform; a shape starts with none.</summary>
+    /// <summary>
+    /// The nodes of a shape, in slide points. An AutoShape's are those of its outline; editing them
+    /// makes it a freeform, as in PowerPoint.
+    /// </summary>
     public class ShapeNodesImpl : ShapeNodes
     {
+        private readonly ShapeImpl _shape;
         internal readonly List<ShapeNodeImpl> List = new List<ShapeNodeImpl>();
 
-        public int Count => List.Count;
+        internal ShapeNodesImpl(ShapeImpl shape)
+        {
+            _shape = shape;
+        }
 
-        public ShapeNode Item(object Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(List, Index, n => null, "ShapeNodes.Item");
+        private List<ShapeNodeImpl> Current => List.Count == 0 && _shape.ShapeType == MsoShapeType.msoAutoShape ? Outline.AutoShapeNodes(_shape) : List;
+
+        public int Count => Current.Count;
+
+        public ShapeNode Item(object Index) => Microsoft.Office.Interop.PowerPoint.InMemory.Index.One(Current, Index, n => null, "ShapeNodes.Item");
+
+        private void Edit()
+        {
+            if (List.Count == 0 && _shape.ShapeType == MsoShapeType.msoAutoShape)
+            {
+                List.AddRange(Outline.AutoShapeNodes(_shape));
+                _shape.ShapeType = MsoShapeType.msoFreeform;
+                _shape.AutoShape = MsoAutoShapeType.msoShapeNotPrimitive;
+                _shape.AdjustmentsImpl.Values.Clear();
+            }
+        }
+
+        /// <summary>Moves the nodes with their shape, and scales them about its top-left corner.</summary>
+        internal void Transform(float left, float top, float dx, float dy, float sx, float sy)
+        {
+            foreach (var points in List.Select(n => n.Xy))
+            {
+                for (var i = 0; i < points.GetLength(0); i++)
+                {
+                    points[i, 0] = left + (points[i, 0] - left) * sx + dx;
+                    points[i, 1] = top + (points[i, 1] - top) * sy + dy;
+                }
+            }
+        }
 
         public void Insert(int Index, MsoSegmentType SegmentType, MsoEditingType EditingType, float X1, float Y1, float X2 = 0, float Y2 = 0, float X3 = 0, float Y3 = 0)
         {
+            Edit();
             if (Index < 0 || Index > List.Count)
             {
                 throw Errors.Range("ShapeNodes.Insert", Index);
@@ -610,9 +647,13 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             List.Insert(Index, new ShapeNodeImpl(EditingType, SegmentType, points));
         }
 
-        public void Delete(int Index) => List.Remove((ShapeNodeImpl)Item(Index));
+        public void Delete(int Index)
+        {
+            Edit();
+            List.Remove((ShapeNodeImpl)Item(Index));
+        }
 
-        public IEnumerator GetEnumerator() => List.ToList().GetEnumerator();
+        public IEnumerator GetEnumerator() => Current.ToList().GetEnumerator();
     }
 
     public class ShapeNodeImpl : ShapeNode
@@ -629,6 +670,10 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public MsoSegmentType SegmentType { get; }
 
         public object Points { get; }
+
+        internal float[,] Xy => (float[,])Points;
+
+        internal ShapeNodeImpl Copy() => new ShapeNodeImpl(EditingType, SegmentType, (float[,])Xy.Clone());
     }
 
     /// <summary>The old-style animation settings; TimeLine is read by reflection in this tree.</summary>

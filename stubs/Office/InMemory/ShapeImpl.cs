@@ -355,7 +355,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         internal PictureFormatImpl PictureFormatImpl;
         internal readonly ShadowFormatImpl ShadowImpl = new ShadowFormatImpl();
         internal readonly TextEffectFormatImpl TextEffectImpl = new TextEffectFormatImpl();
-        internal readonly ShapeNodesImpl NodesImpl = new ShapeNodesImpl();
+        internal readonly ShapeNodesImpl NodesImpl;
         internal readonly ThreeDFormatImpl ThreeDImpl = new ThreeDFormatImpl();
         internal readonly GlowFormatImpl GlowImpl = new GlowFormatImpl();
         internal readonly SoftEdgeFormatImpl SoftEdgeImpl = new SoftEdgeFormatImpl();
@@ -375,6 +375,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             W = width;
             H = height;
             AnimationImpl = new AnimationSettingsImpl(this);
+            NodesImpl = new ShapeNodesImpl(this);
         }
 
         internal bool HasText => Text != null;
@@ -411,17 +412,20 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             set => Move(0, value - Top);
         }
 
+        /// <summary>With the aspect ratio locked, setting one side scales the other with it.</summary>
         public float Width
         {
             get => IsGroup ? ShapeRangeImpl.Bounds(Children.List).Width : W;
-            set => Resize(value, Height);
+            set => Resize(value, Locked && Width > 0 ? Height * value / Width : Height);
         }
 
         public float Height
         {
             get => IsGroup ? ShapeRangeImpl.Bounds(Children.List).Height : H;
-            set => Resize(Width, value);
+            set => Resize(Locked && Height > 0 ? Width * value / Height : Width, value);
         }
+
+        private bool Locked => LockAspectRatio == MsoTriState.msoTrue;
 
         internal void Move(float dx, float dy)
         {
@@ -433,6 +437,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             {
                 L += dx;
                 T += dy;
+                NodesImpl.Transform(L, T, dx, dy, 1, 1);
             }
         }
 
@@ -456,6 +461,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
             else
             {
+                NodesImpl.Transform(L, T, 0, 0, W > 0 ? width / W : 1, H > 0 ? height / H : 1);
                 W = width;
                 H = height;
             }
@@ -722,6 +728,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             LineImpl.CopyTo(copy.LineImpl);
             TagsImpl.CopyTo(copy.TagsImpl);
             copy.AdjustmentsImpl.Values.AddRange(AdjustmentsImpl.Values);
+            copy.NodesImpl.List.AddRange(NodesImpl.List.Select(n => n.Copy()));
             PictureFormatImpl?.CopyTo((PictureFormatImpl)copy.PictureFormat);
             if (IsGroup)
             {

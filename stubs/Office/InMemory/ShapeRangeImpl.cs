@@ -371,9 +371,14 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
         }
 
-        /// <summary>Combining outlines takes PowerPoint's geometry engine; the in-memory PowerPoint leaves the shapes as they are.</summary>
+        /// <summary>Merges the outlines of two or more shapes of one collection; the primary shape is the first unless given.</summary>
         public void MergeShapes(MsoMergeCmd MergeCmd, Shape PrimaryShape = null)
         {
+            if (Shapes.Count < 2 || Shapes.Any(s => s.Owner != Shapes[0].Owner || s.IsGroup))
+            {
+                throw Errors.Invalid("ShapeRange.MergeShapes", "This member can only be accessed for a range of two or more shapes that are not groups.");
+            }
+            Outline.Merge(Shapes, MergeCmd, PrimaryShape as ShapeImpl ?? Shapes[0]);
         }
 
         public void IncrementLeft(float Increment) => Shapes.ForEach(s => s.IncrementLeft(Increment));
