@@ -810,6 +810,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
     /// <summary>
     /// Office's built-in commands, those this tree runs: the shape merges and grouping act on the
     /// active window's selection, the selection pane is shown or hidden; Undo and the view switches
+    /// (FileAnalytics' numbered ones too) and the message command the grouping helpers run when grouping fails
     /// are taken and do nothing here (no undo history, one view). As in PowerPoint, an idMso it does
     /// not know is refused. The state queries answer "not enabled / not pressed", but for the pane.
     /// </summary>
@@ -824,7 +825,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             ["ShapesFragment"] = MsoMergeCmd.msoMergeFragment,
         };
 
-        private static readonly string[] Taken = { "Undo", "NormalViewUnthumbnailButton", "ViewSlideMasterView" };
+        private static readonly string[] Taken = { "Undo", "Message", "NormalViewUnthumbnailButton", "ViewSlideMasterView", "1626", "1684" };
 
         private readonly ApplicationClass _app;
         private bool _selectionPane;
