@@ -28,9 +28,12 @@ namespace garriTra.Client.Core
             // act on the session other consumers share.
             _client = Mvx.IoCProvider.ConstructAndRegisterSingleton<IClient, Web.Client>();
             Mvx.IoCProvider.RegisterSingleton<garriTra.Models.Session.IClient>(_client);
+            // The library windows' host hands them the same client as their older ISession.
+            Mvx.IoCProvider.RegisterSingleton<garriTra.Models.Session.ISession>(_client);
             // The account screens' wizard pages take the client and their event aggregator from the
             // global DryIoc container.
             GlobalContainer.Instance.RegisterInstance<garriTra.Models.Session.IClient>(_client);
+            GlobalContainer.Instance.RegisterInstance<garriTra.Models.Session.ISession>(_client);
             GlobalContainer.Instance.RegisterInstance<IEventAggregator>(new EventAggregator());
 
             // The client's windows carry 064's presentation attributes: the add-in's presenter shows
