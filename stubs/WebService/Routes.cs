@@ -56,7 +56,6 @@ namespace garriTra.WebService
             Add("POST /manage/client/GetLatestPackage", r => LatestPackage(r, r.Value("channel")));
 
             // bulletins, ads, tracking
-            Add("GET /bulletins", r => ApiReply.Ok(new JObject { ["items"] = Bulletins(r) }));
             Add("POST /bulletins/track", TrackBulletin);
             // no advertisements here: the ribbon's is absent, the lists are empty
             Add("GET /ads/ribbon", r => ApiReply.Ok(null));
@@ -75,13 +74,14 @@ namespace garriTra.WebService
             Add("GET /contents/tags", r => ApiReply.Ok(Items(Tags())));
             Add("GET /contents/tags/popular", r => ApiReply.Ok(new JObject { ["id"] = "popular", ["name"] = "Popular", ["items"] = Tags() }));
             Add("GET /contents/keywords/popular", r => ApiReply.Ok(Items(new JArray())));
-            Add("GET /contents/updates", r => ApiReply.Ok(Items(new JArray())));
             Add("GET /content", GetContent);
             Add("POST /content/favorite", r => Favorite(r, true));
             Add("DELETE /content/favorite", r => Favorite(r, false));
             // uploads: nobody has an upload space here
             Add("GET /contents/upload/spaces", r => WithUser(r, user => Items(new JArray())));
             Add("DELETE /contents", r => WithUser(r, user => (JToken) null, _ => ApiReply.Error(ErrorCode.NotFound, "no such upload")));
+            // the older library windows' contents, the new contents' counts and the bulletins (LibraryRoutes.cs)
+            AddLibraryRoutes();
 
             // website library (ideas)
             Add("GET /idea/groups", r => ApiReply.Ok(Items(_data.Array("ideaGroups"))));
@@ -407,13 +407,6 @@ namespace garriTra.WebService
             _data.Feedbacks[id] = request.RawBody;
             return ApiReply.Ok(new JObject { ["id"] = id, ["prompt"] = JValue.CreateNull() });
         }
-
-        /// <summary>
-        /// The bulletins the device has not finished with: one it reported clicked, acted on or closed
-        /// (anything but shown) is not sent to it again.
-        /// </summary>
-        private JArray Bulletins(ApiRequest request) =>
-            new JArray(_data.Array("bulletins").Where(b => !_data.ReadBulletins.ContainsKey(request.AppKey + "/" + (string) b["id"])));
 
         private ApiReply TrackBulletin(ApiRequest request)
         {

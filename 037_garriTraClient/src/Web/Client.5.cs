@@ -26,6 +26,7 @@ namespace garriTra.Client.Web
         {
             var resource = $"/bulletins";
             var response = await Request<Response<NotificationMessage>>(HttpMethod.Get, resource);
+            OnBulletinsReceived(response.Body);
             return response.Body;
         }
 

@@ -1,9 +1,11 @@
 // The members of the one IClient (042's garriTra.Models.Session.IClient and 005's
 // garriTra.Models.Client.Session.IClient it derives from) that no version of the class implements,
-// written on the client's Request/Upload/Download and the web service's REST paths.
+// written on the client's Request/Upload/Download and the web service's REST paths (the older
+// generation's library contents under /api/{type}/..., as its session asked for them).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -162,7 +164,7 @@ namespace garriTra.Client.Web
         /// </summary>
         public async Task<ContentDownloadModel> ValidContent(int contentId, CancellationToken token = default)
         {
-            var response = await Request<Response<ContentDownloadModel>>(HttpMethod.Get, "/content", new ContentIdModel(contentId), token);
+            var response = await Request<Response<ContentDownloadModel>>(HttpMethod.Get, "/api/content", new ContentIdModel(contentId), token, TimeSpan.Zero);
             return response.IsSuccessful ? response.Body : null;
         }
 
@@ -187,17 +189,33 @@ namespace garriTra.Client.Web
 
         public async Task<tag.TagsResponseModel> GetContentTags(ContentType contentType, bool noFilter = false, CancellationToken token = default)
         {
-            var response = await Request<Response<tag.TagsResponseModel>>(HttpMethod.Get, "/contents/tags", new { type = contentType, noFilter }, token, MetadataCacheTime);
+            var response = await Request<Response<tag.TagsResponseModel>>(HttpMethod.Get, $"/api/{contentType.ToString().ToLower()}/tags", new { noFilter }, token, MetadataCacheTime);
             return response.Body;
         }
 
         public async Task<ItemsResponseModel> GetContentItems(ContentType contentType, SearchRequestModel searchRequest, bool autoNextPage = true, CancellationToken token = default)
         {
-            var query = JObject.FromObject(searchRequest);
-            query["type"] = contentType.ToString();
-            query["autoNextPage"] = autoNextPage;
-            var response = await Request<Response<ItemsResponseModel>>(HttpMethod.Get, "/contents", query.ToObject<Dictionary<string, object>>(), token, ContentsCacheTime);
+            var response = await Request<Response<ItemsResponseModel>>(HttpMethod.Post, $"/api/{contentType.ToString().ToLower()}/search", new { request = searchRequest, autoNextPage }, token, ContentsCacheTime);
             return response.Body;
+        }
+
+        private readonly System.Collections.Concurrent.ConcurrentDictionary<int, bool> receivedBulletins = new System.Collections.Concurrent.ConcurrentDictionary<int, bool>();
+
+        /// <summary>
+        /// Each bulletin the client learns of, once, as the older generation's item (its text holds
+        /// the title, description, link and time).
+        /// </summary>
+        private void OnBulletinsReceived(Models.Http.Response.Body.NotificationMessage notification)
+        {
+            foreach (var body in notification?.Items ?? Enumerable.Empty<Models.Http.Response.Body.NotificationBody>())
+            {
+                if (body.Event != Models.Http.Response.Body.NotificationKind.Bulletin || string.IsNullOrEmpty(body.Data) || !receivedBulletins.TryAdd(body.Id, true))
+                    continue;
+                var item = JsonConvert.DeserializeObject<br.ItemModel>(body.Data);
+                item.Id = body.Id;
+                item.Flag = true;
+                BulletinReceived?.Invoke(this, new EventArgs<br.ItemModel>(item));
+            }
         }
 
         public async Task<br.TagsResponseModel> GetBulletinTags(CancellationToken token = default)

@@ -205,7 +205,7 @@ namespace garriTra.Client.Web
         }
 
         /// <summary>
-        /// The session's periodic work: the heartbeat (ping, pulled messages) and the bulletins.
+        /// The session's periodic work: the heartbeat (ping, pulled messages, new contents) and the bulletins.
         /// </summary>
         private void StartHeartbeat()
         {
@@ -216,6 +216,7 @@ namespace garriTra.Client.Web
                 {
                     await Ping(CancellationToken.None);
                     await Loop();
+                    await UpdateContentsState(CancellationToken.None);
                 }
                 catch (Exception exception)
                 {
@@ -318,6 +319,12 @@ namespace garriTra.Client.Web
         private void ApplyContentUpdates(IContentUpdates updates)
         {
             contentUpdatesChanged?.Invoke(this, new EventArgs<IContentUpdates>(updates));
+            // the older library plug-ins read the counts by their content types
+            var counts = new garriTra.Models.Content.ContentCountModel();
+            foreach (var pair in updates ?? (IContentUpdates) new ContentUpdatesModel())
+                if (Enum.TryParse<garriTra.Models.Content.ContentType>(pair.Key.ToString(), out var type))
+                    counts[type] = pair.Value;
+            ContentCountChanged?.Invoke(this, new EventArgs<garriTra.Models.Content.ContentCountModel>(counts));
         }
 
         public void Dispose()

@@ -182,6 +182,14 @@ public partial class Native
         public string Type { get; init; }
 
         public string Apply { get; init; }
+
+        public Native.ColorSchemeScope Scope { get; init; }
+
+        /// <summary>
+        /// The bridge's own apply of a colour scheme file to the scope, which the service hands the
+        /// file it found.
+        /// </summary>
+        public Func<Native.ColorSchemeApplyConfig, Task> ApplyFile { get; init; }
     }
 
     public class ApplyOptions
@@ -517,7 +525,7 @@ public partial class Native
     public class ColorSchemeService
     {
         /// <summary>
-        /// 配色文件应用到当前演示文稿
+        /// 配色文件(本地的或下载缓存的)交给页面桥接按范围应用
         /// </summary>
         public async Task ApplyAsync(string id, Microsoft.Office.Interop.PowerPoint.Application application, Action<ApplyOptions> configure, ColorSchemeApply apply)
         {
@@ -525,8 +533,7 @@ public partial class Native
             var filePath = File.Exists(apply.FilePath) ? apply.FilePath : global::garriTra.Client.Core.Download.Config.GetDownloadCachePath(id);
             if (!File.Exists(filePath)) throw new FileNotFoundException(Properties.Resources.PhraseFileNotFound, filePath);
 
-            ColorSchemeHelper.ApplyToPresentation(application.ActivePresentation, OfficeColorScheme.From(filePath));
-            await Task.CompletedTask;
+            await apply.ApplyFile(new Native.ColorSchemeApplyConfig(filePath, apply.Scope));
         }
     }
 }

@@ -510,7 +510,7 @@ public partial class Native : INative
 
                 var size = new Size(metadata.Area.Width, metadata.Area.Height);
                 var cdnSize = MasterImageConverter.GetSizeFromSvgFile(svgFilePath);
-                var rect = ComputeFittedRect(cdnSize, new Rect(0, 0, slideSize.Width, slideSize.Height), size);
+                var rect = ComputeFittedRect(slideSize, new Rect(0, 0, size.Width, size.Height), cdnSize);
                 // Left and top are rescaled by the same ratios as the width and height.
                 var widthPercent = rect.Width / size.Width;
                 var heightPercent = rect.Height / size.Height;
@@ -631,7 +631,7 @@ public partial class Native : INative
 
                 var size = new Size(master.Metadata.Area.Width, master.Metadata.Area.Height);
                 var cdnSize = new Size((double)rectangle.Width / 36000, (double)rectangle.Height / 36000);
-                var rect = ComputeFittedRect(cdnSize, new Rect(0, 0, PowerPoint.Width, PowerPoint.Height), size);
+                var rect = ComputeFittedRect(new Size(PowerPoint.Width, PowerPoint.Height), new Rect(0, 0, size.Width, size.Height), cdnSize);
                 var widthPercent = rect.Width / size.Width;
                 var heightPercent = rect.Height / size.Height;
 
@@ -673,7 +673,9 @@ public partial class Native : INative
             Id = config.Id!,
             FilePath = config.FilePath!,
             Type = config.Type,
-            Apply = config.Apply
+            Apply = config.Apply,
+            Scope = config.Scope,
+            ApplyFile = ApplyColorScheme
         });
     }
 
@@ -705,6 +707,26 @@ public partial class Native : INative
         NativeHelper.Try<ColorSchemeUploadConfig, UploadResult>(config, GetColorSchemeUploadsAsync);
 
     #endregion PPT Color Scheme
+
+    #region Generate, uploads of the selection, appbar
+
+    public object Generate(Message config) => NativeHelper.Try<GenerateSlide>(config, Generate);
+
+    public object UploadShapes(Message config) => NativeHelper.Try<ShapeUploadConfig, UploadResult>(config, UploadShapes);
+
+    public object UploadPresentation(Message config) => NativeHelper.Try<PresentationUploadConfig, UploadResult>(config, UploadPresentation);
+
+    public object UploadPictures(Message config) => NativeHelper.Try<PictureUploadConfig, UploadResult>(config, UploadPictures);
+
+    public object Shape(Message config) => NativeHelper.Try<ShapeUploadConfig, UploadResult>(config, Shape);
+
+    public object Slides(Message config) => NativeHelper.Try<SlideUploadConfig, UploadResult>(config, Slides);
+
+    public object GetUploadData(Message config) => NativeHelper.Try(config, GetUploadData);
+
+    public object Appbar(Message config) => NativeHelper.Try(config, Appbar);
+
+    #endregion Generate, uploads of the selection, appbar
 
     private static GeneratePlaceholder ParsePlaceholder(Shape shape)
     {

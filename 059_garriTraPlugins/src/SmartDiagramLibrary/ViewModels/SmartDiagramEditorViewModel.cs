@@ -80,6 +80,23 @@ namespace garriTra.Plugins.SmartDiagramLibrary.ViewModels
         #region functions
 
         /// <summary>
+        /// 打开时加载所选的图示, 之后跟随选择变化
+        /// </summary>
+        public override void InitializeViewModel()
+        {
+            base.InitializeViewModel();
+            Application.WindowSelectionChange += OnSelectionChanged;
+            if (Application.ActiveWindow != null)
+                OnSelectionChanged(Application.ActiveWindow.Selection);
+        }
+
+        public override void FinalizeViewModel()
+        {
+            base.FinalizeViewModel();
+            Application.WindowSelectionChange -= OnSelectionChanged;
+        }
+
+        /// <summary>
         /// Tracks one diagram at a time, keyed by shape Id. Reselecting the shape already loaded
         /// keeps the current item without saving. Any other selection, or none, saves and cleans up
         /// the current item first.
