@@ -3,6 +3,7 @@
 // /bulletins/track). The bulletin manager and its window hold WPF windows, which Mono cannot load:
 // what runs here is the client's part of the job, which they rest on.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using garriTra.Client.Models.Http.Response.Body;
@@ -79,6 +80,32 @@ namespace garriTra.Tests
             // the manager shows the one and closes or drops the other by its id
             Assert.Equal(new[] { NotificationKind.Bulletin, NotificationKind.Withdrawal }, items.Select(i => i.Event).ToArray());
             Assert.Equal(new[] { 1, 1 }, items.Select(i => i.Id).ToArray());
+        }
+
+        [Fact]
+        public async Task ABulletinPopsUpOnceIsListedWithItsTagAndStaysReadOnceClosed()
+        {
+            var client = await StartClientAsync();
+            var popped = new List<garriTra.Models.Bulletin.ItemModel>();
+            client.BulletinReceived += (sender, e) => popped.Add(e.Value);
+
+            // the client learns of it (the pop-up's source), once
+            await client.GetNotification();
+            await client.GetNotification();
+            var bulletin = Assert.Single(popped);
+            Assert.Equal("Welcome to garriTra", bulletin.Title);
+
+            // the notifications window: its tags with what is unread, then the first page
+            Assert.Equal(1, Assert.Single((await client.GetBulletinTags()).Tags).Count);
+            var page = await client.GetBulletinItems(new garriTra.Models.Bulletin.SearchRequestModel { Start = 0, Size = 10 });
+            Assert.Equal(1, page.Total);
+            Assert.True(Assert.Single(page.Items).Flag);
+
+            // the pop-up closed: read, still listed, no longer shown
+            Assert.True(await client.UpdateBulletinReadState(bulletin.Id, true));
+            page = await client.GetBulletinItems(new garriTra.Models.Bulletin.SearchRequestModel { Start = 0, Size = 10 });
+            Assert.False(Assert.Single(page.Items).Flag);
+            Assert.Empty((await client.GetNotification()).Items);
         }
 
         [Theory]

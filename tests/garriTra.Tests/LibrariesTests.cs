@@ -25,6 +25,7 @@ using Xunit;
 using LibrariesPlugin = garriTra.Plugins.Libraries.Plugin;
 using LibrariesNative = garriTra.Plugins.Libraries.Native;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+using Action = garriTra.Models.Client.Session.Action;
 
 namespace garriTra.Tests
 {
@@ -35,6 +36,10 @@ namespace garriTra.Tests
     public class LibrariesRibbonTests
     {
         private readonly Mock<IClient> _client = new Mock<IClient>();
+
+        /// <summary>The page asked to open in the add-in's browser window.</summary>
+        private void VerifyPage(string url, Times times) =>
+            _client.Verify(client => client.HandleAction(It.Is<Action>(a => a.Type == ActionKind.GotoEmbedUrl && a.Data == url)), times);
 
         private LibrariesPlugin CreatePlugin(List<RibbonButton> buttons)
         {
@@ -51,7 +56,7 @@ namespace garriTra.Tests
             new RibbonButton(id, null, label, "", "screen tip", "super tip", null) { Name = new RibbonButton.LocalizedText(label), Token = id, Url = url };
 
         [Fact]
-        public async Task Refresh_puts_the_served_buttons_on_the_numbered_controls_and_a_click_opens_its_url()
+        public async Task Refresh_puts_the_served_buttons_on_the_numbered_controls_and_a_click_opens_its_page_in_the_browser_window()
         {
             var plugin = CreatePlugin(new List<RibbonButton> { Button("pictures", "Pictures", "https://library.invalid/pictures"), Button("icons", "Icons", "https://library.invalid/icons") });
 
@@ -66,12 +71,14 @@ namespace garriTra.Tests
             Assert.False(plugin.RibbonButtonLibraries_GetVisible(new RibbonControl("RibbonButtonLibraries15")));
 
             await plugin.ExecuteRibbonControl("ICONS");
-            _client.Verify(client => client.OpenUrl("https://library.invalid/icons"), Times.Once);
+            VerifyPage("https://library.invalid/icons", Times.Once());
             plugin.RibbonButtonLibraries_OnAction(new RibbonControl("RibbonButtonLibraries1"));
-            _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Once);
+            VerifyPage("https://library.invalid/pictures", Times.Once());
             // No id runs the first button.
             await plugin.ExecuteRibbonControl();
-            _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Exactly(2));
+            VerifyPage("https://library.invalid/pictures", Times.Exactly(2));
+            // not the system browser
+            _client.Verify(client => client.OpenUrl(It.IsAny<string>()), Times.Never);
         }
 
         [Fact]
@@ -89,8 +96,8 @@ namespace garriTra.Tests
 
             await ((MvxAsyncCommand)editor.OpenSmartDiagramLibraryCommand).ExecuteAsync();
 
-            _client.Verify(client => client.OpenUrl("https://library.invalid/smart"), Times.Once);
-            _client.Verify(client => client.OpenUrl("https://library.invalid/pictures"), Times.Never);
+            VerifyPage("https://library.invalid/smart", Times.Once());
+            VerifyPage("https://library.invalid/pictures", Times.Never());
         }
 
         [Fact]
@@ -463,6 +470,27 @@ namespace garriTra.Tests
             await _native.Appbar();
 
             Assert.Equal("Icons", plugin.RibbonButtonLibraries_GetLabel(new RibbonControl("RibbonButtonLibraries1")));
+        }
+
+        [Fact]
+        public async Task A_shape_upload_s_area_on_the_slide_is_given_in_its_preview_picture_s_units()
+        {
+            _presentation.PageSetup.SlideWidth = 960;
+            _presentation.PageSetup.SlideHeight = 540;
+            var preview = Path.Combine(_folder, "preview.svg");
+            File.WriteAllText(preview, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"1920\" height=\"1080\"/>");
+            var downloads = new Mock<IDownloadManager>();
+            downloads.Setup(d => d.Download("https://cdn.invalid/preview.svg", null, It.IsAny<Action<IDownloadManager.DownloadProgress>>(), It.IsAny<CancellationToken>()))
+                .ReturnsAsync((new byte[0], preview));
+            var master = "{\"metadata\":{\"area\":{\"left\":30,\"top\":15,\"width\":300,\"height\":150},\"cdn\":\"https://cdn.invalid/preview.svg\"}}";
+            _client.Setup(client => client.Request<Response<List<LibrariesNative.UploadedItem>>>(HttpMethod.Get, "Uploads/shape", null, It.IsAny<CancellationToken>()))
+                .ReturnsAsync(new Response<List<LibrariesNative.UploadedItem>>(0, "", new List<LibrariesNative.UploadedItem> { new LibrariesNative.UploadedItem("1", "star", master) }));
+
+            var result = await new LibrariesNative(_addin.Object, downloads.Object).GetShapeUploadsAsync(new LibrariesNative.ShapeUploadConfig(new int[0]) { Url = "Uploads/shape" });
+
+            // the preview is twice the slide: the 300x150 area at (30, 15) is 600x300 at (60, 30)
+            var area = ((LibrariesNative.Data.Uploaded.ShapeMaster) result.Masters.Single()).Metadata.Area;
+            Assert.Equal(new[] { 600d, 300d, 60d, 30d }, new[] { area.Width, area.Height, area.Left, area.Top });
         }
 
         [Fact]

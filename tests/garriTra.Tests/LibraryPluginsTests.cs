@@ -1,4 +1,10 @@
+using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using garriTra.Models.Content;
+using garriTra.Models.Session;
+using MvvmCross;
 using garriTra.Plugins.SmartDiagram.Models.Bindings;
 using garriTra.Plugins.SmartDiagram.Models.BindingItems;
 using Microsoft.Office.Core;
@@ -13,6 +19,50 @@ namespace garriTra.Tests
     /// </summary>
     public class LibraryPluginsTests
     {
+        /// <summary>
+        /// The library windows' session, from the add-in started on the stand-in web service: tags,
+        /// pages of a search, a free content downloaded, a locked one asking to sign in, new contents.
+        /// </summary>
+        [Fact]
+        public async Task TheLibraryWindowsSessionSearchesAndDownloadsFreeContentOnly()
+        {
+            using (var server = AddinStart.StartWebServer())
+            {
+                await AddinStart.StartOnServerAsync(server);
+                var session = Mvx.IoCProvider.Resolve<ISession>();
+                await ((garriTra.Client.Web.Client) session).WaitLoginCompleteAsync();
+                SearchRequestModel Search(int start, string keywords = null, params string[] tags) =>
+                    new SearchRequestModel(start, 1, keywords, tags.Length == 0 ? null : tags, ContentSort.Latest, null);
+
+                var tags = Assert.Single((await session.GetContentTags(ContentType.Icon)).Values);
+                Assert.Equal(new[] { "arrow", "shape" }, tags.Values.Select(tag => tag.Id));
+
+                // one a page: the total counts them all
+                var first = await session.GetContentItems(ContentType.Icon, Search(0));
+                Assert.Equal(2, first.Total);
+                var arrow = Assert.Single(first.Items);
+                Assert.True(arrow.HasPermission);
+                var star = Assert.Single((await session.GetContentItems(ContentType.Icon, Search(1))).Items);
+                Assert.Equal(ContentGroup.Premium, star.Group);
+                Assert.False(star.HasPermission);
+                Assert.Equal(star.Id, Assert.Single((await session.GetContentItems(ContentType.Icon, Search(0, "STAR"))).Items).Id);
+                Assert.Equal(arrow.Id, Assert.Single((await session.GetContentItems(ContentType.Icon, Search(0, null, "arrow"))).Items).Id);
+
+                var free = await session.ValidContent(arrow.Id);
+                Assert.Equal(ValidContentResult.Ok, free.Type);
+                Assert.Contains("<svg", File.ReadAllText(await session.DownloadContentFile(free.DefaultFile)));
+                var locked = await session.ValidContent(star.Id);
+                Assert.Equal(ValidContentResult.UnLogined, locked.Type);
+                Assert.Null(locked.DefaultFile);
+
+                // new contents: the icon library's hint
+                ContentCountModel counts = null;
+                session.ConentCountChanged += (sender, e) => counts = e.Value;
+                await ((garriTra.Client.Web.Client) session).UpdateContentsState(CancellationToken.None);
+                Assert.Equal(1, counts.GetCount(ContentType.Icon));
+            }
+        }
+
         [Fact]
         public void SmartDiagramTextBindingWritesTheValueIntoTheNamedShapesOfTheGroup()
         {

@@ -102,7 +102,7 @@ namespace garriTra.Tests
         public async Task ContentsAreListedAndDownloaded()
         {
             var contents = await Send<Response<JObject>>(HttpMethod.Get, "/contents", new { type = "icon", start = 0, size = 10 });
-            Assert.Equal(1, (int) contents.Body["total"]);
+            Assert.Equal(2, (int) contents.Body["total"]);
             var id = (string) contents.Body["items"][0]["id"];
 
             var download = await Send<Response<JObject>>(HttpMethod.Get, "/content", new { id });

@@ -19,6 +19,7 @@ using garriTra.Models.Updates;
 using garriTra.Models.Upload;
 using garriTra.Models.User.About;
 using garriTra.Models.User.Info;
+using MvvmCross;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using br = garriTra.Models.Bulletin;
@@ -361,8 +362,10 @@ namespace garriTra.Client.Web
                     await RefreshSession();
                     break;
                 case core.ActionKind.GotoUrl:
-                case core.ActionKind.GotoEmbedUrl:
                     await OpenUrl(action.Data);
+                    break;
+                case core.ActionKind.GotoEmbedUrl:
+                    await OpenEmbedUrl(action.Data);
                     break;
                 case core.ActionKind.Login:
                     await Login();
@@ -374,6 +377,15 @@ namespace garriTra.Client.Web
         }
 
         public Task ExecuteActionOnlyWebAsync(core.Action action) =>
-            action?.Type == core.ActionKind.GotoUrl || action?.Type == core.ActionKind.GotoEmbedUrl ? OpenUrl(action.Data) : Task.CompletedTask;
+            action?.Type == core.ActionKind.GotoUrl ? OpenUrl(action.Data)
+            : action?.Type == core.ActionKind.GotoEmbedUrl ? OpenEmbedUrl(action.Data) : Task.CompletedTask;
+
+        /// <summary>
+        /// A page of the add-in opens in the add-in's browser window (one window a page), where it
+        /// reaches the add-in's bridges.
+        /// </summary>
+        private static Task OpenEmbedUrl(string url) =>
+            Mvx.IoCProvider.Resolve<garriTra.Models.Client.IBrowserManager>().OpenAsync(new garriTra.Models.Client.BrowserWindowConfig(url, url,
+                null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null));
     }
 }

@@ -32,6 +32,12 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
         /// </summary>
         public T Data { get; private set; }
 
+        /// <summary>
+        /// Opens a button's page where the manager's owner wants it; unset, the client opens it in
+        /// the system browser.
+        /// </summary>
+        public Func<RibbonButton, Task> OpenPage { get; init; }
+
         public abstract Bitmap GetImage(IRibbonControl control);
 
         public abstract string GetLabel(IRibbonControl control);
@@ -83,7 +89,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
 
         /// <summary>
         /// Runs the loaded button with this token: its action through the client, or, when it has
-        /// none, its URL. An unknown token, or no client, does nothing.
+        /// none, its URL (through OpenPage when set). An unknown token, or no client, does nothing.
         /// </summary>
         protected async Task HandleAction(string token)
         {
@@ -99,7 +105,7 @@ namespace garriTra.Themes.Extensions.Models.Ribbon
             }
             else if (!string.IsNullOrEmpty(button.Url))
             {
-                await client.OpenUrl(button.Url).ConfigureAwait(false);
+                await (OpenPage?.Invoke(button) ?? client.OpenUrl(button.Url)).ConfigureAwait(false);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using Action = garriTra.Models.Client.Session.Action;
 using System.Diagnostics.Eventing.Reader;
 using System.Threading.Tasks;
 using garriTra.Models.Client.Session;
@@ -31,8 +32,14 @@ namespace garriTra.Plugins.Libraries
                 "Libraries",
                 "RibbonButtonLibraries",
                 15
-            );
+            ) { OpenPage = OpenLibraryPage };
         }
+
+        /// <summary>
+        /// 资源库页面是加载项的页面: 在加载项的浏览器窗口中打开, 页面通过 Libraries 桥接(Native)操作演示文稿
+        /// </summary>
+        private static Task OpenLibraryPage(RibbonButton button) =>
+            Mvx.IoCProvider.Resolve<IClient>().HandleAction(new Action(ActionKind.GotoEmbedUrl, null, button.Url));
 
         public async Task Initialize()
         {
