@@ -22,6 +22,8 @@ namespace garriTra.WebService
                 Add($"GET /api/{type}/tags", r => ApiReply.Ok(new JObject { ["tags"] = LibraryTags(type) }));
             }
             Add("GET /api/content", ValidLibraryContent);
+            // nobody has an upload space here: the free plan's limit, which asks to upgrade
+            Add("GET /contents/upload/limit", r => ApiReply.Ok(new JObject { ["permission"] = "Free", ["limit"] = 0 }));
             Add("GET /contents/updates", r => ApiReply.Ok(ContentUpdates()));
             Add("GET /bulletins", ListBulletins);
             Add("GET /bulletins/tags", r => ApiReply.Ok(new JObject { ["tags"] = BulletinTags(r) }));
