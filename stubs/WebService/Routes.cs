@@ -517,13 +517,16 @@ namespace garriTra.WebService
             };
         }
 
-        /// <summary>The download record of a content: {files: {name: address}}.</summary>
+        /// <summary>The download record of a content: {files: {name: address}}; premium contents are refused.</summary>
         private ApiReply GetContent(ApiRequest request)
         {
             var id = request.Value("id");
             var item = _data.Array("contents").OfType<JObject>().FirstOrDefault(c => (string) c["id"] == id);
             if (item == null)
                 return ApiReply.Error(ErrorCode.NotFound, "no such content");
+            // nobody is premium here (LibraryRoutes.cs)
+            if (IsPremium(item))
+                return ApiReply.Error(ErrorCode.AuthorizationRequired, "premium content");
             return ApiReply.Ok(new JObject { ["files"] = Served(item, request)["files"] });
         }
 

@@ -95,8 +95,10 @@ namespace garriTra.Tests
             var search = new ContentSearchModel(ContentKind.Icon, 0, 10, null, null, Enumerable.Empty<string>(), Enumerable.Empty<string>());
             var contents = await session.Request<Reply<ContentsModel>>(HttpMethod.Get, "/contents", search);
             Assert.True(contents.IsSuccessful);
-            var content = Assert.Single(contents.Body.Items);
-            Assert.Equal(ContentKind.Icon, content.Type);
+            Assert.All(contents.Body.Items, item => Assert.Equal(ContentKind.Icon, item.Type));
+            // the free one; a premium content's files are not handed out
+            var content = contents.Body.Items.First();
+            Assert.False((await session.Request<Reply<ContentDownloadModel>>(HttpMethod.Get, "/content", new { id = contents.Body.Items.Last().Id })).IsSuccessful);
 
             var download = await session.Request<Reply<ContentDownloadModel>>(HttpMethod.Get, "/content", new { id = content.Id });
             var address = download.Body.Files["default"];
