@@ -31,9 +31,11 @@ namespace garriTra.Tests
 
             viewModel.SelectedSetting = ExportVideoPreset.LowQuality;
             Assert.Equal(480, viewModel.ExportVideoSetting.VertResolution);
+            Assert.Equal(ExportVideoPreset.LowQuality, viewModel.SelectedSetting);
             viewModel.SelectedSetting = ExportVideoPreset.PresentationQuality;
             Assert.Equal(1080, viewModel.ExportVideoSetting.VertResolution);
             Assert.Equal(30, viewModel.ExportVideoSetting.FramesPerSecond);
+            Assert.Equal(ExportVideoPreset.PresentationQuality, viewModel.SelectedSetting);
 
             viewModel.ExportVideoSetting.FramesPerSecond = 24;
             Assert.Equal(ExportVideoPreset.Custom, viewModel.SelectedSetting);

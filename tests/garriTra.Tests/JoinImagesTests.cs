@@ -21,5 +21,17 @@ namespace garriTra.Tests
             AssertRouted(addin, "RibbonButtonJoinImages", "RibbonGroupTools", typeof(Plugins.JoinImages.Plugin), "Join Images");
             AssertRouted(addin, "RibbonButtonTween", "RibbonGroupAnimations", typeof(Plugins.Tween.Plugin), "Tween");
         }
+
+        [Fact]
+        public async Task A_paid_watermark_is_saved_only_when_the_web_service_allows_the_function()
+        {
+            using var server = StartWebServer();
+            await StartOnServerAsync(server);
+            var client = MvvmCross.Mvx.IoCProvider.Resolve<IClient>();
+
+            // the id the window asks with; the stand-in service sells it to nobody
+            Assert.False(await client.ValidateFunction("JoinImagesViewModelId"));
+            Assert.True(await client.ValidateFunction("CopyPosition"));
+        }
     }
 }

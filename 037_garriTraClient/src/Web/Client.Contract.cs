@@ -355,6 +355,20 @@ namespace garriTra.Client.Web
             }
         }
 
+        /// <summary>
+        /// As the plug-ins ran the check: a function the service refuses runs the prompt's button
+        /// and is not used; no answer lets it pass.
+        /// </summary>
+        async Task<bool> core.IClient.ValidateFunction(string id, CancellationToken token)
+        {
+            var result = await ValidateFunction(id, token);
+            if (result == null || result.Valid)
+                return true;
+            if (result.Prompt?.Button?.Action is IAction action)
+                await HandleAction(action);
+            return false;
+        }
+
         public Task ExecuteActionOnlyWebAsync(core.Action action) =>
             action?.Type == core.ActionKind.GotoUrl || action?.Type == core.ActionKind.GotoEmbedUrl ? OpenUrl(action.Data) : Task.CompletedTask;
     }

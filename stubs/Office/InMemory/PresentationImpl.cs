@@ -86,10 +86,13 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public PpMediaTaskStatus CreateVideoStatus { get; private set; } = PpMediaTaskStatus.ppMediaTaskStatusNone;
 
-        /// <summary>Rendering video takes PowerPoint itself: the task is reported failed at once.</summary>
+        /// <summary>A renderer's stand-in: the video file is written (holding no frames) and the task reported done.</summary>
         public void CreateVideo(string FileName, bool UseTimingsAndNarrations = true, int DefaultSlideDuration = 5, int VertResolution = 720, int FramesPerSecond = 30, int Quality = 85)
         {
-            CreateVideoStatus = PpMediaTaskStatus.ppMediaTaskStatusFailed;
+            var full = System.IO.Path.GetFullPath(FileName);
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(full));
+            File.WriteAllBytes(full, new byte[0]);
+            CreateVideoStatus = PpMediaTaskStatus.ppMediaTaskStatusDone;
         }
 
         public DocumentWindow NewWindow()

@@ -44,6 +44,12 @@ namespace garriTra.Models.Client.Session
         /// </summary>
         Task HandleAction(Action action);
 
+        /// <summary>
+        /// The paid-function check: true when the function with this id may be used. When it may
+        /// not, the web service's prompt (its button's action) has been run.
+        /// </summary>
+        Task<bool> ValidateFunction(string id, CancellationToken token = default);
+
         event EventHandler<EventArgs<bool>> IsReadyChanged;
 
         event EventHandler<EventArgs<bool>> IsBusyChanged;

@@ -249,6 +249,9 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
             this.exportVideoSetting.UseTimingsAndNarrations = source.UseTimingsAndNarrations;
             this.exportVideoSetting.DefaultSlideDuration = source.DefaultSlideDuration;
             this.exportVideoSetting.Quality = source.Quality;
+            // The preset is one of the values Equals compares, so it comes along for the choice to
+            // stay on the preset.
+            this.exportVideoSetting.ExportVideoPreset = source.ExportVideoPreset;
         }
     }
 }

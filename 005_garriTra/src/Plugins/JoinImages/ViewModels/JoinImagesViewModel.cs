@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Windows.Media;
 using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.SettingsHelper;
+using garriTra.Models.Client.Session;
 using garriTra.Plugins.JoinImages.Helpers;
 using garriTra.Plugins.JoinImages.Model;
 using garriTra.Plugins.JoinImages.Model.WatermarkSettings;
@@ -39,9 +40,11 @@ namespace garriTra.Plugins.JoinImages.ViewModels
         private IMvxCommand _saveAsCommand;
         private List<Slide> _selectedSlides;
         private Brush _watermarkBrush;
+        private readonly IClient _client;
 
-        public JoinImagesViewModel()
+        public JoinImagesViewModel(IClient client)
         {
+            _client = client;
             _previewFolder = DirectoryHelper.CreateTempDirectory();
             // Every BaseWatermarkSettings subclass in this assembly becomes one block, built
             // through the IoC container so its dependencies are injected. A type the container
@@ -164,6 +167,10 @@ namespace garriTra.Plugins.JoinImages.ViewModels
 
         private async Task ExportJoinedImage(BusyIndicatorDialogController controller)
         {
+            // A paid watermark asks the web service first; when it refuses, its prompt has been
+            // shown and nothing is saved.
+            if (CurrentSettings.SelectedWatermarkSetting?.NeedValidation == true && !await _client.ValidateFunction(this.GetId())) return;
+
             // A picture too large for a JPEG file is not saved; the user is told so.
             if (!CurrentSettings.ValidTargetSize())
             {

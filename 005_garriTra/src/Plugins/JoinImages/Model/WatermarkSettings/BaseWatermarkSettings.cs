@@ -21,9 +21,12 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         private WatermarkSettingKind mWatermarkKind;
 
-        protected BaseWatermarkSettings(WatermarkSettingKind kind)
+        private bool mNeedValidation;
+
+        protected BaseWatermarkSettings(WatermarkSettingKind kind, bool needValidation = false)
         {
             this.Kind = kind;
+            this.NeedValidation = needValidation;
             // nameof(kind) is the literal "kind", so the key is "kind" followed by the enum name.
             this.mWatermarkSettingKindKey = nameof(kind) + kind.ToString();
             this.mCachedWatermarkKey = string.Empty;
@@ -38,6 +41,11 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         public string WatermarkSettingKindKey { get => mWatermarkSettingKindKey; set => SetProperty(ref mWatermarkSettingKindKey, value); }
 
         public WatermarkSettingKind Kind { get => mWatermarkKind; protected set => mWatermarkKind = value; }
+
+        /// <summary>
+        /// A paid watermark: saving with it asks the web service first.
+        /// </summary>
+        public bool NeedValidation { get => mNeedValidation; protected set => mNeedValidation = value; }
 
         /// <summary>
         /// Settings are stored under the concrete subclass name, so each watermark kind saves

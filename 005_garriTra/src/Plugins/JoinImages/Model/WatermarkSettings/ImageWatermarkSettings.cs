@@ -46,7 +46,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             float? rotation = null,
             double? margin = null,
             int? size = null,
-            WatermarkSettingKind kind = WatermarkSettingKind.Image) : base(kind)
+            WatermarkSettingKind kind = WatermarkSettingKind.Image) : base(kind, true)
         {
             // The ranges and steps are fixed per instance and only describe the editor controls;
             // the setters below do not clamp to them.
