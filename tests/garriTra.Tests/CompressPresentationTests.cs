@@ -106,5 +106,26 @@ namespace garriTra.Tests
             Assert.Equal("3 无用占位", kind.CountString);
             Assert.True(kind.IsSelected);
         }
+
+        [Fact]
+        public void Compressing_pictures_runs_the_optimiser_beside_the_add_in()
+        {
+            byte[] Jpeg(int quality)
+            {
+                using var bitmap = new System.Drawing.Bitmap(200, 200);
+                for (var x = 0; x < 200; x++)
+                    for (var y = 0; y < 200; y++)
+                        bitmap.SetPixel(x, y, System.Drawing.Color.FromArgb(x, y, (x * y) % 256));
+                var codec = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == System.Drawing.Imaging.ImageFormat.Jpeg.Guid);
+                using var stream = new System.IO.MemoryStream();
+                bitmap.Save(stream, codec, new System.Drawing.Imaging.EncoderParameters(1) { Param = { [0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long) quality) } });
+                return stream.ToArray();
+            }
+
+            var original = Jpeg(100);
+            var compressed = garriTra.Helpers.ImageHelper.ImageCompressorHelper.CompressImage(original, 40);
+
+            Assert.True(compressed.Length < original.Length / 2);
+        }
     }
 }
