@@ -18,6 +18,7 @@ using Microsoft.Office.Interop.PowerPoint;
 using Xunit;
 using A = DocumentFormat.OpenXml.Drawing;
 using P = DocumentFormat.OpenXml.Presentation;
+using SessionAction = garriTra.Models.Client.Session.Action;
 
 namespace garriTra.Tests
 {
@@ -85,6 +86,21 @@ namespace garriTra.Tests
             client.Verify(c => c.Request<Response<object>>(HttpMethod.Post, "api/Profile/AddPresentationRatingData",
                 It.Is<RatingDataTrackModel>(m => m.RatingDetail["Font"] && !m.RatingDetail["Guide"] && m.PresentationInformation.Slides == 1),
                 It.IsAny<CancellationToken>()));
+        }
+
+        [Fact]
+        public async Task The_theme_and_colour_solve_commands_open_the_libraries()
+        {
+            var client = new Mock<IClient>();
+            var open = new SessionAction(ActionKind.GotoUrl, null, "libraries");
+            client.Setup(c => c.Request<Response<System.Collections.Generic.List<RibbonButton>>>(HttpMethod.Get, "Libraries", null, It.IsAny<CancellationToken>()))
+                .ReturnsAsync(new Response<System.Collections.Generic.List<RibbonButton>>(0, null, new System.Collections.Generic.List<RibbonButton> { new RibbonButton("Libraries", null, "Libraries", null, null, null, open) }));
+            await AddinStart.StartAsync(client.Object);
+
+            await ((MvvmCross.Commands.MvxAsyncCommand)new ThemeRatingItem().SolveCommand).ExecuteAsync();
+            await ((MvvmCross.Commands.MvxAsyncCommand)new ColorRatingItem().SolveCommand).ExecuteAsync();
+
+            client.Verify(c => c.HandleAction(open), Times.Exactly(2));
         }
 
         [Fact]

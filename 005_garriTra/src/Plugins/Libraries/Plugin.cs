@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.Eventing.Reader;
+using System.Linq;
 using System.Threading.Tasks;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
@@ -77,6 +78,24 @@ namespace garriTra.Plugins.Libraries
         public async Task ShowSmartArtLibrary(string id)
         {
             await this.ExecuteRibbonControl(id);
+        }
+
+        /// <summary>
+        /// Opens the libraries for a template (the rating's theme check asks for it): the library
+        /// button with that id, or the first one.
+        /// </summary>
+        public async Task QuickTemplate(string id)
+        {
+            await this.ExecuteRibbonControl(this.ButtonsLibrariesVD.Data?.Any(button => button?.Id == id) == true ? id : null);
+        }
+
+        /// <summary>
+        /// Opens the libraries for a colour scheme (the rating's colour check asks for it), as
+        /// QuickTemplate does.
+        /// </summary>
+        public async Task ShowColorSchemeAsync(string id)
+        {
+            await this.QuickTemplate(id);
         }
 
         public async Task RefreshRibbonControls()

@@ -3,9 +3,13 @@ using garriTra.Themes.Extensions.Models;
 namespace garriTra.Plugins.PresentationRating.ViewModels
 {
     /// <summary>
-    /// 字体修复: opened by the font check's solve command. Its screen is not in the tree.
+    /// 字体修复: opened by the font check's solve command.
     /// </summary>
     public class FontSolvingViewModel : MetroFuncDialogModel
     {
+        public FontSolvingViewModel()
+        {
+            Title = "字体修复";
+        }
     }
 }

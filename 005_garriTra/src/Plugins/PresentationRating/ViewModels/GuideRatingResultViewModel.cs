@@ -3,9 +3,13 @@ using garriTra.Themes.Extensions.Models;
 namespace garriTra.Plugins.PresentationRating.ViewModels
 {
     /// <summary>
-    /// 参考线: opened by the guide check's solve command. Its screen is not in the tree.
+    /// 参考线: opened by the guide check's solve command.
     /// </summary>
     public class GuideRatingResultViewModel : MetroFuncDialogModel
     {
+        public GuideRatingResultViewModel()
+        {
+            Title = "参考线";
+        }
     }
 }
