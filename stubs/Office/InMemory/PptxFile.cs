@@ -1,13 +1,15 @@
 // Stand-in for PowerPoint's interop assembly: how the in-memory PowerPoint saves and opens files. It
 // writes a plain Open XML presentation (slide size, theme colours and fonts, slides with their
-// shapes, groups, pictures, lines and text) and reads such files back. Tags, notes, animations and
-// comments are not written.
+// shapes, groups, pictures, picture fills, clips, lines and text, notes, animations of the main
+// sequence, comments, guides, document properties, a password as its hash) and reads such files
+// back. Tags are not written.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Linq;
 using Microsoft.Office.Core;
@@ -21,6 +23,12 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         private static readonly XNamespace R = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
         private static readonly XNamespace Pr = "http://schemas.openxmlformats.org/package/2006/relationships";
         private static readonly XNamespace Ct = "http://schemas.openxmlformats.org/package/2006/content-types";
+        private static readonly XNamespace P14 = "http://schemas.microsoft.com/office/powerpoint/2010/main";
+        private static readonly XNamespace P15 = "http://schemas.microsoft.com/office/powerpoint/2012/main";
+        private const string CoreRel = "http://schemas.openxmlformats.org/package/2006/relationships/metadata/core-properties";
+        private const string MediaRel = "http://schemas.microsoft.com/office/2007/relationships/media";
+        private const string MasterGuidesUri = "{27BBF7A9-308A-43DC-89C8-2F10F3537804}";
+        private const string MediaUri = "{DAA4B4D4-6D71-4841-9C94-3DE7FCFB9230}";
         private const string RelBase = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/";
         private const string CtBase = "application/vnd.openxmlformats-officedocument.";
         private const float Emu = 12700f;
@@ -91,6 +99,14 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             { PpPlaceholderType.ppPlaceholderBitmap, "clipArt" },
         };
 
+        private static readonly Dictionary<string, string> MediaTypes = new Dictionary<string, string>
+        {
+            { "png", "image/png" }, { "jpeg", "image/jpeg" }, { "gif", "image/gif" }, { "bmp", "image/bmp" }, { "tiff", "image/tiff" },
+            { "emf", "image/x-emf" }, { "wmf", "image/x-wmf" }, { "svg", "image/svg+xml" },
+            { "mp4", "video/mp4" }, { "m4v", "video/mp4" }, { "mov", "video/quicktime" }, { "wmv", "video/x-ms-wmv" }, { "avi", "video/avi" }, { "mpg", "video/mpeg" },
+            { "mp3", "audio/mpeg" }, { "wav", "audio/wav" }, { "m4a", "audio/mp4" }, { "wma", "audio/x-ms-wma" },
+        };
+
         private static long E(float points) => (long)Math.Round(points * Emu);
 
         private static float Pt(XAttribute emu) => emu == null ? 0 : long.Parse(emu.Value, CultureInfo.InvariantCulture) / Emu;
@@ -108,10 +124,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 default:
                     throw Errors.Invalid("Presentation.SaveAs", "The in-memory PowerPoint saves Open XML presentations (.pptx) only, not " + format + ".");
             }
-            if (!string.IsNullOrEmpty(pres.Password))
-            {
-                throw Errors.Invalid("Presentation.SaveAs", "The in-memory PowerPoint cannot write password-protected (encrypted) files.");
-            }
             var dir = Path.GetDirectoryName(path);
             if (!string.IsNullOrEmpty(dir))
             {
@@ -121,26 +133,34 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             var overrides = new List<(string Part, string Type)>();
             var layouts = pres.MasterImpl.Layouts;
 
-            parts["_rels/.rels"] = Rels(("rId1", "officeDocument", "ppt/presentation.xml"));
+            parts["_rels/.rels"] = Rels(("rId1", "officeDocument", "ppt/presentation.xml"), ("rId2", CoreRel, "docProps/core.xml"), ("rId3", "extended-properties", "docProps/app.xml"));
 
-            var presRels = new List<(string, string, string)> { ("rIdM", "slideMaster", "slideMasters/slideMaster1.xml"), ("rIdT", "theme", "theme/theme1.xml") };
+            var presRels = new List<(string, string, string)> { ("rIdM", "slideMaster", "slideMasters/slideMaster1.xml"), ("rIdT", "theme", "theme/theme1.xml"), ("rIdV", "viewProps", "viewProps.xml") };
             var slideIds = new XElement(P + "sldIdLst");
             for (var i = 0; i < pres.SlideList.Count; i++)
             {
                 presRels.Add(("rIdS" + (i + 1), "slide", "slides/slide" + (i + 1) + ".xml"));
                 slideIds.Add(new XElement(P + "sldId", new XAttribute("id", pres.SlideList[i].SlideID), new XAttribute(R + "id", "rIdS" + (i + 1))));
             }
+            var hasNotes = pres.SlideList.Any(s => s.NotesSlide != null);
             var presentation = new XElement(P + "presentation", Ns(),
                 new XElement(P + "sldMasterIdLst", new XElement(P + "sldMasterId", new XAttribute("id", 2147483648u), new XAttribute(R + "id", "rIdM"))),
+                hasNotes ? new XElement(P + "notesMasterIdLst", new XElement(P + "notesMasterId", new XAttribute(R + "id", "rIdNM"))) : null,
                 pres.SlideList.Count > 0 ? slideIds : null,
                 new XElement(P + "sldSz", new XAttribute("cx", E(pres.SlideWidth)), new XAttribute("cy", E(pres.SlideHeight))),
-                new XElement(P + "notesSz", new XAttribute("cx", 6858000), new XAttribute("cy", 9144000)));
+                new XElement(P + "notesSz", new XAttribute("cx", 6858000), new XAttribute("cy", 9144000)),
+                PasswordXml(pres.Password));
             parts["ppt/presentation.xml"] = presentation;
-            parts["ppt/_rels/presentation.xml.rels"] = Rels(presRels.ToArray());
             overrides.Add(("/ppt/presentation.xml", CtBase + "presentationml.presentation.main+xml"));
 
             parts["ppt/theme/theme1.xml"] = Theme(pres);
             overrides.Add(("/ppt/theme/theme1.xml", CtBase + "theme+xml"));
+
+            parts["ppt/viewProps.xml"] = new XElement(P + "viewPr", Ns(), new XElement(P + "slideViewPr", new XElement(P + "cSldViewPr",
+                new XElement(P + "cViewPr", new XElement(P + "scale", new XElement(A + "sx", new XAttribute("n", 1), new XAttribute("d", 1)), new XElement(A + "sy", new XAttribute("n", 1), new XAttribute("d", 1))),
+                    new XElement(P + "origin", new XAttribute("x", 0), new XAttribute("y", 0))),
+                pres.GuidesImpl.List.Count > 0 ? new XElement(P + "guideLst", pres.GuidesImpl.List.Select(g => GuideXml(P + "guide", g))) : null)));
+            overrides.Add(("/ppt/viewProps.xml", CtBase + "presentationml.viewProps+xml"));
 
             var masterRels = new List<(string, string, string)> { ("rIdT", "theme", "../theme/theme1.xml") };
             var layoutIds = new XElement(P + "sldLayoutIdLst");
@@ -154,16 +174,19 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 parts["ppt/slideLayouts/_rels/slideLayout" + (i + 1) + ".xml.rels"] = Rels(("rIdM", "slideMaster", "../slideMasters/slideMaster1.xml"));
                 overrides.Add(("/ppt/slideLayouts/slideLayout" + (i + 1) + ".xml", CtBase + "presentationml.slideLayout+xml"));
             }
+            var masterGuides = pres.MasterImpl.GuidesImpl.List;
             parts["ppt/slideMasters/slideMaster1.xml"] = new XElement(P + "sldMaster", Ns(),
-                new XElement(P + "cSld", EmptyTree()),
-                new XElement(P + "clrMap", new XAttribute("bg1", "lt1"), new XAttribute("tx1", "dk1"), new XAttribute("bg2", "lt2"), new XAttribute("tx2", "dk2"),
-                    new XAttribute("accent1", "accent1"), new XAttribute("accent2", "accent2"), new XAttribute("accent3", "accent3"), new XAttribute("accent4", "accent4"),
-                    new XAttribute("accent5", "accent5"), new XAttribute("accent6", "accent6"), new XAttribute("hlink", "hlink"), new XAttribute("folHlink", "folHlink")),
-                layoutIds);
+                new XElement(P + "cSld", new XAttribute("name", pres.MasterImpl.Name), EmptyTree()),
+                ClrMap(),
+                layoutIds,
+                masterGuides.Count == 0 ? null : new XElement(P + "extLst", new XElement(P + "ext", new XAttribute("uri", MasterGuidesUri),
+                    new XElement(P15 + "sldGuideLst", new XAttribute(XNamespace.Xmlns + "p15", P15), masterGuides.Select((g, i) => GuideXml(P15 + "guide", g, i + 1))))));
             parts["ppt/slideMasters/_rels/slideMaster1.xml.rels"] = Rels(masterRels.ToArray());
             overrides.Add(("/ppt/slideMasters/slideMaster1.xml", CtBase + "presentationml.slideMaster+xml"));
 
             var media = 0;
+            var notes = 0;
+            var authors = new List<CommentImpl>();
             for (var i = 0; i < pres.SlideList.Count; i++)
             {
                 var slide = pres.SlideList[i];
@@ -174,26 +197,80 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                     tree.Add(ShapeXml(shape, parts, rels, ref media));
                 }
                 var bg = slide.FollowMasterBackground == MsoTriState.msoFalse
-                    ? new XElement(P + "bg", new XElement(P + "bgPr", FillXml(slide.BackgroundShape.FillImpl), new XElement(A + "effectLst")))
+                    ? new XElement(P + "bg", new XElement(P + "bgPr", FillXml(slide.BackgroundShape.FillImpl, PictureFill(slide.BackgroundShape.FillImpl, parts, rels, ref media)), new XElement(A + "effectLst")))
                     : null;
                 parts["ppt/slides/slide" + (i + 1) + ".xml"] = new XElement(P + "sld", Ns(),
                     new XElement(P + "cSld", slide.Name != null ? new XAttribute("name", slide.Name) : null, bg, tree),
-                    new XElement(P + "clrMapOvr", new XElement(A + "masterClrMapping")));
+                    new XElement(P + "clrMapOvr", new XElement(A + "masterClrMapping")),
+                    TimingXml(slide));
                 if (slide.Transition.Hidden == MsoTriState.msoTrue)
                 {
                     ((XElement)parts["ppt/slides/slide" + (i + 1) + ".xml"]).SetAttributeValue("show", "0");
                 }
+                if (slide.NotesSlide != null)
+                {
+                    notes++;
+                    var notesRels = new List<(string, string, string)> { ("rIdM", "notesMaster", "../notesMasters/notesMaster1.xml"), ("rIdS", "slide", "../slides/slide" + (i + 1) + ".xml") };
+                    var notesTree = EmptyTree();
+                    foreach (var shape in slide.NotesSlide.ShapesImpl.List)
+                    {
+                        notesTree.Add(ShapeXml(shape, parts, notesRels, ref media));
+                    }
+                    parts["ppt/notesSlides/notesSlide" + notes + ".xml"] = new XElement(P + "notes", Ns(), new XElement(P + "cSld", notesTree), new XElement(P + "clrMapOvr", new XElement(A + "masterClrMapping")));
+                    parts["ppt/notesSlides/_rels/notesSlide" + notes + ".xml.rels"] = Rels(notesRels.ToArray());
+                    overrides.Add(("/ppt/notesSlides/notesSlide" + notes + ".xml", CtBase + "presentationml.notesSlide+xml"));
+                    rels.Add(("rIdN", "notesSlide", "../notesSlides/notesSlide" + notes + ".xml"));
+                }
+                if (slide.CommentList.Count > 0)
+                {
+                    var list = new XElement(P + "cmLst", Ns());
+                    foreach (var comment in slide.CommentList)
+                    {
+                        var author = authors.FindIndex(a => a.Author == comment.Author);
+                        if (author < 0)
+                        {
+                            authors.Add(comment);
+                            author = authors.Count - 1;
+                        }
+                        list.Add(new XElement(P + "cm", new XAttribute("authorId", author), new XAttribute("dt", comment.DateTime.ToString("s", CultureInfo.InvariantCulture)), new XAttribute("idx", list.Elements().Count() + 1),
+                            new XElement(P + "pos", new XAttribute("x", (long)Math.Round(comment.Left * 8)), new XAttribute("y", (long)Math.Round(comment.Top * 8))),
+                            new XElement(P + "text", comment.Text)));
+                    }
+                    parts["ppt/comments/comment" + (i + 1) + ".xml"] = list;
+                    overrides.Add(("/ppt/comments/comment" + (i + 1) + ".xml", CtBase + "presentationml.comments+xml"));
+                    rels.Add(("rIdC", "comments", "../comments/comment" + (i + 1) + ".xml"));
+                }
                 parts["ppt/slides/_rels/slide" + (i + 1) + ".xml.rels"] = Rels(rels.ToArray());
                 overrides.Add(("/ppt/slides/slide" + (i + 1) + ".xml", CtBase + "presentationml.slide+xml"));
             }
+            if (hasNotes)
+            {
+                presRels.Add(("rIdNM", "notesMaster", "notesMasters/notesMaster1.xml"));
+                parts["ppt/notesMasters/notesMaster1.xml"] = new XElement(P + "notesMaster", Ns(), new XElement(P + "cSld", EmptyTree()), ClrMap());
+                parts["ppt/notesMasters/_rels/notesMaster1.xml.rels"] = Rels(("rIdT", "theme", "../theme/theme1.xml"));
+                overrides.Add(("/ppt/notesMasters/notesMaster1.xml", CtBase + "presentationml.notesMaster+xml"));
+            }
+            if (authors.Count > 0)
+            {
+                presRels.Add(("rIdA", "commentAuthors", "commentAuthors.xml"));
+                parts["ppt/commentAuthors.xml"] = new XElement(P + "cmAuthorLst", Ns(), authors.Select((a, i) => new XElement(P + "cmAuthor",
+                    new XAttribute("id", i), new XAttribute("name", a.Author ?? string.Empty), new XAttribute("initials", a.AuthorInitials ?? string.Empty),
+                    new XAttribute("lastIdx", pres.SlideList.Sum(s => s.CommentList.Count(c => c.Author == a.Author))), new XAttribute("clrIdx", i))));
+                overrides.Add(("/ppt/commentAuthors.xml", CtBase + "presentationml.commentAuthors+xml"));
+            }
+            parts["ppt/_rels/presentation.xml.rels"] = Rels(presRels.ToArray());
 
+            pres.Revision++;
+            parts["docProps/core.xml"] = CoreXml(pres);
+            overrides.Add(("/docProps/core.xml", "application/vnd.openxmlformats-package.core-properties+xml"));
+            parts["docProps/app.xml"] = AppXml(pres, notes);
+            overrides.Add(("/docProps/app.xml", CtBase + "extended-properties+xml"));
+
+            var extensions = parts.Where(p => p.Value is byte[]).Select(p => Path.GetExtension(p.Key).TrimStart('.')).Distinct();
             var types = new XElement(Ct + "Types",
                 new XElement(Ct + "Default", new XAttribute("Extension", "rels"), new XAttribute("ContentType", "application/vnd.openxmlformats-package.relationships+xml")),
                 new XElement(Ct + "Default", new XAttribute("Extension", "xml"), new XAttribute("ContentType", "application/xml")),
-                new XElement(Ct + "Default", new XAttribute("Extension", "png"), new XAttribute("ContentType", "image/png")),
-                new XElement(Ct + "Default", new XAttribute("Extension", "jpeg"), new XAttribute("ContentType", "image/jpeg")),
-                new XElement(Ct + "Default", new XAttribute("Extension", "gif"), new XAttribute("ContentType", "image/gif")),
-                new XElement(Ct + "Default", new XAttribute("Extension", "bmp"), new XAttribute("ContentType", "image/bmp")),
+                extensions.Select(e => new XElement(Ct + "Default", new XAttribute("Extension", e), new XAttribute("ContentType", MediaType(e)))),
                 overrides.Select(o => new XElement(Ct + "Override", new XAttribute("PartName", o.Part), new XAttribute("ContentType", o.Type))));
 
             var temp = path + ".tmp";
@@ -224,6 +301,170 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             File.Move(temp, path);
         }
 
+        private static XElement ClrMap() => new XElement(P + "clrMap", new XAttribute("bg1", "lt1"), new XAttribute("tx1", "dk1"), new XAttribute("bg2", "lt2"), new XAttribute("tx2", "dk2"),
+            new XAttribute("accent1", "accent1"), new XAttribute("accent2", "accent2"), new XAttribute("accent3", "accent3"), new XAttribute("accent4", "accent4"),
+            new XAttribute("accent5", "accent5"), new XAttribute("accent6", "accent6"), new XAttribute("hlink", "hlink"), new XAttribute("folHlink", "folHlink"));
+
+        /// <summary>A guide as the view settings (p:guide) and the master's extension (p15:guide) keep it: its position in eighths of a point.</summary>
+        private static XElement GuideXml(XName name, GuideImpl guide, int id = 0) => new XElement(name, id > 0 ? new XAttribute("id", id) : null,
+            new XAttribute("orient", guide.Orientation == PpGuideOrientation.ppHorizontalGuide ? "horz" : "vert"), new XAttribute("pos", (long)Math.Round(guide.Position * 8)));
+
+        private static void ReadGuides(IEnumerable<XElement> guides, GuidesImpl into)
+        {
+            foreach (var guide in guides)
+            {
+                into.Add((string)guide.Attribute("orient") == "horz" ? PpGuideOrientation.ppHorizontalGuide : PpGuideOrientation.ppVerticalGuide, ((long?)guide.Attribute("pos") ?? 0) / 8f);
+            }
+        }
+
+        /// <summary>
+        /// The in-memory PowerPoint does not encrypt: a password is kept as the file's modify
+        /// password, a salted SHA-512 hash of it (ECMA-376's password verifier).
+        /// </summary>
+        private static XElement PasswordXml(string password)
+        {
+            if (string.IsNullOrEmpty(password))
+            {
+                return null;
+            }
+            const int spinCount = 100000;
+            var salt = new byte[16];
+            using (var random = RandomNumberGenerator.Create())
+            {
+                random.GetBytes(salt);
+            }
+            using (var sha = SHA512.Create())
+            {
+                var hash = sha.ComputeHash(salt.Concat(Encoding.Unicode.GetBytes(password)).ToArray());
+                for (var i = 0; i < spinCount; i++)
+                {
+                    hash = sha.ComputeHash(hash.Concat(BitConverter.GetBytes(i)).ToArray());
+                }
+                return new XElement(P + "modifyVerifier", new XAttribute("cryptProviderType", "rsaAES"), new XAttribute("cryptAlgorithmClass", "hash"),
+                    new XAttribute("cryptAlgorithmType", "typeAny"), new XAttribute("cryptAlgorithmSid", 14), new XAttribute("spinCount", spinCount),
+                    new XAttribute("saltData", Convert.ToBase64String(salt)), new XAttribute("hashData", Convert.ToBase64String(hash)));
+            }
+        }
+
+        private static XElement CoreXml(PresentationImpl pres)
+        {
+            XNamespace cp = "http://schemas.openxmlformats.org/package/2006/metadata/core-properties", dc = "http://purl.org/dc/elements/1.1/",
+                dcterms = "http://purl.org/dc/terms/", xsi = "http://www.w3.org/2001/XMLSchema-instance";
+            XElement Date(XName name, DateTime date) => new XElement(name, new XAttribute(xsi + "type", "dcterms:W3CDTF"), date.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
+            return new XElement(cp + "coreProperties", new XAttribute(XNamespace.Xmlns + "cp", cp), new XAttribute(XNamespace.Xmlns + "dc", dc),
+                new XAttribute(XNamespace.Xmlns + "dcterms", dcterms), new XAttribute(XNamespace.Xmlns + "xsi", xsi),
+                new XElement(dc + "creator", pres.Creator), new XElement(cp + "lastModifiedBy", Environment.UserName),
+                new XElement(cp + "revision", pres.Revision), Date(dcterms + "created", pres.Created), Date(dcterms + "modified", DateTime.UtcNow));
+        }
+
+        /// <summary>The statistics PowerPoint keeps in docProps/app.xml: words and paragraphs of the slides' text, slides, notes, hidden slides, format, minutes of editing.</summary>
+        private static XElement AppXml(PresentationImpl pres, int notes)
+        {
+            XNamespace ep = "http://schemas.openxmlformats.org/officeDocument/2006/extended-properties";
+            var paragraphs = pres.SlideList.SelectMany(s => s.ShapesImpl.AllShapes()).Where(s => s.HasText).SelectMany(s => s.Text.Value.Split('\r'))
+                .Where(t => t.Trim().Length > 0).ToList();
+            var size = (pres.SlideWidth, pres.SlideHeight);
+            var format = size == (960f, 540f) ? "Widescreen" : size == (720f, 540f) ? "On-screen Show (4:3)" : size == (720f, 405f) ? "On-screen Show (16:9)" : "Custom";
+            var version = double.TryParse(pres.App.Version, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 16;
+            return new XElement(ep + "Properties",
+                new XElement(ep + "TotalTime", pres.TotalTime + (int)(DateTime.UtcNow - pres.Opened).TotalMinutes),
+                new XElement(ep + "Words", paragraphs.Sum(t => t.Split(new[] { ' ', '\t', '\v' }, StringSplitOptions.RemoveEmptyEntries).Length)),
+                new XElement(ep + "Application", "Microsoft Office PowerPoint"),
+                new XElement(ep + "PresentationFormat", format),
+                new XElement(ep + "Paragraphs", paragraphs.Count),
+                new XElement(ep + "Slides", pres.SlideList.Count),
+                new XElement(ep + "Notes", notes),
+                new XElement(ep + "HiddenSlides", pres.SlideList.Count(s => s.Transition.Hidden == MsoTriState.msoTrue)),
+                new XElement(ep + "AppVersion", version.ToString("0.0000", CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>The main sequence as PowerPoint's timing tree: one group per effect, its preset (the effect type), class, trigger, delay and duration, on its shape.</summary>
+        private static XElement TimingXml(SlideImpl slide)
+        {
+            var effects = slide.TimeLineImpl.Main.Effects;
+            if (effects.Count == 0)
+            {
+                return null;
+            }
+            var id = 2;
+            XElement Node(params object[] content) => new XElement(P + "cTn", new XAttribute("id", ++id), content);
+            XElement Delay(string delay) => new XElement(P + "stCondLst", new XElement(P + "cond", new XAttribute("delay", delay)));
+            string Ms(float seconds) => ((int)Math.Round(seconds * 1000)).ToString(CultureInfo.InvariantCulture);
+            var sequence = new XElement(P + "childTnLst");
+            foreach (var effect in effects)
+            {
+                var timing = effect.TimingImpl;
+                var node = timing.TriggerType == MsoAnimTriggerType.msoAnimTriggerWithPrevious ? "withEffect"
+                    : timing.TriggerType == MsoAnimTriggerType.msoAnimTriggerAfterPrevious ? "afterEffect" : "clickEffect";
+                var exit = effect.Exit == MsoTriState.msoTrue;
+                var set = new XElement(P + "set",
+                    new XElement(P + "cBhvr", Node(new XAttribute("dur", Ms(timing.Duration)), new XAttribute("fill", "hold")),
+                        new XElement(P + "tgtEl", new XElement(P + "spTgt", new XAttribute("spid", effect.ShapeImpl.Id))),
+                        new XElement(P + "attrNameLst", new XElement(P + "attrName", "style.visibility"))),
+                    new XElement(P + "to", new XElement(P + "strVal", new XAttribute("val", exit ? "hidden" : "visible"))));
+                var inner = Node(new XAttribute("presetID", (int)effect.EffectType), new XAttribute("presetClass", exit ? "exit" : "entr"), new XAttribute("presetSubtype", 0),
+                    new XAttribute("fill", "hold"), new XAttribute("nodeType", node), Delay(Ms(timing.TriggerDelayTime)), new XElement(P + "childTnLst", set));
+                sequence.Add(new XElement(P + "par", Node(new XAttribute("fill", "hold"), Delay(node == "clickEffect" ? "indefinite" : "0"), new XElement(P + "childTnLst", new XElement(P + "par", inner)))));
+            }
+            return new XElement(P + "timing", new XElement(P + "tnLst", new XElement(P + "par",
+                new XElement(P + "cTn", new XAttribute("id", 1), new XAttribute("dur", "indefinite"), new XAttribute("restart", "never"), new XAttribute("nodeType", "tmRoot"),
+                    new XElement(P + "childTnLst", new XElement(P + "seq", new XAttribute("concurrent", 1), new XAttribute("nextAc", "seek"),
+                        new XElement(P + "cTn", new XAttribute("id", 2), new XAttribute("dur", "indefinite"), new XAttribute("nodeType", "mainSeq"), sequence)))))));
+        }
+
+        private static void ReadTiming(XElement timing, SlideImpl slide)
+        {
+            foreach (var node in timing?.Descendants(P + "cTn").Where(n => n.Attribute("presetClass") != null) ?? Enumerable.Empty<XElement>())
+            {
+                var spid = (int?)node.Descendants(P + "spTgt").FirstOrDefault()?.Attribute("spid");
+                var shape = slide.ShapesImpl.AllShapes().FirstOrDefault(s => s.Id == spid);
+                if (shape == null)
+                {
+                    continue;
+                }
+                var kind = (string)node.Attribute("nodeType");
+                var effect = (EffectImpl)slide.TimeLineImpl.Main.AddEffect(shape, (MsoAnimEffect)((int?)node.Attribute("presetID") ?? 1), MsoAnimateByLevel.msoAnimateLevelNone,
+                    kind == "withEffect" ? MsoAnimTriggerType.msoAnimTriggerWithPrevious : kind == "afterEffect" ? MsoAnimTriggerType.msoAnimTriggerAfterPrevious : MsoAnimTriggerType.msoAnimTriggerOnPageClick);
+                effect.Exit = (string)node.Attribute("presetClass") == "exit" ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+                float Seconds(string ms) => int.TryParse(ms, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value / 1000f : 0;
+                effect.TimingImpl.TriggerDelayTime = Seconds((string)node.Element(P + "stCondLst")?.Element(P + "cond")?.Attribute("delay"));
+                effect.TimingImpl.Duration = Seconds((string)node.Descendants(P + "cTn").FirstOrDefault(n => n.Attribute("dur") != null)?.Attribute("dur"));
+            }
+        }
+
+        private static string MediaType(string extension) => MediaTypes.TryGetValue(extension.ToLowerInvariant(), out var type) ? type : "application/octet-stream";
+
+        /// <summary>Puts a file into ppt/media and relates the part to it; the relationship's id.</summary>
+        private static string Embed(Dictionary<string, object> parts, List<(string, string, string)> rels, ref int media, byte[] bytes, string ext, string type, string name = "image")
+        {
+            media++;
+            var id = "rIdI" + media;
+            parts["ppt/media/" + name + media + "." + ext] = bytes;
+            rels.Add((id, type, "../media/" + name + media + "." + ext));
+            return id;
+        }
+
+        private static string Extension(string file)
+        {
+            var ext = Path.GetExtension(file).TrimStart('.').ToLowerInvariant();
+            return ext == "jpg" ? "jpeg" : ext;
+        }
+
+        /// <summary>The picture of a picture fill, embedded; null for other fills.</summary>
+        private static string PictureFill(FillFormatImpl fill, Dictionary<string, object> parts, List<(string, string, string)> rels, ref int media) =>
+            fill.Type == MsoFillType.msoFillPicture && fill.PictureFile != null && File.Exists(fill.PictureFile)
+                ? Embed(parts, rels, ref media, File.ReadAllBytes(fill.PictureFile), Extension(fill.PictureFile), "image")
+                : null;
+
+        private static byte[] BlankPng(ShapeImpl shape)
+        {
+            var temp = Path.GetTempFileName();
+            ImageFiles.WriteBlank(temp, "png", Math.Max(1, (int)Math.Round(shape.Width * 96 / 72)), Math.Max(1, (int)Math.Round(shape.Height * 96 / 72)), Rgb.Of(255, 255, 255));
+            var bytes = File.ReadAllBytes(temp);
+            File.Delete(temp);
+            return bytes;
+        }
+
         private static XAttribute[] Ns() => new[]
         {
             new XAttribute(XNamespace.Xmlns + "a", A),
@@ -244,7 +485,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         private static XElement Rels(params (string Id, string Type, string Target)[] rels) =>
             new XElement(Pr + "Relationships", rels.Select(r => new XElement(Pr + "Relationship",
-                new XAttribute("Id", r.Id), new XAttribute("Type", RelBase + r.Type), new XAttribute("Target", r.Target))));
+                new XAttribute("Id", r.Id), new XAttribute("Type", r.Type.StartsWith("http") ? r.Type : RelBase + r.Type), new XAttribute("Target", r.Target))));
 
         private static XElement EmptyTree() => new XElement(P + "spTree",
             new XElement(P + "nvGrpSpPr", new XElement(P + "cNvPr", new XAttribute("id", 1), new XAttribute("name", "")), new XElement(P + "cNvGrpSpPr"), new XElement(P + "nvPr")),
@@ -275,11 +516,15 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         private static XElement Color(ColorFormatImpl color) => new XElement(A + "srgbClr", new XAttribute("val", Rgb.ToHex(color.RGB)));
 
-        private static XElement FillXml(FillFormatImpl fill)
+        private static XElement FillXml(FillFormatImpl fill, string picture = null)
         {
             if (fill.Visible == MsoTriState.msoFalse)
             {
                 return new XElement(A + "noFill");
+            }
+            if (picture != null)
+            {
+                return new XElement(A + "blipFill", new XElement(A + "blip", new XAttribute(R + "embed", picture)), new XElement(A + "stretch", new XElement(A + "fillRect")));
             }
             if (fill.Type == MsoFillType.msoFillGradient && fill.Stops.Count > 0)
             {
@@ -329,27 +574,28 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 }
                 return group;
             }
+            if (shape.ShapeType == MsoShapeType.msoMedia && shape.PicturePath != null && File.Exists(shape.PicturePath))
+            {
+                // A clip: the file is embedded (a:videoFile or a:audioFile and p14:media point at it)
+                // and a blank poster picture shows it on the slide.
+                var ext = Extension(shape.PicturePath);
+                var audio = MediaType(ext).StartsWith("audio");
+                var link = Embed(parts, rels, ref media, File.ReadAllBytes(shape.PicturePath), ext, audio ? "audio" : "video", "media");
+                var embed = "rIdE" + media;
+                rels.Add((embed, MediaRel, rels.Last().Item3));
+                var poster = Embed(parts, rels, ref media, BlankPng(shape), "png", "image");
+                return new XElement(P + "pic",
+                    new XElement(P + "nvPicPr", CNvPr(shape), new XElement(P + "cNvPicPr", new XElement(A + "picLocks", new XAttribute("noChangeAspect", 1))),
+                        new XElement(P + "nvPr", new XElement(A + (audio ? "audioFile" : "videoFile"), new XAttribute(R + "link", link)),
+                            new XElement(P + "extLst", new XElement(P + "ext", new XAttribute("uri", MediaUri),
+                                new XElement(P14 + "media", new XAttribute(XNamespace.Xmlns + "p14", P14), new XAttribute(R + "embed", embed)))))),
+                    new XElement(P + "blipFill", new XElement(A + "blip", new XAttribute(R + "embed", poster)), new XElement(A + "stretch", new XElement(A + "fillRect"))),
+                    new XElement(P + "spPr", Xfrm(shape, A + "xfrm"), new XElement(A + "prstGeom", new XAttribute("prst", "rect"), new XElement(A + "avLst"))));
+            }
             if (shape.ShapeType == MsoShapeType.msoPicture || shape.ShapeType == MsoShapeType.msoLinkedPicture)
             {
-                media++;
-                var ext = "png";
-                byte[] bytes;
-                if (shape.PicturePath != null && File.Exists(shape.PicturePath))
-                {
-                    bytes = File.ReadAllBytes(shape.PicturePath);
-                    var e = Path.GetExtension(shape.PicturePath).TrimStart('.').ToLowerInvariant();
-                    ext = e == "jpg" ? "jpeg" : e;
-                }
-                else
-                {
-                    var temp = Path.GetTempFileName();
-                    ImageFiles.WriteBlank(temp, "png", (int)Math.Round(shape.Width * 96 / 72), (int)Math.Round(shape.Height * 96 / 72), Rgb.Of(255, 255, 255));
-                    bytes = File.ReadAllBytes(temp);
-                    File.Delete(temp);
-                }
-                var id = "rIdI" + media;
-                parts["ppt/media/image" + media + "." + ext] = bytes;
-                rels.Add((id, "image", "../media/image" + media + "." + ext));
+                var picture = shape.PicturePath != null && File.Exists(shape.PicturePath);
+                var id = Embed(parts, rels, ref media, picture ? File.ReadAllBytes(shape.PicturePath) : BlankPng(shape), picture ? Extension(shape.PicturePath) : "png", "image");
                 return new XElement(P + "pic",
                     new XElement(P + "nvPicPr", CNvPr(shape), new XElement(P + "cNvPicPr", new XElement(A + "picLocks", new XAttribute("noChangeAspect", 1))), new XElement(P + "nvPr")),
                     new XElement(P + "blipFill", new XElement(A + "blip", new XAttribute(R + "embed", id)), new XElement(A + "stretch", new XElement(A + "fillRect"))),
@@ -372,7 +618,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                     new XAttribute("fmla", "val " + (long)Math.Round(v * 100000)))));
             return new XElement(P + "sp",
                 new XElement(P + "nvSpPr", CNvPr(shape), new XElement(P + "cNvSpPr", shape.ShapeType == MsoShapeType.msoTextBox ? new XAttribute("txBox", 1) : null), nvPr),
-                new XElement(P + "spPr", Xfrm(shape, A + "xfrm"), new XElement(A + "prstGeom", new XAttribute("prst", preset), avLst), FillXml(shape.FillImpl), LineXml(shape.LineImpl)),
+                new XElement(P + "spPr", Xfrm(shape, A + "xfrm"), new XElement(A + "prstGeom", new XAttribute("prst", preset), avLst), FillXml(shape.FillImpl, PictureFill(shape.FillImpl, parts, rels, ref media)), LineXml(shape.LineImpl)),
                 shape.HasText ? TextXml(shape.Text) : null);
         }
 
@@ -447,13 +693,25 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                     {
                         ReadTheme(pres, Load(zip, themePath));
                     }
+                    XElement Part(string type)
+                    {
+                        var target = presRels.Values.FirstOrDefault(r => r.Type.EndsWith("/" + type)).Target;
+                        return target != null && zip.GetEntry(target) != null ? Load(zip, target) : null;
+                    }
+                    var master = Part("slideMaster");
+                    pres.MasterImpl.Name = (string)master?.Element(P + "cSld")?.Attribute("name") ?? pres.MasterImpl.Name;
+                    ReadGuides(master?.Descendants(P15 + "guide") ?? Enumerable.Empty<XElement>(), pres.MasterImpl.GuidesImpl);
+                    ReadGuides(Part("viewProps")?.Descendants(P + "guide") ?? Enumerable.Empty<XElement>(), pres.GuidesImpl);
+                    var authors = Part("commentAuthors")?.Elements(P + "cmAuthor").ToDictionary(a => (int)a.Attribute("id"), a => ((string)a.Attribute("name"), (string)a.Attribute("initials")))
+                        ?? new Dictionary<int, (string, string)>();
                     foreach (var id in presentation.Element(P + "sldIdLst")?.Elements(P + "sldId") ?? Enumerable.Empty<XElement>())
                     {
                         if (presRels.TryGetValue((string)id.Attribute(R + "id"), out var rel))
                         {
-                            ReadSlide(pres, zip, rel.Target);
+                            ReadSlide(pres, zip, rel.Target, (int?)id.Attribute("id") ?? 0, authors);
                         }
                     }
+                    ReadProperties(pres, zip);
                 }
                 return true;
             }
@@ -556,14 +814,15 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
         }
 
-        private static void ReadSlide(PresentationImpl pres, ZipArchive zip, string slidePath)
+        private static void ReadSlide(PresentationImpl pres, ZipArchive zip, string slidePath, int slideId, Dictionary<int, (string Name, string Initials)> authors)
         {
             var xml = Load(zip, slidePath);
             var rels = RelsOf(zip, slidePath);
+            var file = FilesOf(zip, rels);
             var layoutName = rels.Values.Where(r => r.Type.EndsWith("/slideLayout")).Select(r =>
                 (string)Load(zip, r.Target).Element(P + "cSld")?.Attribute("name")).FirstOrDefault();
             var layout = pres.MasterImpl.Layouts.FirstOrDefault(l => l.Name == layoutName) ?? pres.MasterImpl.LayoutFor(PpSlideLayout.ppLayoutBlank);
-            var slide = new SlideImpl(pres, layout, false);
+            var slide = new SlideImpl(pres, layout, false, false, slideId);
             var cSld = xml.Element(P + "cSld");
             slide.Name = (string)cSld?.Attribute("name") ?? slide.Name;
             if ((string)xml.Attribute("show") == "0")
@@ -574,22 +833,73 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             if (bgFill != null)
             {
                 slide.FollowMasterBackground = MsoTriState.msoFalse;
-                ReadFill(bgFill, slide.BackgroundShape.FillImpl);
+                ReadFill(bgFill, slide.BackgroundShape.FillImpl, file);
             }
             var tree = cSld?.Element(P + "spTree");
             if (tree != null)
             {
-                ReadShapes(tree, slide.ShapesImpl, null);
+                ReadShapes(tree, slide.ShapesImpl, null, file);
             }
             slide.ShapesImpl.NextId = slide.ShapesImpl.AllShapes().Select(s => s.Id).DefaultIfEmpty(1).Max() + 1;
+            ReadTiming(xml.Element(P + "timing"), slide);
+            var notesPath = rels.Values.FirstOrDefault(r => r.Type.EndsWith("/notesSlide")).Target;
+            var notesTree = notesPath != null && zip.GetEntry(notesPath) != null ? Load(zip, notesPath).Element(P + "cSld")?.Element(P + "spTree") : null;
+            if (notesTree != null)
+            {
+                slide.NotesSlide = new SlideImpl(pres, layout, false, true);
+                slide.NotesSlide.ShapesImpl.List.Clear();
+                ReadShapes(notesTree, slide.NotesSlide.ShapesImpl, null, FilesOf(zip, RelsOf(zip, notesPath)));
+                slide.NotesSlide.ShapesImpl.NextId = slide.NotesSlide.ShapesImpl.AllShapes().Select(s => s.Id).DefaultIfEmpty(1).Max() + 1;
+            }
+            var commentsPath = rels.Values.FirstOrDefault(r => r.Type.EndsWith("/comments")).Target;
+            foreach (var cm in commentsPath != null && zip.GetEntry(commentsPath) != null ? Load(zip, commentsPath).Elements(P + "cm") : Enumerable.Empty<XElement>())
+            {
+                authors.TryGetValue((int?)cm.Attribute("authorId") ?? -1, out var author);
+                var pos = cm.Element(P + "pos");
+                slide.CommentList.Add(new CommentImpl(slide.CommentList, author.Name, (string)cm.Element(P + "text"))
+                {
+                    AuthorInitials = author.Initials,
+                    Left = ((long?)pos?.Attribute("x") ?? 0) / 8f,
+                    Top = ((long?)pos?.Attribute("y") ?? 0) / 8f,
+                    DateTime = DateTime.TryParse((string)cm.Attribute("dt"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : DateTime.Now,
+                });
+            }
             pres.SlideList.Add(slide);
         }
 
-        private static void ReadShapes(XElement tree, ShapesImpl owner, ShapeImpl group)
+        /// <summary>The parts a part's relationships name, each copied out to a temporary file when asked for: pictures and clips are files to the in-memory PowerPoint.</summary>
+        private static Func<string, string> FilesOf(ZipArchive zip, Dictionary<string, (string Type, string Target)> rels) => id =>
+        {
+            if (id == null || !rels.TryGetValue(id, out var rel) || zip.GetEntry(rel.Target) == null)
+            {
+                return null;
+            }
+            var file = Path.Combine(Path.GetTempPath(), "pptx-part-" + Guid.NewGuid().ToString("N") + Path.GetExtension(rel.Target));
+            zip.GetEntry(rel.Target).ExtractToFile(file);
+            return file;
+        };
+
+        /// <summary>Who made the file and when, how often it was saved and how long edited (docProps).</summary>
+        private static void ReadProperties(PresentationImpl pres, ZipArchive zip)
+        {
+            var corePath = Target(zip, "", "_rels/.rels", "core-properties");
+            var core = corePath != null && zip.GetEntry(corePath) != null ? Load(zip, corePath) : null;
+            pres.Creator = (string)core?.Elements().FirstOrDefault(e => e.Name.LocalName == "creator") ?? pres.Creator;
+            pres.Revision = int.TryParse((string)core?.Elements().FirstOrDefault(e => e.Name.LocalName == "revision"), out var revision) ? revision : 0;
+            if (DateTime.TryParse((string)core?.Elements().FirstOrDefault(e => e.Name.LocalName == "created"), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out var created))
+            {
+                pres.Created = created;
+            }
+            var appPath = Target(zip, "", "_rels/.rels", "extended-properties");
+            var app = appPath != null && zip.GetEntry(appPath) != null ? Load(zip, appPath) : null;
+            pres.TotalTime = int.TryParse((string)app?.Elements().FirstOrDefault(e => e.Name.LocalName == "TotalTime"), out var minutes) ? minutes : 0;
+        }
+
+        private static void ReadShapes(XElement tree, ShapesImpl owner, ShapeImpl group, Func<string, string> file)
         {
             foreach (var element in tree.Elements())
             {
-                var shape = ReadShape(element, owner);
+                var shape = ReadShape(element, owner, file);
                 if (shape != null)
                 {
                     shape.ParentGroupImpl = group;
@@ -598,7 +908,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
         }
 
-        private static ShapeImpl ReadShape(XElement element, ShapesImpl owner)
+        private static ShapeImpl ReadShape(XElement element, ShapesImpl owner, Func<string, string> file)
         {
             var local = element.Name.LocalName;
             if (element.Name.Namespace != P || local != "sp" && local != "pic" && local != "cxnSp" && local != "grpSp")
@@ -611,7 +921,8 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             var xfrm = spPr?.Element(A + "xfrm");
             var off = xfrm?.Element(A + "off");
             var ext = xfrm?.Element(A + "ext");
-            var type = local == "pic" ? MsoShapeType.msoPicture : local == "cxnSp" ? MsoShapeType.msoLine : local == "grpSp" ? MsoShapeType.msoGroup
+            var clip = nv?.Element(P + "nvPr")?.Elements().FirstOrDefault(e => e.Name == A + "videoFile" || e.Name == A + "audioFile");
+            var type = local == "pic" ? clip != null ? MsoShapeType.msoMedia : MsoShapeType.msoPicture : local == "cxnSp" ? MsoShapeType.msoLine : local == "grpSp" ? MsoShapeType.msoGroup
                 : nv?.Element(P + "nvPr")?.Element(P + "ph") != null ? MsoShapeType.msoPlaceholder
                 : (string)nv?.Element(P + "cNvSpPr")?.Attribute("txBox") == "1" ? MsoShapeType.msoTextBox : MsoShapeType.msoAutoShape;
             var preset = (string)spPr?.Element(A + "prstGeom")?.Attribute("prst");
@@ -646,7 +957,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
             if (spPr != null)
             {
-                ReadFill(spPr, shape.FillImpl);
+                ReadFill(spPr, shape.FillImpl, file);
                 var ln = spPr.Element(A + "ln");
                 if (ln != null)
                 {
@@ -662,7 +973,11 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             if (local == "grpSp")
             {
                 shape.Children = new ShapesImpl(owner.Pres, shape);
-                ReadShapes(element, shape.Children, shape);
+                ReadShapes(element, shape.Children, shape, file);
+            }
+            if (local == "pic")
+            {
+                shape.PicturePath = file(clip != null ? (string)clip.Attribute(R + "link") : (string)element.Element(P + "blipFill")?.Element(A + "blip")?.Attribute(R + "embed"));
             }
             var body = element.Element(P + "txBody");
             if (body != null)
@@ -672,11 +987,17 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             return shape;
         }
 
-        private static void ReadFill(XElement props, FillFormatImpl fill)
+        private static void ReadFill(XElement props, FillFormatImpl fill, Func<string, string> file)
         {
             if (props.Element(A + "noFill") != null)
             {
                 fill.Visible = MsoTriState.msoFalse;
+                return;
+            }
+            var picture = file((string)props.Element(A + "blipFill")?.Element(A + "blip")?.Attribute(R + "embed"));
+            if (picture != null)
+            {
+                fill.UserPicture(picture);
                 return;
             }
             var solid = (string)props.Element(A + "solidFill")?.Element(A + "srgbClr")?.Attribute("val");

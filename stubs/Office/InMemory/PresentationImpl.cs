@@ -20,6 +20,12 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         internal readonly MasterImpl MasterImpl;
         internal int NextSlideId = 256;
         internal bool IsReadOnly;
+        /// <summary>The document properties its file keeps: who made it and when, how often it was saved, minutes of editing before this opening.</summary>
+        internal string Creator = Environment.UserName;
+        internal DateTime Created = DateTime.UtcNow;
+        internal int Revision;
+        internal int TotalTime;
+        internal readonly DateTime Opened = DateTime.UtcNow;
         private string _name;
         private string _fullName;
         private string _path;
@@ -74,7 +80,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public bool Final { get; set; }
 
-        /// <summary>Kept with the presentation; saving then fails, as the in-memory PowerPoint cannot write encrypted files.</summary>
+        /// <summary>Kept with the presentation. The in-memory PowerPoint does not encrypt: its file keeps a salted hash of the password (as a modify password) and opens without it.</summary>
         public string Password { get; set; } = string.Empty;
 
         public ExtraColors ExtraColors { get; } = new ExtraColorsImpl();

@@ -103,14 +103,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         internal readonly bool IsNotesPage;
         private readonly int _slideId;
 
-        internal SlideImpl(PresentationImpl pres, CustomLayoutImpl layout, bool withPlaceholders = true, bool isNotesPage = false)
+        /// <summary>A slide id read from a file is kept; otherwise the next free one is taken.</summary>
+        internal SlideImpl(PresentationImpl pres, CustomLayoutImpl layout, bool withPlaceholders = true, bool isNotesPage = false, int slideId = 0)
         {
             Pres = pres;
             LayoutImpl = layout;
             IsNotesPage = isNotesPage;
             ShapesImpl = new ShapesImpl(pres, this);
             TimeLineImpl = new TimeLineImpl(this);
-            _slideId = isNotesPage ? 0 : pres.NextSlideId++;
+            _slideId = isNotesPage ? 0 : slideId > 0 ? slideId : pres.NextSlideId++;
+            pres.NextSlideId = Math.Max(pres.NextSlideId, _slideId + 1);
             Name = isNotesPage ? "Notes" : "Slide" + (_slideId - 255);
             BackgroundShape = new ShapeImpl(ShapesImpl, 0, "Background", MsoShapeType.msoAutoShape, MsoAutoShapeType.msoShapeRectangle, 0, 0, pres.SlideWidth, pres.SlideHeight);
             BackgroundShape.FillImpl.ForeColorImpl.RGB = Rgb.Of(255, 255, 255);
@@ -471,6 +473,13 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public Comment this[int Index] => One(Index);
 
         public Comment Item(int Index) => One(Index);
+
+        public Comment Add(float Left, float Top, string Author, string AuthorInitials, string Text)
+        {
+            var comment = new CommentImpl(Items, Author, Text) { Left = Left, Top = Top, AuthorInitials = AuthorInitials };
+            Items.Add(comment);
+            return comment;
+        }
     }
 
     public class CommentImpl : Comment
@@ -487,6 +496,14 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public string Author { get; }
 
         public string Text { get; }
+
+        public string AuthorInitials { get; internal set; }
+
+        public float Left { get; internal set; }
+
+        public float Top { get; internal set; }
+
+        public DateTime DateTime { get; internal set; } = DateTime.Now;
 
         public void Delete() => _owner.Remove(this);
     }

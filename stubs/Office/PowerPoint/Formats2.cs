@@ -188,12 +188,17 @@ namespace Microsoft.Office.Interop.PowerPoint
         [IndexerName("_Default")]
         Comment this[int Index] { get; }
         Comment Item(int Index);
+        Comment Add(float Left, float Top, string Author, string AuthorInitials, string Text);
     }
 
     public interface Comment
     {
         string Author { get; }
         string Text { get; }
+        string AuthorInitials { get; }
+        float Left { get; }
+        float Top { get; }
+        System.DateTime DateTime { get; }
         void Delete();
     }
 
