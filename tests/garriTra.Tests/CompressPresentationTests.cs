@@ -99,6 +99,28 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void Notes_comments_and_animations_are_counted_on_a_saved_copy_opened_again()
+        {
+            _slide.SetNotes("speaker notes");
+            _slide.Comments.Add(10, 10, "Reviewer", "R", "shorten this");
+            _slide.TimeLine.MainSequence.AddEffect(Add(10, 10), MsoAnimEffect.msoAnimEffectFade);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".pptx");
+            _presentation.SaveCopyAs(path);
+            try
+            {
+                var copy = _powerPoint.Presentations.Open(path, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse).Slides[1];
+
+                Assert.Equal(1, new CompressPresentationNote().Count(copy));
+                Assert.Equal(1, new CompressPresentationComment().Count(copy));
+                Assert.Equal(1, new CompressPresentationAnimation().Count(copy));
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void A_selected_kind_labels_its_count()
         {
             var kind = new CompressPresentationInvisibleContent { TotalCount = 3 };

@@ -55,15 +55,19 @@ namespace garriTra.Tests
             presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
             var second = presentation.Slides.Add(2, PpSlideLayout.ppLayoutBlank);
             second.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 10, 10, 100, 50);
+            var clip = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".mp4");
+            File.WriteAllBytes(clip, new byte[5000]);
+            second.Shapes.AddMediaObject2(clip);
             var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pptx");
             presentation.SaveAs(path);
             try
             {
                 OpenXmlSlidesPartSize slides;
+                OpenXmlSlideMastersPartSize masters;
                 using (var document = PresentationDocument.Open(path, false))
                 {
                     slides = new OpenXmlSlidesPartSize(document.PresentationPart);
-                    var masters = new OpenXmlSlideMastersPartSize(document.PresentationPart);
+                    masters = new OpenXmlSlideMastersPartSize(document.PresentationPart);
                     Assert.NotEmpty(masters.Children);
                     Assert.True(masters.Size > 0);
                 }
@@ -77,14 +81,20 @@ namespace garriTra.Tests
                     Assert.True(slide.Children.Single(c => c.Kind == OpenXmlPartKind.Base).Size > 0);
                 }
                 Assert.Equal(slides.Children.Sum(c => c.Size), slides.Size);
+                Assert.Equal(5000, slides.Children[1].Children.Single(c => c.Kind == OpenXmlPartKind.Media).Size);
 
                 // A click on a category row of the second slide goes to that slide.
                 GeneratorHelper.Navigate(slides.Children[1].Children[0], powerPoint);
                 Assert.Equal(second.SlideID, powerPoint.ActiveWindow.Selection.SlideRange[1].SlideID);
+
+                // A click on the master's row shows the slide master.
+                GeneratorHelper.Navigate(masters.Children[0], powerPoint);
+                Assert.Equal(PpViewType.ppViewSlideMaster, powerPoint.ActiveWindow.ViewType);
             }
             finally
             {
                 File.Delete(path);
+                File.Delete(clip);
             }
         }
 

@@ -36,7 +36,7 @@ namespace garriTra.Tests
         {
             _presentation = new ApplicationClass().Presentations.Add();
             var slide = _presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
-            slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 200, 40).TextFrame.TextRange.Text = "Rating";
+            slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 200, 40).TextFrame.TextRange.Text = "Rating the file";
             _presentation.SaveAs(_path);
         }
 
@@ -84,7 +84,8 @@ namespace garriTra.Tests
             Assert.Equal(100, viewModel.ShowValue);
             Assert.True(viewModel.RatingItems.Single(item => item.Name == RatingKind.Font).IsValid);
             client.Verify(c => c.Request<Response<object>>(HttpMethod.Post, "api/Profile/AddPresentationRatingData",
-                It.Is<RatingDataTrackModel>(m => m.RatingDetail["Font"] && !m.RatingDetail["Guide"] && m.PresentationInformation.Slides == 1),
+                It.Is<RatingDataTrackModel>(m => m.RatingDetail["Font"] && !m.RatingDetail["Guide"] && m.PresentationInformation.Slides == 1
+                    && m.PresentationInformation.Words == 3 && m.PresentationInformation.Paragraphs == 1 && m.PresentationInformation.PresentationFormat == "Widescreen"),
                 It.IsAny<CancellationToken>()));
         }
 
@@ -110,6 +111,12 @@ namespace garriTra.Tests
             Assert.True(Rate(new ImageRatingItem()));
             Assert.False(Rate(new GuideRatingItem()));
             Assert.Equal(RatingKind.Guide, new GuideRatingItem().Name);
+
+            // Guides set in PowerPoint are saved with the file.
+            _presentation.Guides.Add(PpGuideOrientation.ppVerticalGuide, 480);
+            _presentation.Guides.Add(PpGuideOrientation.ppHorizontalGuide, 270);
+            _presentation.SaveAs(_path);
+            Assert.True(Rate(new GuideRatingItem()));
         }
 
         [Fact]
