@@ -1,14 +1,15 @@
 // Stand-in for PowerPoint's interop assembly: how the in-memory PowerPoint saves and opens files. It
 // writes a plain Open XML presentation (slide size, theme colours and fonts, slides with their
 // shapes, groups, pictures, picture fills, clips, lines and text, notes, animations of the main
-// sequence, comments, guides, document properties, a password as its hash) and reads such files
-// back. Tags are not written.
+// sequence, comments, guides, document properties, a password as its hash, the locks a file gave
+// its shapes) and reads such files back. Tags are not written.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Linq;
@@ -192,6 +193,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 var slide = pres.SlideList[i];
                 var rels = new List<(string, string, string)> { ("rIdL", "slideLayout", "../slideLayouts/slideLayout" + (layouts.IndexOf(slide.LayoutImpl) + 1) + ".xml") };
                 var tree = EmptyTree();
+                tree.Element(P + "nvGrpSpPr").Element(P + "cNvGrpSpPr").Add(LocksOf(slide));
                 foreach (var shape in slide.ShapesImpl.List)
                 {
                     tree.Add(ShapeXml(shape, parts, rels, ref media));
@@ -299,6 +301,21 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 File.Delete(path);
             }
             File.Move(temp, path);
+        }
+
+        /// <summary>The locks (a:spLocks, a:picLocks...) a file gave a shape or a slide's shape tree, written back as they were.</summary>
+        private static readonly ConditionalWeakTable<object, XElement> Locks = new ConditionalWeakTable<object, XElement>();
+
+        private static XElement LocksOf(object owner) => Locks.TryGetValue(owner, out var locks) ? new XElement(locks) : null;
+
+        private static void KeepLocks(object owner, XElement drawingProperties)
+        {
+            var locks = drawingProperties?.Elements().FirstOrDefault(e => e.Name.LocalName.EndsWith("Locks"));
+            Locks.Remove(owner);
+            if (locks != null)
+            {
+                Locks.Add(owner, new XElement(locks));
+            }
         }
 
         private static XElement ClrMap() => new XElement(P + "clrMap", new XAttribute("bg1", "lt1"), new XAttribute("tx1", "dk1"), new XAttribute("bg2", "lt2"), new XAttribute("tx2", "dk2"),
@@ -566,7 +583,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             if (shape.IsGroup)
             {
                 var group = new XElement(P + "grpSp",
-                    new XElement(P + "nvGrpSpPr", CNvPr(shape), new XElement(P + "cNvGrpSpPr"), new XElement(P + "nvPr")),
+                    new XElement(P + "nvGrpSpPr", CNvPr(shape), new XElement(P + "cNvGrpSpPr", LocksOf(shape)), new XElement(P + "nvPr")),
                     new XElement(P + "grpSpPr", Xfrm(shape, A + "xfrm", true)));
                 foreach (var child in shape.Children.List)
                 {
@@ -585,7 +602,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 rels.Add((embed, MediaRel, rels.Last().Item3));
                 var poster = Embed(parts, rels, ref media, BlankPng(shape), "png", "image");
                 return new XElement(P + "pic",
-                    new XElement(P + "nvPicPr", CNvPr(shape), new XElement(P + "cNvPicPr", new XElement(A + "picLocks", new XAttribute("noChangeAspect", 1))),
+                    new XElement(P + "nvPicPr", CNvPr(shape), new XElement(P + "cNvPicPr", LocksOf(shape) ?? new XElement(A + "picLocks", new XAttribute("noChangeAspect", 1))),
                         new XElement(P + "nvPr", new XElement(A + (audio ? "audioFile" : "videoFile"), new XAttribute(R + "link", link)),
                             new XElement(P + "extLst", new XElement(P + "ext", new XAttribute("uri", MediaUri),
                                 new XElement(P14 + "media", new XAttribute(XNamespace.Xmlns + "p14", P14), new XAttribute(R + "embed", embed)))))),
@@ -597,14 +614,14 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 var picture = shape.PicturePath != null && File.Exists(shape.PicturePath);
                 var id = Embed(parts, rels, ref media, picture ? File.ReadAllBytes(shape.PicturePath) : BlankPng(shape), picture ? Extension(shape.PicturePath) : "png", "image");
                 return new XElement(P + "pic",
-                    new XElement(P + "nvPicPr", CNvPr(shape), new XElement(P + "cNvPicPr", new XElement(A + "picLocks", new XAttribute("noChangeAspect", 1))), new XElement(P + "nvPr")),
+                    new XElement(P + "nvPicPr", CNvPr(shape), new XElement(P + "cNvPicPr", LocksOf(shape) ?? new XElement(A + "picLocks", new XAttribute("noChangeAspect", 1))), new XElement(P + "nvPr")),
                     new XElement(P + "blipFill", new XElement(A + "blip", new XAttribute(R + "embed", id)), new XElement(A + "stretch", new XElement(A + "fillRect"))),
                     new XElement(P + "spPr", Xfrm(shape, A + "xfrm"), new XElement(A + "prstGeom", new XAttribute("prst", "rect"), new XElement(A + "avLst")), LineXml(shape.LineImpl)));
             }
             if (shape.ShapeType == MsoShapeType.msoLine)
             {
                 return new XElement(P + "cxnSp",
-                    new XElement(P + "nvCxnSpPr", CNvPr(shape), new XElement(P + "cNvCxnSpPr"), new XElement(P + "nvPr")),
+                    new XElement(P + "nvCxnSpPr", CNvPr(shape), new XElement(P + "cNvCxnSpPr", LocksOf(shape)), new XElement(P + "nvPr")),
                     new XElement(P + "spPr", Xfrm(shape, A + "xfrm"), new XElement(A + "prstGeom", new XAttribute("prst", "line"), new XElement(A + "avLst")), LineXml(shape.LineImpl)));
             }
             var nvPr = new XElement(P + "nvPr");
@@ -617,7 +634,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 new XElement(A + "gd", new XAttribute("name", "adj" + (shape.AdjustmentsImpl.Values.Count > 1 ? (i + 1).ToString(CultureInfo.InvariantCulture) : string.Empty)),
                     new XAttribute("fmla", "val " + (long)Math.Round(v * 100000)))));
             return new XElement(P + "sp",
-                new XElement(P + "nvSpPr", CNvPr(shape), new XElement(P + "cNvSpPr", shape.ShapeType == MsoShapeType.msoTextBox ? new XAttribute("txBox", 1) : null), nvPr),
+                new XElement(P + "nvSpPr", CNvPr(shape), new XElement(P + "cNvSpPr", shape.ShapeType == MsoShapeType.msoTextBox ? new XAttribute("txBox", 1) : null, LocksOf(shape)), nvPr),
                 new XElement(P + "spPr", Xfrm(shape, A + "xfrm"), new XElement(A + "prstGeom", new XAttribute("prst", preset), avLst), FillXml(shape.FillImpl, PictureFill(shape.FillImpl, parts, rels, ref media)), LineXml(shape.LineImpl)),
                 shape.HasText ? TextXml(shape.Text) : null);
         }
@@ -836,6 +853,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 ReadFill(bgFill, slide.BackgroundShape.FillImpl, file);
             }
             var tree = cSld?.Element(P + "spTree");
+            KeepLocks(slide, tree?.Element(P + "nvGrpSpPr")?.Element(P + "cNvGrpSpPr"));
             if (tree != null)
             {
                 ReadShapes(tree, slide.ShapesImpl, null, file);
@@ -938,6 +956,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 VerticalFlipValue = (string)xfrm?.Attribute("flipV") == "1",
                 IsConnector = local == "cxnSp",
             };
+            KeepLocks(shape, nv?.Elements().ElementAtOrDefault(1));
             var ph = (string)nv?.Element(P + "nvPr")?.Element(P + "ph")?.Attribute("type");
             if (type == MsoShapeType.msoPlaceholder)
             {
