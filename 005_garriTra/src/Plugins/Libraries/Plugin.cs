@@ -81,22 +81,23 @@ namespace garriTra.Plugins.Libraries
         }
 
         /// <summary>
+        /// Opens the libraries (the welcome window asks with an empty id): the library button with
+        /// that id, the first when none is given.
+        /// </summary>
+        public Task ShowLibrariesPanel(string id) => this.ExecuteRibbonControl(id);
+
+        /// <summary>
         /// Opens the libraries for a template (the rating's theme check asks for it): the library
         /// button with that id, or the first one.
         /// </summary>
-        public async Task QuickTemplate(string id)
-        {
-            await this.ExecuteRibbonControl(this.ButtonsLibrariesVD.Data?.Any(button => button?.Id == id) == true ? id : null);
-        }
+        public Task QuickTemplate(string id) =>
+            this.ShowLibrariesPanel(this.ButtonsLibrariesVD.Data?.Any(button => button?.Id == id) == true ? id : null);
 
         /// <summary>
         /// Opens the libraries for a colour scheme (the rating's colour check asks for it), as
         /// QuickTemplate does.
         /// </summary>
-        public async Task ShowColorSchemeAsync(string id)
-        {
-            await this.QuickTemplate(id);
-        }
+        public Task ShowColorSchemeAsync(string id) => this.QuickTemplate(id);
 
         public async Task RefreshRibbonControls()
         {
