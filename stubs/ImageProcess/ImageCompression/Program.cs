@@ -39,7 +39,8 @@ namespace ImageCompression
                         Console.Error.WriteLine(input + " is not a GIF file.");
                         return 1;
                     }
-                    if (image.GetFrameCount(FrameDimension.Time) > 1)
+                    // The frames of the picture's own dimension (time for an animated GIF).
+                    if (image.GetFrameCount(new FrameDimension(image.FrameDimensionsList[0])) > 1)
                     {
                         File.Copy(input, output, true);
                         return 0;
