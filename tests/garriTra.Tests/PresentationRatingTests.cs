@@ -18,6 +18,7 @@ using Microsoft.Office.Interop.PowerPoint;
 using Xunit;
 using A = DocumentFormat.OpenXml.Drawing;
 using P = DocumentFormat.OpenXml.Presentation;
+using SessionAction = garriTra.Models.Client.Session.Action;
 
 namespace garriTra.Tests
 {
@@ -35,7 +36,7 @@ namespace garriTra.Tests
         {
             _presentation = new ApplicationClass().Presentations.Add();
             var slide = _presentation.Slides.Add(1, PpSlideLayout.ppLayoutBlank);
-            slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 200, 40).TextFrame.TextRange.Text = "Rating";
+            slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 10, 10, 200, 40).TextFrame.TextRange.Text = "Rating the file";
             _presentation.SaveAs(_path);
         }
 
@@ -83,8 +84,24 @@ namespace garriTra.Tests
             Assert.Equal(100, viewModel.ShowValue);
             Assert.True(viewModel.RatingItems.Single(item => item.Name == RatingKind.Font).IsValid);
             client.Verify(c => c.Request<Response<object>>(HttpMethod.Post, "api/Profile/AddPresentationRatingData",
-                It.Is<RatingDataTrackModel>(m => m.RatingDetail["Font"] && !m.RatingDetail["Guide"] && m.PresentationInformation.Slides == 1),
+                It.Is<RatingDataTrackModel>(m => m.RatingDetail["Font"] && !m.RatingDetail["Guide"] && m.PresentationInformation.Slides == 1
+                    && m.PresentationInformation.Words == 3 && m.PresentationInformation.Paragraphs == 1 && m.PresentationInformation.PresentationFormat == "Widescreen"),
                 It.IsAny<CancellationToken>()));
+        }
+
+        [Fact]
+        public async Task The_theme_and_colour_solve_commands_open_the_libraries()
+        {
+            var client = new Mock<IClient>();
+            var open = new SessionAction(ActionKind.GotoUrl, null, "libraries");
+            client.Setup(c => c.Request<Response<System.Collections.Generic.List<RibbonButton>>>(HttpMethod.Get, "Libraries", null, It.IsAny<CancellationToken>()))
+                .ReturnsAsync(new Response<System.Collections.Generic.List<RibbonButton>>(0, null, new System.Collections.Generic.List<RibbonButton> { new RibbonButton("Libraries", null, "Libraries", null, null, null, open) }));
+            await AddinStart.StartAsync(client.Object);
+
+            await ((MvvmCross.Commands.MvxAsyncCommand)new ThemeRatingItem().SolveCommand).ExecuteAsync();
+            await ((MvvmCross.Commands.MvxAsyncCommand)new ColorRatingItem().SolveCommand).ExecuteAsync();
+
+            client.Verify(c => c.HandleAction(open), Times.Exactly(2));
         }
 
         [Fact]
@@ -94,6 +111,12 @@ namespace garriTra.Tests
             Assert.True(Rate(new ImageRatingItem()));
             Assert.False(Rate(new GuideRatingItem()));
             Assert.Equal(RatingKind.Guide, new GuideRatingItem().Name);
+
+            // Guides set in PowerPoint are saved with the file.
+            _presentation.Guides.Add(PpGuideOrientation.ppVerticalGuide, 480);
+            _presentation.Guides.Add(PpGuideOrientation.ppHorizontalGuide, 270);
+            _presentation.SaveAs(_path);
+            Assert.True(Rate(new GuideRatingItem()));
         }
 
         [Fact]

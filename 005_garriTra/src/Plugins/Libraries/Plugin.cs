@@ -1,6 +1,7 @@
 using System;
 using Action = garriTra.Models.Client.Session.Action;
 using System.Diagnostics.Eventing.Reader;
+using System.Linq;
 using System.Threading.Tasks;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
@@ -91,6 +92,19 @@ namespace garriTra.Plugins.Libraries
         /// that id, the first when none is given.
         /// </summary>
         public Task ShowLibrariesPanel(string id) => this.ExecuteRibbonControl(id);
+
+        /// <summary>
+        /// Opens the libraries for a template (the rating's theme check asks for it): the library
+        /// button with that id, or the first one.
+        /// </summary>
+        public Task QuickTemplate(string id) =>
+            this.ShowLibrariesPanel(this.ButtonsLibrariesVD.Data?.Any(button => button?.Id == id) == true ? id : null);
+
+        /// <summary>
+        /// Opens the libraries for a colour scheme (the rating's colour check asks for it), as
+        /// QuickTemplate does.
+        /// </summary>
+        public Task ShowColorSchemeAsync(string id) => this.QuickTemplate(id);
 
         public async Task RefreshRibbonControls()
         {
