@@ -1,5 +1,6 @@
 using garriTra.Controls.Controls;
 using garriTra.Helpers;
+using NativeMethodsHelper = garriTra.Helpers.NativeMethodsHelper;
 using garriTra.Models.Session;
 using System;
 using System.Linq;

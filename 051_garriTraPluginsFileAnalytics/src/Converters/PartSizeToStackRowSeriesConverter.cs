@@ -30,7 +30,7 @@ namespace garriTra.Plugins.FileAnalytics.Converters
                     Title = size.Name,
                     Values = new ChartValues<long>()
                     {
-                        size.Size
+                        (long)size.Size
                     },
                     MaxRowHeight = 16,
                     RowPadding = 0,
