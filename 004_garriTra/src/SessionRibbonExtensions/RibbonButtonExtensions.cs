@@ -14,7 +14,7 @@ namespace SessionRibbonExtensions
         {
             // Returns only the reply Body; a null body passes through unchanged, and no
             // cancellation is possible.
-            return (await client.Request<RibbonVM>("GET", "The_Ribbon_/v1/", null, default(System.Threading.CancellationToken))).Body;
+            return (await client.Request<RibbonVM>(System.Net.Http.HttpMethod.Get, "The_Ribbon_/v1/", null, default(System.Threading.CancellationToken))).Body;
         }
     }
 }

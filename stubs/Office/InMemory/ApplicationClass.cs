@@ -225,6 +225,10 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         /// <summary>The formatting Shape.PickUp keeps for Shape.Apply.</summary>
         internal ShapeImpl PickedUp;
 
+        /// <summary>The shape whose effects Shape.PickupAnimation keeps (copied) for Shape.ApplyAnimation.</summary>
+        internal ShapeImpl AnimationSource;
+        internal TimeLineImpl PickedAnimation;
+
         internal void SetShapes(IEnumerable<ShapeImpl> shapes)
         {
             Slides.Clear();

@@ -560,6 +560,26 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
         }
 
+        /// <summary>The animation painter: keeps a copy of this shape's effects (main and interactive sequences).</summary>
+        public void PickupAnimation()
+        {
+            var slide = Slide ?? throw Errors.Invalid("Shape.PickupAnimation", "The shape is not on a slide.");
+            var picked = new TimeLineImpl(slide);
+            slide.TimeLineImpl.CopyTo(picked, new Dictionary<ShapeImpl, ShapeImpl> { [this] = this });
+            picked.Interactive.RemoveAll(s => s.Count == 0);
+            App.Clipboard.AnimationSource = this;
+            App.Clipboard.PickedAnimation = picked;
+        }
+
+        /// <summary>Replaces this shape's effects by the picked-up ones, added at the end of its slide's sequences.</summary>
+        public void ApplyAnimation()
+        {
+            var picked = App.Clipboard.PickedAnimation ?? throw Errors.Invalid("Shape.ApplyAnimation", "No animation has been picked up.");
+            var slide = Slide ?? throw Errors.Invalid("Shape.ApplyAnimation", "The shape is not on a slide.");
+            slide.TimeLineImpl.Forget(this);
+            picked.CopyTo(slide.TimeLineImpl, new Dictionary<ShapeImpl, ShapeImpl> { [App.Clipboard.AnimationSource] = this });
+        }
+
         public void Delete()
         {
             if (Owner.List.Remove(this))

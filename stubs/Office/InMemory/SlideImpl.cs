@@ -635,6 +635,18 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public int Index => _sequence.Effects.IndexOf(this) + 1;
 
         public void Delete() => _sequence.Effects.Remove(this);
+
+        /// <summary>Moves this effect to just after the given effect of the same sequence.</summary>
+        public void MoveAfter(Effect Effect)
+        {
+            var other = Effect as EffectImpl;
+            if (other == null || other._sequence != _sequence)
+                throw Errors.Invalid("Effect.MoveAfter", "The effect is not in this sequence.");
+            if (other == this)
+                return;
+            _sequence.Effects.Remove(this);
+            _sequence.Effects.Insert(_sequence.Effects.IndexOf(other) + 1, this);
+        }
     }
 
     public class TimingImpl : Timing

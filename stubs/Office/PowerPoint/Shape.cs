@@ -97,6 +97,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         SmartArt SmartArt { get; }
         void PickUp();
         void Apply();
+        void PickupAnimation();
+        void ApplyAnimation();
         string AlternativeText { get; set; }
         string Title { get; set; }
         void Delete();

@@ -142,5 +142,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         AnimationBehaviors Behaviors { get; }
         int Index { get; }
         void Delete();
+        void MoveAfter(Effect Effect);
     }
 }
