@@ -1,14 +1,27 @@
+using System.Threading.Tasks;
 using garriTra.Plugins.CountDown.Models;
+using Microsoft.Office.Interop.PowerPoint;
 using Xunit;
 
 namespace garriTra.Tests
 {
     /// <summary>
     /// CountDown: the timer window, its Win32 placement and its sounds run only with WPF and a
-    /// slide show window; the time values it counts with and edits in its settings are tested here.
+    /// slide show window; the time values it counts with and edits in its settings, and its ribbon
+    /// labels from its string table, are tested here.
     /// </summary>
+    [Collection("container")]
     public class CountDownTests
     {
+        [Fact]
+        public async Task The_ribbon_buttons_take_their_labels_from_the_plug_ins_string_table()
+        {
+            var (addin, _) = await AddinStart.StartWithNavigationAsync(new ApplicationClass());
+
+            Assert.Equal("Countdown", addin.GetLabel(new RibbonControl("RibbonButtonCountDown")));
+            Assert.Equal("Countdown settings", addin.GetLabel(new RibbonControl("RibbonButtonCountDownSettings")));
+        }
+
         [Fact]
         public void A_time_value_splits_seconds_into_hours_minutes_and_seconds()
         {

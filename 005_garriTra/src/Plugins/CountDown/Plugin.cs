@@ -87,6 +87,14 @@ public class Plugin : IPlugin
         Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<CountDownSettingsViewModel>();
     }
 
+    public string RibbonButtonCountDown_GetLabel(IRibbonControl control) => Properties.Resources.RibbonButtonCountDown_Label;
+
+    public System.Drawing.Bitmap RibbonButtonCountDown_GetImage(IRibbonControl control) => Properties.Resources.RibbonButtonCountDown_Image;
+
+    public string RibbonButtonCountDownSettings_GetLabel(IRibbonControl control) => Properties.Resources.RibbonButtonCountDownSettings_Label;
+
+    public System.Drawing.Bitmap RibbonButtonCountDownSettings_GetImage(IRibbonControl control) => Properties.Resources.RibbonButtonCountDownSettings_Image;
+
     private void RefreshTimer()
     {
         // Navigating again is how the timer window is brought up or refreshed; the ribbon button
