@@ -17,5 +17,9 @@ namespace garriTra.Plugins.DesignTools.IconPacks
             // http://stackoverflow.com/q/2018431/1529139
             DefaultStyleKeyProperty.OverrideMetadata(typeof(PackIconDesignTools), new FrameworkPropertyMetadata(typeof(PackIconDesignTools)));
         }
+
+        public PackIconDesignTools() : base(PackIconDesignToolsDataFactory.Create)
+        {
+        }
     }
 }

@@ -71,6 +71,13 @@ namespace garriTra.Plugins.DesignTools.IconPacks
         ParagraphCombine,
         ParagraphSplit,
         TextCombine,
-        TextSplit
+        TextSplit,
+        AlignTopLeft,
+        AlignTopRight,
+        AlignMiddleCenter,
+        AlignBottomLeft,
+        AlignBottomRight,
+        ReflectHorizontal,
+        ReflectVertical
     }
 }
