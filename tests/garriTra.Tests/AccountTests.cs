@@ -56,8 +56,8 @@ namespace garriTra.Tests
         }
 
         /// <summary>
-        /// Started and signed in as the data's user: the stand-in refuses sign-in, so the test plays the
-        /// browser that signed in, whose code the web service pushes to the device.
+        /// Started and signed in as the data's user: the test plays the sign-in page that signed in, whose
+        /// code the web service pushes to the device.
         /// </summary>
         private async Task<WebClient> StartSignedInAsync()
         {

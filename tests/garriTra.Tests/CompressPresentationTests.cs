@@ -99,12 +99,55 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void Notes_comments_and_animations_are_counted_on_a_saved_copy_opened_again()
+        {
+            _slide.SetNotes("speaker notes");
+            _slide.Comments.Add(10, 10, "Reviewer", "R", "shorten this");
+            _slide.TimeLine.MainSequence.AddEffect(Add(10, 10), MsoAnimEffect.msoAnimEffectFade);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".pptx");
+            _presentation.SaveCopyAs(path);
+            try
+            {
+                var copy = _powerPoint.Presentations.Open(path, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse).Slides[1];
+
+                Assert.Equal(1, new CompressPresentationNote().Count(copy));
+                Assert.Equal(1, new CompressPresentationComment().Count(copy));
+                Assert.Equal(1, new CompressPresentationAnimation().Count(copy));
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void A_selected_kind_labels_its_count()
         {
             var kind = new CompressPresentationInvisibleContent { TotalCount = 3 };
 
             Assert.Equal("3 无用占位", kind.CountString);
             Assert.True(kind.IsSelected);
+        }
+
+        [Fact]
+        public void Compressing_pictures_runs_the_optimiser_beside_the_add_in()
+        {
+            byte[] Jpeg(int quality)
+            {
+                using var bitmap = new System.Drawing.Bitmap(200, 200);
+                for (var x = 0; x < 200; x++)
+                    for (var y = 0; y < 200; y++)
+                        bitmap.SetPixel(x, y, System.Drawing.Color.FromArgb(x, y, (x * y) % 256));
+                var codec = System.Drawing.Imaging.ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == System.Drawing.Imaging.ImageFormat.Jpeg.Guid);
+                using var stream = new System.IO.MemoryStream();
+                bitmap.Save(stream, codec, new System.Drawing.Imaging.EncoderParameters(1) { Param = { [0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long) quality) } });
+                return stream.ToArray();
+            }
+
+            var original = Jpeg(100);
+            var compressed = garriTra.Helpers.ImageHelper.ImageCompressorHelper.CompressImage(original, 40);
+
+            Assert.True(compressed.Length < original.Length / 2);
         }
     }
 }
