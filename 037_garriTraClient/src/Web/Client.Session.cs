@@ -166,15 +166,6 @@ namespace garriTra.Client.Web
             _heartbeat?.Dispose();
             _heartbeat = null;
             StopNotification();
-            try
-            {
-                serverServiceHost?.Close();
-            }
-            catch (Exception exception)
-            {
-                Log.Error(exception, "fail to stop client service");
-            }
-            serverServiceHost = null;
             if (clearSession)
                 Session.SetSession(null);
             if (clearCache)
@@ -375,6 +366,15 @@ namespace garriTra.Client.Web
             _heartbeat?.Dispose();
             StopNotification();
             _sessionCancellation?.Cancel();
+            // the callback service stays hosted across sessions (the relay keeps its address) until the client goes
+            try
+            {
+                serverServiceHost?.Close();
+            }
+            catch (Exception exception)
+            {
+                Log.Error(exception, "fail to stop client service");
+            }
         }
     }
 }
