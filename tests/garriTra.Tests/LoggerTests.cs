@@ -5,10 +5,15 @@ using DryIoc;
 using garriTra.Core;
 using garriTra.IoC;
 using garriTra.Logger;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using MvvmCross.Base;
+using MvvmCross.IoC;
 using Xunit;
 
 namespace garriTra.Tests
 {
+    [Collection("container")]
     public class LoggerTests
     {
         public interface IGreeter
@@ -126,6 +131,26 @@ namespace garriTra.Tests
             Assert.Equal("m" + Environment.NewLine + inner, new Exception("outer", inner).BuildExceptionInfo("m"));
             Assert.Equal("m" + Environment.NewLine + new Exception("alone"), new Exception("alone").BuildExceptionInfo("m"));
             Assert.Equal("m", ((Exception)null).BuildExceptionInfo("m"));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task The_logs_page_selects_the_error_lines_the_add_in_logger_writes()
+        {
+            MvxSingleton.ClearAllSingletons();
+            var ioc = MvxIoCProvider.Initialize();
+            ioc.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
+            ioc.RegisterSingleton(new Moq.Mock<MahApps.Metro.Controls.Dialogs.IDialogCoordinator>().Object);
+            ioc.RegisterSingleton(new Moq.Mock<garriTra.Themes.Core.Controls.DialogWindows.IDialogWindowCoordinator>().Object);
+            var message = "logs-page-" + Guid.NewGuid();
+            garriTra.Themes.Extensions.Mvx.Core.MetroMvxLogger.Logger.LogError(message);
+
+            var page = new garriTra.ViewModels.Settings.LogsSettingsViewModel(NullLogger.Instance);
+            await page.InitializeViewModel();
+            for (var i = 0; i < 100 && page.SelectedLog == null; i++)
+                await System.Threading.Tasks.Task.Delay(50);
+
+            Assert.Contains(page.Logs, log => log.Message == message && log.Level == "ERROR");
+            Assert.Equal("ERROR", page.SelectedLog?.Level);
         }
     }
 }

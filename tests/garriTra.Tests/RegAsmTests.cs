@@ -76,5 +76,26 @@ namespace garriTra.Tests
             Assert.Equal(2, RegAsm.Program.Main(new[] { "/register", "a.dll", "b.dll" }));
             Assert.Equal(1, RegAsm.Program.Main(new[] { "/register", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "missing", "garriTra.dll") }));
         }
+
+        [Fact]
+        public void ADllThatCannotBeLoadedIsNotRegistered()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "garriTra.RegAsmTests." + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "garriTra.dll"), "not an assembly");
+
+                Assert.Equal(1, RegAsm.Program.Main(new[] { "/register", Path.Combine(folder, "garriTra.dll") }));
+
+                var log = File.ReadAllText(Path.Combine(folder, "registrator.log"));
+                Assert.Contains("register failed", log);
+                Assert.DoesNotContain("register com add-in successfully.", log);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

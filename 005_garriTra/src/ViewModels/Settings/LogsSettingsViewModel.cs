@@ -130,8 +130,8 @@ namespace garriTra.ViewModels.Settings
             }
 
             // Only Error and Warning entries are joined, one per line, using each entry's string
-            // form.
-            ClipboardGeneralHelper.SetClipboardData(DataFormats.UnicodeText, string.Join(Environment.NewLine, Logs.Where(detail => detail.Level == "Error" || detail.Level == "Warning")));
+            // form (the logger writes the level names upper-case).
+            ClipboardGeneralHelper.SetClipboardData(DataFormats.UnicodeText, string.Join(Environment.NewLine, Logs.Where(detail => detail.Level == "ERROR" || detail.Level == "WARN")));
         }
 
         private void CopyLogDetails(LogDetail a)
@@ -232,7 +232,7 @@ namespace garriTra.ViewModels.Settings
                 Logs = new ObservableCollection<LogDetail>(result.OrderByDescending(x => x.Time));
                 // Preselects the newest Fatal or Error entry, because the list is already sorted;
                 // this is null when there are none.
-                SelectedLog = Logs.FirstOrDefault(model => model.Level == "Fatal" || model.Level == "Error");
+                SelectedLog = Logs.FirstOrDefault(model => model.Level == "FATAL" || model.Level == "ERROR");
             }, true);
         }
     }

@@ -59,11 +59,11 @@ public static class Program {
             Console.WriteLine(line);
             File.AppendAllText(parameters.LogFilePath, line + Environment.NewLine);
         };
-        if (register.Value)
-            Install(parameters, log);
-        else
+        if (!register.Value) {
             Uninstall(parameters, log);
-        return 0;
+            return 0;
+        }
+        return Install(parameters, log) ? 0 : 1;
     }
 
     private static int Usage() {
@@ -72,14 +72,21 @@ public static class Program {
     }
 
     /// <summary>
-    /// 注册 dll 的 COM 类, 再把加载项写入 PowerPoint 和 WPS
+    /// 注册 dll 的 COM 类, 再把加载项写入 PowerPoint 和 WPS; dll 无法载入或注册出错时不写加载项, 返回 false
     /// </summary>
-    internal static void Install(RegistryParameters parameters, Action<object> log) {
+    internal static bool Install(RegistryParameters parameters, Action<object> log) {
         RegistryHive hive = parameters.Privilege.ToRegistryHive();
+        bool failed = false;
         ComAttribute attribute = RegisterHelper.Register(hive,
-            new RegisterInfo(parameters.AssemblyFilePath, parameters.LoaderX86FilePath, parameters.LoaderX64FilePath, parameters.IsShim), log);
+            new RegisterInfo(parameters.AssemblyFilePath, parameters.LoaderX86FilePath, parameters.LoaderX64FilePath, parameters.IsShim),
+            message => { failed |= message is Exception; log(message); });
+        if (failed) {
+            log("register failed: the dll could not be registered, so the add-in is not.");
+            return false;
+        }
         // 没有找到实现 IDTExtensibility2 的类时, 用产品的加载项属性
         ComAddinHelper.RegisterAddin(attribute ?? parameters.Attribute, hive, log);
+        return true;
     }
 
     /// <summary>
