@@ -117,6 +117,8 @@ namespace garriTra.WebService
                 Add(route, NotOffered);
             // the signed-in user's verification codes and bindings (AccountRoutes.cs) take the place of some
             AddAccountRoutes();
+            // the ribbon's account menu and the update settings (RibbonRoutes.cs)
+            AddRibbonRoutes();
             Add("GET /sign-up/protocol", r => ApiReply.Ok(_data.Data["signUpProtocols"]));
             Add("GET /user/accounts", r => WithUser(r, Accounts));
             // nobody belongs to a company here: the page offers to join one, which is not offered

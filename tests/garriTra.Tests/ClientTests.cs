@@ -17,6 +17,7 @@ using garriTra.WebService;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Office.Interop.PowerPoint;
+using Moq;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.IoC;
@@ -408,6 +409,44 @@ namespace garriTra.Tests
             Assert.False(signedIn);
             Assert.False(client.IsLoggedIn);
             Assert.Null(await client.GetSession());
+        }
+
+        [Fact]
+        public async Task TheRibbonsOnlineButtonsShowTheirLabelsAndRunTheirOwnActionsAndASignedOutUserSeesLogin()
+        {
+            // a device registered before (the device's hardware id is not read under Mono)
+            garriTra.Client.Helpers.AppKeyManager.Instance.Save("APP-KEY-RIBBON");
+            try
+            {
+                var addin = await StartOnTheServerAsync();
+                var navigation = Mock.Get(Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>());
+                Func<string, bool> visible = id => addin.GetVisible(new RibbonControl(id));
+                await WaitUntil(() => visible("RibbonButtonLibraries4") && visible("RibbonButtonAbout") && visible("RibbonButtonFeedback") && visible("RibbonButtonWebsites1"));
+
+                Assert.Equal("Diagrams", addin.GetLabel(new RibbonControl("RibbonButtonLibraries2")));
+                Assert.False(visible("RibbonButtonLibraries5"));
+                Assert.Equal("Courses", addin.GetLabel(new RibbonControl("RibbonButtonCourse")));
+                Assert.Equal("Websites", addin.GetLabel(new RibbonControl("RibbonButtonWebsites1")));
+                Assert.False(visible("RibbonButtonWebsites2"));
+                Assert.Equal("About", addin.GetLabel(new RibbonControl("RibbonButtonAbout")));
+                foreach (var (id, page) in new[] { ("RibbonButtonLibraries2", "LibrariesViewModel/?type=diagram"), ("RibbonButtonAbout", "AboutViewModel"), ("RibbonButtonFeedback", "FeedbackViewModel") })
+                {
+                    var uri = new Uri("lornerix://" + page);
+                    addin.OnAction(new RibbonControl(id));
+                    await WaitUntil(() => navigation.Invocations.Any(i => uri.Equals(i.Arguments.FirstOrDefault())));
+                    navigation.Verify(n => n.Navigate(uri, null, default), Times.Once);
+                }
+
+                // the web service answers and nobody is signed in: the login button, no account or offline menu
+                await WaitUntil(() => visible("RibbonButtonLogin"));
+                Assert.Equal("Login", addin.GetLabel(new RibbonControl("RibbonButtonLogin")));
+                Assert.False(visible("RibbonMenuAccount"));
+                Assert.False(visible("RibbonMenuOffline"));
+            }
+            finally
+            {
+                garriTra.Client.Helpers.AppKeyManager.Instance.Reset();
+            }
         }
 
         [Fact]

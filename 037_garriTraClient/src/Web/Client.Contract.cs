@@ -61,6 +61,19 @@ namespace garriTra.Client.Web
 
         public bool IsOnline => hasInternet;
 
+        /// <summary>
+        /// Online follows the session's pipe (OpenPipeAsync); a change is raised once.
+        /// </summary>
+        private bool SetOnline(bool online)
+        {
+            if (hasInternet != online)
+            {
+                hasInternet = online;
+                IsOnlineChanged?.Invoke(this, new EventArgs<bool>(online));
+            }
+            return online;
+        }
+
         public bool IsLoggedIn => IsSignedIn();
 
         private void OnForceOnline(Task task)

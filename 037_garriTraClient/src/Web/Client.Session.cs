@@ -121,12 +121,21 @@ namespace garriTra.Client.Web
         private void UnhookBusyChanged() => Log.Info("busy changes stop with the session");
 
         /// <summary>
-        /// The message pipe of the session: the device's app key and the server's time.
+        /// The message pipe of the session: the device's app key and the server's time. The client is
+        /// online while the web service answers it, signed in or not.
         /// </summary>
         private async Task<bool> OpenPipeAsync(CancellationToken token)
         {
-            await RegisterAppKey(token);
-            return await Ping(token);
+            try
+            {
+                await RegisterAppKey(token);
+                return SetOnline(await Ping(token));
+            }
+            catch (Exception)
+            {
+                SetOnline(false);
+                throw;
+            }
         }
 
         /// <summary>

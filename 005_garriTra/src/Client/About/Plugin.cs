@@ -51,6 +51,7 @@ namespace garriTra.Client.About
         {
             // 等待com加载完毕
             await Session.CompleteCom;
+            _ = this.ribbonButtons.Refresh();
         }
 
         public async Task Terminate()
@@ -123,7 +124,7 @@ namespace garriTra.Client.About
 
                 // The About button's action runs before the first loaded button's action, and the
                 // two run one after the other.
-                await this.ribbonButtons.OnAction(ControlId).ConfigureAwait(false);
+                await this.ribbonButtons.OnAction("RibbonButtonAbout").ConfigureAwait(false);
 
                 // Only the first button's action is used; an empty list skips this step.
                 var action = body.FirstOrDefault()?.Action;
@@ -150,14 +151,14 @@ namespace garriTra.Client.About
         }
 
         /// <summary>
-        /// The control id ends in the lowercased channel name, so each channel gets its own button
-        /// id.
+        /// The channel's menu: its name ends in the lowercased channel name, so each channel gets its
+        /// own button; the button is the ribbon's RibbonButtonAbout.
         /// </summary>
-        private static string ControlId => string.Concat("RibbonButtonAbout", UpdateSettingsHelper.GetUpdateChannel().ToString().ToLower());
+        private static string ChannelMenu => string.Concat("RibbonButtonAbout", UpdateSettingsHelper.GetUpdateChannel().ToString().ToLower());
 
         private void CreateRibbonButtons()
         {
-            this.ribbonButtons = new RibbonButtonsOnlineManager("ltss://update.example:48888/services/channel/menu", ControlId, 1, null, this.OnButtonsLoaded);
+            this.ribbonButtons = new RibbonButtonsOnlineManager(ChannelMenu, "RibbonButtonAbout", 1, null, this.OnButtonsLoaded);
         }
 
         /// <summary>

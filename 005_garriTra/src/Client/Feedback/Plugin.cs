@@ -16,16 +16,17 @@ public class Plugin : IPlugin
     public Plugin()
     {
         // All ribbon callbacks below delegate to this single manager, which supplies the button's
-        // image, text, visibility and action.
-        _me = new RibbonButtonsOnlineManager("Feedback", "Client.Feedback", 1, null, null);
+        // image, text, visibility and action; it serves the ribbon's RibbonButtonFeedback.
+        _me = new RibbonButtonsOnlineManager("Feedback", "RibbonButtonFeedback", 1, null, null);
     }
 
 
     /// <summary>
-    /// Nothing to set up here; the manager is created in the constructor.
+    /// The button is loaded from the web service at start.
     /// </summary>
     public async Task Initialize()
     {
+        _ = RefreshRibbonControls();
         await Task.CompletedTask;
     }
 

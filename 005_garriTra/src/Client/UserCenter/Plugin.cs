@@ -15,10 +15,10 @@ namespace garriTra.Client.UserCenter
         private readonly RibbonButtonsOnlineManager _ribbonButtonWebsites;
 
         public Plugin() {
-            // Both managers sit on the course tab and differ only by group and the numeric
-            // argument, so each callback pair must use the matching manager.
+            // Each manager loads its own button list and serves its own group, so each callback
+            // pair must use the matching manager.
             _ribbonButtonCourses = new RibbonButtonsOnlineManager(RibbonKeyTab.Course, RibbonKeyGroup.Course, 1, null, null);
-            _ribbonButtonWebsites = new RibbonButtonsOnlineManager(RibbonKeyTab.Course, RibbonKeyGroup.Websites, 4, null, null);
+            _ribbonButtonWebsites = new RibbonButtonsOnlineManager(RibbonKeyTab.Websites, RibbonKeyGroup.Websites, 4, null, null);
         }
 
         public Bitmap RibbonButtonCourse_GetImage(Microsoft.Office.Core.IRibbonControl control) { return _ribbonButtonCourses.GetImage(control); }
@@ -41,9 +41,10 @@ namespace garriTra.Client.UserCenter
         public async void RibbonButtonCourse_OnAction(Microsoft.Office.Core.IRibbonControl control) { await _ribbonButtonCourses.OnAction(control); }
 
         /// <summary>
-        /// Nothing to prepare at start-up, since the button lists load through Refresh.
+        /// The button lists are loaded from the web service at start.
         /// </summary>
         public async Task Initialize() {
+            _ = RefreshRibbonControls();
             await Task.CompletedTask;
         }
 

@@ -6,6 +6,8 @@ namespace garriTra.Client.UserCenter
     public static class RibbonKeyTab
     {
         public const string Course = "Course";
+
+        public const string Websites = "Websites";
     }
 
     /// <summary>
