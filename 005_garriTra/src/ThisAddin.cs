@@ -328,7 +328,12 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
         ?? Properties.Resources.ResourceManager.GetString(control.Id + "_Label", Properties.Resources.Culture)
         ?? control.Id;
 
-    public object GetImage(IRibbonControl control) => Route("GetImage", control);
+    /// <summary>
+    /// A control whose plug-in gives no image takes the resource "控件Id_Image", if there is one.
+    /// </summary>
+    public object GetImage(IRibbonControl control) =>
+        Route("GetImage", control)
+        ?? Properties.ResourcesEx.ResourceManager.GetObject(control.Id + "_Image", Properties.Resources.Culture);
 
     public string GetDescription(IRibbonControl control) => Route("GetDescription", control) as string;
 
