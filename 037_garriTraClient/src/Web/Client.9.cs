@@ -54,12 +54,14 @@ namespace garriTra.Client.Web
                     {
                         // The && short-circuits, so sign-in is attempted only after the pipe has
                         // opened.
-                        isOpened = await OpenPipeAsync(cancellationToken) && await SignInAsync(cancellationToken);
+                        // The client is online while the web service answers the pipe, signed in or not.
+                        isOpened = SetOnline(await OpenPipeAsync(cancellationToken)) && await SignInAsync(cancellationToken);
                     }
                     catch (Exception)
                     {
-                        // Readiness is cleared before rethrowing; the outer catch then closes the
-                        // session.
+                        // Readiness (and being online) is cleared before rethrowing; the outer catch
+                        // then closes the session.
+                        SetOnline(false);
                         SetReady(false);
                         throw;
                     }

@@ -62,7 +62,7 @@ namespace garriTra.Client.Web
         public bool IsOnline => hasInternet;
 
         /// <summary>
-        /// Online follows the session's pipe (OpenPipeAsync); a change is raised once.
+        /// Online follows the session's pipe (opened or failed in Open); a change is raised once.
         /// </summary>
         private bool SetOnline(bool online)
         {

@@ -121,21 +121,12 @@ namespace garriTra.Client.Web
         private void UnhookBusyChanged() => Log.Info("busy changes stop with the session");
 
         /// <summary>
-        /// The message pipe of the session: the device's app key and the server's time. The client is
-        /// online while the web service answers it, signed in or not.
+        /// The message pipe of the session: the device's app key and the server's time.
         /// </summary>
         private async Task<bool> OpenPipeAsync(CancellationToken token)
         {
-            try
-            {
-                await RegisterAppKey(token);
-                return SetOnline(await Ping(token));
-            }
-            catch (Exception)
-            {
-                SetOnline(false);
-                throw;
-            }
+            await RegisterAppKey(token);
+            return await Ping(token);
         }
 
         /// <summary>
