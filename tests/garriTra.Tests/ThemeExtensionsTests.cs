@@ -19,6 +19,7 @@ using MvvmCross.Logging;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using Xunit;
+using MvxRequest = MvvmCross.ViewModels.MvxViewModelRequest;
 
 namespace garriTra.Tests
 {
@@ -66,6 +67,22 @@ namespace garriTra.Tests
         public void ViewModelIdDropsTheViewModelSuffix()
         {
             Assert.Equal("Sample", new SampleViewModel().GetId());
+        }
+
+        [Fact]
+        public async Task ALornerixPathNavigatesToTheViewModelOfThatNameWithItsQuery()
+        {
+            MvxRequest shown = null;
+            var dispatcher = new Mock<MvvmCross.Views.IMvxViewDispatcher>();
+            dispatcher.Setup(d => d.ShowViewModel(It.IsAny<MvxRequest>())).Callback<MvxRequest>(r => shown = r).ReturnsAsync(true);
+            var loader = new Mock<IMvxViewModelLoader>();
+            loader.Setup(l => l.LoadViewModel(It.IsAny<MvxRequest>(), null, It.IsAny<MvvmCross.Navigation.EventArguments.IMvxNavigateEventArgs>())).Returns(new SampleViewModel());
+            var navigation = new garriTra.Themes.Extensions.Mvx.Navigation.MetroMvxNavigationService(loader.Object, dispatcher.Object, MvxIoCProvider.Initialize());
+
+            Assert.True(await navigation.Navigate(new Uri("lornerix://SampleViewModel/?type=icon")));
+            Assert.Equal(typeof(SampleViewModel), shown.ViewModelType);
+            Assert.Equal("icon", shown.ParameterValues["type"]);
+            Assert.False(await navigation.Navigate("lornerix://NoSuchViewModel"));
         }
 
         [Fact]
