@@ -115,6 +115,26 @@ namespace garriTra.Tests
             Assert.Empty(imageless);
         }
 
+        [Fact]
+        public async Task A_signed_in_users_account_menu_is_customUI_whose_rows_reach_the_account_plug_in()
+        {
+            var rows = new System.Collections.Generic.List<RibbonButton> { AddinStart.Button("Profile") with { Url = "u0" }, AddinStart.Button("Orders") with { Url = "u1" } };
+            _client.Setup(c => c.IsOnline).Returns(true);
+            _client.Setup(c => c.GetRibbonPortal()).ReturnsAsync(new RibbonPortalModel(AddinStart.Button("Demo"), rows));
+            var addin = await StartAsync();
+            OpenPresentation();
+            await Task.Delay(200);
+
+            Assert.True(addin.GetVisible(new RibbonControl("RibbonMenuAccount")));
+            Assert.False(addin.GetVisible(new RibbonControl("RibbonButtonLogin")));
+            var menu = System.Xml.Linq.XDocument.Parse(addin.GetContent(new RibbonControl("RibbonMenuAccount"))).Root;
+            Assert.Equal("{http://schemas.microsoft.com/office/2009/07/customui}menu", menu.Name.ToString());
+            Assert.Equal(new[] { "RibbonMenuAccountItem0", "RibbonMenuAccountItem1" }, menu.Elements().Select(e => (string) e.Attribute("id")));
+            Assert.Equal("Orders", addin.GetLabel(new RibbonControl("RibbonMenuAccountItem1")));
+            addin.OnAction(new RibbonControl("RibbonMenuAccountItem1"));
+            _client.Verify(c => c.OpenUrl("u1"), Times.Once);
+        }
+
         private static bool Serves(ThisAddin addin, string id)
         {
             object target = null;

@@ -76,24 +76,17 @@ public class Plugin : IPlugin
 
             return default;
 
-        var prefix = string.Concat("<item tag=\"", GetType().Name, "\"");
+        // Each row is a button of the menu (customUI); its id, "RibbonMenuAccountItem" and the row's
+        // index, takes its callbacks to the RibbonMenuAccountItem_* methods below.
+        var prefix = string.Concat("<button tag=\"", GetType().Name, "\"");
 
         var items = string.Join(string.Empty, rows.Select((a, index) =>
-            prefix + string.Format(" {0}=\"item_{1}\" />", "id", index)));
-
-        // The height value is chosen by the Windows version: one XOR pair applies at version 12 or
-        // below, the other above it, and the result is spliced into the menu XML between the
-        // default button and the split button.
-        var height = _addin.ActiveWindowsVersion <= 12 ? 642742033 ^ 642558817 : 468956884 ^ 468740816;
+            prefix + string.Format(" {0}=\"RibbonMenuAccountItem{1}\" getLabel=\"GetLabel\" getImage=\"GetImage\" getDescription=\"GetDescription\" getScreentip=\"GetScreentip\" getSupertip=\"GetSupertip\" onAction=\"OnAction\" />", "id", index)));
 
         return string.Concat(
             """
-            <menu itemSize="large" id="MenuAccount" label="">
-            <button id="_default" />
-            """, height, """
-            <splitButton id="splitbutton1">
+            <menu xmlns="http://schemas.microsoft.com/office/2009/07/customui" itemSize="large">
             """, items, """
-            </splitButton>
             </menu>
             """);
     }
@@ -155,10 +148,10 @@ public class Plugin : IPlugin
 
     private RibbonButton GetRibbonButton(IRibbonControl a)
     {
-        // Item ids are built as "item_" plus the row index in RibbonMenuAccount_GetContent, so the
-        // suffix maps straight back to a row; an id without a numeric suffix makes int.Parse
-        // throw.
-        var index = int.Parse(a.Id.Substring("item_".Length));
+        // Item ids are built as "RibbonMenuAccountItem" plus the row index in
+        // RibbonMenuAccount_GetContent, so the suffix maps straight back to a row; an id without a
+        // numeric suffix makes int.Parse throw.
+        var index = int.Parse(a.Id.Substring("RibbonMenuAccountItem".Length));
 
         // ElementAtOrDefault returns null when the rows were replaced by a shorter list after the
         // menu XML was built, so the item callbacks fall back to default.
