@@ -1,6 +1,7 @@
 // Stands in for the product's web service: the ribbon's account menu and the update settings, from the
 // data it holds. A signed-out user's menu is the login button alone; a signed-in user's is a button with
 // the user's name and the rows under it.
+using System;
 using Newtonsoft.Json.Linq;
 
 namespace garriTra.WebService
@@ -19,7 +20,13 @@ namespace garriTra.WebService
             var portal = _data.Data["ribbonPortal"];
             var user = SessionUser(request);
             if (user == null)
-                return ApiReply.Ok(new JObject { ["action"] = portal?["login"], ["rows"] = new JArray() });
+            {
+                // the login button opens the service's sign-in page for the device that asks
+                var login = (JObject) portal?["login"]?.DeepClone() ?? new JObject();
+                if (((string) login["url"])?.StartsWith("/") == true)
+                    login["url"] = request.BaseAddress.TrimEnd('/') + login["url"] + "?appKey=" + Uri.EscapeDataString(request.AppKey ?? "");
+                return ApiReply.Ok(new JObject { ["action"] = login, ["rows"] = new JArray() });
+            }
             var action = (JObject) portal?["account"]?.DeepClone() ?? new JObject();
             action["label"] = user["name"];
             action["name"] = new JObject { ["en"] = user["name"] };
