@@ -209,6 +209,9 @@ public class ThisAddin : ADXAddinModule, IAddin, IAddinModule, IRibbonExtensibil
         }
     }
 
+    /// <summary>
+    /// The types of the assembly that can be loaded (where no WPF is installed, its windows cannot).
+    /// </summary>
     internal static IEnumerable<Type> LoadableTypes(Assembly assembly)
     {
         try
