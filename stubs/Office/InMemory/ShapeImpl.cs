@@ -355,7 +355,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         internal PictureFormatImpl PictureFormatImpl;
         internal readonly ShadowFormatImpl ShadowImpl = new ShadowFormatImpl();
         internal readonly TextEffectFormatImpl TextEffectImpl = new TextEffectFormatImpl();
-        internal readonly ShapeNodesImpl NodesImpl = new ShapeNodesImpl();
+        internal readonly ShapeNodesImpl NodesImpl;
         internal readonly ThreeDFormatImpl ThreeDImpl = new ThreeDFormatImpl();
         internal readonly GlowFormatImpl GlowImpl = new GlowFormatImpl();
         internal readonly SoftEdgeFormatImpl SoftEdgeImpl = new SoftEdgeFormatImpl();
@@ -375,6 +375,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             W = width;
             H = height;
             AnimationImpl = new AnimationSettingsImpl(this);
+            NodesImpl = new ShapeNodesImpl(this);
         }
 
         internal bool HasText => Text != null;
@@ -411,17 +412,20 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             set => Move(0, value - Top);
         }
 
+        /// <summary>With the aspect ratio locked, setting one side scales the other with it.</summary>
         public float Width
         {
             get => IsGroup ? ShapeRangeImpl.Bounds(Children.List).Width : W;
-            set => Resize(value, Height);
+            set => Resize(value, Locked && Width > 0 ? Height * value / Width : Height);
         }
 
         public float Height
         {
             get => IsGroup ? ShapeRangeImpl.Bounds(Children.List).Height : H;
-            set => Resize(Width, value);
+            set => Resize(Locked && Height > 0 ? Width * value / Height : Width, value);
         }
+
+        private bool Locked => LockAspectRatio == MsoTriState.msoTrue;
 
         internal void Move(float dx, float dy)
         {
@@ -433,6 +437,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             {
                 L += dx;
                 T += dy;
+                NodesImpl.Transform(L, T, dx, dy, 1, 1);
             }
         }
 
@@ -456,6 +461,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
             else
             {
+                NodesImpl.Transform(L, T, 0, 0, W > 0 ? width / W : 1, H > 0 ? height / H : 1);
                 W = width;
                 H = height;
             }
@@ -558,6 +564,26 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             {
                 source.Text.CopyFormatTo(Text);
             }
+        }
+
+        /// <summary>The animation painter: keeps a copy of this shape's effects (main and interactive sequences).</summary>
+        public void PickupAnimation()
+        {
+            var slide = Slide ?? throw Errors.Invalid("Shape.PickupAnimation", "The shape is not on a slide.");
+            var picked = new TimeLineImpl(slide);
+            slide.TimeLineImpl.CopyTo(picked, new Dictionary<ShapeImpl, ShapeImpl> { [this] = this });
+            picked.Interactive.RemoveAll(s => s.Count == 0);
+            App.Clipboard.AnimationSource = this;
+            App.Clipboard.PickedAnimation = picked;
+        }
+
+        /// <summary>Replaces this shape's effects by the picked-up ones, added at the end of its slide's sequences.</summary>
+        public void ApplyAnimation()
+        {
+            var picked = App.Clipboard.PickedAnimation ?? throw Errors.Invalid("Shape.ApplyAnimation", "No animation has been picked up.");
+            var slide = Slide ?? throw Errors.Invalid("Shape.ApplyAnimation", "The shape is not on a slide.");
+            slide.TimeLineImpl.Forget(this);
+            picked.CopyTo(slide.TimeLineImpl, new Dictionary<ShapeImpl, ShapeImpl> { [App.Clipboard.AnimationSource] = this });
         }
 
         public void Delete()
@@ -722,6 +748,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             LineImpl.CopyTo(copy.LineImpl);
             TagsImpl.CopyTo(copy.TagsImpl);
             copy.AdjustmentsImpl.Values.AddRange(AdjustmentsImpl.Values);
+            copy.NodesImpl.List.AddRange(NodesImpl.List.Select(n => n.Copy()));
             PictureFormatImpl?.CopyTo((PictureFormatImpl)copy.PictureFormat);
             if (IsGroup)
             {

@@ -1,5 +1,7 @@
 using System;
+using Action = garriTra.Models.Client.Session.Action;
 using System.Diagnostics.Eventing.Reader;
+using System.Linq;
 using System.Threading.Tasks;
 using garriTra.Models.Client.Session;
 using garriTra.Models.Plugin;
@@ -31,8 +33,14 @@ namespace garriTra.Plugins.Libraries
                 "Libraries",
                 "RibbonButtonLibraries",
                 15
-            );
+            ) { OpenPage = OpenLibraryPage };
         }
+
+        /// <summary>
+        /// 资源库页面是加载项的页面: 在加载项的浏览器窗口中打开, 页面通过 Libraries 桥接(Native)操作演示文稿
+        /// </summary>
+        private static Task OpenLibraryPage(RibbonButton button) =>
+            Mvx.IoCProvider.Resolve<IClient>().HandleAction(new Action(ActionKind.GotoEmbedUrl, null, button.Url));
 
         public async Task Initialize()
         {
@@ -78,6 +86,25 @@ namespace garriTra.Plugins.Libraries
         {
             await this.ExecuteRibbonControl(id);
         }
+
+        /// <summary>
+        /// Opens the libraries (the welcome window asks with an empty id): the library button with
+        /// that id, the first when none is given.
+        /// </summary>
+        public Task ShowLibrariesPanel(string id) => this.ExecuteRibbonControl(id);
+
+        /// <summary>
+        /// Opens the libraries for a template (the rating's theme check asks for it): the library
+        /// button with that id, or the first one.
+        /// </summary>
+        public Task QuickTemplate(string id) =>
+            this.ShowLibrariesPanel(this.ButtonsLibrariesVD.Data?.Any(button => button?.Id == id) == true ? id : null);
+
+        /// <summary>
+        /// Opens the libraries for a colour scheme (the rating's colour check asks for it), as
+        /// QuickTemplate does.
+        /// </summary>
+        public Task ShowColorSchemeAsync(string id) => this.QuickTemplate(id);
 
         public async Task RefreshRibbonControls()
         {
