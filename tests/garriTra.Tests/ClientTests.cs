@@ -431,7 +431,7 @@ namespace garriTra.Tests
                 Assert.Equal("Websites", addin.GetLabel(new RibbonControl("RibbonButtonWebsites1")));
                 Assert.False(visible("RibbonButtonWebsites2"));
                 Assert.Equal("About", addin.GetLabel(new RibbonControl("RibbonButtonAbout")));
-                foreach (var (id, page) in new[] { ("RibbonButtonLibraries2", "LibrariesViewModel/?type=diagram"), ("RibbonButtonAbout", "AboutViewModel"), ("RibbonButtonFeedback", "FeedbackViewModel") })
+                foreach (var (id, page) in new[] { ("RibbonButtonCourse", "LibrariesViewModel/?type=course"), ("RibbonButtonAbout", "AboutViewModel"), ("RibbonButtonFeedback", "FeedbackViewModel") })
                 {
                     var uri = new Uri("lornerix://" + page);
                     addin.OnAction(new RibbonControl(id));
