@@ -447,6 +447,8 @@ namespace garriTra.Tests
             }
             finally
             {
+                // the session, its portal and the device are not kept for the next start
+                await ((garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>()).ResetSession();
                 garriTra.Client.Helpers.AppKeyManager.Instance.Reset();
             }
         }
