@@ -114,7 +114,7 @@ namespace garriTra.WebService
                 "POST /sign-up", "POST /password",
                 "GET /user/password/code", "POST /user/password", "POST /user/password/verifications",
                 "GET /user/bind/code", "GET /user/bind/new/code", "GET /user/bind/old/code", "POST /user/bind/password",
-                "POST /user/unbind", "POST /enterprise", "GET /enterprise/code", "POST /enterprise/leave",
+                "POST /user/unbind", "POST /enterprise", "POST /enterprise/code", "POST /enterprise/leave",
                 "POST /invitation", "POST /invitation/redeem"
             })
                 Add(route, NotOffered);
