@@ -33,10 +33,12 @@ namespace garriTra.WebService
 
         private static bool IsPremium(JObject content) => string.Equals((string) content["level"], "premium", StringComparison.OrdinalIgnoreCase);
 
-        /// <summary>A content as the older ItemModel reads it: its id as contentId, its level as group, locked if premium.</summary>
+        /// <summary>A content as the older ItemModel reads it: its id as contentId, its level as group, locked if premium, the user's like and thumbs-up and the thumbs-up count.</summary>
         private JObject LibraryItem(JObject content, ApiRequest request)
         {
             var served = Served(content, request);
+            var user = SessionUser(request);
+            var id = (string) content["id"];
             return new JObject
             {
                 ["contentId"] = int.Parse((string) content["id"]),
@@ -52,7 +54,10 @@ namespace garriTra.WebService
                 ["link"] = content["link"],
                 ["group"] = IsPremium(content) ? "premium" : "free",
                 ["permission"] = IsPremium(content) ? "Locked" : "Valid",
-                ["like"] = served["isFavorite"]
+                // a signed-out user has no marks: the windows ask to sign in first
+                ["like"] = user == null ? null : served["isFavorite"],
+                ["ThumbsUp"] = user == null ? null : (JToken) _data.Favorites.ContainsKey(ThumbsUpMark + (string) user["id"] + "/" + id),
+                ["thumbsUps"] = _data.Favorites.Keys.Count(key => key.StartsWith(ThumbsUpMark) && key.EndsWith("/" + id))
             };
         }
 

@@ -80,6 +80,8 @@ namespace garriTra.WebService
             Add("GET /content", GetContent);
             Add("POST /content/favorite", r => Favorite(r, true));
             Add("DELETE /content/favorite", r => Favorite(r, false));
+            Add("POST /content/thumbs-up", r => Favorite(r, true, ThumbsUpMark));
+            Add("DELETE /content/thumbs-up", r => Favorite(r, false, ThumbsUpMark));
             // uploads: nobody has an upload space here
             Add("GET /contents/upload/spaces", r => WithUser(r, user => Items(new JArray())));
             Add("DELETE /contents", r => WithUser(r, user => (JToken) null, _ => ApiReply.Error(ErrorCode.NotFound, "no such upload")));
@@ -583,14 +585,18 @@ namespace garriTra.WebService
             return ApiReply.Ok(new JObject { ["files"] = Served(item, request)["files"] });
         }
 
-        private ApiReply Favorite(ApiRequest request, bool add)
+        /// <summary>The mark a thumbs-up is kept under, beside the user's favourites.</summary>
+        private const string ThumbsUpMark = "thumbs-up/";
+
+        /// <summary>The user's favourite (or, with ThumbsUpMark, thumbs-up) mark on a content (id or contentId).</summary>
+        private ApiReply Favorite(ApiRequest request, bool add, string mark = "")
         {
             return WithUser(request, user => (JToken) null, user =>
             {
-                var id = request.Value("id");
+                var id = request.Value("id") ?? request.Value("contentId");
                 if (!_data.Array("contents").OfType<JObject>().Any(c => (string) c["id"] == id))
                     return ApiReply.Error(ErrorCode.NotFound, "no such content");
-                var key = (string) user["id"] + "/" + id;
+                var key = mark + (string) user["id"] + "/" + id;
                 if (add)
                     _data.Favorites[key] = true;
                 else

@@ -21,7 +21,7 @@ namespace garriTra.Tests
     {
         /// <summary>
         /// The library windows' session, from the add-in started on the stand-in web service: tags,
-        /// pages of a search, a free content downloaded, a locked one asking to sign in, new contents.
+        /// pages of a search, a free content downloaded, a locked one asking to sign in, thumbs-up, new contents.
         /// </summary>
         [Fact]
         public async Task TheLibraryWindowsSessionSearchesAndDownloadsFreeContentOnly()
@@ -54,6 +54,19 @@ namespace garriTra.Tests
                 var locked = await session.ValidContent(star.Id);
                 Assert.Equal(ValidContentResult.UnLogined, locked.Type);
                 Assert.Null(locked.DefaultFile);
+
+                // thumbs-up: a signed-out user is asked to sign in (no mark of one's own) and is refused;
+                // a signed-in one's counts and is shown as the user's
+                Assert.Null(arrow.IsThumbsUp);
+                Assert.False(await session.UpdateContentThumbsUpState(arrow.Id, true));
+                server.Data.Sessions["thumbs-up-test"] = "1001";
+                var client = (garriTra.Client.Web.Client) session;
+                client.Session.SetSession("thumbs-up-test");
+                Assert.True(await session.UpdateContentThumbsUpState(arrow.Id, true));
+                var marked = Assert.Single((await session.GetContentItems(ContentType.Icon, Search(0, null, "arrow"))).Items);
+                Assert.True(marked.IsThumbsUp);
+                Assert.Equal(1, marked.ThumbsUps);
+                client.Session.SetSession(null);
 
                 // new contents: the icon library's hint
                 ContentCountModel counts = null;
