@@ -76,13 +76,10 @@ namespace garriTra.WebService
                 (string) c["type"] == type
                 && (string.IsNullOrEmpty(group) || group == (IsPremium(c) ? "premium" : "free"))
                 && (tags == null || tags.All(t => (c["tags"] as JObject)?[t] != null))
-                && (string.IsNullOrEmpty(keywords)
-                    || ((string) c["title"] + " " + (string) c["keywords"]).IndexOf(keywords, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
-            var start = int.TryParse(Field("start"), out var st) && st > 0 ? st : 0;
-            var size = int.TryParse(Field("size"), out var sz) && sz > 0 ? sz : 20;
+                && HasKeywords(c, keywords)).ToList();
             return ApiReply.Ok(new JObject
             {
-                ["items"] = new JArray(all.Skip(start).Take(size).Select(c => LibraryItem(c, request))),
+                ["items"] = new JArray(Page(all, Field("start"), Field("size"), 20).Select(c => LibraryItem(c, request))),
                 ["total"] = all.Count
             });
         }
@@ -118,8 +115,11 @@ namespace garriTra.WebService
         private JObject ContentUpdates() => new JObject(_data.Array("contents").Where(c => (bool?) c["new"] == true)
             .GroupBy(c => (string) c["type"]).Select(g => new JProperty(g.Key, g.Count())));
 
+        /// <summary>A bulletin as the device that asks has read it (or finished with it).</summary>
+        private static string BulletinKey(ApiRequest request, string id) => request.AppKey + "/" + id;
+
         private bool IsBulletinRead(ApiRequest request, JToken bulletin) =>
-            _data.ReadBulletins.ContainsKey(request.AppKey + "/" + (string) bulletin["id"]);
+            _data.ReadBulletins.ContainsKey(BulletinKey(request, (string) bulletin["id"]));
 
         /// <summary>
         /// A bulletin with what its text holds (title, description, link, time) beside it, flagged
@@ -146,11 +146,9 @@ namespace garriTra.WebService
                 return ApiReply.Ok(new JObject { ["items"] = new JArray(all.Where(b => !IsBulletinRead(request, b)).Select(b => BulletinItem(request, b))) });
             var tagId = request.Value("tagId");
             var list = all.Where(b => (string) b["event"] == "bulletin" && (tagId == null || (string) b["tagId"] == tagId)).ToList();
-            var start = int.TryParse(request.Value("start"), out var st) && st > 0 ? st : 0;
-            var size = int.TryParse(request.Value("size"), out var sz) && sz > 0 ? sz : 10;
             return ApiReply.Ok(new JObject
             {
-                ["items"] = new JArray(list.Skip(start).Take(size).Select(b => BulletinItem(request, b))),
+                ["items"] = new JArray(Page(list, request.Value("start"), request.Value("size"), 10).Select(b => BulletinItem(request, b))),
                 ["total"] = list.Count
             });
         }
@@ -169,9 +167,9 @@ namespace garriTra.WebService
             if (!_data.Array("bulletins").Any(b => (string) b["id"] == id))
                 return ApiReply.Error(ErrorCode.NotFound, "no such bulletin");
             if (read)
-                _data.ReadBulletins[request.AppKey + "/" + id] = true;
+                _data.ReadBulletins[BulletinKey(request, id)] = true;
             else
-                _data.ReadBulletins.TryRemove(request.AppKey + "/" + id, out _);
+                _data.ReadBulletins.TryRemove(BulletinKey(request, id), out _);
             return ApiReply.Ok(null);
         }
     }

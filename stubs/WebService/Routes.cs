@@ -468,7 +468,7 @@ namespace garriTra.WebService
             var id = request.Value("id");
             var action = request.Value("action");
             if (id != null && action != null && !string.Equals(action, "notice", StringComparison.OrdinalIgnoreCase))
-                _data.ReadBulletins[request.AppKey + "/" + id] = true;
+                _data.ReadBulletins[BulletinKey(request, id)] = true;
             return Track(request);
         }
 
@@ -523,11 +523,8 @@ namespace garriTra.WebService
                 && Is((string) c["group"]?["id"], group)
                 && tags.All(t => (c["tags"] as JObject)?[t] != null)
                 && filters.All(f => Is((string) c["type"], f))
-                && (string.IsNullOrEmpty(keywords)
-                    || ((string) c["title"] + " " + (string) c["keywords"]).IndexOf(keywords, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
-            var start = int.TryParse(request.Value("start"), out var st) && st > 0 ? st : 0;
-            var size = int.TryParse(request.Value("size"), out var sz) && sz > 0 ? sz : 20;
-            var page = all.Skip(start).Take(size).Select(c => Served(c, request)).ToList();
+                && HasKeywords(c, keywords)).ToList();
+            var page = Page(all, request.Value("start"), request.Value("size"), 20).Select(c => Served(c, request)).ToList();
             return ApiReply.Ok(new JObject
             {
                 ["items"] = new JArray(page),
@@ -537,6 +534,15 @@ namespace garriTra.WebService
                 ["empty"] = JValue.CreateNull()
             });
         }
+
+        /// <summary>Whether the keywords (none: any) stand in the content's title or keywords.</summary>
+        private static bool HasKeywords(JObject content, string keywords) =>
+            string.IsNullOrEmpty(keywords)
+            || ((string) content["title"] + " " + (string) content["keywords"]).IndexOf(keywords, StringComparison.OrdinalIgnoreCase) >= 0;
+
+        /// <summary>A page of the list: from start (0-based; else 0) for size items (else defaultSize).</summary>
+        private static IEnumerable<T> Page<T>(IEnumerable<T> all, string start, string size, int defaultSize) =>
+            all.Skip(int.TryParse(start, out var st) && st > 0 ? st : 0).Take(int.TryParse(size, out var sz) && sz > 0 ? sz : defaultSize);
 
         /// <summary>Ideas (websites) filtered by group, tag and keywords, from start for size items.</summary>
         private ApiReply ListIdeas(ApiRequest request)
@@ -548,11 +554,9 @@ namespace garriTra.WebService
                 (string.IsNullOrEmpty(group) || (string) i["group"] == group)
                 && (string.IsNullOrEmpty(tag) || (i["tags"] as JArray)?.Any(t => (string) t == tag) == true)
                 && (string.IsNullOrEmpty(keywords) || ((string) i["title"] ?? "").IndexOf(keywords, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
-            var start = int.TryParse(request.Value("start"), out var st) && st > 0 ? st : 0;
-            var size = int.TryParse(request.Value("size"), out var sz) && sz > 0 ? sz : 20;
             return ApiReply.Ok(new JObject
             {
-                ["items"] = new JArray(all.Skip(start).Take(size)),
+                ["items"] = new JArray(Page(all, request.Value("start"), request.Value("size"), 20)),
                 ["total"] = all.Count,
                 ["noMore"] = JValue.CreateNull(),
                 ["empty"] = JValue.CreateNull()

@@ -589,7 +589,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         public float FontSize { get; set; } = 18;
     }
 
-    /// <summary>The nodes of a freeform; a shape starts with none.</summary>
     /// <summary>
     /// The nodes of a shape, in slide points. An AutoShape's are those of its outline; editing them
     /// makes it a freeform, as in PowerPoint.

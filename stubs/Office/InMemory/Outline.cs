@@ -125,7 +125,6 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
         {
             var owner = primary.Owner;
             var outlines = shapes.Select(Of).ToList();
-            var others = Clipper.Union(new PathsD(shapes.Where(s => s != primary).SelectMany(Of)), FillRule.NonZero);
             List<PathsD> pieces;
             switch (command)
             {
@@ -139,6 +138,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                     pieces = new List<PathsD> { outlines.Skip(1).Aggregate(outlines[0], (all, next) => Clipper.Intersect(all, next, FillRule.NonZero)) };
                     break;
                 case MsoMergeCmd.msoMergeSubtract:
+                    var others = Clipper.Union(new PathsD(outlines.Where((o, i) => shapes[i] != primary).SelectMany(o => o)), FillRule.NonZero);
                     pieces = new List<PathsD> { Clipper.Difference(Of(primary), others, FillRule.NonZero) };
                     break;
                 case MsoMergeCmd.msoMergeFragment:

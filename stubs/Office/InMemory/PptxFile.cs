@@ -710,11 +710,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                     {
                         ReadTheme(pres, Load(zip, themePath));
                     }
-                    XElement Part(string type)
-                    {
-                        var target = presRels.Values.FirstOrDefault(r => r.Type.EndsWith("/" + type)).Target;
-                        return target != null && zip.GetEntry(target) != null ? Load(zip, target) : null;
-                    }
+                    XElement Part(string type) => RelatedPath(zip, presRels, type) is string target ? Load(zip, target) : null;
                     var master = Part("slideMaster");
                     pres.MasterImpl.Name = (string)master?.Element(P + "cSld")?.Attribute("name") ?? pres.MasterImpl.Name;
                     ReadGuides(master?.Descendants(P15 + "guide") ?? Enumerable.Empty<XElement>(), pres.MasterImpl.GuidesImpl);
@@ -757,6 +753,13 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             {
                 return XDocument.Load(stream).Root;
             }
+        }
+
+        /// <summary>The part of the given relationship type that the relationships name and the file holds; else null.</summary>
+        private static string RelatedPath(ZipArchive zip, Dictionary<string, (string Type, string Target)> rels, string type)
+        {
+            var target = rels.Values.FirstOrDefault(r => r.Type.EndsWith("/" + type)).Target;
+            return target != null && zip.GetEntry(target) != null ? target : null;
         }
 
         private static Dictionary<string, (string Type, string Target)> RelsOf(ZipArchive zip, string part)
@@ -860,8 +863,8 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
             slide.ShapesImpl.NextId = slide.ShapesImpl.AllShapes().Select(s => s.Id).DefaultIfEmpty(1).Max() + 1;
             ReadTiming(xml.Element(P + "timing"), slide);
-            var notesPath = rels.Values.FirstOrDefault(r => r.Type.EndsWith("/notesSlide")).Target;
-            var notesTree = notesPath != null && zip.GetEntry(notesPath) != null ? Load(zip, notesPath).Element(P + "cSld")?.Element(P + "spTree") : null;
+            var notesPath = RelatedPath(zip, rels, "notesSlide");
+            var notesTree = notesPath != null ? Load(zip, notesPath).Element(P + "cSld")?.Element(P + "spTree") : null;
             if (notesTree != null)
             {
                 slide.NotesSlide = new SlideImpl(pres, layout, false, true);
@@ -869,8 +872,8 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 ReadShapes(notesTree, slide.NotesSlide.ShapesImpl, null, FilesOf(zip, RelsOf(zip, notesPath)));
                 slide.NotesSlide.ShapesImpl.NextId = slide.NotesSlide.ShapesImpl.AllShapes().Select(s => s.Id).DefaultIfEmpty(1).Max() + 1;
             }
-            var commentsPath = rels.Values.FirstOrDefault(r => r.Type.EndsWith("/comments")).Target;
-            foreach (var cm in commentsPath != null && zip.GetEntry(commentsPath) != null ? Load(zip, commentsPath).Elements(P + "cm") : Enumerable.Empty<XElement>())
+            var commentsPath = RelatedPath(zip, rels, "comments");
+            foreach (var cm in commentsPath != null ? Load(zip, commentsPath).Elements(P + "cm") : Enumerable.Empty<XElement>())
             {
                 authors.TryGetValue((int?)cm.Attribute("authorId") ?? -1, out var author);
                 var pos = cm.Element(P + "pos");
