@@ -104,6 +104,7 @@ namespace garriTra.Tests
             _slide.SetNotes("speaker notes");
             _slide.Comments.Add(10, 10, "Reviewer", "R", "shorten this");
             _slide.TimeLine.MainSequence.AddEffect(Add(10, 10), MsoAnimEffect.msoAnimEffectFade);
+            _slide.TimeLine.InteractiveSequences.Add().AddEffect(Add(120, 10), MsoAnimEffect.msoAnimEffectAppear, MsoAnimateByLevel.msoAnimateLevelNone, MsoAnimTriggerType.msoAnimTriggerOnShapeClick);
             var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".pptx");
             _presentation.SaveCopyAs(path);
             try
@@ -112,7 +113,8 @@ namespace garriTra.Tests
 
                 Assert.Equal(1, new CompressPresentationNote().Count(copy));
                 Assert.Equal(1, new CompressPresentationComment().Count(copy));
-                Assert.Equal(1, new CompressPresentationAnimation().Count(copy));
+                // The trigger effect's interactive sequence is saved beside the main one.
+                Assert.Equal(2, new CompressPresentationAnimation().Count(copy));
             }
             finally
             {

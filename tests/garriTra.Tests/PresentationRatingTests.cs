@@ -42,10 +42,10 @@ namespace garriTra.Tests
 
         public void Dispose() => File.Delete(_path);
 
-        private bool? Rate(RatingItem item)
+        private bool? Rate(RatingItem item, Presentation presentation = null)
         {
             using var document = PresentationDocument.Open(_path, false);
-            item.Process(_presentation, document);
+            item.Process(presentation ?? _presentation, document);
             return item.IsValid;
         }
 
@@ -117,6 +117,13 @@ namespace garriTra.Tests
             _presentation.Guides.Add(PpGuideOrientation.ppHorizontalGuide, 270);
             _presentation.SaveAs(_path);
             Assert.True(Rate(new GuideRatingItem()));
+
+            // A file keeps its own layouts: without the unused ones, every layout of the opened file serves a slide.
+            Assert.False(Rate(new LayoutRatingItem()));
+            foreach (var layout in _presentation.SlideMaster.CustomLayouts.OfType<CustomLayout>().Where(layout => layout.Name != "Blank").ToList())
+                layout.Delete();
+            _presentation.SaveAs(_path);
+            Assert.True(Rate(new LayoutRatingItem(), _presentation.Application.Presentations.Open(_path, MsoTriState.msoTrue, MsoTriState.msoFalse, MsoTriState.msoFalse)));
         }
 
         [Fact]

@@ -1,8 +1,9 @@
 // Stand-in for PowerPoint's interop assembly: how the in-memory PowerPoint saves and opens files. It
 // writes a plain Open XML presentation (slide size, theme colours and fonts, slides with their
 // shapes, groups, pictures, picture fills, clips, lines and text, notes, animations of the main
-// sequence, comments, guides, document properties, a password as its hash, the locks a file gave
-// its shapes) and reads such files back. Tags are not written.
+// and interactive sequences, comments, guides, the master's layouts, document properties, a
+// password as its hash, the locks a file gave its shapes) and reads such files back. Tags are not
+// written; an interactive sequence is triggered by the shape of its first effect.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -100,6 +101,16 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             { PpPlaceholderType.ppPlaceholderBitmap, "clipArt" },
         };
 
+        /// <summary>A layout's kind as the layout part's type; other kinds are custom layouts (cust).</summary>
+        private static readonly Dictionary<PpSlideLayout, string> LayoutTypes = new Dictionary<PpSlideLayout, string>
+        {
+            { PpSlideLayout.ppLayoutTitle, "title" },
+            { PpSlideLayout.ppLayoutText, "obj" },
+            { PpSlideLayout.ppLayoutTwoColumnText, "twoObj" },
+            { PpSlideLayout.ppLayoutTitleOnly, "titleOnly" },
+            { PpSlideLayout.ppLayoutBlank, "blank" },
+        };
+
         private static readonly Dictionary<string, string> MediaTypes = new Dictionary<string, string>
         {
             { "png", "image/png" }, { "jpeg", "image/jpeg" }, { "gif", "image/gif" }, { "bmp", "image/bmp" }, { "tiff", "image/tiff" },
@@ -169,7 +180,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             {
                 masterRels.Add(("rIdL" + (i + 1), "slideLayout", "../slideLayouts/slideLayout" + (i + 1) + ".xml"));
                 layoutIds.Add(new XElement(P + "sldLayoutId", new XAttribute("id", 2147483649u + (uint)i), new XAttribute(R + "id", "rIdL" + (i + 1))));
-                parts["ppt/slideLayouts/slideLayout" + (i + 1) + ".xml"] = new XElement(P + "sldLayout", Ns(),
+                parts["ppt/slideLayouts/slideLayout" + (i + 1) + ".xml"] = new XElement(P + "sldLayout", Ns(), new XAttribute("type", LayoutTypes.TryGetValue(layouts[i].Kind, out var type) ? type : "cust"),
                     new XElement(P + "cSld", new XAttribute("name", layouts[i].Name), EmptyTree()),
                     new XElement(P + "clrMapOvr", new XElement(A + "masterClrMapping")));
                 parts["ppt/slideLayouts/_rels/slideLayout" + (i + 1) + ".xml.rels"] = Rels(("rIdM", "slideMaster", "../slideMasters/slideMaster1.xml"));
@@ -395,57 +406,79 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                 new XElement(ep + "AppVersion", version.ToString("0.0000", CultureInfo.InvariantCulture)));
         }
 
-        /// <summary>The main sequence as PowerPoint's timing tree: one group per effect, its preset (the effect type), class, trigger, delay and duration, on its shape.</summary>
+        /// <summary>
+        /// The main and interactive sequences as PowerPoint's timing tree: one group per effect, its preset (the effect type), class, trigger, delay and duration, on its shape.
+        /// An interactive sequence starts on a click on its trigger; the in-memory PowerPoint keeps none, and names the shape of the sequence's first effect.
+        /// </summary>
         private static XElement TimingXml(SlideImpl slide)
         {
-            var effects = slide.TimeLineImpl.Main.Effects;
-            if (effects.Count == 0)
+            var id = 1;
+            XElement Node(params object[] content) => new XElement(P + "cTn", new XAttribute("id", ++id), content);
+            XElement Delay(string delay) => new XElement(P + "stCondLst", new XElement(P + "cond", new XAttribute("delay", delay)));
+            XElement OnClick(XName name, SequenceImpl sequence) => new XElement(name, new XElement(P + "cond", new XAttribute("evt", "onClick"), new XAttribute("delay", 0),
+                new XElement(P + "tgtEl", new XElement(P + "spTgt", new XAttribute("spid", sequence.Effects[0].ShapeImpl.Id)))));
+            string Ms(float seconds) => ((int)Math.Round(seconds * 1000)).ToString(CultureInfo.InvariantCulture);
+            XElement Effects(SequenceImpl effects)
+            {
+                var sequence = new XElement(P + "childTnLst");
+                foreach (var effect in effects.Effects)
+                {
+                    var timing = effect.TimingImpl;
+                    var node = timing.TriggerType == MsoAnimTriggerType.msoAnimTriggerWithPrevious ? "withEffect"
+                        : timing.TriggerType == MsoAnimTriggerType.msoAnimTriggerAfterPrevious ? "afterEffect" : "clickEffect";
+                    var exit = effect.Exit == MsoTriState.msoTrue;
+                    var set = new XElement(P + "set",
+                        new XElement(P + "cBhvr", Node(new XAttribute("dur", Ms(timing.Duration)), new XAttribute("fill", "hold")),
+                            new XElement(P + "tgtEl", new XElement(P + "spTgt", new XAttribute("spid", effect.ShapeImpl.Id))),
+                            new XElement(P + "attrNameLst", new XElement(P + "attrName", "style.visibility"))),
+                        new XElement(P + "to", new XElement(P + "strVal", new XAttribute("val", exit ? "hidden" : "visible"))));
+                    var inner = Node(new XAttribute("presetID", (int)effect.EffectType), new XAttribute("presetClass", exit ? "exit" : "entr"), new XAttribute("presetSubtype", 0),
+                        new XAttribute("fill", "hold"), new XAttribute("nodeType", node), Delay(Ms(timing.TriggerDelayTime)), new XElement(P + "childTnLst", set));
+                    sequence.Add(new XElement(P + "par", Node(new XAttribute("fill", "hold"), Delay(node == "clickEffect" ? "indefinite" : "0"), new XElement(P + "childTnLst", new XElement(P + "par", inner)))));
+                }
+                return sequence;
+            }
+            var main = slide.TimeLineImpl.Main;
+            var sequences = new[] { main }.Concat(slide.TimeLineImpl.Interactive).Where(s => s.Effects.Count > 0).Select(s => s == main
+                ? new XElement(P + "seq", new XAttribute("concurrent", 1), new XAttribute("nextAc", "seek"),
+                    Node(new XAttribute("dur", "indefinite"), new XAttribute("nodeType", "mainSeq"), Effects(s)))
+                : new XElement(P + "seq", new XAttribute("concurrent", 1), new XAttribute("nextAc", "seek"),
+                    Node(new XAttribute("restart", "whenNotActive"), new XAttribute("fill", "hold"), new XAttribute("evtFilter", "cancelBubble"), new XAttribute("nodeType", "interactiveSeq"),
+                        OnClick(P + "stCondLst", s), new XElement(P + "endSync", new XAttribute("evt", "end"), new XAttribute("delay", 0), new XElement(P + "rtn", new XAttribute("val", "all"))), Effects(s)),
+                    OnClick(P + "nextCondLst", s))).ToList();
+            if (sequences.Count == 0)
             {
                 return null;
             }
-            var id = 2;
-            XElement Node(params object[] content) => new XElement(P + "cTn", new XAttribute("id", ++id), content);
-            XElement Delay(string delay) => new XElement(P + "stCondLst", new XElement(P + "cond", new XAttribute("delay", delay)));
-            string Ms(float seconds) => ((int)Math.Round(seconds * 1000)).ToString(CultureInfo.InvariantCulture);
-            var sequence = new XElement(P + "childTnLst");
-            foreach (var effect in effects)
-            {
-                var timing = effect.TimingImpl;
-                var node = timing.TriggerType == MsoAnimTriggerType.msoAnimTriggerWithPrevious ? "withEffect"
-                    : timing.TriggerType == MsoAnimTriggerType.msoAnimTriggerAfterPrevious ? "afterEffect" : "clickEffect";
-                var exit = effect.Exit == MsoTriState.msoTrue;
-                var set = new XElement(P + "set",
-                    new XElement(P + "cBhvr", Node(new XAttribute("dur", Ms(timing.Duration)), new XAttribute("fill", "hold")),
-                        new XElement(P + "tgtEl", new XElement(P + "spTgt", new XAttribute("spid", effect.ShapeImpl.Id))),
-                        new XElement(P + "attrNameLst", new XElement(P + "attrName", "style.visibility"))),
-                    new XElement(P + "to", new XElement(P + "strVal", new XAttribute("val", exit ? "hidden" : "visible"))));
-                var inner = Node(new XAttribute("presetID", (int)effect.EffectType), new XAttribute("presetClass", exit ? "exit" : "entr"), new XAttribute("presetSubtype", 0),
-                    new XAttribute("fill", "hold"), new XAttribute("nodeType", node), Delay(Ms(timing.TriggerDelayTime)), new XElement(P + "childTnLst", set));
-                sequence.Add(new XElement(P + "par", Node(new XAttribute("fill", "hold"), Delay(node == "clickEffect" ? "indefinite" : "0"), new XElement(P + "childTnLst", new XElement(P + "par", inner)))));
-            }
             return new XElement(P + "timing", new XElement(P + "tnLst", new XElement(P + "par",
                 new XElement(P + "cTn", new XAttribute("id", 1), new XAttribute("dur", "indefinite"), new XAttribute("restart", "never"), new XAttribute("nodeType", "tmRoot"),
-                    new XElement(P + "childTnLst", new XElement(P + "seq", new XAttribute("concurrent", 1), new XAttribute("nextAc", "seek"),
-                        new XElement(P + "cTn", new XAttribute("id", 2), new XAttribute("dur", "indefinite"), new XAttribute("nodeType", "mainSeq"), sequence)))))));
+                    new XElement(P + "childTnLst", sequences)))));
         }
 
+        /// <summary>The main sequence and the interactive ones (each a further sequence, started by a click on its trigger), effect by effect.</summary>
         private static void ReadTiming(XElement timing, SlideImpl slide)
         {
-            foreach (var node in timing?.Descendants(P + "cTn").Where(n => n.Attribute("presetClass") != null) ?? Enumerable.Empty<XElement>())
+            foreach (var seq in timing?.Descendants(P + "seq") ?? Enumerable.Empty<XElement>())
             {
-                var spid = (int?)node.Descendants(P + "spTgt").FirstOrDefault()?.Attribute("spid");
-                var shape = slide.ShapesImpl.AllShapes().FirstOrDefault(s => s.Id == spid);
-                if (shape == null)
+                var interactive = (string)seq.Element(P + "cTn")?.Attribute("nodeType") == "interactiveSeq";
+                var sequence = interactive ? (SequenceImpl)slide.TimeLineImpl.InteractiveSequences.Add() : slide.TimeLineImpl.Main;
+                foreach (var node in seq.Descendants(P + "cTn").Where(n => n.Attribute("presetClass") != null))
                 {
-                    continue;
+                    var spid = (int?)node.Descendants(P + "spTgt").FirstOrDefault()?.Attribute("spid");
+                    var shape = slide.ShapesImpl.AllShapes().FirstOrDefault(s => s.Id == spid);
+                    if (shape == null)
+                    {
+                        continue;
+                    }
+                    var kind = (string)node.Attribute("nodeType");
+                    var effect = (EffectImpl)sequence.AddEffect(shape, (MsoAnimEffect)((int?)node.Attribute("presetID") ?? 1), MsoAnimateByLevel.msoAnimateLevelNone,
+                        kind == "withEffect" ? MsoAnimTriggerType.msoAnimTriggerWithPrevious : kind == "afterEffect" ? MsoAnimTriggerType.msoAnimTriggerAfterPrevious
+                        : interactive ? MsoAnimTriggerType.msoAnimTriggerOnShapeClick : MsoAnimTriggerType.msoAnimTriggerOnPageClick);
+                    effect.Exit = (string)node.Attribute("presetClass") == "exit" ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+                    float Seconds(string ms) => int.TryParse(ms, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value / 1000f : 0;
+                    effect.TimingImpl.TriggerDelayTime = Seconds((string)node.Element(P + "stCondLst")?.Element(P + "cond")?.Attribute("delay"));
+                    effect.TimingImpl.Duration = Seconds((string)node.Descendants(P + "cTn").FirstOrDefault(n => n.Attribute("dur") != null)?.Attribute("dur"));
                 }
-                var kind = (string)node.Attribute("nodeType");
-                var effect = (EffectImpl)slide.TimeLineImpl.Main.AddEffect(shape, (MsoAnimEffect)((int?)node.Attribute("presetID") ?? 1), MsoAnimateByLevel.msoAnimateLevelNone,
-                    kind == "withEffect" ? MsoAnimTriggerType.msoAnimTriggerWithPrevious : kind == "afterEffect" ? MsoAnimTriggerType.msoAnimTriggerAfterPrevious : MsoAnimTriggerType.msoAnimTriggerOnPageClick);
-                effect.Exit = (string)node.Attribute("presetClass") == "exit" ? MsoTriState.msoTrue : MsoTriState.msoFalse;
-                float Seconds(string ms) => int.TryParse(ms, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value / 1000f : 0;
-                effect.TimingImpl.TriggerDelayTime = Seconds((string)node.Element(P + "stCondLst")?.Element(P + "cond")?.Attribute("delay"));
-                effect.TimingImpl.Duration = Seconds((string)node.Descendants(P + "cTn").FirstOrDefault(n => n.Attribute("dur") != null)?.Attribute("dur"));
             }
         }
 
@@ -711,8 +744,26 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                         ReadTheme(pres, Load(zip, themePath));
                     }
                     XElement Part(string type) => RelatedPath(zip, presRels, type) is string target ? Load(zip, target) : null;
-                    var master = Part("slideMaster");
+                    var masterPath = RelatedPath(zip, presRels, "slideMaster");
+                    var master = masterPath != null ? Load(zip, masterPath) : null;
                     pres.MasterImpl.Name = (string)master?.Element(P + "cSld")?.Attribute("name") ?? pres.MasterImpl.Name;
+                    var layouts = new Dictionary<string, CustomLayoutImpl>();
+                    if (master != null)
+                    {
+                        // The master's own layouts, in its order, replace the default ones.
+                        pres.MasterImpl.Layouts.Clear();
+                        var masterRels = RelsOf(zip, masterPath);
+                        foreach (var id in master.Element(P + "sldLayoutIdLst")?.Elements(P + "sldLayoutId") ?? Enumerable.Empty<XElement>())
+                        {
+                            if (masterRels.TryGetValue((string)id.Attribute(R + "id"), out var rel))
+                            {
+                                var layout = Load(zip, rel.Target);
+                                var kind = LayoutTypes.FirstOrDefault(t => t.Value == (string)layout.Attribute("type")).Key;
+                                layouts[rel.Target] = new CustomLayoutImpl(pres.MasterImpl, (string)layout.Element(P + "cSld")?.Attribute("name") ?? string.Empty, kind == 0 ? PpSlideLayout.ppLayoutCustom : kind);
+                                pres.MasterImpl.Layouts.Add(layouts[rel.Target]);
+                            }
+                        }
+                    }
                     ReadGuides(master?.Descendants(P15 + "guide") ?? Enumerable.Empty<XElement>(), pres.MasterImpl.GuidesImpl);
                     ReadGuides(Part("viewProps")?.Descendants(P + "guide") ?? Enumerable.Empty<XElement>(), pres.GuidesImpl);
                     var authors = Part("commentAuthors")?.Elements(P + "cmAuthor").ToDictionary(a => (int)a.Attribute("id"), a => ((string)a.Attribute("name"), (string)a.Attribute("initials")))
@@ -721,7 +772,7 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
                     {
                         if (presRels.TryGetValue((string)id.Attribute(R + "id"), out var rel))
                         {
-                            ReadSlide(pres, zip, rel.Target, (int?)id.Attribute("id") ?? 0, authors);
+                            ReadSlide(pres, zip, rel.Target, (int?)id.Attribute("id") ?? 0, authors, layouts);
                         }
                     }
                     ReadProperties(pres, zip);
@@ -834,14 +885,15 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
             }
         }
 
-        private static void ReadSlide(PresentationImpl pres, ZipArchive zip, string slidePath, int slideId, Dictionary<int, (string Name, string Initials)> authors)
+        private static void ReadSlide(PresentationImpl pres, ZipArchive zip, string slidePath, int slideId, Dictionary<int, (string Name, string Initials)> authors, Dictionary<string, CustomLayoutImpl> layouts)
         {
             var xml = Load(zip, slidePath);
             var rels = RelsOf(zip, slidePath);
             var file = FilesOf(zip, rels);
-            var layoutName = rels.Values.Where(r => r.Type.EndsWith("/slideLayout")).Select(r =>
-                (string)Load(zip, r.Target).Element(P + "cSld")?.Attribute("name")).FirstOrDefault();
-            var layout = pres.MasterImpl.Layouts.FirstOrDefault(l => l.Name == layoutName) ?? pres.MasterImpl.LayoutFor(PpSlideLayout.ppLayoutBlank);
+            var layoutPath = RelatedPath(zip, rels, "slideLayout");
+            var layoutName = layoutPath != null ? (string)Load(zip, layoutPath).Element(P + "cSld")?.Attribute("name") : null;
+            var layout = layouts.TryGetValue(layoutPath ?? string.Empty, out var own) ? own
+                : pres.MasterImpl.Layouts.FirstOrDefault(l => l.Name == layoutName) ?? pres.MasterImpl.LayoutFor(PpSlideLayout.ppLayoutBlank);
             var slide = new SlideImpl(pres, layout, false, false, slideId);
             var cSld = xml.Element(P + "cSld");
             slide.Name = (string)cSld?.Attribute("name") ?? slide.Name;

@@ -390,9 +390,9 @@ namespace Microsoft.Office.Interop.PowerPoint.InMemory
 
         public void Delete() => throw Errors.Invalid("Master.Delete", "A presentation keeps at least one slide master.");
 
-        /// <summary>The layout that stands for an old-style PpSlideLayout value.</summary>
+        /// <summary>The layout that stands for an old-style PpSlideLayout value; a master read from a file may lack it, and gives its first layout.</summary>
         internal CustomLayoutImpl LayoutFor(PpSlideLayout layout) =>
-            Layouts.FirstOrDefault(l => l.Kind == layout) ?? Layouts.First(l => l.Kind == PpSlideLayout.ppLayoutText);
+            Layouts.FirstOrDefault(l => l.Kind == layout) ?? Layouts.FirstOrDefault(l => l.Kind == PpSlideLayout.ppLayoutText) ?? Layouts.First();
     }
 
     public class CustomLayoutsImpl : ListImpl<CustomLayoutImpl>, CustomLayouts
