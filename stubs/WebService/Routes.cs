@@ -1,6 +1,6 @@
 // Stands in for the product's web service: its endpoints, answered from the data it holds. Sign-in
-// takes the data's user with its own account and password (a device without a user gets a session of its
-// own); the licence always refuses; orders stay unpaid; functions outside the free list are not permitted.
+// takes the data's user with its own account and password (a device that sends neither gets a session of
+// its own); the licence always refuses; orders stay unpaid; functions outside the free list are not permitted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -154,7 +154,7 @@ namespace garriTra.WebService
             // online ribbon buttons: the client asks for the button set by its name ("Feedback", "Ribbon.Plugins.Outline"...)
             if (request.Method == "GET" && _data.Data["ribbonButtons"] is JObject sets
                 && sets.TryGetValue(request.Path.TrimStart('/'), StringComparison.OrdinalIgnoreCase, out var buttons))
-                return ApiReply.Ok(buttons);
+                return ApiReply.Ok(ServedButtons(buttons, request));
             if (_routes.Keys.Any(k => k.Substring(k.IndexOf(' ') + 1).Equals(request.Path, StringComparison.OrdinalIgnoreCase)))
                 return ApiReply.Error(ErrorCode.NotFound, $"{request.Method} is not allowed on {request.Path}", 405);
             return ApiReply.Error(ErrorCode.NotFound, $"no endpoint {request.Method} {request.Path}", 404);
@@ -223,17 +223,18 @@ namespace garriTra.WebService
         }
 
         /// <summary>
-        /// Sign-in. With no account, the device its app key names signs in without a user: a session of
-        /// its own. With an account and a password, the data's user whose account and password they are
-        /// (anything else is refused): the client's own sign-in gets the user's session; the sign-in page's
-        /// form (it names the device) has a sign-in code pushed to the device, which the client exchanges
-        /// for the session at /user/token.
+        /// Sign-in. With neither account nor password, the device its app key names signs in without a
+        /// user: a session of its own. Else the data's user whose account and password they are (anything
+        /// else, an empty account too, is refused): the client's own sign-in gets the user's session; the
+        /// sign-in page's form (it names the device) has a sign-in code pushed to the device, which the
+        /// client exchanges for the session at /user/token.
         /// </summary>
         private ApiReply SignIn(ApiRequest request)
         {
             var account = request.Value("accountName");
+            var password = request.Value("password");
             var sessionId = Guid.NewGuid().ToString("N");
-            if (string.IsNullOrEmpty(account))
+            if (account == null && password == null)
             {
                 if (string.IsNullOrEmpty(request.AppKey))
                     return ApiReply.Error(ErrorCode.DeviceNotRegistered, "the device is not named (X-LORNERIX-APPKEY)", 401);
@@ -241,7 +242,6 @@ namespace garriTra.WebService
                 _data.Sessions[sessionId] = null;
                 return ApiReply.Ok(new JObject { ["sessionId"] = sessionId });
             }
-            var password = request.Value("password");
             var user = _data.Array("users").OfType<JObject>().FirstOrDefault(u =>
                 string.Equals((string) u["account"], account, StringComparison.OrdinalIgnoreCase)
                 && !string.IsNullOrEmpty(password) && (string) u["password"] == password);

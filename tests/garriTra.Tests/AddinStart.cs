@@ -134,6 +134,29 @@ namespace garriTra.Tests
         }
 
         /// <summary>
+        /// The ribbon's controls that are shown.
+        /// </summary>
+        public static List<XElement> ShownControls(ThisAddin addin) =>
+            XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation")).Descendants()
+                .Where(e => e.Attribute("id") != null && addin.GetVisible(new RibbonControl((string) e.Attribute("id")))).ToList();
+
+        /// <summary>
+        /// The shown controls that ask for a picture and get none from the plug-in that serves them
+        /// (the MEF plug-ins' buttons are served by no plug-in here: their host needs WPF).
+        /// </summary>
+        public static IEnumerable<string> ShownWithoutImage(ThisAddin addin) =>
+            ShownControls(addin).Where(e => e.Attribute("getImage") != null)
+                .Select(e => (string) e.Attribute("id")).Where(id => Serves(addin, id) && addin.GetImage(new RibbonControl(id)) == null);
+
+        private static bool Serves(ThisAddin addin, string id)
+        {
+            object target = null;
+            var method = "OnAction";
+            addin.OnCallEvent(id, null, null, ref target, ref method);
+            return target != null;
+        }
+
+        /// <summary>
         /// A presenter with no window open, for plug-ins that close their windows at shut-down.
         /// </summary>
         public static void RegisterPresenterWithoutWindows(IMvxIoCProvider ioc)

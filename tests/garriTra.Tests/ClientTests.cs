@@ -25,6 +25,7 @@ using MvvmCross.IoC;
 using MvvmCross.Plugin.Messenger;
 using Xunit;
 using CoreClient = garriTra.Models.Client.Session.IClient;
+using ButtonsReply = garriTra.Models.Client.Session.Response<System.Collections.Generic.List<garriTra.Models.Client.Session.RibbonButton>>;
 using ErrorCode = garriTra.WebService.ErrorCode;
 
 namespace garriTra.Tests
@@ -318,6 +319,9 @@ namespace garriTra.Tests
                 // a wrong password stores nothing
                 var refused = await Assert.ThrowsAsync<InvalidOperationException>(() => client.LoginWithPassword("demo@localhost", "demo"));
                 Assert.Equal("the account or the password is not right", refused.Message);
+                // so does an empty account name: only the device's own request (neither field) is the device signing in
+                foreach (var password in new[] { "", "demo1234" })
+                    Assert.Equal(refused.Message, (await Assert.ThrowsAsync<InvalidOperationException>(() => client.LoginWithPassword("", password))).Message);
                 Assert.Null(garriTra.Client.Helpers.UserTokenManager.Instance.Value?.SessionId);
                 Assert.True(string.IsNullOrEmpty((string) AddinStart.ClientSettings["UserLastLoginSetting"]));
 
@@ -434,6 +438,7 @@ namespace garriTra.Tests
                 // refused on the page, the right one has a code pushed to the device, which signs it in
                 var appKey = garriTra.Client.Helpers.AppKeyManager.Instance.Value;
                 Assert.Contains("The account or the password is not right", await PostSignInPage(appKey, "demo"));
+                Assert.Contains("The account or the password is not right", await PostSignInPage(appKey, "", ""));
                 Assert.False(server.Data.Messages.TryGetValue(appKey, out var pending) && !pending.IsEmpty);
                 await PostSignInPage(appKey, "demo1234");
                 await client.Loop();
@@ -446,11 +451,11 @@ namespace garriTra.Tests
             }
         }
 
-        private async Task<string> PostSignInPage(string appKey, string password)
+        private async Task<string> PostSignInPage(string appKey, string password, string account = "demo@localhost")
         {
             using (var http = new HttpClient())
             {
-                var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["appKey"] = appKey, ["accountName"] = "demo@localhost", ["password"] = password });
+                var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["appKey"] = appKey, ["accountName"] = account, ["password"] = password });
                 return await (await http.PostAsync(server.BaseAddress + "sign-in", form)).Content.ReadAsStringAsync();
             }
         }
@@ -530,7 +535,9 @@ namespace garriTra.Tests
                 var addin = await StartOnTheServerAsync();
                 var navigation = Mock.Get(Mvx.IoCProvider.Resolve<MvvmCross.Navigation.IMvxNavigationService>());
                 Func<string, bool> visible = id => addin.GetVisible(new RibbonControl(id));
-                await WaitUntil(() => visible("RibbonButtonLibraries4") && visible("RibbonButtonAbout") && visible("RibbonButtonFeedback") && visible("RibbonButtonWebsites1"));
+                await WaitUntil(() => new[] { "Libraries4", "About", "Feedback", "Websites1", "Course", "AI1", "Outline", "ComponentLibrary", "Login" }.All(id => visible("RibbonButton" + id)));
+                // every shown button gives a picture: the online ones the web service's placeholder
+                Assert.Empty(AddinStart.ShownWithoutImage(addin));
 
                 Assert.Equal("Diagrams", addin.GetLabel(new RibbonControl("RibbonButtonLibraries2")));
                 Assert.False(visible("RibbonButtonLibraries5"));
@@ -538,7 +545,7 @@ namespace garriTra.Tests
                 Assert.Equal("Websites", addin.GetLabel(new RibbonControl("RibbonButtonWebsites1")));
                 Assert.False(visible("RibbonButtonWebsites2"));
                 Assert.Equal("About", addin.GetLabel(new RibbonControl("RibbonButtonAbout")));
-                foreach (var (id, page) in new[] { ("RibbonButtonCourse", "LibrariesViewModel/?type=course"), ("RibbonButtonAbout", "AboutViewModel"), ("RibbonButtonFeedback", "FeedbackViewModel") })
+                foreach (var (id, page) in new[] { ("RibbonButtonAbout", "AboutViewModel"), ("RibbonButtonFeedback", "FeedbackViewModel") })
                 {
                     var uri = new Uri("lornerix://" + page);
                     addin.OnAction(new RibbonControl(id));
@@ -557,6 +564,26 @@ namespace garriTra.Tests
                 // the session, its portal and the device are not kept for the next start
                 await ((garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>()).ResetSession();
                 garriTra.Client.Helpers.AppKeyManager.Instance.Reset();
+            }
+        }
+
+        [Fact]
+        public async Task TheCourseButtonOpensTheServedCoursePageInTheAddinsBrowserWindow()
+        {
+            // the add-in's client answers with the course set the web service serves; the browser window is
+            // WPF's, which Mono cannot make, so the page is seen where the client is asked to open it there
+            var client = new Mock<CoreClient>();
+            using (var http = new HttpClient())
+            {
+                client.Setup(c => c.Request<ButtonsReply>(HttpMethod.Get, "Course", It.IsAny<object>(), It.IsAny<CancellationToken>()))
+                    .Returns(async () => garriTra.Models.Helpers.JsonHelper.Deserialize<ButtonsReply>(await http.GetStringAsync(server.BaseAddress + "Course")));
+                var addin = await AddinStart.StartAsync(client.Object);
+                await WaitUntil(() => addin.GetVisible(new RibbonControl("RibbonButtonCourse")));
+
+                addin.OnAction(new RibbonControl("RibbonButtonCourse"));
+
+                client.Verify(c => c.HandleAction(It.Is<garriTra.Models.Client.Session.Action>(a =>
+                    a.Type == garriTra.Models.Client.Session.ActionKind.GotoEmbedUrl && a.Data == "https://library.invalid/?type=course")), Times.Once);
             }
         }
 

@@ -104,16 +104,11 @@ namespace garriTra.Tests
         public async Task Every_shown_ribbon_control_has_a_label_and_the_image_it_asks_for()
         {
             var addin = await StartAsync();
-            var controls = System.Xml.Linq.XDocument.Parse(addin.GetCustomUI("Microsoft.PowerPoint.Presentation")).Descendants()
-                .Where(e => e.Attribute("id") != null && addin.GetVisible(new RibbonControl((string) e.Attribute("id")))).ToList();
 
-            var unlabelled = controls.Where(e => e.Attribute("getLabel") != null)
+            var unlabelled = AddinStart.ShownControls(addin).Where(e => e.Attribute("getLabel") != null)
                 .Select(e => (string) e.Attribute("id")).Where(id => addin.GetLabel(new RibbonControl(id)) == id);
-            // the MEF plug-ins' buttons are served by no plug-in here (their host needs WPF)
-            var imageless = controls.Where(e => e.Attribute("getImage") != null)
-                .Select(e => (string) e.Attribute("id")).Where(id => Serves(addin, id) && addin.GetImage(new RibbonControl(id)) == null);
             Assert.Empty(unlabelled);
-            Assert.Empty(imageless);
+            Assert.Empty(AddinStart.ShownWithoutImage(addin));
         }
 
         [Fact]
@@ -134,14 +129,6 @@ namespace garriTra.Tests
             Assert.Equal("Orders", addin.GetLabel(new RibbonControl("RibbonMenuAccountItem1")));
             addin.OnAction(new RibbonControl("RibbonMenuAccountItem1"));
             _client.Verify(c => c.OpenUrl("u1"), Times.Once);
-        }
-
-        private static bool Serves(ThisAddin addin, string id)
-        {
-            object target = null;
-            var method = "OnAction";
-            addin.OnCallEvent(id, null, null, ref target, ref method);
-            return target != null;
         }
 
         [Fact]

@@ -117,8 +117,9 @@ namespace garriTra.Tests
             var bulletins = await Send<Response<JObject>>(HttpMethod.Get, "/bulletins");
             Assert.Single((JArray) bulletins.Body["items"]);
 
-            var buttons = await Send<Response<List<RibbonButton>>>(HttpMethod.Get, "Ribbon.Plugins.Outline");
-            Assert.Equal("Outline", Assert.Single(buttons.Body).Id);
+            // read as served: the client's RibbonButton downloads the picture it names
+            var buttons = await Send<Response<JArray>>(HttpMethod.Get, "Ribbon.Plugins.Outline");
+            Assert.Equal("Outline", (string) Assert.Single(buttons.Body)["id"]);
         }
 
         [Fact]
