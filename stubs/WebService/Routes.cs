@@ -616,14 +616,16 @@ namespace garriTra.WebService
         }
 
         /// <summary>
-        /// A file of the data; the installer (installer.name) is its text repeated to an installer's size
-        /// (installer.size bytes).
+        /// A file of the data: its text, or the bytes of a base64 data URI (a picture); the installer
+        /// (installer.name) is its text repeated to an installer's size (installer.size bytes).
         /// </summary>
         private byte[] FileBytes(string name)
         {
             if (!(_data.Data["files"] is JObject files) || !files.TryGetValue(name, out var content))
                 return null;
-            var bytes = Encoding.UTF8.GetBytes((string) content ?? "");
+            var text = (string) content ?? "";
+            var base64 = text.StartsWith("data:") ? text.IndexOf(";base64,", StringComparison.Ordinal) : -1;
+            var bytes = base64 > 0 ? Convert.FromBase64String(text.Substring(base64 + ";base64,".Length)) : Encoding.UTF8.GetBytes(text);
             var installer = _data.Data["installer"];
             if ((string) installer?["name"] != name || bytes.Length == 0)
                 return bytes;

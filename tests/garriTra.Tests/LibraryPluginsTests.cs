@@ -2,6 +2,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using garriTra.Helpers.ShapesHelper;
+using garriTra.Helpers.TextHelper;
 using garriTra.Models.Content;
 using garriTra.Models.Session;
 using MvvmCross;
@@ -28,9 +30,7 @@ namespace garriTra.Tests
         {
             using (var server = AddinStart.StartWebServer())
             {
-                await AddinStart.StartOnServerAsync(server);
-                var session = Mvx.IoCProvider.Resolve<ISession>();
-                await ((garriTra.Client.Web.Client) session).WaitLoginCompleteAsync();
+                var session = await StartSessionAsync(server);
                 SearchRequestModel Search(int start, string keywords = null, params string[] tags) =>
                     new SearchRequestModel(start, 1, keywords, tags.Length == 0 ? null : tags, ContentSort.Latest, null);
 
@@ -50,7 +50,8 @@ namespace garriTra.Tests
 
                 var free = await session.ValidContent(arrow.Id);
                 Assert.Equal(ValidContentResult.Ok, free.Type);
-                Assert.Contains("<svg", File.ReadAllText(await session.DownloadContentFile(free.DefaultFile)));
+                // the icon window reads its file under ".svg": the icon's own compressed shape XML
+                Assert.Equal("gc", ShapeXmlHelper.GetShapeTypeName(CompressorHelper.ReadCompressedStringFromFile(await session.DownloadContentFile(free.File[".svg"]))));
                 var locked = await session.ValidContent(star.Id);
                 Assert.Equal(ValidContentResult.UnLogined, locked.Type);
                 Assert.Null(locked.DefaultFile);
@@ -59,20 +60,92 @@ namespace garriTra.Tests
                 // a signed-in one's counts and is shown as the user's
                 Assert.Null(arrow.IsThumbsUp);
                 Assert.False(await session.UpdateContentThumbsUpState(arrow.Id, true));
-                server.Data.Sessions["thumbs-up-test"] = "1001";
-                var client = (garriTra.Client.Web.Client) session;
-                client.Session.SetSession("thumbs-up-test");
+                SignIn(server, session, "thumbs-up-test");
                 Assert.True(await session.UpdateContentThumbsUpState(arrow.Id, true));
                 var marked = Assert.Single((await session.GetContentItems(ContentType.Icon, Search(0, null, "arrow"))).Items);
                 Assert.True(marked.IsThumbsUp);
                 Assert.Equal(1, marked.ThumbsUps);
-                client.Session.SetSession(null);
+                SignIn(server, session, null);
 
                 // new contents: the icon library's hint
                 ContentCountModel counts = null;
                 session.ConentCountChanged += (sender, e) => counts = e.Value;
                 await ((garriTra.Client.Web.Client) session).UpdateContentsState(CancellationToken.None);
                 Assert.Equal(1, counts.GetCount(ContentType.Icon));
+            }
+        }
+
+        /// <summary>The library windows' session, from the add-in started on the server, once the device has signed in.</summary>
+        private static async Task<ISession> StartSessionAsync(garriTra.WebService.WebServer server)
+        {
+            await AddinStart.StartOnServerAsync(server);
+            var session = Mvx.IoCProvider.Resolve<ISession>();
+            await ((garriTra.Client.Web.Client) session).WaitLoginCompleteAsync();
+            return session;
+        }
+
+        /// <summary>A signed-in demo user's session (null: signed out again).</summary>
+        private static void SignIn(garriTra.WebService.WebServer server, ISession session, string sessionId)
+        {
+            if (sessionId != null)
+                server.Data.Sessions[sessionId] = "1001";
+            ((garriTra.Client.Web.Client) session).Session.SetSession(sessionId);
+        }
+
+        private static SearchRequestModel FirstPage => new SearchRequestModel(0, 12, null, null, ContentSort.Latest, null);
+
+        /// <summary>
+        /// The picture window (023): a free and a locked picture; the free one, downloaded under the
+        /// file key the window reads, fills a rectangle over the slide; the locked one asks a signed-in
+        /// user who is not premium to upgrade.
+        /// </summary>
+        [Fact]
+        public async Task ThePictureWindowInsertsItsFreePictureAndAsksToUpgradeForTheLockedOne()
+        {
+            using (var server = AddinStart.StartWebServer())
+            {
+                var session = await StartSessionAsync(server);
+                var pictures = (await session.GetContentItems(ContentType.Picture, FirstPage)).Items;
+                Assert.Equal(new[] { true, false }, pictures.Select(picture => picture.HasPermission));
+
+                var free = await session.ValidContent(pictures[0].Id);
+                var slide = AddinStart.NewSlide(new ApplicationClass());
+                // the client names the download with Windows' separator, which Mono's file calls map
+                // (MONO_IOMAP) and its GDI+ does not
+                var file = (await session.DownloadContentFile(free.File["Content_{0}.emf"])).Replace('\\', Path.DirectorySeparatorChar);
+                var inserted = PictureHelper.InsertPicture(slide, file);
+                Assert.Equal(MsoFillType.msoFillPicture, inserted.Fill.Type);
+                // the 2:1 picture over the slide: as tall as the slide, twice as wide
+                Assert.Equal(2 * inserted.Height, inserted.Width, 2);
+
+                SignIn(server, session, "picture-test");
+                Assert.Equal(ValidContentResult.FreeUserLimitation, (await session.ValidContent(pictures[1].Id)).Type);
+                SignIn(server, session, null);
+            }
+        }
+
+        /// <summary>
+        /// The diagram (049) and smart diagram (059) windows: a free and a locked diagram each; the free
+        /// one, downloaded under the key the window reads (the Insert button's file, the item's first
+        /// file key), is the compressed group that ShapeXmlHelper inserts (its paste goes through the
+        /// system clipboard, which Mono cannot reach).
+        /// </summary>
+        [Fact]
+        public async Task TheDiagramWindowsServeTheirFreeDiagramAsACompressedGroup()
+        {
+            using (var server = AddinStart.StartWebServer())
+            {
+                var session = await StartSessionAsync(server);
+                foreach (var (type, key) in new (ContentType, System.Func<ItemModel, string>)[] { (ContentType.Diagram, item => new ItemFile(item).Key), (ContentType.SmartDiagram, item => item.FileNameExtension) })
+                {
+                    var diagrams = (await session.GetContentItems(type, FirstPage)).Items;
+                    Assert.Equal(new[] { true, false }, diagrams.Select(diagram => diagram.HasPermission));
+                    var free = await session.ValidContent(diagrams[0].Id);
+                    var xml = CompressorHelper.ReadCompressedStringFromFile(await session.DownloadContentFile(free.File[key(diagrams[0])]));
+                    var group = new DocumentFormat.OpenXml.Drawing.GroupShape(xml);
+                    Assert.Equal(6096000L, group.VisualGroupShapeProperties.TransformGroup.Extents.Cx.Value);
+                    Assert.NotEmpty(group.Elements<DocumentFormat.OpenXml.Drawing.Shape>());
+                }
             }
         }
 
