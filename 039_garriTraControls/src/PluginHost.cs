@@ -95,7 +95,7 @@ namespace garriTra.Controls
         /// <summary>
         /// Opens the window e.ViewType (a window of that type still open is shown again) with the view and
         /// view model e.ViewModelType names: either may be given, the other is its namesake in the
-        /// Views/ViewModels namespace beside it.
+        /// Views/ViewModels namespace beside it. A modal window opens once the caller has it.
         /// </summary>
         public Window ShowWindow(object sender, WindowEventArgs e)
         {
@@ -117,7 +117,8 @@ namespace garriTra.Controls
             }
             if (e.Modal)
             {
-                ((dynamic)window).ShowDialog();
+                // ShowDialog 到窗口关闭才返回: 先把窗口交给调用方, 再模态打开
+                window.Dispatcher.BeginInvoke(new Action(() => ((dynamic)window).ShowDialog()));
             }
             else
             {

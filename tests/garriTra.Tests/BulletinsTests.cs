@@ -1,7 +1,8 @@
 // Tests of the client's bulletins (037): the client, started by the add-in on the stand-in web
 // service, fetches the bulletins (GET /bulletins) and reports what the user did with one (POST
-// /bulletins/track). The bulletin manager and its window hold WPF windows, which Mono cannot load:
-// what runs here is the client's part of the job, which they rest on.
+// /bulletins/track). The bulletin manager fetches them every ten minutes and the notification
+// plug-in's pop-up shows what the fetch raises as BulletinReceived; both hold WPF windows, which Mono
+// cannot load: what runs here is the client's part of the job, which they rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,8 +52,8 @@ namespace garriTra.Tests
             var notification = await client.GetNotification();
             var body = Assert.Single(notification.Items);
             Assert.Equal(NotificationKind.Bulletin, body.Event);
-            // the bulletin itself comes as text, which the manager reads into its window's data
-            // (whose icons are WPF's, so it is not read here)
+            // the bulletin itself comes as text, which the manager reads into its data (whose
+            // icons are WPF's, so it is not read here)
             Assert.Equal("Welcome to garriTra", (string) JObject.Parse(body.Data)["title"]);
 
             // shown: reported, and sent again on the next fetch
@@ -89,7 +90,7 @@ namespace garriTra.Tests
             var popped = new List<garriTra.Models.Bulletin.ItemModel>();
             client.BulletinReceived += (sender, e) => popped.Add(e.Value);
 
-            // the client learns of it (the pop-up's source), once
+            // the client learns of it (the pop-up's one source), once
             await client.GetNotification();
             await client.GetNotification();
             var bulletin = Assert.Single(popped);

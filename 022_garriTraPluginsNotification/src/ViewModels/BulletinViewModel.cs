@@ -36,10 +36,8 @@ namespace garriTra.Plugins.Notification.ViewModels
                 return _loadedCommand
                     ?? (_loadedCommand = new RelayCommand<RoutedEventArgs>(action =>
                     {
-                        // Loaded comes from the view, so Source is the window only when the event
-                        // reaches it with that source; otherwise nothing is stored and positioning
-                        // is skipped.
-                        var win = action.Source as Window;
+                        // Loaded comes from the view: the window is the one that holds it.
+                        var win = Window.GetWindow((DependencyObject)action.Source);
                         if (win == null)
                         {
                             return;
@@ -119,8 +117,10 @@ namespace garriTra.Plugins.Notification.ViewModels
                     ?? (_closedCommand = new RelayCommand(() =>
                     {
                         // Marks the bulletin as read when the popup's close button is used;
-                        // Bulletin must be set before this runs.
+                        // Bulletin must be set before this runs. The popup is modeless, where the
+                        // button's IsCancel closes nothing, so the window is closed here.
                         Host.Client.UpdateBulletinReadState(this.Bulletin.Id, true);
+                        _window?.Close();
                     }));
             }
         }

@@ -82,7 +82,8 @@ namespace garriTra.Client.Models
                 bulletins.TryAdd(o.Id, b);
             }
 
-            await ShowBulletinWindow();
+            // Shown once, in the notification plug-in's pop-up: the fetch (GetNotification) raised
+            // the client's BulletinReceived for it.
         }
 
         private async Task RecvBulletinWithdrawal(int notificationId)

@@ -295,7 +295,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
 
             var count = slides.Count;
             var imageWidth = ImageWidth;
-            var imageHeight = (int)(imageWidth / _slideUIPxToPPRatio);
+            var imageHeight = (int)Math.Round(imageWidth / _slideUIPxToPPRatio);
 
 
             for (int i = 0; i < count; i++)
