@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using garriTra.Helpers.ShapesHelper;
@@ -50,8 +52,23 @@ namespace garriTra.Tests
 
                 var free = await session.ValidContent(arrow.Id);
                 Assert.Equal(ValidContentResult.Ok, free.Type);
-                // the icon window reads its file under ".svg": the icon's own compressed shape XML
-                Assert.Equal("gc", ShapeXmlHelper.GetShapeTypeName(CompressorHelper.ReadCompressedStringFromFile(await session.DownloadContentFile(free.File[".svg"]))));
+                // the icon window reads its file under ".svg": one freeform (a:sp), which its view model routes
+                // to the helper's icon insert; the helper fits its geometry into the clipboard package it pastes
+                var icon = CompressorHelper.ReadCompressedStringFromFile(await session.DownloadContentFile(free.File[".svg"]));
+                Assert.Equal(ShapeXmlHelper.AShapeTypeName, ShapeXmlHelper.GetShapeTypeName(icon));
+                var resources = typeof(ShapeXmlHelper).Assembly.GetType("garriTra.Helpers.Properties.Resources");
+                var template = (byte[])resources.GetProperty("ShapeZip", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var build = typeof(ShapeXmlHelper).GetMethod("ReplaceDrawingStream", BindingFlags.NonPublic | BindingFlags.Static, null,
+                    new[] { typeof(MemoryStream), typeof(string), typeof(bool), typeof(IEnumerable<int>) }, null);
+                using (var package = (MemoryStream)build.Invoke(null, new object[] { new MemoryStream(template), icon, true, null }))
+                {
+                    ShapeXmlHelper.EditDrawingStream(package, canvas =>
+                    {
+                        var pasted = canvas.Descendants<DocumentFormat.OpenXml.Drawing.Shape>().Single();
+                        Assert.Equal("Arrow", pasted.NonVisualShapeProperties.NonVisualDrawingProperties.Name.Value);
+                        Assert.Equal(7, pasted.ShapeProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.CustomGeometry>().Descendants<DocumentFormat.OpenXml.Drawing.Point>().Count());
+                    });
+                }
                 var locked = await session.ValidContent(star.Id);
                 Assert.Equal(ValidContentResult.UnLogined, locked.Type);
                 Assert.Null(locked.DefaultFile);

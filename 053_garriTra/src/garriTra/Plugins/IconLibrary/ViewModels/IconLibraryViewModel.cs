@@ -107,13 +107,13 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
         {
             var string1 = CompressorHelper.ReadCompressedStringFromFile(file);
             var shapeTypeName = ShapeXmlHelper.GetShapeTypeName(string1);
-            // The shape type name picks the insert route: "lc" and "gc" go in as a group shape,
-            // "ic" and "rc" as an icon. Any other name inserts nothing and raises no error.
-            if (shapeTypeName == "lc" || shapeTypeName == "gc")
+            // The shape type name picks the insert route: a:grpSp and p:grpSp go in as a group shape,
+            // a:sp and p:sp as an icon. Any other name inserts nothing and raises no error.
+            if (shapeTypeName == ShapeXmlHelper.AGroupShapeTypeName || shapeTypeName == ShapeXmlHelper.PGroupShapeTypeName)
             {
                 ShapeXmlHelper.InsertGroupShape(slide, string1, null);
             }
-            else if (shapeTypeName == "ic" || shapeTypeName == "rc")
+            else if (shapeTypeName == ShapeXmlHelper.AShapeTypeName || shapeTypeName == ShapeXmlHelper.PShapeTypeName)
             {
                 ShapeXmlHelper.InsertIcon(slide, string1);
             }
@@ -172,11 +172,11 @@ namespace garriTra.Plugins.IconLibrary.ViewModels
             var shapeTypeName = ShapeXmlHelper.GetShapeTypeName(string1);
             // Same type split as for insert; here the content replaces the current selection
             // instead of going onto a slide.
-            if (shapeTypeName == "lc" || shapeTypeName == "gc")
+            if (shapeTypeName == ShapeXmlHelper.AGroupShapeTypeName || shapeTypeName == ShapeXmlHelper.PGroupShapeTypeName)
             {
                 ShapeXmlHelper.ReplaceGroupShape(Application.ActiveWindow.Selection, string1, gs => { });
             }
-            else if (shapeTypeName == "rc" || shapeTypeName == "ic")
+            else if (shapeTypeName == ShapeXmlHelper.AShapeTypeName || shapeTypeName == ShapeXmlHelper.PShapeTypeName)
             {
                 ShapeXmlHelper.ReplaceIcon(Application.ActiveWindow.Selection, string1);
             }
