@@ -88,14 +88,16 @@ namespace garriTra.Tests
             Assert.Equal("n", copy.Name);
         }
 
+        /// <summary>The helper's clipboard template (its internal resource ShapeZip).</summary>
+        internal static byte[] ShapeTemplate() =>
+            (byte[])typeof(ShapeXmlHelper).Assembly.GetType("garriTra.Helpers.Properties.Resources")
+                .GetProperty("ShapeZip", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
         [Fact]
         public void Helpers_shape_template_holds_one_shape_on_its_canvas()
         {
-            var resources = typeof(ShapeXmlHelper).Assembly.GetType("garriTra.Helpers.Properties.Resources");
-            var template = (byte[])resources.GetProperty("ShapeZip", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-
             int shapes = 0;
-            using (var rewritten = ShapeXmlHelper.ReplaceDrawingStream(new MemoryStream(template), canvas =>
+            using (var rewritten = ShapeXmlHelper.ReplaceDrawingStream(new MemoryStream(ShapeTemplate()), canvas =>
                    {
                        shapes = canvas.Descendants<Shape>().Count();
                        canvas.Descendants<Shape>().Single().NonVisualShapeProperties.NonVisualDrawingProperties.Name = "Renamed";

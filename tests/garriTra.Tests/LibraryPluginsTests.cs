@@ -56,11 +56,9 @@ namespace garriTra.Tests
                 // to the helper's icon insert; the helper fits its geometry into the clipboard package it pastes
                 var icon = CompressorHelper.ReadCompressedStringFromFile(await session.DownloadContentFile(free.File[".svg"]));
                 Assert.Equal(ShapeXmlHelper.AShapeTypeName, ShapeXmlHelper.GetShapeTypeName(icon));
-                var resources = typeof(ShapeXmlHelper).Assembly.GetType("garriTra.Helpers.Properties.Resources");
-                var template = (byte[])resources.GetProperty("ShapeZip", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 var build = typeof(ShapeXmlHelper).GetMethod("ReplaceDrawingStream", BindingFlags.NonPublic | BindingFlags.Static, null,
                     new[] { typeof(MemoryStream), typeof(string), typeof(bool), typeof(IEnumerable<int>) }, null);
-                using (var package = (MemoryStream)build.Invoke(null, new object[] { new MemoryStream(template), icon, true, null }))
+                using (var package = (MemoryStream)build.Invoke(null, new object[] { new MemoryStream(HelpersModelsTests.ShapeTemplate()), icon, true, null }))
                 {
                     ShapeXmlHelper.EditDrawingStream(package, canvas =>
                     {
