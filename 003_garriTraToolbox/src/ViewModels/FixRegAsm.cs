@@ -25,15 +25,15 @@ namespace garriTra.Toolbox.ViewModels
 
         internal override void Check()
         {
-            // Opened writable, so the check can throw if the caller may not write to the hive.
+            // Opened read-only, so the check works even if the caller may not write to the hive.
             var regkeys = new[]
                             {
                                 RegistryKey
                                     .OpenBaseKey(CurrentRegistryHive, RegistryView.Registry32)
-                                    .OpenSubKey(ClsidKey, true),
+                                    .OpenSubKey(ClsidKey, false),
                                 RegistryKey
                                     .OpenBaseKey(CurrentRegistryHive, RegistryView.Registry64)
-                                    .OpenSubKey(ClsidKey, true)
+                                    .OpenSubKey(ClsidKey, false)
                             };
 
             // The CLSID must exist in both the 32- and 64-bit views, so an Office of either
@@ -43,7 +43,7 @@ namespace garriTra.Toolbox.ViewModels
             {
                 using (var addinKey = RegistryKey
                     .OpenBaseKey(CurrentRegistryHive, RegistryView.Default)
-                    .OpenSubKey(AddinKey, true))
+                    .OpenSubKey(AddinKey, false))
                 {
                     var loadBehavior = addinKey?.GetValue("LoadBehavior") as int?;
                     // Null-safe here: if addinKey were null, loadBehavior would be null and the
