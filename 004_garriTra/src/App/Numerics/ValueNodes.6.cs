@@ -143,7 +143,7 @@ namespace App.Numerics {
                         il.Emit(System.Reflection.Emit.OpCodes.Ldobj, returnType);
                     }
                     else {
-                        il.Emit(System.Reflection.Emit.OpCodes.Ldind_Ref, returnType);
+                        il.Emit(System.Reflection.Emit.OpCodes.Ldind_Ref);
                     }
                     if ((returnType).IsValueType) {
                         il.Emit(System.Reflection.Emit.OpCodes.Box, returnType);
