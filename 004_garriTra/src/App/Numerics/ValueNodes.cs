@@ -44,20 +44,20 @@ namespace App.Numerics
             }
 
             /// <summary>
-            /// Unsigned counterpart of the nint constructor. It still sets Kind to 3 and ValueKind
-            /// to 12, the same values as the signed constructor, unlike the ulong overloads.
+            /// Unsigned counterpart of the nint constructor. It sets Kind to 4 and ValueKind
+            /// to 13, the same values as the ulong overloads, unlike the signed constructor.
             /// </summary>
             public NativeIntValue(   nuint a)
             {
                 
-                 Kind = (  ValueFlags ) (  3 );
+                 Kind = (  ValueFlags ) (  4 );
                 
                 if ( RasterCanvas.Invoke( RasterCanvas.Primary ) == 8 )
                 {
                     
                     Inner = new   Int64Value( LutCache.Invoke( ref a , LutCache.Primary ) );
                     
-                    ValueKind = (  ValueKind ) (  12 );
+                    ValueKind = (  ValueKind ) (  13 );
                     
                     return;
                 }
@@ -67,7 +67,7 @@ namespace App.Numerics
                     Inner = new   IntegerValue( InitTokens.Invoke( ref a , InitTokens.Slot1 ) );
 
 
-                    ValueKind = (   ValueKind ) (  12 );
+                    ValueKind = (   ValueKind ) (  13 );
                     
                     return;
                 }
