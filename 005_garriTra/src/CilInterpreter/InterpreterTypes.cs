@@ -291,7 +291,7 @@ namespace CilInterpreter {
 
       public IntegerValue ToCharValue()
       {
-        return new IntegerValue((int) this.Payload.AsSByte, ValueKind2.Char);
+        return new IntegerValue((int) this.Payload.AsUShort, ValueKind2.Char);
       }
 
       public override IntegerValue AsSByte()
