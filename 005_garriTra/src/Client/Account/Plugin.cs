@@ -99,7 +99,7 @@ public class Plugin : IPlugin
     /// </summary>
     public string RibbonMenuAccount_GetLabel(IRibbonControl control) => models?.Action?.Label is string label
         ? label.Length > 8
-        ? label.Substring(0, 8) + string.Concat(Enumerable.Repeat(0xA0.ToString(), 0x0
+        ? label.Substring(0, 8) + string.Concat(Enumerable.Repeat(((char)0xA0).ToString(), 0x0
             + 0x2
             + 0x6))
         : label : default;
