@@ -239,7 +239,7 @@ namespace garriTra.Client.Core.Browser
         {
             // Closing is awaited per page before the list is cleared, and engines are closed only
             // after every page is closed.
-            foreach (var child in this.browsers)
+            foreach (var child in this.browsers.ToList())
             {
                 await this.NavigationService.Close(child);
             }
