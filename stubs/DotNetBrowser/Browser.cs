@@ -174,6 +174,9 @@ namespace DotNetBrowser.Browser
 
             public IBrowser Browser => _browser;
 
+            /// <summary>The stand-in's only frame is its main frame.</summary>
+            public bool IsMain => true;
+
             /// <summary>Runs no script: the result is empty (the default of T).</summary>
             public Task<T> ExecuteJavaScript<T>(string javaScript, bool userGesture = false)
             {
@@ -358,6 +361,9 @@ namespace DotNetBrowser.Frames
     public interface IFrame
     {
         DotNetBrowser.Browser.IBrowser Browser { get; }
+
+        /// <summary>Whether this is the browser's main frame.</summary>
+        bool IsMain { get; }
 
         /// <summary>Runs script in the frame and gives its result as T.</summary>
         Task<T> ExecuteJavaScript<T>(string javaScript, bool userGesture = false);

@@ -136,7 +136,7 @@ namespace garriTra.Client.Core.Browser.Engines
         {
             // Results come back as text. Null, or the literal text "undefined" after trimming,
             // becomes null, so a script with no return value gives null and not that word.
-            var rsp = await _browser.MainFrame.ExecuteJavaScript<IJsObject>(javascript, false);
+            var rsp = await _browser.MainFrame.ExecuteJavaScript<object>(javascript, false);
             var resultStr = rsp?.ToString()?.Trim();
             if (resultStr == null || resultStr == "undefined")
             {
@@ -233,9 +233,14 @@ namespace garriTra.Client.Core.Browser.Engines
         /// </summary>
         private void OnInjectJs(DotNetBrowser.Browser.Handlers.InjectJsParameters parameters)
         {
-            // Runs on every frame the engine injects into, and exposes one bridge object as both
+            // Runs only for the main frame, and exposes one bridge object as both
             // window.garriTra and console.garriTra. It blocks on .Result, so the injection waits
             // until the frame returns its window object.
+            if (!parameters.Frame.IsMain)
+            {
+                return;
+            }
+
             var webView = new DotNetBrowserHost.WebView(this);
 
             IJsObject windowObject = parameters.Frame.ExecuteJavaScript<IJsObject>("window", false).Result;
