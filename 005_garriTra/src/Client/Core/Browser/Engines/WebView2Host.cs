@@ -55,7 +55,7 @@ namespace garriTra.Client.Core.Browser.Engines
                 }
                 browserExecutableFolder = string.Concat(browserExecutableFolder, proxySetting);
 
-                browserExecutableFolder = string.Concat(browserExecutableFolder, "--autoplay-policy=no-user-gesture-required --disable-web-security ");
+                browserExecutableFolder = string.Concat(browserExecutableFolder, "--autoplay-policy=no-user-gesture-required ");
                 string arch;
                 Kernel32.GetSystemInfo(out var systemInfo);
                 switch (systemInfo.wProcessorArchitecture)
