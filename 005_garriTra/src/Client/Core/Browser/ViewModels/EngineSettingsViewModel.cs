@@ -178,6 +178,8 @@ namespace garriTra.Client.Core.Browser.ViewModels
 
                 // The download runs on the thread pool, so the progress callback fires off the UI
                 // thread and reaches the dialog only through the controller.
+                try
+                {
                 await Task.Run(() => download(args =>
                 {
                     controller.SetMessage($"正在下载 {Engine.Kind} {ByteSize.FromBytes(args.BytesReceived)}/{ByteSize.FromBytes(args.TotalBytesToReceive)}");
@@ -185,6 +187,10 @@ namespace garriTra.Client.Core.Browser.ViewModels
                     // zero gives NaN or infinity here.
                     controller.SetProgress((double)args.BytesReceived / args.TotalBytesToReceive);
                 }, cancellationTokenSource.Token), cancellationTokenSource.Token);
+                }
+                catch (OperationCanceledException) when (cancellationTokenSource.IsCancellationRequested)
+                {
+                }
 
                 // Revalidation runs even after a cancel so IsEngineValid reflects whatever files
                 // are now present.
