@@ -50,6 +50,7 @@ namespace garriTra.Client.Core.Download
                         // Headers-only completion lets the body be read in chunks, so progress is
                         // reported per buffer rather than once at the end.
                         var response = await http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+                        response.EnsureSuccessStatusCode();
                         // Length is -1 when the server sends no Content-Length, so progress
                         // consumers must handle an unknown total.
                         long length = response.Content.Headers.ContentLength ?? -1;
