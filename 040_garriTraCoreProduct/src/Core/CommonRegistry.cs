@@ -9,12 +9,12 @@ namespace garriTra.Core
         public static readonly string AssemblyFullName;
 
         /// <summary>
-        /// Built at type initialization from the product version; the public key token and the
-        /// culture both use the same literal.
+        /// Built at type initialization from the product version; the culture is neutral and the
+        /// public key token uses the shared literal.
         /// </summary>
         static CommonRegistry()
         {
-            AssemblyFullName = $"{Namespace}, Version={ProductInfos.VersionString}, Culture={PublicToken}, PublicKeyToken={PublicToken}";
+            AssemblyFullName = $"{Namespace}, Version={ProductInfos.VersionString}, Culture=neutral, PublicKeyToken={PublicToken}";
         }
     }
 }
