@@ -65,18 +65,19 @@ namespace garriTra.Helpers.ApplicationHelper
         }
 
         /// <summary>
-        /// Replaces all guides in each target with copies of this collection. The source is
-        /// snapshotted first, so a target that is the source itself ends up empty.
+        /// Replaces all guides in each target with copies of this collection. The source's
+        /// orientations and positions are snapshotted first, so a target that is the source itself
+        /// keeps its guides.
         /// </summary>
         public static void CloneGuidesTo(this Guides guides, IEnumerable<Guides> targetGuidesList)
         {
-            var guideList = guides.OfType<Guide>().ToList();
+            var guideList = guides.OfType<Guide>().Select(g => Tuple.Create(g.Orientation, g.Position)).ToList();
             foreach (var targeetGuides in targetGuidesList)
             {
                 targeetGuides.RemoveGuides();
                 foreach (var guide in guideList)
                 {
-                    targeetGuides.Add(guide.Orientation, guide.Position);
+                    targeetGuides.Add(guide.Item1, guide.Item2);
                 }
             }
         }

@@ -83,12 +83,12 @@ public static class GuidesHelper
     {
         // Source guides are copied into a list first so the source stays readable even if it is
         // also among the targets.
-        var guideList = guides.OfType<Guide>().ToList();
+        var guideList = guides.OfType<Guide>().Select(g => Tuple.Create(g.Orientation, g.Position)).ToList();
         foreach (var target in targetGuidesList)
         {
             // Each target is cleared first, so it ends up with exactly the source guides.
             target.RemoveGuides();
-            foreach (var guide in guideList) target.Add(guide.Orientation, guide.Position);
+            foreach (var guide in guideList) target.Add(guide.Item1, guide.Item2);
         }
     }
     #endregion
