@@ -62,9 +62,9 @@ namespace garriTra.Helpers.ClipboardHelper
 
         public static void ValidClipboard()
         {
-            // Loops with no limit until the clipboard can be opened, so a clipboard held by
-            // another process blocks this thread.
-            while (true)
+            // Tries up to 10 times, 100 ms apart, until the clipboard can be opened, so a
+            // clipboard held by another process only delays this thread.
+            for (int attempt = 0; attempt < 10; attempt++)
             {
                 try
                 {
@@ -73,6 +73,7 @@ namespace garriTra.Helpers.ClipboardHelper
                 catch
                 {
                     Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
                     continue;
                 }
 

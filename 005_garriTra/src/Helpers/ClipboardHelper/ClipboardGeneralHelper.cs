@@ -87,16 +87,16 @@ namespace garriTra.Helpers.ClipboardHelper
         /// </summary>
         public static void ValidClipboard()
         {
-            // This loops with no limit until a read succeeds. Every exception is swallowed, so a
-            // clipboard that stays locked blocks this thread.
-            while (true)
+            // This retries a read up to 10 times, 100 ms apart, and then gives up. Every exception is
+            // swallowed, so a clipboard that stays locked only delays this thread.
+            for (int attempt = 0; attempt < 10; attempt++)
             {
                 try
                 {
                     GetClipboardDataObject();
                     break;
                 }
-                catch {}
+                catch { System.Threading.Thread.Sleep(100); }
             }
         }
 
