@@ -145,9 +145,9 @@ namespace garriTra.Helpers.ClipboardHelper
             catch (Exception ex)
             {
                 Mvx.IoCProvider.Resolve<ILogger>().LogError(ex,"ClipboardShapeManage: Paste");
-                // The stored data object is wrapped under the shape format and written back, then
-                // the paste is retried once. A second failure propagates to the caller.
-                ClipboardGeneralHelper.SetClipboardData(ClipboardGeneralHelper.ShapeDataFormat, _dataObject);
+                // The shape stream of the stored data object is written back under the shape format,
+                // then the paste is retried once. A second failure propagates to the caller.
+                ClipboardGeneralHelper.SetClipboardData(ClipboardGeneralHelper.ShapeDataFormat, _dataObject.GetShapeData());
                 return shapes.TryPaste();
             }
         }
