@@ -162,6 +162,8 @@ namespace garriTra.Helpers.ShapesHelper
                     path1.Height = num11;
                     foreach (OpenXmlElement openXmlElement in pathGroup)
                       path1.AppendChild<OpenXmlElement>(openXmlElement.CloneNode(true));
+                    if (list.IndexOf(pathGroup) < path.Elements<DocumentFormat.OpenXml.Drawing.CloseShapePath>().Count())
+                      path1.AppendChild<DocumentFormat.OpenXml.Drawing.CloseShapePath>(new DocumentFormat.OpenXml.Drawing.CloseShapePath());
                     canvas.AppendChild<DocumentFormat.OpenXml.Drawing.Shape>(shape2);
                   }
                 }
