@@ -85,8 +85,8 @@ namespace garriTra.Helpers.ShapesHelper
                 var originalWidth = shape.Width;
                 var shapeSize = new Rect(0, 0, originalWidth, originalHeight);
                 // The fill rect covers the whole shape at the image's aspect ratio; the offsets
-                // below are fractions of the shape size, while the width and height stay in
-                // points.
+                // below are measured in points from the shape's centre, like the width and
+                // height.
                 var rect = StretchHelper.GetStretchRect(imgSize, shapeSize, Stretch.UniformToFill);
                 shape.Fill.UserPicture(filePath);
 
@@ -94,8 +94,8 @@ namespace garriTra.Helpers.ShapesHelper
                 // and the loop continues with the other shapes.
                 try
                 {
-                    shape.PictureFormat.Crop.PictureOffsetX = (float)(rect.Left / originalWidth);
-                    shape.PictureFormat.Crop.PictureOffsetY = (float)(rect.Top / originalHeight);
+                    shape.PictureFormat.Crop.PictureOffsetX = (float)(rect.Left + (rect.Width - originalWidth) / 2);
+                    shape.PictureFormat.Crop.PictureOffsetY = (float)(rect.Top + (rect.Height - originalHeight) / 2);
                     shape.PictureFormat.Crop.PictureWidth = (float)rect.Width;
                     shape.PictureFormat.Crop.PictureHeight = (float)rect.Height;
 

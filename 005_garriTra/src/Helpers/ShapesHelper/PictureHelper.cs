@@ -128,19 +128,19 @@ namespace garriTra.Helpers.ShapesHelper
             shape.Fill.UserPicture(filePath);
             try
             {
-                PictureFormat pictureFormat = shape.PictureFormat;
+                Microsoft.Office.Interop.PowerPoint.PictureFormat pictureFormat = shape.PictureFormat;
                 Crop crop = (pictureFormat != null) ? pictureFormat.Crop : null;
                 // Shapes whose fill has no picture crop are left with the plain picture fill.
                 if (crop == null)
                 {
                     return;
                 }
-                // Left and top are divided by the shape size, while width and height are passed
-                // unscaled.
-                shape.PictureFormat.Crop.ShapeLeft = (float)(rect.Left / (double)num2);
-                shape.PictureFormat.Crop.ShapeTop = (float)(rect.Top / (double)num);
-                shape.PictureFormat.Crop.ShapeWidth = (float)rect.Width;
-                shape.PictureFormat.Crop.ShapeHeight = (float)rect.Height;
+                // The picture takes the cover rect's size in points inside the unchanged shape;
+                // its offsets are measured in points from the shape's centre.
+                shape.PictureFormat.Crop.PictureOffsetX = (float)(rect.Left + (rect.Width - num2) / 2);
+                shape.PictureFormat.Crop.PictureOffsetY = (float)(rect.Top + (rect.Height - num) / 2);
+                shape.PictureFormat.Crop.PictureWidth = (float)rect.Width;
+                shape.PictureFormat.Crop.PictureHeight = (float)rect.Height;
             }
             catch (Exception e)
             {
