@@ -19,6 +19,7 @@ namespace garriTra.Helpers.SlideHelper
                 // Export is tried first. If it throws, the slide is pasted into a blank
                 // presentation written to filePath, and the cleanup below runs on that file.
                 slide.Export(filePath, "png");
+                return;
             }
             catch (Exception)
             {
@@ -127,7 +128,7 @@ namespace garriTra.Helpers.SlideHelper
             // The open deck is first saved to a uniquely named temp file, so the Open XML SDK can
             // read it without touching the file PowerPoint has open.
             var destinationFile = Path.Combine(Path.GetTempPath(), string.Format("copy_{0}.pptx", Guid.NewGuid()));
-            parentPresentation.SaveAs(destinationFile, PowerPoint.PpSaveAsFileType.ppSaveAsDefault, MsoTriState.msoTriStateMixed);
+            parentPresentation.SaveCopyAs(destinationFile, PowerPoint.PpSaveAsFileType.ppSaveAsDefault, MsoTriState.msoTriStateMixed);
 
             using (var existingPresentationDocument = PresentationDocument.Open(destinationFile, false))
             {
@@ -135,8 +136,8 @@ namespace garriTra.Helpers.SlideHelper
 
                 var slideSize = source.Presentation.GetFirstChild<SlideSize>();
                 var notesSize = source.Presentation.GetFirstChild<NotesSize>();
-                // Only the deck's first slide is read here; every output file below is built from
-                // this part and from the first slide id, whatever number is in slideIds.
+                // The deck's first slide is read here; each output file below is built from the
+                // slide whose number is in slideIds.
                 var firstSlideId = source.Presentation.SlideIdList.ChildElements[0] as SlideId;
                 var firstSlidePart = source.GetPartById(firstSlideId.RelationshipId) as SlidePart;
 
@@ -145,6 +146,9 @@ namespace garriTra.Helpers.SlideHelper
 
                 foreach (var s in slideIds)
                 {
+                    var requestedSlideId = presentation.SlideIdList.ChildElements.ElementAtOrDefault(s - 1) as SlideId;
+                    var requestedSlidePart = requestedSlideId == null ? null : source.GetPartById(requestedSlideId.RelationshipId) as SlidePart;
+
                     // Each output file is named after the slide number, for example 3.pptx, and an
                     // existing file of the same name is overwritten.
                     var fileFull = Path.Combine(folder, string.Format("{0}.pptx", s));
@@ -159,7 +163,7 @@ namespace garriTra.Helpers.SlideHelper
 
                         foreach (var slideMasterPart in source.SlideMasterParts) // 取得这张幻灯片需要的Layouts
                             foreach (var slideLayoutPart in slideMasterPart.SlideLayoutParts.ToList())
-                                if (firstSlidePart.SlideLayoutPart == slideLayoutPart)
+                                if (requestedSlidePart?.SlideLayoutPart == slideLayoutPart)
                                 {
                                     var slideMasterPartClone = new SlideSize();
                                     slideMasterPartClone.Cx = slideSize.Cx;
@@ -172,7 +176,7 @@ namespace garriTra.Helpers.SlideHelper
                                     var slideMasterReference = source.GetIdOfPart(slideMasterPart);
                                     // 2147483648 is 2^31, the lowest id the presentation format
                                     // allows for a slide master or layout. Only the master of the
-                                    // first slide's layout gets here, so the list is built once.
+                                    // requested slide's layout gets here, so the list is built once.
                                     var slideMasterId = new SlideMasterId { Id = 2147483648U, RelationshipId = slideMasterReference };
                                     var newMasterIds = new SlideMasterIdList(slideMasterId);
 
@@ -197,7 +201,7 @@ namespace garriTra.Helpers.SlideHelper
                         // The slide is copied together with the parts it refers to, so its layout,
                         // master and theme come along. The notes slide is deleted straight after,
                         // so the output never carries notes.
-                        var slidePart = dp.AddPart(firstSlidePart);
+                        var slidePart = dp.AddPart(requestedSlidePart);
                         var notesSlidePart = slidePart.GetPartsOfType<NotesSlidePart>().FirstOrDefault();
                         if (notesSlidePart != null)
                         {
@@ -216,7 +220,7 @@ namespace garriTra.Helpers.SlideHelper
 
                         var clonedCloneSlideIdList = new SlideIdList(
                                                                      new SlideId
-                                                                     { Id = firstSlideId.Id, RelationshipId = dp.GetIdOfPart(slidePart) }
+                                                                     { Id = requestedSlideId.Id, RelationshipId = dp.GetIdOfPart(slidePart) }
                                                                     );
                         var clonedSlideIdList = clonedCloneSlideIdList;
 
@@ -279,6 +283,8 @@ namespace garriTra.Helpers.SlideHelper
 
                 existingPresentationDocument.Close();
             }
+
+            File.Delete(destinationFile);
         }
 
         /// <summary>
