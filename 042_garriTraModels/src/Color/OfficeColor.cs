@@ -61,8 +61,11 @@ namespace garriTra.Models.Color
         {
             unchecked
             {
-                // The hash uses only brush colour and type, while theme equality ignores the
-                // brush; two equal theme colours with different brushes can hash differently.
+                // Theme equality ignores the brush, so a theme colour's hash uses its type only.
+                if (_type == OfficeColorType.ThemeColor)
+                {
+                    return (int)_type;
+                }
                 return ((_brush != null ? _brush.Color.GetHashCode() : 0) * 397) ^ (int)_type;
             }
         }

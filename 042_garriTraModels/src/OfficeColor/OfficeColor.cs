@@ -105,9 +105,9 @@ namespace garriTra.Models.OfficeColor
         {
             unchecked
             {
-                // Hash uses brush colour and Type only; theme colours equal by slot, brightness
-                // and tint but with different brushes would hash differently, so keep brushes in
-                // step with theme settings when using these as keys.
+                // Theme colours are equal by slot, brightness and tint whatever their brushes, so
+                // their hash leaves the brush out.
+                if (Type == OfficeColorType.ThemeColor) return (int)Type;
                 return ((_brush?.Color.GetHashCode() ?? 0) * 397) ^ (int)Type;
             }
         }

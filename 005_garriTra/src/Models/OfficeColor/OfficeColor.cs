@@ -100,6 +100,11 @@ namespace garriTra.Models.OfficeColor
             {
                 // Unchecked so that the multiply and the colour value can wrap instead of
                 // throwing.
+                if (Type == OfficeColorType.ThemeColor)
+                {
+                    return ((int) Type).GetHashCode();
+                }
+
                 return ((int) Type).GetHashCode() * 397 ^ (int) ToRgbLong();
             }
         }
