@@ -76,7 +76,7 @@ namespace garriTra.Models.OfficeColor
             if (color.HslColor != null)
             {
                 var hslColor = color.HslColor;
-                var h = hslColor.HueValue/6000.0;
+                var h = hslColor.HueValue/60000.0;
                 double sat, lum;
                 // Both percentages must parse; if either fails, colorSpace stays null.
                 if (double.TryParse(hslColor.SatValue.InnerText.TrimEnd('%'), out sat) &&

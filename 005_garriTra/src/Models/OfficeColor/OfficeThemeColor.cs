@@ -83,7 +83,7 @@ namespace garriTra.Models.OfficeColor {
             if (color.HslColor != null) {
                 var hslColor = color.HslColor;
                 // Open XML stores hue in sixty-thousandths of a degree, so 21600000 becomes 360.
-                var hue = hslColor.HueValue.Value / 6000d;
+                var hue = hslColor.HueValue.Value / 60000d;
                 // Saturation and luminance are read as percentage text. If either fails to parse,
                 // no colour space is made.
                 if (double.TryParse(hslColor.SatValue.InnerText.TrimEnd('%'), out var saturation)

@@ -347,8 +347,8 @@ namespace garriTra.Plugins.ColorLibrary.Models.ColorScheme
             if (color.HslColor != null)
             {
                 var hslColor = color.HslColor;
-                // The stored hue is divided by 6000. For example, 12,000,000 gives h = 2000.
-                var h = hslColor.HueValue.Value / 6000.0;
+                // The stored hue is in sixty-thousandths of a degree. For example, 12,000,000 gives h = 200.
+                var h = hslColor.HueValue.Value / 60000.0;
                 // The percent sign is stripped before parsing. If either value fails to parse, the
                 // slot stays null.
                 if (double.TryParse(hslColor.SatValue.InnerText.TrimEnd('%'), out var s) && double.TryParse(hslColor.LumValue.InnerText.TrimEnd('%'), out var l))
