@@ -80,8 +80,12 @@ public class NativeActivePresentationShapes(Models.Plugin.IAddin addin)
     {
         return Models.Plugin.NativeHelper.Try<ReplacePictureConfig, dynamic>(config, async a =>
         {
-            var shape = FindShapeOnSlide(addin.PowerPoint, a.Slide, a.Shape);
-            shape.Fill.UserPicture(a.Path);
+            var old = FindShapeOnSlide(addin.PowerPoint, a.Slide, a.Shape);
+            var shape = NativeActivePresentationSlides.FindSlide(addin.PowerPoint, a.Slide)
+                .Shapes.AddPicture(a.Path, Microsoft.Office.Core.MsoTriState.msoFalse,
+                    Microsoft.Office.Core.MsoTriState.msoCTrue, old.Left, old.Top, old.Width, old.Height);
+            shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoTrue;
+            old.Delete();
 
             return await Task.FromResult(new { shape = Native.ToShapeResult(shape) });
         });
