@@ -15,7 +15,8 @@ public class UserSettings {
     /// the four built-in settings.
     /// </summary>
     [JsonConstructor]
-    public UserSettings(ValueKind? valueType = default, ValueSettingKind? valueSettingType = default,
+    public UserSettings([JsonProperty("ValueKind")] ValueKind? valueType = default,
+        [JsonProperty("ValueSettingKind")] ValueSettingKind? valueSettingType = default,
         IEnumerable<ValueSetting> valueSettings = null) {
         _valueType = valueType ?? ValueKind.Delay;
         _valueSettingType = valueSettingType ?? default;
