@@ -34,7 +34,7 @@ namespace garriTra.Plugins.CircularCrop.Views
 			if (!_contentLoaded)
 			{
 				_contentLoaded = true;
-				Uri resourceLocator = new Uri("ValueViewer/Views/CircularCropView.xaml", UriKind.Relative);
+				Uri resourceLocator = new Uri("/garriTra;component/ValueViewer/Views/CircularCropView.xaml", UriKind.Relative);
 				Application.LoadComponent(this, resourceLocator);
 			}
 		}
