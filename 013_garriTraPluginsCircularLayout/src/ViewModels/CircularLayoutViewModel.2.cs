@@ -478,7 +478,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                         // * r * sin(step / 2). With r = 100 and a 90 degree step, that is about
                         // 141.4 points. The height keeps the original aspect ratio.
                         nNewWidth = 2 * nRadius * Math.Sin(nAngleStep / 2 / 180 * nPI);
-                        nNewHeight = m_nHeight * nNewWidth / m_nWidth;
+                        nNewHeight = m_nWidth != 0 ? m_nHeight * nNewWidth / m_nWidth : m_nHeight;
                     }
                 }
 

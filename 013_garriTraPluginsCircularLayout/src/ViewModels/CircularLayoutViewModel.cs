@@ -640,7 +640,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                     width = 2 * radius * Math.Sin(stepAngle / 2 / 180 * pi);
                     // Height keeps the source's aspect ratio; an 80×40 source widened to 100
                     // becomes 100×50.
-                    height = _sourceHeight * width / _sourceWidth;
+                    height = _sourceWidth != 0 ? _sourceHeight * width / _sourceWidth : _sourceHeight;
                 }
             }
 

@@ -60,6 +60,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
         private double _totalAngle;
         private Unit _unit;
         private Window _window;
+        private bool _isRecovering;
 
         public CircularLayoutViewModel(ILogger logger, IMetroMvxWpfViewPresenter presenter)
         {
@@ -347,6 +348,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
             catch (System.Exception exception)
             {
                 _logger.LogError(exception, "");
+                IsBusy = false;
             }
         }
 
@@ -520,9 +522,8 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                 var radiusInBoundary = 4D * Math.Atan(1D);
                 var radiusShapeMemberUnitConverted = ToPoint(SelectedShape, Unit, Radius);
                 // Even spacing around the arc: with TotalAngle 360 and Count 4 the step is 90
-                // degrees. When Count is 0 this divides by zero and gives infinity, but the loop
-                // below then has no members to place.
-                var angleShapeMemberInterval = TotalAngle / Count;
+                // degrees. When Count is 0 the step is taken as 0 so positions stay finite.
+                var angleShapeMemberInterval = Count > 0 ? TotalAngle / Count : 0D;
                 var fixedXShapeMemberPosition = _overlapWidth;
                 var fixedYShapeMemberPosition = _overlapHeight;
 
@@ -545,9 +546,10 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                                                     Math.Sin(angleShapeMemberInterval / 2D / 180D * radiusInBoundary);
                         // The height is scaled by the same factor as the width, which keeps the
                         // selected shape's aspect ratio. This divides by the selected shape's
-                        // width.
-                        fixedYShapeMemberPosition = _overlapHeight * fixedXShapeMemberPosition /
-                                                    _overlapWidth;
+                        // width; a zero width keeps the selected shape's height.
+                        fixedYShapeMemberPosition = _overlapWidth != 0D
+                            ? _overlapHeight * fixedXShapeMemberPosition / _overlapWidth
+                            : _overlapHeight;
                     }
                 }
 
@@ -614,11 +616,24 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
             {
                 _logger.LogError(a, "");
                 // Recovery path. A member may have been deleted on the slide, so the selection is
-                // re-read, members are re-created, and the layout is done again. If the failure
-                // keeps happening, this recursion does not stop.
-                OnPowerPointSelectionChanged(null);
-                MoveAndRotateShape();
-                ResetPositionAndRotation();
+                // re-read, members are re-created, and the layout is done again. Recovery is tried
+                // only once per failure.
+                if (_isRecovering)
+                {
+                    return;
+                }
+
+                _isRecovering = true;
+                try
+                {
+                    OnPowerPointSelectionChanged(null);
+                    MoveAndRotateShape();
+                    ResetPositionAndRotation();
+                }
+                finally
+                {
+                    _isRecovering = false;
+                }
             }
         }
 
