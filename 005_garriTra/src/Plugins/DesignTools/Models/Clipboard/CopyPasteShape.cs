@@ -88,10 +88,13 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
             newShape.Name = GetNewName(shapes);
 
             // A fresh paste lands on top; when the original and the new shape share a position,
-            // the original is reordered using the stored value cast to a z-order command.
+            // the original is sent backward until it is back at the stored stacking position.
             if (Shape.ZOrderPosition == newShape.ZOrderPosition)
             {
-                Shape.ZOrder((Microsoft.Office.Core.MsoZOrderCmd)ZOrderPosition);
+                while (Shape.ZOrderPosition > ZOrderPosition)
+                {
+                    Shape.ZOrder(Microsoft.Office.Core.MsoZOrderCmd.msoSendBackward);
+                }
             }
             return newShape;
         }
