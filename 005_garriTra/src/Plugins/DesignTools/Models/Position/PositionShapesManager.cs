@@ -160,7 +160,7 @@ namespace garriTra.Plugins.DesignTools.Models.Position
                 ? position.FindLastIndex(item => item < value) + 1
                 : position.FindIndex(item => item > value);
             // No line past the value means it lies beyond the last line, so the final gap is used.
-            if (index == -1)
+            if (index == -1 || index >= position.Count)
             {
                 return position.Count - 1;
             }
