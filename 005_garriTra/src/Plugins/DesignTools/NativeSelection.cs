@@ -106,9 +106,10 @@ public class NativeSelection : INativeDesignTools
     private void ShowOrHideShapesCore()
     {
         var selection = _addin.Application.ActiveWindow.Selection;
-        // ShapeRange is read inside OfType().Any() so an empty selection falls through to the
-        // restore branch instead of hiding nothing.
-        if (selection.ShapeRange.OfType<Shape>().Any())
+        // ShapeRange is read only for a shape or text selection, so a selection without shapes
+        // falls through to the restore branch instead of hiding nothing.
+        if (selection.Type is PpSelectionType.ppSelectionShapes or PpSelectionType.ppSelectionText
+            && selection.ShapeRange.OfType<Shape>().Any())
         {
             var shapeRange = selection.ShapeRange;
             if (shapeRange == null) return;
