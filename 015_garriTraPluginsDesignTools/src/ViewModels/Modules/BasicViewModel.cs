@@ -122,7 +122,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     select Mvx.IoCProvider.IoCConstruct(type))
                 .OfType<BasicViewModel>()
                 .OrderBy(model => model.Kind)
-                .Where(model => version > model.MinVersion);
+                .Where(model => version >= model.MinVersion);
         }
 
         #endregion

@@ -129,7 +129,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 .Select(type => MvvmCross.Mvx.IoCProvider.IoCConstruct(type))
                 .OfType<BasicViewModel>()
                 .OrderBy(model => model.Kind)
-                .Where(model => version > model.MinVersion);
+                .Where(model => version >= model.MinVersion);
 
             // The query is lazy: each enumeration resolves the instances again, so callers that
             // enumerate twice may get different objects.
