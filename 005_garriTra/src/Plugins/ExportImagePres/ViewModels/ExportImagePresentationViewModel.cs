@@ -156,6 +156,7 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
             ActivePresentation?.SaveCopyAs(saveFile, PpSaveAsFileType.ppSaveAsOpenXMLPresentation, MsoTriState.msoFalse);
 
             Presentation presentationTemp = null;
+            var failed = false;
             try
             {
                 presentationTemp = Application?.Presentations.Open(saveFile, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoFalse);
@@ -209,16 +210,17 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
             }
             catch (Exception)
             {
+                failed = true;
             }
             finally
             {
-                if (presentationTemp != null)
+                if (presentationTemp != null && !failed)
                     presentationTemp.Save();
                 if (presentationTemp != null)
                     presentationTemp.Close();
             }
 
-            return true;
+            return !failed;
         }
 
         private static void AddNotesEmbedPicture(ShapeRange shapes)
