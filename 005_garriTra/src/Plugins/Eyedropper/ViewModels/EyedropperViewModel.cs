@@ -274,11 +274,13 @@ public class EyedropperViewModel : MetroFuncDialogModel
         switch (_selection?.Type)
         {
             // With shapes selected, both the selection's text range and every selected shape's
-            // text frame are recoloured.
+            // text frame are recoloured. The selection has a text range only for one shape with
+            // text, so its failure does not stop the loop.
             case PpSelectionType.ppSelectionShapes:
-                SetTextInShapeRangeFontColor(_selection.TextRange);
+                try { SetTextInShapeRangeFontColor(_selection.TextRange); } catch (Exception) { }
                 foreach (var item in _selection.ShapeRange.OfType<Shape>())
                 {
+                    if (item.HasTextFrame != MsoTriState.msoTrue) continue;
                     SetTextInShapeRangeFontColor(item.TextFrame.TextRange);
                 }
                 break;
