@@ -16,7 +16,7 @@ namespace garriTra.Plugins.FileAnalytics.Models
     {
         protected override IEnumerable<IOpenXmlPartSize> GetChildren( PresentationPart presentationPart )
         {
-            List<SlideId> slideIds = presentationPart.Presentation.SlideIdList.Elements<SlideId>().ToList();
+            List<SlideId> slideIds = presentationPart.Presentation.SlideIdList?.Elements<SlideId>().ToList() ?? new List<SlideId>();
             for ( int i = 0; i < slideIds.Count; i++ )
             {
                 SlideId slideId = slideIds[ i ];

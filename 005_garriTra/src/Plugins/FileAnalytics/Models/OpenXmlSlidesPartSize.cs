@@ -19,7 +19,7 @@ public sealed class OpenXmlSlidesPartSize : OpenXmlPartSize<global::DocumentForm
 
     protected override global::System.Collections.Generic.IEnumerable<IOpenXmlPartSize> GetChildren(global::DocumentFormat.OpenXml.Packaging.PresentationPart presentationPart)
     {
-        global::System.Collections.Generic.List<global::DocumentFormat.OpenXml.Presentation.SlideId> list = presentationPart.Presentation.SlideIdList.Elements<global::DocumentFormat.OpenXml.Presentation.SlideId>().ToList();
+        global::System.Collections.Generic.List<global::DocumentFormat.OpenXml.Presentation.SlideId> list = presentationPart.Presentation.SlideIdList?.Elements<global::DocumentFormat.OpenXml.Presentation.SlideId>().ToList() ?? new global::System.Collections.Generic.List<global::DocumentFormat.OpenXml.Presentation.SlideId>();
 
         for (int i = 0; i < list.Count; i++)
         {
