@@ -417,8 +417,8 @@ namespace garriTra.Plugins.JoinImages.Model
                     currentY += _scaleImageWidth + innerMargin * 2;
                 }
 
-                // On cancel, the remaining cells are skipped, but the footer, the watermark and
-                // the save below still run.
+                // On cancel, the remaining cells are skipped, and the existing file is neither
+                // deleted nor replaced below.
                 for (var j = 0; j < _rowCount && !controller.IsCanceled; j++)
                 {
                     for (var i = 0; i < _horizontalCountValid && !controller.IsCanceled; i++)
@@ -487,6 +487,10 @@ namespace garriTra.Plugins.JoinImages.Model
                 var encoderParameters = new EncoderParameters(1);
                 var encoderParameter = new EncoderParameter(encoder, quality);
                 encoderParameters.Param[0] = encoderParameter;
+                if (controller.IsCanceled)
+                {
+                    return;
+                }
 
                 // The existing file is deleted first so that Save writes a new file in its place.
                 if (File.Exists(filePath))

@@ -418,6 +418,10 @@ namespace garriTra.Plugins.JoinImages.Model
             var       myEncoderParameters = new EncoderParameters(1);
             var       myEncoderParameter  = new EncoderParameter(myEncoder, (long)quality);
             myEncoderParameters.Param[0] = myEncoderParameter;
+            if (controller.IsCanceled) {
+                return;
+            }
+
             // The existing file is deleted first so the save writes a fresh file at the same path.
             if (File.Exists(filePath)) {
                 File.Delete(filePath);
