@@ -242,7 +242,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         /// <summary>
         /// Key that decides when a cached bitmap can be reused. InnerMarginValue changes the bitmap
-        /// size but is not part of this key.
+        /// size, so it is part of this key.
         /// </summary>
         protected override List<object> GetCachedWatermarkKey(JoinImagesSettings joinImagesSettings)
         {
@@ -256,7 +256,8 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
                 _borderWidth,
                 Opacity,
                 Rotation,
-                Margin
+                Margin,
+                joinImagesSettings.UiSettings.InnerMarginValue
             };
         }
 

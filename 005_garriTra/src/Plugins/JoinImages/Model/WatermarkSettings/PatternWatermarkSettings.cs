@@ -207,7 +207,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         /// </summary>
         protected override List<object> GetCachedWatermarkKey(JoinImagesSettings joinImagesSettings)
         {
-            return new List<object> { watermarkText, fontColor, borderColor, selectFont, fontSize, borderWidth, Opacity, Rotation, Margin };
+            return new List<object> { watermarkText, fontColor, borderColor, selectFont, fontSize, borderWidth, Opacity, Rotation, Margin, (double)joinImagesSettings.UiSettings.InnerMarginValue };
         }
 
         private static GraphicsPath GetStringPath(string s, float emSize, RectangleF rect, Font font,
