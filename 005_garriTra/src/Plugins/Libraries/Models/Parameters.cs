@@ -279,12 +279,11 @@ namespace garriTra.Plugins.Libraries.Models
             var d = this.Value;
             // This check reads the field while the shift and span below read the properties. Both
             // hold the same value.
-            if (this.minimumValue < 0)
+            if (this.minimumValue != 0)
             {
-                // A negative minimum is shifted to zero so that the fraction starts at the lower
-                // bound. A non-negative minimum is not subtracted, so for 20..120 with Value 70
-                // the result is 0.7, not 0.5.
-                d = d + Math.Abs(this.MinimumValue);
+                // The minimum is shifted to zero so that the fraction starts at the lower
+                // bound, so for 20..120 with Value 70 the result is 0.5.
+                d = d - this.MinimumValue;
             }
 
             // When MaximumValue equals MinimumValue the span is zero. Double division then gives

@@ -137,11 +137,10 @@ namespace garriTra.Plugins.Libraries.Models.SmartDiagram
         public double PercentValue()
         {
             double current = this.Value;
-            // Only negative minimums shift the value; a positive minimum is not subtracted, so min
-            // 10, max 20, value 15 gives 15/10, which is capped to 1.
-            if (this.minimumValue < 0d)
+            // The minimum is shifted to zero, so min 10, max 20, value 15 gives 5/10 = 0.5.
+            if (this.minimumValue != 0d)
             {
-                current += System.Math.Abs(this.MinimumValue);
+                current -= this.MinimumValue;
             }
             // Equal minimum and maximum divide by zero and give Infinity or NaN rather than
             // throwing; Infinity is then capped to 1, but NaN is returned as it is.
