@@ -23,6 +23,7 @@ namespace garriTra.Plugins.Libraries.Models
         private static readonly JsonSerializerSettings serializerSettings;
 
         private Shape? shape;
+        private bool handlersAttached;
         private readonly ObservableCollection<Property> properties;
         private readonly ObservableCollection<Binding> bindings;
 
@@ -87,12 +88,13 @@ namespace garriTra.Plugins.Libraries.Models
 
             // Rebinding to the same shape is skipped, so handlers are not re-attached on every
             // selection.
-            if ( this.Shape == shape )
+            if ( this.Shape == shape && this.handlersAttached )
             {
                 return;
             }
 
             this.Shape = shape;
+            this.handlersAttached = true;
 
             if ( this.Properties is null )
             {
@@ -109,11 +111,12 @@ namespace garriTra.Plugins.Libraries.Models
         }
 
         /// <summary>
-        /// Unbind detaches handlers but keeps the shape reference, so a later Bind to the same
-        /// shape returns early without re-attaching them.
+        /// Unbind detaches handlers but keeps the shape reference; a later Bind to the same
+        /// shape re-attaches them.
         /// </summary>
         public void Unbind()
         {
+            this.handlersAttached = false;
             if ( this.Properties is null )
             {
                 return;
