@@ -70,12 +70,14 @@ namespace garriTra.Plugins.Libraries
 
                 if (me.Slides.Count < 1)
                 {
+                    me.Close();
                     return;
                 }
 
                 var shapes = me.Slides[1].Shapes;
                 if (shapes.Count < 1)
                 {
+                    me.Close();
                     return;
                 }
 
@@ -87,6 +89,7 @@ namespace garriTra.Plugins.Libraries
                     var shapeRange = app.ActiveWindow.Selection.GetSelectedShapeRange(false);
                     if (shapeRange == null || shapeRange.Count != 1)
                     {
+                        me.Close();
                         return;
                     }
 
