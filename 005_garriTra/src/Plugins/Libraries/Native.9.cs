@@ -95,6 +95,7 @@ namespace garriTra.Plugins.Libraries {
                     var lines = contentTextRanges.Skip(i).TakeWhile((x) => x.Level != 1).Select((x) => x.Text.Trim()).ToList();
                     var joined = string.Join(Environment.NewLine, lines);
                     placeholders.Add(new GeneratePlaceholder(GeneratePlaceholderType.Text, index, joined));
+                    index++;
                     // Skips the lines just joined. The loop's own increment then lands on the next
                     // level-1 paragraph.
                     i += lines.Count - 1;
