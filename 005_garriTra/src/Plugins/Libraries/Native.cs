@@ -186,8 +186,10 @@ public partial class Native : INative
     {
         await Task.CompletedTask;
 
-        var shapeRange = PowerPoint.Application.ActiveWindow.Selection.ShapeRange;
         var selection = PowerPoint.IsSupported ? PowerPoint.Application.ActiveWindow.Selection : default;
+        var shapeRange = selection?.Type == PpSelectionType.ppSelectionShapes || selection?.Type == PpSelectionType.ppSelectionText
+            ? selection.ShapeRange
+            : null;
         // Only a selection of exactly one shape, text or slide item counts. Otherwise the single
         // child shape of a group selection is used instead.
         var currentOrDefault = (selection?.Type == PpSelectionType.ppSelectionShapes || selection?.Type == PpSelectionType.ppSelectionText || selection?.Type == PpSelectionType.ppSelectionSlides) && shapeRange?.Count == 1
@@ -732,7 +734,7 @@ public partial class Native : INative
     {
         // Matches alternative text that starts with "v:" and ends with this shape's id. Anything
         // else is not a placeholder.
-        var match = new Regex($@"^v:(?<plc>.*?){(uint)shape.Id}$").Match(shape.AlternativeText);
+        var match = new Regex($@"^v:(?<plc>.*?)(?<index>\d*){(uint)shape.Id}$").Match(shape.AlternativeText);
 
         if (!match.Success)
         {
@@ -747,7 +749,7 @@ public partial class Native : INative
 
         // The number in the text is one-based. When it is missing or not a number, index 0 is
         // used.
-        var index = int.TryParse(match.Groups[2].Value, out var temp) ? temp - 1 : 0;
+        var index = int.TryParse(match.Groups["index"].Value, out var temp) ? temp - 1 : 0;
         // Text is read only from shapes that have a text frame, and is null otherwise.
         var emoji = shape.HasTextFrame == MsoTriState.msoTrue ? shape.TextFrame2.TextRange.Text : null;
 
