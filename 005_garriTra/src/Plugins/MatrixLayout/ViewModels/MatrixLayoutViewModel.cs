@@ -139,6 +139,7 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
         private float _mShapeLeft;
         private float _mShapeTop;
         private System.Windows.Window _mWindow;
+        private bool _mIsRetryingLayout;
 
         public MatrixLayoutViewModel(ILogger logger, IMetroMvxWpfViewPresenter presenter)
         {
@@ -481,11 +482,20 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
             }
             catch (Exception ex)
             {
-                // The layout is retried after rebinding to the current selection.
+                // The layout is retried once after rebinding to the current selection.
                 _mLogger.LogError(ex, "Failed to arrange the shapes.");
-                BindSelection(null);
-                UpdateShape();
-                UpdateShapesLocation();
+                if (_mIsRetryingLayout) return;
+                _mIsRetryingLayout = true;
+                try
+                {
+                    BindSelection(null);
+                    UpdateShape();
+                    UpdateShapesLocation();
+                }
+                finally
+                {
+                    _mIsRetryingLayout = false;
+                }
             }
 
         }
