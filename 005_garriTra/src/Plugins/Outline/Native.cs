@@ -154,13 +154,15 @@ public class Native : INative
     List<Native.PlaceholderShape> list = new();
     // Only placeholders with a text frame that actually holds text are listed, so empty
     // placeholders get no entry.
-    foreach (IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape> item in shapes.Placeholders.OfType<Microsoft.Office.Interop.PowerPoint.Shape>().Where((shape) => shape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue && shape.TextFrame.HasText == Microsoft.Office.Core.MsoTriState.msoTrue).GroupBy((shape) => shape.PlaceholderFormat.Type)
+    foreach (IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape> item in shapes.Placeholders.OfType<Microsoft.Office.Interop.PowerPoint.Shape>().GroupBy((shape) => shape.PlaceholderFormat.Type)
       .ToList())
     {
       // Index is the position within placeholders of one type, ordered by z-order, and
       // ApplyPlaceholderShapes resolves it against the same ordering.
       list.AddRange(item.OrderBy((shape) => shape.ZOrderPosition)
-                        .Select((shape, index) => new PlaceholderShape(index, shape.PlaceholderFormat.Type, shape.TextFrame?.TextRange?.Text)));
+                        .Select((shape, index) => (shape, index))
+                        .Where((pair) => pair.shape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue && pair.shape.TextFrame.HasText == Microsoft.Office.Core.MsoTriState.msoTrue)
+                        .Select((pair) => new PlaceholderShape(pair.index, pair.shape.PlaceholderFormat.Type, pair.shape.TextFrame?.TextRange?.Text)));
     }
     return list;
   }
@@ -198,12 +200,12 @@ public class Native : INative
           string text = placeholderShape.Body ?? string.Empty;
           if (!text.Contains('\n'))
           {
-            // Single-line text is appended to whatever the placeholder already holds, so an
-            // existing slide's text is not replaced.
-            shape2.TextFrame.TextRange.InsertAfter(text);
+            // Single-line text replaces whatever the placeholder already holds.
+            shape2.TextFrame.TextRange.Text = text;
             continue;
           }
           string[] array = text.Split('\n');
+          shape2.TextFrame.TextRange.Text = string.Empty;
           Microsoft.Office.Interop.PowerPoint.TextRange textRange = shape2.TextFrame.TextRange;
           string[] array2 = array;
           foreach (string text2 in array2)
