@@ -11,8 +11,8 @@ namespace garriTra.Plugins.PresentationRating.Styles
     public class CircularPanel : Panel
     {
         /// <summary>
-        /// Changing Value or RadarAngle re-positions the children through Refresh; neither property
-        /// is registered to affect render, so the drawing is not redrawn by this callback alone.
+        /// Changing Value or RadarAngle re-positions the children through Refresh, and the callbacks
+        /// invalidate the visual so the drawing is redrawn.
         /// </summary>
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register( nameof( Value ), typeof( int ), typeof( CircularPanel ), new PropertyMetadata( new PropertyChangedCallback( OnRefreshSet ) ) );
         public static readonly DependencyProperty RadarAngleProperty = DependencyProperty.Register( nameof( RadarAngle ), typeof( int ), typeof( CircularPanel ), new PropertyMetadata( new PropertyChangedCallback( OnAngleChanged ) ) );
@@ -50,11 +50,13 @@ namespace garriTra.Plugins.PresentationRating.Styles
         private static void OnRefreshSet( DependencyObject d, DependencyPropertyChangedEventArgs e )
         {
             ( ( CircularPanel ) d ).Refresh();
+            ( ( CircularPanel ) d ).InvalidateVisual();
         }
 
         private static void OnAngleChanged( DependencyObject d, DependencyPropertyChangedEventArgs e )
         {
             ( ( CircularPanel ) d ).Refresh();
+            ( ( CircularPanel ) d ).InvalidateVisual();
         }
 
         protected override Size MeasureOverride( Size availableSize )
@@ -78,6 +80,7 @@ namespace garriTra.Plugins.PresentationRating.Styles
         protected override Size ArrangeOverride( Size finalSize )
         {
             InvalidateMeasure();
+            Refresh();
             return base.ArrangeOverride( finalSize );
         }
 
@@ -112,7 +115,7 @@ namespace garriTra.Plugins.PresentationRating.Styles
             {
                 // The -90 offset puts the first child at the top, because the WPF y-axis points
                 // down.
-                Point p = GetCircularPoint( slice * loop, drawArea, -90 );
+                Point p = GetCircularPoint( slice * loop, DefaultSize, -90 );
                 item.Arrange( new Rect( p.X - item.DesiredSize.Width / 2, p.Y - item.DesiredSize.Height / 2, item.DesiredSize.Width, item.DesiredSize.Height ) );
 
                 loop++;
