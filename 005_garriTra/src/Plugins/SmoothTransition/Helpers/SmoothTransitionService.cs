@@ -82,7 +82,7 @@ namespace garriTra.Plugins.SmoothTransition.Helpers
                 // Motion paths are given as fractions of the slide size, so the centre offset in
                 // points is divided by the slide width and height; invariant culture keeps a dot
                 // as the decimal mark.
-                string offset = string.Format(CultureInfo.InvariantCulture, "M 0 0 L {0} {1} E", (target.X - source.X) / slideWidth, (target.Y - source.Y) / slideHeight);
+                string offset = string.Format(CultureInfo.InvariantCulture, "{0} {1}", (target.X - source.X) / slideWidth, (target.Y - source.Y) / slideHeight);
                 string str3 = string.Format(pathFormat, offset);
                 if (effect1 != null)
                     effect1.Path = str3;
@@ -121,8 +121,10 @@ namespace garriTra.Plugins.SmoothTransition.Helpers
             {
                 AddFadeEffect(shape1, MsoTriState.msoTrue);
                 AddFadeEffect(shape2, MsoTriState.msoFalse);
-                AddMotionPath(shape1, "solid", FirstRect, SecondRect);
-                AddMotionPath(shape2, "lines(decel)", SecondRect, FirstRect);
+                // The first shape moves from its place to the second's; the second starts at the
+                // first's place and travels back to its own.
+                AddMotionPath(shape1, "M 0 0 L {0} E", FirstRect, SecondRect);
+                AddMotionPath(shape2, "M {0} L 0 0 E", SecondRect, FirstRect);
                 // The first shape grows to the second's size and the second starts at the inverse
                 // ratio, so each ends where the other began; a width of 100 against 200 gives 50
                 // percent and 200 percent.
