@@ -230,8 +230,8 @@ namespace garriTra.Plugins.Tween.Models
                     return shape.Rotation;
 
                 // For a line the drawn angle comes from its bounding box, not from Rotation; a
-                // zero width is treated as angle 0 to avoid dividing by zero.
-                var rotation = shape.Width == 0 ? 0 : Math.Atan(shape.Height / shape.Width) * 180 / Math.PI;
+                // zero width is treated as angle 90 to avoid dividing by zero.
+                var rotation = shape.Width == 0 ? 90 : Math.Atan(shape.Height / shape.Width) * 180 / Math.PI;
 
                 var hasHFlip = shape.HorizontalFlip == MsoTriState.msoTrue;
                 var hasVFlip = shape.VerticalFlip == MsoTriState.msoTrue;
