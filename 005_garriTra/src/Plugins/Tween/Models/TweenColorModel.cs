@@ -151,7 +151,7 @@ namespace garriTra.Plugins.Tween.Models
             if (_isNotColorSchemeIndex)
             {
                 color.Brightness = result.Brightness;
-                color.Transparency = result.TintAndShade;
+                color.TintAndShade = result.TintAndShade;
             }
             else
             {
