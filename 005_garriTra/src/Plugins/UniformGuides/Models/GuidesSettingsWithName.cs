@@ -97,9 +97,9 @@ using Newtonsoft.Json;
         #region Methods
 
         public void Save() {
-            // Assigns the same instance rather than a clone, so later edits to guidesSetting also
+            // Assigns a clone rather than the same instance, so later edits to guidesSetting do not
             // show up in OldGuidesSetting.
-            OldGuidesSetting = guidesSetting;
+            OldGuidesSetting = guidesSetting.Clone();
 
             RaisePropertyChanged(nameof(IsSettingChanged));
         }
