@@ -415,10 +415,15 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         private void _RefreshCurrentGuideType(string name = null)
         {
             // 此时默认为custom
+            // The selected entry's values become the saved baseline and the working values the
+            // entry's own, so an edit made on a built-in layout stays and shows as unsaved.
             var current = new GuidesSettingsWithName(Guid.NewGuid().ToString(),
                                                      name,
                                                      Kind.Custom,
-                                                     SelectedGuidesSetting.GuidesSetting);
+                                                     SelectedGuidesSetting.GuidesSetting)
+            {
+                GuidesSetting = _currentGuidesSetting.Clone()
+            };
 
             GuidesSettings?.Add(current);
             SelectedGuidesSetting = current;
@@ -445,11 +450,11 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
             // entry.
             if (SelectedGuidesSetting.Kind == Kind.System)
             {
-                // The scratch entry is given the built-in's settings object itself, not a clone.
+                // The scratch entry is given a clone of the working values.
                 var guides = GuidesSettings?.FirstOrDefault(x => x.Name == null);
                 if (guides != null)
                 {
-                    guides.GuidesSetting = SelectedGuidesSetting.GuidesSetting;
+                    guides.GuidesSetting = _currentGuidesSetting.Clone();
                     SelectedGuidesSetting = guides;
                 }
                 else
