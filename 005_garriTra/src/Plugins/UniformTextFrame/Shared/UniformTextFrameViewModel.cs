@@ -68,7 +68,14 @@ namespace garriTra.Plugins.UniformTextFrame.Shared
             {
                 // Charts, SmartArt and tables are checked before the plain text frame, so each
                 // shape is handled by one branch only.
-                if (shape.HasChart == MsoTriState.msoTrue || shape.Type == MsoShapeType.msoChart)
+                if (shape.Type == MsoShapeType.msoGroup)
+                {
+                    foreach (var childShape in shape.GroupItems.OfType<Shape>())
+                    {
+                        ApplyUniformTextFrameOnAs(childShape);
+                    }
+                }
+                else if (shape.HasChart == MsoTriState.msoTrue || shape.Type == MsoShapeType.msoChart)
                 {
                     ApplyUniformTextFrame(shape.Chart.ChartArea.Format.TextFrame2);
                 }
