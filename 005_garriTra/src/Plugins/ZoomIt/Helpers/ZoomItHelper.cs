@@ -29,9 +29,14 @@ namespace garriTra.Plugins.ZoomIt.Helpers
                 return false;
             }
 
-            // A file with no product name gives null, so the check returns false. The comparison
+            // The first two bytes of the file are read as the header signature. The comparison
             // is ordinal and case-sensitive.
-            var fileExeMagicNumber = FileVersionInfo.GetVersionInfo(fileName).ProductName;
+            var header = new byte[2];
+            using (var stream = File.OpenRead(fileName))
+            {
+                stream.Read(header, 0, header.Length);
+            }
+            var fileExeMagicNumber = System.Text.Encoding.ASCII.GetString(header);
             return string.Equals(fileExeMagicNumber, ExeMagicNumber);
         }
 
@@ -42,8 +47,9 @@ namespace garriTra.Plugins.ZoomIt.Helpers
                 throw new ArgumentNullException(nameof(zipFileName));
             }
 
-            var pluginFilePath = Path.GetTempPath();
-            // Throws IOException if a file in the archive already exists in the temp folder.
+            // Each extraction gets a new folder under the temp folder, so files of an earlier
+            // extraction are not in the way.
+            var pluginFilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             ZipFile.ExtractToDirectory(zipFileName, pluginFilePath);
             // This path is returned without checking that the archive held the program.
             var exePath = Path.Combine(pluginFilePath, ExeName);
