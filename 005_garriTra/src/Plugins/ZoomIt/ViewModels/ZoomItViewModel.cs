@@ -21,7 +21,7 @@ namespace garriTra.Plugins.ZoomIt.ViewModels
             get => _selectedZoomItModel;
             set
             {
-                _ = value?.FinalizeViewModel();
+                _ = _selectedZoomItModel?.FinalizeViewModel();
                 SetProperty(ref _selectedZoomItModel, value);
                 if (_selectedZoomItModel == null) return;
                 // Initialization is not awaited, so the setter returns before the saved settings
