@@ -1117,9 +1117,9 @@ namespace garriTra.Ribbon
             foreach (Tab tab in tabs)
             {
                 // An empty group left in the markup could fail ribbon schema validation, so
-                // childless groups are removed after the plugin merge. The Where is lazy while
-                // RemoveChild changes the same children.
-                foreach (Group group in tab.Elements<Group>().Where(group => !group.HasChildren))
+                // childless groups are removed after the plugin merge. The matches are copied to a
+                // list before RemoveChild changes the same children.
+                foreach (Group group in tab.Elements<Group>().Where(group => !group.HasChildren).ToList())
                 {
                     tab.RemoveChild(group);
                 }
@@ -1145,7 +1145,7 @@ namespace garriTra.Ribbon
             /*remove empty group*/
             foreach (Tab2010 tab in tabs)
             {
-                foreach (Group2010 group in tab.Elements<Group2010>().Where(group => !group.HasChildren))
+                foreach (Group2010 group in tab.Elements<Group2010>().Where(group => !group.HasChildren).ToList())
                 {
                     tab.RemoveChild(group);
                 }
