@@ -77,9 +77,9 @@ internal static class ShapeCropper
 
         // The metafile ungroups into several items and only the last is kept; fewer than two items
         // aborts and leaves the source shape in place.
-        if (groupItems?.Count < 2) return null;
-        var shape = groupItems![groupItems.Count];
-        for (var i = 1; i < groupItems.Count; i++) groupItems[i]!.Delete();
+        if (groupItems is null || groupItems.Count < 2) return null;
+        var shape = groupItems[groupItems.Count];
+        for (var i = groupItems.Count - 1; i >= 1; i--) groupItems[i]!.Delete();
         // Showing and then hiding the shadow leaves the kept shape with no shadow.
         shape.Shadow.Visible = MsoTriState.msoTrue;
         shape.Shadow.Visible = MsoTriState.msoFalse;
