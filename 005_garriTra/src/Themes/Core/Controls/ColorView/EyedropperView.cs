@@ -105,6 +105,13 @@ namespace garriTra.Themes.Core.Controls.ColorView
                 return;
             overlayWindow.Close();
             _OverlayWindow = null;
+
+            isColorScreenPickingInProgress = false;
+            if (dllHookHandle != null)
+            {
+                User32.UnhookWindowsHookEx(dllHookHandle);
+                dllHookHandle = null;
+            }
         }
 
         private void OnOverlayMouseButton(object sender, MouseButtonEventArgs e)
@@ -122,7 +129,7 @@ namespace garriTra.Themes.Core.Controls.ColorView
         {
             if (isColorScreenPickingInProgress)
             {
-                FinishColorScreenPicking(false);
+                FinishColorScreenPicking(true);
                 return;
             }
             StartColorScreenPicking();
