@@ -141,10 +141,7 @@ namespace garriTra.Themes.Core.Controls
 
             checkBox.SetBinding(FrameworkElement.StyleProperty, new Binding
             {
-                RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor)
-                {
-                    AncestorType = typeof(DataGridSelectColumn)
-                },
+                Source = this,
                 Path = new PropertyPath(SelectColumnHelper.CellCheckBoxStyleProperty),
                 Mode = BindingMode.OneWay
             });
