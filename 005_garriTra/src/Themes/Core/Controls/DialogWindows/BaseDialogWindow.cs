@@ -199,6 +199,12 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
 
             Closed += (o, args) =>
             {
+                if (_owningWindow != null)
+                {
+                    _owningWindow.IgnoreTaskbarOnMaximize = false;
+                    _owningWindow.Activated -= OwningWindow_Activated;
+                }
+
                 isClosedTask.TrySetResult(null);
             };
 
