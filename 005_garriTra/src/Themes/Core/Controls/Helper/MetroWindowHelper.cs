@@ -130,7 +130,7 @@ namespace garriTra.Themes.Core.Controls.Helper
                 helpButton.SetResourceReference(FrameworkElement.StyleProperty, "HelpStyle");
                 // Binds to the attached ShowHelpButton on the nearest MetroWindow ancestor. The
                 // path is built from the DependencyProperty itself, so no attached-property path
-                // string is needed. A bool is converted to Visibility by WPF's default conversion
+                // string is needed. A bool is converted to Visibility by a BooleanToVisibilityConverter
                 // here.
                 helpButton.SetBinding(UIElement.VisibilityProperty,
                     new Binding
@@ -140,6 +140,7 @@ namespace garriTra.Themes.Core.Controls.Helper
                             AncestorType = typeof(MetroWindow)
                         },
                         Path = new PropertyPath(ShowHelpButtonProperty),
+                        Converter = new BooleanToVisibilityConverter(),
                     });
 
                 if (metroWindow.RightWindowCommands == null)
