@@ -116,11 +116,11 @@ namespace garriTra.Themes.Core.Controls
               int rowChildCount = row.Count;
               List<UIElement> rowElements = elements.GetRange(currentChildIndex, rowChildCount);
 
-              foreach (UIElement childElement in rowElements)
+              for (int i = 0; i < rowElements.Count; i++)
               {
-                // Only the desired height is used; width comes from the span share, so children
-                // are measured unbounded.
-                childElement.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                // Only the desired height is used; children are measured at their span share of
+                // the width so wrapping content reports its wrapped height.
+                rowElements[i].Measure(new Size(row[i] * cellWidth, double.PositiveInfinity));
               }
 
               // Every child in a row is stretched to the tallest child's height.
