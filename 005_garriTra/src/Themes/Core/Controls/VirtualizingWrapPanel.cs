@@ -439,9 +439,9 @@ namespace garriTra.Themes.Core.Controls
             {
                 case NotifyCollectionChangedAction.Remove:
                     removeIndex = args.Position.Index;
-                    if (args.ItemCount > 0 && removeIndex >= 0 && removeIndex < InternalChildren.Count)
+                    if (args.ItemUICount > 0 && removeIndex >= 0 && removeIndex < InternalChildren.Count)
                     {
-                        base.RemoveInternalChildRange(removeIndex, args.ItemCount);
+                        base.RemoveInternalChildRange(removeIndex, args.ItemUICount);
                     }
                     // After a removal, indexes past the removed item shift. The index map is
                     // therefore cleared and rebuilt by the next measure.
@@ -905,7 +905,9 @@ namespace garriTra.Themes.Core.Controls
                                               : FocusNavigationDirection.Left);
                     break;
                 case Key.Right:
-                    e.Handled = MoveFocus(FocusNavigationDirection.Right);
+                    e.Handled = MoveFocus(isRightToLeft
+                                              ? FocusNavigationDirection.Left
+                                              : FocusNavigationDirection.Right);
                     break;
                 case Key.Home:
                     e.Handled = MoveFocus(FocusNavigationDirection.First);
@@ -1457,7 +1459,9 @@ namespace garriTra.Themes.Core.Controls
                 Realize(index, index);
                 generator = Generator;
                 container = (generator == null ? null : generator.ContainerFromIndex(index)) as FrameworkElement;
-                this.ArrangeWithOffset(container, itemRect, 0d);
+                int lineCount, itemsPerLine;
+                GetVisibleRange(_visibleRange.GetChildSize(), out lineCount, out itemsPerLine);
+                this.ArrangeWithOffset(container, itemRect, CalculateScrollUnitSize(itemsPerLine));
             }
 
             if (container != null)
