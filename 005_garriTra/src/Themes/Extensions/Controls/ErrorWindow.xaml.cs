@@ -44,7 +44,7 @@ namespace garriTra.Themes.Extensions.Controls
 	        TextBoxDetail.Visibility = Visibility.Visible;
 	        ViewDetailButton.IsEnabled = false;
 	    }
-	    private void OnCopyDetailButtonClick([NotNull] object sender, [NotNull] RoutedEventArgs e) => Close();
+	    private void OnCopyDetailButtonClick([NotNull] object sender, [NotNull] RoutedEventArgs e) => OnCommitDetailButtonClick();
 		private void OnCommitDetailButtonClick() => Clipboard.SetText(Exception.ToString());
 	}
 }
