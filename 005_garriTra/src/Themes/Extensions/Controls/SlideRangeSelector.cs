@@ -212,7 +212,7 @@ namespace garriTra.Themes.Extensions.Controls
                 return true;
             }
 
-            return b.Equals(string.Empty);
+            return true;
         }
 
         static void OnSlideRangeArrayStringPropertyChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
