@@ -206,6 +206,11 @@ namespace garriTra.Themes.Extensions.Helpers
                     .ToList()
                     .FirstOrDefault(x => new WindowInteropHelper(x).Handle == (IntPtr)activeWindow);
             }
+            window ??= Application.Current.Windows.OfType<MetroWindow>().FirstOrDefault(x => x.Visibility == Visibility.Visible);
+            if (window is null)
+            {
+                return false;
+            }
 
             // An empty or null cancel caption gives a single-button dialog. With only one button,
             // the result is not checked and okAction runs directly.
@@ -405,7 +410,7 @@ namespace garriTra.Themes.Extensions.Helpers
             while (grid is null)
             {
                 await Task.Delay(100);
-                grid = framework.FindChild<Grid>("Dialogs");
+                grid = framework.FindChild<Grid>("dialogHost");
             }
             return grid;
         }
