@@ -232,6 +232,11 @@ namespace garriTra.ViewModels
 
                     this._tempFilePath = Path.Combine(ProductPaths.TempFolder, $"lorneRix Tools-{version}{extension}");
 
+                    if (File.Exists(this._tempFilePath) && Md5Helper.Md5File(this._tempFilePath) != this.UpdateModel.Md5)
+                    {
+                        FileHelper.DeleteFile(this._tempFilePath);
+                    }
+
                     if (!File.Exists(this._tempFilePath))
                     {
                         await this.Client.DownloadFile(this.UpdateModel.DownloadUrl, this._tempFilePath, (readSize, totalSize, progress) =>
