@@ -49,11 +49,11 @@ namespace garriTra.ViewModels
         public SettingsViewModel(IMvxWpfViewLoader loader)
         {
             // Scans every loaded non-dynamic assembly for concrete IMetroSettingsModel classes and
-            // turns each into one page view, grouped by the attribute's GroupKey. GetTypes throws
-            // on an assembly whose types fail to load, which would abort the whole constructor.
+            // turns each into one page view, grouped by the attribute's GroupKey. From an assembly
+            // whose types fail to load, only the types that did load are taken.
             _settingsGroups =
                 AppDomain.CurrentDomain.GetAssemblies().Where(assembly => assembly.IsDynamic == false)
-                    .SelectMany(assembly => assembly.GetTypes()).Where
+                    .SelectMany(assembly => GetLoadableTypes(assembly)).Where
                     (type => type.IsClass && !type.IsAbstract &&
                              typeof(IMetroSettingsModel).IsAssignableFrom(type))
                     .Aggregate(new List<(int, string, IMetroSettingsModel)>(),
@@ -130,6 +130,18 @@ namespace garriTra.ViewModels
         {
             // A null key picks the first group; an unknown key leaves no group selected.
             SelectedSettingsGroup = _settingsGroups.FirstOrDefault(model => key == null || model.Title == key);
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(type => type != null);
+            }
         }
 
 
