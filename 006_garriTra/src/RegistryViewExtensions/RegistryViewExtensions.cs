@@ -17,8 +17,8 @@ namespace RegistryViewExtensions
         public static IEnumerable<RegistryKey> OpenKeysAcrossViews(this RegistryHive self, string subKey)
         {
             var views = new List<RegistryView> { RegistryView.Registry32 };
-            // The 64-bit view is added only in a 64-bit process.
-            if (Environment.Is64BitProcess)
+            // The 64-bit view is added only on a 64-bit operating system.
+            if (Environment.Is64BitOperatingSystem)
             {
                 views.Add(RegistryView.Registry64);
             }
