@@ -56,7 +56,7 @@ namespace garriTra.IoC
             };
             config.AddTarget(fileTarget);
             // Trace sits below Debug, so Trace calls write nothing under this rule.
-            config.AddRule(LogLevel.Debug, LogLevel.Error, fileTarget);
+            config.AddRule(LogLevel.Debug, LogLevel.Fatal, fileTarget);
             logFactory.Configuration = config;
         }
 
