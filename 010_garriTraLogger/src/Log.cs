@@ -59,7 +59,7 @@ namespace garriTra.Logger
 
                 configuration.AddTarget(fileTarget);
                 
-                configuration.AddRule(LogLevel.Debug, LogLevel.Error, fileTarget);
+                configuration.AddRule(LogLevel.Debug, LogLevel.Fatal, fileTarget);
 
                 // These fill the ${var:...} placeholders in the target's file and archive names.
                 configuration.Variables["logFolder"] = ProductPaths.LogsFolder;
