@@ -111,7 +111,10 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
 
             // Captures the watermark source from the selection present when the flyout opens,
             // before the user can change it.
-            ChangeWatermarkSource(CurrentSelection);
+            if (CurrentSelection != null
+                && (CurrentSelection.Type == PpSelectionType.ppSelectionShapes
+                    || CurrentSelection.Type == PpSelectionType.ppSelectionText))
+                ChangeWatermarkSource(CurrentSelection);
         }
 
         private async void _window_Closed(object o, EventArgs t)
@@ -279,7 +282,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
             // single step.
             UndoHelper.NewUndoEntry(Application);
 
-            var slideIndicesToStammer = SelectedSlides?.ToList();
+            var slideIndicesToStammer = SelectedSlides?.ToList() ?? new List<Slide>();
 
             controller.SetCancelable(true);
 

@@ -89,7 +89,7 @@ namespace garriTra.Plugins.AddRemoveWatermark.ViewModels
                 // Starts a new undo entry so the whole stamping run can be undone as one step.
                 Application?.StartNewUndoEntry();
 
-                var ids = SelectedSlides?.ToList();
+                var ids = SelectedSlides?.ToList() ?? new List<Slide>();
 
                 controller.SetIndeterminate(true);
 
