@@ -26,7 +26,7 @@ namespace garriTra.Plugins.AdjustmentsEditor.Models
             // Each row takes the shape type, the handle index, the value type, then the default,
             // minimum and maximum, and a last figure. Handle indexes start at 1 and count up
             // within each shape. Rows for one shape sit next to each other, and that order carries
-            // into the grouped lists. Angle rows use a -180 to 180 range. Most Segment rows stay
+            // into the grouped lists. Most Angle rows use a -180 to 180 range. Most Segment rows stay
             // between 0 and 1. Line rows allow -10 to 10, and Ray rows go up to 5 or 10. When a
             // row is added, its minimum and maximum should be set for its value type the same way.
             _values = new List<AdjustmentPresetValue>
@@ -610,9 +610,9 @@ namespace garriTra.Plugins.AdjustmentsEditor.Models
                 new AdjustmentPresetValue(MsoAutoShapeType.msoShapeMathNotEqual                       , 1,
                     AdjustmentValueType.Segment, 0.2352, 0.00, 0.5, 0.001),
                 new AdjustmentPresetValue(MsoAutoShapeType.msoShapeMathNotEqual                       , 2,
-                    AdjustmentValueType.Segment, 110.0, 0.00, 0.53, 0.001),
+                    AdjustmentValueType.Angle, 110.0, 70, 110, 0.001),
                 new AdjustmentPresetValue(MsoAutoShapeType.msoShapeMathNotEqual                       , 3,
-                    AdjustmentValueType.Segment, 0.1176, 70, 110, 0.001),
+                    AdjustmentValueType.Segment, 0.1176, 0.00, 0.53, 0.001),
                 new AdjustmentPresetValue(MsoAutoShapeType.msoShapeGear6                              , 1,
                     AdjustmentValueType.Segment, 0.15, 0.00, 0.2, 0.001),
                 new AdjustmentPresetValue(MsoAutoShapeType.msoShapeGear6                              , 2,
