@@ -132,14 +132,13 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
 
             Application.OnApplicationSelectionChanged += OnApplicationOnOnApplicationSelectionChanged;
 
-            // Initial read; later selection changes only rerun AdjustmentEditorVisibility, which
-            // rereads ShapeRange.
+            // Initial read; later selection changes reread ShapeRange in the selection handler.
             ShapeRange = Application.Selection.GetSelectedShapeRange(true);
         }
 
         private void OnApplicationOnOnApplicationSelectionChanged(object sender, EventArgs e)
         {
-            AdjustmentEditorVisibility();
+            ShapeRange = Application.Selection.GetSelectedShapeRange(true);
         }
 
         private void OnPptAppOnOnApplicationSelectionChanged(Microsoft.Office.Interop.PowerPoint.Selection obj)
