@@ -50,6 +50,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
         private double m_nStartAngle;
         private bool m_IsAddAutoRotation;
         private bool m_IsBusy;
+        private bool m_IsRetryingLayout;
         private bool m_IsAutoSize;
         private bool m_IsFixedValueEnabled;
         private bool m_IsEditorVisible;
@@ -312,6 +313,7 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
             catch (Exception ex)
             {
                 m_Log.Error(ex, $"fail to apply circular layout");
+                SetBusy(false);
             }
         }
 
@@ -457,9 +459,8 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                 var nRadius = DistanceConverter();
                 // By default the step spreads Count shapes over TotalAngle without touching the
                 // end, so with 360 degrees and 4 shapes the step is 90 and the last shape sits at
-                // 270. Count 0 gives a division by zero here, which for doubles yields Infinity
-                // rather than an exception; the loop below then runs over no shapes.
-                var nAngleStep = TotalAngle / Count;
+                // 270. Count 0 gives a step of 0, so no division by zero takes place.
+                var nAngleStep = Count > 0 ? TotalAngle / Count : 0;
                 double nNewWidth = m_nWidth, nNewHeight = m_nHeight;
                 if (Count > 1)
                 {
@@ -536,12 +537,25 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
             catch (Exception ex)
             {
                 m_Log.Error(ex, $"fail to refresh shape position");
-                RefreshSelectedShapes(null);
-                // After a failure, the selection is read again and the copies are rebuilt before a
-                // second attempt. If that attempt fails too, this recurses again, with no limit on
-                // the depth.
-                add_remove_shape();
-                refresh_shape_position();
+                if (m_IsRetryingLayout)
+                {
+                    return;
+                }
+
+                m_IsRetryingLayout = true;
+                try
+                {
+                    RefreshSelectedShapes(null);
+                    // After a failure, the selection is read again and the copies are rebuilt before a
+                    // second attempt. If that attempt fails too, the error is logged and no further
+                    // attempt is made.
+                    add_remove_shape();
+                    refresh_shape_position();
+                }
+                finally
+                {
+                    m_IsRetryingLayout = false;
+                }
             }
         }
 
@@ -586,12 +600,18 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
             SetBusy(true);
             // Apply opens its own undo entry and runs the full sequence: capture the geometry,
             // then add or remove copies, then lay them out.
-            UndoHelper.NewUndoEntry(Application);
+            try
+            {
+                UndoHelper.NewUndoEntry(Application);
 
-            backup_shape_position();
-            add_remove_shape();
-            refresh_shape_position();
-            SetBusy(false);
+                backup_shape_position();
+                add_remove_shape();
+                refresh_shape_position();
+            }
+            finally
+            {
+                SetBusy(false);
+            }
             await Task.CompletedTask;
         }
 

@@ -297,11 +297,18 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
         private async Task ReloadAsync()
         {
             IsBusy = true;
-            Application?.NewUndoEntry();
-            UpdateSelectedShapePosition();
-            MoveAndRotateShape();
-            ResetPositionAndRotation();
-            IsBusy = false;
+            try
+            {
+                Application?.NewUndoEntry();
+                UpdateSelectedShapePosition();
+                MoveAndRotateShape();
+                ResetPositionAndRotation();
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+
             await Task.CompletedTask;
         }
 
