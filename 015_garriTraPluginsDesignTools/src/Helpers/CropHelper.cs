@@ -63,7 +63,7 @@ namespace garriTra.Plugins.DesignTools.Helpers
                     Shape result = paste[paste.Count];
 
                     // 删除多余的部分
-                    for (int i = 1; i < paste.Count; i++)
+                    for (int i = paste.Count - 1; i >= 1; i--)
                     {
                         paste[i].Delete();
                     }
@@ -104,7 +104,7 @@ namespace garriTra.Plugins.DesignTools.Helpers
                     // 删除原始位图
                     shape.Delete();
 
-                    return InvokeHelper.InvokeGetProperty<Shapes>((object)result.Parent, "Shapes", true).Range();
+                    return InvokeHelper.InvokeGetProperty<Shapes>((object)result.Parent, "Shapes", true).Range(result.Name);
                 });
         }
 
@@ -146,8 +146,8 @@ namespace garriTra.Plugins.DesignTools.Helpers
             {
                 return;
             }
-            // Applies to every shape in the returned range; in the old path that is all shapes on
-            // the parent.
+            // Applies to every shape in the returned range; in the old path that is the cropped
+            // result.
             result.Rotation = originalRotation;
         }
     }

@@ -90,7 +90,7 @@ namespace garriTra.Plugins.DesignTools.ProducerHelper
 				shape.Height = (float)((double)o.Height * num);
 				// The source shape is read for its height before it is deleted here.
 				o.Delete();
-				return InvokeHelper.InvokeGetProperty<Shapes>(shape.Parent, "Shapes", true).Range(Type.Missing);
+				return InvokeHelper.InvokeGetProperty<Shapes>(shape.Parent, "Shapes", true).Range(shape.Name);
 			});
 		}
 
