@@ -85,7 +85,17 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
 
             // The saved z-order is restored only when the paste lands on the source shape's own
             // slide.
-            if (Shape.Parent == pasteShape.Parent)
+            bool sameSlide;
+            try
+            {
+                sameSlide = Shape.Parent == pasteShape.Parent;
+            }
+            catch (Exception)
+            {
+                sameSlide = false;
+            }
+
+            if (sameSlide)
                 ShapeRangeHelper.RestoreZOrderPosition(Shape, ZOrderPosition);
 
             return pasteShape;
@@ -103,15 +113,15 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
             var maxShapeIndex = shapes.OfType<Shape>()
                 .Max(eshape =>
                 {
-                    var reg = new Regex(Name + "_([\\d].*?)", RegexOptions.IgnoreCase);
+                    var reg = new Regex(Name + "_(\\d+)", RegexOptions.IgnoreCase);
                     var match = reg.Match(eshape.Name);
 
-                    if (!match.Success) return null;
+                    if (!match.Success) return (int?)null;
 
-                    return match
+                    return int.Parse(match
                         .Groups[1]
                         .Captures[0] //"Captures" array index is the position of the capture ( we only have 1 in this pattern! ) [1]
-                        .ToString();
+                        .ToString());
                 });
 
             // With no match the max is null, which converts to 0, so the first copy of "Box"

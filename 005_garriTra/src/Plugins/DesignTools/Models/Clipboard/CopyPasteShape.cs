@@ -89,7 +89,17 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
 
             // A fresh paste lands on top; when the original and the new shape share a position,
             // the original is sent backward until it is back at the stored stacking position.
-            if (Shape.ZOrderPosition == newShape.ZOrderPosition)
+            bool samePosition;
+            try
+            {
+                samePosition = Shape.ZOrderPosition == newShape.ZOrderPosition;
+            }
+            catch (Exception)
+            {
+                samePosition = false;
+            }
+
+            if (samePosition)
             {
                 while (Shape.ZOrderPosition > ZOrderPosition)
                 {
@@ -110,15 +120,15 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
                 var matche = reg.Match(eshape.Name);
                 if (!matche.Success)
                 {
-                    return null;
+                    return (int?)null;
                 }
 
-                // Max compares the digit strings as text, not numbers, so "9" ranks above "10".
-                return matche.Groups[1].Captures[0].Value;
+                // Max compares the numbers, so 10 ranks above 9.
+                return int.Parse(matche.Groups[1].Captures[0].Value);
             });
             // With no numbered match the result is the name followed by 1, e.g. "Box" becomes
             // "Box1".
-            return $"{_name}{int.Parse(maximum ?? "0") + 1}";
+            return $"{_name}{(maximum ?? 0) + 1}";
         }
         #endregion
     }
