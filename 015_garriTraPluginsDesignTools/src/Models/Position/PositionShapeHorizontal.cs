@@ -27,8 +27,11 @@ namespace garriTra.Plugins.DesignTools.Models.Position
                 var left = target.X + (shapeSource.X - source.X) * scale;
                 var width = shapeSource.Width * scale;
 
+                var lockAspectRatio = shape.LockAspectRatio;
+                shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoFalse;
                 shape.Left = (float)left;
                 shape.Width = (float)width;
+                shape.LockAspectRatio = lockAspectRatio;
             }
         }
 

@@ -27,8 +27,11 @@ namespace garriTra.Plugins.DesignTools.Models.Position
                 var width = rect.Width * ration;
                 // Left is written before Width, so each shape's new width is applied at its new
                 // left.
+                var lockAspectRatio = shape.LockAspectRatio;
+                shape.LockAspectRatio = Microsoft.Office.Core.MsoTriState.msoFalse;
                 shape.Left = (float)left;
                 shape.Width = (float)width;
+                shape.LockAspectRatio = lockAspectRatio;
             }
         }
 
