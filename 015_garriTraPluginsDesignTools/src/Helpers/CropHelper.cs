@@ -129,8 +129,9 @@ namespace garriTra.Plugins.DesignTools.Helpers
                 var temp = shapes.Range(new [] {guid, freeformId });
                 // The argument is the primary shape, so the intersection keeps that shape's
                 // formatting and replaces both selected shapes with the result.
+                var application = shape.Application;
                 temp.MergeShapes(MsoMergeCmd.msoMergeIntersect, shape);
-                return temp;
+                return application.ActiveWindow.Selection.ShapeRange;
             });
         }
 

@@ -59,7 +59,7 @@ namespace garriTra.Plugins.DesignTools.ProducerHelper
 				// Only the last ungrouped item is kept as the text outline. Every earlier item is
 				// deleted.
 				Shape shape = groupItems[groupItems.Count];
-				for (int j = 1; j < groupItems.Count; j++)
+				for (int j = groupItems.Count - 1; j >= 1; j--)
 				{
 					groupItems[j].Delete();
 				}
@@ -115,8 +115,9 @@ namespace garriTra.Plugins.DesignTools.ProducerHelper
 				});
 				// Intersecting with a rectangle of the same bounds turns the text into a shape.
 				// The position and size are kept.
+				var application = o.Application;
 				shapeRange.MergeShapes(MsoMergeCmd.msoMergeIntersect, o);
-				return shapeRange;
+				return application.ActiveWindow.Selection.ShapeRange;
 			});
 		}
 
