@@ -96,7 +96,7 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
             }
 
             if (sameSlide)
-                ShapeRangeHelper.RestoreZOrderPosition(Shape, ZOrderPosition);
+                ShapeRangeHelper.RestoreZOrderPosition(pasteShape, ZOrderPosition);
 
             return pasteShape;
         }

@@ -65,9 +65,19 @@ namespace garriTra.Plugins.DesignTools.ViewModels.CopyPasteShape
             shape.Name = GenerateShapeName(shapes);
             // The layer order is only restored when the paste lands on the source shape's own
             // slide.
-            if (Shape.Parent == shape.Parent)
+            bool sameSlide;
+            try
             {
-                ShapeRangeHelper.RestoreShapeZOrderPostion(Shape, ZOrderPosition);
+                sameSlide = Shape.Parent == shape.Parent;
+            }
+            catch (Exception)
+            {
+                sameSlide = false;
+            }
+
+            if (sameSlide)
+            {
+                ShapeRangeHelper.RestoreShapeZOrderPostion(shape, ZOrderPosition);
             }
             return shape;
         }
