@@ -240,22 +240,21 @@ namespace garriTra.Plugins.ExportImagePres.ViewModels
                         }
                     }
                 }
+
+                // Saved after a full run or a cancel, in whatever state it reached.
+                imagePres.Save();
             }
             catch (Exception)
             {
-                // ignored
+                throw;
             }
             finally
             {
-                // Runs even after an error or cancel, so the copy is saved in whatever state it
-                // reached and then closed.
-                imagePres?.Save();
-
+                // Runs even after an error or cancel, so the copy is always closed.
                 imagePres.TryClose();
             }
 
-            // Always true, so the caller goes on to open Explorer and remove the temp folder even
-            // when a step above failed.
+            // True when no step above failed; errors propagate to the caller instead.
             return true;
         }
 
