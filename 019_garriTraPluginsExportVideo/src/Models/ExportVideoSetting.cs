@@ -285,7 +285,6 @@ namespace garriTra.Plugins.ExportVideo.Models
                 hashCode = (hashCode * 397) ^ Quality;
                 hashCode = (hashCode * 397) ^ DefaultSlideDuration;
                 hashCode = (hashCode * 397) ^ VertResolution;
-                hashCode = (hashCode * 397) ^ (int)ExportVideoPreset;
                 return hashCode;
             }
         }

@@ -183,7 +183,6 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
                 hashCode = (hashCode * 397) ^ _quality;
                 hashCode = (hashCode * 397) ^ _defaultSlideDuration;
                 hashCode = (hashCode * 397) ^ _vertResolution;
-                hashCode = (hashCode * 397) ^ (int) ExportVideoPreset;
                 return hashCode;
             }
         }
