@@ -236,9 +236,10 @@ namespace garriTra.Plugins.Eyedropper.ViewModels
             switch (_selection.Type)
             {
                 case PpSelectionType.ppSelectionShapes:
-                    ApplyTextColor(_selection.TextRange, val);
+                    try { ApplyTextColor(_selection.TextRange, val); } catch (Exception) { }
                     foreach (var shape in _selection.ShapeRange.OfType<Shape>())
-                        ApplyTextColor(shape.TextFrame.TextRange, val);
+                        if (shape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue)
+                            ApplyTextColor(shape.TextFrame.TextRange, val);
 
                     break;
                 case PpSelectionType.ppSelectionText:
