@@ -48,6 +48,7 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
         private bool isVerticalCountVisible;
         private bool isOrientationVisible;
         private bool isSuspended;
+        private bool isRearranging;
         private NewShapeMode newShapeMode;
         private MatrixOrientation orientation;
         private Shape selectedShape;
@@ -561,9 +562,22 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
             {
                 this.log.Error(ex, "fail to refresh shape position");
 
-                this.LoadSelection(null);
-                this.SyncShapeCount();
-                this.ArrangeShapes();
+                if (this.isRearranging)
+                {
+                    return;
+                }
+
+                this.isRearranging = true;
+                try
+                {
+                    this.LoadSelection(null);
+                    this.SyncShapeCount();
+                    this.ArrangeShapes();
+                }
+                finally
+                {
+                    this.isRearranging = false;
+                }
             }
         }
 
