@@ -86,7 +86,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
                 // Hours use TotalHours so totals past a day are not wrapped; 90061.5s shows as
                 // 25:01:01.500.
                 SlideDurationsSourceString =
-                    $"{value.TotalHours:0}:{value.Minutes:00}:{value.Seconds:00}.{value.Milliseconds:000}";
+                    $"{Math.Floor(value.TotalHours):0}:{value.Minutes:00}:{value.Seconds:00}.{value.Milliseconds:000}";
             }
         }
 
@@ -97,7 +97,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
             {
                 SetProperty(ref this.slideDurationsPreview, value);
                 SlideDurationsPreviewString =
-                    $"{value.TotalHours:0}:{value.Minutes:00}:{value.Seconds:00}.{value.Milliseconds:000}";
+                    $"{Math.Floor(value.TotalHours):0}:{value.Minutes:00}:{value.Seconds:00}.{value.Milliseconds:000}";
             }
         }
 
