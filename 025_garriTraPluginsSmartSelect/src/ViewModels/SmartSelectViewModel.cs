@@ -69,6 +69,8 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
                     await this.Try(() =>
                     {
                         isSelecting = true;
+                        try
+                        {
                         // The source shape is dropped too; it is selected again only if it matches
                         // itself.
                         sourceSelection.Unselect();
@@ -88,7 +90,11 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
                                 shape.Select(MsoTriState.msoFalse);
                             }
                         };
-                        isSelecting = false;
+                        }
+                        finally
+                        {
+                            isSelecting = false;
+                        }
                         // Re-reads the new selection by hand, since events were suppressed while
                         // selecting.
                         sourceSelection_SelectionChanged();

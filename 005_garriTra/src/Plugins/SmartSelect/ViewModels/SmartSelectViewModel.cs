@@ -76,6 +76,7 @@ namespace garriTra.Plugins.SmartSelect.ViewModels
         private async void OnSelectClicked()
         {
             await this.Try(Execute, Properties.PluginResources.Progress_UpdatingSelection);
+            _isInternalChange = false;
         }
 
         public IMvxCommand DeselectCommand
