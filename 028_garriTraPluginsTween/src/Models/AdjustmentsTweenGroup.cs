@@ -48,10 +48,11 @@ namespace garriTra.Plugins.Tween.Models
         {
             try
             {
-                // Needs at least one handle on both shapes; it does not check that both have the
-                // same number of handles.
+                // Needs at least one handle on both shapes, and the end shape needs at least as
+                // many handles as the start shape.
                 return startShape.Adjustments != null && startShape.Adjustments.Count > 0
-                       && endShape.Adjustments != null && endShape.Adjustments.Count > 0;
+                       && endShape.Adjustments != null && endShape.Adjustments.Count > 0
+                       && endShape.Adjustments.Count >= startShape.Adjustments.Count;
             }
             catch (Exception)
             {
@@ -153,8 +154,8 @@ namespace garriTra.Plugins.Tween.Models
             /// <inheritdoc />
             public override void SetTweenCount(int tweenNum)
             {
-                // Arrays are sized from the start shape; an end shape with fewer handles causes an
-                // index error.
+                // Arrays are sized from the start shape; the enable check makes sure the end shape
+                // has at least as many handles.
                 var i = this.StartValue.Length;
                 var returnValue = new float[i];
                 for (var j = 1; j <= i; j++)

@@ -20,7 +20,8 @@ namespace garriTra.Plugins.Tween.Models {
         protected override bool GetIsEnabled(Shape startShape, Shape endShape) {
             try {
                 return startShape?.Adjustments != null && startShape.Adjustments.Count > 0 &&
-                        endShape?.Adjustments != null && endShape.Adjustments.Count > 0;
+                        endShape?.Adjustments != null && endShape.Adjustments.Count > 0 &&
+                        endShape.Adjustments.Count >= startShape.Adjustments.Count;
             } catch (Exception) {
                 return false;
             }
