@@ -28,7 +28,7 @@ namespace garriTra.Plugins.Tween.Models
             // shifts Left and Top again, so Rotation must come after them.
             this.Children =
                 new ObservableCollection<ITweenItem>(
-                    new List<ITweenItem> { new Left(), new Top(), new Rotation(), new Height(), new Width() });
+                    new List<ITweenItem> { new Left(), new Top(), new Height(), new Width(), new Rotation() });
         }
         #endregion
 
@@ -390,9 +390,9 @@ namespace garriTra.Plugins.Tween.Models
                     return shape.Rotation;
                 }
 
-                // Angle of the box diagonal, in degrees. A zero width counts as 0 so there is no
+                // Angle of the box diagonal, in degrees. A zero width counts as 90 so there is no
                 // division by zero. Example: height 100, width 100 gives 45.
-                double d = shape.Width == 0 ? 0 : Math.Atan(shape.Height / shape.Width) * 180 / Math.PI;
+                double d = shape.Width == 0 ? 90 : Math.Atan(shape.Height / shape.Width) * 180 / Math.PI;
 
                 bool isHorizontalFlip = shape.HorizontalFlip == MsoTriState.msoTrue;
                 bool isVerticalFlip = shape.VerticalFlip == MsoTriState.msoTrue;

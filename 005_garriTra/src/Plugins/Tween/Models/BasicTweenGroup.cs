@@ -22,9 +22,9 @@ namespace garriTra.Plugins.Tween.Models
             {
                 new Left(),
                 new Top(),
-                new Rotation(),
                 new Height(),
-                new Width()
+                new Width(),
+                new Rotation()
             });
         }
 
