@@ -92,28 +92,30 @@ namespace garriTra.Plugins.Tween.Models
 
             /// <summary>
             /// The angle pair is unwrapped before the deltas are computed, so the tween runs the
-            /// same way round on both shapes. The shape type is taken from the start shape only,
-            /// and the indices used assume that shape type's adjustment layout.
+            /// same way round on both shapes. The pair is unwrapped only when both shapes share
+            /// the same type, and the indices used assume that shape type's adjustment layout.
             /// </summary>
             public override void GenerateStepValue(int tweenNum)
             {
-                if (StartShape.AutoShapeType == MsoAutoShapeType.msoShapeCircularArrow)
+                if (StartShape.AutoShapeType == MsoAutoShapeType.msoShapeCircularArrow &&
+                    EndShape.AutoShapeType == StartShape.AutoShapeType)
                 {
                     LetAdj2OverAdj1(ref StartValue[3], StartValue[1]);
                     LetAdj2OverAdj1(ref EndValue[3], EndValue[1]);
                 }
-                else if (StartShape.AutoShapeType == MsoAutoShapeType.msoShapeArc ||
+                else if (EndShape.AutoShapeType == StartShape.AutoShapeType &&
+                         (StartShape.AutoShapeType == MsoAutoShapeType.msoShapeArc ||
                          StartShape.AutoShapeType == MsoAutoShapeType.msoShapeBlockArc ||
                          StartShape.AutoShapeType == MsoAutoShapeType.msoShapePie ||
-                         StartShape.AutoShapeType == MsoAutoShapeType.msoShapeChord)
+                         StartShape.AutoShapeType == MsoAutoShapeType.msoShapeChord))
                 {
                     LetAdj2OverAdj1(ref StartValue[1], StartValue[0]);
                     LetAdj2OverAdj1(ref EndValue[1], EndValue[0]);
                 }
 
-                // The step count comes from the start shape; the end array is assumed to be at
-                // least as long.
-                var adjCount = StartValue.Length;
+                // Only handles present on both shapes get a step; any extra start handles keep a
+                // zero step.
+                var adjCount = Math.Min(StartValue.Length, EndValue.Length);
                 var result = new float[StartValue.Length];
                 for (var i = 1; i <= adjCount; i++)
                 {
