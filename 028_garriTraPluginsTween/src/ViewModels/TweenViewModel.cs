@@ -194,6 +194,7 @@ namespace garriTra.Plugins.Tween.ViewModels
                 _isApplying = true;
                 UpdateTween();
                 await this.Try(Apply, "fail to apply tween");
+                _isApplying = false;
             }));
 
         /// <summary>
@@ -261,8 +262,7 @@ namespace garriTra.Plugins.Tween.ViewModels
             }
             SaveSettings();
             DocumentWindowHelper.TryActiveWindow(Application);
-            // Not reached if canceled, so _isApplying stays true and later selection changes are
-            // ignored.
+            // Not reached if canceled; ApplyCommand also clears _isApplying once Apply ends.
             _isApplying = false;
         }
 

@@ -123,6 +123,7 @@ namespace garriTra.Plugins.Tween.ViewModels
             // current selection.
             RefershSelectedShapeRange();
             await this.Try(GenerateTweens, "fail to apply tween");
+            _isApplyGeneratedTween = false;
         }));
 
 
@@ -233,8 +234,7 @@ namespace garriTra.Plugins.Tween.ViewModels
         {
             // While tweens are being generated, the duplicates change the PowerPoint selection,
             // and taking those changes would replace the two source shapes mid-run. The flag is
-            // cleared only at the end of GenerateTweens, so a cancelled run returns early and
-            // leaves it set.
+            // cleared once GenerateTweens ends, also when it is cancelled or fails.
             if (_isApplyGeneratedTween) return;
             SelectedShapeRange = selection?.GetSelectedShapeRange(true);
         }
