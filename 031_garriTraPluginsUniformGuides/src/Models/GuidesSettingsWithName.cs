@@ -76,7 +76,7 @@ namespace garriTra.Plugins.UniformGuides.Models
         public void Save()
         {
             // Makes the current values the baseline, so IsSettingChanged reads false.
-            OldGuidesSetting = _guidesSetting;
+            OldGuidesSetting = _guidesSetting.Clone();
             RaisePropertyChanged(nameof(IsSettingChanged));
         }
     }
