@@ -96,10 +96,10 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         private double headerHeight;
 
         /// <summary>
-        /// Readonly, so the Id is fixed once built; a copy with a new key must come from Clone(key,
+        /// Set only when built or loaded; a copy with a new key must come from Clone(key,
         /// name).
         /// </summary>
-        private readonly string id;
+        private string id;
 
         private double intervalMargin;
 
@@ -112,7 +112,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         private SettingType type;
 
         /// <summary>
-        /// Needed by the serialiser. Id stays null here because it has no setter to fill.
+        /// Needed by the serialiser, which fills Id through its private setter.
         /// </summary>
         public GuidesSetting()
         {
@@ -153,7 +153,11 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         #region Common
 
         [DataMember]
-        public string Id => this.id;
+        public string Id
+        {
+            get => this.id;
+            private set => this.id = value;
+        }
 
         [DataMember]
         public string Name
