@@ -171,7 +171,7 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
             get => _isMasterGuides;
             set
             {
-                if (!value && !_isNormalGuides)
+                if (!value && !_isMasterGuides)
                 {
                     return;
                 }
@@ -513,12 +513,15 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
                 var u = GuidesSettings.FirstOrDefault(t => t.Name == null);
                 if (u != null)
                 {
-                    u.GuidesSetting = SelectedGuidesSetting.GuidesSetting;
+                    u.GuidesSetting = CurrentGuidesSetting.Clone();
                     SelectedGuidesSetting = u;
                 }
                 else
                 {
+                    var edited = CurrentGuidesSetting.Clone();
                     AddCustomGuides();
+                    SelectedGuidesSetting.GuidesSetting = edited;
+                    SelectedGuidesSetting = SelectedGuidesSetting;
                 }
             }
             
