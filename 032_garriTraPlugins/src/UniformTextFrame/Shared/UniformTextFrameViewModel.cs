@@ -51,7 +51,7 @@ namespace garriTra.Plugins.UniformTextFrame.Shared
                     // Cancel is checked only between slides. A slide that has already started is
                     // finished first.
                     if (controller.IsCanceled) break;
-                    Parallel.ForEach(slidesList[i].Shapes.OfType<Shape>().ToList(), o => ApplyToShape(o));
+                    foreach (var o in slidesList[i].Shapes.OfType<Shape>().ToList()) ApplyToShape(o);
                     // Progress is the fraction of slides done, e.g. after the 3rd of 4 slides it
                     // is 0.75.
                     controller.SetProgress((i + 1) * 1.0 / slidesList.Count);
