@@ -95,7 +95,7 @@ namespace garriTra.Plugins.ZoomIt
             // enabled.
             var settings = SettingsHelper.LoadJsonSetting(
                 Properties.Settings.Default, "ZoomItSetting", false, default(UserSettings));
-            _discountNotAvailable = settings.DoNotShowNextTime;
+            _discountNotAvailable = settings?.DoNotShowNextTime ?? false;
         }
 
         #endregion
