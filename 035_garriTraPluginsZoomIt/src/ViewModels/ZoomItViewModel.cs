@@ -35,7 +35,7 @@ namespace garriTra.Plugins.ZoomIt.ViewModels
             get => _selectedZoomItModel;
             set
             {
-                value?.FinalizeViewModel();
+                _selectedZoomItModel?.FinalizeViewModel();
                 SetProperty(ref _selectedZoomItModel, value);
                 _selectedZoomItModel?.Initialize();
             }
