@@ -339,7 +339,7 @@ namespace Miniblink.Core
         [DllImport(NodeDllName, EntryPoint = "wkeLoadW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkeLoadW(IntPtr webView, IntPtr url);
 
-        [DllImport(NodeDllName, EntryPoint = "wkeLoadURL", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "wkeLoadURL", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkeLoadUrl(IntPtr webView, string url);
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace Miniblink.Core
         [DllImport(NodeDllName, EntryPoint = "wkePostURLW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkePostUrlW(IntPtr wkeView, IntPtr url, IntPtr postData, int postLen);
 
-        [DllImport(NodeDllName, EntryPoint = "wkeLoadHTML", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "wkeLoadHTML", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkeLoadHtml(IntPtr webView, string html);
 
         [DllImport(NodeDllName, EntryPoint = "wkeLoadHtmlWithBaseUrl", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
@@ -515,7 +515,7 @@ namespace Miniblink.Core
         [DllImport(NodeDllName, EntryPoint = "wkeGetCookie", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern IntPtr WkeGetCookie(IntPtr webView);
 
-        [DllImport(NodeDllName, EntryPoint = "wkeSetCookie", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "wkeSetCookie", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkeSetCookie(IntPtr webView, string url, string cookie);
 
         [DllImport(NodeDllName, EntryPoint = "wkeVisitAllCookie", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
@@ -585,7 +585,7 @@ namespace Miniblink.Core
         [DllImport(NodeDllName, EntryPoint = "wkeGetCaretRect", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern WkeRect WkeGetCaretRect(IntPtr webView);
 
-        [DllImport(NodeDllName, EntryPoint = "wkeRunJS", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "wkeRunJS", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern IntPtr WkeRunJS(IntPtr webView, string script);
 
         [DllImport(NodeDllName, EntryPoint = "wkeRunJSW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
@@ -637,7 +637,7 @@ namespace Miniblink.Core
         /// <summary>
         /// The returned handle is released with WkeDeleteString.
         /// </summary>
-        [DllImport(NodeDllName, EntryPoint = "wkeCreateString", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "wkeCreateString", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern IntPtr WkeCreateString(string str, int len);
 
         [DllImport(NodeDllName, EntryPoint = "wkeCreateStringW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
@@ -908,10 +908,10 @@ namespace Miniblink.Core
         internal static extern IntPtr WkeWebFrameGetMainFrame(IntPtr webView);
 
         /// <summary>
-        /// The script is marshalled as UTF-16. isInClosure is sent as a 4-byte BOOL.
+        /// The script is marshalled as narrow text. isInClosure is sent as a 4-byte BOOL.
         /// </summary>
-        [DllImport(NodeDllName, EntryPoint = "wkeRunJsByFrame", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-        internal static extern ushort WkeRunJsByFrame(IntPtr webView, IntPtr frameId, string script, [MarshalAs(UnmanagedType.Bool)] bool isInClosure);
+        [DllImport(NodeDllName, EntryPoint = "wkeRunJsByFrame", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        internal static extern long WkeRunJsByFrame(IntPtr webView, IntPtr frameId, string script, [MarshalAs(UnmanagedType.Bool)] bool isInClosure);
 
         [DllImport(NodeDllName, EntryPoint = "wkeInsertCSSByFrame", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkeInsertCSSByFrame(IntPtr webView, IntPtr frameId, string cssText);
@@ -989,7 +989,7 @@ namespace Miniblink.Core
         [DllImport(NodeDllName, EntryPoint = "wkeUtilRelasePrintPdfDatas", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkeUtilRelasePrintPdfDatas(IntPtr datas);
 
-        [DllImport(NodeDllName, EntryPoint = "wkeSetWindowTitle", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "wkeSetWindowTitle", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void WkeSetWindowTitle(IntPtr webWindow, string title);
 
         [DllImport(NodeDllName, EntryPoint = "wkeSetWindowTitleW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
@@ -1153,7 +1153,7 @@ namespace Miniblink.Core
         [DllImport(NodeDllName, EntryPoint = "jsFalse", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern UInt16 JsFalse();
 
-        [DllImport(NodeDllName, EntryPoint = "jsString", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "jsString", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern UInt16 JsString(IntPtr es, string str);
 
         [DllImport(NodeDllName, EntryPoint = "jsStringW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
@@ -1210,7 +1210,7 @@ namespace Miniblink.Core
         [DllImport(NodeDllName, EntryPoint = "jsGetWebView", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         internal static extern IntPtr JsGetWebView(IntPtr es);
 
-        [DllImport(NodeDllName, EntryPoint = "jsEval", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(NodeDllName, EntryPoint = "jsEval", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         internal static extern UInt16 JsEval(IntPtr es, string str);
 
         [DllImport(NodeDllName, EntryPoint = "jsEvalW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
