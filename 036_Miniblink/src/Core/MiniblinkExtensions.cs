@@ -500,27 +500,27 @@ namespace Miniblink.Core
         internal static uint GetMouseFlags(IntPtr wParam)
         {
             uint num = 0u;
-            if ((wParam.ToInt32() & 8) != 0)
+            if ((wParam.ToInt64() & 8) != 0)
             {
                 num |= 8u;
             }
 
-            if ((wParam.ToInt32() & 4) != 0)
+            if ((wParam.ToInt64() & 4) != 0)
             {
                 num |= 4u;
             }
 
-            if ((wParam.ToInt32() & 1) != 0)
+            if ((wParam.ToInt64() & 1) != 0)
             {
                 num |= 1u;
             }
 
-            if ((wParam.ToInt32() & 16) != 0)
+            if ((wParam.ToInt64() & 16) != 0)
             {
                 num |= 16u;
             }
 
-            if ((wParam.ToInt32() & 2) != 0)
+            if ((wParam.ToInt64() & 2) != 0)
             {
                 num |= 2u;
             }
