@@ -49,7 +49,7 @@ namespace Miniblink {
         }
 
         public Uri Source {
-            get => new Uri(this.WebView?.Url ?? string.Empty);
+            get => string.IsNullOrEmpty(this.WebView?.Url) ? null : new Uri(this.WebView.Url);
             set => Navigate(value);
         }
 
