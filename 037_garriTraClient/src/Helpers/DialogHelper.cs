@@ -47,7 +47,7 @@ namespace garriTra.Client.Helpers
                 var templateName = app.TryFindResource("MetroRadDialogIconDataTemplate") as DataTemplate;
                 if (templateName != null)
                 {
-                    parameters.IconContent = parameters.IconContent;
+                    parameters.IconContent = icon;
                     parameters.IconTemplate = templateName;
                 }
             }
