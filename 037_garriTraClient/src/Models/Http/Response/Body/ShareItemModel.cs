@@ -54,15 +54,15 @@ namespace garriTra.Client.Models.Http.Response.Body
 
         /// <summary>
         /// Fills StringFormat's placeholders in order: {0} title, {1} description, {2} url, {3}
-        /// image. Title and description are escaped with Uri.EscapeUriString, while url and image
+        /// image. Title and description are escaped with Uri.EscapeDataString, while url and image
         /// go through UrlHelper.Encode. A null StringFormat makes string.Format throw, and this
         /// method does not catch it.
         /// </summary>
         public string BuildUrl(string title, string description, string url, string image)
         {
             return string.Format(StringFormat,
-                System.Uri.EscapeUriString(title),
-                System.Uri.EscapeUriString(description),
+                System.Uri.EscapeDataString(title),
+                System.Uri.EscapeDataString(description),
                 garriTra.Helpers.WebHelper.UrlHelper.Encode(url),
                 garriTra.Helpers.WebHelper.UrlHelper.Encode(image));
         }
