@@ -94,8 +94,8 @@ namespace garriTra.Client.Models.Http.Response.Body
             this._level = level;
             this._logo = logo;
             // Detail is the first item, or null if the list is empty. If "items" is missing, items
-            // is null and FirstOrDefault throws ArgumentNullException.
-            this._detail = items.FirstOrDefault();
+            // is null and Detail is null as well.
+            this._detail = items?.FirstOrDefault();
         }
 
         public string Title => this._title;
