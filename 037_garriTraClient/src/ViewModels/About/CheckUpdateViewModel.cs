@@ -79,7 +79,7 @@ namespace garriTra.Client.ViewModels.About
             CheckUpdateStatus = CheckUpdateStatus.Checking;
             UpdateModel = await _client.GetLatestPackage(CancellationTokenSource.Token);
             bool hasNewVersion = UpdateModel.HasNewVersion(ProductInfos.Version);
-            CheckUpdateStatus = hasNewVersion ? CheckUpdateStatus.HasUpdate : CheckUpdateStatus.LocalIsNewest;
+            CheckUpdateStatus = hasNewVersion ? CheckUpdateStatus.Download : CheckUpdateStatus.UpToDate;
             if (hasNewVersion)
             {
                 _canExecuteSkipUpdate = !ClientVersionHelper.GetIsSkippedVersion(UpdateModel.Version);
