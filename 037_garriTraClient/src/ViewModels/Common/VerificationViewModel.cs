@@ -139,8 +139,7 @@ namespace garriTra.Client.ViewModels.Common
             try
             {
                 var response = await _sendCodeFunc();
-                // A null response leaves CanSend false with no timer running, so the button stays
-                // disabled.
+                // A null response re-enables the button at once, since no timer will run.
                 if (response != null)
                 {
                     // The countdown starts from the server's interval, not the default of 60; an
@@ -148,6 +147,10 @@ namespace garriTra.Client.ViewModels.Common
                     _remainingTime = response.Interval;
                     IsSended = true;
                     _sendTimer.Start();
+                }
+                else
+                {
+                    ResetCountdown();
                 }
             }
             catch (Exception)
