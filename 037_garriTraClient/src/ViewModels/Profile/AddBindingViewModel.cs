@@ -163,6 +163,7 @@ namespace garriTra.Client.ViewModels.Profile
                     if (VerificationCodeViewModel.NeedSetPassword == false)
                     {
                         _isExecuteCommand = true;
+                        AddBindingSuccessViewModel.IsOpen = true;
                         // Without a password to set, this skips the password page and jumps from 1
                         // to 3. The return skips the shared +1 at the end, which would otherwise
                         // move to 4.
