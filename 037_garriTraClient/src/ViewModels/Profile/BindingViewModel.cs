@@ -246,14 +246,15 @@ namespace garriTra.Client.ViewModels.Profile
 
         private async Task LoadBindingInfoOnDispatcherAsync()
         {
-            await DispatcherHelper.RunAsync(LoadBindingInfo);
+            var bindingInfo = await ((Web.Client) Client).GetBindingInfo();
+            await DispatcherHelper.RunAsync(() => BindingInfo = bindingInfo);
         }
 
         /// <summary>
         /// This is async void on purpose, because DispatcherHelper.RunAsync takes an Action. As a
-        /// result, the Task from LoadBindingInfoOnDispatcherAsync can complete before
-        /// GetBindingInfo returns. BindingInfo may therefore still hold the old value when
-        /// RefreshBindingInfo finishes.
+        /// result, a Task that runs it through the dispatcher can complete before GetBindingInfo
+        /// returns, and its errors are not observed. LoadBindingInfoOnDispatcherAsync therefore
+        /// awaits GetBindingInfo itself.
         /// </summary>
         private async void LoadBindingInfo()
         {
