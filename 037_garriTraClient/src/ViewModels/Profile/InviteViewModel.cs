@@ -291,10 +291,12 @@ namespace garriTra.Client.ViewModels.Profile
         async Task LoadInviteInfoOnDispatcher() {
             // The load is run on the UI dispatcher because setting InviteInfo raises property and
             // CanExecute changes that the bindings read.
-            await DispatcherHelper.RunAsync(LoadInviteInfo);
+            Task loadTask = null;
+            await DispatcherHelper.RunAsync(() => { loadTask = LoadInviteInfo(); });
+            await loadTask;
         }
 
-        async void LoadInviteInfo() {
+        async Task LoadInviteInfo() {
             InviteInfoModel model = await ((Web.Client)Client).GetInviteInfo();
             InviteInfo = model;
             // The WeChat link uses the bare "&type=" form, unlike the share links for other
