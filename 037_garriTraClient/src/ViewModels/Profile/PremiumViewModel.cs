@@ -186,10 +186,13 @@ namespace garriTra.Client.ViewModels.Profile
             // Hide PaymentView
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
-                // PaymentViewModel is dereferenced without a check, so this relies on the payment
-                // view having been opened from this page.
-                PaymentViewModel.IsOpen = false;
-                PaymentViewModel = null;
+                // PaymentViewModel is null when the payment view was never opened from this page
+                // or was already cleared.
+                if (PaymentViewModel != null)
+                {
+                    PaymentViewModel.IsOpen = false;
+                    PaymentViewModel = null;
+                }
                 ((MyiSlideViewModel) ThisViewModel).IsWebBrowserOpen = false;
             });
 
