@@ -27,7 +27,7 @@ namespace garriTra.Client.ViewModels.Wizard
         public CommonSuccessModel CommonSuccessModel
         {
             get => _model;
-            set => _model = value;
+            set => SetProperty(ref _model, value);
         }
 
         public override void InitializeViewModel()
