@@ -171,19 +171,18 @@ namespace garriTra.Client.Web
       if (this.cxPtu0E3w4.IsSet)
       {
         await this.WaitForOpenAsync(token);
-        // The settings initialisation is retried until it reports success. It is given
-        // CancellationToken.None, so the caller's token cannot stop this loop.
-        do
-        {
-          ;
-        }
-        while (!await this.InitializeSettingsAsync(CancellationToken.None));
+        // The settings initialisation is retried every 100 ms until it reports success. It is
+        // given the caller's token, so cancelling that token stops this loop.
+        while (!await this.InitializeSettingsAsync(token))
+          await Task.Delay(100, token);
         // The compare-exchange from 0 to 1 lets only one caller run the reset block at a time; a
         // concurrent caller that finds 1 skips it instead of queueing behind it. The flag goes
-        // back to 0 only after PullMessage finishes, so if PullMessage throws, the flag stays at 1
-        // and later calls skip this block.
+        // back to 0 when the block ends, whether PullMessage finishes or throws, so later calls can
+        // run this block again.
         if (Interlocked.CompareExchange(ref this.qMftnibn0H, 1, 0) == 0)
         {
+          try
+          {
           // A fresh key is set as a request header on every reinitialisation, so later requests
           // carry the new client key.
           this.tlrtmHq1Jo = Guid.NewGuid().ToString();
@@ -196,7 +195,11 @@ namespace garriTra.Client.Web
             asyncLock.Dispose();
           this.YlatBopsuI.Clear();
           await this.PullMessage();
-          Interlocked.Exchange(ref this.qMftnibn0H, 0);
+          }
+          finally
+          {
+            Interlocked.Exchange(ref this.qMftnibn0H, 0);
+          }
         }
       }
     }
