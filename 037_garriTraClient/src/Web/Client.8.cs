@@ -62,13 +62,8 @@ namespace garriTra.Client.Web
         {
             try
             {
-                // Check-then-set on the lock map is not atomic; two callers arriving together can
-                // each create and use a different lock for the same url.
-                if (!Locks.TryGetValue(url, out var @lock))
-                {
-                    @lock = new AsyncLock();
-                    Locks[url] = @lock;
-                }
+                // The lock map hands callers arriving together the same lock for a url.
+                var @lock = Locks.GetOrAdd(url, _ => new AsyncLock());
 
                 using (await @lock.LockAsync(token))
                 {
@@ -94,7 +89,10 @@ namespace garriTra.Client.Web
                             {
                                 string directoryPath = Path.GetDirectoryName(tempUrlFilePath);
                                 DirectoryHelper.CreateDirectory(directoryPath);
-                                File.WriteAllBytes(tempUrlFilePath, data);
+                                var partPath = tempUrlFilePath + "." + Guid.NewGuid().ToString("N");
+                                File.WriteAllBytes(partPath, data);
+                                try { File.Move(partPath, tempUrlFilePath); }
+                                catch (IOException) { File.Delete(partPath); }
                             }, token);
                         }
                         else
