@@ -131,11 +131,12 @@ namespace garriTra.Client.Web
                 // and only show it and navigate.
                 if (webBrowserService == null)
                 {
-                    webBrowserService = this.serverService.GetWebBrowserService();
-                    await webBrowserService.Register(this.clientService, this.clientServiceAddress);
+                    var service = this.serverService.GetWebBrowserService();
+                    await service.Register(this.clientService, this.clientServiceAddress);
+                    webBrowserService = service;
                 }
-                // If Register throws, the catch logs it, but webBrowserService stays assigned, so
-                // the next call skips registration.
+                // If Register throws, the catch logs it and webBrowserService stays null, so
+                // the next call registers again.
                 webBrowserService?.Show();
                 webBrowserService?.Navigate(url);
             }
