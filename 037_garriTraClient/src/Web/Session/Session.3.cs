@@ -76,7 +76,7 @@ namespace garriTra.Client.Web.Session
 			// "api/video/search".
 			string apiUrl = $"api/{contentType.ToString().ToLower()}/search";
 			ContentItemsResponse result = await ApiClient.ApiClient.Post<ContentItemsResponse>(apiUrl, contentSearchRequest, this.accessToken, this.authorizationHeader, this.userEmail, null, token);
-			switch (result.Errno)
+			switch (result?.Errno)
 			{
 			case Models.ErrorCode.Ok:
 				return result.Response;
@@ -96,7 +96,7 @@ namespace garriTra.Client.Web.Session
 			string url = $"api/{contentType.ToString().ToLower()}/tags";
 
 			TagsResponse result = await ApiClient.ApiClient.Get<TagsResponse>(url, accessToken, authorizationHeader, userEmail, null, token);
-			if ((result.Errno == Models.ErrorCode.Ok))
+			if ((result != null && result.Errno == Models.ErrorCode.Ok))
 			{
 				TagsModel response = result.Response;
 				return response;
