@@ -51,7 +51,7 @@ namespace garriTra.Client.WebBrowser
         {
             // Browser teardown errors are ignored so the service host is still closed.
             try { Helpers.WebBrowserHelper.Finalize(); } catch (Exception) { }
-            _webBrowserService.Close();
+            try { _webBrowserService?.Close(); } catch (Exception) { _webBrowserService?.Abort(); }
         }
     }
 }
