@@ -184,8 +184,11 @@ namespace garriTra.Controls.Behaviors
             {
                 foreach (var newItem in newValues)
                 {
-                    if (!selectedItems.Contains(newItem))
-                        Dispatcher.CurrentDispatcher.BeginInvoke((Action)(() => selectedItems.Add(newItem)));
+                    Dispatcher.CurrentDispatcher.BeginInvoke((Action)(() =>
+                    {
+                        if (!selectedItems.Contains(newItem))
+                            selectedItems.Add(newItem);
+                    }));
                 }
             }
 
@@ -193,8 +196,11 @@ namespace garriTra.Controls.Behaviors
             {
                 foreach (var oldItem in oldValues)
                 {
-                    if (selectedItems.Contains(oldItem))
-                        Dispatcher.CurrentDispatcher.BeginInvoke((Action)(() => selectedItems.Remove(oldItem)));
+                    Dispatcher.CurrentDispatcher.BeginInvoke((Action)(() =>
+                    {
+                        if (selectedItems.Contains(oldItem))
+                            selectedItems.Remove(oldItem);
+                    }));
                 }
             }
         }
