@@ -99,15 +99,15 @@ public class AsyncImage : Control {
             asyncImage?.SetCurrentValue(IsBusyProperty, true);
             var url = asyncImage?.Url;
             if (url != null) {
-                // Throws on a relative or malformed URL, and nothing here catches it.
-                var uri = new Uri(url);
+                // A relative or malformed URL leaves uri null, so the placeholder is shown.
+                Uri.TryCreate(url, UriKind.Absolute, out var uri);
                 BitmapImage? image = null;
                 // A local path loads straight from disk; only URLs that are not files go through
                 // the window's session.
-                if (uri.IsFile) {
+                if (uri != null && uri.IsFile) {
                     image = BitmapImageHelper.BitmapImageFromFile(url);
                 }
-                else if (uri.IsAbsoluteUri) {
+                else if (uri != null && uri.IsAbsoluteUri) {
                     string? imagePath = null;
                     try {
                         // Downloading needs the data context of the hosting window; if it is not
@@ -127,6 +127,11 @@ public class AsyncImage : Control {
 
                         Log.Error(exception, $"图片加载失败：{url}");
                     }
+                }
+
+                // A newer Url owns Source and IsBusy now.
+                if (asyncImage?.Url != url) {
+                    return;
                 }
 
                 // Fallback order: the loaded image, then the Placeholder property, then the

@@ -146,8 +146,8 @@ namespace garriTra.Theme.Extensions.Controls
             // Source is read here on the UI thread, because the background task cannot read
             // dependency properties.
             var s = Source;
-            // Each Source change starts its own task and nothing cancels earlier ones, so a slow
-            // load can finish after a newer one and overwrite its result.
+            // Each Source change starts its own task; a load whose Source has since changed leaves
+            // the target to the newer load.
             Task.Run(async () =>
             {
                 // The current image size is pinned as a minimum before the old target is cleared,
@@ -231,6 +231,11 @@ namespace garriTra.Theme.Extensions.Controls
                 // set target image
                 Dispatcher.Invoke(() =>
                 {
+                    if (!Equals(Source, s))
+                    {
+                        return;
+                    }
+
                     // The image is cloned on the UI thread so the control owns a copy made on the
                     // thread that will render it.
                     var actualTarget = bitmapImage?.Clone();
