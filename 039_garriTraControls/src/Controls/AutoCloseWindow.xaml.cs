@@ -32,10 +32,10 @@ namespace garriTra.Controls.Controls
         private void AutoCloseWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // 设置窗口的位置为屏幕的右下角
-            Left = Screen.PrimaryScreen.WorkingArea.Width - ActualWidth - DefaultWindowMargin;
+            Left = SystemParameters.WorkArea.Width - ActualWidth - DefaultWindowMargin;
             // Uses the working area size only, which puts the window in the lower-right corner
             // when the primary screen's work area starts at 0,0.
-            Top = Screen.PrimaryScreen.WorkingArea.Height - ActualHeight - DefaultWindowMargin;
+            Top = SystemParameters.WorkArea.Height - ActualHeight - DefaultWindowMargin;
 
             // 开始倒数
             var timer = new Timer {Interval = CountDownDelay};
