@@ -214,7 +214,7 @@ namespace garriTra.Controls.Controls.ColorPicker
         {
             // Only this window message counts as the Escape hotkey; other messages pass through
             // unhandled.
-            if (msg == 786)
+            if (msg == 786 && _startPick)
             {
                 PickScreenColor();
                 handled = true;

@@ -123,16 +123,14 @@ namespace garriTra.Themes.Core.Controls.ColorView
 
         /// <summary>
         /// Escape is a global hotkey, so this runs whether or not picking is active. While picking,
-        /// it restores the saved color; otherwise it starts a new pick.
+        /// it restores the saved color; otherwise it does nothing.
         /// </summary>
         private void CancelColorScreenPicking()
         {
             if (isColorScreenPickingInProgress)
             {
                 FinishColorScreenPicking(true);
-                return;
             }
-            StartColorScreenPicking();
         }
 
         private void StartColorScreenPicking()
