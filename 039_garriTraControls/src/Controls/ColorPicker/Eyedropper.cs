@@ -224,6 +224,11 @@ namespace garriTra.Controls.Controls.ColorPicker
         /// <param name="e"></param>
         private void Eyedropper_Loaded(object sender, RoutedEventArgs e)
         {
+            // Timer and hotkey are set up once; later Loaded events keep the existing ones.
+            if (_pickerTimer != null)
+            {
+                return;
+            }
             // A DispatcherTimer ticks on the UI thread. The 1 ms interval makes it sample as often
             // as the dispatcher allows.
             _pickerTimer = new DispatcherTimer()
