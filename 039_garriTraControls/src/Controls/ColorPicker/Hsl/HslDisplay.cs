@@ -26,6 +26,7 @@ namespace garriTra.Controls.Controls.ColorPicker.Hsl
 		private readonly HueComponent _h;
 		private readonly SaturationComponent _s;
 		private readonly BrightnessComponent _b;
+		private bool _isUpdatingInputs;
 		#endregion
 
 		public static DependencyProperty RadHIsCheckedProperty;
@@ -262,7 +263,7 @@ namespace garriTra.Controls.Controls.ColorPicker.Hsl
 			try
 			{
 
-				if (NumericH != null && NumericS != null && NumericB != null)
+				if (!_isUpdatingInputs && NumericH != null && NumericS != null && NumericB != null)
 				{
 					_currentHsv.H = (double)NumericH;
 					// Percent inputs become the 0..1 fractions the Hsv model uses. For example, 50
@@ -301,9 +302,17 @@ namespace garriTra.Controls.Controls.ColorPicker.Hsl
 		/// </summary>
 		private void ChangeMyColor(Color color)
 		{
-			NumericH = _h.Value(color);
-			NumericS = _s.Value(color);
-			NumericB = _b.Value(color);
+			_isUpdatingInputs = true;
+			try
+			{
+				NumericH = _h.Value(color);
+				NumericS = _s.Value(color);
+				NumericB = _b.Value(color);
+			}
+			finally
+			{
+				_isUpdatingInputs = false;
+			}
 			ColorChanged?.Invoke(this, new EventArgs<Color>(color));
 		}
 		public event EventHandler<EventArgs<Color>> ColorChanged;
