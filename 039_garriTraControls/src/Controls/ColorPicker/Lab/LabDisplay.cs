@@ -283,7 +283,12 @@ namespace garriTra.Controls.Controls.ColorPicker.Lab
                 if (NumericB.HasValue == false)
                     return;
 
-                Color = new garriTra.Models.ColorSpaces.Lab()
+                Color = new garriTra.Models.ColorSpaces.Lab
+                    {
+                        L = NumericL.Value,
+                        A = NumericA.Value,
+                        B = NumericB.Value
+                    }
                     .To<ColorSpaceColor>().Value;
             }
             catch (Exception ex)
