@@ -67,7 +67,9 @@ namespace garriTra.Controls.Controls
             base.OnApplyTemplate();
 
             var errorTextBlockEl = GetTemplateChild("ErrorTextBlock");
-            _showErrorMessageStoryboard = TryFindResource("ShowErrorMessageStoryboard") as Storyboard;
+            if (_showErrorMessageStoryboard != null)
+                _showErrorMessageStoryboard.Completed -= ShowErrorMessageStoryboardCompleted;
+            _showErrorMessageStoryboard = (TryFindResource("ShowErrorMessageStoryboard") as Storyboard)?.Clone();
 
             // Without this resource, messages are never cleared automatically.
             if (_showErrorMessageStoryboard == null) return;
