@@ -1,4 +1,5 @@
 namespace garriTra.Controls.Controls {
+    using System.Collections.Specialized;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
@@ -112,6 +113,13 @@ namespace garriTra.Controls.Controls {
         /// <param name="e">Event data for the <see cref="E:System.Windows.Controls.Primitives.Selector.SelectionChanged" /> event.</param>
         protected override void OnSelectionChanged(SelectionChangedEventArgs e) {
             base.OnSelectionChanged(e);
+            UpdateButtonVisibility();
+        }
+
+        /// <summary>Called when the items collection changes.</summary>
+        /// <param name="e">Information about the change.</param>
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e) {
+            base.OnItemsChanged(e);
             UpdateButtonVisibility();
         }
 
