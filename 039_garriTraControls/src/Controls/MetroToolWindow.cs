@@ -7,12 +7,17 @@ namespace garriTra.Controls.Controls
     public class MetroToolWindow : MetroWindow
     {
         /// <summary>
-        /// Releases the view model on every Closing call, even if a handler has set e.Cancel, so a
-        /// cancelled close still finalizes it.
+        /// Releases the view model on Closing unless a handler has set e.Cancel, so a
+        /// cancelled close keeps it intact.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
             base.OnClosing(e);
+
+            if (e.Cancel)
+            {
+                return;
+            }
 
             (DataContext as IMetroBasicModel)?.FinalizeViewModel();
 
