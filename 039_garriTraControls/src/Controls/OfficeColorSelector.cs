@@ -68,8 +68,8 @@ namespace garriTra.Controls.Controls
 
     public OfficeColor SelectedOfficeColor
     {
-      get { return (OfficeColor)GetValue(SelectedItemProperty); }
-      set { SetValue(SelectedItemProperty, value); }
+      get { return (OfficeColor)GetValue(SelectedOfficeColorProperty); }
+      set { SetValue(SelectedOfficeColorProperty, value); }
     }
 
     public override void OnApplyTemplate()
