@@ -79,9 +79,12 @@ namespace garriTra.Controls.Controls
             base.OnApplyTemplate();
             //温柔的写法
             TransformState();
+            Checked -= OnChecked;
             Checked += OnChecked;
+            Unchecked -= OnUnchecked;
             Unchecked += OnUnchecked;
 
+            Unloaded -= OnUnloaded;
             Unloaded += OnUnloaded;
         }
 
@@ -90,6 +93,20 @@ namespace garriTra.Controls.Controls
             Checked -= OnChecked;
             Unchecked -= OnUnchecked;
             Unloaded -= OnUnloaded;
+            Loaded -= OnLoaded;
+            Loaded += OnLoaded;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= OnLoaded;
+            TransformState();
+            Checked -= OnChecked;
+            Checked += OnChecked;
+            Unchecked -= OnUnchecked;
+            Unchecked += OnUnchecked;
+            Unloaded -= OnUnloaded;
+            Unloaded += OnUnloaded;
         }
 
         private void OnChecked(object sender, RoutedEventArgs e) => TransformState();
