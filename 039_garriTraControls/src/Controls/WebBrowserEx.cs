@@ -198,6 +198,7 @@ namespace garriTra.Controls.Controls {
             }
 
             this.BusyIndicator.Visibility = Visibility.Collapsed;
+            this.windowsFormsHost.Visibility = Visibility.Visible;
 
             if (WebView == null) {
                 // can not find inner browser
