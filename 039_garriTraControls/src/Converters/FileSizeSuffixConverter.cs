@@ -24,7 +24,7 @@ namespace garriTra.Controls.Converters
         {
             ByteSize length;
             // Unparsable or non-string text goes back as 0 rather than failing the binding.
-            return (value is string && ByteSize.TryParse((string)value, out length)) ? length : (object)0;
+            return (value is string && ByteSize.TryParse((string)value, out length)) ? (long)length.Bytes : (object)0L;
         }
     }
 }

@@ -24,10 +24,10 @@ namespace garriTra.Themes.Extensions.Converters
             if (value is string strValue
                 && ByteSize.TryParse(strValue, out var byteSize))
             {
-                // Returns a ByteSize rather than a long, and 0 when the text cannot be parsed.
-                return byteSize;
+                // Returns the byte count as a long, and 0 when the text cannot be parsed.
+                return (long)byteSize.Bytes;
             }
-            return 0;
+            return 0L;
         }
     }
 }
