@@ -53,7 +53,7 @@ namespace garriTra.Controls.Helpers.GlobalHotKeys
 
             // Register the hotkey.
             if (!NativeMethodsHelper.User32.RegisterHotKey(this.Handle,
-                this.HotKeyId, (uint)0, VK_ESCAPE))
+                this.HotKeyId, (uint)modifiers, (uint)hotkey))
             {
                 // registration failed. throw an exception.
                 throw new Win32Exception(Marshal.GetLastWin32Error());
