@@ -79,7 +79,12 @@ namespace garriTra.Controls.Models {
             coercedSettings.CancelButtonContent = Properties.Resources.NegativeButtonText;
             coercedSettings.Header = title;
             coercedSettings.Content = message;
-            coercedSettings.Closed += eventHandler;
+            EventHandler<WindowClosedEventArgs> onceHandler = null;
+            onceHandler = (sender, args) => {
+                coercedSettings.Closed -= onceHandler;
+                eventHandler(sender, args);
+            };
+            coercedSettings.Closed += onceHandler;
             coercedSettings.Owner = childOwner;
             return coercedSettings;
         }
