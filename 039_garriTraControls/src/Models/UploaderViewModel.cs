@@ -262,7 +262,7 @@ namespace garriTra.Controls.Models
                             }
 
                             // Runs whether or not the upload failed.
-                            ConfigModels.Remove(config);
+                            _configModels?.Remove(config);
                             controller.SetProgress(1 - (double)i / count);
                         }
 
