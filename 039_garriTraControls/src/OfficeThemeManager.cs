@@ -206,7 +206,7 @@ namespace garriTra.Controls
 
       // Adding is skipped if a dictionary with the same absolute URI is already merged, so
       // repeated theme changes don't stack copies.
-      if (dictionary.MergedDictionaries.FirstOrDefault(_ => _.Source.AbsoluteUri == source) != null)
+      if (dictionary.MergedDictionaries.FirstOrDefault(_ => _.Source?.AbsoluteUri == source) != null)
         return;
       dictionary.MergedDictionaries.Add(new ResourceDictionary
       {
@@ -219,7 +219,7 @@ namespace garriTra.Controls
       if (null == dictionary) dictionary = _application.Resources;
 
       var toBeRemoved = dictionary.MergedDictionaries
-        .FirstOrDefault(_ => _.Source.AbsoluteUri == source);
+        .FirstOrDefault(_ => _.Source?.AbsoluteUri == source);
       if (toBeRemoved == null) return;
       dictionary.MergedDictionaries.Remove(toBeRemoved);
     }
