@@ -17,20 +17,19 @@ namespace garriTra.Helpers.ApplicationHelper
 
             using var ms = new MemoryStream();
 
-            using (var archive = new ZipArchive(ms, ZipArchiveMode.Create, false))
+            using (var archive = new ZipArchive(ms, ZipArchiveMode.Create, true))
             using (var partStream = part.GetStream())
             {
                 var entry = archive.CreateEntry("tmp.bin");
                 using (var entryStream = entry.Open())
                 {
                     partStream.CopyTo(entryStream);
-
-                    // This is read while the entry is still open, so the last compressed data and
-                    // the zip directory have not been flushed yet. The value can be below the
-                    // final archive size.
-                    return ms.Length;
                 }
             }
+
+            // This is read after the archive is closed, so the last compressed data and
+            // the zip directory have been flushed. The value is the final archive size.
+            return ms.Length;
         }
     }
 
