@@ -131,7 +131,7 @@ namespace garriTra.Helpers.ClipboardHelper
             {
                 Mvx.IoCProvider.Resolve<MvvmCross.Logging.IMvxLog>().Error(ex, "fail to paste shape");
                 // A second failure here is not caught and reaches the caller.
-                ClipboardGeneralHelper.SetClipboardData("Art::GVML ClipFormat", clipboardObject);
+                ClipboardGeneralHelper.SetClipboardData("Art::GVML ClipFormat", clipboardObject.GetShapeData());
                 return shapes.TryPaste();
             }
         }
