@@ -147,6 +147,10 @@ namespace garriTra.Helpers.ClipboardHelper
             // shapeIds, when given, limits the rewrite to the selected group items.
             using (var shapeStream = ReplaceDrawingStream((MemoryStream)ClipboardShapeHelper.GetShapeData(oleData), shapeXml, autoRename: false, shapeIds: shapeIdNames?.Keys))
             {
+                if (shapeStream == null)
+                {
+                    return null;
+                }
                 ClipboardGeneralHelper.SetClipboardData(DataFormat.Svg, shapeStream);
             }
             // The originals are deleted only after the replacement stream is already on the
@@ -244,6 +248,10 @@ namespace garriTra.Helpers.ClipboardHelper
             using (var shapeStream1 = new MemoryStream(Properties.Resources.ShapeZip))
             using (var shapeStream = ReplaceGroupShapeDrawingStream(shapeStream1, shapeXml, handleGroupShape))
             {
+                if (shapeStream == null)
+                {
+                    return null;
+                }
                 var shapes = InvokeHelper.InvokeGetProperty<PowerPoint.Shapes>(shapeHost, "Shapes", true);
                 ClipboardGeneralHelper.SetClipboardData(DataFormat.Svg, shapeStream);
                 // The old shape is deleted before the paste. Its rect and z-order were saved first
@@ -292,7 +300,12 @@ namespace garriTra.Helpers.ClipboardHelper
                 pointB = 1 - b - d;  //底边距百分比
             // Scaling below happens on the inserted shape, so these ratios come from the original
             // XML before any callback changes it.
-            var shape = InsertGroupShape(slide, shapeXml, handleGroupShape)[1];
+            var insertedRange = InsertGroupShape(slide, shapeXml, handleGroupShape);
+            if (insertedRange == null)
+            {
+                return null;
+            }
+            var shape = insertedRange[1];
             if (!string.IsNullOrWhiteSpace(tagKey) && !string.IsNullOrWhiteSpace(tagValue))
             {
                 // The shape is named and tagged only when both key and value have text.
@@ -414,10 +427,10 @@ namespace garriTra.Helpers.ClipboardHelper
                 // root is rejected, and the catch below turns that into a null result.
                 switch (GetShapeTypeName(shapeXml))
                 {
-                    case AGroupShapeTypeName:
+                    case AShapeTypeName:
                         shape = new Drawing.Shape(shapeXml);
                         break;
-                    case PGroupShapeTypeName:
+                    case PShapeTypeName:
                         shape = new Presentation.Shape(shapeXml);
                         break;
                     default:
@@ -435,9 +448,9 @@ namespace garriTra.Helpers.ClipboardHelper
                 var shapeGeometry = shapeProperties.GetFirstChild<CustomGeometry>();
                 return ReplaceDrawingStream(stream, canvas =>
                 {
-                    // Targets are elements whose local name ends with spTree. With shapeIds given,
+                    // Targets are elements whose local name is sp. With shapeIds given,
                     // only those with a matching drawing Id are kept.
-                    var lockedShapes = canvas.Descendants().Where(s => s.LocalName.EndsWith("spTree"))
+                    var lockedShapes = canvas.Descendants().Where(s => s.LocalName == "sp")
                                                 .Where(s => shapeIds == null || shapeIds.Contains((int)((dynamic)s).NonVisualShapeProperties.NonVisualDrawingProperties.Id.Value)).ToList();
                     foreach (dynamic lockedShape in lockedShapes)
                     {
@@ -552,7 +565,7 @@ namespace garriTra.Helpers.ClipboardHelper
                     oldNode.InnerXml = newNode.InnerXml;
                     // Every element with an r:id attribute is removed, so the rewritten drawing
                     // keeps no references to relationship targets in the package.
-                    var relIDs = oldNode.SelectNodes("//*[@r:id]")?.Cast<XmlNode>();
+                    var relIDs = oldNode.SelectNodes("//*[@*[name()='r:id']]")?.Cast<XmlNode>();
                     if (relIDs != null)
                     {
                         foreach (XmlNode xmlNode in relIDs)

@@ -122,6 +122,7 @@ namespace garriTra.Helpers.ShapesHelper
             using (var dataStream = dataObject.GetShapeData())
             using (var stream = ReplaceDrawingStream(dataStream, shapeXml, false, oldSubShapeNames?.Keys))
             {
+                if (stream == null) return null;
                 ClipboardGeneralHelper.SetClipboardData("Art::GVML ClipFormat", stream);
             }
 
@@ -255,7 +256,9 @@ namespace garriTra.Helpers.ShapesHelper
             var slide_right = 1 - slide_x - slide_cx;
             var slide_bottom = 1 - slide_y - slide_cy;
 
-            var insertedShape = InsertGroupShape(slide, shapeXml, handleGroupShape)[1];
+            var insertedRange = InsertGroupShape(slide, shapeXml, handleGroupShape);
+            if (insertedRange == null) return null;
+            var insertedShape = insertedRange[1];
             if (!string.IsNullOrWhiteSpace(tagKey) && !string.IsNullOrWhiteSpace(tagValue))
             {
                 insertedShape.Name = tagValue;
