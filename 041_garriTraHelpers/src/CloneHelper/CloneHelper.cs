@@ -12,9 +12,9 @@ namespace garriTra.Helpers.CloneHelper
         /// </summary>
         public static T DeepClone<T>(this T obj) where T : class
         {
+            var settings = new JsonSerializerSettings { ContractResolver = IncludeIgnoredContractResolver.Instance, ObjectCreationHandling = ObjectCreationHandling.Replace };
             return JsonConvert.DeserializeObject<T>(
-                JsonConvert.SerializeObject(obj,
-                    new JsonSerializerSettings { ContractResolver = IncludeIgnoredContractResolver.Instance, ObjectCreationHandling = ObjectCreationHandling.Replace }));
+                JsonConvert.SerializeObject(obj, settings), settings);
         }
 
         private class IncludeIgnoredContractResolver : DefaultContractResolver
