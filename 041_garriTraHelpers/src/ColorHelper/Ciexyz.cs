@@ -83,9 +83,9 @@ namespace garriTra.Helpers.ColorHelper
 
             // The component is rounded to two decimals, then cast, so the fraction is truncated.
             // For example, 127.996 gives 128.00, then 128.
-            byte red = (byte)double.Parse((c[0] * 255).ToString("##0.00"));
-            byte green = (byte)double.Parse((c[1] * 255).ToString("##0.00"));
-            byte blue = (byte)double.Parse((c[2] * 255).ToString("##0.00"));
+            byte red = (byte)Math.Max(0d, Math.Min(255d, double.Parse((c[0] * 255).ToString("##0.00"))));
+            byte green = (byte)Math.Max(0d, Math.Min(255d, double.Parse((c[1] * 255).ToString("##0.00"))));
+            byte blue = (byte)Math.Max(0d, Math.Min(255d, double.Parse((c[2] * 255).ToString("##0.00"))));
 
             return new Rgb(red, green, blue);
         }
