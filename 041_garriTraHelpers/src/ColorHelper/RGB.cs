@@ -203,9 +203,9 @@ namespace garriTra.Helpers.ColorHelper
             // K is the distance of the brightest channel from full intensity. For example,
             // (128,64,0) gives k of about 0.498, c of 0, m of about 0.5 and y of 1.
             double k = 1 - Math.Max(Math.Max(r, g), b);
-            double c = (1 - r - k)/(1 - k);
-            double m = (1 - g - k)/(1 - k);
-            double y = (1 - b - k)/(1 - k);
+            double c = k >= 1 ? 0 : (1 - r - k)/(1 - k);
+            double m = k >= 1 ? 0 : (1 - g - k)/(1 - k);
+            double y = k >= 1 ? 0 : (1 - b - k)/(1 - k);
             return new Cmyk(c, m, y, k);
         }
 
@@ -235,19 +235,19 @@ namespace garriTra.Helpers.ColorHelper
             double b;
 
             // Below this threshold sRGB is linear. Above it the curve is undone with a power of
-            // 2.2.
+            // 2.4.
             if (var_R > 0.04045)
-                r = Math.Pow(((var_R + 0.055)/1.055), 2.2);
+                r = Math.Pow(((var_R + 0.055)/1.055), 2.4);
             else
                 r = var_R/12.92;
 
             if (var_G > 0.04045)
-                g = Math.Pow(((var_G + 0.055)/1.055), 2.2);
+                g = Math.Pow(((var_G + 0.055)/1.055), 2.4);
             else
                 g = var_G/12.92;
 
             if (var_B > 0.04045)
-                b = Math.Pow(((var_B + 0.055)/1.055), 2.2);
+                b = Math.Pow(((var_B + 0.055)/1.055), 2.4);
             else
                 b = var_B/12.92;
 
