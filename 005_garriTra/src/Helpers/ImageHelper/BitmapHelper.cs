@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 
@@ -17,6 +18,10 @@ namespace garriTra.Helpers.ImageHelper
 {
     public static class BitmapHelper
     {
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public static Bitmap FromFile(string filePath)
         {
             return FromBytes(File.ReadAllBytes(filePath));
@@ -36,16 +41,23 @@ namespace garriTra.Helpers.ImageHelper
 
         public static BitmapSource ToBitmapSource(this Bitmap source)
         {
-            // The GDI bitmap handle created here is not released in this method.
+            // The GDI bitmap handle created here is released before this method returns.
             var hBitmap = source.GetHbitmap();
 
-            var result = Imaging.CreateBitmapSourceFromHBitmap(
-                hBitmap,
-                IntPtr.Zero,
-                System.Windows.Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions());
+            try
+            {
+                var result = Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap,
+                    IntPtr.Zero,
+                    System.Windows.Int32Rect.Empty,
+                    BitmapSizeOptions.FromEmptyOptions());
 
-            return result;
+                return result;
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
 
         /// <summary>
