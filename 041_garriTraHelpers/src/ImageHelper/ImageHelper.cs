@@ -4,8 +4,8 @@ using System.IO;
 namespace garriTra.Helpers.ImageHelper
 {
     /// <summary>
-    /// The stream is disposed before the image is returned, which the returned Image may still
-    /// need.
+    /// Each returned Image keeps its own in-memory source stream open, which the returned Image
+    /// needs.
     /// </summary>
     public static class ImageHelper
     {
@@ -13,16 +13,17 @@ namespace garriTra.Helpers.ImageHelper
         {
             using (var stream = File.OpenRead(filePath))
             {
-                return Image.FromStream(stream);
+                var memory = new MemoryStream();
+                stream.CopyTo(memory);
+                memory.Position = 0;
+                return Image.FromStream(memory);
             }
         }
 
         public static Image FromBytes(byte[] bytes)
         {
-            using (var stream = new MemoryStream(bytes))
-            {
-                return Image.FromStream(stream);
-            }
+            var stream = new MemoryStream(bytes);
+            return Image.FromStream(stream);
         }
     }
 }
