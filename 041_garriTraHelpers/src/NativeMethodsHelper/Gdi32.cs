@@ -61,7 +61,7 @@ namespace garriTra.Helpers.NativeMethodsHelper
             /// <summary>
             /// No documentation provided at MSDN for this program.
             /// </summary>
-            public int bmBits;
+            public IntPtr bmBits;
         }
 
         /// <summary>
