@@ -115,11 +115,12 @@ namespace garriTra.Helpers.ShapesHelper
             var actualHeight = srcHeight * newScale;
             var alctualWidth = srcWidth * newScale;
 
-            var offsetY = (shape.Top - ((actualHeight - height) / 2));
-            var offsetX = (shape.Left - ((alctualWidth - width) / 2));
+            // Picture offsets are measured from the shape centre in points, so a centred picture has none.
+            var offsetY = 0f;
+            var offsetX = 0f;
 
-            shape.PictureFormat.Crop.PictureOffsetX = offsetX / shape.Width;
-            shape.PictureFormat.Crop.PictureOffsetY = offsetY / shape.Height;
+            shape.PictureFormat.Crop.PictureOffsetX = offsetX;
+            shape.PictureFormat.Crop.PictureOffsetY = offsetY;
             shape.PictureFormat.Crop.PictureWidth = alctualWidth;
             shape.PictureFormat.Crop.PictureHeight = actualHeight;
         }
