@@ -107,6 +107,7 @@ namespace garriTra.Helpers.ShapesHelper
                 var offsetX = oldOffset.X.Value;
                 var offsetY = oldOffset.Y.Value;
                 var width = oldDrawingShapeProperties.Transform2D.Extents.Cx.Value;
+                var height = oldDrawingShapeProperties.Transform2D.Extents.Cy.Value;
 
                 // 读取旧的 path
                 var geo = oldDrawingShapeProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.CustomGeometry>();
@@ -125,9 +126,11 @@ namespace garriTra.Helpers.ShapesHelper
                     // EMU; for example an extent of 914400 with a path width of 21600 gives a
                     // ratio of about 42.33.
                     var scaleRatio = (double) width / originalWidth;
+                    var scaleRatioY = (double) height / geoPath.Height.Value;
 
                     // Splits at each close command. MoreLINQ's Split drops the separator, so each
-                    // list holds the drawing commands of one sub-path without the close.
+                    // list holds the drawing commands of one sub-path without the close; the close
+                    // is added back to each new path whose sub-path had one.
                     var paths = geoPath.ChildElements.Split(element => element is DocumentFormat.OpenXml.Drawing.CloseShapePath).Select(enumerable => enumerable.ToList()).ToList();
 
                     // The template keeps the fill, line and other properties but has no paths; new
@@ -176,11 +179,11 @@ namespace garriTra.Helpers.ShapesHelper
                         // Example: with offsetX 100000, xMin 2000 and a ratio of 42.33, the new
                         // left edge is about 184660 EMU.
                         newOffset.X.Value = (long) (offsetX + xMin * scaleRatio);
-                        newOffset.Y.Value = (long) (offsetY + yMin * scaleRatio);
+                        newOffset.Y.Value = (long) (offsetY + yMin * scaleRatioY);
 
                         var size = newShapeProperties.Transform2D.Extents;
                         size.Cx.Value = (long) (pathWidth * scaleRatio);
-                        size.Cy.Value = (long) (pathHeight * scaleRatio);
+                        size.Cy.Value = (long) (pathHeight * scaleRatioY);
 
                         // 先添加路径范围
                         var newPath = newShapeProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.CustomGeometry>().PathList.AppendChild(new DocumentFormat.OpenXml.Drawing.Path());
@@ -196,6 +199,11 @@ namespace garriTra.Helpers.ShapesHelper
                             // Clones are appended because the elements still belong to the old
                             // path, which is removed afterwards.
                             newPath.AppendChild(childElement.CloneNode(true));
+                        }
+
+                        if (path.Count > 0 && path[path.Count - 1].NextSibling() is DocumentFormat.OpenXml.Drawing.CloseShapePath)
+                        {
+                            newPath.AppendChild(new DocumentFormat.OpenXml.Drawing.CloseShapePath());
                         }
 
                         // 再将 shape 添加到 canvas 中

@@ -100,6 +100,7 @@ namespace garriTra.Helpers.ShapesHelper
           long num1 = transform2D.Offset.X.Value;
           long num2 = transform2D.Offset.Y.Value;
           long num3 = transform2D.Extents.Cx.Value;
+          long num12 = transform2D.Extents.Cy.Value;
           CustomGeometry firstChild2 = shapeProperties.GetFirstChild<CustomGeometry>();
           if (firstChild2 == null)
             return;
@@ -114,6 +115,7 @@ namespace garriTra.Helpers.ShapesHelper
                 // Ratio from path units to EMU. For example, an extent of 914400 over a path width
                 // of 21600 gives 42.333 per path unit.
                 double num5 = (double) num3 / (double) num4;
+                double num13 = (double) num12 / (double) path.Height.Value;
                 // Each CloseShapePath element separates the sub-paths, so each group is one closed
                 // outline.
                 List<List<OpenXmlElement>> list = ((IEnumerable<List<OpenXmlElement>>) path.ChildElements.Split<OpenXmlElement>(new Func<OpenXmlElement, bool>(cp =>
@@ -151,12 +153,12 @@ namespace garriTra.Helpers.ShapesHelper
                       y.Value = val2.ToString();
                     }
                     DocumentFormat.OpenXml.Drawing.Shape shape2 = (DocumentFormat.OpenXml.Drawing.Shape) shape1.CloneNode(true);
-                    // Only the width ratio is used, for both axes, so the Y placement is right
-                    // only when the path scales the same way in both directions.
+                    // The width ratio scales X and the height ratio scales Y, so the placement
+                    // holds when the path scales differently in the two directions.
                     shape2.ShapeProperties.Transform2D.Offset.X.Value = (long) (num1 + num6 * num5);
-                    shape2.ShapeProperties.Transform2D.Offset.Y.Value = (long) (num2 + num9 * num5);
+                    shape2.ShapeProperties.Transform2D.Offset.Y.Value = (long) (num2 + num9 * num13);
                     shape2.ShapeProperties.Transform2D.Extents.Cx.Value = (long) (num10 * (double) num5);
-                    shape2.ShapeProperties.Transform2D.Extents.Cy.Value = (long) (num11 * (double) num5);
+                    shape2.ShapeProperties.Transform2D.Extents.Cy.Value = (long) (num11 * num13);
                     DocumentFormat.OpenXml.Drawing.Path path1 = shape2.ShapeProperties.GetFirstChild<CustomGeometry>().PathList.AppendChild<DocumentFormat.OpenXml.Drawing.Path>(new DocumentFormat.OpenXml.Drawing.Path());
                     path1.Width = num10;
                     path1.Height = num11;
