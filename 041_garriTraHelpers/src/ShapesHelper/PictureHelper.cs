@@ -222,10 +222,11 @@ namespace garriTra.Helpers.ShapesHelper
             }
             var originHeight = srcHeight * scale;
             var originWidth = srcWidth * scale;
-            var offsetTop = shape.Top - (originHeight - height) / 2;
-            var offsetLeft = shape.Left - (originWidth - width) / 2;
-            shape.PictureFormat.Crop.PictureOffsetX = (float)offsetLeft / shape.Width;
-            shape.PictureFormat.Crop.PictureOffsetY = (float)offsetTop / shape.Height;
+            // Picture offsets are measured from the shape centre in points, so a centred picture has none.
+            var offsetTop = 0f;
+            var offsetLeft = 0f;
+            shape.PictureFormat.Crop.PictureOffsetX = offsetLeft;
+            shape.PictureFormat.Crop.PictureOffsetY = offsetTop;
             shape.PictureFormat.Crop.PictureWidth = originWidth;
             shape.PictureFormat.Crop.PictureHeight = originHeight;
         }
