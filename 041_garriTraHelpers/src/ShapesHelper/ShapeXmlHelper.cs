@@ -207,6 +207,7 @@ namespace garriTra.Helpers.ShapesHelper
             using (var zipped = new MemoryStream(Resources.ShapeZip))
             using (var stream = ReplaceGroupShapeDrawingStream(zipped, shapeXml, handleGroupShape))
             {
+                if (stream == null) return null;
                 var shapes = slide.InvokeGetProperty<PowerPoint.Shapes>("Shapes");
                 ClipboardGeneralHelper.SetClipboardData("Art::GVML ClipFormat", stream);
                 shapeRange.Delete();
