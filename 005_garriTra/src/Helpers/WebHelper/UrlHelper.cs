@@ -39,7 +39,19 @@ namespace garriTra.Helpers.WebHelper
             {
                 // If the shell association fails, starts the browser found in the registry
                 // directly and passes the URL as its argument.
-                Process.Start(GetDefaultBrowserPath(), url);
+                try
+                {
+                    // The registry command may carry arguments after the executable.
+                    string browser = GetDefaultBrowserPath();
+                    int exe = browser.IndexOf(".exe", StringComparison.OrdinalIgnoreCase);
+                    if (exe >= 0)
+                        browser = browser.Substring(0, exe + 4);
+                    Process.Start(browser, url);
+                }
+                catch (Exception e)
+                {
+                    Mvx.IoCProvider.Resolve<ILogger>().LogError(e, "cannot open url");
+                }
             }
             catch (Exception e)
             {
