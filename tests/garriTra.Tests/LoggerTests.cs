@@ -124,6 +124,31 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void IoC_logger_writes_fatal_entries_to_addin_log()
+        {
+            var message = "ioc-fatal-" + Guid.NewGuid();
+
+            IoC.Logger.Initialize(new RecordingDisplay());
+            IoC.Logger.Fatal(new InvalidOperationException("broken"), message);
+
+            var text = ReadShared(IoC.Logger.FileName);
+            Assert.Contains("\"message\": \"" + message + "\"", text);
+            Assert.Contains("\"level\": \"Fatal\"", text);
+        }
+
+        [Fact]
+        public void Log_writes_fatal_entries_to_current_log()
+        {
+            var message = "log-fatal-" + Guid.NewGuid();
+
+            Log.Initialize(new RecordingDisplay());
+            Log.Fatal(new Exception("broken"), message);
+
+            var text = ReadShared(Path.Combine(ProductPaths.LogsFolder, "current.log"));
+            Assert.Contains("[Fatal]" + Environment.NewLine + message, text);
+        }
+
+        [Fact]
         public void Exception_info_is_the_message_and_the_first_inner_exception()
         {
             var inner = new ArgumentException("bad argument");
