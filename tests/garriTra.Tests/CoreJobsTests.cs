@@ -57,6 +57,28 @@ namespace garriTra.Tests
     }
 
     /// <summary>
+    /// The client's download cache (Client/Core/Download) against the stand-in web service.
+    /// </summary>
+    [Collection("container")]
+    public class DownloadManagerTests
+    {
+        [Fact]
+        public async System.Threading.Tasks.Task A_download_with_progress_that_the_server_refuses_fails_and_caches_nothing()
+        {
+            MvxSingleton.ClearAllSingletons();
+            MvxIoCProvider.Initialize();
+            var fileName = "missing-" + Guid.NewGuid().ToString("N") + ".zip";
+            using (var server = AddinStart.StartWebServer())
+            {
+                var manager = new garriTra.Client.Core.Download.DownloadManager(NullLogger.Instance);
+
+                await Assert.ThrowsAsync<System.Net.Http.HttpRequestException>(() => manager.Download(server.BaseAddress + fileName, fileName, _ => { }));
+                Assert.False(File.Exists(Path.Combine(garriTra.Core.ProductPaths.GetTempFolder(), "Downloads", fileName)));
+            }
+        }
+    }
+
+    /// <summary>
     /// The proxy choice: the Windows proxy in HKCU Internet Settings is watched while the system
     /// proxy is chosen; a manual choice becomes a WebProxy.
     /// </summary>
