@@ -88,6 +88,20 @@ namespace garriTra.Tests
             Assert.Equal("n", copy.Name);
         }
 
+        public class SampleWithIgnored
+        {
+            [Newtonsoft.Json.JsonIgnore]
+            public string Note { get; set; }
+        }
+
+        [Fact]
+        public void Helpers_deep_clone_copies_a_member_the_serializer_ignores()
+        {
+            var copy = new SampleWithIgnored { Note = "kept" }.DeepClone();
+
+            Assert.Equal("kept", copy.Note);
+        }
+
         /// <summary>The helper's clipboard template (its internal resource ShapeZip).</summary>
         internal static byte[] ShapeTemplate() =>
             (byte[])typeof(ShapeXmlHelper).Assembly.GetType("garriTra.Helpers.Properties.Resources")
