@@ -37,5 +37,30 @@ namespace garriTra.Tests
             Assert.Equal(MsoTriState.msoTrue, picture.LockAspectRatio);
             File.Delete(path);
         }
+
+        [Fact]
+        public void A_replaced_picture_covers_the_shape_and_stays_centred_in_it()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "garriTra-picture-" + Guid.NewGuid() + ".png");
+            using (var bitmap = new Bitmap(200, 100))
+            {
+                bitmap.Save(path, ImageFormat.Png);
+            }
+            var powerPoint = new ApplicationClass();
+            var slide = powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutBlank);
+            var shape = slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 100, 50, 100, 100);
+            shape.Select();
+
+            powerPoint.ActiveWindow.Selection.ReplacePicture(path);
+
+            // 2:1 over a square: as tall as the shape, twice as wide, centred (offsets are from the centre).
+            var crop = shape.PictureFormat.Crop;
+            Assert.Equal(200, crop.PictureWidth, 2);
+            Assert.Equal(100, crop.PictureHeight, 2);
+            Assert.Equal(0, crop.PictureOffsetX, 2);
+            Assert.Equal(0, crop.PictureOffsetY, 2);
+            Assert.Equal(100, shape.Left, 2);
+            File.Delete(path);
+        }
     }
 }
