@@ -86,6 +86,18 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task APackageWithoutItsItemsIsStillOffered()
+        {
+            ((Newtonsoft.Json.Linq.JObject) server.Data.Data["packages"]["release"]).Remove("items");
+            var client = await StartOnTheServerAsync();
+
+            var update = new CheckUpdateViewModel(client);
+            await update.InitializeViewModel();
+            Assert.Equal(CheckUpdateStatus.Download, update.CheckUpdateStatus);
+            Assert.Null(update.UpdateModel.Detail);
+        }
+
+        [Fact]
         public async Task ASkippedVersionCannotBeSkippedAgain()
         {
             var client = await StartOnTheServerAsync();
