@@ -130,6 +130,15 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void AShareLinkCarriesTheWholeTitle()
+        {
+            var item = new ShareItemModel("weibo", "Weibo", null, "https://share.example/?title={0}&summary={1}&url={2}&pic={3}", false);
+
+            var link = item.BuildUrl("Tips & tricks", "Slides", "http://localhost/invite", "http://localhost/share.png");
+            Assert.StartsWith("https://share.example/?title=Tips%20%26%20tricks&summary=Slides&url=", link);
+        }
+
+        [Fact]
         public async Task TheInvitationDetailsListTheInvitedUsers()
         {
             var client = await StartSignedInAsync();
