@@ -104,6 +104,18 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task Position_left_of_a_shape_past_the_last_line_uses_the_last_gap()
+        {
+            _powerPoint.ActivePresentation.Guides.Add(PpGuideOrientation.ppVerticalGuide, 200);
+            var shape = AddSelected(1000, 100, 50, 50, replace: true);
+
+            await new NativePosition(_addin).PositionAsync(new NativePosition.PositionConfig(PositionMode.Left));
+
+            // The last gap runs from the guide to the slide's right edge.
+            Assert.Equal(200, shape.Left);
+        }
+
+        [Fact]
         public async Task Resize_gives_every_shape_the_width_of_the_last_selected()
         {
             var first = AddSelected(0, 0, 100, 50, replace: true);
@@ -154,6 +166,18 @@ namespace garriTra.Tests
 
             Assert.Equal(40, first.Rotation);
             Assert.Equal(30, second.Rotation);
+        }
+
+        [Fact]
+        public async Task Show_or_hide_with_only_the_slide_selected_shows_the_hidden_shapes_again()
+        {
+            var shape = AddSelected(0, 0, 50, 50, replace: true);
+            shape.Visible = MsoTriState.msoFalse;
+            _slide.Select();
+
+            await new NativeSelection(_addin).ShowOrHideShapesAsync();
+
+            Assert.Equal(MsoTriState.msoTrue, shape.Visible);
         }
 
         [Fact]
@@ -265,6 +289,19 @@ namespace garriTra.Tests
             var shape = Assert.Single(_slide.Shapes.OfType<Shape>());
             Assert.Equal(MsoShapeType.msoFreeform, shape.Type);
             Assert.Equal(new[] { 40f, 30f, 200f, 50f }, new[] { shape.Left, shape.Top, shape.Width, shape.Height });
+        }
+
+        [Fact]
+        public async Task Text_to_shape_gives_the_freeform_the_rotation_of_the_text_box()
+        {
+            var box = _slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 40, 30, 200, 50);
+            box.TextFrame.TextRange.Text = "Hello";
+            box.Rotation = 30;
+            box.Select();
+
+            await new NativeVector(_addin).ConvertTextToVectorAsync();
+
+            Assert.Equal(30, Assert.Single(_slide.Shapes.OfType<Shape>()).Rotation);
         }
 
         [Fact]
