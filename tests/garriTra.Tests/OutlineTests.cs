@@ -1,5 +1,7 @@
+using System.Reflection;
 using System.Threading.Tasks;
 using garriTra.Models.Client.Session;
+using Microsoft.Office.Interop.PowerPoint;
 using Moq;
 using Xunit;
 using static garriTra.Tests.AddinStart;
@@ -34,6 +36,21 @@ namespace garriTra.Tests
             await Task.Delay(100);
 
             Assert.False(addin.GetVisible(new RibbonControl("RibbonButtonOutline")));
+        }
+
+        [Fact]
+        public async Task Applying_the_outline_as_read_leaves_the_slide_text_as_it_was()
+        {
+            var powerPoint = new ApplicationClass();
+            var slide = powerPoint.Presentations.Add().Slides.Add(1, PpSlideLayout.ppLayoutText);
+            slide.Shapes.Placeholders[1].TextFrame.TextRange.Text = "Plan";
+            var native = new garriTra.Plugins.Outline.Native(AddinOn(powerPoint).Object);
+            // The page's messages reach these through NativeHelper, which does not start here.
+            var read = await (Task<object>)typeof(garriTra.Plugins.Outline.Native).GetMethod("AsyncGetSlides", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(native, null);
+
+            await (Task)typeof(garriTra.Plugins.Outline.Native).GetMethod("AsyncApplySlides", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(native, new[] { read });
+
+            Assert.Equal("Plan", slide.Shapes.Placeholders[1].TextFrame.TextRange.Text);
         }
     }
 }
