@@ -104,5 +104,71 @@ namespace garriTra.Tests
             Assert.False(viewModel.TweenGroups.OfType<VectorTweenGroup>().Single().Children.Single().IsChecked);
             Assert.Equal(MsoShapeType.msoAutoShape, copy.Type);
         }
+
+        [Fact]
+        public async Task An_end_shape_with_fewer_handles_leaves_the_handles_out()
+        {
+            // The arc has two handles, the rounded rectangle one.
+            var end = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRoundedRectangle, 300, 0, 100, 100);
+            var start = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeArc, 0, 0, 100, 100);
+            start.ZOrder(MsoZOrderCmd.msoSendToBack);
+            var viewModel = await OpenAsync();
+
+            _slide.Shapes.Range(new object[] { start.Name, end.Name }).Select();
+
+            Assert.True(viewModel.IsEditorVisible);
+            Assert.False(viewModel.TweenGroups.OfType<AdjustmentsTweenGroup>().Single().IsEnabled);
+        }
+
+        [Fact]
+        public async Task Copies_between_two_vertical_lines_stay_vertical()
+        {
+            var end = _slide.Shapes.AddLine(200, 0, 200, 100);
+            var start = _slide.Shapes.AddLine(0, 0, 0, 100);
+            start.ZOrder(MsoZOrderCmd.msoSendToBack);
+            var viewModel = await OpenAsync();
+            _slide.Shapes.Range(new object[] { start.Name, end.Name }).Select();
+            GenerateCopies(viewModel, start, 1);
+
+            var copy = _slide.Shapes.Cast<Shape>().OrderBy(s => s.ZOrderPosition).ElementAt(1);
+            Assert.Equal(100f, copy.Left, 3);
+            Assert.Equal(0f, copy.Width, 3);
+            Assert.Equal(100f, copy.Height, 3);
+        }
+
+        [Fact]
+        public async Task A_line_copy_starts_at_the_point_between_the_two_starts()
+        {
+            // From (0, 100) up to (100, 0): drawn flipped upside down.
+            var end = _slide.Shapes.AddLine(0, 100, 100, 0);
+            var start = _slide.Shapes.AddLine(0, 0, 100, 0);
+            start.ZOrder(MsoZOrderCmd.msoSendToBack);
+            var viewModel = await OpenAsync();
+            _slide.Shapes.Range(new object[] { start.Name, end.Name }).Select();
+            GenerateCopies(viewModel, start, 1);
+
+            var copy = _slide.Shapes.Cast<Shape>().OrderBy(s => s.ZOrderPosition).ElementAt(1);
+            Assert.Equal(MsoTriState.msoTrue, copy.VerticalFlip);
+            Assert.Equal(0f, copy.Left, 3);
+            Assert.Equal(50f, copy.Top + copy.Height, 3);
+        }
+
+        [Fact]
+        public async Task Copies_between_tints_of_one_theme_colour_get_the_tint_in_between()
+        {
+            var end = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 300, 0, 100, 100);
+            var start = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 100, 100);
+            start.ZOrder(MsoZOrderCmd.msoSendToBack);
+            start.Fill.ForeColor.ObjectThemeColor = MsoThemeColorIndex.msoThemeColorAccent1;
+            end.Fill.ForeColor.ObjectThemeColor = MsoThemeColorIndex.msoThemeColorAccent1;
+            end.Fill.ForeColor.TintAndShade = 0.5f;
+            var viewModel = await OpenAsync();
+            _slide.Shapes.Range(new object[] { start.Name, end.Name }).Select();
+            GenerateCopies(viewModel, start, 1);
+
+            var copy = _slide.Shapes.Cast<Shape>().OrderBy(s => s.ZOrderPosition).ElementAt(1);
+            Assert.Equal(0.25f, copy.Fill.ForeColor.TintAndShade, 3);
+            Assert.Equal(0f, copy.Fill.Transparency, 3);
+        }
     }
 }
