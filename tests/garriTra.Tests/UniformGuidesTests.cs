@@ -82,6 +82,22 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task An_edit_of_a_preset_stays_and_shows_as_unsaved()
+        {
+            var viewModel = await OpenAsync();
+            viewModel.SelectedGuidesSetting = viewModel.GuidesSettings.Single(s => s.Id == "GuidesStyle_Normal");
+            await viewModel.FinalizeViewModel();
+            var reopened = await OpenAsync();
+
+            reopened.CurrentGuidesSetting.SideMargin = 3;
+
+            // The edit moves onto a new unnamed entry, measured against the preset.
+            Assert.Equal(3, reopened.CurrentGuidesSetting.SideMargin);
+            Assert.Null(reopened.SelectedGuidesSetting.Name);
+            Assert.True(reopened.SelectedGuidesSetting.IsSettingChanged);
+        }
+
+        [Fact]
         public async Task Closing_with_unsaved_guides_is_held_for_confirmation()
         {
             MvvmCross.Mvx.IoCProvider.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());
