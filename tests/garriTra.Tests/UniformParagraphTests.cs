@@ -44,6 +44,25 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void The_text_frames_inside_a_group_get_the_spacing()
+        {
+            var slide = AddinStart.NewSlide(new ApplicationClass());
+            var first = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 0, 200, 50);
+            var second = slide.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, 0, 100, 200, 50);
+            first.TextFrame2.TextRange.Text = "one";
+            second.TextFrame2.TextRange.Text = "two";
+            var group = slide.Shapes.Range(new object[] { first.Name, second.Name }).Group();
+            var viewModel = new UniformParagraphViewModel(NullLogger.Instance) { SpaceBefore = 6 };
+
+            // The walk hands each shape of a slide to this step.
+            typeof(UniformTextFrameViewModel).GetMethod("ApplyUniformTextFrameOnAs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(viewModel, new object[] { group });
+
+            Assert.Equal(6f, first.TextFrame2.TextRange.ParagraphFormat.SpaceBefore);
+            Assert.Equal(6f, second.TextFrame2.TextRange.ParagraphFormat.SpaceBefore);
+        }
+
+        [Fact]
         public void A_missing_frame_is_skipped()
         {
             new UniformParagraphViewModel(NullLogger.Instance).ApplyUniformTextFrame(null);
