@@ -81,6 +81,20 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void The_first_shape_moves_to_the_second_and_the_second_comes_from_the_first()
+        {
+            var first = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 0, 0, 100, 50);
+            var second = _slide.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle, 96, 54, 100, 50);
+
+            SmoothTransitionService.SetAnimate(first, second, 0.5f, 0.5f, 2f, 540, 960);
+
+            // Paths are in slide fractions: 96 of 960 points and 54 of 540 points are 0.1 each.
+            var paths = _slide.TimeLine.MainSequence.Cast<Effect>().Where(e => e.EffectType == MsoAnimEffect.msoAnimEffectPathRight)
+                .Select(e => e.Behaviors.Item(1).MotionEffect.Path).ToList();
+            Assert.Equal(new[] { "M 0 0 L 0.1 0.1 E", "M -0.1 -0.1 L 0 0 E" }, paths);
+        }
+
+        [Fact]
         public void Accelerate_and_decelerate_never_sum_above_one()
         {
             var viewModel = new SmoothTransitionViewModel(_addin);
