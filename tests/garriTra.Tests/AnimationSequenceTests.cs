@@ -4,6 +4,7 @@ using System.Linq;
 using garriTra.Plugins.AnimationSequence.Models;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
+using Newtonsoft.Json;
 using Xunit;
 using MsoAnimEffect = Microsoft.Office.Interop.PowerPoint.MsoAnimEffect;
 
@@ -88,6 +89,19 @@ namespace garriTra.Tests
             Assert.Equal(ValueKind.Delay, settings.ValueKind);
             Assert.Equal(new[] { ValueSettingKind.Arithmetic, ValueSettingKind.Geometric, ValueSettingKind.Random, ValueSettingKind.Custom },
                 settings.ValueSettings.Select(setting => setting.Kind).ToArray());
+        }
+
+        [Fact]
+        public void Saved_settings_load_back_with_the_chosen_kinds()
+        {
+            // Stored with type names, the way the window saves and reads them.
+            var json = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects };
+            var saved = JsonConvert.SerializeObject(new UserSettings(ValueKind.Duration, ValueSettingKind.Random), json);
+
+            var settings = JsonConvert.DeserializeObject<UserSettings>(saved, json);
+
+            Assert.Equal(ValueKind.Duration, settings.ValueKind);
+            Assert.Equal(ValueSettingKind.Random, settings.ValueSettingKind);
         }
     }
 }
