@@ -98,6 +98,25 @@ namespace garriTra.Tests
             }
         }
 
+        [Fact]
+        public void A_saved_file_without_slides_gives_an_empty_slide_list()
+        {
+            // A file with no slides has no slide id list at all.
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pptx");
+            new ApplicationClass().Presentations.Add().SaveAs(path);
+            try
+            {
+                using (var document = PresentationDocument.Open(path, false))
+                {
+                    Assert.Empty(new OpenXmlSlidesPartSize(document.PresentationPart).Children);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Theory]
         [InlineData("https://example.invalid/docs/a.pptx", true)]
         [InlineData(@"\\server\share\a.pptx", true)]
