@@ -262,8 +262,6 @@ namespace garriTra.Plugins.Tween.ViewModels
             }
             SaveSettings();
             DocumentWindowHelper.TryActiveWindow(Application);
-            // Not reached if canceled; ApplyCommand also clears _isApplying once Apply ends.
-            _isApplying = false;
         }
 
         /// <summary>

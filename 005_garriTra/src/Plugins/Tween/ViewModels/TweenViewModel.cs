@@ -343,8 +343,6 @@ namespace garriTra.Plugins.Tween.ViewModels
             SaveToSettings();
 
             Application?.TryActiveWindow();
-
-            _isApplyGeneratedTween = false;
         }
     }
 }
