@@ -136,10 +136,6 @@ namespace garriTra.Helpers.SlideHelper
 
                 var slideSize = source.Presentation.GetFirstChild<SlideSize>();
                 var notesSize = source.Presentation.GetFirstChild<NotesSize>();
-                // The deck's first slide is read here; each output file below is built from the
-                // slide whose number is in slideIds.
-                var firstSlideId = source.Presentation.SlideIdList.ChildElements[0] as SlideId;
-                var firstSlidePart = source.GetPartById(firstSlideId.RelationshipId) as SlidePart;
 
                 // Get the existing presentation.
                 var presentation = source.Presentation;

@@ -100,13 +100,6 @@ namespace garriTra.Plugins.PresentationRating.Styles
 
             int loop = 0;
 
-            Size drawArea = RenderSize;
-
-            if ( drawArea.Height <= 0 || drawArea.Width <= 0 )
-            {
-                drawArea = DefaultSize;
-            }
-
             // Integer division, so counts that do not divide 360 leave a wider gap before the
             // first item. For example, 7 children give 51° steps, and the last one sits at 306°.
             int slice = GetCenterAngle( Children.Count );
