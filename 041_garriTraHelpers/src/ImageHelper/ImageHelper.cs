@@ -11,13 +11,7 @@ namespace garriTra.Helpers.ImageHelper
     {
         public static Image FromFile(string filePath)
         {
-            using (var stream = File.OpenRead(filePath))
-            {
-                var memory = new MemoryStream();
-                stream.CopyTo(memory);
-                memory.Position = 0;
-                return Image.FromStream(memory);
-            }
+            return FromBytes(File.ReadAllBytes(filePath));
         }
 
         public static Image FromBytes(byte[] bytes)

@@ -223,10 +223,8 @@ namespace garriTra.Helpers.ShapesHelper
             var originHeight = srcHeight * scale;
             var originWidth = srcWidth * scale;
             // Picture offsets are measured from the shape centre in points, so a centred picture has none.
-            var offsetTop = 0f;
-            var offsetLeft = 0f;
-            shape.PictureFormat.Crop.PictureOffsetX = offsetLeft;
-            shape.PictureFormat.Crop.PictureOffsetY = offsetTop;
+            shape.PictureFormat.Crop.PictureOffsetX = 0f;
+            shape.PictureFormat.Crop.PictureOffsetY = 0f;
             shape.PictureFormat.Crop.PictureWidth = originWidth;
             shape.PictureFormat.Crop.PictureHeight = originHeight;
         }

@@ -11,10 +11,7 @@ namespace garriTra.Helpers.ImageHelper
         /// </summary>
         public static System.Drawing.Image FromFile(string filePath)
         {
-            var fs = new MemoryStream(File.ReadAllBytes(filePath));
-            {
-                return System.Drawing.Image.FromStream(fs);
-            }
+            return FromBytes(File.ReadAllBytes(filePath));
         }
 
         /// <summary>

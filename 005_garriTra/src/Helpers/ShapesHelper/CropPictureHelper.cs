@@ -116,11 +116,8 @@ namespace garriTra.Helpers.ShapesHelper
             var alctualWidth = srcWidth * newScale;
 
             // Picture offsets are measured from the shape centre in points, so a centred picture has none.
-            var offsetY = 0f;
-            var offsetX = 0f;
-
-            shape.PictureFormat.Crop.PictureOffsetX = offsetX;
-            shape.PictureFormat.Crop.PictureOffsetY = offsetY;
+            shape.PictureFormat.Crop.PictureOffsetX = 0f;
+            shape.PictureFormat.Crop.PictureOffsetY = 0f;
             shape.PictureFormat.Crop.PictureWidth = alctualWidth;
             shape.PictureFormat.Crop.PictureHeight = actualHeight;
         }
