@@ -78,6 +78,11 @@ namespace garriTra.Controls.Controls
         {
             base.OnApplyTemplate();
             //温柔的写法
+            AttachHandlers();
+        }
+
+        private void AttachHandlers()
+        {
             TransformState();
             Checked -= OnChecked;
             Checked += OnChecked;
@@ -100,13 +105,7 @@ namespace garriTra.Controls.Controls
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             Loaded -= OnLoaded;
-            TransformState();
-            Checked -= OnChecked;
-            Checked += OnChecked;
-            Unchecked -= OnUnchecked;
-            Unchecked += OnUnchecked;
-            Unloaded -= OnUnloaded;
-            Unloaded += OnUnloaded;
+            AttachHandlers();
         }
 
         private void OnChecked(object sender, RoutedEventArgs e) => TransformState();
