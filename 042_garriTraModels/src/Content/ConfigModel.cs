@@ -203,9 +203,12 @@ namespace garriTra.Models.Content
             {
                 return;
             }
-            // Only the zh-Hans translation is used; if none exists this is null and the next lines
-            // throw.
+            // Only the zh-Hans translation is used; if none exists nothing is set.
             var firstTranslation = Translations.FirstOrDefault(t => t.Language == ZhHansName);
+            if (firstTranslation == null)
+            {
+                return;
+            }
             DefaultTranslationModel = firstTranslation.DeepClone();
 
             if (!string.IsNullOrEmpty(DefaultTranslationModel.Thumbnail))
