@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows.Media;
 using Newtonsoft.Json;
 
@@ -14,9 +15,9 @@ namespace garriTra.Models.Converters
         public override void WriteJson(JsonWriter writer, System.Windows.Media.Geometry value, JsonSerializer serializer)
         {
             var geometry = value.GetFlattenedPathGeometry();
-            // The path text is changed from a comma and semicolon form to a dot and comma form, so
-            // a ";"-separated point list reads back with "," separators.
-            var body = geometry.ToString().Replace(",", ".").Replace(";", ",");
+            // The path text is written in the invariant culture's dot and comma form, so
+            // it reads back with "," separators whatever the current culture is.
+            var body = geometry.ToString(CultureInfo.InvariantCulture);
             writer.WriteValue(body);
          }
 
