@@ -28,7 +28,7 @@ namespace garriTra.Models.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetStatusString(this UserModel user)
         {
-            var rawMessage = Resources.ResourceManager.GetString($"user_{user.Group}_{user.Permission}");
+            var rawMessage = Resources.ResourceManager.GetObject($"user_{user.Group}_{user.Permission}") as string;
             // The resource text is a format string whose {0} receives the expiration value.
             return rawMessage == null ? null : string.Format(rawMessage, user.Expiration);
         }
