@@ -170,14 +170,14 @@ namespace garriTra.Models.OfficeColor
         }
 
         /// <summary>
-        /// Writes the current name and all twelve slots as sRGB hex values, overwriting any
+        /// Writes the given name and all twelve slots as sRGB hex values, overwriting any
         /// existing file. Every slot must be non-null, because each one is dereferenced.
         /// </summary>
         public void Save(string xmlFilePath, string name)
         {
             var colorScheme = new ColorScheme()
             {
-                Name = Name
+                Name = name
             };
             // Each slot is saved as an explicit hex colour, so any system-colour form read by
             // FromString is not written back.
