@@ -104,9 +104,9 @@ namespace garriTra.Models.Plugin
         private void OnContentCountChanged(object sender, EventArgs<ContentCountModel> e)
         {
             var contentCount = e.Value;
-            // Any count for this plugin's content type, including zero, selects the hint image.
-            // Only a null model or a null count for the type shows the default.
-            var bitmap = contentCount != null && contentCount.GetCount(ContentType).HasValue
+            // A positive count for this plugin's content type selects the hint image.
+            // A null model, or a null or zero count for the type, shows the default.
+            var bitmap = contentCount != null && contentCount.GetCount(ContentType) > 0
                 ? HintRibbonButtonLibraryBitmap
                 : DefaultRibbonButtonLibraryBitmap;
             UpdateRibbonButtonLibraryImage(bitmap);
