@@ -9,10 +9,10 @@ namespace garriTra.Models.Plugin
     public class TaskPaneSettings
     {
         /// <summary>
-        /// Built by the parameterless constructor, so its fields keep their type defaults rather
-        /// than the optional parameter values below.
+        /// Built by the parameterized constructor, so its fields take the optional parameter
+        /// values below.
         /// </summary>
-        public static readonly TaskPaneSettings Default = new TaskPaneSettings();
+        public static readonly TaskPaneSettings Default = new TaskPaneSettings(MsoCTPDockPosition.msoCTPDockPositionRight);
 
         private readonly MsoCTPDockPosition dockPosition;
 
