@@ -163,7 +163,7 @@ namespace garriTra.Tests
         public void Models_proxy_authorization_and_base64()
         {
             var header = new NetworkCredential("user", "pass").GetAuthorization();
-            Assert.Equal("Basic " + Convert.ToBase64String(Encoding.Unicode.GetBytes("user:pass")), header);
+            Assert.Equal("Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("user:pass")), header);
             Assert.Null(new NetworkCredential("user", "").GetAuthorization());
 
             Assert.Equal("文本", ModelsBase64.Decode(ModelsBase64.Encode("文本")));

@@ -176,12 +176,12 @@ namespace garriTra.Models.Proxy
         /// </summary>
         private static string GetBasicAuthorization(string userName, string password)
         {
-            // The user:password text is encoded as UTF-16 (Encoding.Unicode) before base64, not as
-            // ASCII or UTF-8. A receiver decoding UTF-8 gets different text. A blank name or
+            // The user:password text is encoded as UTF-8 (Encoding.UTF8) before base64, not as
+            // UTF-16. A receiver decoding UTF-8 gets the same text. A blank name or
             // password gives null.
             return string.IsNullOrWhiteSpace(userName) || string.IsNullOrWhiteSpace(password)
                 ? null
-                : $"Basic " + Convert.ToBase64String(Encoding.Unicode.GetBytes($"{userName}:{password}"));
+                : $"Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes($"{userName}:{password}"));
         }
 
         /// <summary>
