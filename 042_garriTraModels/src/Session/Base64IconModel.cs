@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using MvvmCross;
 using MvvmCross.Base;
 using System.Windows.Media;
@@ -10,8 +11,10 @@ namespace garriTra.Models.Session
     /// <summary>
     /// Icon built from base64 image data. The decoded image is set later on the UI thread.
     /// </summary>
-    public class Base64IconModel : IBase64Icon
+    public class Base64IconModel : IBase64Icon, INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+
         private readonly IconKind _type;
         private readonly string _data;
         private ImageSource _image;
@@ -36,8 +39,12 @@ namespace garriTra.Models.Session
         public ImageSource Image
         {
             get => _image;
-            // The setter raises no change notification, so bindings read the image only once.
-            private set => _image = value;
+            // The setter raises a change notification, so bindings pick up the image once it is set.
+            private set
+            {
+                _image = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Image)));
+            }
         }
     }
 }
