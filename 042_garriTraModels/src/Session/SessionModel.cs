@@ -11,7 +11,7 @@ namespace garriTra.Models.Session
         private readonly string _apiUrl;
         /// <summary>Initializes a new instance of the <see cref="SessionModel"></see> class.</summary>
         [JsonConstructor]
-        public SessionModel(string apiUrl, string webUrl, string msgUrl)
+        public SessionModel([JsonProperty("api")] string apiUrl, [JsonProperty("web")] string webUrl, [JsonProperty("msg")] string msgUrl)
         {
             _apiUrl = apiUrl;
             WebUrl = webUrl;
