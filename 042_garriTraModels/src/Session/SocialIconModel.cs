@@ -24,9 +24,9 @@ namespace garriTra.Models.Session
             _iconIcon = icon;
             _iconDetail = detail;
 
-            // A missing "detail" object leaves detail null, and this line then throws. When
+            // A missing "detail" object leaves detail null, and the flag then stays false. When
             // detail.Icon is null the flag stays false.
-            if (detail.Icon != null)
+            if (detail?.Icon != null)
             {
                 DetailIconVisible = true;
             }

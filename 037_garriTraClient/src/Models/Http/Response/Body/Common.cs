@@ -130,7 +130,7 @@ namespace garriTra.Client.Models.Http.Response.Body
             Name = name;
             Icon = icon;
             Detail = detail;
-            if (detail.Icon != null) DetailIconVisible = true;
+            if (detail?.Icon != null) DetailIconVisible = true;
         }
     }
 }
