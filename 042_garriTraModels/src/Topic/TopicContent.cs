@@ -70,9 +70,8 @@ namespace garriTra.Models.Topic
         /// <returns></returns>
         public string ToBase64String()
         {
-            // ToString is not overridden here, so this encodes the type name rather than the JSON
-            // form, and FromString cannot read the result back into a TopicContent.
-            return Base64StringHelper.Encode(ToString());
+            // Encodes the JSON form so that FromString can read the result back into a TopicContent.
+            return Base64StringHelper.Encode(JsonHelper.Serialize(this));
         }
     }
 }
