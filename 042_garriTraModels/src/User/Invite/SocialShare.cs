@@ -58,17 +58,17 @@ namespace garriTra.Models.User.Invite
         }
 
         /// <summary>
-        /// Title and description go through EscapeUriString, which leaves characters such as &amp;
-        /// and # unescaped, while url and image go through UrlHelper.Encode. A null title or
-        /// description makes EscapeUriString throw.
+        /// Title and description go through EscapeDataString, while url and image go through
+        /// UrlHelper.Encode. A null title or
+        /// description makes EscapeDataString throw.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string BuildUrl(string title, string description, string url, string image)
         {
             return string.Format(
                 UrlFormat,
-                Uri.EscapeUriString(title),
-                Uri.EscapeUriString(description),
+                Uri.EscapeDataString(title),
+                Uri.EscapeDataString(description),
                 UrlHelper.Encode(url),
                 UrlHelper.Encode(image));
         }
