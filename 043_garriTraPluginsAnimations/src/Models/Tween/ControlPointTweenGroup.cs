@@ -61,16 +61,22 @@ namespace garriTra.Plugins.Animations.Models.Tween
                 if (StartShape.AutoShapeType == MsoAutoShapeType.msoShapeCircularArrow)
                 {
                     LetAdj2OverAdj1(ref StartValue[3], StartValue[1]);
-                    LetAdj2OverAdj1(ref EndValue[3], EndValue[1]);
+                    if (EndValue.Length > 3)
+                    {
+                        LetAdj2OverAdj1(ref EndValue[3], EndValue[1]);
+                    }
                 }
                 else if (StartShape.AutoShapeType == MsoAutoShapeType.msoShapeArc || StartShape.AutoShapeType == MsoAutoShapeType.msoShapeBlockArc || StartShape.AutoShapeType == MsoAutoShapeType.msoShapePie || StartShape.AutoShapeType == MsoAutoShapeType.msoShapeChord)
                 {
                     LetAdj2OverAdj1(ref StartValue[1], StartValue[0]);
-                    LetAdj2OverAdj1(ref EndValue[1], EndValue[0]);
+                    if (EndValue.Length > 1)
+                    {
+                        LetAdj2OverAdj1(ref EndValue[1], EndValue[0]);
+                    }
                 }
-                // The step is computed from StartValue's length, so EndValue needs at least that
-                // many entries. For example, 0.2 to 0.5 over 3 tweens gives a step of 0.1.
-                var count = StartValue.Length;
+                // The step is computed for the entries both arrays share; any extra start entries
+                // keep a step of 0. For example, 0.2 to 0.5 over 3 tweens gives a step of 0.1.
+                var count = Math.Min(StartValue.Length, EndValue.Length);
                 var a = new float[StartValue.Length];
                 for (var i = 1; i <= count; i++)
                 {
