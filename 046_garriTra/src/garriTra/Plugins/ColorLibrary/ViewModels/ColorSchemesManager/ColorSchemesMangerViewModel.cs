@@ -160,7 +160,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels.ColorSchemesManager
                 // The built-in schemes sit next to the application under a folder named with the
                 // major version, so a Version of "16.0" gives "Document Themes 16\Theme Colors".
                 _systemColorSchemeFolderPath = Path.Combine(path,
-                    $"Document Themes {(int)double.Parse(Application.Version)}", "Theme Colors");
+                    $"Document Themes {(int)double.Parse(Application.Version, System.Globalization.CultureInfo.InvariantCulture)}", "Theme Colors");
             }
 
             // A false value for load lets a caller set up the paths without filling the list.
@@ -378,6 +378,10 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels.ColorSchemesManager
                     {
                         newFilePath = Path.Combine(ColorSchemeHelper.UserColorSchemeFolerPath,
                             $@"{fileName}-{Path.GetRandomFileName()}.xml");
+                    }
+                    else if (isCustomColorScheme && isSameName && !string.IsNullOrEmpty(_lastColorScheme.FilePath) && Path.GetDirectoryName(_lastColorScheme.FilePath) == ColorSchemeHelper.UserColorSchemeFolerPath)
+                    {
+                        newFilePath = _lastColorScheme.FilePath;
                     }
 
                     colorScheme.Save(newFilePath);
