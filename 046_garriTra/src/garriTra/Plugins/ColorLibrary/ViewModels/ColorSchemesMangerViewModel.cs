@@ -263,6 +263,10 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
                                 {
                                     filePath = Path.Combine(ColorSchemeHelper.UserColorSchemeFolerPath, $"{validFileName}_{Path.GetRandomFileName()}.xml");
                                 }
+                                if (isCustomColorScheme && isSameName && !string.IsNullOrEmpty(_oldOfficeColorScheme.FilePath) && Path.GetDirectoryName(_oldOfficeColorScheme.FilePath) == ColorSchemeHelper.UserColorSchemeFolerPath)
+                                {
+                                    filePath = _oldOfficeColorScheme.FilePath;
+                                }
                                 officeColorScheme.Save(filePath);
                                 // Saving also applies the written file to the whole presentation.
                                 ColorSchemeHelper.ApplyToPresentation(ActivePresentation, filePath);
