@@ -131,6 +131,14 @@ namespace garriTra.Plugins.CountDown.ViewModels
         {
             await base.FinalizeViewModel();
             _addin.AppEvents.SlideShowEnd -= OnPowerPointEventsSlideShowEnd_Sync;
+            _showTimeTimer?.Stop();
+            _showTotalTimeTimer?.Stop();
+            if (_hostWindow != null)
+            {
+                _hostWindow.MouseLeftButtonDown -= OnHostWindowMouseLeftButtonDown;
+                _hostWindow.MouseLeave -= OnHostWindowMouseLeave;
+                _hostWindow.MouseEnter -= OnHostWindowMouseEnter;
+            }
         }
 
         /// <summary>
@@ -146,7 +154,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
             //根据窗体顶部位置判断窗体当前状态
             _showTimeTimer.Tick += (o, aj) =>
             {
-                if (_hostWindow.Top >= 0)
+                if (_hostWindow.Top >= 0 || Math.Abs(_hostWindow.Top - _dp.Y) == 0)
                 {
                     if (Math.Abs(_hostWindow.Top - _dp.Y) == 0)
                     {
