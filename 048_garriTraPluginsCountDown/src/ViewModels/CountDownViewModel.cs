@@ -77,8 +77,8 @@ namespace garriTra.Plugins.CountDown.ViewModels
                 {
                     // Abs keeps the digits positive once the count runs past zero; the sign is
                     // carried by IsTotalTimeLessThanZero. For example, -75 s shows "01" and "15".
-                    // Only the minutes component is used, so 3900 s shows "05".
-                    Minutes = Math.Abs(value.Minutes).ToString("00");
+                    // Whole hours are folded into the minutes, so 3900 s shows "65".
+                    Minutes = Math.Abs((int)value.TotalMinutes).ToString("00");
                     Seconds = Math.Abs(value.Seconds).ToString("00");
                 }
             }
