@@ -33,9 +33,10 @@ namespace garriTra.Plugins.JoinImages.Helpers.ImageHelper
         {
             Bitmap sourceImage;
             using (var fs = File.OpenRead(path))
+            using (var loaded = System.Drawing.Image.FromStream(fs))
             {
                 sourceImage =
-                    (Bitmap)System.Drawing.Image.FromStream(fs);
+                    new Bitmap(loaded);
             }
 
             return sourceImage;
