@@ -97,7 +97,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         /// <summary>
         /// Returns true when the tile must be rebuilt. The key is stored right away, even if the
-        /// rebuild then fails.
+        /// rebuild then fails, and the previous tile is dropped so it is never reused for the new key.
         /// </summary>
         protected Boolean RefreshCachedWatermark(JoinImagesSettings joinImagesSettings)
         {
@@ -110,6 +110,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             }
 
             this.CachedSettingsKey = newCachedValueKey;
+            this.CachedWatermark = null;
             return true;
         }
 

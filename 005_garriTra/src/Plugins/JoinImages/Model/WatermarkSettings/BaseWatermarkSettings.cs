@@ -98,6 +98,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             // The new key is stored before drawing, so the caller must assign CachedWatermark
             // after this returns true.
             this.mCachedWatermarkKey = newCachedWatermarkKey;
+            this.CachedWatermark = null;
             return true;
         }
 
