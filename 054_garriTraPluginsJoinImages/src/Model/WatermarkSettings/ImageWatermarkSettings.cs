@@ -221,7 +221,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         #endregion
 
         /// <summary>
-        /// Size is not copied from the loaded settings and keeps its current value.
+        /// Size is copied from the loaded settings along with the other values.
         /// </summary>
         public override void LoadSetting()
         {
@@ -234,6 +234,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             this.Opacity = settings.Opacity;
             this.Rotation = settings.Rotation;
             this.Margin = settings.Margin;
+            this.Size = settings.Size;
         }
 
         /// <summary>
@@ -306,14 +307,16 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             using (source)
             {
 
-                // Used below to keep the aspect ratio when the width is capped at Size.
-                Double ratio = (Double)source.Width / source.Height;
-
                 // Bounding box of the rotated logo. A 100x50 logo at 90° needs 50x100.
                 Rect rect = RectHelper.GetRectWithRotation(new Rect(new System.Windows.Size(source.Width, source.Height)), this.Rotation);
+
+                // Used below to keep the aspect ratio when the width is capped at Size.
+                Double ratio = rect.Width / rect.Height;
                 SizeF size = new SizeF((Single)rect.Width, (Single)rect.Height);
+                Double scale = 1;
                 if (size.Width > this.Size)
                 {
+                    scale = this.Size / rect.Width;
                     size.Width = this.Size;
                     // Example: ratio 2 and Size 400 give 400x200.
                     size.Height = (Single)(this.Size / ratio);
@@ -344,9 +347,11 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
                     };
                     ImageAttributes ia = new ImageAttributes();
                     ia.SetColorMatrix(cm, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
-                    // The logo is drawn at its original pixel size, centred in the tile. When the
-                    // Size cap shrank the tile, its edges get clipped and are not scaled down.
-                    g.DrawImage(source, new Rectangle((Int32)(size.Width - source.Width) / 2, (Int32)(size.Height - source.Height) / 2, source.Width, source.Height), 0, 0, source.Width, source.Height, GraphicsUnit.Pixel, ia);
+                    // The logo is drawn centred in the tile. When the Size cap shrank the tile,
+                    // the logo is scaled down by the same factor.
+                    Int32 drawWidth = (Int32)(source.Width * scale);
+                    Int32 drawHeight = (Int32)(source.Height * scale);
+                    g.DrawImage(source, new Rectangle((Int32)(size.Width - drawWidth) / 2, (Int32)(size.Height - drawHeight) / 2, drawWidth, drawHeight), 0, 0, source.Width, source.Height, GraphicsUnit.Pixel, ia);
                     return result;
                 }
             }

@@ -234,12 +234,12 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         {
             ImageWatermarkSettings settings =
                 Properties.Settings.Default.GetJsonSetting(SettingKey, true, new ImageWatermarkSettings());
-            // Size is not copied back from the saved settings here, so it keeps its current value.
             Images = new ObservableCollection<string>(settings.Images);
             SelectedImage = settings.SelectedImage;
             Opacity = settings.Opacity;
             Rotation = settings.Rotation;
             Margin = settings.Margin;
+            Size = settings.Size;
         }
 
         public override void DrawWatermark(Graphics graphics, JoinImagesSettings joinImagesSettings)
@@ -315,19 +315,21 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             Bitmap otherImageCopy = watermarkImage;
             try
             {
-                double imageScale = otherImageCopy.Width / (double) otherImageCopy.Height;
                 // The box is the bounding rectangle of the picture turned by rotation, so the
                 // canvas can hold every rotated corner; a 100x50 picture at 90 degrees gives a
                 // 50x100 box.
                 Rect rotatedRect = new Rect(new Size(otherImageCopy.Width, otherImageCopy.Height))
                                        .GetRectWithRotation(rotation);
                 SizeF newSize = new SizeF((float) rotatedRect.Width, (float) rotatedRect.Height);
+                double imageScale = rotatedRect.Width / rotatedRect.Height;
+                double drawScale = 1;
 
-                // Only the width is capped; the height follows the original aspect ratio, not the
-                // rotated box. With size 100 and a 200x100 picture, the canvas becomes 100x50
-                // before the margin.
+                // Only the width is capped; the height follows the rotated box's aspect ratio and
+                // the picture shrinks with it. With size 100 and a 200x100 picture, the canvas
+                // becomes 100x50 before the margin.
                 if (newSize.Width > size)
                 {
+                    drawScale = size / rotatedRect.Width;
                     newSize.Width = size;
                     newSize.Height = (float) (size / imageScale);
                 }
@@ -374,14 +376,15 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
                         ColorMatrixFlag.Default,
                         ColorAdjustType.Bitmap);
 
-                    // The picture is drawn at its own pixel size, centred on the canvas; when the
-                    // canvas is smaller, the edges fall outside and are clipped rather than scaled
-                    // down.
+                    // The picture is drawn centred on the canvas, scaled down by the same factor
+                    // as the canvas when the size cap shrank it.
+                    int drawWidth = (int) (otherImageCopy.Width * drawScale);
+                    int drawHeight = (int) (otherImageCopy.Height * drawScale);
                     graphics.DrawImage(otherImageCopy,
-                        new Rectangle((int) (newSize.Width - otherImageCopy.Width) / 2,
-                            (int) (newSize.Height - otherImageCopy.Height) / 2,
-                            otherImageCopy.Width,
-                            otherImageCopy.Height),
+                        new Rectangle((int) (newSize.Width - drawWidth) / 2,
+                            (int) (newSize.Height - drawHeight) / 2,
+                            drawWidth,
+                            drawHeight),
                         0,
                         0,
                         otherImageCopy.Width,
