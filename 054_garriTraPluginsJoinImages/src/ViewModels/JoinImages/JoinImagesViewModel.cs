@@ -338,8 +338,7 @@ namespace garriTra.Plugins.JoinImages.ViewModels.JoinImages
                     HeaderImage = null;
                 }
 
-                if (UserSetting.IncludeFooter &&
-                    ((createImages.Count == 0 && !UserSetting.IncludeHeader) || createImages.Count > 1))
+                if (UserSetting.IncludeFooter && createImages.Count > 0)
                 {
                     FooterImage = createImages[createImages.Count - 1].PreviewImage;
                     createImages.RemoveAt(createImages.Count - 1);
@@ -423,8 +422,8 @@ namespace garriTra.Plugins.JoinImages.ViewModels.JoinImages
             var list = new List<ExportSlide>();
 
             // Header and footer are always taken from the selection here. With header and footer
-            // on and only one slide selected, the footer lookup reads an empty list. This rule
-            // differs from the one in the preview.
+            // on and only one slide selected, no footer is taken. This rule matches the one in
+            // the preview.
             if (UserSetting.IncludeHeader)
             {
                 var headerPath = Path.Combine(destFolder, String.Format("{0}.png", exportSlides[0].SlideID));
@@ -433,7 +432,7 @@ namespace garriTra.Plugins.JoinImages.ViewModels.JoinImages
                 exportSlides.RemoveAt(0);
             }
 
-            if (UserSetting.IncludeFooter)
+            if (UserSetting.IncludeFooter && exportSlides.Count > 0)
             {
                 footerSlide = new ExportSlide(Path.Combine(destFolder,
                     String.Format("{0}.png", exportSlides[exportSlides.Count - 1].SlideID)),
