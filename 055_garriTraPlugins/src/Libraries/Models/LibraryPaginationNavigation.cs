@@ -241,6 +241,7 @@ namespace garriTra.Plugins.Libraries.Models
                         default:
                             break;
                     }
+                    _navigationOnCountChanged = NavigationOnCountChanged.None;
                 }
             }
         }
