@@ -313,12 +313,12 @@ namespace garriTra.Plugins.Libraries.Models
             // The handlers are detached while everything is unselected. Otherwise each deselection
             // would trigger its own refresh, and only the single explicit refresh below should
             // run.
-            this.tags.SelectionChanged -= this.OnTagsSelectionChanged;
-            this.filters.SelectionChanged -= this.OnFiltersSelectionChanged;
-            this.tags.UnselectAll();
-            this.filters.UnselectAll();
-            this.filters.SelectionChanged += this.OnFiltersSelectionChanged;
-            this.tags.SelectionChanged += this.OnTagsSelectionChanged;
+            if (this.tags != null) this.tags.SelectionChanged -= this.OnTagsSelectionChanged;
+            if (this.filters != null) this.filters.SelectionChanged -= this.OnFiltersSelectionChanged;
+            this.tags?.UnselectAll();
+            this.filters?.UnselectAll();
+            if (this.filters != null) this.filters.SelectionChanged += this.OnFiltersSelectionChanged;
+            if (this.tags != null) this.tags.SelectionChanged += this.OnTagsSelectionChanged;
 
             // This method is async void, so exceptions escaping RefreshItems cannot be observed by
             // the caller. RefreshItems wraps its work in Try.
@@ -727,7 +727,7 @@ namespace garriTra.Plugins.Libraries.Models
             return this.Client.GetContentGroups(this.Kind, token).ContinueWith(async task =>
             {
                 await dispatcher.ExecuteOnMainThreadAsync(() => this.Groups = new ContentGroupsModel(task.Result), true);
-            }, token);
+            }, token).Unwrap();
         }
 
         private Task LoadFilters(CancellationToken token, IMvxMainThreadAsyncDispatcher dispatcher)
@@ -735,7 +735,7 @@ namespace garriTra.Plugins.Libraries.Models
             return this.Client.GetContentFilters(this.Kind, token).ContinueWith(async task =>
             {
                 await dispatcher.ExecuteOnMainThreadAsync(() => this.Filters = new ContentFiltersModel(task.Result), true);
-            }, token);
+            }, token).Unwrap();
         }
 
         private Task LoadTags(CancellationToken token, IMvxMainThreadAsyncDispatcher dispatcher)
@@ -743,7 +743,7 @@ namespace garriTra.Plugins.Libraries.Models
             return this.Client.GetContentTags(this.Kind, token).ContinueWith(async task =>
             {
                 await dispatcher.ExecuteOnMainThreadAsync(() => this.Tags = new ContentTagsModel(task.Result), true);
-            }, token);
+            }, token).Unwrap();
         }
 
         private Task LoadPopularTags(CancellationToken token, IMvxMainThreadAsyncDispatcher dispatcher)
