@@ -20,7 +20,7 @@ namespace garriTra.Plugins.Libraries.Models
         }
 
         /// <summary>
-        /// Only direct children are cleared; deeper levels keep their selection, and a null item
+        /// Children at every level are cleared, and a null item
         /// collection throws.
         /// </summary>
         public static void UnselectAll(this IEnumerable<SelectorItem> items)
@@ -34,10 +34,7 @@ namespace garriTra.Plugins.Libraries.Models
                     continue;
                 }
                 // Also for sub items
-                foreach (var subitem in item.Items.OfType<SelectorItem>())
-                {
-                    subitem.IsSelected = false;
-                }
+                item.Items.OfType<SelectorItem>().UnselectAll();
             }
         }
     }
