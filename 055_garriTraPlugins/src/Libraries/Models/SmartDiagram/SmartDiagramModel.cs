@@ -96,6 +96,7 @@ namespace garriTra.Plugins.Libraries.Models.SmartDiagram
 
         public void Unbind()
         {
+            _shape = null;
             if (Properties == null) { return; }
             foreach (var property in Properties)
             {
