@@ -231,11 +231,19 @@ namespace garriTra.Plugins.Libraries.Models
             {
                 isLoadingListview = 1;
 
-                // An exception here escapes an async void handler and the flag is never cleared,
-                // which stops further scroll paging.
-                await RefreshItems();
-
-                isLoadingListview = 0;
+                // Failures are handled through Try, and the flag is always cleared so further
+                // scroll paging keeps working.
+                try
+                {
+                    await MetroMvxViewModelHelper.Try(this, async () =>
+                    {
+                        await RefreshItems();
+                    }, "fail to load more uploads");
+                }
+                finally
+                {
+                    isLoadingListview = 0;
+                }
             }
 
             IsNoMoreVisible = atBottom && NoMoreContent != null;
