@@ -357,6 +357,8 @@ namespace garriTra.Plugins.Libraries.ViewModels.Editor
                     if (!isFromUserFolder && isNameExisted)
                         filePath = System.IO.Path.Combine(ColorSchemeHelper.UserColorSchemesFolderPath,
                             $"{name}-{System.IO.Path.GetRandomFileName()}.xml");
+                    if (isFromUserFolder && isNameExisted && !string.IsNullOrEmpty(_resetColorSchemeModel.FilePath))
+                        filePath = _resetColorSchemeModel.FilePath;
 
                     // The file is written first so that the presentation can be applied from that
                     // same path in the next step.
