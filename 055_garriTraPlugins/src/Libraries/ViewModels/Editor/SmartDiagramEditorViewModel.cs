@@ -55,6 +55,7 @@ namespace garriTra.Plugins.Libraries.ViewModels.Editor
         {
             Header = Resources.SmartDiagramLibrary_Editor;
             SmartDiagrams = new ObservableList<SmartDiagramModel>();
+            SmartDiagrams.CollectionChanged += OnShapesChanged;
         }
         #endregion ctor.
 
