@@ -64,6 +64,16 @@ namespace garriTra.Plugins.Libraries.ViewModels
         }
 
         /// <summary>
+        /// The constructor used by the container, which applies the static page sizes
+        /// </summary>
+        /// <param name="client">The <see cref="IClient"/></param>
+        /// <param name="navigation">The <see cref="IMvxNavigationService"/></param>
+        /// <param name="presenter">The <see cref="IMetroMvxWpfViewPresenter"/> reference</param>
+        public LibrariesFlowViewModel(IClient client, IMvxNavigationService navigation, IMetroMvxWpfViewPresenter presenter) : this(client, navigation, presenter, PageSizes)
+        {
+        }
+
+        /// <summary>
         /// Initializes the View Model
         /// </summary>
         public override async Task InitializeViewModel()
