@@ -150,7 +150,7 @@ namespace garriTra.Plugins.Libraries.ViewModels
             // or the current view navigates directly.
             if (!IsInitialized)
                 await InitViewModels(uploadItemsKind);
-            else if (_selectedUploadItemsKind.Kind != uploadItemsKind)
+            else if (_selectedUploadItemsKind?.Kind != uploadItemsKind)
                 SelectedUploadItems =
                     AvailableUploadItems.FirstOrDefault(model => model.Kind == uploadItemsKind);
             else await Navigate(ctype);
