@@ -33,7 +33,7 @@ namespace garriTra.Plugins.PresentationRating.Model
                 yield break;
             }
             // Masters without an extension list are skipped; all masters' guides form one group.
-            yield return document.PresentationPart.SlideMasterParts.Where(part => part.SlideMaster.SlideMasterExtensionList != null).SelectMany(part => part.SlideMaster.SlideMasterExtensionList.OfType<SlideMasterExtension>().SelectMany(extension => extension.GetFirstChild<SlideGuideList>().OfType<ExtendedGuide>().Select(guide => new GuideModel(guide))));
+            yield return document.PresentationPart.SlideMasterParts.Where(part => part.SlideMaster.SlideMasterExtensionList != null).SelectMany(part => part.SlideMaster.SlideMasterExtensionList.OfType<SlideMasterExtension>().Where(extension => extension.GetFirstChild<SlideGuideList>() != null).SelectMany(extension => extension.GetFirstChild<SlideGuideList>().OfType<ExtendedGuide>().Select(guide => new GuideModel(guide))));
         }
 
         protected override void Solve()
