@@ -159,9 +159,9 @@ namespace garriTra.Plugins.Libraries.Models
                 // example, brightness 0.2 with offset 0.5 gives 0.6.
                 themeColor.Brightness = lum + (1f - lum) * Parameters.BrightnessOffset;
                 var number = (int)themeColor.ObjectThemeColor + Parameters.AccentOffset;
-                // Shifts the theme index and wraps it at 16. For example, index 14 with offset 3
-                // becomes 1. A negative sum stays negative after the modulo.
-                themeColor.ObjectThemeColor = (Microsoft.Office.Core.MsoThemeColorSchemeIndex)(number % 16);
+                // Shifts the theme index and wraps it into 1-12. For example, index 11 with offset 3
+                // becomes 2. A negative sum stays negative after the modulo.
+                themeColor.ObjectThemeColor = (Microsoft.Office.Core.MsoThemeColorSchemeIndex)((number - 1) % 12 + 1);
             }
         
 

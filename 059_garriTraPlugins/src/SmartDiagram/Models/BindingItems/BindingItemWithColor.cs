@@ -89,9 +89,9 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
                 colorTheme.Brightness = brightness + (1 - brightness) * bindingParameter.OffsetBrightness;
                 // 主题颜色索引调整
                 double index = (int)colorTheme.ObjectThemeColor + bindingParameter.OffsetAccentColor;
-                // The index plus offset is truncated, then wrapped by 16: 15 + 3 gives 2, and 5 +
+                // The index plus offset is truncated, then wrapped into 1-12: 11 + 3 gives 2, and 5 +
                 // 2.7 gives 7. A negative sum stays negative.
-                colorTheme.ObjectThemeColor = (MsoThemeColorSchemeIndex)((int)(index) % 16);
+                colorTheme.ObjectThemeColor = (MsoThemeColorSchemeIndex)(((int)(index) - 1) % 12 + 1);
 
                 color = colorTheme;
             }
