@@ -285,7 +285,7 @@ namespace garriTra.Plugins.SmartDiagram.Models
 
                 return ns != null && type1.Namespace != null && type1.IsClass &&
                        type1.Namespace.StartsWith(ns);
-            }));
+            })).Distinct();
         }
 
         public IEnumerable<Type> KnownTypes { get; set; }
