@@ -37,7 +37,7 @@ namespace garriTra.Plugins.SmartDiagramLibrary.ViewModels.SmartDiagramLibrary
         public SmartDiagramLibraryViewModel(IDialogCoordinator dialogCoordinator = null)
             : base(dialogCoordinator)
         {
-            SmartDiagramEditorViewModel = new SmartDiagramEditorViewModel();
+            SmartDiagramEditorViewModel = new global::garriTra.Plugins.SmartDiagramLibrary.ViewModels.SmartDiagramEditor.SmartDiagramEditorViewModel();
             Header = Resources.SmartDiagramLibrary;
             ContentType = typeof(SmartDiagramLibraryView);
             ResourceType = global::garriTra.Models.Content.ContentType.SmartDiagram;
