@@ -148,8 +148,7 @@ namespace garriTra.Plugins.StandardSpecification.ViewModels.ColorSpecification.U
 
         private void SetExistColorTiles()
         {
-            // The sort must come first: GroupExistColorTile takes index 0 as the seed and removes
-            // matches from the front of the list.
+            // The sort must come first: GroupExistColorTile takes index 0 as the seed.
             _colorTiles.Sort();
             // Each pass removes at least the seed, so the loop always ends; an empty list gives an
             // empty ExistColorTiles.
@@ -186,10 +185,9 @@ namespace garriTra.Plugins.StandardSpecification.ViewModels.ColorSpecification.U
             }).ToList();
             existTile.Colors.AddRange(similarTiles);
 
-            // Removes by count from the front, which relies on the sort placing every match
-            // directly after the seed; a match sorted further back would stay in the list while a
-            // non-match is dropped.
-            _colorTiles.RemoveRange(0, similarTiles.Count);
+            // Removes every match wherever the sort placed it, leaving all non-matches in the
+            // list.
+            _colorTiles.RemoveAll(tile => tile.Color.Distance(colorStanderd.Color) <= 1);
         }
 
         /// <summary>
