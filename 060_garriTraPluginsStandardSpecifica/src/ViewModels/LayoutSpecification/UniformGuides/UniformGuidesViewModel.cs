@@ -308,8 +308,8 @@ namespace garriTra.Plugins.StandardSpecification.ViewModels.LayoutSpecification.
                 this.GuidesSettings = defaultSettings;
             }
 
-            // The preset saved with the presentation takes priority over the first entry. It is
-            // deserialized as its own instance, separate from the entries in GuidesSettings.
+            // The preset saved with the presentation takes priority over the first entry. The
+            // matching entry in GuidesSettings is used, or the deserialized instance is added.
             var guidesSettingTagValue = this.ActivePresentation.Tags[GuidesSettingKey];
             if (!string.IsNullOrWhiteSpace(guidesSettingTagValue))
             {
@@ -317,6 +317,15 @@ namespace garriTra.Plugins.StandardSpecification.ViewModels.LayoutSpecification.
                 try
                 {
                     setting = JsonConvert.DeserializeObject<GuidesSetting>(guidesSettingTagValue);
+                    var storedSetting = setting == null ? null : this.GuidesSettings.FirstOrDefault(s => s.Id == setting.Id);
+                    if (storedSetting != null)
+                    {
+                        setting = storedSetting;
+                    }
+                    else if (setting != null)
+                    {
+                        this.GuidesSettings.Add(setting);
+                    }
                 }
                 catch
                 {
@@ -448,6 +457,11 @@ namespace garriTra.Plugins.StandardSpecification.ViewModels.LayoutSpecification.
         /// </summary>
         private async void ExecuteDeleteGuidesSettingCommand()
         {
+            // The last remaining preset cannot be deleted.
+            if (this.GuidesSettings.Count <= 1)
+            {
+                return;
+            }
             var result = await this.DialogCoordinator.ShowMessageAsync(this, Resources.UniformGuides_Delete, Resources.UniformGuides_DeleteTips, MessageDialogStyle.AffirmativeAndNegative);
             if (result != MessageDialogResult.Affirmative)
             {
