@@ -24,8 +24,9 @@ namespace garriTra.Plugins.StandardSpecification.ViewModels.StyleSpecification.U
                 shape.Reflection.Type = MsoReflectionType.msoReflectionTypeNone;
             if (shape.SoftEdge.Type != MsoSoftEdgeType.msoSoftEdgeTypeNone)
                 shape.SoftEdge.Type = MsoSoftEdgeType.msoSoftEdgeTypeNone;
-            // Glow transparency is set on every call, whether or not a glow is present.
-            shape.Glow.Transparency = 0;
+            // Glow is removed by setting its radius to zero, only when a glow is present.
+            if (shape.Glow.Radius > 0)
+                shape.Glow.Radius = 0;
             // A visible fill is made solid, which replaces gradient, pattern or picture fills. An
             // invisible fill stays invisible.
             if (shape.Fill.Visible == MsoTriState.msoTrue)
