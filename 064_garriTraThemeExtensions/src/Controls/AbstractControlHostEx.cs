@@ -302,9 +302,16 @@ namespace garriTra.Theme.Extensions.Controls
             if (_attribute.Modal || Item.TaskPaneInstances.OfType<ADXPowerPointTaskPane>().Count(instance => instance.Visible) == 0)
             {
                 // 移除容器内的UWS消息钩
-                if (_safeProcHook != null)
+                var hookedPanes = _attribute.Modal
+                    ? new[] { this }
+                    : Item.TaskPaneInstances.OfType<AbstractControlHostEx>().Concat(new[] { this }).Distinct().ToArray();
+                foreach (var pane in hookedPanes)
                 {
-                    Vanara.PInvoke.User32.UnhookWindowsHookEx(_safeProcHook);
+                    if (pane._safeProcHook != null)
+                    {
+                        Vanara.PInvoke.User32.UnhookWindowsHookEx(pane._safeProcHook);
+                        pane._safeProcHook = null;
+                    }
                 }
 
                 // 最后一个面板执行全局终结化
