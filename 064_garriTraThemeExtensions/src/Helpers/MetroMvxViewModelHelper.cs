@@ -38,9 +38,10 @@ namespace garriTra.Theme.Extensions.Helpers
         public static IMvxViewModel GetParent(this IMvxViewModel viewModel)
         {
             // Walks up while the current type declares a ParentViewModel property. If that value
-            // is null or not an IMvxViewModel, the result is null, not the last model found.
-            while (viewModel?.GetType().GetProperty("ParentViewModel") is System.Reflection.PropertyInfo pi)
-                viewModel = pi.GetValue(viewModel) as IMvxViewModel;
+            // is null or not an IMvxViewModel, the walk stops and the last model found is returned.
+            while (viewModel?.GetType().GetProperty("ParentViewModel") is System.Reflection.PropertyInfo pi
+                && pi.GetValue(viewModel) is IMvxViewModel parent)
+                viewModel = parent;
             return viewModel;
         }
 
