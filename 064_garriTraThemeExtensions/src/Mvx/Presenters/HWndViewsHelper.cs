@@ -178,8 +178,9 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
         /// </summary>
         public static ADXPowerPointTaskPane GetTaskPaneInstance(this HWndTaskPaneEx taskPaneEx, IntPtr? hWnd = default)
         {
-            // After this line hWnd always has a value, so the HasValue test below never filters;
-            // only the instance count decides.
+            // Whether a handle was passed is noted before hWnd is given a value, so an omitted
+            // handle does not filter the panes.
+            var hasHWnd = hWnd.HasValue;
             hWnd = hWnd ?? IntPtr.Zero;
             var isMultiWindowInstances = (taskPaneEx?.View.TaskPaneInstances.Count > 1);
 
@@ -187,7 +188,7 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
                 .OfType<ADXPowerPointTaskPane>()
                 .FirstOrDefault(pane =>
                 {
-                    if (hWnd.HasValue && isMultiWindowInstances)
+                    if (hasHWnd && isMultiWindowInstances)
                     { 
                         // The pane's window handle may be a child window; its parent is compared,
                         // and the handle itself is used when it has no parent.
