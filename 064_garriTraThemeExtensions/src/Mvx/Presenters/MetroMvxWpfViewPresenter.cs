@@ -110,7 +110,8 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
                 return null;
             }
 
-            using (var obj = WpfViewLoader.CreateView(viewType) as IDisposable)
+            var obj = WpfViewLoader.CreateView(viewType);
+            using (obj as IDisposable)
             {
                 MvxBasePresentationAttribute? attr = null;
 
@@ -577,11 +578,15 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
             {
                 var tcs = new TaskCompletionSource<object>();
                 var window = CreateWindow(viewType, attribute, request, hWnd, tcs);
-                window?.Show();
+                if (window == null)
+                {
+                    return false;
+                }
+
+                window.Show();
 
                 // The returned task completes only after OnLoaded has set the owner and
-                // initialized the view model. If CreateWindow returns null because the view is not
-                // a Window, nothing ever completes it and this await never returns.
+                // initialized the view model.
                 await tcs.Task;
             }
 
@@ -669,7 +674,15 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
                     }
                 }
 
-                await viewModel.InitializeViewModel();
+                try
+                {
+                    await viewModel.InitializeViewModel();
+                }
+                catch (Exception ex)
+                {
+                    tcs.TrySetException(ex);
+                    return;
+                }
 
                 // Completes the task awaited in PresentWindow; TrySetResult tolerates a second
                 // call.
