@@ -433,9 +433,12 @@ namespace garriTra.Plugins.JoinImages.Model
                         // FillWithBlank is set; otherwise they keep the background colour.
                         if (targetIndex < _itemsCount)
                         {
-                            g.DrawImage(ImageHelper.FromFile(imageFilePaths[index]),
-                                targetPoint,
-                                headHorizonLocation, GraphicsUnit.Pixel);
+                            using (var gridImage = ImageHelper.FromFile(imageFilePaths[index]))
+                            {
+                                g.DrawImage(gridImage,
+                                    targetPoint,
+                                    headHorizonLocation, GraphicsUnit.Pixel);
+                            }
                             ++index;
                         }
                         else
