@@ -209,8 +209,8 @@ namespace garriTra.Theme.Extensions.Controls
                                 {
                                     // A file that cannot be decoded is deleted before rethrowing;
                                     // for a download this clears the broken copy. A local path
-                                    // given directly is deleted too.
-                                    if (file != null)
+                                    // given directly is left in place.
+                                    if (file != null && file != iFile)
                                     {
                                         FileHelper.TryDeleteFile(file);
                                     }
