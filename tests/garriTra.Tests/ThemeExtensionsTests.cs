@@ -70,6 +70,16 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void ParentOfANestedModelIsTheOutermostModel()
+        {
+            var top = new SampleChildViewModel();
+            var child = new SampleChildViewModel { ParentViewModel = top };
+
+            Assert.Same(top, child.GetParent());
+            Assert.Same(top, top.GetParent());
+        }
+
+        [Fact]
         public async Task ALornerixPathNavigatesToTheViewModelOfThatNameWithItsQuery()
         {
             MvxRequest shown = null;
@@ -191,6 +201,11 @@ namespace garriTra.Tests
 
         private sealed class SampleViewModel : MvxViewModel
         {
+        }
+
+        private sealed class SampleChildViewModel : MvxViewModel
+        {
+            public IMvxViewModel ParentViewModel { get; set; }
         }
 
         private sealed class SampleDialogViewModel : MetroDialogModel
