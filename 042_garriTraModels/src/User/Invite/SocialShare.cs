@@ -59,8 +59,7 @@ namespace garriTra.Models.User.Invite
 
         /// <summary>
         /// Title and description go through EscapeDataString, while url and image go through
-        /// UrlHelper.Encode. A null title or
-        /// description makes EscapeDataString throw.
+        /// UrlHelper.Encode. A null title or description makes EscapeDataString throw.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string BuildUrl(string title, string description, string url, string image)
