@@ -30,7 +30,7 @@ namespace garriTra.Helpers.ShapesHelper
     {
       try
       {
-        var shape1 = shapeRange.Application as Microsoft.Office.Interop.PowerPoint.Application;
+        var application = shapeRange.Application;
         string method;
         switch (mergeCmd)
         {
@@ -55,10 +55,10 @@ namespace garriTra.Helpers.ShapesHelper
         }
         // An unknown merge command or a missing Application returns without merging and without
         // the fallback.
-        if (method == null || (object)shape1 == null)
+        if (method == null || application == null)
           return;
         // ExecuteMso acts on the current selection in the window, not on shapeRange itself.
-        shape1.CommandBars.ExecuteMso(method);
+        application.CommandBars.ExecuteMso(method);
       }
       catch (Exception)
       {
