@@ -11,9 +11,9 @@ namespace garriTra.ViewModels.Settings
     {
         public ThemeSettingsViewModel(IAddin addin, ILogger logger) : base(true, false)
         {
-            // The cast through object is unchecked, so an addin of any other type throws
+            // An addin that is not a ThisAddin throws
             // InvalidCastException here.
-            this._addin = (ThisAddin)(object)addin;
+            this._addin = (ThisAddin)addin;
             _logger = logger;
         }
 

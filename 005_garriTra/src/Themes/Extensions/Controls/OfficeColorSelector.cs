@@ -29,7 +29,7 @@ namespace garriTra.Themes.Extensions.Controls
 
 	    public object Slide
 	    {
-	        get => (object) GetValue(SlideProperty);
+	        get => GetValue(SlideProperty);
 	        set => SetValue(SlideProperty, value);
 	    }
 
