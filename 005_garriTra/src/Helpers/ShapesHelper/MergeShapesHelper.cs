@@ -72,7 +72,7 @@ namespace garriTra.Helpers.ShapesHelper
     /// </summary>
     public static void ReleaseCompoundPath(Shape shape)
     {
-      Microsoft.Office.Interop.PowerPoint.Shapes propertyValue = ((object)shape.Parent).GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>("_Container");
+      Microsoft.Office.Interop.PowerPoint.Shapes container = ((object)shape.Parent).GetPropertyValue<Microsoft.Office.Interop.PowerPoint.Shapes>("_Container");
       // Inserting a node and then deleting the last one leaves the outline as it was but turns the
       // autoshape into a freeform, so the check below passes.
       if (shape.Type == MsoShapeType.msoAutoShape)
@@ -94,92 +94,92 @@ namespace garriTra.Helpers.ShapesHelper
           return;
         using (MemoryStream clipboardStream = ShapeHelper.ReplaceDrawingStream(dataObject, (Action<OpenXmlCompositeElement>) (canvas =>
         {
-          DocumentFormat.OpenXml.Drawing.Shape firstChild1 = canvas.GetFirstChild<DocumentFormat.OpenXml.Drawing.Shape>();
-          ShapeProperties shapeProperties = firstChild1.ShapeProperties;
+          DocumentFormat.OpenXml.Drawing.Shape sourceShape = canvas.GetFirstChild<DocumentFormat.OpenXml.Drawing.Shape>();
+          ShapeProperties shapeProperties = sourceShape.ShapeProperties;
           Transform2D transform2D = shapeProperties.Transform2D;
-          long num1 = transform2D.Offset.X.Value;
-          long num2 = transform2D.Offset.Y.Value;
-          long num3 = transform2D.Extents.Cx.Value;
-          long num12 = transform2D.Extents.Cy.Value;
-          CustomGeometry firstChild2 = shapeProperties.GetFirstChild<CustomGeometry>();
-          if (firstChild2 == null)
+          long offsetX = transform2D.Offset.X.Value;
+          long offsetY = transform2D.Offset.Y.Value;
+          long extentX = transform2D.Extents.Cx.Value;
+          long extentY = transform2D.Extents.Cy.Value;
+          CustomGeometry customGeometry = shapeProperties.GetFirstChild<CustomGeometry>();
+          if (customGeometry == null)
             return;
-          IEnumerable<DocumentFormat.OpenXml.Drawing.Path> paths = firstChild2.PathList?.Descendants<DocumentFormat.OpenXml.Drawing.Path>();
+          IEnumerable<DocumentFormat.OpenXml.Drawing.Path> paths = customGeometry.PathList?.Descendants<DocumentFormat.OpenXml.Drawing.Path>();
           if (paths != null)
           {
             foreach (DocumentFormat.OpenXml.Drawing.Path path in paths)
             {
               if (path.Width != null)
               {
-                long num4 = path.Width.Value;
+                long pathWidth = path.Width.Value;
                 // Ratio from path units to EMU. For example, an extent of 914400 over a path width
                 // of 21600 gives 42.333 per path unit.
-                double num5 = (double) num3 / (double) num4;
-                double num13 = (double) num12 / (double) path.Height.Value;
+                double scaleX = (double) extentX / (double) pathWidth;
+                double scaleY = (double) extentY / (double) path.Height.Value;
                 // Each CloseShapePath element separates the sub-paths, so each group is one closed
                 // outline.
-                List<List<OpenXmlElement>> list = ((IEnumerable<List<OpenXmlElement>>) path.ChildElements.Split<OpenXmlElement>(new Func<OpenXmlElement, bool>(cp =>
+                List<List<OpenXmlElement>> pathGroups = ((IEnumerable<List<OpenXmlElement>>) path.ChildElements.Split<OpenXmlElement>(new Func<OpenXmlElement, bool>(cp =>
                 {
                   DocumentFormat.OpenXml.Drawing.CloseShapePath closeShapePath = cp as DocumentFormat.OpenXml.Drawing.CloseShapePath;
                   return (object) closeShapePath != null;
                 })).Select<IEnumerable<OpenXmlElement>, List<OpenXmlElement>>((Func<IEnumerable<OpenXmlElement>, List<OpenXmlElement>>) (cp => cp.ToList<OpenXmlElement>()))).ToList<List<OpenXmlElement>>();
-                if (firstChild1 != null)
+                if (sourceShape != null)
                 {
-                  DocumentFormat.OpenXml.Drawing.Shape shape1 = (DocumentFormat.OpenXml.Drawing.Shape) firstChild1.CloneNode(true);
-                  shape1.ShapeProperties.GetFirstChild<CustomGeometry>().PathList.RemoveAllChildren();
-                  shape1.NonVisualShapeProperties.NonVisualShapeDrawingProperties.ShapeLocks = new ShapeLocks();
-                  foreach (List<OpenXmlElement> pathGroup in list)
+                  DocumentFormat.OpenXml.Drawing.Shape template = (DocumentFormat.OpenXml.Drawing.Shape) sourceShape.CloneNode(true);
+                  template.ShapeProperties.GetFirstChild<CustomGeometry>().PathList.RemoveAllChildren();
+                  template.NonVisualShapeProperties.NonVisualShapeDrawingProperties.ShapeLocks = new ShapeLocks();
+                  foreach (List<OpenXmlElement> pathGroup in pathGroups)
                   {
-                    var list1 = pathGroup.SelectMany<OpenXmlElement, DocumentFormat.OpenXml.Drawing.Point>((Func<OpenXmlElement, IEnumerable<DocumentFormat.OpenXml.Drawing.Point>>) (e => e.Descendants<DocumentFormat.OpenXml.Drawing.Point>())).ToList<DocumentFormat.OpenXml.Drawing.Point>();
-                    var list2 = list1.Select<DocumentFormat.OpenXml.Drawing.Point, int>((Func<DocumentFormat.OpenXml.Drawing.Point, int>) (point => int.Parse(point.X.Value))).ToList<int>();
-                    var list3 = list1.Select<DocumentFormat.OpenXml.Drawing.Point, int>((Func<DocumentFormat.OpenXml.Drawing.Point, int>) (point => int.Parse(point.Y.Value))).ToList<int>();
+                    var points = pathGroup.SelectMany<OpenXmlElement, DocumentFormat.OpenXml.Drawing.Point>((Func<OpenXmlElement, IEnumerable<DocumentFormat.OpenXml.Drawing.Point>>) (e => e.Descendants<DocumentFormat.OpenXml.Drawing.Point>())).ToList<DocumentFormat.OpenXml.Drawing.Point>();
+                    var xs = points.Select<DocumentFormat.OpenXml.Drawing.Point, int>((Func<DocumentFormat.OpenXml.Drawing.Point, int>) (point => int.Parse(point.X.Value))).ToList<int>();
+                    var ys = points.Select<DocumentFormat.OpenXml.Drawing.Point, int>((Func<DocumentFormat.OpenXml.Drawing.Point, int>) (point => int.Parse(point.Y.Value))).ToList<int>();
                     // Min, Max and Max of an empty sequence throw, so a group with no points
                     // aborts the whole split.
-                    int num6 = list2.Min();
-                    int num7 = list2.Max();
-                    int num8 = list3.Max();
-                    int num9 = list3.Min();
-                    int num10 = num7 - num6;
-                    int num11 = num8 - num9;
+                    int minX = xs.Min();
+                    int maxX = xs.Max();
+                    int maxY = ys.Max();
+                    int minY = ys.Min();
+                    int outlineWidth = maxX - minX;
+                    int outlineHeight = maxY - minY;
                     // The points are shifted so that each outline's own box starts at 0,0. The
                     // removed offset is added back to the shape offset below.
-                    foreach (DocumentFormat.OpenXml.Drawing.Point point in list1)
+                    foreach (DocumentFormat.OpenXml.Drawing.Point point in points)
                     {
                       StringValue x = point.X;
-                      int val1 = (int) (long.Parse(point.X.Value) - num6);
+                      int val1 = (int) (long.Parse(point.X.Value) - minX);
                       x.Value = val1.ToString();
                       StringValue y = point.Y;
-                      int val2 = (int) (long.Parse(point.Y.Value) - num9);
+                      int val2 = (int) (long.Parse(point.Y.Value) - minY);
                       y.Value = val2.ToString();
                     }
-                    DocumentFormat.OpenXml.Drawing.Shape shape2 = (DocumentFormat.OpenXml.Drawing.Shape) shape1.CloneNode(true);
+                    DocumentFormat.OpenXml.Drawing.Shape outlineShape = (DocumentFormat.OpenXml.Drawing.Shape) template.CloneNode(true);
                     // The width ratio scales X and the height ratio scales Y, so the placement
                     // holds when the path scales differently in the two directions.
-                    shape2.ShapeProperties.Transform2D.Offset.X.Value = (long) (num1 + num6 * num5);
-                    shape2.ShapeProperties.Transform2D.Offset.Y.Value = (long) (num2 + num9 * num13);
-                    shape2.ShapeProperties.Transform2D.Extents.Cx.Value = (long) (num10 * (double) num5);
-                    shape2.ShapeProperties.Transform2D.Extents.Cy.Value = (long) (num11 * num13);
-                    DocumentFormat.OpenXml.Drawing.Path path1 = shape2.ShapeProperties.GetFirstChild<CustomGeometry>().PathList.AppendChild<DocumentFormat.OpenXml.Drawing.Path>(new DocumentFormat.OpenXml.Drawing.Path());
-                    path1.Width = num10;
-                    path1.Height = num11;
+                    outlineShape.ShapeProperties.Transform2D.Offset.X.Value = (long) (offsetX + minX * scaleX);
+                    outlineShape.ShapeProperties.Transform2D.Offset.Y.Value = (long) (offsetY + minY * scaleY);
+                    outlineShape.ShapeProperties.Transform2D.Extents.Cx.Value = (long) (outlineWidth * scaleX);
+                    outlineShape.ShapeProperties.Transform2D.Extents.Cy.Value = (long) (outlineHeight * scaleY);
+                    DocumentFormat.OpenXml.Drawing.Path outlinePath = outlineShape.ShapeProperties.GetFirstChild<CustomGeometry>().PathList.AppendChild<DocumentFormat.OpenXml.Drawing.Path>(new DocumentFormat.OpenXml.Drawing.Path());
+                    outlinePath.Width = outlineWidth;
+                    outlinePath.Height = outlineHeight;
                     foreach (OpenXmlElement openXmlElement in pathGroup)
-                      path1.AppendChild<OpenXmlElement>(openXmlElement.CloneNode(true));
-                    if (list.IndexOf(pathGroup) < path.Elements<DocumentFormat.OpenXml.Drawing.CloseShapePath>().Count())
-                      path1.AppendChild<DocumentFormat.OpenXml.Drawing.CloseShapePath>(new DocumentFormat.OpenXml.Drawing.CloseShapePath());
-                    canvas.AppendChild<DocumentFormat.OpenXml.Drawing.Shape>(shape2);
+                      outlinePath.AppendChild<OpenXmlElement>(openXmlElement.CloneNode(true));
+                    if (pathGroups.IndexOf(pathGroup) < path.Elements<DocumentFormat.OpenXml.Drawing.CloseShapePath>().Count())
+                      outlinePath.AppendChild<DocumentFormat.OpenXml.Drawing.CloseShapePath>(new DocumentFormat.OpenXml.Drawing.CloseShapePath());
+                    canvas.AppendChild<DocumentFormat.OpenXml.Drawing.Shape>(outlineShape);
                   }
                 }
               }
             }
           }
           // The source shape is removed, so the canvas holds only the new per-outline shapes.
-          canvas.RemoveChild<DocumentFormat.OpenXml.Drawing.Shape>(firstChild1);
+          canvas.RemoveChild<DocumentFormat.OpenXml.Drawing.Shape>(sourceShape);
         })))
         {
           System.Windows.Forms.Clipboard.SetData("SlidesXML", clipboardStream);
 
           // 粘贴合并后的形状
-          ShapeRange pastedShapes = propertyValue.Paste();
+          ShapeRange pastedShapes = container.Paste();
           // When there is more than one outline, they are grouped so the bounds can be restored as
           // a single unit.
           Shape pastedShape = pastedShapes.Count > 1 ? pastedShapes.Group() : pastedShapes[1];
