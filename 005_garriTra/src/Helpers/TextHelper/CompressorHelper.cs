@@ -29,15 +29,15 @@ public static class CompressorHelper
         // The gzip stream is disposed first (leaveOpen true) so its footer is flushed before the
         // buffer is read back.
         memoryStream.Position = 0L;
-        byte[] array = new byte[memoryStream.Length];
-        memoryStream.Read(array, 0, array.Length);
+        byte[] gzipBytes = new byte[memoryStream.Length];
+        memoryStream.Read(gzipBytes, 0, gzipBytes.Length);
 
         // Layout is a 4-byte uncompressed length, then the gzip data; e.g. a 10-byte UTF-8 text
         // gives 0A 00 00 00 followed by the gzip bytes, in the machine's byte order.
-        byte[] array2 = new byte[array.Length + 4];
-        Buffer.BlockCopy(array, 0, array2, 4, array.Length);
-        Buffer.BlockCopy(BitConverter.GetBytes(bytes.Length), 0, array2, 0, 4);
-        return Convert.ToBase64String(array2);
+        byte[] framed = new byte[gzipBytes.Length + 4];
+        Buffer.BlockCopy(gzipBytes, 0, framed, 4, gzipBytes.Length);
+        Buffer.BlockCopy(BitConverter.GetBytes(bytes.Length), 0, framed, 0, 4);
+        return Convert.ToBase64String(framed);
     }
 
     /// <summary>
@@ -53,14 +53,14 @@ public static class CompressorHelper
             throw new ArgumentNullException(nameof(compressedText));
         }
 
-        byte[] array = Convert.FromBase64String(compressedText);
+        byte[] framed = Convert.FromBase64String(compressedText);
         using MemoryStream memoryStream = new();
         // The prefix is the UTF-8 byte count and sizes the output buffer exactly; input shorter
         // than 4 bytes throws.
-        int length = BitConverter.ToInt32(array, 0);
-        memoryStream.Write(array, 4, array.Length - 4);
+        int length = BitConverter.ToInt32(framed, 0);
+        memoryStream.Write(framed, 4, framed.Length - 4);
 
-        byte[] array2 = new byte[length];
+        byte[] textBytes = new byte[length];
         memoryStream.Position = 0L;
 
         using GZipStream gZipStream = new(memoryStream, CompressionMode.Decompress);
@@ -68,11 +68,11 @@ public static class CompressorHelper
         int read;
         // Read can return fewer bytes than asked, so it loops until the buffer is full or the
         // stream ends; if the stream ends early, the unfilled tail stays zero.
-        while (offset < array2.Length && (read = gZipStream.Read(array2, offset, array2.Length - offset)) > 0)
+        while (offset < textBytes.Length && (read = gZipStream.Read(textBytes, offset, textBytes.Length - offset)) > 0)
         {
             offset += read;
         }
-        return Encoding.UTF8.GetString(array2);
+        return Encoding.UTF8.GetString(textBytes);
     }
 
     /// <summary>
