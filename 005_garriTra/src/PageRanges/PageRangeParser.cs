@@ -39,14 +39,14 @@ namespace PageRanges
 
             foreach (Match match in Regex.Matches(value, "(?<=^|,)\\d+-\\d+(?=,|$)"))
             {
-                short[] array2 = (from rngString in match.Value.Split('-')
+                short[] bounds = (from rngString in match.Value.Split('-')
                                   select short.Parse(rngString)).ToArray();
 
                 // Min and max make a reversed range such as "5-3" yield the same pages as "3-5".
-                int num = array2.Max() - array2.Min();
-                int start = array2.Min();
+                int span = bounds.Max() - bounds.Min();
+                int start = bounds.Min();
 
-                for (int i = start; i < start + num + 1; i++)
+                for (int i = start; i < start + span + 1; i++)
                 {
                     yield return i;
                 }
