@@ -161,14 +161,14 @@ namespace garriTra.Helpers.ApplicationHelper
         /// </summary>
         public static string Search(string fontName)
         {
-            string result = Search2(fontName);
+            string result = SearchExact(fontName);
             if (result is not null)
                 return result;
 
             try
             {
                 var f = new System.Drawing.FontFamily(fontName);
-                result = Search2(f.Name);
+                result = SearchExact(f.Name);
             }
             catch (Exception)
             {
@@ -177,7 +177,7 @@ namespace garriTra.Helpers.ApplicationHelper
             return result;
         }
 
-        private static string Search2(string fontName)
+        private static string SearchExact(string fontName)
         {
             return Fonts.TryGetValue(fontName, out var result) ? result : null;
         }
