@@ -65,22 +65,22 @@ namespace garriTra.Helpers.ShapesHelper
             MsoTriState lockAspectRatio = shape.LockAspectRatio;
             // Passing -1 for width and height inserts the picture at its own size. Position and
             // size are reset below from the saved bounds.
-            Shape shape2 = shape.ParentOf<Shapes>().AddPicture(filePath, MsoTriState.msoFalse, MsoTriState.msoTrue, 0f,
+            Shape newPicture = shape.ParentOf<Shapes>().AddPicture(filePath, MsoTriState.msoFalse, MsoTriState.msoTrue, 0f,
                 0f, -1f, -1f);
             // Aspect lock is turned off before applying the format and restoring the bounds, so
             // the saved width and height can both be applied exactly.
-            shape2.LockAspectRatio = MsoTriState.msoFalse;
-            shape2.Apply();
+            newPicture.LockAspectRatio = MsoTriState.msoFalse;
+            newPicture.Apply();
             shape.Delete();
             // Rotation is set before the bounds are restored, since ResetRotatedBounds works from
             // the rotated box.
-            shape2.LockAspectRatio = lockAspectRatio;
-            shape2.Rotation = rotation;
-            shape2.ResetRotatedBounds(rotatedBounds);
+            newPicture.LockAspectRatio = lockAspectRatio;
+            newPicture.Rotation = rotation;
+            newPicture.ResetRotatedBounds(rotatedBounds);
             // Setting the saved z-order last puts the new picture back at the original stacking
             // position, after the delete has shifted positions.
-            shape2.ZOrderTo(zOrderPosition);
-            return shape2;
+            newPicture.ZOrderTo(zOrderPosition);
+            return newPicture;
         }
 
         /// <summary>
@@ -119,9 +119,9 @@ namespace garriTra.Helpers.ShapesHelper
             {
                 return;
             }
-            float num = shape.Height;
-            float num2 = shape.Width;
-            Rect destRect = new Rect(0.0, 0.0, (double)num2, (double)num);
+            float shapeHeight = shape.Height;
+            float shapeWidth = shape.Width;
+            Rect destRect = new Rect(0.0, 0.0, (double)shapeWidth, (double)shapeHeight);
             // UniformToFill covers the whole shape, so the image may spill past the shape on one
             // axis; the resulting offset and size drive the crop below.
             Rect rect = filePath.GetImageSize().GetCoverRect(destRect, ImageHelper.Stretch.UniformToFill);
@@ -137,8 +137,8 @@ namespace garriTra.Helpers.ShapesHelper
                 }
                 // The picture takes the cover rect's size in points inside the unchanged shape;
                 // its offsets are measured in points from the shape's centre.
-                shape.PictureFormat.Crop.PictureOffsetX = (float)(rect.Left + (rect.Width - num2) / 2);
-                shape.PictureFormat.Crop.PictureOffsetY = (float)(rect.Top + (rect.Height - num) / 2);
+                shape.PictureFormat.Crop.PictureOffsetX = (float)(rect.Left + (rect.Width - shapeWidth) / 2);
+                shape.PictureFormat.Crop.PictureOffsetY = (float)(rect.Top + (rect.Height - shapeHeight) / 2);
                 shape.PictureFormat.Crop.PictureWidth = (float)rect.Width;
                 shape.PictureFormat.Crop.PictureHeight = (float)rect.Height;
             }
@@ -211,13 +211,13 @@ namespace garriTra.Helpers.ShapesHelper
             picture.ScaleHeight(1f, MsoTriState.msoTrue, MsoScaleFrom.msoScaleFromTopLeft);
             picture.ScaleWidth(1f, MsoTriState.msoTrue, MsoScaleFrom.msoScaleFromTopLeft);
             picture.LockAspectRatio = MsoTriState.msoTrue;
-            float num = picture.Width;
-            float num2 = picture.Height;
+            float width = picture.Width;
+            float height = picture.Height;
             // CropToFit runs after the size is read so the measurement sees the uncropped picture.
             pictureFormat.CropToFit();
             picture.ResetRotatedBounds(rotatedBounds);
             picture.LockAspectRatio = lockAspectRatio;
-            return new Size((double)num, (double)num2);
+            return new Size((double)width, (double)height);
         }
 
         /// <summary>
@@ -235,13 +235,13 @@ namespace garriTra.Helpers.ShapesHelper
             // Half of the excess on each side centres the kept region. For example, an 800x600
             // picture and a 4x3 box keep 800x600 with zero crop, while a 1x1 box keeps 600x600 and
             // crops 100 from left and right.
-            double num = (pictureActualSize.Height - rect.Height) / 2.0;
-            double num2 = (pictureActualSize.Width - rect.Width) / 2.0;
+            double cropY = (pictureActualSize.Height - rect.Height) / 2.0;
+            double cropX = (pictureActualSize.Width - rect.Width) / 2.0;
             Microsoft.Office.Interop.PowerPoint.PictureFormat pictureFormat = dest.PictureFormat;
-            pictureFormat.CropLeft = (float)num2;
-            pictureFormat.CropRight = (float)num2;
-            pictureFormat.CropTop = (float)num;
-            pictureFormat.CropBottom = (float)num;
+            pictureFormat.CropLeft = (float)cropX;
+            pictureFormat.CropRight = (float)cropX;
+            pictureFormat.CropTop = (float)cropY;
+            pictureFormat.CropBottom = (float)cropY;
             pictureFormat.CropToFit();
         }
     }
