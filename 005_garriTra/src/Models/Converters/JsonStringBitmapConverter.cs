@@ -26,8 +26,7 @@ namespace garriTra.Models.Converters {
             // caller's context.
             var (bytes, _) = Task.Run(async () =>
             {
-                var result = await downloadManager.Download(itemString);
-                return result;
+                return await downloadManager.Download(itemString);
             }).ConfigureAwait(false).GetAwaiter().GetResult();
             
             return new Bitmap(new MemoryStream(bytes));
