@@ -115,12 +115,11 @@ internal static class ShapeCropper
         var name = Guid.NewGuid().ToString();
         targetShape.Name = name;
         targetShape.LockAspectRatio = MsoTriState.msoTrue;
-        var shapes2 = shapes;
-        var shape = shapes2?.AddShape(MsoAutoShapeType.msoShapeRectangle, (float)rect.Left, (float)rect.Top, (float)rect.Width, (float)rect.Height);
-        var name2 = shape?.Name;
+        var shape = shapes?.AddShape(MsoAutoShapeType.msoShapeRectangle, (float)rect.Left, (float)rect.Top, (float)rect.Width, (float)rect.Height);
+        var rectangleName = shape?.Name;
         if (shape is not null) shape.LockAspectRatio = MsoTriState.msoFalse;
-        if (shapes2 == null) return null;
-        var shapeRange = shapes2.Range(new[] { name, name2 });
+        if (shapes == null) return null;
+        var shapeRange = shapes.Range(new[] { name, rectangleName });
         // Intersect keeps only the area the picture shares with a rectangle of its own bounds.
         shapeRange?.MergeShapes(MsoMergeCmd.msoMergeIntersect, targetShape);
         return shapeRange;
