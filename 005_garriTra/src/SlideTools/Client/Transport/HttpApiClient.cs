@@ -92,15 +92,13 @@ namespace SlideTools.Client.Transport
                         }
                         else
                             request.Content = new StringContent(JsonHelper.Serialize(data), Encoding.UTF8, "application/json");
-                        HttpResponseMessage httpResponseMessage = await httpClient.SendAsync(request, HttpCompletionOption.ResponseContentRead, token).ConfigureAwait(false);
-                        HttpResponseMessage response = httpResponseMessage;
-                        httpResponseMessage = null;
+                        HttpResponseMessage response = await httpClient.SendAsync(request, HttpCompletionOption.ResponseContentRead, token).ConfigureAwait(false);
                         // Any non-success status throws before the body is read, so the error is
                         // logged below.
                         response.EnsureSuccessStatusCode();
-                        TResponse response1 = JsonHelper.Deserialize<TResponse>(await response.Content.ReadAsStringAsync().ConfigureAwait(false));
-                        if (response1 != null)
-                            return response1;
+                        TResponse result = JsonHelper.Deserialize<TResponse>(await response.Content.ReadAsStringAsync().ConfigureAwait(false));
+                        if (result != null)
+                            return result;
                         // A reply that deserializes to null is treated as a failure.
                         throw new NullReferenceException();
                     }
