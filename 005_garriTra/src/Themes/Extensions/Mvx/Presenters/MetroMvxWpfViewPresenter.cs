@@ -194,7 +194,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
     }
 
     private CustomTaskPane? LoadTaskPane(Type viewType,
-        MetroMvxTaskPanePresentationAttribute attribute2, MvxViewModelRequest request, IntPtr parent)
+        MetroMvxTaskPanePresentationAttribute attribute, MvxViewModelRequest request, IntPtr parent)
     {
         if (_addin is null || _taskPaneFactory is null)
         {
@@ -215,8 +215,8 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             return null;
         }
-        taskPane.DockPositionRestrict = attribute2.DockPositionRestrict;
-        var settings = attribute2.GetSetting();
+        taskPane.DockPositionRestrict = attribute.DockPositionRestrict;
+        var settings = attribute.GetSetting();
         // Saved UI settings win over the attribute. Right docking is the default when none are
         // saved.
         var dockPosition = settings is not null
@@ -229,8 +229,8 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             case not garriTra.Helpers.ApplicationHelper.Version.Wps:
                 // A saved width or height of zero or less falls back to the attribute's value.
-                var width = settings is not null && settings.Width > 0 ? settings.Width : attribute2.DefaultWidth;
-                var height = settings is not null && settings.Height > 0 ? settings.Height : attribute2.DefaultHeight;
+                var width = settings is not null && settings.Width > 0 ? settings.Width : attribute.DefaultWidth;
+                var height = settings is not null && settings.Height > 0 ? settings.Height : attribute.DefaultHeight;
                 switch (dockPosition)
                 {
                     case ADXCTPDockPosition.ctpDockPositionLeft:
@@ -254,7 +254,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         taskPaneHost.SetContent((UIElement)view);
         taskPaneHost.DataContext = viewModel;
         host.SetChild(taskPaneHost);
-        var taskPanelView = new HWndTaskPane(parent, taskPane, attribute2, instanceRequest);
+        var taskPanelView = new HWndTaskPane(parent, taskPane, attribute, instanceRequest);
         _hWndViews.Add(taskPanelView);
         taskPane.VisibleStateChange += OnTaskPaneVisibleChanged;
         taskPane.DockPositionStateChange += OnDockPositionChanged;
@@ -276,12 +276,12 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
                     await viewModel.FinalizeViewModel();
                 }
             }
-            attribute2.SaveSetting(taskPane);
+            attribute.SaveSetting(taskPane);
         }
 
         void OnDockPositionChanged(CustomTaskPane instance)
         {
-            attribute2.SaveSetting(taskPane);
+            attribute.SaveSetting(taskPane);
         }
 
         async void OnTaskPaneLoaded(object sender, RoutedEventArgs e)
@@ -300,7 +300,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
                 !args.NewSize.Width.Equals(0d) &&
                 !args.NewSize.Height.Equals(0d))
             {
-                attribute2.SaveSetting(taskPane);
+                attribute.SaveSetting(taskPane);
             }
         }
 
@@ -365,7 +365,7 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         return true;
     }
 
-    private Window? LoadWindow(Type viewType, MetroMvxWindowPresentationAttribute attribute3,
+    private Window? LoadWindow(Type viewType, MetroMvxWindowPresentationAttribute attribute,
         MvxViewModelRequest request, IntPtr parentHandle, TaskCompletionSource<object?> completionSource)
     {
         var view = WpfViewLoader.CreateView(request);
@@ -376,12 +376,12 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
         {
             return null;
         }
-        window.WindowStartupLocation = attribute3.WindowStartupLocation;
+        window.WindowStartupLocation = attribute.WindowStartupLocation;
         if (viewModel is not null)
         {
             window.DataContext = viewModel;
         }
-        var hwndWindow = new HWndWindow(parentHandle, window, attribute3, instanceRequest);
+        var hwndWindow = new HWndWindow(parentHandle, window, attribute, instanceRequest);
         _hWndViews.Add(hwndWindow);
         // Each handler is removed before it is added, so subscribing twice on the same window
         // cannot happen.
@@ -418,17 +418,17 @@ public partial class MetroMvxWpfViewPresenter : MvxAttributeViewPresenter, IMetr
                 await viewModel.InitializeViewModel();
             }
             // 移动到PPT窗口中
-            if (attribute3.Owner is null)
+            if (attribute.Owner is null)
             {
                 if (_app is not null)
                 {
                     window.SetWindowOwner(parentHandle);
-                    window.CenterWindow(_app, attribute3.Domain != MetroMvxWindowDomain.Application);
+                    window.CenterWindow(_app, attribute.Domain != MetroMvxWindowDomain.Application);
                 }
             }
             else
             {
-                var owner = GetHWndView<HWndWindow>(attribute3.Owner, parentHandle)?.View;
+                var owner = GetHWndView<HWndWindow>(attribute.Owner, parentHandle)?.View;
                 if (owner is not null)
                 {
                     window.SetWindowOwner(new WindowInteropHelper(owner).Handle);
