@@ -55,12 +55,12 @@ namespace garriTra
 
                 // Screen pixel positions of the slide's top-left corner and of its bottom-right
                 // corner at the slide's full size.
-                Point documentPoint1 = new Point(document.PointsToScreenPixelsX(0f), document.PointsToScreenPixelsY(0f)), documentPoint2 = new Point(document.PointsToScreenPixelsX((float)slideSize.Width), document.PointsToScreenPixelsY((float)slideSize.Height));
+                Point slideTopLeft = new Point(document.PointsToScreenPixelsX(0f), document.PointsToScreenPixelsY(0f)), slideBottomRight = new Point(document.PointsToScreenPixelsX((float)slideSize.Width), document.PointsToScreenPixelsY((float)slideSize.Height));
 
                 // Screen pixels per slide point on each axis, measured from where the slide's
                 // origin and far corner land on screen; e.g. a 960-point-wide slide spanning 1440
                 // pixels gives 1.5.
-                double ppiActual = (documentPoint2.X - documentPoint1.X) / slideSize.Width, ppiActual2 = (documentPoint2.Y - documentPoint1.Y) / slideSize.Height;
+                double pixelsPerPointX = (slideBottomRight.X - slideTopLeft.X) / slideSize.Width, pixelsPerPointY = (slideBottomRight.Y - slideTopLeft.Y) / slideSize.Height;
 
                 double left = 0, top = 0;
 
@@ -71,20 +71,20 @@ namespace garriTra
                 {
                     var hdc = GetDC((IntPtr)document.HWND);
 
-                    var actualDpi = GetDeviceCaps(hdc, (Vanara.PInvoke.Gdi32.DeviceCap)Vanara.PInvoke.Gdi32.DeviceCap.LOGPIXELSX) / 96.0;
+                    var actualDpi = GetDeviceCaps(hdc, Vanara.PInvoke.Gdi32.DeviceCap.LOGPIXELSX) / 96.0;
 
-                    left = ((config.X * actualDpi) - documentPoint1.X) / ppiActual;
+                    left = ((config.X * actualDpi) - slideTopLeft.X) / pixelsPerPointX;
 
-                    top = ((config.Y * actualDpi) - documentPoint1.Y) / ppiActual2;
+                    top = ((config.Y * actualDpi) - slideTopLeft.Y) / pixelsPerPointY;
 
                     // The DC obtained above is released here, after both coordinates are computed.
                     ReleaseDC((IntPtr)document.HWND, hdc);
                 }
                 else
                 {
-                    left = (config.X - documentPoint1.X) / ppiActual;
+                    left = (config.X - slideTopLeft.X) / pixelsPerPointX;
 
-                    top = (config.Y - documentPoint1.Y) / ppiActual2;
+                    top = (config.Y - slideTopLeft.Y) / pixelsPerPointY;
 
                 }
 
