@@ -189,9 +189,9 @@ namespace garriTra.Themes.Extensions.Controls
             }
         }
 
-        void OnWindowSelectionChange(Selection a)
+        void OnWindowSelectionChange(Selection selection)
         {
-            if (a.Application.ActiveWindow != this.DocumentWindow)
+            if (selection.Application.ActiveWindow != this.DocumentWindow)
             {
                 return;
             }
@@ -199,15 +199,15 @@ namespace garriTra.Themes.Extensions.Controls
             this.RefreshSlideRange();
         }
 
-        static void ApplyThumbnailsEffect(DependencyObject a, DependencyPropertyChangedEventArgs b)
+        static void ApplyThumbnailsEffect(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            Refresh(a);
+            Refresh(d);
         }
 
-        static bool Validate(object a)
+        static bool Validate(object value)
         {
-            var b = a as string;
-            if (b == null)
+            var text = value as string;
+            if (text == null)
             {
                 return true;
             }
@@ -215,14 +215,14 @@ namespace garriTra.Themes.Extensions.Controls
             return true;
         }
 
-        static void OnSlideRangeArrayStringPropertyChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
+        static void OnSlideRangeArrayStringPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            Refresh(a);
+            Refresh(d);
         }
 
-        static void OnIncludeHiddenSlidesChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
+        static void OnIncludeHiddenSlidesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            Refresh(a);
+            Refresh(d);
         }
 
         static void Refresh(DependencyObject d)

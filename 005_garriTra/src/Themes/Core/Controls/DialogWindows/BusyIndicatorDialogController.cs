@@ -79,25 +79,25 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         {
             add
             {
-                EventHandler handler2;
+                EventHandler expected;
                 var handler = _closed;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange(ref _closed, handler3, handler2);
-                } while (handler != handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    handler = Interlocked.CompareExchange(ref _closed, updated, expected);
+                } while (handler != expected);
             }
             remove
             {
-                EventHandler handler2;
+                EventHandler expected;
                 var handler = _closed;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange(ref _closed, handler3, handler2);
-                } while (handler != handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    handler = Interlocked.CompareExchange(ref _closed, updated, expected);
+                } while (handler != expected);
             }
         }
 
@@ -105,29 +105,29 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         {
             add
             {
-                EventHandler handler2;
+                EventHandler expected;
                 var handler = _canceled;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange(ref _canceled, handler3, handler2);
-                } while (handler != handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    handler = Interlocked.CompareExchange(ref _canceled, updated, expected);
+                } while (handler != expected);
             }
             remove
             {
-                EventHandler handler2;
+                EventHandler expected;
                 var handler = _canceled;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange(ref _canceled, handler3, handler2);
-                } while (handler != handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    handler = Interlocked.CompareExchange(ref _canceled, updated, expected);
+                } while (handler != expected);
             }
         }
 
-        private void BusyIndicatorLoaded(object a, RoutedEventArgs b)
+        private void BusyIndicatorLoaded(object sender, RoutedEventArgs e)
         {
             // The cancel button exists only once the template is applied, so it is looked up on
             // load rather than in the constructor.

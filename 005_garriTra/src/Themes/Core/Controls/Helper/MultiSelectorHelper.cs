@@ -42,43 +42,43 @@ namespace garriTra.Themes.Core.Controls.Helper
 
         [AttachedPropertyBrowsableForType(typeof(MultiSelector))]
         [AttachedPropertyBrowsableForType(typeof(ListBox))]
-        private static MultiSelectorState GetPrivateData(DependencyObject a)
+        private static MultiSelectorState GetPrivateData(DependencyObject element)
         {
-            return a.GetValue(PrivateDataProperty) as MultiSelectorState;
+            return element.GetValue(PrivateDataProperty) as MultiSelectorState;
         }
 
         [AttachedPropertyBrowsableForType(typeof(MultiSelector))]
         [AttachedPropertyBrowsableForType(typeof(ListBox))]
-        private static void SetPrivateData(DependencyObject a, MultiSelectorState b)
+        private static void SetPrivateData(DependencyObject element, MultiSelectorState value)
         {
-            a.SetValue(PrivateDataProperty, b);
+            element.SetValue(PrivateDataProperty, value);
         }
 
-        static void OnCheckBoxChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
+        static void OnCheckBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             // Only Selectors are handled; on any other element the property is stored but has no
             // effect.
-            if (!(a is Selector selector))
+            if (!(d is Selector selector))
             {
                 return;
             }
 
             // Clearing the property to null returns here, so any existing state stays attached and
             // keeps driving the old checkbox.
-            if (!(b.NewValue is CheckBox checkBox))
+            if (!(e.NewValue is CheckBox checkBox))
             {
                 return;
             }
 
-            if (b.OldValue != b.NewValue)
+            if (e.OldValue != e.NewValue)
             {
                 // The previous state is detached first so an old checkbox stops reacting to this
                 // selector before the new pair is wired.
-                var d = GetPrivateData(a);
-                d?.Detach();
-                var e = new MultiSelectorState(selector, checkBox);
-                SetPrivateData(a, e);
-                e.Attach();
+                var oldState = GetPrivateData(d);
+                oldState?.Detach();
+                var newState = new MultiSelectorState(selector, checkBox);
+                SetPrivateData(d, newState);
+                newState.Attach();
             }
         }
 
@@ -94,10 +94,10 @@ namespace garriTra.Themes.Core.Controls.Helper
             private readonly Selector _selector;
             private bool _updating;
 
-            public MultiSelectorState(Selector a, CheckBox b)
+            public MultiSelectorState(Selector selector, CheckBox checkBox)
             {
-                _selector = a;
-                _checkBox = b;
+                _selector = selector;
+                _checkBox = checkBox;
             }
 
             public void Attach()
@@ -132,12 +132,12 @@ namespace garriTra.Themes.Core.Controls.Helper
                 _checkBox.Unchecked -= OnCheckBox_OnUnchecked;
             }
 
-            private void OnSelector_CollectionChanged(object a, NotifyCollectionChangedEventArgs b)
+            private void OnSelector_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
             {
                 update();
             }
 
-            private void OnSelector_SelectionChanged(object a, SelectionChangedEventArgs b)
+            private void OnSelector_SelectionChanged(object sender, SelectionChangedEventArgs e)
             {
                 update();
             }
@@ -181,7 +181,7 @@ namespace garriTra.Themes.Core.Controls.Helper
                 _updating = false;
             }
 
-            private void OnCheckBox_OnChecked(object a, RoutedEventArgs b)
+            private void OnCheckBox_OnChecked(object sender, RoutedEventArgs e)
             {
                 if (_updating)
                 {
@@ -204,7 +204,7 @@ namespace garriTra.Themes.Core.Controls.Helper
                 _updating = false;
             }
 
-            private void OnCheckBox_OnUnchecked(object a, RoutedEventArgs b)
+            private void OnCheckBox_OnUnchecked(object sender, RoutedEventArgs e)
             {
                 if (_updating)
                 {

@@ -53,11 +53,11 @@ namespace garriTra.Themes.Core.Controls.Helper
             return (Style) element.GetValue(CellCheckBoxStyleProperty);
         }
 
-        private static void DataContextProperty_OnChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
+        private static void DataContextProperty_OnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
         }
 
-        private static void PresentationProperty_OnChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
+        private static void PresentationProperty_OnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
         }
     }

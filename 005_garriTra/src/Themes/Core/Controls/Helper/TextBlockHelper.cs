@@ -26,14 +26,14 @@ namespace garriTra.Themes.Core.Controls.Helper
             obj.SetValue(AutoToolTipProperty, value);
         }
 
-        private static void OnAutoToolTipChanged(DependencyObject a, DependencyPropertyChangedEventArgs b)
+        private static void OnAutoToolTipChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (!(a is TextBlock textBlock))
+            if (!(d is TextBlock textBlock))
             {
                 return;
             }
 
-            if (Equals(b.NewValue, true))
+            if (Equals(e.NewValue, true))
             {
                 textBlock.TextTrimming = TextTrimming.CharacterEllipsis;
                 // Run once immediately so the tooltip is correct before any size or data change
@@ -52,14 +52,14 @@ namespace garriTra.Themes.Core.Controls.Helper
             }
         }
 
-        private static void OnDataContextChanged(object c, DependencyPropertyChangedEventArgs d)
+        private static void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            setToolTip(c as TextBlock);
+            setToolTip(sender as TextBlock);
         }
 
-        private static void OnSizeChanged(object c, SizeChangedEventArgs d)
+        private static void OnSizeChanged(object sender, SizeChangedEventArgs e)
         {
-            setToolTip(c as TextBlock);
+            setToolTip(sender as TextBlock);
         }
 
         private static void setToolTip(TextBlock textBlock)
