@@ -76,12 +76,12 @@ public class Native : INative
     /// Hidden is an MsoTriState, where msoTrue is -1, so comparing the integer value to -1 maps
     /// only msoTrue to true; msoFalse (0) and any other state give false.
     /// </summary>
-    internal static SlideResult ToSlideResult(Slide a) =>
+    internal static SlideResult ToSlideResult(Slide slide) =>
         new(
-            Id: a.SlideID,
-            Index: a.SlideIndex,
-            Name: a.Name,
-            Hidden: (int)a.SlideShowTransition.Hidden == -1
+            Id: slide.SlideID,
+            Index: slide.SlideIndex,
+            Name: slide.Name,
+            Hidden: (int)slide.SlideShowTransition.Hidden == -1
         );
 
     public record ShapeConfig(int Id);
@@ -98,23 +98,23 @@ public class Native : INative
     /// Only groups get a GroupItems array, built by recursing into each member; every other shape
     /// leaves it null, so a null array means not a group.
     /// </summary>
-    internal static ShapeResult ToShapeResult(Shape a)
+    internal static ShapeResult ToShapeResult(Shape shape)
     {
-        if (a.Type != MsoShapeType.msoGroup)
+        if (shape.Type != MsoShapeType.msoGroup)
             return new ShapeResult(
-                Id: a.Id,
-                Name: a.Name,
-                Type: a.Type,
-                AutoShapeType: a.AutoShapeType,
+                Id: shape.Id,
+                Name: shape.Name,
+                Type: shape.Type,
+                AutoShapeType: shape.AutoShapeType,
                 GroupItems: null
             );
 
         return new ShapeResult(
-            Id: a.Id,
-            Name: a.Name,
-            Type: a.Type,
-            AutoShapeType: a.AutoShapeType,
-            GroupItems: ((IEnumerable)a.GroupItems).Cast<Shape>().Select(ToShapeResult).ToArray()
+            Id: shape.Id,
+            Name: shape.Name,
+            Type: shape.Type,
+            AutoShapeType: shape.AutoShapeType,
+            GroupItems: ((IEnumerable)shape.GroupItems).Cast<Shape>().Select(ToShapeResult).ToArray()
         );
     }
 
@@ -159,11 +159,11 @@ public class Native : INative
     /// Shapes without a text frame, such as pictures or lines, throw when TextFrame or TextRange is
     /// read, so any failure yields a null Text instead of aborting the whole result.
     /// </summary>
-    internal static string GetShapeTextSafe(Shape a)
+    internal static string GetShapeTextSafe(Shape shape)
     {
         try
         {
-            return a.TextFrame.TextRange.Text;
+            return shape.TextFrame.TextRange.Text;
         }
         catch (Exception)
         {

@@ -162,17 +162,17 @@ namespace garriTra.Client.About
         }
 
         /// <summary>
-        /// Returns true when the running version is equal to or above a, so equal versions count as
+        /// Returns true when the running version is equal to or above version, so equal versions count as
         /// true. An unparsable string on either side returns false.
         /// </summary>
-        internal static bool IsNewerVersion(string a)
+        internal static bool IsNewerVersion(string version)
         {
             if (!Version.TryParse(System.Windows.Forms.Application.ProductVersion ?? string.Empty, out var appVer) || appVer == null)
             {
                 return false;
             }
 
-            if (!Version.TryParse(a, out var otherVer) || otherVer == null)
+            if (!Version.TryParse(version, out var otherVer) || otherVer == null)
             {
                 return false;
             }

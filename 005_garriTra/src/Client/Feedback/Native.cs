@@ -42,21 +42,21 @@ public class Native : INative
             async () => new ResultBox<string[]>(Screen.AllScreens.Select(a => CaptureScreen(a)).ToArray()));
     }
 
-    internal static string CaptureScreen(Screen a)
+    internal static string CaptureScreen(Screen screen)
     {
-        var b = a.Bounds;
-        using (var c = new Bitmap(b.Width, b.Height, PixelFormat.Format32bppArgb))
+        var bounds = screen.Bounds;
+        using (var bitmap = new Bitmap(bounds.Width, bounds.Height, PixelFormat.Format32bppArgb))
         {
-            using (var d = Graphics.FromImage(c))
+            using (var graphics = Graphics.FromImage(bitmap))
             {
                 // Screen bounds are in virtual-desktop coordinates and may be negative on
                 // secondary monitors; copying to 0,0 fills the bitmap from its origin.
-                d.CopyFromScreen(b.X, b.Y, 0, 0, b.Size, CopyPixelOperation.SourceCopy);
+                graphics.CopyFromScreen(bounds.X, bounds.Y, 0, 0, bounds.Size, CopyPixelOperation.SourceCopy);
             }
 
             using (var ms = new MemoryStream())
             {
-                c.Save(ms, ImageFormat.Png);
+                bitmap.Save(ms, ImageFormat.Png);
                 return $"data:image/png;base64,{Convert.ToBase64String(ms.ToArray())}";
             }
         }

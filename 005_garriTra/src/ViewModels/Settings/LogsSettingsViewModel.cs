@@ -134,9 +134,9 @@ namespace garriTra.ViewModels.Settings
             ClipboardGeneralHelper.SetClipboardData(DataFormats.UnicodeText, string.Join(Environment.NewLine, Logs.Where(detail => detail.Level == "ERROR" || detail.Level == "WARN")));
         }
 
-        private void CopyLogDetails(LogDetail a)
+        private void CopyLogDetails(LogDetail logDetail)
         {
-            ClipboardGeneralHelper.SetClipboardData(DataFormats.UnicodeText, a.ToString());
+            ClipboardGeneralHelper.SetClipboardData(DataFormats.UnicodeText, logDetail.ToString());
         }
 
         /// <summary>

@@ -214,10 +214,10 @@ namespace garriTra.Client.Welcome.ViewModels
             await (plugin?.InvokeMethod<Task>("ShowLibrariesPanel", string.Empty) ?? Task.CompletedTask);
         }
 
-        private void OnClientStateChanged(object a, EventArgs<bool> b)
+        private void OnClientStateChanged(object sender, EventArgs<bool> e)
         {
             // The last request's outcome decides whether the library panel may be opened.
-            initialized = b.Value;
+            initialized = e.Value;
         }
     }
 }
