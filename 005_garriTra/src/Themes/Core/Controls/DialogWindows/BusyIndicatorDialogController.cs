@@ -145,7 +145,7 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         /// Runs on the control's thread because it may be reached from the token callback on
         /// another thread.
         /// </summary>
-        private void CancelButtonOnClick(object sender, RoutedEventArgs a)
+        private void CancelButtonOnClick(object sender, RoutedEventArgs e)
         {
             BusyIndicator.Invoke(() =>
             {
