@@ -1106,10 +1106,10 @@ namespace garriTra.Ribbon
             // The tab list is captured before merging, so only tabs from the base XML are checked
             // for empty groups. Tabs added by plugins are not checked.
             List<Tab> tabs = customUi.Ribbon.Tabs.Elements<Tab>().ToList();
-            foreach (KeyValuePair<string, string> xml1 in customUiXmls)
+            foreach (KeyValuePair<string, string> customUiXml in customUiXmls)
             {
-                string tag = xml1.Key;
-                CustomUI otherCustomUi = new CustomUI(xml1.Value);
+                string tag = customUiXml.Key;
+                CustomUI otherCustomUi = new CustomUI(customUiXml.Value);
                 MergeOpenXmlElement(customUi, otherCustomUi, tag);
             }
 
@@ -1135,10 +1135,10 @@ namespace garriTra.Ribbon
             Dictionary<string, string> customUiXmls = PluginsFactory.Instance.GetCustomUiXmls(Ribbon10FileName);
             CustomUI2010 customUi = new CustomUI2010(xml);
             List<Tab2010> tabs = customUi.Ribbon.Tabs.Elements<Tab2010>().ToList();
-            foreach (KeyValuePair<string, string> xml1 in customUiXmls)
+            foreach (KeyValuePair<string, string> customUiXml in customUiXmls)
             {
-                string tag = xml1.Key;
-                CustomUI2010 otherCustomUi = new CustomUI2010(xml1.Value);
+                string tag = customUiXml.Key;
+                CustomUI2010 otherCustomUi = new CustomUI2010(customUiXml.Value);
                 MergeOpenXmlElement(customUi, otherCustomUi, tag);
             }
 
