@@ -73,15 +73,15 @@ public class Native : INative
     );
 
     /// <summary>
-    /// Hidden is an MsoTriState, where msoTrue is -1, so comparing the integer value to -1 maps
-    /// only msoTrue to true; msoFalse (0) and any other state give false.
+    /// Hidden is an MsoTriState: only msoTrue maps to true; msoFalse and any other state give
+    /// false.
     /// </summary>
     internal static SlideResult ToSlideResult(Slide slide) =>
         new(
             Id: slide.SlideID,
             Index: slide.SlideIndex,
             Name: slide.Name,
-            Hidden: (int)slide.SlideShowTransition.Hidden == -1
+            Hidden: slide.SlideShowTransition.Hidden == MsoTriState.msoTrue
         );
 
     public record ShapeConfig(int Id);
