@@ -57,7 +57,7 @@ public class Plugin : IPlugin
         return Task.CompletedTask;
     }
 
-    private async void LoadingButton_Refresh(Microsoft.Office.Interop.PowerPoint.Presentation a)
+    private async void LoadingButton_Refresh(Microsoft.Office.Interop.PowerPoint.Presentation presentation)
     {
         await RefreshRibbonControls().ConfigureAwait(false);
     }
@@ -140,18 +140,18 @@ public class Plugin : IPlugin
             // synchronously before OpenUrl's first await.
             _ = _client.OpenUrl(model.Url).ConfigureAwait(false);
         }
-        catch(Exception a)
+        catch(Exception ex)
         {
-            _logger.LogError(a, $"Ignored error while invoking ribbon portal button");
+            _logger.LogError(ex, $"Ignored error while invoking ribbon portal button");
         }
     }
 
-    private RibbonButton GetRibbonButton(IRibbonControl a)
+    private RibbonButton GetRibbonButton(IRibbonControl control)
     {
         // Item ids are built as "RibbonMenuAccountItem" plus the row index in
         // RibbonMenuAccount_GetContent, so the suffix maps straight back to a row; an id without a
         // numeric suffix makes int.Parse throw.
-        var index = int.Parse(a.Id.Substring("RibbonMenuAccountItem".Length));
+        var index = int.Parse(control.Id.Substring("RibbonMenuAccountItem".Length));
 
         // ElementAtOrDefault returns null when the rows were replaced by a shorter list after the
         // menu XML was built, so the item callbacks fall back to default.
@@ -168,12 +168,12 @@ public class Plugin : IPlugin
         {
             models = await _client.GetRibbonPortal().ConfigureAwait(false);
         }
-        catch(Exception a)
+        catch(Exception ex)
         {
             // A failed load clears the models, so the stale menu and login button disappear.
             models = default;
 
-            _logger.LogError(a, $"Error refreshing plugin ribbon controls");
+            _logger.LogError(ex, $"Error refreshing plugin ribbon controls");
         }
 
         // clean up
@@ -250,9 +250,9 @@ public class Plugin : IPlugin
 
     #region Offline
 
-    private void UpdateIsOnline(object a, Models.Event.EventArgs<bool> b)
+    private void UpdateIsOnline(object sender, Models.Event.EventArgs<bool> e)
     {
-        if(b.Value)
+        if(e.Value)
         {
             // Coming online triggers a fresh load that is fire-and-forget; this handler returns
             // without waiting for it.
@@ -271,11 +271,11 @@ public class Plugin : IPlugin
         InvalidateRibbon();
     }
 
-    private void UpdateIsBusy(object a, Models.Event.EventArgs<bool> b)
+    private void UpdateIsBusy(object sender, Models.Event.EventArgs<bool> e)
     {
         // Only the rise of busy is handled; the indicator is lowered by RefreshRibbonControls or
         // UpdateIsOnline.
-        if(b.Value)
+        if(e.Value)
 
             ShowLoadingButton();
     }
