@@ -29,12 +29,12 @@ namespace garriTra.Helpers.SlideHelper
                 // The blank presentation opens with one slide of its own. It is deleted before the
                 // paste, so the pasted slide ends up the only slide.
                 pre.Slides[1].Delete();
-                var j = (PowerPoint.Presentation)slide.Parent;
+                var sourcePresentation = (PowerPoint.Presentation)slide.Parent;
 
                 // Page size has to match the source deck, or the pasted slide is laid out at the
                 // blank file's size.
-                pre.PageSetup.SlideWidth = j.PageSetup.SlideWidth;
-                pre.PageSetup.SlideHeight = j.PageSetup.SlideHeight;
+                pre.PageSetup.SlideWidth = sourcePresentation.PageSetup.SlideWidth;
+                pre.PageSetup.SlideHeight = sourcePresentation.PageSetup.SlideHeight;
 
                 slide.Copy();
                 var pasted = pre.Slides.Paste(-1);
