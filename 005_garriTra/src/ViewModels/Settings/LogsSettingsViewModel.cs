@@ -202,16 +202,16 @@ namespace garriTra.ViewModels.Settings
             // writing; a narrower share mode would fail while logging is active.
             using var fileStream = new FileStream(_logFolder!, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             using var streamReader = new StreamReader(fileStream);
-            var r = new List<string>();
+            var lines = new List<string>();
             string? line;
             while ((line = await streamReader.ReadLineAsync()) != null)
             {
-                r.Add(line);
+                lines.Add(line);
             }
 
             // Each line is parsed on its own, so a line that isn't valid JSON is dropped instead
             // of aborting the whole load.
-            var result = new List<LogDetail>(r.Select(text =>
+            var result = new List<LogDetail>(lines.Select(text =>
             {
                 try
                 {
