@@ -95,7 +95,7 @@ namespace garriTra.Plugins.CompressPresentation.Models {
         }
 
         private void OnCountPropertyChanged() {
-            CountString = string.Format(CountStringFormat, (object) TotalCount);
+            CountString = string.Format(CountStringFormat, TotalCount);
         }
 
         public abstract CompressPresentationKind Kind { get; }

@@ -72,14 +72,14 @@ namespace garriTra.Plugins.DesignTools.ProducerHelper
 				{
 					using (FontFamily fontFamily = new FontFamily(o.TextFrame.TextRange.Font.Name))
 					{
-						int lineSpacing = (int)fontFamily.GetLineSpacing(System.Drawing.FontStyle.Regular);
+						int lineSpacing = fontFamily.GetLineSpacing(System.Drawing.FontStyle.Regular);
 						fontFamily.GetEmHeight(System.Drawing.FontStyle.Regular);
-						int cellAscent = (int)fontFamily.GetCellAscent(System.Drawing.FontStyle.Regular);
+						int cellAscent = fontFamily.GetCellAscent(System.Drawing.FontStyle.Regular);
 						fontFamily.GetCellDescent(System.Drawing.FontStyle.Regular);
 						// Ascent over line spacing. For example, ascent 1854 over spacing 2355
 						// gives about 0.79 of the text box height. If the font lookup fails, the
 						// scale stays 1.0.
-						num = (double)cellAscent / (double)lineSpacing;
+						num = (double)cellAscent / lineSpacing;
 					}
 				}
 				catch (Exception ex)

@@ -225,7 +225,7 @@ namespace garriTra.Plugins.JoinImages.Model
             itemCount = otherItems.Count;
             // The row count rounds up. For example, 7 items in 3 columns gives 3 rows, 9 cells and
             // 2 blank cells.
-            rowCount  = itemCount == 0 ? 0 : (int)Math.Ceiling((double)itemCount / (double)columnCount);
+            rowCount  = itemCount == 0 ? 0 : (int)Math.Ceiling((double)itemCount / columnCount);
             totalCount = columnCount * rowCount;
 
             complementCount = totalCount - itemCount;

@@ -132,7 +132,7 @@ public class SmartDiagramEditorManager
             // The first navigation runs before Show, so the presenter gets a view model that has
             // already been initialised.
             await _navigationService.Navigate(_editorViewModel);
-            _editorWindow = _presenter.GetHWndWindow(_editorViewModel)?.View as Window;
+            _editorWindow = _presenter.GetHWndWindow(_editorViewModel)?.View;
             if (_editorWindow != null)
             {
                 _editorWindow.Closed += OnEditorWindowClosed;

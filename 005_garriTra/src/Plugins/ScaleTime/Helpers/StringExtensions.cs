@@ -11,7 +11,7 @@ namespace garriTra.Plugins.ScaleTime.Helpers
         {
             return float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var result)
                 ? result
-                : (float?)null;
+                : null;
         }
     }
 }

@@ -32,7 +32,7 @@ namespace garriTra.Plugins.SmoothTransition.Helpers
             double num1 = SecondRect.Rotation - FirstRect.Rotation;
             // The difference is cut to a short before the sign test, so a difference between 0 and
             // 1 degree counts as not clockwise.
-            bool IsClockwise = (short)num1 > (short)0;
+            bool IsClockwise = (short)num1 > 0;
             // The turn is tried as is and shifted by a full circle either way, so the shortest way
             // round is chosen; for example 350 minus 10 gives 340, -20 or 700, and -20 wins.
             double[] rotations = new double[3]
@@ -44,7 +44,7 @@ namespace garriTra.Plugins.SmoothTransition.Helpers
             IEnumerable<double> AbsoluteRotations = rotations.Select<double, double>(new Func<double, double>(Math.Abs));
             // Only the first of equally short candidates is kept, so exactly 180 degrees keeps the
             // unshifted difference.
-            double RotationDelta = rotations.Where<double>((Func<double, bool>)(m => Math.Abs(m) == AbsoluteRotations.Min())).First<double>();
+            double RotationDelta = rotations.Where<double>(m => Math.Abs(m) == AbsoluteRotations.Min()).First<double>();
 
             ArrangeShapes();
 

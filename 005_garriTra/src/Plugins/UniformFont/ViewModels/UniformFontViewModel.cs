@@ -562,7 +562,7 @@ namespace garriTra.Plugins.UniformFont.ViewModels
             controller.SetMessage(LocalizationContext.UniformFontViewModel_LoadFonts);
             // Fonts are enumerated off the UI thread. ConfigureAwait(false) means the code below
             // may run on a pool thread.
-            var fonts = await Task.Run((Func<IEnumerable<string>>)FontFamilyHelper.GetFontNames).ConfigureAwait(false);
+            var fonts = await Task.Run(FontFamilyHelper.GetFontNames).ConfigureAwait(false);
             // 读取历史字体信息, 实现优先顺序排序
             var list = Helpers.SettingsHelper.SettingsHelper.GetJsonValue<List<string>>("plugin.uniformfont",
                 "fonts") ?? new List<string>();

@@ -36,7 +36,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             await this.ParentViewModel.HandleWithUndoAndActive(() =>
             {
                 this.dockShapesManager.Apply(this.ParentViewModel.ShapeRange, orientation.Value);
-            }, string.Format("Dock {0}", (object)orientation));
+            }, string.Format("Dock {0}", orientation));
 
         }, orientation => this.ParentViewModel != null && this.ParentViewModel.IsShapeSelected));
 

@@ -137,7 +137,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             // drawn on.
             using (var g = Graphics.FromImage(new Bitmap(1, 1)))
             {
-                var font = new Font(SelectFont, (float)FontSize, FontStyle.Regular);
+                var font = new Font(SelectFont, FontSize, FontStyle.Regular);
                 var textSize = g.MeasureString(WatermarkText, font);
                 var format = new StringFormat
                 {
