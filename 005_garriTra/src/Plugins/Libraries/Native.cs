@@ -753,8 +753,7 @@ public partial class Native : INative
         // Text is read only from shapes that have a text frame, and is null otherwise.
         var emoji = shape.HasTextFrame == MsoTriState.msoTrue ? shape.TextFrame2.TextRange.Text : null;
 
-        var plc = new GeneratePlaceholder(type, index, emoji);
-        return plc;
+        return new GeneratePlaceholder(type, index, emoji);
     }
 
     /// <summary>

@@ -177,9 +177,8 @@ public class Native : INative
     List<IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape>> source2 = source.GroupBy((shape) => shape.PlaceholderFormat.Type).ToList();
     foreach (IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Native.PlaceholderShape> item in destinationPlaceholderShapes.GroupBy((shape) => shape.Type).ToList())
     {
-      var tmp = item;
       // Entries whose placeholder type is missing on the target slide are skipped.
-      IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape> grouping = source2.FirstOrDefault((group) => group.Key == tmp.Key);
+      IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape> grouping = source2.FirstOrDefault((group) => group.Key == item.Key);
       List<Microsoft.Office.Interop.PowerPoint.Shape> list = grouping?.OrderBy((shape) => shape.ZOrderPosition).ToList();
       if (list == null)
       {
@@ -207,8 +206,7 @@ public class Native : INative
           string[] array = text.Split('\n');
           shape2.TextFrame.TextRange.Text = string.Empty;
           Microsoft.Office.Interop.PowerPoint.TextRange textRange = shape2.TextFrame.TextRange;
-          string[] array2 = array;
-          foreach (string text2 in array2)
+          foreach (string text2 in array)
           {
             string text3 = text2.TrimStart('\t');
             // Leading tabs set the outline level, so "\t\tItem" becomes "Item" at IndentLevel 3

@@ -50,8 +50,7 @@ namespace garriTra.Plugins.UniformColor.Models
         {
             get
             {
-                var x = _fillType;
-                return x;
+                return _fillType;
             }
         }
     }

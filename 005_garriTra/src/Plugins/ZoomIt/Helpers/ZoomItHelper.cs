@@ -18,8 +18,7 @@ namespace garriTra.Plugins.ZoomIt.Helpers
         {
             var dir = FileLocator.GetFilePath();
             // Gives <dir>\ZoomIt\ZoomIt.exe under the located folder.
-            var exePath = Path.Combine(Path.Combine(dir, "ZoomIt"), ExeName);
-            return exePath;
+            return Path.Combine(Path.Combine(dir, "ZoomIt"), ExeName);
         }
 
         public static bool Validate(string fileName)
