@@ -165,8 +165,7 @@ namespace garriTra.Plugins.JoinImages.Model
             var deviceSize  = presentation.GetSlideSize();
             // This is height over width, so a 16:9 slide gives a ratio of 0.5625. Every derived
             // height in this class is a width times this ratio.
-            var deviRetioDd = deviceSize.Height / deviceSize.Width;
-            ratio = deviRetioDd;
+            ratio = deviceSize.Height / deviceSize.Width;
         }
 
         List<PreviewItem> previewItems;
