@@ -56,7 +56,7 @@ namespace garriTra.Plugins.Libraries
                 throw new FileNotFoundException(nameof(context));
             }
 
-            Microsoft.Office.Interop.PowerPoint.Presentation me = null;
+            Microsoft.Office.Interop.PowerPoint.Presentation presentation = null;
 
             try
             {
@@ -65,19 +65,19 @@ namespace garriTra.Plugins.Libraries
                 // One undo entry groups the whole insertion.
                 app.StartNewUndoEntry();
 
-                me = app.Presentations.Open(context, MsoTriState.msoFalse, MsoTriState.msoFalse,
+                presentation = app.Presentations.Open(context, MsoTriState.msoFalse, MsoTriState.msoFalse,
                     MsoTriState.msoFalse);
 
-                if (me.Slides.Count < 1)
+                if (presentation.Slides.Count < 1)
                 {
-                    me.Close();
+                    presentation.Close();
                     return;
                 }
 
-                var shapes = me.Slides[1].Shapes;
+                var shapes = presentation.Slides[1].Shapes;
                 if (shapes.Count < 1)
                 {
-                    me.Close();
+                    presentation.Close();
                     return;
                 }
 
@@ -89,7 +89,7 @@ namespace garriTra.Plugins.Libraries
                     var shapeRange = app.ActiveWindow.Selection.GetSelectedShapeRange(false);
                     if (shapeRange == null || shapeRange.Count != 1)
                     {
-                        me.Close();
+                        presentation.Close();
                         return;
                     }
 
@@ -106,7 +106,7 @@ namespace garriTra.Plugins.Libraries
                     var slideShapes = slide.GetPropertyValue<Shapes>(nameof(Slide.Shapes));
                     var pasted = slideShapes?.Paste();
 
-                    me.Close();
+                    presentation.Close();
 
                     var shapeNew = pasted.Item(1);
                     var to = shapeNew.GetRect();
@@ -129,15 +129,15 @@ namespace garriTra.Plugins.Libraries
                 {
                     var stream = shape.ToDataObject()?.ToMemoryStream();
                     stream.ParseLockedCanvas(x => UpdateCanvasLayout(x, app));
-                    me?.Close();
+                    presentation?.Close();
                 }
             }
             catch (Exception)
             {
                 Mvx.IoCProvider.Resolve<ILogger>().LogError("ShapeApply failed");
-                if (me != null)
+                if (presentation != null)
                 {
-                    me.Close();
+                    presentation.Close();
                 }
                 // On failure the downloaded file is removed before the exception is rethrown.
                 File.Delete(context);
@@ -154,7 +154,7 @@ namespace garriTra.Plugins.Libraries
                 throw new FileNotFoundException(nameof(context));
             }
 
-            Microsoft.Office.Interop.PowerPoint.Presentation me = null;
+            Microsoft.Office.Interop.PowerPoint.Presentation presentation = null;
 
             try
             {
@@ -171,18 +171,18 @@ namespace garriTra.Plugins.Libraries
                 // is deleted once the paste succeeds.
                 var bounds = selection.GetRect();
 
-                me = application.Presentations.Open(context,
+                presentation = application.Presentations.Open(context,
                     MsoTriState.msoFalse, MsoTriState.msoFalse,
                     MsoTriState.msoFalse);
 
-                var shapeRange = me.Slides[1].Shapes.Range(System.Type.Missing);
+                var shapeRange = presentation.Slides[1].Shapes.Range(System.Type.Missing);
                 // Emptiness is recorded before the copy and close, because the range belongs to
                 // the presentation that is closed next.
                 var is_Empty = shapeRange.Count == 0;
                 shapeRange.Copy();
 
-                me.Close();
-                if (Marshal.IsComObject(me)) Marshal.ReleaseComObject(me);
+                presentation.Close();
+                if (Marshal.IsComObject(presentation)) Marshal.ReleaseComObject(presentation);
 
                 // Opening the file can move focus away, so the original window is activated again
                 // before pasting into its slide.
@@ -214,7 +214,7 @@ namespace garriTra.Plugins.Libraries
             catch (Exception ex)
             {
                 Mvx.IoCProvider.Resolve<ILogger>().LogError(ex, "ShapesApply failed");
-                me?.Close();
+                presentation?.Close();
                 File.Delete(context);
                 throw;
             }

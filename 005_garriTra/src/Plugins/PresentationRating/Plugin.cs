@@ -10,12 +10,12 @@ namespace garriTra.Plugins.PresentationRating
     [Plugin(570)]
     public class Plugin : IPlugin
     {
-        private bool m_Visiable;
+        private bool m_Visible;
         public string Id => PluginInfos.PluginName;
 
         public async Task Initialize()
         {
-            m_Visiable = true;
+            m_Visible = true;
             await Task.CompletedTask;
         }
 
@@ -28,11 +28,11 @@ namespace garriTra.Plugins.PresentationRating
         }
 
         /// <summary>
-        /// Ribbon visibility callback. It returns false until Initialize has set m_Visiable.
+        /// Ribbon visibility callback. It returns false until Initialize has set m_Visible.
         /// </summary>
         public bool RibbonButtonPresentationRating_GetVisible(IRibbonControl control)
         {
-            return m_Visiable;
+            return m_Visible;
         }
 
         public void RibbonButtonPresentationRating_OnAction(IRibbonControl control)

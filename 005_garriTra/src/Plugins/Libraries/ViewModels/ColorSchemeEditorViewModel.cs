@@ -100,14 +100,14 @@ namespace garriTra.Plugins.Libraries.ViewModels
             var current = _currentOfficeColorScheme;
             // True when the edited name still matches the loaded name, including when both are
             // null.
-            var alExist = (_undoSaveOfficeColorScheme?.Name == current?.Name);
+            var isSameName = (_undoSaveOfficeColorScheme?.Name == current?.Name);
             if (current != null)
             {
                 var fileName = current.Name;
                 var pp = Path.Combine(folder, fileName + ".thmx");
                 // An unchanged name that already has a file gets a suffix: "Custom" saves as
                 // "Custom_copy.thmx".
-                if (alExist && File.Exists(pp))
+                if (isSameName && File.Exists(pp))
                 {
                     pp = Path.Combine(folder, fileName + "_" + "copy" + ".thmx");
                 }

@@ -55,9 +55,9 @@ namespace garriTra.Plugins.MatrixLayout.ViewModels
         public double SpaceMaximum => _cSpaceMaximum; private readonly double _cSpaceMaximum = 500;
         public double SpaceInterval => _cSpaceInterval; private readonly double _cSpaceInterval = 0.1;
         public string SpaceStringFormat => "0.##";
-        public double AngleMinimum => _cAngelMinimum; private readonly double _cAngelMinimum = -180;
-        public double AngleMaximum => _cAngelMaximum; private readonly double _cAngelMaximum = 180;
-        public double AngelInterval => _cAngelInterval; private readonly double _cAngelInterval = 0.1;
+        public double AngleMinimum => _cAngleMinimum; private readonly double _cAngleMinimum = -180;
+        public double AngleMaximum => _cAngleMaximum; private readonly double _cAngleMaximum = 180;
+        public double AngelInterval => _cAngleInterval; private readonly double _cAngleInterval = 0.1;
         public string AngelStringFormat => "0.#°";
 
         public bool IsEditorVisible { get => _mIsEditor; set => SetProperty(ref _mIsEditor, value); }

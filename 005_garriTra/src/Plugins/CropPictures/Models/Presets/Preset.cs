@@ -179,7 +179,7 @@ public abstract class PresetRatio : Preset
     public override void RefreshSettings(ShapeRange? shapeRange, UserSettings? setting, bool isLocked = false)
     {
         // 根据单位进行相应的调整
-        double usb = 1;
+        double slideAspect = 1;
         // In percent units, width and height are fractions of different slide axes, so the ratio
         // must be scaled by the slide aspect.
         if (setting?.CropSettings.Unit == Unit.SlidePercent)
@@ -192,11 +192,11 @@ public abstract class PresetRatio : Preset
             }
 
             Size slideSize = SlideSizeHelper.GetSlideSize(shape);
-            usb = slideSize.Width / slideSize.Height;
+            slideAspect = slideSize.Width / slideSize.Height;
         }
 
         /* 计算相应的宽高 */
-        double uH = ratio / usb;
+        double uH = ratio / slideAspect;
 
         double? usw = setting?.CropSettings.CropWidth / uH;
         // Only the height is written; the width the user entered stays as given. A null setting

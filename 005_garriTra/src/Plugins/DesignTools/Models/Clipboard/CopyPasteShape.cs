@@ -117,14 +117,14 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
             var reg = new Regex($@"{Regex.Escape(_name ?? string.Empty)}\s*(\d+)", RegexOptions.IgnoreCase);
             var maximum = shape?.OfType<Shape>().Max(eshape =>
             {
-                var matche = reg.Match(eshape.Name);
-                if (!matche.Success)
+                var match = reg.Match(eshape.Name);
+                if (!match.Success)
                 {
                     return (int?)null;
                 }
 
                 // Max compares the numbers, so 10 ranks above 9.
-                return int.Parse(matche.Groups[1].Captures[0].Value);
+                return int.Parse(match.Groups[1].Captures[0].Value);
             });
             // With no numbered match the result is the name followed by 1, e.g. "Box" becomes
             // "Box1".

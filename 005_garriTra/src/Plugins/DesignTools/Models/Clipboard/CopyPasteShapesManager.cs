@@ -81,10 +81,10 @@ namespace garriTra.Plugins.DesignTools.Models.Clipboard
             {
                 // A view object that is not a Slide is read through its "Shapes" property by
                 // reflection; if viewSlide is null, the lookup gets null shapes.
-                var sileShapes = viewSlide?.GetPropertyValue<Shapes>("Shapes");
+                var slideShapes = viewSlide?.GetPropertyValue<Shapes>("Shapes");
                 var shapeRange = origShapes?.Select((shape) =>
                 {
-                    return shape.Paste(sileShapes);
+                    return shape.Paste(slideShapes);
                 }).ToList();
                 this.CopyPasteShapesToSlide(shapeRange);
 

@@ -19,12 +19,12 @@ namespace garriTra.Plugins.DesignTools.Models.Position
         public override void ApplyTargetRect(ShapeRange shapeRange, Rect source, Rect target)
         {
             // A zero-width source keeps factor 1, so shapes are shifted without scaling.
-            var ration = source.Width == 0 ? 1 : target.Width / source.Width;
+            var ratio = source.Width == 0 ? 1 : target.Width / source.Width;
             foreach (Microsoft.Office.Interop.PowerPoint.Shape shape in shapeRange.OfType<Microsoft.Office.Interop.PowerPoint.Shape>())
             {
                 var rect = shape.GetRect();
-                var left = target.Left + (rect.Left - source.Left) * ration;
-                var width = rect.Width * ration;
+                var left = target.Left + (rect.Left - source.Left) * ratio;
+                var width = rect.Width * ratio;
                 // Left is written before Width, so each shape's new width is applied at its new
                 // left.
                 var lockAspectRatio = shape.LockAspectRatio;

@@ -182,15 +182,15 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             // selection.
             if (this.ParentViewModel is null) return;
 
-            Func<double, double> converfuncn = this.ParentViewModel.Unit != Unit.Inch ?
+            Func<double, double> unitConverter = this.ParentViewModel.Unit != Unit.Inch ?
                 UnitConverter.PointToCentimeter :
                 (Func<double, double>)UnitConverter.PointToInch
             ;
 
             // 7.2 pt is 0.254 cm or 0.1 in, and 3.6 pt is 0.127 cm or 0.05 in. Left and right
             // share one value, and top and bottom share the other.
-            double marginLeftRight = converfuncn(7.2);
-            double marginTop = converfuncn(3.6);
+            double marginLeftRight = unitConverter(7.2);
+            double marginTop = unitConverter(3.6);
 
             this.marginLeft = marginLeftRight;
             this.marginRight = marginLeftRight;
