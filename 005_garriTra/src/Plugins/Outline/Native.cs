@@ -174,11 +174,11 @@ public class Native : INative
     {
       return;
     }
-    List<IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape>> source2 = source.GroupBy((shape) => shape.PlaceholderFormat.Type).ToList();
+    List<IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape>> placeholderGroups = source.GroupBy((shape) => shape.PlaceholderFormat.Type).ToList();
     foreach (IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Native.PlaceholderShape> item in destinationPlaceholderShapes.GroupBy((shape) => shape.Type).ToList())
     {
       // Entries whose placeholder type is missing on the target slide are skipped.
-      IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape> grouping = source2.FirstOrDefault((group) => group.Key == item.Key);
+      IGrouping<Microsoft.Office.Interop.PowerPoint.PpPlaceholderType, Microsoft.Office.Interop.PowerPoint.Shape> grouping = placeholderGroups.FirstOrDefault((group) => group.Key == item.Key);
       List<Microsoft.Office.Interop.PowerPoint.Shape> list = grouping?.OrderBy((shape) => shape.ZOrderPosition).ToList();
       if (list == null)
       {
@@ -206,13 +206,13 @@ public class Native : INative
           string[] array = text.Split('\n');
           shape2.TextFrame.TextRange.Text = string.Empty;
           Microsoft.Office.Interop.PowerPoint.TextRange textRange = shape2.TextFrame.TextRange;
-          foreach (string text2 in array)
+          foreach (string line in array)
           {
-            string text3 = text2.TrimStart('\t');
+            string trimmedLine = line.TrimStart('\t');
             // Leading tabs set the outline level, so "\t\tItem" becomes "Item" at IndentLevel 3
             // and a line with no tab gets level 1.
-            int indentLevel = text2.Length - text3.Length + 1;
-            textRange.InsertAfter(text3 + Environment.NewLine).IndentLevel = indentLevel;
+            int indentLevel = line.Length - trimmedLine.Length + 1;
+            textRange.InsertAfter(trimmedLine + Environment.NewLine).IndentLevel = indentLevel;
           }
         }
       }

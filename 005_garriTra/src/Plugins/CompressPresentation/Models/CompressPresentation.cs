@@ -31,9 +31,9 @@ namespace garriTra.Plugins.CompressPresentation.Models {
             for (var i = sequences.Count; i >= 1; i--)
                 DeleteObject(sequences[i]);
 
-            var sequences2 = slide.TimeLine.MainSequence;
-            for (var i = sequences2.Count; i >= 1; i--)
-                DeleteObject(sequences2[i]);
+            var mainSequence = slide.TimeLine.MainSequence;
+            for (var i = mainSequence.Count; i >= 1; i--)
+                DeleteObject(mainSequence[i]);
         }
 
         public override int Count<T>(T element) {

@@ -273,13 +273,13 @@ public class SmartDiagramEditorManager
                 return;
             }
 
-            int num = documentWindow.PointsToScreenPixelsX((float)a.Value.Left);
-            int num2 = documentWindow.PointsToScreenPixelsY((float)a.Value.Top);
-            int num3 = documentWindow.PointsToScreenPixelsX((float)a.Value.Right);
-            int num4 = documentWindow.PointsToScreenPixelsY((float)a.Value.Bottom);
+            int left = documentWindow.PointsToScreenPixelsX((float)a.Value.Left);
+            int top = documentWindow.PointsToScreenPixelsY((float)a.Value.Top);
+            int right = documentWindow.PointsToScreenPixelsX((float)a.Value.Right);
+            int bottom = documentWindow.PointsToScreenPixelsY((float)a.Value.Bottom);
             // Both corners go through PointsToScreenPixels separately, so the width and height are
             // in screen pixels and already include the slide zoom.
-            Rect rect = new Rect(num, num2, num3 - num, num4 - num2);
+            Rect rect = new Rect(left, top, right - left, bottom - top);
             CompositionTarget compositionTarget = PresentationSource.FromVisual(_overlayWindow)?.CompositionTarget;
             if (compositionTarget == null)
             {

@@ -29,17 +29,17 @@ namespace garriTra.Plugins.SmoothTransition.Helpers
             // than 0.05 count as similar; a zero width gives an infinite or undefined ratio and
             // the test fails.
             bool HasSimilarAspectRatio = (double)Math.Abs(SecondRect.Height / SecondRect.Width - FirstRect.Height / FirstRect.Width) < 0.05;
-            double num1 = SecondRect.Rotation - FirstRect.Rotation;
+            double rotationDifference = SecondRect.Rotation - FirstRect.Rotation;
             // The difference is cut to a short before the sign test, so a difference between 0 and
             // 1 degree counts as not clockwise.
-            bool IsClockwise = (short)num1 > 0;
+            bool IsClockwise = (short)rotationDifference > 0;
             // The turn is tried as is and shifted by a full circle either way, so the shortest way
             // round is chosen; for example 350 minus 10 gives 340, -20 or 700, and -20 wins.
             double[] rotations = new double[3]
             {
-                num1,
-                num1 - 360.0,
-                num1 + 360.0
+                rotationDifference,
+                rotationDifference - 360.0,
+                rotationDifference + 360.0
             };
             IEnumerable<double> AbsoluteRotations = rotations.Select<double, double>(new Func<double, double>(Math.Abs));
             // Only the first of equally short candidates is kept, so exactly 180 degrees keeps the
@@ -78,14 +78,14 @@ namespace garriTra.Plugins.SmoothTransition.Helpers
                 Effect effect = Timeline == null ? (Effect)null : Timeline.MainSequence.AddEffect(shape, MsoAnimEffect.msoAnimEffectPathRight, MsoAnimateByLevel.msoAnimateLevelNone, MsoAnimTriggerType.msoAnimTriggerWithPrevious);
                 if (effect == null)
                     return;
-                MotionEffect effect1 = effect.Behaviors.Item(1).MotionEffect;
+                MotionEffect motionEffect = effect.Behaviors.Item(1).MotionEffect;
                 // Motion paths are given as fractions of the slide size, so the centre offset in
                 // points is divided by the slide width and height; invariant culture keeps a dot
                 // as the decimal mark.
                 string offset = string.Format(CultureInfo.InvariantCulture, "{0} {1}", (target.X - source.X) / slideWidth, (target.Y - source.Y) / slideHeight);
-                string str3 = string.Format(pathFormat, offset);
-                if (effect1 != null)
-                    effect1.Path = str3;
+                string path = string.Format(pathFormat, offset);
+                if (motionEffect != null)
+                    motionEffect.Path = path;
                 ApplyTiming(effect.Timing);
             }
 
