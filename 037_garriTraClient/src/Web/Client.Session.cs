@@ -1,4 +1,5 @@
-// The client's state and the steps its readable versions (Client.cs, .4 .5 .7 .8 .9 .10) call but declare
+// The client's state and the steps its readable versions (Client.cs and its Browser, Requests, Contents,
+// Downloads, Lifetime and Messages pieces) call but declare
 // nowhere, written from those callers.
 using System;
 using System.Collections.Concurrent;

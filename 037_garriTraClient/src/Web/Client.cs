@@ -354,7 +354,7 @@ namespace garriTra.Client.Web
 
         private Models.NotificationsManager updateChecker;
 
-#if CLIENT_REPEATS // built once, in Client.5/.7
+#if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         internal async Task<NotificationMessage> GetNotification()
         {
             var notification = await this.Session.GetNotification().ConfigureAwait(false);
@@ -363,7 +363,7 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_REPEATS // built once, in Client.5/.7
+#if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         internal async Task<bool> TrackNotification(int id, TrackActionKind action)
         {
             var ok = await this.Session.TrackNotification(id, action).ConfigureAwait(false);
@@ -405,7 +405,7 @@ namespace garriTra.Client.Web
 
         #region Request
 
-#if CLIENT_REPEATS // built once, in Client.5/.7
+#if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<TResponse> Request<TResponse>(HttpMethod method, string resource, object data = null, CancellationToken token = default, TimeSpan expiration = default) where TResponse : IResponse
         {
             var response = await this.Session.Request<TResponse>(method, resource, data, token, expiration).ConfigureAwait(false);
@@ -414,7 +414,7 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_REPEATS // built once, in Client.5/.7
+#if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<TResponse> Upload<TResponse>(HttpMethod method, string resource, Dictionary<string, string> filePaths, CancellationToken token = default) where TResponse : IResponse
         {
             var response = await this.Session.Upload<TResponse>(method, resource, filePaths, token).ConfigureAwait(false);
@@ -535,7 +535,7 @@ namespace garriTra.Client.Web
             return result;
         }
 
-#if CLIENT_REPEATS // built once, in Client.5/.7
+#if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<bool> DeleteUpload(string id, ContentKind type, CancellationToken token = default)
         {
             var ok = await this.Session.DeleteUpload(id, type, token).ConfigureAwait(false);
@@ -544,7 +544,7 @@ namespace garriTra.Client.Web
 #endif
 
 
-#if CLIENT_REPEATS // built once, in Client.5/.7
+#if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<bool> UpdateUpload(IUpload upload, ContentKind type, CancellationToken token = default)
         {
             var ok = await this.Session.UpdateUpload(upload, type, token).ConfigureAwait(false);
