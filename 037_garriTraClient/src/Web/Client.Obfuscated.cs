@@ -38,12 +38,12 @@ namespace garriTra.Client.Web
         // Lock-free add: the combined delegate is stored only if the field still holds the value
         // read; otherwise the loop reads the newer value and tries again, so concurrent
         // subscribers are not lost.
-        EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> eventHandler = this.IiWt6kNNyB;
+        EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> eventHandler = this.contentUpdatesChanged;
         EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> comparand;
         do
         {
           comparand = eventHandler;
-          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>>>(ref this.IiWt6kNNyB, comparand + value, comparand);
+          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>>>(ref this.contentUpdatesChanged, comparand + value, comparand);
         }
         while (eventHandler != comparand);
       }
@@ -51,12 +51,12 @@ namespace garriTra.Client.Web
       {
         // Same compare-and-swap loop as add, removing the handler from whatever delegate is
         // current.
-        EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> eventHandler = this.IiWt6kNNyB;
+        EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> eventHandler = this.contentUpdatesChanged;
         EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> comparand;
         do
         {
           comparand = eventHandler;
-          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>>>(ref this.IiWt6kNNyB, comparand - value, comparand);
+          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>>>(ref this.contentUpdatesChanged, comparand - value, comparand);
         }
         while (eventHandler != comparand);
       }
@@ -64,29 +64,29 @@ namespace garriTra.Client.Web
 
     public async Task<IContentFilters> GetContentFilters(ContentKind type, CancellationToken token = default)
     {
-      return (IContentFilters) ((ApiResponseModel) await this.p5XtqbjmjW.GetContentFilters(type, token)).Body.Value;
+      return (IContentFilters) ((ApiResponseModel) await this.clientService.GetContentFilters(type, token)).Body.Value;
     }
 
     public async Task<IContentGroups> GetContentGroups(ContentKind type, CancellationToken token = default)
     {
-      return (IContentGroups) ((ApiResponseModel) await this.p5XtqbjmjW.GetContentGroups(type, token)).Body.Value;
+      return (IContentGroups) ((ApiResponseModel) await this.clientService.GetContentGroups(type, token)).Body.Value;
     }
 
     public async Task<IContentTags> GetContentTags(ContentKind type, CancellationToken token = default)
     {
-      return (IContentTags) ((ApiResponseModel) await this.p5XtqbjmjW.GetContentTags(type, token)).Body.Value;
+      return (IContentTags) ((ApiResponseModel) await this.clientService.GetContentTags(type, token)).Body.Value;
     }
 
     public async Task<ISelectorItem> GetContentPopularTags(ContentKind type, CancellationToken token = default)
     {
-      return (ISelectorItem) ((ApiResponseModel) await this.p5XtqbjmjW.GetContentPopularTags(type, token)).Body.Value;
+      return (ISelectorItem) ((ApiResponseModel) await this.clientService.GetContentPopularTags(type, token)).Body.Value;
     }
 
     public async Task<IContentKeywords> GetContentPopularKeywords(
       ContentKind type,
       CancellationToken token = default)
     {
-      return (IContentKeywords) ((ApiResponseModel) await this.p5XtqbjmjW.GetContentPopularKeywords(type, token)).Body.Value;
+      return (IContentKeywords) ((ApiResponseModel) await this.clientService.GetContentPopularKeywords(type, token)).Body.Value;
     }
 
     public async Task<bool> UpdateContentFavoriteState(
@@ -94,7 +94,7 @@ namespace garriTra.Client.Web
       bool favorite,
       CancellationToken token = default)
     {
-      ApiResponseModel apiResponseModel = (ApiResponseModel) await this.p5XtqbjmjW.UpdateFavoriteState(content, favorite, token);
+      ApiResponseModel apiResponseModel = (ApiResponseModel) await this.clientService.UpdateFavoriteState(content, favorite, token);
       return apiResponseModel.Header.Status.Success;
     }
 
@@ -130,7 +130,7 @@ namespace garriTra.Client.Web
       IEnumerable<string> tags,
       CancellationToken token = default)
     {
-      return (IContents) ((ApiResponseModel) await this.p5XtqbjmjW.GetContents(type, start, size, keywords, group, filters, tags, token)).Body.Value;
+      return (IContents) ((ApiResponseModel) await this.clientService.GetContents(type, start, size, keywords, group, filters, tags, token)).Body.Value;
     }
 
     public Task<string> DownloadContent(
@@ -138,12 +138,12 @@ namespace garriTra.Client.Web
       string fileKey = null,
       CancellationToken token = default)
     {
-      return this.p5XtqbjmjW.DownloadContent(content, fileKey, token);
+      return this.clientService.DownloadContent(content, fileKey, token);
     }
 
-    public Task<string> DownloadFile(string url, CancellationToken token = default) => this.p5XtqbjmjW.DownloadFile(url, token);
+    public Task<string> DownloadFile(string url, CancellationToken token = default) => this.clientService.DownloadFile(url, token);
 
-    public Task<byte[]> DownloadImage(string url, CancellationToken token = default) => this.p5XtqbjmjW.DownloadImage(url, token);
+    public Task<byte[]> DownloadImage(string url, CancellationToken token = default) => this.clientService.DownloadImage(url, token);
 
     public async Task DownloadFile(
       string fileUrl,
@@ -151,7 +151,7 @@ namespace garriTra.Client.Web
       Action<long, long, double> reportProgress,
       CancellationToken token = default)
     {
-      await this.p5XtqbjmjW.DownloadFile(fileUrl, destFilePath, reportProgress, token);
+      await this.clientService.DownloadFile(fileUrl, destFilePath, reportProgress, token);
     }
 
     public async Task<(byte[] bytes, string filePath)> DownloadBytes(
@@ -159,7 +159,7 @@ namespace garriTra.Client.Web
       bool saveInBackground = false,
       CancellationToken token = default)
     {
-      return await this.p5XtqbjmjW.DownloadBytes(url, saveInBackground, token);
+      return await this.clientService.DownloadBytes(url, saveInBackground, token);
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ namespace garriTra.Client.Web
     /// </summary>
     private async Task ReinitializeSessionAsync(CancellationToken token)
     {
-      if (this.cxPtu0E3w4.IsSet)
+      if (this.openSignal.IsSet)
       {
         await this.WaitForOpenAsync(token);
         // The settings initialisation is retried every 100 ms until it reports success. It is
@@ -179,26 +179,26 @@ namespace garriTra.Client.Web
         // concurrent caller that finds 1 skips it instead of queueing behind it. The flag goes
         // back to 0 when the block ends, whether PullMessage finishes or throws, so later calls can
         // run this block again.
-        if (Interlocked.CompareExchange(ref this.qMftnibn0H, 1, 0) == 0)
+        if (Interlocked.CompareExchange(ref this.reinitializing, 1, 0) == 0)
         {
           try
           {
           // A fresh key is set as a request header on every reinitialisation, so later requests
           // carry the new client key.
-          this.tlrtmHq1Jo = Guid.NewGuid().ToString();
-          Session.Instance.SetRequestHeader(0, HeaderName.ClientUniqueKey, this.tlrtmHq1Jo);
+          this.clientUniqueKey = Guid.NewGuid().ToString();
+          Session.Instance.SetRequestHeader(0, HeaderName.ClientUniqueKey, this.clientUniqueKey);
           Settings.Default.RetryTimes = 0;
           Settings.Default.Save();
           // Each lock is disposed before the dictionary is cleared, so no stale lock survives into
           // the new session; later lookups create new ones.
-          foreach (AsyncLock asyncLock in this.YlatBopsuI.Values)
+          foreach (AsyncLock asyncLock in this.cachelocker.Values)
             asyncLock.Dispose();
-          this.YlatBopsuI.Clear();
+          this.cachelocker.Clear();
           await this.PullMessage();
           }
           finally
           {
-            Interlocked.Exchange(ref this.qMftnibn0H, 0);
+            Interlocked.Exchange(ref this.reinitializing, 0);
           }
         }
       }
@@ -208,7 +208,7 @@ namespace garriTra.Client.Web
     {
       // The delegate is copied into a local first, so a handler removed on another thread between
       // the null check and the call cannot cause a null dereference.
-      EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> eventHandler = this.IiWt6kNNyB;
+      EventHandler<garriTra.Models.Event.EventArgs<IContentUpdates>> eventHandler = this.contentUpdatesChanged;
       if (eventHandler == null)
         return;
       eventHandler((object) this, new garriTra.Models.Event.EventArgs<IContentUpdates>((IContentUpdates) updates));
@@ -221,24 +221,24 @@ namespace garriTra.Client.Web
     /// </summary>
     public Client(IAddin addin, IMvxLog log)
     {
-      this.sIstNscNjg = DateTime.Now;
+      this.createdTime = DateTime.Now;
       try
       {
-        this.Yf2tseKUXT = addin;
-        this.yqWtOgmhMD = log;
-        this.YlatBopsuI = new ConcurrentDictionary<string, AsyncLock>();
-        this.scXtXPo9hZ = Session.Instance;
-        this.cxPtu0E3w4 = new AsyncManualResetEvent();
-        this.SOQtdRmowQ = new AsyncManualResetEvent();
-        this.p5XtqbjmjW = new ClientService(this);
-        this.G8btJRDYOL = "net.pipe://localhost/1B49B607-8269-4D26-AB05-0777FECBD001/" + Guid.NewGuid().ToString();
+        this.addin = addin;
+        this.Log = log;
+        this.cachelocker = new ConcurrentDictionary<string, AsyncLock>();
+        this.sessionraw = Session.Instance;
+        this.openSignal = new AsyncManualResetEvent();
+        this.userReadySignal = new AsyncManualResetEvent();
+        this.clientService = new ClientService(this);
+        this.clientServiceAddress = "net.pipe://localhost/1B49B607-8269-4D26-AB05-0777FECBD001/" + Guid.NewGuid().ToString();
         this.StartInternetSettingsMonitor();
         this.ApplyProxySetting((ProxySetting) null, false);
         this.agr1kkT4TC();
       }
       catch (Exception ex)
       {
-        this.yqWtOgmhMD.Error(ex, "fail to initialize session", Array.Empty<object>());
+        this.Log.Error(ex, "fail to initialize session", Array.Empty<object>());
       }
     }
 
@@ -247,7 +247,7 @@ namespace garriTra.Client.Web
     /// </summary>
     private bool IsUserLoggedIn() => !string.IsNullOrEmpty(this.User?.Id);
 
-    internal Session Session => this.scXtXPo9hZ;
+    internal Session Session => this.sessionraw;
 
     public void Dispose()
     {
@@ -263,13 +263,13 @@ namespace garriTra.Client.Web
     /// </summary>
     public async Task Close()
     {
-      this.p5XtqbjmjW.s1jt6m5nv8();
-      this.cxPtu0E3w4.Reset();
+      this.clientService.s1jt6m5nv8();
+      this.openSignal.Reset();
       await this.ugl1K9TcT0(false);
-      if (this.J1MtkjgMvi == null)
+      if (this.webBrowserService == null)
         return;
-      this.J1MtkjgMvi.Dispose();
-      this.J1MtkjgMvi = (IWebBrowserService) null;
+      this.webBrowserService.Dispose();
+      this.webBrowserService = (IWebBrowserService) null;
     }
 
     /// <summary>
@@ -286,17 +286,17 @@ namespace garriTra.Client.Web
     /// </summary>
     private void Dispose(bool disposing)
     {
-      if (this.IIItwm4HsJ)
+      if (this.disposed)
         return;
       this.Close().ConfigureAwait(false);
       this.StopInternetSettingsMonitor();
-      this.IIItwm4HsJ = true;
+      this.disposed = true;
     }
 
     public EmbedPortalModel EmbedPortal
     {
-      get => this.wsGtYiAUpu;
-      private set => this.wsGtYiAUpu = value;
+      get => this.embedPortal;
+      private set => this.embedPortal = value;
     }
 
     public async Task Login() => await this.ugl1K9TcT0(true);
@@ -308,7 +308,7 @@ namespace garriTra.Client.Web
     public async Task Logout()
     {
       Session.Instance.SetRequestHeader(0, "PluginUserSectionKey", Yourvalueheaveryone.xheUfChT8h(Yourvalueheaveryone.NeFFJW9vJ3(), this.D1leS0RrbN()?.I8Fogi5MV7()));
-      Tuple<bool, string, string, IUser> tuple = new UserSectionManager(this.Session.BasePortalUrl, this.Session.Setting, this.Yf2tseKUXT, this.yqWtOgmhMD).iGPT6o6U1e();
+      Tuple<bool, string, string, IUser> tuple = new UserSectionManager(this.Session.BasePortalUrl, this.Session.Setting, this.addin, this.Log).iGPT6o6U1e();
       Session.Instance.SetRequestHeader(0, "Authorization", "");
     }
 
@@ -323,7 +323,7 @@ namespace garriTra.Client.Web
         return (IEmbedPortalModel) this.EmbedPortal;
       this.EmbedPortal = (EmbedPortalModel) null;
       this.Permissions = (IUserPermissions) new Permissions();
-      KeyValuePair<HttpStatusCode, ApiResponseModel> keyValuePair = await this.p5XtqbjmjW.GetEmbedPortal(token);
+      KeyValuePair<HttpStatusCode, ApiResponseModel> keyValuePair = await this.clientService.GetEmbedPortal(token);
       switch (keyValuePair.Key)
       {
         case HttpStatusCode.OK:
@@ -338,10 +338,10 @@ namespace garriTra.Client.Web
             // The base portal URL is taken from the domain of the request that actually answered,
             // not from configuration.
             this.Session.BasePortalUrl = this.Session.GetRealDomain(keyValuePair.Value.Header.Request.RequestUri);
-            UserSectionManager userSectionManager1 = new UserSectionManager(this.Session.BasePortalUrl, this.Session.Setting, this.Yf2tseKUXT, this.yqWtOgmhMD);
+            UserSectionManager userSectionManager1 = new UserSectionManager(this.Session.BasePortalUrl, this.Session.Setting, this.addin, this.Log);
             userSectionManager1.wYg19wT6gk((IEmbedPortalModel) embedPortalModel1);
             EmbedPortalModel embedPortalModel2 = userSectionManager1.RzPYm4SUP1((IEmbedPortalModel) embedPortalModel1);
-            UserSectionManager userSectionManager2 = new UserSectionManager(this.Session.BasePortalUrl, this.Session.Setting, this.Yf2tseKUXT, this.yqWtOgmhMD);
+            UserSectionManager userSectionManager2 = new UserSectionManager(this.Session.BasePortalUrl, this.Session.Setting, this.addin, this.Log);
             userSectionManager2.HNDSs7RuJ6(this.Session, embedPortalModel2);
             userSectionManager2.LvMGvj1VPv();
             this.Session.BaseServicePortalUrl = userSectionManager2.lTthiRTCUZ();
@@ -373,24 +373,24 @@ namespace garriTra.Client.Web
     {
       if (!this.IsUserLoggedIn())
       {
-        this.SOQtdRmowQ.Reset();
+        this.userReadySignal.Reset();
       }
       else
       {
-        await this.p5XtqbjmjW.GetPluginUser(code, token);
+        await this.clientService.GetPluginUser(code, token);
       }
     }
 
     internal async Task PullMessage()
     {
-      ILoggingService loggingService = this.CCv1KmBQ49();
+      ILoggingService loggingService = this.GetLoggingService();
       if (loggingService != null)
         await loggingService.PullMessage();
     }
 
     internal async Task HandleMessage(string messageString)
     {
-      ILoggingService loggingService = this.CCv1KmBQ49();
+      ILoggingService loggingService = this.GetLoggingService();
       if (loggingService != null)
         await loggingService.HandleMessage(messageString);
     }
@@ -407,7 +407,7 @@ namespace garriTra.Client.Web
       {
         try
         {
-          Task task = this.cxPtu0E3w4.WaitAsync(token);
+          Task task = this.openSignal.WaitAsync(token);
           // An already completed wait is awaited inline without ConfigureAwait; a pending one is
           // awaited with ConfigureAwait(false), so the continuation may resume on a pool thread.
           if (task.IsCompleted)
@@ -456,7 +456,7 @@ namespace garriTra.Client.Web
       {
         try
         {
-          IInitializeService initializeService = this.zjX1VJl3sP();
+          IInitializeService initializeService = this.GetInitializeService();
           SessionInitialResponse sessionInitialResponse;
           if (initializeService != null)
           {
@@ -493,7 +493,7 @@ namespace garriTra.Client.Web
       {
         try
         {
-          ILoggingService loggingService = this.CCv1KmBQ49();
+          ILoggingService loggingService = this.GetLoggingService();
           if (loggingService != null)
           {
             Task<SessionInitialResponse> initializeAsync = loggingService.InitializeAsync(new
@@ -549,16 +549,16 @@ namespace garriTra.Client.Web
       {
         // The field is overwritten only if deserialisation succeeds; on an exception the
         // previously held setting is kept.
-        this.ETwtQC7RuJ = JsonHelper.DeserializeObject<ProxySetting>(Settings.Default.ProxySetting);
+        this.proxySetting = JsonHelper.DeserializeObject<ProxySetting>(Settings.Default.ProxySetting);
       }
       catch (Exception ex)
       {
-        this.yqWtOgmhMD.Error(ex, "fail to get proxy settings from settings", Array.Empty<object>());
+        this.Log.Error(ex, "fail to get proxy settings from settings", Array.Empty<object>());
       }
-      if (this.ETwtQC7RuJ == null)
-        this.ETwtQC7RuJ = new ProxySetting(ProxyKind.UseRegisterSetting);
-      this.ETwtQC7RuJ.TryPopulate();
-      return (IProxySetting) this.ETwtQC7RuJ;
+      if (this.proxySetting == null)
+        this.proxySetting = new ProxySetting(ProxyKind.UseRegisterSetting);
+      this.proxySetting.TryPopulate();
+      return (IProxySetting) this.proxySetting;
     }
 
     /// <summary>
@@ -570,15 +570,15 @@ namespace garriTra.Client.Web
     {
       try
       {
-        this.ETwtQC7RuJ = newProxySetting as ProxySetting;
-        this.ETwtQC7RuJ?.TryPopulate();
-        this.ApplyProxySetting(this.ETwtQC7RuJ, true);
-        Settings.Default.ProxySetting = JsonHelper.SerializeObject((object) this.ETwtQC7RuJ);
+        this.proxySetting = newProxySetting as ProxySetting;
+        this.proxySetting?.TryPopulate();
+        this.ApplyProxySetting(this.proxySetting, true);
+        Settings.Default.ProxySetting = JsonHelper.SerializeObject((object) this.proxySetting);
         Settings.Default.Save();
       }
       catch (Exception ex)
       {
-        this.yqWtOgmhMD.Error(ex, "fail to save proxy settings", Array.Empty<object>());
+        this.Log.Error(ex, "fail to save proxy settings", Array.Empty<object>());
       }
     }
 
@@ -588,13 +588,13 @@ namespace garriTra.Client.Web
     /// </summary>
     private void ApplyProxySetting(ProxySetting proxySetting = null, bool restart = false)
     {
-      this.ETwtQC7RuJ = proxySetting ?? this.GetProxySetting() as ProxySetting;
-      if (this.ETwtQC7RuJ != null)
+      this.proxySetting = proxySetting ?? this.GetProxySetting() as ProxySetting;
+      if (this.proxySetting != null)
       {
-        this.Session.SetProxy(ProxyHelper.TryGetWebProxy((IProxySetting) this.ETwtQC7RuJ));
+        this.Session.SetProxy(ProxyHelper.TryGetWebProxy((IProxySetting) this.proxySetting));
         try
         {
-          this.J1MtkjgMvi?.SetProxy(this.ETwtQC7RuJ.ToString());
+          this.webBrowserService?.SetProxy(this.proxySetting.ToString());
         }
         catch (Exception)
         {
@@ -612,25 +612,25 @@ namespace garriTra.Client.Web
     /// </summary>
     private void StartInternetSettingsMonitor()
     {
-      this.RqJt4UgLn0 = new RegistryMonitor(RegistryHive.CurrentUser, "Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings")
+      this.monitor = new RegistryMonitor(RegistryHive.CurrentUser, "Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings")
       {
         RegChangeNotifyFilter = RegChangeNotifyFilter.Value
       };
-      this.Knetj9TnUm = GetRegistryProxyServer();
-      this.WREtvc1R78 = GetRegistryProxyEnable();
-      this.RqJt4UgLn0.RegChanged -= new EventHandler(this.OnInternetSettingsChanged);
-      this.RqJt4UgLn0.RegChanged += new EventHandler(this.OnInternetSettingsChanged);
-      this.RqJt4UgLn0.Start();
+      this.registryProxyServer = GetRegistryProxyServer();
+      this.registryProxyEnable = GetRegistryProxyEnable();
+      this.monitor.RegChanged -= new EventHandler(this.OnInternetSettingsChanged);
+      this.monitor.RegChanged += new EventHandler(this.OnInternetSettingsChanged);
+      this.monitor.Start();
     }
 
     private void StopInternetSettingsMonitor()
     {
-      if (this.RqJt4UgLn0 != null)
+      if (this.monitor != null)
       {
-        this.RqJt4UgLn0.RegChanged -= new EventHandler(this.OnInternetSettingsChanged);
-        this.RqJt4UgLn0?.Dispose();
+        this.monitor.RegChanged -= new EventHandler(this.OnInternetSettingsChanged);
+        this.monitor?.Dispose();
       }
-      this.RqJt4UgLn0 = (RegistryMonitor) null;
+      this.monitor = (RegistryMonitor) null;
     }
 
     /// <summary>
@@ -640,15 +640,15 @@ namespace garriTra.Client.Web
     /// </summary>
     private void OnInternetSettingsChanged(object sender, EventArgs e)
     {
-      ProxySetting proxySetting = this.ETwtQC7RuJ;
+      ProxySetting proxySetting = this.proxySetting;
       if (proxySetting != null && proxySetting.Kind != ProxyKind.UseRegisterSetting)
         return;
       string str = GetRegistryProxyServer();
       int num = GetRegistryProxyEnable();
-      if (!((this.Knetj9TnUm ?? "") != (str ?? "")) && this.WREtvc1R78 == num)
+      if (!((this.registryProxyServer ?? "") != (str ?? "")) && this.registryProxyEnable == num)
         return;
-      this.Knetj9TnUm = str;
-      this.WREtvc1R78 = num;
+      this.registryProxyServer = str;
+      this.registryProxyEnable = num;
       this.ApplyProxySetting((ProxySetting) null, true);
     }
 
@@ -670,11 +670,11 @@ namespace garriTra.Client.Web
 
     public ITracker Tracker
     {
-      get => this.SNotgXDMNN;
-      private set => this.SNotgXDMNN = value;
+      get => this.tracker;
+      private set => this.tracker = value;
     }
 
-    public async Task OpenUrl(string url) => await this.p5XtqbjmjW.OpenUrl(url);
+    public async Task OpenUrl(string url) => await this.clientService.OpenUrl(url);
 
     /// <summary>
     /// Nothing happens when there is no hash, help is disabled, or the hash text is blank. Results
@@ -683,7 +683,7 @@ namespace garriTra.Client.Web
     /// </summary>
     public async Task GetHelp(string id, string source = null)
     {
-      HelpHashResponseModel hashResponseModel = await this.p5XtqbjmjW.GetHelpHash(id, source);
+      HelpHashResponseModel hashResponseModel = await this.clientService.GetHelpHash(id, source);
       if (hashResponseModel == null || hashResponseModel.Status == HelpStatus.Disabled || string.IsNullOrWhiteSpace(hashResponseModel.ToString()))
         return;
       if (hashResponseModel.ToHelpResult() is string result)
@@ -697,7 +697,7 @@ namespace garriTra.Client.Web
           }
           catch (Exception ex)
           {
-            this.yqWtOgmhMD.Error(ex, "", Array.Empty<object>());
+            this.Log.Error(ex, "", Array.Empty<object>());
           }
         }
         else if (this.J3FtZ7ocZg() != null)
@@ -719,37 +719,37 @@ namespace garriTra.Client.Web
 
     public IUpdate Update
     {
-      get => this.r3dtM5OCiu;
-      set => this.r3dtM5OCiu = value;
+      get => this.currentUpdate;
+      set => this.currentUpdate = value;
     }
 
     public event EventHandler<garriTra.Models.Event.EventArgs<IUpdate>> UpdateChecked
     {
       add
       {
-        EventHandler<garriTra.Models.Event.EventArgs<IUpdate>> eventHandler = this.OPetWdB4bG;
+        EventHandler<garriTra.Models.Event.EventArgs<IUpdate>> eventHandler = this.updateChanged;
         EventHandler<garriTra.Models.Event.EventArgs<IUpdate>> comparand;
         do
         {
           comparand = eventHandler;
-          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IUpdate>>>(ref this.OPetWdB4bG, comparand + value, comparand);
+          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IUpdate>>>(ref this.updateChanged, comparand + value, comparand);
         }
         while (eventHandler != comparand);
       }
       remove
       {
-        EventHandler<garriTra.Models.Event.EventArgs<IUpdate>> eventHandler = this.OPetWdB4bG;
+        EventHandler<garriTra.Models.Event.EventArgs<IUpdate>> eventHandler = this.updateChanged;
         EventHandler<garriTra.Models.Event.EventArgs<IUpdate>> comparand;
         do
         {
           comparand = eventHandler;
-          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IUpdate>>>(ref this.OPetWdB4bG, comparand - value, comparand);
+          eventHandler = Interlocked.CompareExchange<EventHandler<garriTra.Models.Event.EventArgs<IUpdate>>>(ref this.updateChanged, comparand - value, comparand);
         }
         while (eventHandler != comparand);
       }
     }
 
-    public async Task<IUpdate> GetLatestPackage(CancellationToken token = default) => await new UpdateChecker(this.Yf2tseKUXT, this.yqWtOgmhMD).ZLy17pskY4();
+    public async Task<IUpdate> GetLatestPackage(CancellationToken token = default) => await new UpdateChecker(this.addin, this.Log).ZLy17pskY4();
 
     /// <summary>
     /// The update is handled when none is stored yet or when the stored one does not report the new
@@ -777,7 +777,7 @@ namespace garriTra.Client.Web
       }
       catch (Exception ex)
       {
-        this.yqWtOgmhMD.Error(ex, "", Array.Empty<object>());
+        this.Log.Error(ex, "", Array.Empty<object>());
       }
     }
 
@@ -791,14 +791,14 @@ namespace garriTra.Client.Web
 
     public IUser User
     {
-      get => this.vWftb0lx64;
-      private set => this.vWftb0lx64 = value;
+      get => this.userraw;
+      private set => this.userraw = value;
     }
 
     public IUserPermissions Permissions
     {
-      get => this.oG7tlRNDR5;
-      private set => this.oG7tlRNDR5 = value;
+      get => this.permissionsraw;
+      private set => this.permissionsraw = value;
     }
   }
 }

@@ -33,20 +33,20 @@ namespace garriTra.Client.Web
         // members below are built, on the built client's fields
         public event EventHandler<garriTra.Models.Event.PropertyChangedEventArgs<IUser>> UserChanged
         {
-            add { Lt1tr3vYDA += value; }
-            remove { Lt1tr3vYDA -= value; }
+            add { userChanged += value; }
+            remove { userChanged -= value; }
         }
 
         public event EventHandler<garriTra.Models.Event.PropertyChangedEventArgs<IUserPermissions>> PermissionsChanged
         {
-            add { VeIt3NDr9N += value; }
-            remove { VeIt3NDr9N -= value; }
+            add { userPermissionsChanged += value; }
+            remove { userPermissionsChanged -= value; }
         }
 
         public event EventHandler<garriTra.Models.Event.PropertyChangedEventArgs<ISubscriptions>> UserSubscriptionChanged
         {
-            add { EKtt5wjXua += value; }
-            remove { EKtt5wjXua -= value; }
+            add { subscriptionsChanged += value; }
+            remove { subscriptionsChanged -= value; }
         }
 
         public async Task RefreshUserProfile(CancellationToken token = default(CancellationToken), bool forceEvents = false)
@@ -94,7 +94,7 @@ namespace garriTra.Client.Web
                 return;
             }
 
-            Lt1tr3vYDA?.Invoke(this, new garriTra.Models.Event.PropertyChangedEventArgs<IUser>(oldUser, newUser));
+            userChanged?.Invoke(this, new garriTra.Models.Event.PropertyChangedEventArgs<IUser>(oldUser, newUser));
         }
 
         private async Task SetUserPermissions(IUserPermissions newUserPermissions)
@@ -109,7 +109,7 @@ namespace garriTra.Client.Web
                 return;
             }
 
-            VeIt3NDr9N?.Invoke(this, new garriTra.Models.Event.PropertyChangedEventArgs<IUserPermissions>(oldUserPermissions, newUserPermissions));
+            userPermissionsChanged?.Invoke(this, new garriTra.Models.Event.PropertyChangedEventArgs<IUserPermissions>(oldUserPermissions, newUserPermissions));
         }
 
         static Client()
@@ -227,7 +227,7 @@ namespace garriTra.Client.Web
             }
             catch (Exception ex)
             {
-                yqWtOgmhMD.Error(ex, "finalize to stop web browser service");
+                Log.Error(ex, "finalize to stop web browser service");
             }
         }
 
@@ -264,7 +264,7 @@ namespace garriTra.Client.Web
             }
             catch (Exception ex)
             {
-                yqWtOgmhMD.Error(ex, "fail to fetch extend advertisement");
+                Log.Error(ex, "fail to fetch extend advertisement");
             }
 
             if (adModel == null)
@@ -299,7 +299,7 @@ namespace garriTra.Client.Web
 
         private void ShowIntroductionPage()
         {
-            var application = this.Yf2tseKUXT?.Application;
+            var application = this.addin?.Application;
             if (application == null)
             {
                 return;
@@ -345,12 +345,12 @@ namespace garriTra.Client.Web
             }
 
             // The ribbon is read without the null check used above on the same field.
-            Yf2tseKUXT.Ribbon.ActivateTab("RibbonTabiSlide");
+            addin.Ribbon.ActivateTab("RibbonTabiSlide");
         }
 
         private void NotifyConfigurationServiceStatusChange(bool isAnyServicesFailure)
         {
-            mlNt2op97Q?.Invoke(this, new EventArgs<bool>(isAnyServicesFailure));
+            configurationServiceStatusChanged?.Invoke(this, new EventArgs<bool>(isAnyServicesFailure));
         }
 
         private void NotifyConfigurationServiceFailure(Task task)
@@ -362,7 +362,7 @@ namespace garriTra.Client.Web
 
         private void NotifyConfigurationServiceStatusChanging(bool isAnyServicesFailure)
         {
-            At9tR0AnHo?.Invoke(this, new EventArgs<bool>(isAnyServicesFailure));
+            configurationServiceStatusChanging?.Invoke(this, new EventArgs<bool>(isAnyServicesFailure));
         }
 
         private void NotifyConfigurationServiceRecovering(Task task)
