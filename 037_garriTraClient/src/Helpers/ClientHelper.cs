@@ -333,8 +333,7 @@ namespace garriTra.Client.Helpers
             var captchaToken = PeekToken(TokenKind.Captcha);
             var model = new UserInitializationModel(username, captcha, captchaToken);
 
-            var result = await client.RequestInitialization(urlPath, model, cancellationToken);
-            return result;
+            return await client.RequestInitialization(urlPath, model, cancellationToken);
         }
 
         /// <summary>
@@ -345,8 +344,7 @@ namespace garriTra.Client.Helpers
             String captcha, CancellationToken cancellationToken = default)
         {
             const String urlPath = "/user/bind/new/code";
-            var result = await client.RequestInitialization(urlPath, username, captcha, cancellationToken);
-            return result;
+            return await client.RequestInitialization(urlPath, username, captcha, cancellationToken);
         }
 
         #endregion
@@ -361,8 +359,7 @@ namespace garriTra.Client.Helpers
             string captcha, CancellationToken cancellationToken = default)
         {
             const String urlPath = "/password/code";
-            var result = await client.RequestInitialization(urlPath, username, captcha, cancellationToken);
-            return result;
+            return await client.RequestInitialization(urlPath, username, captcha, cancellationToken);
         }
 
         #endregion
@@ -383,8 +380,7 @@ namespace garriTra.Client.Helpers
             // is sent as "email".
             var model = new AddBindingInitializationModel(username, captcha, captchaToken, type.ToString().ToLower());
 
-            var result = await client.RequestInitialization(urlPath, model, cancellationToken);
-            return result;
+            return await client.RequestInitialization(urlPath, model, cancellationToken);
         }
 
         #endregion
@@ -403,8 +399,7 @@ namespace garriTra.Client.Helpers
             var signUpProtocol = isAgreedProtocol ? 1 : 0;
             var model = new SignUpInitializationModel(username, captcha, captchaToken, signUpProtocol);
 
-            var result = await client.RequestInitialization(urlPath, model, cancellationToken);
-            return result;
+            return await client.RequestInitialization(urlPath, model, cancellationToken);
         }
 
         /// <summary>
@@ -417,8 +412,7 @@ namespace garriTra.Client.Helpers
             var captchaToken = PeekToken(TokenKind.Captcha);
             var model = new ChangeBindingInitialModel(captcha, captchaToken, userMode);
 
-            var result = await client.RequestInitialization(urlPath, model, cancellationToken);
-            return result;
+            return await client.RequestInitialization(urlPath, model, cancellationToken);
         }
 
         /// <summary>
@@ -443,8 +437,7 @@ namespace garriTra.Client.Helpers
             const String urlPath = "/user/bind/new/code";
             var captchaToken = PeekToken(TokenKind.Captcha);
             var model = new ChangeBindingAccountInitialModel(captcha, captchaToken, userMode, accountName);
-            var result = await client.RequestInitialization(urlPath, model, cancellationToken);
-            return result;
+            return await client.RequestInitialization(urlPath, model, cancellationToken);
         }
 
         /// <summary>
@@ -635,8 +628,7 @@ namespace garriTra.Client.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static async Task<DescriptionEntity> ValidateSignUpCode(this IClient client, String code, CancellationToken token = default)
         {
-            var result = await client.SendVerification("sign-up", code, token);
-            return result;
+            return await client.SendVerification("sign-up", code, token);
         }
 
         /// <summary>
@@ -647,15 +639,13 @@ namespace garriTra.Client.Helpers
         public static async Task<DescriptionEntity> ValidateFirstCode(this IClient client, String type, String code, 
             CancellationToken token = default)
         {
-            var result = await client.SendVerification(type, code, token);
-            return result;
+            return await client.SendVerification(type, code, token);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static async Task<DescriptionEntity>  ValidatePasswordCode(this IClient client, String code, CancellationToken token = default)
         {
-            var result = await client.SendVerification("password", code, token);
-            return result;
+            return await client.SendVerification("password", code, token);
         }
 
         #endregion

@@ -29,8 +29,7 @@ namespace garriTra.Client.HttpModels
         {
             JsonSerializerSettings jsonSerializerSettings =
                 new JsonSerializerSettings {ContractResolver = new CamelCasePropertyNamesContractResolver()};
-            var s = JsonConvert.SerializeObject(this,jsonSerializerSettings);
-            return s;
+            return JsonConvert.SerializeObject(this,jsonSerializerSettings);
         }
 
         public abstract T Request { get; set; }

@@ -63,8 +63,7 @@ namespace garriTra.Client.Web
         /// </summary>
         public async Task<IAbout> GetAbout(CancellationToken token = default)
         {
-            var about = (await this.Request<Response<AboutModel>>(HttpMethod.Get, "/about", null, token).ConfigureAwait(false)).Body;
-            return about;
+            return (await this.Request<Response<AboutModel>>(HttpMethod.Get, "/about", null, token).ConfigureAwait(false)).Body;
         }
 
         /// <summary>
@@ -72,8 +71,7 @@ namespace garriTra.Client.Web
         /// </summary>
         internal async Task<FeedbackResultModel> Feedback(string filePath, CancellationToken token = default)
         {
-            var result = await this.Session.Feedback(filePath, token).ConfigureAwait(false);
-            return result;
+            return await this.Session.Feedback(filePath, token).ConfigureAwait(false);
         }
 
         #endregion Services
@@ -264,8 +262,7 @@ namespace garriTra.Client.Web
 
         public async Task<IContentAdvertisements> GetContentAdvertisements(ContentKind type, int start, int size, string keywords, string group, IEnumerable<string> filters, IEnumerable<string> tags, CancellationToken token = default)
         {
-            var advertisements = await this.SearchContentAdvertisements(type, start, size, keywords, group, filters, tags, token).ConfigureAwait(false);
-            return advertisements;
+            return await this.SearchContentAdvertisements(type, start, size, keywords, group, filters, tags, token).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -274,8 +271,7 @@ namespace garriTra.Client.Web
         /// <returns>True if succeed, otherwise false.</returns>
         public async Task<bool> TrackAdvertisement(TrackActionKind action, int id, CancellationToken token = default)
         {
-            var ok = await this.TrackAdvertisement(id, action, token).ConfigureAwait(false);
-            return ok;
+            return await this.TrackAdvertisement(id, action, token).ConfigureAwait(false);
         }
 
 #if CLIENT_MODELS // no reply model implements IAdvertisementWithIcon
@@ -357,8 +353,7 @@ namespace garriTra.Client.Web
 #if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         internal async Task<NotificationMessage> GetNotification()
         {
-            var notification = await this.Session.GetNotification().ConfigureAwait(false);
-            return notification;
+            return await this.Session.GetNotification().ConfigureAwait(false);
         }
 #endif
 
@@ -366,8 +361,7 @@ namespace garriTra.Client.Web
 #if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         internal async Task<bool> TrackNotification(int id, TrackActionKind action)
         {
-            var ok = await this.Session.TrackNotification(id, action).ConfigureAwait(false);
-            return ok;
+            return await this.Session.TrackNotification(id, action).ConfigureAwait(false);
         }
 #endif
 
@@ -408,8 +402,7 @@ namespace garriTra.Client.Web
 #if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<TResponse> Request<TResponse>(HttpMethod method, string resource, object data = null, CancellationToken token = default, TimeSpan expiration = default) where TResponse : IResponse
         {
-            var response = await this.Session.Request<TResponse>(method, resource, data, token, expiration).ConfigureAwait(false);
-            return response;
+            return await this.Session.Request<TResponse>(method, resource, data, token, expiration).ConfigureAwait(false);
         }
 #endif
 
@@ -417,8 +410,7 @@ namespace garriTra.Client.Web
 #if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<TResponse> Upload<TResponse>(HttpMethod method, string resource, Dictionary<string, string> filePaths, CancellationToken token = default) where TResponse : IResponse
         {
-            var response = await this.Session.Upload<TResponse>(method, resource, filePaths, token).ConfigureAwait(false);
-            return response;
+            return await this.Session.Upload<TResponse>(method, resource, filePaths, token).ConfigureAwait(false);
         }
 #endif
 
@@ -480,8 +472,7 @@ namespace garriTra.Client.Web
 
             // Only the major number counts, and only when it goes up; a minor bump such as 3.0 to
             // 3.4, or a downgrade, gives false.
-            var result = current.Major.CompareTo(last.Major) > 0;
-            return result;
+            return current.Major.CompareTo(last.Major) > 0;
         }
 #endif
 
@@ -511,35 +502,30 @@ namespace garriTra.Client.Web
 
         public async Task<IUploadSpaces> GetUploadSpaces(CancellationToken token = default)
         {
-            var spaces = (await this.Request<Response<UploadSpacesModel>>(HttpMethod.Get, "/contents/upload/spaces", null, token).ConfigureAwait(false)).Body;
-            return spaces;
+            return (await this.Request<Response<UploadSpacesModel>>(HttpMethod.Get, "/contents/upload/spaces", null, token).ConfigureAwait(false)).Body;
         }
 
         public async Task<IUploadPermission> GetUploadPermission(string spaceId, ContentKind type, CancellationToken token = default)
         {
-            var permission = (await this.Request<Response<UploadPermissionModel>>(HttpMethod.Get, "/contents/upload/permission", new { spaceId, type }, token).ConfigureAwait(false)).Body;
-            return permission;
+            return (await this.Request<Response<UploadPermissionModel>>(HttpMethod.Get, "/contents/upload/permission", new { spaceId, type }, token).ConfigureAwait(false)).Body;
         }
 
 #if CLIENT_MODELS // no reply model implements IUploads
         public async Task<IUploads> GetUploads(string spaceId, ContentKind type, int start, int size, CancellationToken token = default)
         {
-            var uploads = await this.Session.GetUploads(spaceId, type, start, size, token).ConfigureAwait(false);
-            return uploads;
+            return await this.Session.GetUploads(spaceId, type, start, size, token).ConfigureAwait(false);
         }
 #endif
 
         public async Task<IUploadResult> PostUpload(string spaceId, ContentKind type, string filePath, CancellationToken token = default)
         {
-            var result = await this.UploadContent(spaceId, type, filePath, token).ConfigureAwait(false);
-            return result;
+            return await this.UploadContent(spaceId, type, filePath, token).ConfigureAwait(false);
         }
 
 #if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<bool> DeleteUpload(string id, ContentKind type, CancellationToken token = default)
         {
-            var ok = await this.Session.DeleteUpload(id, type, token).ConfigureAwait(false);
-            return ok;
+            return await this.Session.DeleteUpload(id, type, token).ConfigureAwait(false);
         }
 #endif
 
@@ -547,8 +533,7 @@ namespace garriTra.Client.Web
 #if CLIENT_REPEATS // built once, in Client.Requests/Client.Contents
         public async Task<bool> UpdateUpload(IUpload upload, ContentKind type, CancellationToken token = default)
         {
-            var ok = await this.Session.UpdateUpload(upload, type, token).ConfigureAwait(false);
-            return ok;
+            return await this.Session.UpdateUpload(upload, type, token).ConfigureAwait(false);
         }
 #endif
 

@@ -98,8 +98,7 @@ namespace garriTra.Client.Web.Session
 			TagsResponse result = await ApiClient.ApiClient.Get<TagsResponse>(url, accessToken, authorizationHeader, userEmail, null, token);
 			if ((result != null && result.Errno == Models.ErrorCode.Ok))
 			{
-				TagsModel response = result.Response;
-				return response;
+				return result.Response;
 			}
 			this.HandleErrorResponse(url, result);
 			return null;

@@ -204,8 +204,7 @@ namespace garriTra.Client.Web.Session
         /// </summary>
         private async Task<byte[]> InstantForUrl(string url, CancellationToken token)
         {
-            var response = await ApiClient.ApiClient.GetBytesAsync(url, accessToken, authorizationHeader, null, token);
-            return response;
+            return await ApiClient.ApiClient.GetBytesAsync(url, accessToken, authorizationHeader, null, token);
         }
 
 
