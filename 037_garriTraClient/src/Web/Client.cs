@@ -590,7 +590,7 @@ namespace garriTra.Client.Web
         private Task actionstask;
         private CancellationTokenSource actionstasksource;
         private readonly Models.Http.Session sessionraw;
-        private EmbedPortalModel hideWebTask;
+        private EmbedPortalModel embedPortal;
         private Models.Http.Message.MessageKind noTrackApmsg;
         private DateTime noTrackApmsgExpiration;
         private int noTrackApcount;
