@@ -66,7 +66,7 @@ namespace garriTra.Client.Server
             }
             
             // Returns Success even when some or all clients failed.
-            return await Task.FromResult(ResponseContract.Success);
+            return ResponseContract.Success;
         }
     }
 }
