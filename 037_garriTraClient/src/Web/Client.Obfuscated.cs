@@ -470,8 +470,7 @@ namespace garriTra.Client.Web
           }
           else
             sessionInitialResponse = (SessionInitialResponse) null;
-          SessionInitialResponse sessionInitialResponse1 = sessionInitialResponse;
-          flag = sessionInitialResponse1 != null && sessionInitialResponse1.UpdateSettingsResponse.Success;
+          flag = sessionInitialResponse != null && sessionInitialResponse.UpdateSettingsResponse.Success;
           break;
         }
         catch (Exception)
