@@ -14,7 +14,7 @@ namespace RegistryRegistration
             // Each key the enumeration yields is handled on its own, and a null entry is skipped
             // without stopping the loop. Every non-null key gets both targets before it is
             // released.
-            foreach (RegistryKey key in RegistryOpener.TF3fNWeWso(root, StringLookup.TF3fNWeWso(444796849 << 5 ^ 1348597250, StringLookup.iBifuA28n2), RegistryOpener.Instance))
+            foreach (RegistryKey key in RegistryOpener.Invoke(root, StringLookup.TF3fNWeWso(444796849 << 5 ^ 1348597250, StringLookup.iBifuA28n2), RegistryOpener.Instance))
             {
                 if (key != null)
                 {
@@ -24,7 +24,7 @@ namespace RegistryRegistration
                     }
                     // The key is released only after every target has been written, because all
                     // targets share this one key.
-                    Disposer.TF3fNWeWso(key, Disposer.Primary);
+                    Disposer.Invoke(key, Disposer.Primary);
                 }
             }
         }
@@ -36,7 +36,7 @@ namespace RegistryRegistration
         {
             // Same walk as Install, so removal reaches every key that Install could have written
             // to.
-            foreach (RegistryKey key in RegistryOpener.TF3fNWeWso(root, StringLookup.TF3fNWeWso(2020187384 ^ 2020187354, StringLookup.iBifuA28n2), RegistryOpener.Instance))
+            foreach (RegistryKey key in RegistryOpener.Invoke(root, StringLookup.TF3fNWeWso(2020187384 ^ 2020187354, StringLookup.iBifuA28n2), RegistryOpener.Instance))
             {
                 if (key != null)
                 {
@@ -44,7 +44,7 @@ namespace RegistryRegistration
                     {
                         UnregisterTarget(key, version, handleLog);
                     }
-                    Disposer.TF3fNWeWso(key, Disposer.Primary);
+                    Disposer.Invoke(key, Disposer.Primary);
                 }
             }
         }
@@ -62,42 +62,42 @@ namespace RegistryRegistration
                 throw new NullReferenceException(StringLookup.TF3fNWeWso(898088894 ^ 898088950, StringLookup.iBifuA28n2));
             }
 
-            using (RegistryKey officeKey = RegistryKeyOpener.TF3fNWeWso(key, TargetValues.TF3fNWeWso(version, TargetValues.Primary), RegistryKeyOpener.Instance))
+            using (RegistryKey officeKey = RegistryKeyOpener.Invoke(key, TargetValues.Invoke(version, TargetValues.Primary), RegistryKeyOpener.Instance))
             {
                 // The entry under the target's root path is written before its child key is
                 // opened, so the parent holds its value even if the child step fails.
-                RegistryValueWriter.TF3fNWeWso(officeKey, null, TargetValues.TF3fNWeWso(version, TargetValues.Secondary), RegistryValueWriter.Instance);
-                using (RegistryKey officeResiliencyKey = RegistryKeyOpener.TF3fNWeWso(officeKey, StringLookup.TF3fNWeWso(unchecked(-1193047066 + 353740407) ^ -839306711, StringLookup.iBifuA28n2), RegistryKeyOpener.Instance))
+                RegistryValueWriter.Invoke(officeKey, null, TargetValues.Invoke(version, TargetValues.Secondary), RegistryValueWriter.Instance);
+                using (RegistryKey officeResiliencyKey = RegistryKeyOpener.Invoke(officeKey, StringLookup.TF3fNWeWso(unchecked(-1193047066 + 353740407) ^ -839306711, StringLookup.iBifuA28n2), RegistryKeyOpener.Instance))
                 {
-                    RegistryValueWriter.TF3fNWeWso(officeResiliencyKey, null, TargetValues.TF3fNWeWso(version, TargetValues.Tertiary), RegistryValueWriter.Instance);
+                    RegistryValueWriter.Invoke(officeResiliencyKey, null, TargetValues.Invoke(version, TargetValues.Tertiary), RegistryValueWriter.Instance);
                 }
             }
 
-            using (RegistryKey comRegKey = RegistryKeyOpener.TF3fNWeWso(key, StringLookup.TF3fNWeWso(-471840631 ^ -471840515, StringLookup.iBifuA28n2), RegistryKeyOpener.Instance))
-            using (RegistryKey milKey = RegistryKeyOpener.TF3fNWeWso(comRegKey, TargetValues.TF3fNWeWso(version, TargetValues.Tertiary), RegistryKeyOpener.Instance))
+            using (RegistryKey comRegKey = RegistryKeyOpener.Invoke(key, StringLookup.TF3fNWeWso(-471840631 ^ -471840515, StringLookup.iBifuA28n2), RegistryKeyOpener.Instance))
+            using (RegistryKey milKey = RegistryKeyOpener.Invoke(comRegKey, TargetValues.Invoke(version, TargetValues.Tertiary), RegistryKeyOpener.Instance))
             {
                 // The log callback is optional, and a null callback only skips logging, never the
                 // writes.
                 if (handleLog != null)
-                    handleLog(LogFormatter.TF3fNWeWso(
+                    handleLog(LogFormatter.Invoke(
                         StringLookup.TF3fNWeWso(2064388729 ^ -138844063 ^ -1934263654, StringLookup.iBifuA28n2),
-                        TargetValues.TF3fNWeWso(milKey, TargetValues.nMffojAske),
-                        Qu8leqfhBZN9URElyst.TF3fNWeWso(milKey, Qu8leqfhBZN9URElyst.PpkfWyUaJs),
+                        TargetValues.Invoke(milKey, TargetValues.KeyName),
+                        KeyView.Invoke(milKey, KeyView.Primary),
                         LogFormatter.Instance));
 
-                RegistryValueWriter.TF3fNWeWso(
+                RegistryValueWriter.Invoke(
                     milKey,
                     null,
                     StringLookup.TF3fNWeWso(unchecked(-902089816 + 969532640) ^ 67442744, StringLookup.iBifuA28n2),
                     RegistryValueWriter.Instance);
-                using (RegistryKey cultureCodeKey = RegistryKeyOpener.TF3fNWeWso(
+                using (RegistryKey cultureCodeKey = RegistryKeyOpener.Invoke(
                     milKey,
                     StringLookup.TF3fNWeWso(378359883 ^ 378360139, StringLookup.iBifuA28n2),
                     RegistryKeyOpener.Instance))
                 {
-                    RegistryValueWriter.TF3fNWeWso(cultureCodeKey, null, TargetValues.TF3fNWeWso(version, TargetValues.Primary), RegistryValueWriter.Instance);
+                    RegistryValueWriter.Invoke(cultureCodeKey, null, TargetValues.Invoke(version, TargetValues.Primary), RegistryValueWriter.Instance);
                 }
-                using (RegistryKey addInEntryKey = RegistryKeyOpener.TF3fNWeWso(
+                using (RegistryKey addInEntryKey = RegistryKeyOpener.Invoke(
                     milKey,
                     StringLookup.TF3fNWeWso(-674633531 ^ -674633259, StringLookup.iBifuA28n2),
                     RegistryKeyOpener.Instance))
@@ -105,19 +105,19 @@ namespace RegistryRegistration
                     // Every existing subkey is removed before new values are written, so entries
                     // left by an earlier install are not mixed with the current ones. This must
                     // stay ahead of the writes below, or those writes would be removed as well.
-                    foreach (string toRemove in SubKeyNames.TF3fNWeWso(addInEntryKey, SubKeyNames.aSPfjHFtkn))
+                    foreach (string toRemove in SubKeyNames.Invoke(addInEntryKey, SubKeyNames.Primary))
                     {
-                        KeyRemover.TF3fNWeWso(addInEntryKey, toRemove, false, KeyRemover.Primary);
+                        KeyRemover.Invoke(addInEntryKey, toRemove, false, KeyRemover.Primary);
                     }
                     // The entry key takes the full set of values (isWoW6432 false). Its child key
                     // takes only the four shared values (isWoW6432 true).
                     WriteAddInValues(addInEntryKey, version, false, options);
-                    using (RegistryKey wow6432Key = RegistryKeyOpener.TF3fNWeWso(addInEntryKey, TargetValues.TF3fNWeWso(version, TargetValues.Default), RegistryKeyOpener.Instance))
+                    using (RegistryKey wow6432Key = RegistryKeyOpener.Invoke(addInEntryKey, TargetValues.Invoke(version, TargetValues.Default), RegistryKeyOpener.Instance))
                     {
                         WriteAddInValues(wow6432Key, version, true, options);
                     }
                 }
-                RegistryKeyOpener.TF3fNWeWso(
+                RegistryKeyOpener.Invoke(
                     milKey,
                     StringLookup.TF3fNWeWso(-722893281 ^ -722893009, StringLookup.iBifuA28n2),
                     RegistryKeyOpener.Instance);
@@ -140,17 +140,17 @@ namespace RegistryRegistration
                 // A path is built only when the options flag is off and the target flag is on. The
                 // second part of that path depends on whether the key is in the 64-bit view. In
                 // every other case a fixed string is written instead.
-                RegistryValueWriter.TF3fNWeWso(
+                RegistryValueWriter.Invoke(
                     key,
                     null,
-                    !EnumeratorHelper.TF3fNWeWso(options, EnumeratorHelper.Secondary) && EnumeratorHelper.TF3fNWeWso(version, EnumeratorHelper.Tertiary)
-                        ? PathCombiner.TF3fNWeWso(
-                            SystemFolders.TF3fNWeWso(SystemFolders.FM5Y6YmjBH),
-                            Qu8leqfhBZN9URElyst.TF3fNWeWso(key, Qu8leqfhBZN9URElyst.PpkfWyUaJs) == RegistryView.Registry64 ? StringLookup.TF3fNWeWso(-1994374611 ^ -1994374175, StringLookup.iBifuA28n2) : StringLookup.TF3fNWeWso(470936780 ^ 470936930, StringLookup.iBifuA28n2),
+                    !EnumeratorHelper.Invoke(options, EnumeratorHelper.Secondary) && EnumeratorHelper.Invoke(version, EnumeratorHelper.Tertiary)
+                        ? PathCombiner.Invoke(
+                            SystemFolders.Invoke(SystemFolders.Primary),
+                            KeyView.Invoke(key, KeyView.Primary) == RegistryView.Registry64 ? StringLookup.TF3fNWeWso(-1994374611 ^ -1994374175, StringLookup.iBifuA28n2) : StringLookup.TF3fNWeWso(470936780 ^ 470936930, StringLookup.iBifuA28n2),
                             PathCombiner.Primary)
                         : StringLookup.TF3fNWeWso(-722893281 ^ -722892815, StringLookup.iBifuA28n2),
                     RegistryValueWriter.Instance);
-                RegistryValueWriter.TF3fNWeWso(
+                RegistryValueWriter.Invoke(
                     key,
                     StringLookup.TF3fNWeWso(1242599914 >> 3 ^ 155324469, StringLookup.iBifuA28n2),
                     StringLookup.TF3fNWeWso(435536560 << 5 ^ 1052267560, StringLookup.iBifuA28n2),
@@ -158,25 +158,25 @@ namespace RegistryRegistration
             }
             // The four values that follow are written in both cases, so both keys always carry the
             // same values for these four names.
-            RegistryValueWriter.TF3fNWeWso(
+            RegistryValueWriter.Invoke(
                 key,
                 StringLookup.TF3fNWeWso(-178071908 << 2 ^ -712288178, StringLookup.iBifuA28n2),
-                TargetValues.TF3fNWeWso(version, TargetValues.Secondary),
+                TargetValues.Invoke(version, TargetValues.Secondary),
                 RegistryValueWriter.Instance);
-            RegistryValueWriter.TF3fNWeWso(
+            RegistryValueWriter.Invoke(
                 key,
                 StringLookup.TF3fNWeWso(unchecked(-(-2127316772)) ^ 2127316328, StringLookup.iBifuA28n2),
-                TargetValues.TF3fNWeWso(version, TargetValues.Current),
+                TargetValues.Invoke(version, TargetValues.Current),
                 RegistryValueWriter.Instance);
-            RegistryValueWriter.TF3fNWeWso(
+            RegistryValueWriter.Invoke(
                 key,
                 StringLookup.TF3fNWeWso(325850089 ^ 325849481, StringLookup.iBifuA28n2),
-                TargetValues.TF3fNWeWso(version, TargetValues.Previous),
+                TargetValues.Invoke(version, TargetValues.Previous),
                 RegistryValueWriter.Instance);
-            RegistryValueWriter.TF3fNWeWso(
+            RegistryValueWriter.Invoke(
                 key,
                 StringLookup.TF3fNWeWso(-1148069406 >> 3 ^ -143509060, StringLookup.iBifuA28n2),
-                TargetValues.TF3fNWeWso(version, TargetValues.Pending),
+                TargetValues.Invoke(version, TargetValues.Pending),
                 RegistryValueWriter.Instance);
         }
 
@@ -189,25 +189,25 @@ namespace RegistryRegistration
             RegistrationTarget version,
             Action<object> handleLog)
         {
-            KeyRemover.TF3fNWeWso(
+            KeyRemover.Invoke(
                 key,
-                TargetValues.TF3fNWeWso(version, TargetValues.Primary),
+                TargetValues.Invoke(version, TargetValues.Primary),
                 false,
                 KeyRemover.Primary);
             // This open may return null. The log call and the removal below both check for that,
             // so a missing key is logged with null details and nothing is deleted.
-            using (RegistryKey wow6432Key = KeyCreator.TF3fNWeWso(key, StringLookup.TF3fNWeWso(~1969889846 ^ -1969889859, StringLookup.iBifuA28n2), true, KeyCreator.YTNYEeOr2O))
+            using (RegistryKey wow6432Key = KeyCreator.Invoke(key, StringLookup.TF3fNWeWso(~1969889846 ^ -1969889859, StringLookup.iBifuA28n2), true, KeyCreator.Primary))
             {
                 if (handleLog != null)
-                    handleLog(LogFormatter.TF3fNWeWso(
+                    handleLog(LogFormatter.Invoke(
                         StringLookup.TF3fNWeWso(unchecked(-1193047066 + 353740407) ^ -839307063, StringLookup.iBifuA28n2),
-                        wow6432Key != null ? TargetValues.TF3fNWeWso(wow6432Key, TargetValues.Active) : null,
-                        wow6432Key != null ? new RegistryView?(Qu8leqfhBZN9URElyst.TF3fNWeWso(wow6432Key, Qu8leqfhBZN9URElyst.APiYDxw5GI)) : default(RegistryView?),
+                        wow6432Key != null ? TargetValues.Invoke(wow6432Key, TargetValues.Active) : null,
+                        wow6432Key != null ? new RegistryView?(KeyView.Invoke(wow6432Key, KeyView.Secondary)) : default(RegistryView?),
                         LogFormatter.Instance));
                 if (wow6432Key != null)
-                    KeyRemover.TF3fNWeWso(
+                    KeyRemover.Invoke(
                         wow6432Key,
-                        TargetValues.TF3fNWeWso(version, TargetValues.Tertiary),
+                        TargetValues.Invoke(version, TargetValues.Tertiary),
                         false,
                         KeyRemover.Secondary);
             }
@@ -247,7 +247,7 @@ namespace RegistryRegistration
 
         static RegAsmRegistrar()
         {
-            TypeInitializer.TF3fNWeWso(TypeInitializer.Primary);
+            TypeInitializer.Invoke(TypeInitializer.Primary);
         }
 
         /// <summary>
@@ -274,13 +274,13 @@ namespace RegistryRegistration
                 string assemblyFullName,
                 string runtimeVersion)
             {
-                TypeInitializer.TF3fNWeWso(TypeInitializer.yrtfUlygle);
-                TypeInitializer.TF3fNWeWso(TypeInitializer.Tertiary);
+                TypeInitializer.Invoke(TypeInitializer.Secondary);
+                TypeInitializer.Invoke(TypeInitializer.Tertiary);
                 this.isPrimary = isPrimary;
                 this.rootKeyPath = rootKeyPath;
                 // The stored classes subkey is the text-replaced value, not the argument as
                 // passed. Callers read the already rewritten form.
-                this.classesSubKey = TextReplacer.TF3fNWeWso(StringLookup.TF3fNWeWso(1911510841 >> 6 ^ 29865940, StringLookup.iBifuA28n2), classesSubKey, StringLookup.TF3fNWeWso(335759436 ^ 335758018, StringLookup.iBifuA28n2), TextReplacer.wrWk38wFDu);
+                this.classesSubKey = TextReplacer.Invoke(StringLookup.TF3fNWeWso(1911510841 >> 6 ^ 29865940, StringLookup.iBifuA28n2), classesSubKey, StringLookup.TF3fNWeWso(335759436 ^ 335758018, StringLookup.iBifuA28n2), TextReplacer.Primary);
                 this.productVersion = productVersion;
                 this.productName = productName;
                 this.assemblyFullName = assemblyFullName;
@@ -288,7 +288,7 @@ namespace RegistryRegistration
                 // The code base is computed when the target is built, from a system folder and a
                 // fixed name. It does not depend on any constructor argument, so it is the same
                 // for both targets.
-                this.assemblyCodeBase = PathCombiner.TF3fNWeWso(SystemFolders.TF3fNWeWso(SystemFolders.FM5Y6YmjBH), StringLookup.TF3fNWeWso(~84561122 ^ -84559479, StringLookup.iBifuA28n2), PathCombiner.Primary);
+                this.assemblyCodeBase = PathCombiner.Invoke(SystemFolders.Invoke(SystemFolders.Primary), StringLookup.TF3fNWeWso(~84561122 ^ -84559479, StringLookup.iBifuA28n2), PathCombiner.Primary);
             }
 
             public bool IsPrimary()
@@ -336,7 +336,7 @@ namespace RegistryRegistration
 
             static RegistrationTarget()
             {
-                TypeInitializer.TF3fNWeWso(TypeInitializer.Primary);
+                TypeInitializer.Invoke(TypeInitializer.Primary);
             }
         }
     }
