@@ -95,8 +95,8 @@ namespace garriTra.Helpers.ClipboardHelper
             var shapeConfigs = shapeRange.Cast<PowerPoint.Shape>().ToList().Select(shape =>
             {
                 // A random 15-character prefix makes each name unique, so each shape can be found
-                // again by name after the paste. Line 155 removes exactly those 15 characters to
-                // restore the original name.
+                // again by name after the paste. The restore further down removes exactly those 15
+                // characters to give back the original name.
                 var newShapeName = RandomStringHelper.RandomString(15) + shape.Name;
                 shape.Name = newShapeName;
                 var config = new
