@@ -73,8 +73,7 @@ namespace garriTra.Toolbox.ViewModels
         public string GetOfficeVersion(string path)
         {
             var versionInfo = FileVersionInfo.GetVersionInfo(path);
-            var productVersion = versionInfo.ProductVersion;
-            return productVersion;
+            return versionInfo.ProductVersion;
         }
 
         internal override void ExecuteFixCommand()

@@ -231,8 +231,7 @@ namespace garriTra.Controls.Controls.ColorPicker
             User32.ReleaseDC(IntPtr.Zero, hdc);
             // GetPixel packs the color as 0x00BBGGRR, so red is the low byte, e.g. 0x00112233
             // gives R=0x33, G=0x22, B=0x11.
-            Color color = Color.FromRgb((byte)(Convert.ToInt32(pixel & 0x000000FF)), (byte)(Convert.ToInt32(pixel & 0x0000FF00) >> 8), (byte)(Convert.ToInt32(pixel & 0x00FF0000) >> 16));
-            return color;
+            return Color.FromRgb((byte)(Convert.ToInt32(pixel & 0x000000FF)), (byte)(Convert.ToInt32(pixel & 0x0000FF00) >> 8), (byte)(Convert.ToInt32(pixel & 0x00FF0000) >> 16));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -329,8 +329,7 @@ namespace garriTra.Controls.Controls
                 IEnumerable<Slide> enumerable;
                 if (slideRange == null)
                 {
-                    IEnumerable<Slide> list = new List<Slide>();
-                    enumerable = list;
+                    enumerable = new List<Slide>();
                 }
                 else if (!IncludeHiddenSlides)
                 {
@@ -344,15 +343,14 @@ namespace garriTra.Controls.Controls
                     enumerable = slideRange.Cast<Slide>();
                 }
 
-                var oneSlideRange1 = enumerable;
                 if (IsAutoSort)
                 {
                     // Sorting is also deferred and follows the presentation order. With sorting,
                     // the earlier example becomes 1, 3, 4, 5.
-                    oneSlideRange1 = oneSlideRange1.OrderBy(slide => slide.SlideIndex);
+                    enumerable = enumerable.OrderBy(slide => slide.SlideIndex);
                 }
 
-                Slides = oneSlideRange1;
+                Slides = enumerable;
             }
             catch (Exception ex)
             {

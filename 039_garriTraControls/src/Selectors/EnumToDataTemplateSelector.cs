@@ -12,8 +12,7 @@ namespace garriTra.Controls.Selectors
 
       // Looks up a resource keyed "T{TypeName}_{value}", so an enum value Foo.Bar needs a template
       // keyed "TFoo_Bar"; returns null if none is found.
-      var dataTemplate = element.TryFindResource($"T{itemName}_{item}") as DataTemplate;
-      return dataTemplate;
+      return element.TryFindResource($"T{itemName}_{item}") as DataTemplate;
     }
   }
 }

@@ -305,8 +305,7 @@ namespace garriTra.Helpers.ColorHelper
         {
             try
             {
-                var color = Color.FromRgb(Red, Green, Blue);
-                return color;
+                return Color.FromRgb(Red, Green, Blue);
             }
             catch (Exception)
             {

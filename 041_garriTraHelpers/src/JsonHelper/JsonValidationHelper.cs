@@ -25,8 +25,7 @@ namespace garriTra.Helpers.JsonHelper
                     return false;
                 // The list of validation errors is discarded. Only the pass or fail result is
                 // returned.
-                bool valid = token.IsValid(schema, out IList<string> errors);
-                return valid;
+                return token.IsValid(schema, out IList<string> errors);
             }
             catch (Exception ex)
             {

@@ -25,8 +25,7 @@ namespace garriTra.Models.Converters
             if (reader.Value is string hex)
             {
                 var rgb = HexConverter.ToRgb(hex);
-                var color = global::ColorSpaces.Converters.ColorConverter.ToColor(rgb);
-                return color;
+                return global::ColorSpaces.Converters.ColorConverter.ToColor(rgb);
             }
 
             return default;
