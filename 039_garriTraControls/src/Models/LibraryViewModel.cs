@@ -696,9 +696,9 @@ namespace garriTra.Controls.Models
 
             // The local state is flipped only after the server accepts the change, so a failed
             // call leaves the item as it was.
-            var flag = await this.Session.UpdateContentLikeState(model.Id, !isLiked.Value);
+            var updated = await this.Session.UpdateContentLikeState(model.Id, !isLiked.Value);
 
-            if (flag)
+            if (updated)
             {
                 model.IsLiked = !isLiked.Value;
             }

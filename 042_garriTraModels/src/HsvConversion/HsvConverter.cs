@@ -10,43 +10,43 @@ namespace HsvConversion
     /// </summary>
     public static IHsv ComputeHsvFromRgb(double red, double green, double blue)
     {
-        double num = Math.Min(red, Math.Min(green, blue));
-        double num2 = Math.Max(red, Math.Max(green, blue));
-        double num3 = num2 - num;
-        double num4 = 0.0;
-        double num5 = 0.0;
-        double num6 = 0.0;
-        num6 = num2;
+        double min = Math.Min(red, Math.Min(green, blue));
+        double max = Math.Max(red, Math.Max(green, blue));
+        double delta = max - min;
+        double hue = 0.0;
+        double saturation = 0.0;
+        double value = 0.0;
+        value = max;
         // Grey or black has no hue; S is also 0, which avoids dividing by a zero max.
-        if (num3 == 0.0)
+        if (delta == 0.0)
         {
-            num4 = 0.0;
-            num5 = 0.0;
+            hue = 0.0;
+            saturation = 0.0;
         }
         else
         {
-            num5 = num3 / num2;
-            if (red == num2)
+            saturation = delta / max;
+            if (red == max)
             {
-                num4 = (green - blue) / num3;
+                hue = (green - blue) / delta;
                 // Keeps hue non-negative for red-dominant colours, e.g. (1, 0, 0.5) gives -0.5 + 6
                 // = 5.5, times 60 = 330.
                 if (green < blue)
                 {
-                    num4 += 6.0;
+                    hue += 6.0;
                 }
             }
-            else if (green == num2)
+            else if (green == max)
             {
-                num4 = 2.0 + (blue - red) / num3;
+                hue = 2.0 + (blue - red) / delta;
             }
-            else if (blue == num2)
+            else if (blue == max)
             {
-                num4 = 4.0 + (red - green) / num3;
+                hue = 4.0 + (red - green) / delta;
             }
-            num4 *= 60.0;
+            hue *= 60.0;
         }
-        return new Hsv(num4, num5, num6);
+        return new Hsv(hue, saturation, value);
     }
 
     internal static void RgbToHsv(IRgb rgb,IHsv hsv) {

@@ -302,8 +302,8 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
 
             // This cast throws unless the request carries a view model instance; the caller's
             // catch turns that into a logged false.
-            var request1 = (MvxViewModelInstanceRequest) request;
-            var viewModel = request1.ViewModelInstance;
+            var instanceRequest = (MvxViewModelInstanceRequest) request;
+            var viewModel = instanceRequest.ViewModelInstance;
             var collectionItem = new ADXPowerPointTaskPanesCollectionItem(_powerPointTaskPanesManager.Container)
             {
                 TaskPaneClassName = typeof(ITaskPaneExView).AssemblyQualifiedName!,
@@ -323,7 +323,7 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
             };
             _powerPointTaskPanesManager.Items.Add(collectionItem);
 
-            var taskPane = new HWndTaskPaneEx(hWnd, collectionItem, attribute, request1);
+            var taskPane = new HWndTaskPaneEx(hWnd, collectionItem, attribute, instanceRequest);
             _hWndViews.Add(taskPane);
 
             return collectionItem;
@@ -433,9 +433,9 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
             }
 
             var view = WpfViewLoader.CreateView(request) as FrameworkElement;
-            var request1 = (MvxViewModelInstanceRequest) request;
+            var instanceRequest = (MvxViewModelInstanceRequest) request;
 
-            var viewModel = request1.ViewModelInstance;
+            var viewModel = instanceRequest.ViewModelInstance;
 
             var header = viewModel is IMetroBasicModel metroBasicModel
                 ? metroBasicModel.Header ?? string.Empty
@@ -488,7 +488,7 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
 
             contentControl.SetChild(host);
 
-            var taskPane = new HWndTaskPane(hWnd, ctp, attribute, request1);
+            var taskPane = new HWndTaskPane(hWnd, ctp, attribute, instanceRequest);
             _hWndViews.Add(taskPane);
 
             // Becoming visible initializes the view model; being hidden first saves dock position
@@ -613,9 +613,9 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
         {
             var view = WpfViewLoader.CreateView(request) as FrameworkElement;
 
-            var request1 = (MvxViewModelInstanceRequest) request;
+            var instanceRequest = (MvxViewModelInstanceRequest) request;
 
-            var viewModel = request1.ViewModelInstance;
+            var viewModel = instanceRequest.ViewModelInstance;
 
             if (view is not Window wnd)
             {
@@ -630,7 +630,7 @@ namespace garriTra.Theme.Extensions.Mvx.Presenters
                 DialogParticipation.SetRegister(window, viewModel);
             }
 
-            var hWndWindow = new HWndWindow(hWnd, window, attribute, request1);
+            var hWndWindow = new HWndWindow(hWnd, window, attribute, instanceRequest);
             _hWndViews.Add(hWndWindow);
 
             // Each handler is removed before being added, so handlers are never attached twice to
