@@ -9,8 +9,8 @@ namespace garriTra.Helpers.ApplicationHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IntPtr GetHwnd(this Application application)
         {
-            // HWND comes back as an int, so it is cast and widened into an IntPtr.
-            return new IntPtr((int)application.HWND);
+            // HWND comes back as an int, which is widened into an IntPtr.
+            return new IntPtr(application.HWND);
         }
     }
 }
