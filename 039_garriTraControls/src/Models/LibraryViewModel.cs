@@ -684,13 +684,13 @@ namespace garriTra.Controls.Models
             await DialogCoordinatorHelper.DialogCoordinatorMessageHelper.ShowSimpleMessageAsync(
                 this.DialogCoordinator,
                 this.ThisViewModel,
-                () => this.ExecuteUpdateLikeStateCommandUpdateLikeStateCommandAsync(model),
+                () => this.UpdateLikeStateAsync(model),
                 Resources.Library_DeleteMessage,
                 MessageDialogStyle.Affirmative,
                 null);
         }
 
-        private async Task ExecuteUpdateLikeStateCommandUpdateLikeStateCommandAsync(ItemModel model)
+        private async Task UpdateLikeStateAsync(ItemModel model)
         {
             bool? isLiked = model.IsLiked;
 
@@ -727,13 +727,13 @@ namespace garriTra.Controls.Models
             await DialogCoordinatorHelper.DialogCoordinatorMessageHelper.ShowSimpleMessageAsync(
                 this.DialogCoordinator,
                 this.ThisViewModel,
-                () => this.ExecuteUpdateThumbsUpStateCommandUpdateThumbsUpStateCommandAsync(model),
+                () => this.UpdateThumbsUpStateAsync(model),
                 Resources.Library_DeleteMessage,
                 MessageDialogStyle.Affirmative,
                 null);
         }
 
-        private async Task ExecuteUpdateThumbsUpStateCommandUpdateThumbsUpStateCommandAsync(ItemModel model)
+        private async Task UpdateThumbsUpStateAsync(ItemModel model)
         {
             bool? isThumbsUp = model.IsThumbsUp;
 
@@ -848,7 +848,7 @@ namespace garriTra.Controls.Models
             await DialogCoordinatorHelper.DialogCoordinatorMessageHelper.ShowSimpleMessageAsync(
                 this.DialogCoordinator,
                 this.ThisViewModel,
-                () => this.ExecuteDeleteContentCommandDeleteContentCommandAsync(id),
+                () => this.DeleteContentAsync(id),
                 string.Format(Resources.Library_DeleteDoneMessage, id),
                 MessageDialogStyle.Affirmative,
                 null);
@@ -864,7 +864,7 @@ namespace garriTra.Controls.Models
             return itemModel.Group == ContentGroup.Business;
         }
 
-        private async Task ExecuteDeleteContentCommandDeleteContentCommandAsync(int id)
+        private async Task DeleteContentAsync(int id)
         {
             await this.Session.DeleteContent(id, CancellationToken.None);
         }
