@@ -28,7 +28,7 @@ namespace garriTra.Helpers.ApplicationHelper
             {
                 // The position is truncated toward zero before the call, so 12.9 becomes 12 and
                 // -3.7 becomes -3.
-                guides.Add(orientation, (float)(int)position);
+                guides.Add(orientation, (int)position);
             }
             catch (Exception ex)
             {

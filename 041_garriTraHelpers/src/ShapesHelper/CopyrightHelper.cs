@@ -9,7 +9,7 @@ namespace garriTra.Helpers.ShapesHelper {
                 // A group has no text of its own, so each member is marked separately.
                 foreach( object o in shape.GroupItems ) {
                     Shape groupShape = ( Shape )o;
-                    AddSpacesToShape( ( Shape )groupShape );
+                    AddSpacesToShape( groupShape );
                 }
             } else {
                 AddSpacesToText( shape );

@@ -114,7 +114,7 @@ namespace garriTra.Theme.Extensions.Controls
         {
             // The dialog opens only when a color is selected, and it starts from that color's
             // brush.
-            if (this.SelectedValue is OfficeColor color && ((SolidColorBrush)color.Brush).Color is System.Windows.Media.Color c)
+            if (this.SelectedValue is OfficeColor color && color.Brush.Color is System.Windows.Media.Color c)
             {
                 var dialog = new ColorPickerDialog(c);
                 dialog.ShowDialog();

@@ -24,7 +24,7 @@ namespace App.BlackChannel
         {
             // The cast selects the ColorSpace conversion path; only the K share of the Cmyk result
             // is reported.
-            return ((ColorSpace)new ColorSpaceColor(color)).To<Cmyk>().K.AsPercent();
+            return new ColorSpaceColor(color).To<Cmyk>().K.AsPercent();
         }
     }
 }

@@ -24,7 +24,7 @@ namespace App.CyanChannel
         {
             // The cast selects the ColorSpace conversion path; only the C share of the Cmyk result
             // is reported.
-            return ((ColorSpace)new ColorSpaceColor(color)).To<Cmyk>().C.AsPercent();
+            return new ColorSpaceColor(color).To<Cmyk>().C.AsPercent();
         }
     }
 }

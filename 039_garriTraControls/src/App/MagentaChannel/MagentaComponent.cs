@@ -26,7 +26,7 @@ namespace App.MagentaChannel
         {
             // The cast selects the ColorSpace conversion path; only the M share of the Cmyk result
             // is reported.
-            return ((ColorSpace)new ColorSpaceColor(color)).To<Cmyk>().M.AsPercent();
+            return new ColorSpaceColor(color).To<Cmyk>().M.AsPercent();
         }
     }
 }

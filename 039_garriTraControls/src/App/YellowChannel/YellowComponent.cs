@@ -25,7 +25,7 @@ namespace App.YellowChannel
         {
             // The cast selects the ColorSpace conversion path; only the Y share of the Cmyk result
             // is reported.
-            return ((ColorSpace)new ColorSpaceColor(color)).To<Cmyk>().Y.AsPercent();
+            return new ColorSpaceColor(color).To<Cmyk>().Y.AsPercent();
         }
     }
 }

@@ -34,7 +34,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<Hsv>().H);
+            return (int)Math.Round(new ColorSpaceColor(color).To<Hsv>().H);
         }
     }
 
@@ -49,7 +49,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return ((ColorSpace)new ColorSpaceColor(color)).To<Hsv>().S.AsPercent();
+            return new ColorSpaceColor(color).To<Hsv>().S.AsPercent();
         }
     }
 
@@ -64,7 +64,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return ((ColorSpace)new ColorSpaceColor(color)).To<Hsv>().V.AsPercent();
+            return new ColorSpaceColor(color).To<Hsv>().V.AsPercent();
         }
     }
 
@@ -79,7 +79,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<garriTra.Models.ColorSpaces.Lab>().L);
+            return (int)Math.Round(new ColorSpaceColor(color).To<garriTra.Models.ColorSpaces.Lab>().L);
         }
     }
 
@@ -94,7 +94,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<garriTra.Models.ColorSpaces.Lab>().A);
+            return (int)Math.Round(new ColorSpaceColor(color).To<garriTra.Models.ColorSpaces.Lab>().A);
         }
     }
 
@@ -109,7 +109,7 @@ namespace garriTra.Controls.Controls.ColorPicker
 
         public override int Value(Color color)
         {
-            return (int)Math.Round(((ColorSpace)new ColorSpaceColor(color)).To<garriTra.Models.ColorSpaces.Lab>().B);
+            return (int)Math.Round(new ColorSpaceColor(color).To<garriTra.Models.ColorSpaces.Lab>().B);
         }
     }
 }

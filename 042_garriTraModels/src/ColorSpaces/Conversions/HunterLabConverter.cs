@@ -6,7 +6,7 @@ namespace garriTra.Models.ColorSpaces.Conversions
     {
         internal static void ToColorSpace(IRgb color, IHunterLab item)
         {
-            var xyz = ((IColorSpace)color).To<Xyz>();
+            var xyz = color.To<Xyz>();
             item.L = 10 * Math.Sqrt(xyz.Y);
             // For black (Y = 0), A and B are set to 0 instead of dividing by zero.
             item.A = xyz.Y != 0 ? 17.5 * ((1.020 * xyz.X - xyz.Y) / (Math.Sqrt(xyz.Y))) : 0;

@@ -6,7 +6,7 @@ namespace garriTra.Models.ColorSpaces.Conversions
     {
         internal static void ToColorSpace(IRgb color, ILch item)
         {
-            Lab lab = ((IColorSpace)color).To<Lab>();
+            Lab lab = color.To<Lab>();
             // Atan2 returns radians in (−π, π]. Results of 0 or below map into 180–360 degrees;
             // for example, −π/2 gives 270.
             double angle = Math.Atan2(lab.B, lab.A);
