@@ -12,16 +12,14 @@ namespace RuntimeHandles
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static RuntimeTypeHandle GetTypeHandle(int token)
 		{
-			int num = token;
 			// The token must name a type definition or reference in this module; otherwise
 			// ModuleHandle throws rather than returning a handle.
-			return OwnModuleHandle.GetRuntimeTypeHandleFromMetadataToken(num);
+			return OwnModuleHandle.GetRuntimeTypeHandleFromMetadataToken(token);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static RuntimeFieldHandle GetFieldHandle(int token)
 		{
-			int num = token;
-			return OwnModuleHandle.GetRuntimeFieldHandleFromMetadataToken(num);
+			return OwnModuleHandle.GetRuntimeFieldHandleFromMetadataToken(token);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MetadataTokenResolver()
