@@ -35,7 +35,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
         private RelayCommand<ItemModel> _insertPictureCommand;
         private RelayCommand<ItemModel> _replacePictureCommand;
         private Selection _selection;
-        private bool _isLoadingSettings;
+        private bool _isInternalOperation;
         private bool _isInsertEnabled;
         private bool _isReplaceEnabled;
 
@@ -76,7 +76,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
             // Inserting and then selecting the new shape changes the selection, and
             // SelectionChange ignores those events while this flag is set; it is cleared below and
             // the selection is re-read once after the dialog closes.
-            _isLoadingSettings = true;
+            _isInternalOperation = true;
             using (var cts = new CancellationTokenSource())
             {
                 var token = cts.Token;
@@ -125,7 +125,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
             }
             // The flag is cleared only after the dialog has finished, so the final selection is
             // evaluated once.
-            _isLoadingSettings = false;
+            _isInternalOperation = false;
             SelectionChange(ActiveWindow.Selection);
         }
 
@@ -148,7 +148,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private async void ReplacePicture(ItemModel o)
         {
-            _isLoadingSettings = true;
+            _isInternalOperation = true;
             using (var cts = new CancellationTokenSource())
             {
                 var token = cts.Token;
@@ -182,7 +182,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
                         }
                     }, "REPLACE_MESSAGE_PREFIX" + o.UniqueId, cts, null);
             }
-            _isLoadingSettings = false;
+            _isInternalOperation = false;
             SelectionChange(ActiveWindow.Selection);
         }
 
@@ -204,7 +204,7 @@ namespace garriTra.Plugins.VectorLibrary.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SelectionChange(Selection o)
         {
-            if (_isLoadingSettings) return;
+            if (_isInternalOperation) return;
 
             _selection = ActiveWindow.Selection;
             var shapeRange = o.GetSelectedShapeRange(true);
