@@ -14,7 +14,7 @@ namespace garriTra.Plugins.DesignTools.Helpers
     {
         internal static void AutoCrop(Shape shape)
         {
-            if ((int)VersionHelper.GetVersion(shape.Application) > 14)
+            if (VersionHelper.GetVersion(shape.Application) > garriTra.Helpers.ApplicationHelper.Version.PowerPoint2010)
             {
                 AutoCropNew(shape);
             }
