@@ -95,8 +95,7 @@ namespace garriTra.Plugins.Notification.ViewModels
                     {
                         // The window closes only when the helper reports the link as handled; a
                         // failed link leaves the popup open.
-                        var beHandle = Helpers.BulletinHelper.HandleLink(this.Bulletin.Link);
-                        if (beHandle)
+                        if (Helpers.BulletinHelper.HandleLink(this.Bulletin.Link))
                         {
                             // Assumes Loaded already stored the window.
                             _window.Close();
