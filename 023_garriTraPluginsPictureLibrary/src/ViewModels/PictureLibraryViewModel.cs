@@ -22,7 +22,7 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
     {
         private Boolean _insertEnabled;
         private Boolean _replaceEnabled;
-        private Boolean _enableChangeEvents;
+        private Boolean _ignoreChangeEvents;
 
         private RelayCommand<ItemModel> _insertPictureCommand;
         private RelayCommand<ItemModel> _replacePictureCommand;
@@ -78,7 +78,7 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
         {
             // Suppress selection tracking until the operation finishes. Line 98 clears the flag,
             // and the next line re-reads the real selection once.
-            _enableChangeEvents = true;
+            _ignoreChangeEvents = true;
 
             using (var cts = new CancellationTokenSource())
             {
@@ -122,7 +122,7 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
                     }, $"UniqueId {uniqueId}", cts);
             }
 
-            _enableChangeEvents = false;
+            _ignoreChangeEvents = false;
 
             // Events were ignored during the operation, so recompute the command states from the
             // selection it left behind.
@@ -136,7 +136,7 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
 
         private async void ReplacePicture(ItemModel item)
         {
-            _enableChangeEvents = true;
+            _ignoreChangeEvents = true;
 
             using (var cts = new CancellationTokenSource())
             {
@@ -168,7 +168,7 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
                     }, $"UniqueId {uniqueId}", cts);
             }
 
-            _enableChangeEvents = false;
+            _ignoreChangeEvents = false;
 
             SelectionChange(ActiveWindow.Selection);
         }
@@ -183,7 +183,7 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
             // While an insert or replace runs, selection events are ignored. Otherwise the
             // selection made by the operation itself would overwrite _lastSelection and flip the
             // command states mid-operation.
-            if (_enableChangeEvents)
+            if (_ignoreChangeEvents)
             {
                 return;
             }
