@@ -76,8 +76,8 @@ namespace garriTra.Plugins.PictureLibrary.ViewModels
 
         private async void InsertPicture(ItemModel item)
         {
-            // Suppress selection tracking until the operation finishes. Line 98 clears the flag,
-            // and the next line re-reads the real selection once.
+            // Suppress selection tracking until the operation finishes. The flag is cleared after
+            // the progress dialog, and the real selection is then re-read once.
             _ignoreChangeEvents = true;
 
             using (var cts = new CancellationTokenSource())
