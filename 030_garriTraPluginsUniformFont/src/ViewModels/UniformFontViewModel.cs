@@ -450,22 +450,22 @@ namespace garriTra.Plugins.UniformFont.ViewModels
             //Remove LatinFont
             foreach (var latinType in openXmlElement.Descendants<LatinFont>().ToList())
             {
-                ((LatinFont)latinType).Remove();
+                latinType.Remove();
             }
             //Remove EastAsianFont
             foreach (var eastAsianType in openXmlElement.Descendants<EastAsianFont>().ToList())
             {
-                ((EastAsianFont)eastAsianType).Remove();
+                eastAsianType.Remove();
             }
             //Remove ComplexScriptFont
             foreach (var complexScriptType in openXmlElement.Descendants<ComplexScriptFont>().ToList())
             {
-                ((ComplexScriptFont)complexScriptType).Remove();
+                complexScriptType.Remove();
             }
             //Remove SymbolFont
             foreach (var symbolType in openXmlElement.Descendants<SymbolFont>().ToList())
             {
-                ((SymbolFont)symbolType).Remove();
+                symbolType.Remove();
             }
         }
 
