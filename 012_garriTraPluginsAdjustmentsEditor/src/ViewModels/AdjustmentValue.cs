@@ -21,7 +21,7 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
         {
             _index = index;
             _preset = preset;
-            _value = (double) value;
+            _value = value;
         }
 
         public int Index
