@@ -70,7 +70,7 @@ namespace garriTra.Plugins.ExportVideo.ViewModels
             //修改导出视频对话框筛选值
             var version = VersionHelper.GetVersion(Application);
             // Versions above 14 get the newer filter; 14 and below get the older one.
-            DialogFilter = (int)version > 14 ? Resources.ExportVideo_Filter13 : Resources.ExportVideo_Filter10;
+            DialogFilter = version > garriTra.Helpers.ApplicationHelper.Version.PowerPoint2010 ? Resources.ExportVideo_Filter13 : Resources.ExportVideo_Filter10;
         }
         /// <summary>
         /// Maps the live setting back to a preset after any property change, falling back to Custom
