@@ -250,7 +250,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
                     // Transition time only counts when a transition is set and the application
                     // version is above 12, matching the version check used when applying.
                     if (slide.SlideShowTransition.EntryEffect != PpEntryEffect.ppEffectNone &&
-                        (int)this.Application.GetVersion() > 12)
+                        this.Application.GetVersion() > garriTra.Helpers.ApplicationHelper.Version.PowerPoint2007)
                         total += slide.SlideShowTransition.Duration;
                     total += _CalculateSequenceLongestDuration(slide.TimeLine.MainSequence);
 
@@ -382,7 +382,7 @@ namespace garriTra.Plugins.ScaleTime.ViewModels
                 
                 // Transition durations are only scaled on versions above 12. Each value is clamped
                 // to 0–60 seconds.
-                if ((int)this.Application.GetVersion() > 12)
+                if (this.Application.GetVersion() > garriTra.Helpers.ApplicationHelper.Version.PowerPoint2007)
                 {
                     var newTransitionDuration = (float)(slide.SlideShowTransition.Duration * this.ScaleRatio);
                     this._ValidValueRange(0, 60, ref newTransitionDuration);
