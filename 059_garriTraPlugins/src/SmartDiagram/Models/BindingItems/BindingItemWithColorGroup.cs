@@ -61,7 +61,7 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
                 }
 
                 primaryColor?.ApplyTo(o.ForeColor);
-                o.rQFx4wZXJUyHP0QBb9();
+                o.Solid();
                 Marshal.ReleaseComObject(o);
             }
             #endregion
@@ -83,15 +83,15 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
 
                 secondaryColor?.ApplyTo(o.BackColor);
 
-                o.KeSyMUgqW11x(MsoGradientStyle.msoGradientVertical, 1, 1);
+                o.OneColorGradient(MsoGradientStyle.msoGradientVertical, 1, 1);
 
-                o.GfmPIU6zCJ = (float)angle;
+                o.GradientAngle = (float)angle;
 
-                o.GradientStops.i0YhKTnFXot(0, (float)subFillValue);
+                o.GradientStops.Insert(0, (float)subFillValue);
 
                 // A second stop only 0.001 past the first makes the colour change a hard edge
                 // instead of a blend.
-                o.GradientStops.i0YhKTnFXot(0, (float)(subFillValue + 0.001));
+                o.GradientStops.Insert(0, (float)(subFillValue + 0.001));
 
                 primaryColor?.ApplyTo(o.GradientStops[1].Color);
 
@@ -118,7 +118,7 @@ namespace garriTra.Plugins.SmartDiagram.Models.BindingItems
                 }
 
                 secondaryColor?.ApplyTo(o.ForeColor);
-                o.rQFx4wZXJUyHP0QBb9();
+                o.Solid();
                 Marshal.ReleaseComObject(o);
             }
         }
