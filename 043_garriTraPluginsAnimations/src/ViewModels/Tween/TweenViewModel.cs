@@ -206,10 +206,10 @@ namespace garriTra.Plugins.Animations.ViewModels.Tween
                     }
                     // The end shape appears right after the last copy, at (_tweensCount + 1) *
                     // duration.
-                    var shawe2Effect = AddFlashOnce(shape2, MsoAnimEffect.msoAnimEffectAppear, (_tweensCount + 1) * _animationDuration, _animationDuration);
+                    var shape2Effect = AddFlashOnce(shape2, MsoAnimEffect.msoAnimEffectAppear, (_tweensCount + 1) * _animationDuration, _animationDuration);
                     // The timing on the first behaviour is set as well, with no extra delay, so it
                     // runs within the effect's own timing.
-                    var trigger2 = shawe2Effect.Behaviors[1].Timing;
+                    var trigger2 = shape2Effect.Behaviors[1].Timing;
                     trigger2.TriggerDelayTime = 0;
                     trigger2.Duration = _animationDuration;
                 }
