@@ -40,7 +40,7 @@ namespace garriTra.Plugins.Libraries.Models
 
             // The new value is captured before the code below forces it to true. A deselect still
             // re-selects the item but raises no event.
-            var selecte1d = selectorItem.IsSelected;
+            var wasSelected = selectorItem.IsSelected;
 
             // Only one item can be selected at the same time
             NotificationsSuspended = true;
@@ -65,7 +65,7 @@ namespace garriTra.Plugins.Libraries.Models
             // Get the selected item
             SelectedItem = selectorItem;
 
-            if (selecte1d == true)
+            if (wasSelected == true)
                 RaiseSelectionChanged();
 
             NotificationsSuspended = false;
