@@ -282,8 +282,7 @@ namespace garriTra.Plugins.MatrixCrop.ViewModels
 		/// </summary>
 		private static double GetNewSize(double size, int count, double spaceRatio)
 		{
-			var result = size / (count + (count - 1) * spaceRatio);
-			return result;
+			return size / (count + (count - 1) * spaceRatio);
 		}
 
 		private void PresenterButtonBox_GotMouseCapture(object sender, EventArgs e)

@@ -420,12 +420,10 @@ namespace garriTra.Plugins.Libraries.Models.SmartDiagram
             {
                 case "OfficeThemeColor":
                     var objectThemeColor = color["ObjectThemeColor"].ToObject<Microsoft.Office.Core.MsoThemeColorSchemeIndex>();
-                    var officeThemeColor = new OfficeThemeColor(
+                    return new OfficeThemeColor(
                         objectThemeColor, (double)color["Brightness"], (double)color["TintAndShade"], brush);
-                    return officeThemeColor;
                 case "OfficeRecentColor":
-                    var recentColor = new OfficeRecentColor((int)color["Rgb"]);
-                    return recentColor;
+                    return new OfficeRecentColor((int)color["Rgb"]);
             }
 
             return null;
