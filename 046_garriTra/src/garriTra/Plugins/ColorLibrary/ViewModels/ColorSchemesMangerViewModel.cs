@@ -29,11 +29,11 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
         RelayCommand<OfficeColorSchemeModel> _applyToSlidesCommand;
         RelayCommand<OfficeColorSchemeModel> _applyToPresentationCommand;
         ObservableCollection<OfficeColorSchemeModel> _colorSchemes;
-        RelayCommand _createFormCurrentSlideCommand;
-        RelayCommand _createFormSlideMasterCommand;
+        RelayCommand _createFromCurrentSlideCommand;
+        RelayCommand _createFromSlideMasterCommand;
         OfficeColorSchemeModel _currentOfficeColorScheme;
         RelayCommand<OfficeColorSchemeModel> _deleteColorSchemeCommand;
-        RelayCommand<OfficeColorSchemeModel> _editColorScheleCommand;
+        RelayCommand<OfficeColorSchemeModel> _editColorSchemeCommand;
         bool _isEditorOpen;
         OfficeColorSchemeModel _oldOfficeColorScheme;
         RelayCommand<OfficeColorSchemeModel> _openFileLocationCommand;
@@ -76,7 +76,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
         {
             get
             {
-                return _createFormCurrentSlideCommand ?? (_createFormCurrentSlideCommand =
+                return _createFromCurrentSlideCommand ?? (_createFromCurrentSlideCommand =
                     new RelayCommand(
                         () =>
                         {
@@ -94,7 +94,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
         {
             get
             {
-                return _createFormSlideMasterCommand ?? (_createFormSlideMasterCommand =
+                return _createFromSlideMasterCommand ?? (_createFromSlideMasterCommand =
                     new RelayCommand(
                         () =>
                         {
@@ -113,7 +113,7 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
         {
             get
             {
-                return _editColorScheleCommand ?? (_editColorScheleCommand =
+                return _editColorSchemeCommand ?? (_editColorSchemeCommand =
                     new RelayCommand<OfficeColorSchemeModel>(
                         (officeColorScheme) =>
                         {
