@@ -109,24 +109,24 @@ namespace garriTra.Plugins.Libraries.ViewModels.Editor
                         var colorSchemeName = FileHelper.ValidFileName(currentColorScheme.Name);
                         
                         var colorSchemeFileName = $"{colorSchemeName}.xml";
-                        var offcieColorSchemeFilePath = System.IO.Path.Combine(ColorSchemeHelper.ColorSchemesUserFolderPath, colorSchemeFileName);
+                        var officeColorSchemeFilePath = System.IO.Path.Combine(ColorSchemeHelper.ColorSchemesUserFolderPath, colorSchemeFileName);
                         
                         
                         // When the name is unchanged and the file already exists, a random suffix
                         // is added so the existing file is not overwritten, e.g.
                         // "Name-<random>.xml".
-                        if (isSameName && System.IO.File.Exists(offcieColorSchemeFilePath))
+                        if (isSameName && System.IO.File.Exists(officeColorSchemeFilePath))
                         {
-                            offcieColorSchemeFilePath = System.IO.Path.Combine(ColorSchemeHelper.ColorSchemesUserFolderPath, $"{colorSchemeName}-{RandomFileHelper.GetRandomFileNameWithoutExtension()}.xml");
+                            officeColorSchemeFilePath = System.IO.Path.Combine(ColorSchemeHelper.ColorSchemesUserFolderPath, $"{colorSchemeName}-{RandomFileHelper.GetRandomFileNameWithoutExtension()}.xml");
                         }
                        
 
                         // The file has to be written before it is applied, because
                         // ApplyToPresentation receives the path, not the scheme object.
-                        currentColorScheme.SaveToFile(offcieColorSchemeFilePath);
+                        currentColorScheme.SaveToFile(officeColorSchemeFilePath);
                     
                         // ApplyColorScheme
-                        ColorSchemeHelper.ApplyToPresentation(ActivePresentation, offcieColorSchemeFilePath);
+                        ColorSchemeHelper.ApplyToPresentation(ActivePresentation, officeColorSchemeFilePath);
 
                         
                         // Close only runs if saving and applying did not throw. A failure is
