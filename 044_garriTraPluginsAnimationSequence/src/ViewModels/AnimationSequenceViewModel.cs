@@ -377,7 +377,7 @@ namespace garriTra.Plugins.AnimationSequence.ViewModels
                 this,
                 Controls.Properties.Resources.Loading,
                 Controls.Properties.Resources.PleaseBePatient,
-                controllder =>
+                controller =>
                 {
                     // The list is replaced on the UI thread because it is bound to the view and
                     // its items raise change events there.

@@ -145,7 +145,7 @@ namespace garriTra.Plugins.CountDown.ViewModels
         /// <summary>
         /// 启动自动缩展计时器。
         /// </summary>
-        private async void StartTimetStick()
+        private async void StartTimerStick()
         {
             // No Interval is set, so the timer keeps polling whether the window sits at the top
             // edge.

@@ -27,14 +27,14 @@ namespace garriTra.Plugins.JoinImages.Model
         private int _outerMarginValue;
         private int _spinValue;
 
-        private readonly int _maxmumSpinValue;
+        private readonly int _maximumSpinValue;
 
         private readonly int _maximumImageWidth;
         private readonly int _minimumImageWidth;
         private readonly int _imageWidthInterval;
         private readonly string _imageWidthStringFormat;
 
-        private readonly int _horizonalCountInterval;
+        private readonly int _horizontalCountInterval;
         private readonly string _horizontalCountStringFormat;
 
         private readonly int _marginValueMaximum;
@@ -64,7 +64,7 @@ namespace garriTra.Plugins.JoinImages.Model
             _imageWidthInterval = 1;
             _imageWidthStringFormat = "{0:0}";
 
-            _horizonalCountInterval = 1;
+            _horizontalCountInterval = 1;
             _horizontalCountStringFormat = "{0:0}";
 
             _marginValueMaximum = 10;
@@ -132,7 +132,7 @@ namespace garriTra.Plugins.JoinImages.Model
             set => SetProperty(ref _horizontalCountValid, value);
         }
 
-        public int HorizontalCountInterval => _horizonalCountInterval;
+        public int HorizontalCountInterval => _horizontalCountInterval;
 
         public string HorizontalCountStringFormat => _horizontalCountStringFormat;
 

@@ -194,17 +194,17 @@ namespace garriTra.Plugins.PresentationRating.ViewModels
         {
             await base.InitializeViewModel();
 
-            var recommandModel =
+            var recommendModel =
                 MvvmCross.Mvx.IoCProvider.IoCConstruct<PresentationRatingDefaultViewModel>();
             var scannedModel = MvvmCross.Mvx.IoCProvider.IoCConstruct<PresentationRatingScannedViewModel>();
-            var resutlModel = MvvmCross.Mvx.IoCProvider.IoCConstruct<PresentationRatingResultsViewModel>();
+            var resultModel = MvvmCross.Mvx.IoCProvider.IoCConstruct<PresentationRatingResultsViewModel>();
             // The three models cover the start, scanning and results views; SetViewState picks
             // among them by ScannedKind, so each kind should appear once.
             PresentationRatingModels = new ObservableCollection<BasicPresentationRatingViewModel>()
                                        {
-                                           recommandModel,
+                                           recommendModel,
                                            scannedModel,
-                                           resutlModel
+                                           resultModel
                                        };
             foreach (var model in PresentationRatingModels)
             {

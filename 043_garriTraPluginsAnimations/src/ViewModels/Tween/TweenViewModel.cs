@@ -308,7 +308,7 @@ namespace garriTra.Plugins.Animations.ViewModels.Tween
             {
                 return;
             }
-            var otherProperts = properties.FindAll(p => p.Name != Resources.Tween_SelectAll);
+            var otherProperties = properties.FindAll(p => p.Name != Resources.Tween_SelectAll);
             // A null "select all" state does not change the other boxes.
             if (selectAllState == null)
             {
@@ -316,11 +316,11 @@ namespace garriTra.Plugins.Animations.ViewModels.Tween
             }
             if (selectAllState.Value)
             {
-                otherProperts.ForEach(p => p.IsChecked = true);
+                otherProperties.ForEach(p => p.IsChecked = true);
             }
             else
             {
-                otherProperts.ForEach(p => p.IsChecked = false);
+                otherProperties.ForEach(p => p.IsChecked = false);
             }
         }
         private void Application_WindowSelectionChange(Selection selection)

@@ -90,7 +90,7 @@ namespace garriTra.Plugins.JoinImages.ViewModels.JoinImages
 
         public RelayCommand SaveAsCommand
         {
-            get { return _saveAsCommmand ?? (_saveAsCommmand = new RelayCommand(ExecuteSaveAsCommand, CanExecuteExportCommand)); }
+            get { return _saveAsCommand ?? (_saveAsCommand = new RelayCommand(ExecuteSaveAsCommand, CanExecuteExportCommand)); }
         }
 
 

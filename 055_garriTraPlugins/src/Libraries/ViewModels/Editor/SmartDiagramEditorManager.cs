@@ -263,7 +263,7 @@ namespace garriTra.Plugins.Libraries.ViewModels.Editor
             _overlayWindow.Top = point.Y;
         }
 
-        private void PositionOverlyWindow()
+        private void PositionOverlayWindow()
         {
             if (_isDiagramSelected)
             {

@@ -340,9 +340,9 @@ namespace garriTra.Plugins.ColorLibrary.ViewModels
             // Every file is parsed before any is added, so a file that fails to parse stops the
             // whole folder from being added.
             OfficeColorSchemeModel[] colorSchemes = Directory.GetFiles(folderPath, "*.xml").Select(s => OfficeColorSchemeModel.FromXmlFilePath(s, location)).ToArray();
-            foreach (OfficeColorSchemeModel colorSceme in colorSchemes)
+            foreach (OfficeColorSchemeModel colorScheme in colorSchemes)
             {
-                ColorSchemes.Add(colorSceme);
+                ColorSchemes.Add(colorScheme);
             }
         }
 
