@@ -107,7 +107,7 @@ namespace garriTra.Plugins.DiagramLibrary.ViewModels
                             // The new slide goes directly after the one in view, using the
                             // title-only layout.
                             var diagramIndex = ((_Slide)tempObj as Slide).SlideIndex;
-                            var pptSlide = ((_Presentation)ActivePresentation).Slides.Add(diagramIndex + 1, PpSlideLayout.ppLayoutTitleOnly);
+                            var pptSlide = ActivePresentation.Slides.Add(diagramIndex + 1, PpSlideLayout.ppLayoutTitleOnly);
                             tempObj = pptSlide;
                         }
 
