@@ -15,8 +15,7 @@ namespace HsvConversion
         double delta = max - min;
         double hue = 0.0;
         double saturation = 0.0;
-        double value = 0.0;
-        value = max;
+        double value = max;
         // Grey or black has no hue; S is also 0, which avoids dividing by a zero max.
         if (delta == 0.0)
         {
