@@ -97,6 +97,17 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void Custom_preset_keeps_the_slide_percent_size_it_locks()
+        {
+            var picture = AddPicture(0, 0);
+            var settings = new UserSettings(PresetKind.Custom, new CropSettings(Unit.SlidePercent, 50, 50));
+
+            new PresetCustom().RefreshSettings(_slide.Shapes.Range(new object[] { picture.Name }), settings, true);
+
+            Assert.Equal(50, settings.CropSettings.CropHeight, 6);
+        }
+
+        [Fact]
         public void Last_preset_takes_the_last_picture_size_in_the_unit()
         {
             var picture = AddPicture(0, 0);

@@ -85,13 +85,19 @@ public class PresetCustom : PresetRatio
     {
         // The ratio is captured only on the first locked refresh, from the last saved width and
         // height, so it stays fixed while the lock holds; a zero last height gives an infinite or
-        // NaN ratio.
+        // NaN ratio. A percent ratio is scaled by the slide aspect, which the base divides out.
         if (!_isFirstCalled && isLocked)
         {
             _isFirstCalled = true;
             if (setting != null)
             {
                 ratio = setting.CropSettings.CropWidth / setting.CropSettings.CropHeight;
+                Shape? shape = shapeRange?.OfType<Shape>().LastOrDefault();
+                if (setting.CropSettings.Unit == Unit.SlidePercent && shape != null)
+                {
+                    Size slideSize = SlideSizeHelper.GetSlideSize(shape);
+                    ratio *= slideSize.Width / slideSize.Height;
+                }
             }
         }
 
