@@ -121,7 +121,9 @@ internal static class ShapeCropper
         if (shapes == null) return null;
         var shapeRange = shapes.Range(new[] { name, rectangleName });
         // Intersect keeps only the area the picture shares with a rectangle of its own bounds.
+        // The merge deletes both shapes and selects its result.
+        var application = targetShape.Application;
         shapeRange?.MergeShapes(MsoMergeCmd.msoMergeIntersect, targetShape);
-        return shapeRange;
+        return application.ActiveWindow.Selection.ShapeRange;
     }
 }
