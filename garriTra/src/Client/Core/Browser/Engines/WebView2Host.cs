@@ -96,7 +96,7 @@ namespace garriTra.Client.Core.Browser.Engines
                 };
                 webCore.PermissionRequested += (s, e) =>
                 {
-                    e.State = CoreWebView2PermissionState.Allow;
+                    e.State = CoreWebView2PermissionState.Default;
                 };
                 webCore.BasicAuthenticationRequested += (s, e) =>
                 {
