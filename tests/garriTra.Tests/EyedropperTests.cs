@@ -35,5 +35,14 @@ namespace garriTra.Tests
             Assert.Equal(0x563412, new Rgb(0x12, 0x34, 86.9).ToLong());
             Assert.Equal(new Rgb(0x12, 0x34, 0x56), 0x563412.ToRgb());
         }
+
+        [Fact]
+        public void A_colour_converts_to_xyz_through_rgb()
+        {
+            var white = new Rgb(255, 255, 255).To<Xyz>();
+
+            Assert.Equal(95.05, white.X, 1);
+            Assert.Equal(100, white.Y, 1);
+        }
     }
 }

@@ -31,12 +31,11 @@ namespace ColorSpaces
         public double Z { get; set; }
 
         /// <summary>
-        /// Reads X, Y and Z straight off the argument, so the object passed in has to implement
-        /// IXyz as well as IRgb.
+        /// Takes X, Y and Z from the RGB colour through XyzConverter.
         /// </summary>
         public override void Initialize(IRgb rgb)
         {
-            var xyz = rgb as IXyz;
+            var xyz = XyzConverter.ToXyz(rgb);
 
             X = xyz.X;
             Y = xyz.Y;
