@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
+using garriTra.Helpers.SettingsHelper;
 using garriTra.Plugins.CountDown.Models;
+using garriTra.Plugins.CountDown.ViewModels;
 using Microsoft.Office.Interop.PowerPoint;
 using Xunit;
 
@@ -62,6 +64,28 @@ namespace garriTra.Tests
             Assert.Equal(60, settings.WarningTime);
             Assert.Equal(5, settings.OvertimeRemindInterval);
             Assert.False(settings.IsCountDown);
+        }
+
+        [Fact]
+        public async Task The_settings_dialog_keeps_the_saved_warning_time_of_a_count_down()
+        {
+            AddinStart.NewPluginContainer().RegisterSingleton(new SoundManager());
+            var stored = Plugins.CountDown.Properties.Settings.Default;
+            var saved = stored.CountDownSettings;
+            stored.SetJsonSetting(nameof(stored.CountDownSettings), new UserSettings(isCountDown: true, totalTime: 600, warningTime: 120));
+            try
+            {
+                var viewModel = new CountDownSettingsViewModel();
+                await viewModel.InitializeViewModel();
+
+                Assert.True(viewModel.IsCountDown);
+                Assert.Equal(120, viewModel.WarningTimeValue.Value);
+            }
+            finally
+            {
+                stored.CountDownSettings = saved;
+                stored.Save();
+            }
         }
     }
 }

@@ -33,8 +33,8 @@ public class CountDownSettingsViewModel : MetroDialogModel
 
     public CountDownSettingsViewModel()
     {
-        // Subscribes before PopulateField runs, so the handler is already active while fields are
-        // loaded.
+        // Subscribes before PopulateField runs; PopulateField takes the handler off while it loads
+        // the fields.
         PropertyChanged += CountDownSettingsViewModel_PropertyChanged;
     }
 
@@ -121,6 +121,9 @@ public class CountDownSettingsViewModel : MetroDialogModel
     #region Private Methods
     private void PopulateField()
     {
+        // Removing before the fields load and adding after keeps the loaded warning time, and keeps
+        // exactly one subscription even if the view model is initialized more than once.
+        PropertyChanged -= CountDownSettingsViewModel_PropertyChanged;
         var setting = UserSettings.Get();
         // Auto-start comes from the local setting object rather than the JSON file, and is saved
         // back to it separately.
@@ -130,9 +133,6 @@ public class CountDownSettingsViewModel : MetroDialogModel
         IsCountDown = setting.IsCountDown;
         IsSummaryPopup = setting.IsSummaryPopup;
         IsAlwaysShowWindow = setting.IsAlwaysShowWindow;
-        // Removing before adding keeps exactly one subscription even if the view model is
-        // initialized more than once.
-        PropertyChanged -= CountDownSettingsViewModel_PropertyChanged;
         PropertyChanged += CountDownSettingsViewModel_PropertyChanged;
         // Sound fields are set through the existing SoundValue objects, so no property change is
         // raised for TotalSound, WarningSound or OvertimeSound here.
