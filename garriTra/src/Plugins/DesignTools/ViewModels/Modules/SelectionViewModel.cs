@@ -137,8 +137,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
             await Task.Run(() =>
             {
                 // Takes a snapshot with ToList so the loop does not walk the live range while its
-                // groups are being broken up.
-                foreach (var shape in ParentViewModel.ShapeRange.OfType<Shape>().ToList())
+                // groups are being broken up. Only groups can be ungrouped; other shapes stay.
+                foreach (var shape in ParentViewModel.ShapeRange.OfType<Shape>().Where(shape => shape.Type == MsoShapeType.msoGroup).ToList())
                 {
                     shape.Ungroup();
                 }
