@@ -149,8 +149,8 @@ public class MatrixCropViewModel : MetroFuncDialogModel
                 return;
             }
 
-            // Interaction stays off until the loop ends; an early return after this point would
-            // leave it off.
+            // Interaction stays off until the apply ends; it is turned back on after Try, so a
+            // failure in the loop does not leave it off.
             this.Application?.Interactive(false);
             documentWindow?.Selection.Unselect();
 
@@ -242,9 +242,8 @@ public class MatrixCropViewModel : MetroFuncDialogModel
                 // now.
                 this.UnShowEditor(documentWindow?.Selection);
             }
-
-            this.Application?.Interactive(true);
         }, "应用中...");
+        this.Application?.Interactive(true);
         this.isApplyLocked = false;
     }
 
