@@ -96,6 +96,17 @@ namespace garriTra.Plugins.Eyedropper.ViewModels
         public override async Task InitializeViewModel()
         {
             await base.InitializeViewModel();
+            // Follows the PowerPoint selection while open, starting from the current one, and
+            // lists the recent colours.
+            Application.WindowSelectionChange += SetSelection;
+            SetSelection(ActiveWindow?.Selection);
+            MarkAddinInfo();
+        }
+
+        public override async Task FinalizeViewModel()
+        {
+            Application.WindowSelectionChange -= SetSelection;
+            await base.FinalizeViewModel();
         }
 
         private void MarkAddinInfo(object sender = null, EventArgs args = null)
