@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
 using System.Net.Http;
@@ -212,7 +213,8 @@ namespace garriTra.Client.Web
 		public async Task<IUploadResult> UploadAsync(string spaceId, ContentKind type, string filePath, CancellationToken token = default)
 		{
 			var url = $"/contents/upload/{spaceId}/{type.ToString().ToLower()}";
-			var response = await Request<Response<UploadResultModel>>(HttpMethod.Put, url, null, token);
+			var files = new Dictionary<string, string> { { "file", filePath } };
+			var response = await Upload<Response<UploadResultModel>>(HttpMethod.Put, url, files, token);
 			return response.Body;
 		}
 	}
