@@ -148,19 +148,20 @@ namespace garriTra.Client.Web.Session
                 throw new NullReferenceException("download content file failed...");
             }
 
-            DirectoryHelper.CreateDirectory(Path.GetDirectoryName(destFilePath));
-            File.WriteAllBytes(destFilePath, filePath);
             //分析内容 ：异常
             var filePathStr = Encoding.UTF8.GetString(filePath);
             // A successful download can still be a JSON error body; if the bytes parse as a
-            // NullResponse, it is treated as a server error rather than file content. The bytes
-            // are already written to disk at this point, so the bad file stays at destFilePath.
+            // NullResponse, it is treated as a server error rather than file content, and
+            // nothing is written to destFilePath.
             var response = ApiClient.ApiClient.TryDeserialize<NullResponse>(filePathStr);
             if (response != null)
             {
                 throw new InvalidDataException(
                     $"download content failed...errno:{response.Errno},error:{response.Error}");
             }
+
+            DirectoryHelper.CreateDirectory(Path.GetDirectoryName(destFilePath));
+            File.WriteAllBytes(destFilePath, filePath);
 
             // With no validator the downloaded file is accepted as is.
             if (validFile?.Invoke(destFilePath) ?? true)
