@@ -33,9 +33,9 @@ namespace garriTra.Client.Web.Session
             {
                 rt = response.Response;
                 // The subscription fields are rebuilt from the reply: Topic goes to
-                // authorizationHeader, Url to currentLanguage and Token to currentRegion, and
+                // currentTopicName, Url to currentLanguage and Token to currentRegion, and
                 // PullTopicAsync and AckTopicAsync read them back in that order.
-                authorizationHeader = rt.Topic;
+                currentTopicName = rt.Topic;
                 currentLanguage = rt.Url;
                 currentRegion = rt.Token;
             }
@@ -64,7 +64,7 @@ namespace garriTra.Client.Web.Session
             }
             // A null reply means nothing to hand out on this poll, so the method returns without
             // acking.
-            var json = await ApiClient.ApiClient.PullTopicAsync(currentLanguage, authorizationHeader, currentRegion, token);
+            var json = await ApiClient.ApiClient.PullTopicAsync(currentLanguage, currentTopicName, currentRegion, token);
             if (json == null)
             {
                 return;
@@ -85,7 +85,7 @@ namespace garriTra.Client.Web.Session
                     // HandleTopicMessage is async void and is not awaited, so the ack below can go
                     // out before the login, device send or receipt it starts has finished.
                     HandleTopicMessage(data.Body, token);
-                    await ApiClient.ApiClient.AckTopicAsync(currentLanguage, data.Id, authorizationHeader, token);
+                    await ApiClient.ApiClient.AckTopicAsync(currentLanguage, data.Id, currentTopicName, token);
                     break;
                 // 订阅失效，稍后重新建立
                 case TopicMessageType.Expired:

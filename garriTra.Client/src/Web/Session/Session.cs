@@ -59,6 +59,7 @@ namespace garriTra.Client.Web.Session
         private EventHandler lockedHandler;
         private EventHandler<EventArgs<BrowserUrlModel>> browserUrlChangedHandler;
         private EventHandler<EventArgs<BrowserUrlModel>> browserUrlRequestedHandler;
+        private string currentTopicName;
         private string currentLanguage;
         private string currentRegion;
         private TopicModel currentTopic;
