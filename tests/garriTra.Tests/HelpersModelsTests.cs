@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -14,6 +15,7 @@ using garriTra.Helpers.StreamHelper;
 using garriTra.Helpers.TextHelper;
 using garriTra.Models.ColorSpaces;
 using garriTra.Models.ColorSpaces.Comparisons;
+using garriTra.Models.Content;
 using garriTra.Models.Proxy;
 using Xunit;
 using ModelsBase64 = garriTra.Models.Helpers.Base64StringHelper;
@@ -167,6 +169,18 @@ namespace garriTra.Tests
             Assert.Null(new NetworkCredential("user", "").GetAuthorization());
 
             Assert.Equal("文本", ModelsBase64.Decode(ModelsBase64.Encode("文本")));
+        }
+
+        [Fact]
+        public void Models_saved_config_names_its_files_without_their_folder()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            var config = new ConfigModel { UniqueId = "id", Translations = new List<TranslationModel> { new TranslationModel("en") { Thumbnail = Path.Combine(folder, "id-thumbnail.png") } } };
+
+            var json = File.ReadAllText(garriTra.Models.Helpers.ContentHelper.SaveConfig(config, folder));
+            Directory.Delete(folder, true);
+
+            Assert.Contains("\"thumbnail\":\"id-thumbnail.png\"", json);
         }
 
         [Fact]

@@ -430,11 +430,10 @@ namespace garriTra.Models.Helpers
             {
                 return null;
             }
-            // The JSON is produced before BeforeSaveConfig strips paths to bare file names. The
-            // file written here still holds any full paths, and only the in-memory model, and the
-            // next save, get the bare names.
-            var content = JsonConvert.SerializeObject(configModel, JsonSerializerSettings);
+            // BeforeSaveConfig strips paths to bare file names before the JSON is produced, so the
+            // file written here holds only the bare names.
             BeforeSaveConfig(configModel);
+            var content = JsonConvert.SerializeObject(configModel, JsonSerializerSettings);
             File.WriteAllText(filePath, content);
             return filePath;
         }
