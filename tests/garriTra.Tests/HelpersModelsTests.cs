@@ -127,6 +127,16 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public void Helpers_icon_xml_that_is_no_shape_inserts_nothing()
+        {
+            AddinStart.NewPluginContainer().RegisterSingleton(new Moq.Mock<MvvmCross.Logging.IMvxLog>().Object);
+            var slide = AddinStart.NewSlide(new Microsoft.Office.Interop.PowerPoint.ApplicationClass());
+
+            Assert.Null(ShapeXmlHelper.InsertIcon(slide, "<a:cxnSp xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" />"));
+            Assert.Equal(0, slide.Shapes.Count);
+        }
+
+        [Fact]
         public void Models_colour_spaces_convert_through_rgb()
         {
             var red = new Rgb(255, 0, 0);

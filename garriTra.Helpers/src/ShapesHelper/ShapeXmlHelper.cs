@@ -38,8 +38,8 @@ namespace garriTra.Helpers.ShapesHelper
 
         /// <summary>
         /// Pastes the icon onto a slide or master through the clipboard, then centres it on the
-        /// slide. Returns null for any other target. The clipboard is left holding the pasted
-        /// shape.
+        /// slide. Returns null for any other target or for icon xml it cannot read. The clipboard
+        /// is left holding the pasted shape.
         /// </summary>
         public static PowerPoint.ShapeRange InsertIcon(object slide, string shapeXml)
         {
@@ -48,6 +48,7 @@ namespace garriTra.Helpers.ShapesHelper
             using (var zipped = new MemoryStream(Resources.ShapeZip))
             using (var stream = ReplaceDrawingStream(zipped, shapeXml))
             {
+                if (stream == null) return null;
                 ClipboardGeneralHelper.SetClipboardData("Art::GVML ClipFormat", stream);
                 var shapes = slide.InvokeGetProperty<PowerPoint.Shapes>("Shapes");
                 if (shapes == null) return null;
