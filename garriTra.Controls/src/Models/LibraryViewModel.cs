@@ -306,8 +306,9 @@ namespace garriTra.Controls.Models
 
             set
             {
-                // NoResult follows the total only when the total changes.
-                if (!this.Set(() => this.ItemsTotalCount, ref this.itemsTotalCount, value))
+                // NoResult follows the total when the total changes, and a total of 0 always
+                // turns it on: an empty first fetch leaves the total at its initial 0.
+                if (!this.Set(() => this.ItemsTotalCount, ref this.itemsTotalCount, value) && value != 0)
                 {
                     return;
                 }
