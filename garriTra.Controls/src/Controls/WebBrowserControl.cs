@@ -137,6 +137,9 @@ namespace garriTra.Controls.Controls
                 };
 
                 WebBrowserHelper.SetActiveXSilent(_webBrowser, true);
+
+                // A Source set before the template was applied is navigated now.
+                OnSourceChanged(this, default(DependencyPropertyChangedEventArgs));
             }
 
             _openInSystemWebBrowserButton = GetTemplateChild("OpenInSystemWebBrowserButton") as Button;
@@ -162,9 +165,9 @@ namespace garriTra.Controls.Controls
 
             try
             {
-                // If the template has not been applied yet, _webBrowser is null; the resulting
-                // exception is logged and that Source is not navigated later.
-                controlInfo._webBrowser.Navigate(controlInfo.Source);
+                // If the template has not been applied yet, _webBrowser is null; OnApplyTemplate
+                // navigates to the Source then.
+                controlInfo._webBrowser?.Navigate(controlInfo.Source);
             }
             catch (Exception exception)
             {
