@@ -25,16 +25,16 @@ namespace garriTra.Controls.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButtonOkClick(object sender, RoutedEventArgs e)
         {
-            // Close runs before DialogResult is set.
-            RootControl.Close();
+            // DialogResult is set before Close, so the window closes with it.
             DialogResult = true;
+            RootControl.Close();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButtonCancelClick(object sender, RoutedEventArgs e)
         {
-            RootControl.Close();
             DialogResult = false;
+            RootControl.Close();
         }
     }
 }
