@@ -89,13 +89,12 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
                 settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
             }
 
-            // The container is looked up once, on the dispatcher, since the host's visual tree may
-            // only be walked there. If the host has no element with this name, the indicator is
-            // never shown, yet a controller is still returned.
-            var dialogWindowContainer = dispatcher.Invoke(() => TreeHelper.FindChild<Grid>(window, DialogContainerName));
-
             return dispatcher.Invoke(new Func<Task<BusyIndicatorDialogController>>(() =>
             {
+                // The container is looked up once, on the dispatcher, since the host's visual tree
+                // may only be walked there. If the host has no element with this name, the
+                // indicator is never shown, yet a controller is still returned.
+                var dialogWindowContainer = TreeHelper.FindChild<Grid>(window, DialogContainerName);
                 var busyIndicator = new BusyIndicator();
                 busyIndicator.Title = title;
                 busyIndicator.Message = message;
@@ -119,12 +118,12 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         public static async Task ShowToastAsync(this DependencyObject window, object content, int duration)
         {
             var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
-            var dialogWindowContainer = dispatcher.Invoke(() => TreeHelper.FindChild<Grid>(window, DialogContainerName));
 
             // The delegate returns a completed task, so awaiting it only waits for the dispatcher
             // call itself. It does not wait for the toast's duration.
             await dispatcher.Invoke(new Func<Task>(() =>
             {
+                var dialogWindowContainer = TreeHelper.FindChild<Grid>(window, DialogContainerName);
                 // The toast list is copied first, because removing children while iterating over
                 // Children would break the enumeration. The result is that at most one toast stays
                 // visible.
