@@ -149,12 +149,12 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         {
             BusyIndicator.Invoke(() =>
             {
-                // Before the button is found, cancellation only detaches callbacks and leaves
-                // IsCanceled false with no Canceled event.
+                // A token cancelled before the button is found is still recorded and raised; only
+                // disabling the button needs the button.
+                IsCanceled = true;
+                _canceled?.Invoke(this, EventArgs.Empty);
                 if (_cancelButton != null)
                 {
-                    IsCanceled = true;
-                    _canceled?.Invoke(this, EventArgs.Empty);
                     // Disabling the button keeps a second click from raising Canceled again.
                     _cancelButton.IsEnabled = false;
                 }
