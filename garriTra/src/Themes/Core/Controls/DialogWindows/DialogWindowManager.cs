@@ -23,9 +23,10 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
             var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
             if (settings == null)
             {
-                // Without explicit settings, the owner's MetroDialogOptions are used. A host that
-                // is not a MetroWindow gets defaults, so settings is never null after this.
-                settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
+                // Without explicit settings, the owner's MetroDialogOptions are used, read on the
+                // dispatcher since the caller may be on another thread. A host that is not a
+                // MetroWindow gets defaults, so settings is never null after this.
+                settings = dispatcher.Invoke(() => (window as MetroWindow)?.MetroDialogOptions) ?? new MetroDialogSettings();
             }
 
             // Invoke runs the builder synchronously on the dispatcher and hands back its task. The
@@ -59,7 +60,7 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
             var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
             if (settings == null)
             {
-                settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
+                settings = dispatcher.Invoke(() => (window as MetroWindow)?.MetroDialogOptions) ?? new MetroDialogSettings();
             }
 
             return dispatcher.Invoke(new Func<Task<MessageDialogResult?>>(() =>
@@ -86,7 +87,7 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
             var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
             if (settings == null)
             {
-                settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
+                settings = dispatcher.Invoke(() => (window as MetroWindow)?.MetroDialogOptions) ?? new MetroDialogSettings();
             }
 
             return dispatcher.Invoke(new Func<Task<BusyIndicatorDialogController>>(() =>
