@@ -355,10 +355,13 @@ namespace garriTra.Controls.Controls.ColorPicker.Cmyk
                 if (!NumericM.HasValue) return;
                 if (!NumericY.HasValue) return;
                 if (!NumericK.HasValue) return;
-                _cmyk.C = NumericC.Value;
-                _cmyk.M = NumericM.Value;
-                _cmyk.Y = NumericY.Value;
-                _cmyk.K = NumericK.Value;
+                // Percent mode shows each channel times 100 (see UpdateNumeric), so it is scaled
+                // back to the 0..1 fractions the Cmyk model uses.
+                double scale = DisplayMode == EDisplayMode.PercentNoDecimal ? 100 : 1;
+                _cmyk.C = NumericC.Value / scale;
+                _cmyk.M = NumericM.Value / scale;
+                _cmyk.Y = NumericY.Value / scale;
+                _cmyk.K = NumericK.Value / scale;
 
                 // _color is set before Color, so OnColorChanged finds them equal. That stops the
                 // spinners from being reformatted while the user types, and ColorChanged is not
