@@ -563,7 +563,8 @@ namespace garriTra.Controls.Models
                 this.PageIndex = 1;
             }
 
-            var tags = this.Tags.GetSelectedTagKeys();
+            // Before the tags load, or after they are cleared, the search runs with no tag filter.
+            var tags = this.Tags?.GetSelectedTagKeys();
 
             var pageSize = this.PageSize;
 

@@ -141,8 +141,8 @@ namespace garriTra.Plugins.DiagramLibrary.ViewModels
             await base.RefreshItemsAsync(resetIndex, token);
 
             // Only the first selected tag that parses as an integer counts as the variant key;
-            // with none, it stays null and galleries keep their order.
-            _selectedVariantKey = Tags.GetSelectedTagKeys().FirstOrDefault(s => int.TryParse(s, out _));
+            // with none, or with no tags loaded, it stays null and galleries keep their order.
+            _selectedVariantKey = Tags?.GetSelectedTagKeys().FirstOrDefault(s => int.TryParse(s, out _));
             if (_selectedVariantKey != null)
                 foreach (var itemModel in Items)
                 {
