@@ -166,9 +166,9 @@ namespace garriTra.Plugins.ExportImages.ViewModels
             // folder depends on the unfiltered count.
             var total = Slides.Count;
 
-            // Written to the field directly, so no property change or CanExecute refresh is raised
-            // here.
-            _slides = _slides.Where(ValidateSlide).ToList();
+            // Filtered into a local list, so the chosen slides, hidden ones included, stay for a
+            // later export or a cancelled dialog.
+            var includedSlides = _slides.Where(ValidateSlide).ToList();
 
             var defaultFileName = Path.GetFileNameWithoutExtension(ActivePresentation?.Name);
             var saveFileDialog = new SaveFileDialog
@@ -210,7 +210,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
                 fileNamePrefix = string.Empty;
             }
 
-            var exportSlides = Slides.ToList();
+            var exportSlides = includedSlides;
             var exportTotal = exportSlides.Count;
             int exportWidth = ImageWidth;
             // The height is truncated, not rounded, for example 1000 × 0.5625 = 562.5 gives 562.
