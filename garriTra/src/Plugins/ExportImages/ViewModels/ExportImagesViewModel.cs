@@ -236,9 +236,9 @@ namespace garriTra.Plugins.ExportImages.ViewModels
             // single-file and the folder layout.
             var slidesCount = Slides.Count;
 
-            // Assigns the field directly, so the setter is skipped and CanExecuteChanged is not
-            // raised mid-export.
-            _slides = _slides.Where(IsSlideIncluded).ToList();
+            // Filtered into a local list, so the chosen slides, hidden ones included, stay for a
+            // later export or a cancelled dialog.
+            var includedSlides = _slides.Where(IsSlideIncluded).ToList();
 
 
             var saveFileDialog = new SaveFileDialog
@@ -291,7 +291,7 @@ namespace garriTra.Plugins.ExportImages.ViewModels
 
 
             //导出
-            var slides = Slides.ToList();
+            var slides = includedSlides;
 
             var count = slides.Count;
             var imageWidth = ImageWidth;
