@@ -271,7 +271,7 @@ namespace garriTra.Plugins.ExportReadonlyPres.ViewModels
 
                 // The copy is written in the Open XML presentation format so the Open XML SDK can
                 // later open it to apply the content lock.
-                doc?.SaveAs(saveAsFilePath, PpSaveAsFileType.ppSaveAsOpenXMLPresentation, MsoTriState.msoTriStateMixed);
+                doc?.SaveCopyAs(saveAsFilePath, PpSaveAsFileType.ppSaveAsOpenXMLPresentation, MsoTriState.msoTriStateMixed);
 
                 // The content lock step runs before the password step: the Open XML SDK cannot
                 // open the copy once the password has encrypted it. Both work on the saved copy.
