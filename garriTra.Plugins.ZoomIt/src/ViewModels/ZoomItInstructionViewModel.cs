@@ -62,7 +62,7 @@ namespace garriTra.Plugins.ZoomIt.ViewModels
         {
             // Builds a fresh settings object from the checkbox value, keeps it in UserSettings and
             // saves it.
-            SettingsHelper.SaveJsonSetting(Properties.Settings.Default, "",
+            SettingsHelper.SaveJsonSetting(Properties.Settings.Default, "ZoomItSetting",
                 UserSettings = new UserSettings(DoNotShowNextTime), false);
         }
     }
