@@ -50,7 +50,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
         public ImageWatermarkSettings() : this(null, null) { }
 
         [JsonConstructor]
-        public ImageWatermarkSettings(List<String> images, String selectedImage, Double opacity = 0.5, Single rotation = 0, Double margin = 0, Int32 size = 1000) :
+        public ImageWatermarkSettings(List<String> images, String selectedImage, Double opacity = 50, Single rotation = 0, Double margin = 0, Int32 size = 1000) :
             base(WatermarkSettingKind.Image, true)
         {
             this.Opacity = opacity;

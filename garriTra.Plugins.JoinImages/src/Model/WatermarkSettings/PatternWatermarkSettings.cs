@@ -41,9 +41,9 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
 
         /// <summary>
         /// Defaults are DarkGray text, a White outline, the resource default text, font size 14,
-        /// outline width 1 and size 1000. Opacity, rotation and margin are 0.
+        /// outline width 1, size 1000 and opacity 50. Rotation and margin are 0.
         /// </summary>
-        public PatternWatermarkSettings() : this(null, null, null, 0f, null, 14, 0d, 0d, 1, 1000)
+        public PatternWatermarkSettings() : this(null, null, null, 0f, null, 14, 50d, 0d, 1, 1000)
         {
         }
 

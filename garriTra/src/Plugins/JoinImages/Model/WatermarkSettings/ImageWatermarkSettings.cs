@@ -65,7 +65,7 @@ namespace garriTra.Plugins.JoinImages.Model.WatermarkSettings
             SizeMinimum = 1;
             SizeStringFormat = "0 'px'";
 
-            Opacity = opacity ?? 0.5;
+            Opacity = opacity ?? 50;
             Rotation = rotation ?? 0;
             Margin = margin ?? 0;
             // Size is set through the field, so no change notification is raised while the object
