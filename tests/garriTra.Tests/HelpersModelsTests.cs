@@ -10,6 +10,7 @@ using Shape = DocumentFormat.OpenXml.Drawing.Shape;
 using garriTra.Helpers.CloneHelper;
 using garriTra.Helpers.FileSystemHelper;
 using garriTra.Helpers.Md5Helper;
+using garriTra.Helpers.SettingsHelper;
 using garriTra.Helpers.ShapesHelper;
 using garriTra.Helpers.StreamHelper;
 using garriTra.Helpers.TextHelper;
@@ -134,6 +135,20 @@ namespace garriTra.Tests
 
             Assert.Null(ShapeXmlHelper.InsertIcon(slide, "<a:cxnSp xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" />"));
             Assert.Equal(0, slide.Shapes.Count);
+        }
+
+        private class EmptySettings : System.Configuration.ApplicationSettingsBase
+        {
+            [System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("")]
+            public string Value => (string)this[nameof(Value)];
+        }
+
+        [Fact]
+        public void Helpers_empty_json_setting_gives_null_for_a_string_or_an_abstract_type()
+        {
+            var settings = new EmptySettings();
+            Assert.Null(settings.GetJsonSetting<string>(nameof(EmptySettings.Value)));
+            Assert.Null(settings.GetJsonSetting<Stream>(nameof(EmptySettings.Value), true));
         }
 
         [Fact]

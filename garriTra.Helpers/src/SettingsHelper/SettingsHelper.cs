@@ -56,8 +56,9 @@ namespace garriTra.Helpers.SettingsHelper
                 }
             }
 
-            // With no default given, a fresh T is built, which needs a parameterless constructor.
-            if (defaultValue != null)
+            // With no default given, a fresh T is built, which needs a parameterless constructor;
+            // a string or an abstract T, which has none, gives null.
+            if (defaultValue != null || typeof(T) == typeof(string) || typeof(T).IsAbstract)
             {
                 return defaultValue;
             }

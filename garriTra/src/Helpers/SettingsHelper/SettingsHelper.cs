@@ -161,8 +161,8 @@ namespace garriTra.Helpers.SettingsHelper
             }
 
             // With no default given, a new T is created, so T needs a public parameterless
-            // constructor or this throws.
-            return defaultValue == null ? Activator.CreateInstance<T>() : defaultValue;
+            // constructor; a string or an abstract T, which has none, gives null.
+            return defaultValue == null && typeof(T) != typeof(string) && !typeof(T).IsAbstract ? Activator.CreateInstance<T>() : defaultValue;
         }
 
         /// <summary>
