@@ -107,12 +107,12 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 return false;
             }
 
-            _relativeToSlide = ParentViewModel.ShapeRange.Count <= 1 || relativeToSlide;
+            _relativeToSlide = ParentViewModel.ShapesCount <= 1 || relativeToSlide;
             RaisePropertyChanged(() => RelativeToSlide);
             RaisePropertyChanged(() => CanUserChangeRelativeToSlide);
 
             // Aligning needs at least two shapes, so 0 or 1 disables every align action.
-            return ParentViewModel.ShapeRange.Count > 1;
+            return ParentViewModel.ShapesCount > 1;
         }
         #endregion
 
