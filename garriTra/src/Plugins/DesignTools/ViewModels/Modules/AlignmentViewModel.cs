@@ -157,8 +157,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
 
             // Three or more shapes can be spread among themselves. Two shapes need the slide as
             // the outer bound. Example: 2 shapes with RelativeToSlide false is disabled.
-            return ParentViewModel.ShapeRange.Count >= 3
-                || (ParentViewModel.ShapeRange.Count == 2 && RelativeToSlide);
+            return ParentViewModel.ShapesCount >= 3
+                || (ParentViewModel.ShapesCount == 2 && RelativeToSlide);
         }
         #endregion
     }
