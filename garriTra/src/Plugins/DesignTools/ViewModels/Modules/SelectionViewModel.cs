@@ -107,8 +107,8 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
         }
 
         /// <summary>
-        /// One selected shape always enables ungrouping. With any other count, at least one
-        /// selected shape must be a group.
+        /// One selected shape enables ungrouping only when it is a group. With any other count, at
+        /// least one selected shape must be a group.
         /// </summary>
         private bool UnGroupCommandCanExecute()
         {
@@ -121,7 +121,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     if (shapeRange == null) return false;
                     return shapeRange.OfType<Shape>().Any(shape => shape.Type == MsoShapeType.msoGroup);
                 }
-                return true;
+                return ParentViewModel.ShapeRange[1].Type == MsoShapeType.msoGroup;
             }
             return false;
         }
@@ -160,7 +160,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                     if (shapeRange == null) return false;
                     return shapeRange.OfType<Shape>().Any(shape => shape.Type == MsoShapeType.msoGroup);
                 }
-                return true;
+                return ParentViewModel.ShapeRange[1].Type == MsoShapeType.msoGroup;
             }
             return false;
         }
