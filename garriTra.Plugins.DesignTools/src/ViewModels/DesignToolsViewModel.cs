@@ -285,8 +285,6 @@ namespace garriTra.Plugins.DesignTools.ViewModels
                 OnSelectionChange(null);
 
                 DocumentWindowHelper.TryActiveWindow(Application);
-
-                await this.UntrackViewModel().ConfigureAwait(true);
             }
             catch (Exception ex)
             {
@@ -295,6 +293,7 @@ namespace garriTra.Plugins.DesignTools.ViewModels
             finally
             {
                 await Task.CompletedTask.ConfigureAwait(true);
+                await this.UntrackViewModel().ConfigureAwait(true);
             }
         }
 
