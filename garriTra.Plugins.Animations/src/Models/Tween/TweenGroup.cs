@@ -31,16 +31,17 @@ namespace garriTra.Plugins.Animations.Models.Tween
             get { return _isEnabled; }
             protected set
             {
-                // The items are reloaded only when the value actually changes, so setting true
-                // again does not re-read the shapes.
+                // Change notification is raised only when the value actually changes, but the
+                // items are reloaded on every set, so a new pair of shapes is read even when the
+                // group stays enabled.
                 if (_isEnabled != value)
                 {
                     _isEnabled = value;
                     RaisePropertyChanged("IsEnabled");
-                    // Change notification is raised before the items reload their start and end
-                    // values from StartShape and EndShape.
-                    SetTweenItemShape();
                 }
+                // Change notification is raised before the items reload their start and end
+                // values from StartShape and EndShape.
+                SetTweenItemShape();
             }
         }
 
