@@ -136,6 +136,15 @@ namespace garriTra.Plugins.AdjustmentsEditor.ViewModels
             ShapeRange = Application.Selection.GetSelectedShapeRange(true);
         }
 
+        public override async Task FinalizeViewModel()
+        {
+            // The selection handler goes when the editor closes, and InitializeViewModel adds it
+            // again when the editor is shown again.
+            if (Application != null) Application.OnApplicationSelectionChanged -= OnApplicationOnOnApplicationSelectionChanged;
+
+            await base.FinalizeViewModel();
+        }
+
         private void OnApplicationOnOnApplicationSelectionChanged(object sender, EventArgs e)
         {
             ShapeRange = Application.Selection.GetSelectedShapeRange(true);
