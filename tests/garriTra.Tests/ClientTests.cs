@@ -420,6 +420,53 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task ACallerOfAUrlWaitsWhileAnEarlierWaiterStillDownloadsIt()
+        {
+            await StartOnTheServerAsync();
+            var client = (garriTra.Client.Web.Client) Mvx.IoCProvider.Resolve<CoreClient>();
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint) probe.LocalEndpoint).Port;
+            probe.Stop();
+            // each request is counted as it arrives and answered (not found) only when released
+            var arrived = new SemaphoreSlim(0);
+            var release = new SemaphoreSlim(0);
+            using (var host = new HttpListener())
+            {
+                host.Prefixes.Add($"http://127.0.0.1:{port}/");
+                host.Start();
+                _ = Task.Run(async () =>
+                {
+                    while (host.IsListening)
+                    {
+                        var context = await host.GetContextAsync();
+                        _ = Task.Run(async () =>
+                        {
+                            arrived.Release();
+                            await release.WaitAsync();
+                            context.Response.StatusCode = 404;
+                            context.Response.Close();
+                        });
+                    }
+                });
+                var url = $"http://127.0.0.1:{port}/file-{Guid.NewGuid():N}.svg";
+
+                var first = client.DownloadBytesAsync2(url, CancellationToken.None);
+                Assert.True(await arrived.WaitAsync(TimeSpan.FromSeconds(10)));
+                var second = client.DownloadBytesAsync2(url, CancellationToken.None);
+                release.Release();
+                await first;
+                // the second caller took the url's lock and asks; a third waits for it
+                Assert.True(await arrived.WaitAsync(TimeSpan.FromSeconds(10)));
+                var third = client.DownloadBytesAsync2(url, CancellationToken.None);
+                Assert.False(await arrived.WaitAsync(TimeSpan.FromSeconds(1)));
+
+                release.Release(2);
+                await Task.WhenAll(second, third);
+            }
+        }
+
+        [Fact]
         public async Task ASignedOutDeviceKeepsItsSessionAndTheSignInPageSignsTheUserIn()
         {
             // a device registered before (its hardware is read through WMI, which Mono lacks)

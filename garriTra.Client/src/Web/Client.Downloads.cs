@@ -62,8 +62,14 @@ namespace garriTra.Client.Web
         {
             try
             {
-                // The lock map hands callers arriving together the same lock for a url.
-                var @lock = Locks.GetOrAdd(url, _ => new AsyncLock());
+                // The lock map hands callers arriving together the same lock for a url, and counts
+                // them, so the lock stays in the map while any of them still holds or waits on it.
+                AsyncLock @lock;
+                lock (Locks)
+                {
+                    @lock = Locks.GetOrAdd(url, _ => new AsyncLock());
+                    LockUsers[url] = LockUsers.TryGetValue(url, out var users) ? users + 1 : 1;
+                }
 
                 using (await @lock.LockAsync(token))
                 {
@@ -118,9 +124,16 @@ namespace garriTra.Client.Web
             }
             finally
             {
-                // The lock is removed whenever a call finishes, even while another caller still
-                // waits on it, so a new caller can create a fresh lock and run alongside.
-                Locks.TryRemove(url, out _);
+                // The lock is removed only when the last caller holding or waiting on it finishes,
+                // so a new caller cannot create a fresh lock and run alongside a waiter.
+                lock (Locks)
+                {
+                    if (--LockUsers[url] == 0)
+                    {
+                        LockUsers.Remove(url);
+                        Locks.TryRemove(url, out _);
+                    }
+                }
             }
         }
 

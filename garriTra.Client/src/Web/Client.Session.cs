@@ -29,6 +29,8 @@ namespace garriTra.Client.Web
         private static readonly TimeSpan ListenInterval = TimeSpan.FromSeconds(2);
 
         private readonly ConcurrentDictionary<string, AsyncLock> Locks = new ConcurrentDictionary<string, AsyncLock>();
+        // How many callers hold or wait on each url's lock in Locks; read and written under lock (Locks).
+        private readonly System.Collections.Generic.Dictionary<string, int> LockUsers = new System.Collections.Generic.Dictionary<string, int>();
         private readonly AsyncManualResetEvent _openCompleted = new AsyncManualResetEvent(false);
         private readonly AsyncManualResetEvent _sessionReady = new AsyncManualResetEvent(false);
         private Task _sessionTask;
