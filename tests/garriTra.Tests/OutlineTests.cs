@@ -52,5 +52,22 @@ namespace garriTra.Tests
 
             Assert.Equal("Plan", slide.Shapes.Placeholders[1].TextFrame.TextRange.Text);
         }
+
+        [Fact]
+        public async Task A_new_slide_of_a_kind_the_master_has_no_layout_for_gets_the_masters_first_layout()
+        {
+            var powerPoint = new ApplicationClass();
+            var presentation = powerPoint.Presentations.Add();
+            presentation.Slides.Add(1, PpSlideLayout.ppLayoutText);
+            var native = new garriTra.Plugins.Outline.Native(AddinOn(powerPoint).Object);
+            var read = (garriTra.Plugins.Outline.Native.OutlineConfig) await (Task<object>)typeof(garriTra.Plugins.Outline.Native).GetMethod("AsyncGetSlides", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(native, null);
+            // the default master has no layout named for an Object slide
+            read.Slides.Add(new garriTra.Plugins.Outline.Native.OutlineSlide(1, null, garriTra.Plugins.Outline.Native.OutlineKind.Object, "next", new System.Collections.Generic.List<garriTra.Plugins.Outline.Native.PlaceholderShape>()));
+
+            await (Task)typeof(garriTra.Plugins.Outline.Native).GetMethod("AsyncApplySlides", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(native, new object[] { read });
+
+            Assert.Equal(2, presentation.Slides.Count);
+            Assert.Equal(presentation.SlideMaster.CustomLayouts[1].Name, presentation.Slides[2].CustomLayout.Name);
+        }
     }
 }

@@ -77,7 +77,7 @@ public class Native : INative
     List<Microsoft.Office.Interop.PowerPoint.CustomLayout> TemplateLayouts = presentation.SlideMaster.CustomLayouts.OfType<Microsoft.Office.Interop.PowerPoint.CustomLayout>().ToList();
 
     string[] ObjectLayoutNames = LayoutNamesByKind[OutlineKind.Object];
-    Microsoft.Office.Interop.PowerPoint.CustomLayout DefaultCustomLayout = TemplateLayouts.FirstOrDefault(customLayout => ObjectLayoutNames.Contains(customLayout.Name));
+    Microsoft.Office.Interop.PowerPoint.CustomLayout DefaultCustomLayout = TemplateLayouts.FirstOrDefault(customLayout => ObjectLayoutNames.Contains(customLayout.Name)) ?? TemplateLayouts.FirstOrDefault();
 
     for (int i = 0, count = config.Slides.Count; i < count; i++)
     {
@@ -85,8 +85,8 @@ public class Native : INative
 
       string[] LayoutNamesOfKind = LayoutNamesByKind[outlineSlide.Kind];
 
-      // When the master has no layout for the kind, the Object layout is used; both may be null if
-      // the master lacks them.
+      // When the master has no layout for the kind, the Object layout is used, and when it lacks that
+      // too, its first layout.
       Microsoft.Office.Interop.PowerPoint.CustomLayout layout = TemplateLayouts.FirstOrDefault(customLayout => LayoutNamesOfKind.Contains(customLayout.Name)) ?? DefaultCustomLayout;
       Microsoft.Office.Interop.PowerPoint.Slide slide = PresentationSlides.FirstOrDefault(presentationSlide => presentationSlide.SlideID == outlineSlide.Id);
 
