@@ -21,13 +21,6 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         public static Task<string> ShowInputWindowAsync(this DependencyObject window, string title, string message, MetroDialogSettings settings = null)
         {
             var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
-            if (settings == null)
-            {
-                // Without explicit settings, the owner's MetroDialogOptions are used, read on the
-                // dispatcher since the caller may be on another thread. A host that is not a
-                // MetroWindow gets defaults, so settings is never null after this.
-                settings = dispatcher.Invoke(() => (window as MetroWindow)?.MetroDialogOptions) ?? new MetroDialogSettings();
-            }
 
             // Invoke runs the builder synchronously on the dispatcher and hands back its task. The
             // flow is show, then wait for a button, then close. The three Unwrap calls flatten the
@@ -35,6 +28,14 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
             // and it carries the typed button result.
             return dispatcher.Invoke(new Func<Task<string>>(() =>
             {
+                if (settings == null)
+                {
+                    // Without explicit settings, the owner's MetroDialogOptions are used, read here
+                    // on the dispatcher since the caller may be on another thread. A host that is
+                    // not a MetroWindow gets defaults, so settings is never null after this.
+                    settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
+                }
+
                 var dialogWindow = new InputDialogWindow(window, settings);
                 dialogWindow.Title = title;
                 dialogWindow.Message = message;
@@ -58,13 +59,13 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         public static Task<MessageDialogResult?> ShowMessageWindowAsync(this DependencyObject window, string title, string message, MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
         {
             var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
-            if (settings == null)
-            {
-                settings = dispatcher.Invoke(() => (window as MetroWindow)?.MetroDialogOptions) ?? new MetroDialogSettings();
-            }
-
             return dispatcher.Invoke(new Func<Task<MessageDialogResult?>>(() =>
             {
+                if (settings == null)
+                {
+                    settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
+                }
+
                 var dialogWindow = new MessageDialogWindow(window, settings);
                 dialogWindow.Title = title;
                 dialogWindow.Message = message;
@@ -85,13 +86,13 @@ namespace garriTra.Themes.Core.Controls.DialogWindows
         public static Task<BusyIndicatorDialogController> ShowBusyIndicatorAsync(this DependencyObject window, string title, string message, bool isCancelable = false, MetroDialogSettings settings = null)
         {
             var dispatcher = MvvmCross.Mvx.IoCProvider.Resolve<Dispatcher>();
-            if (settings == null)
-            {
-                settings = dispatcher.Invoke(() => (window as MetroWindow)?.MetroDialogOptions) ?? new MetroDialogSettings();
-            }
-
             return dispatcher.Invoke(new Func<Task<BusyIndicatorDialogController>>(() =>
             {
+                if (settings == null)
+                {
+                    settings = (window as MetroWindow)?.MetroDialogOptions ?? new MetroDialogSettings();
+                }
+
                 // The container is looked up once, on the dispatcher, since the host's visual tree
                 // may only be walked there. If the host has no element with this name, the
                 // indicator is never shown, yet a controller is still returned.
