@@ -27,8 +27,8 @@ namespace garriTra.Plugins.AnimationSequence.Models
             // starts with usable values on first run.
             ValueSettings = new List<ValueSetting>()
             {
-                new ArithmeticValueSettingViewModel(){ Interval=0.1,StartValue=0},
-                new GeometricValueSettingViewModel(){ Interval=2,StartValue=0.1},
+                new ArithmeticValueSettingViewModel(){ IntervalValue=0.1,StartValue=0},
+                new GeometricValueSettingViewModel(){ IntervalValue=2,StartValue=0.1},
                 new RandomValueSettingViewModel(){ Maximum=2,Minimum=1},
                 new CustomValueSettingViewModel()
             };
