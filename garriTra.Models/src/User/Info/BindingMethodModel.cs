@@ -80,7 +80,7 @@ namespace garriTra.Models.User.Info
         }
 
         /// <summary>
-        /// An Unbinding status allows only adding, and only with the Add flag; any other status
+        /// An unbound (None) status allows only adding, and only with the Add flag; any other status
         /// allows password, binding and unbind changes per their own permission flags.
         /// </summary>
         private void Update()
