@@ -595,8 +595,8 @@ namespace garriTra.Plugins.CircularLayout.ViewModels
                     {
                         case CircularRotation.NoRotate:
                             // NoRotate still applies a rotation. Every member gets the same
-                            // StartAngle + 90, not zero.
-                            rotation = StartAngle + 90D;
+                            // StartAngle, so with StartAngle 0 none is rotated.
+                            rotation = StartAngle;
                             break;
                         case CircularRotation.AutoRotate:
                             // AutoRotate undoes the 90 degree offset, so the first member's
