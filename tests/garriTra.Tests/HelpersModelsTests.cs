@@ -137,6 +137,18 @@ namespace garriTra.Tests
             Assert.Equal(0, slide.Shapes.Count);
         }
 
+        [Fact]
+        public void Helpers_add_in_icon_xml_that_is_no_shape_pastes_nothing_from_the_clipboard()
+        {
+            AddinStart.NewPluginContainer();
+            var slide = AddinStart.NewSlide(new Microsoft.Office.Interop.PowerPoint.ApplicationClass());
+            // A shape copied earlier is still on the clipboard.
+            slide.Shapes.AddShape(Microsoft.Office.Core.MsoAutoShapeType.msoShapeRectangle, 0, 0, 50, 50).Copy();
+
+            Assert.Null(ShapeHelper.InsertIcon(slide, "<a:cxnSp xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" />"));
+            Assert.Equal(1, slide.Shapes.Count);
+        }
+
         private class EmptySettings : System.Configuration.ApplicationSettingsBase
         {
             [System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("")]

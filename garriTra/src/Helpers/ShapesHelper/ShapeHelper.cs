@@ -44,6 +44,7 @@ namespace garriTra.Helpers.ShapesHelper
             // icon.
             using var stream = new MemoryStream(Properties.Resources.lorneRixShapesHelper);
             using var convertedStream = BuildShapeStream(stream, shapeXml);
+            if (convertedStream == null) return null;
             // Paste reads from the system clipboard, so the package must be put there first.
             System.Windows.Forms.Clipboard.SetData(ClipboardHelper.ClipboardGeneralHelper.ShapeDataFormat, convertedStream);
             var shapes = slide.GetPropertyValue<PPT.Shapes>("Shapes");
@@ -126,6 +127,7 @@ namespace garriTra.Helpers.ShapesHelper
             using (var clipboardStream = dataObject.GetShapeData())
             using (var convertedStream = BuildShapeStream(clipboardStream, shapeXml, false, oldShapeIdAndTitles?.Keys))
             {
+                if (convertedStream == null) return null;
                 System.Windows.Forms.Clipboard.SetData(ClipboardHelper.ClipboardGeneralHelper.ShapeDataFormat, convertedStream);
             }
 
