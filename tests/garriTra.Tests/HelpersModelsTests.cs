@@ -149,6 +149,33 @@ namespace garriTra.Tests
             Assert.Equal(1, slide.Shapes.Count);
         }
 
+        [Fact]
+        public void Helpers_add_in_icon_replaces_the_geometry_of_a_shape_selected_inside_a_group()
+        {
+            AddinStart.NewPluginContainer();
+            const string a = "xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\"";
+            // The template's shape (id 2) copied inside its group, as PowerPoint copies a group.
+            var grouped = ShapeHelper.ReplaceDrawingStream(new MemoryStream(garriTra.Properties.Resources.lorneRixShapesHelper), canvas =>
+            {
+                var shape = canvas.GetFirstChild<Shape>();
+                shape.Remove();
+                canvas.AppendChild(new DocumentFormat.OpenXml.Drawing.GroupShape("<a:grpSp " + a + "><a:nvGrpSpPr><a:cNvPr id=\"3\" name=\"Group\"/><a:cNvGrpSpPr/></a:nvGrpSpPr><a:grpSpPr/>" + shape.OuterXml + "</a:grpSp>"));
+            });
+            grouped.Position = 0;
+            var icon = "<a:sp " + a + "><a:nvSpPr><a:cNvPr id=\"1\" name=\"Icon\"/><a:cNvSpPr/></a:nvSpPr><a:spPr><a:xfrm><a:off x=\"0\" y=\"0\"/><a:ext cx=\"914400\" cy=\"914400\"/></a:xfrm>"
+                + "<a:custGeom><a:avLst/><a:gdLst/><a:ahLst/><a:cxnLst/><a:rect l=\"0\" t=\"0\" r=\"r\" b=\"b\"/><a:pathLst><a:path w=\"10\" h=\"10\"><a:moveTo><a:pt x=\"0\" y=\"0\"/></a:moveTo><a:lnTo><a:pt x=\"10\" y=\"10\"/></a:lnTo></a:path></a:pathLst></a:custGeom></a:spPr></a:sp>";
+            var build = typeof(ShapeHelper).GetMethod("BuildShapeStream", BindingFlags.NonPublic | BindingFlags.Static);
+
+            using (var rewritten = (MemoryStream)build.Invoke(null, new object[] { grouped, icon, false, new[] { 2 } }))
+            using (var archive = new ZipArchive(new MemoryStream(rewritten.ToArray())))
+            using (var reader = new StreamReader(archive.GetEntry(ShapeHelper.DrawingEntryFileName).Open()))
+            {
+                var drawing = reader.ReadToEnd();
+                Assert.Contains("custGeom", drawing);
+                Assert.DoesNotContain("prstGeom", drawing);
+            }
+        }
+
         private class EmptySettings : System.Configuration.ApplicationSettingsBase
         {
             [System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("")]

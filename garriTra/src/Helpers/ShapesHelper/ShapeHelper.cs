@@ -247,7 +247,7 @@ namespace garriTra.Helpers.ShapesHelper
                 return ReplaceDrawingStream(stream, canvas =>
                 {
                     //只处理形状元素，且只处理需要替换的形状
-                    var elements = canvas.ChildElements
+                    var elements = canvas.Descendants()
                         .Where(child => child.LocalName.Equals("sp"))
                         .OfType<dynamic>()
                         .Where(item => pasteShapeTypeIds == null ||
