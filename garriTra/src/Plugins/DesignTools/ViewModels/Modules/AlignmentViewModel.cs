@@ -46,8 +46,10 @@ namespace garriTra.Plugins.DesignTools.ViewModels.Modules
                 }
 
                 relativeToSlide = value;
-                // Re-runs CanAlign, which syncs the shown value and notifies the view.
+                // Re-runs CanAlign, which syncs the shown value and notifies the view, then
+                // CanDistribute, since two shapes can be distributed only relative to the slide.
                 AlignCommand.RaiseCanExecuteChanged();
+                DistributeCommand.RaiseCanExecuteChanged();
             }
         }
 
