@@ -98,6 +98,24 @@ namespace garriTra.Tests
         }
 
         [Fact]
+        public async Task Reset_brings_an_edited_custom_layout_back_to_its_saved_values()
+        {
+            var viewModel = await OpenAsync();
+            var mine = new GuidesSettingsWithName(null, "Mine", Kind.Custom, new GuidesSetting(15, 0, 9, 0, 4, 1.5));
+            viewModel.GuidesSettings.Add(mine);
+            viewModel.SelectedGuidesSetting = mine;
+            viewModel.CurrentGuidesSetting.SideMargin = 3;
+
+            viewModel.ResetCurrentGuidesSettingCommand.Execute();
+
+            var width = _presentation.PageSetup.SlideWidth;
+            Assert.Equal(4, viewModel.CurrentGuidesSetting.SideMargin);
+            Assert.False(mine.IsSettingChanged);
+            Assert.False(viewModel.IsNotSaved);
+            Assert.Equal(new[] { width * 0.04f, width * (1 - 0.04f) }, Positions(_presentation.Guides, PpGuideOrientation.ppVerticalGuide), new FloatComparer());
+        }
+
+        [Fact]
         public async Task Closing_with_unsaved_guides_is_held_for_confirmation()
         {
             MvvmCross.Mvx.IoCProvider.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxMainThreadAsyncDispatcher());

@@ -314,9 +314,11 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         {
             get => _resetCurrentGuidesSetting ?? (_resetCurrentGuidesSetting = new MvxCommand(() =>
             {
-                // Copying the entry's previous values raises change events, so the handler records
-                // the reset as an edit.
-                CurrentGuidesSetting.CopyFrom(SelectedGuidesSetting.OldGuidesSetting);
+                // The entry's previous values are put back through the setter, which copies them
+                // into CurrentGuidesSetting without the handler recording the reset as an edit.
+                SelectedGuidesSetting.GuidesSetting = SelectedGuidesSetting.OldGuidesSetting.Clone();
+                IsNotSaved = GuidesSettings.Any(t => t.IsSettingChanged);
+                SelectedGuidesSetting = SelectedGuidesSetting;
             }));
         }
         

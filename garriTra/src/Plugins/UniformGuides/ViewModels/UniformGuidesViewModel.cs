@@ -175,9 +175,11 @@ namespace garriTra.Plugins.UniformGuides.ViewModels
         public IMvxCommand ResetCurrentGuidesSettingCommand => _resetCurrentGuidesSettingCommand ??
              (_resetCurrentGuidesSettingCommand = new MvxCommand(() =>
              {
-                 // Edits are discarded by copying the selected entry's stored values back into the
-                 // working settings.
-                 CurrentGuidesSetting.CopyFrom(_selectedGuidesSetting.GuidesSetting);
+                 // Edits are discarded by putting the selected entry's last saved values back; the
+                 // setter copies them into the working settings without counting that as an edit.
+                 _selectedGuidesSetting.GuidesSetting = _selectedGuidesSetting.OldGuidesSetting.Clone();
+                 IsNotSaved = _guidesSettings.Any(x => x.IsNotSaved);
+                 SelectedGuidesSetting = _selectedGuidesSetting;
              }));
 
         /// <summary>
