@@ -24,6 +24,10 @@ namespace garriTra.Plugins.Libraries.ViewModels.Upload.Uploaders
     /// </summary>
     public class IconUploaderViewModel : CommonShapeUploaderViewModel
     {
+        public IconUploaderViewModel() : base(ContentKind.Icon)
+        {
+        }
+
         protected override bool IsShapeValid(Shape item)
         {
             return item.Type == MsoShapeType.msoFreeform;

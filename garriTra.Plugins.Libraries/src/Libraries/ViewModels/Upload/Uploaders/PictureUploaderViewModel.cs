@@ -22,6 +22,10 @@ namespace garriTra.Plugins.Libraries.ViewModels.Upload.Uploaders
     /// </summary>
     public class PictureUploaderViewModel : CommonFileUploaderViewModel
     {
+        public PictureUploaderViewModel() : base(ContentKind.Picture, Resources.UploaderPicture_ImagesFilter)
+        {
+        }
+
         protected override Task<UploadModel> GenerateUpload(string item)
         {
             // Uniform scaling at quality 80 to 960 px for the preview and 1920 px for the package.

@@ -24,6 +24,10 @@ namespace garriTra.Plugins.Libraries.ViewModels.Upload.Uploaders
     /// </summary>
     public class VectorUploaderViewModel : CommonShapeUploaderViewModel
     {
+        public VectorUploaderViewModel() : base(ContentKind.Vector)
+        {
+        }
+
         protected override bool IsShapeValid(Shape item)
         {
             return item.Type == MsoShapeType.msoGroup;
